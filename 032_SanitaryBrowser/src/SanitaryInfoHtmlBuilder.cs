@@ -50,11 +50,11 @@ namespace SanitaryBrowser
         /// VariationItemsById and deletes the shared variation image folder, so only the page from
         /// the latest call still matches them.
         /// </summary>
-        public string BuildHtml(ISanitary a)
+        public string BuildHtml(ISanitary sanitaryObject)
         {
             // Running id for variation items, counted across all groups so ids stay unique on the
             // page; it starts at 0 for every page.
-            int b = 0;
+            int variationItemId = 0;
             // Cleared before the ids restart at 0; otherwise Add below would throw on a key
             // already present from the previous page.
             this.VariationItemsById.Clear();
@@ -65,201 +65,201 @@ namespace SanitaryBrowser
             {
                 // IO errors are swallowed, so a folder that is locked or in use is left in place
                 // and the page is still built.
-                String text5 = Path.Combine(PritezaSettings.TempPath, "SaniExtendedInfo\\VarImages");
-                if (Directory.Exists(text5))
+                String variationImagesFolder = Path.Combine(PritezaSettings.TempPath, "SaniExtendedInfo\\VarImages");
+                if (Directory.Exists(variationImagesFolder))
                 {
-                    Directory.Delete(text5, true);
+                    Directory.Delete(variationImagesFolder, true);
                 }
             }
             catch (IOException)
             {
             }
 
-            String text = "<html>";
+            String html = "<html>";
 
-            String text2 = Path.Combine(PritezaSettings.TempPath, "SaniExtendedInfo");
-            if (!Directory.Exists(text2))
+            String thumbnailPath = Path.Combine(PritezaSettings.TempPath, "SaniExtendedInfo");
+            if (!Directory.Exists(thumbnailPath))
             {
-                Directory.CreateDirectory(text2);
+                Directory.CreateDirectory(thumbnailPath);
             }
 
             // The decoded thumbnail is always written to this one fixed file, so each call
             // overwrites the previous product's preview.
-            text2 += "\\preview.png";
-            // When the thumbnail cannot be decoded nothing is saved, and text3 may then point at a
-            // stale or missing preview.png.
-            Image image = ImageUtil.DecodeVsJpeg(a.ThumbnailFileName, true);
+            thumbnailPath += "\\preview.png";
+            // When the thumbnail cannot be decoded nothing is saved, and previewImagePath may then
+            // point at a stale or missing preview.png.
+            Image image = ImageUtil.DecodeVsJpeg(sanitaryObject.ThumbnailFileName, true);
             if(image != null)
             {
-                image.Save(text2, System.Drawing.Imaging.ImageFormat.Png);
+                image.Save(thumbnailPath, System.Drawing.Imaging.ImageFormat.Png);
                 image.Dispose();
             }
             
-            String text3 = text2;
+            String previewImagePath = thumbnailPath;
             // A brand-supplied preview image takes precedence over the decoded thumbnail.
-            string b2 = GetPreviewPath(a);
-            if (!string.IsNullOrEmpty(b2))
+            string brandPreviewPath = GetPreviewPath(sanitaryObject);
+            if (!string.IsNullOrEmpty(brandPreviewPath))
             {
-                text3 = b2;
+                previewImagePath = brandPreviewPath;
             }
 
-            String text4 = PritezaSettings.PritezaDataPath + "Sani\\CSS";
+            String cssPath = PritezaSettings.PritezaDataPath + "Sani\\CSS";
 
-            text4 = text4 + "\\exInfo.css";
+            cssPath = cssPath + "\\exInfo.css";
 
 
-            text += "<head>";
-            text += " <title>Extendet Info</title>  ";
-            text += "<meta charset=\"UTF-8\">       ";
-            text += "<meta name=\"viewport\" content=\"width=device-width, initial-scale=1.0\" /> ";
-            text += "<meta http-equiv=\"X-UA-Compatible\" content=\"IE=edge,chrome=1\" /> ";
-            text = text + "<link href=\"" + text4 + "\" rel=\"stylesheet\" type=\"text/css\" /> ";
+            html += "<head>";
+            html += " <title>Extendet Info</title>  ";
+            html += "<meta charset=\"UTF-8\">       ";
+            html += "<meta name=\"viewport\" content=\"width=device-width, initial-scale=1.0\" /> ";
+            html += "<meta http-equiv=\"X-UA-Compatible\" content=\"IE=edge,chrome=1\" /> ";
+            html = html + "<link href=\"" + cssPath + "\" rel=\"stylesheet\" type=\"text/css\" /> ";
          
-            text += "</head>";
+            html += "</head>";
 
-            text += "<body style=\"font-family: Arial;  background: #f3f3f3; font-size: 14px\" >";
+            html += "<body style=\"font-family: Arial;  background: #f3f3f3; font-size: 14px\" >";
 
-            text += "  <div style=\"position: relative\"> ";
-            text += "   <ul class=\"profile-border\" style=\"margin-bottom: 10px; margin-left: 0px\"> ";
-            text = text + "   <li class=\"selectionTitle\" >  <b> " + a.Description + "  </b> </li> ";
-            text += "   <li class=\"formItem-li\"> ";
+            html += "  <div style=\"position: relative\"> ";
+            html += "   <ul class=\"profile-border\" style=\"margin-bottom: 10px; margin-left: 0px\"> ";
+            html = html + "   <li class=\"selectionTitle\" >  <b> " + sanitaryObject.Description + "  </b> </li> ";
+            html += "   <li class=\"formItem-li\"> ";
 
-            text += "<div  style=\"margin-left: 0px;  float: left; width: 100%\"> ";
+            html += "<div  style=\"margin-left: 0px;  float: left; width: 100%\"> ";
 
-            text += "   <div style=\"margin-left: 0px; background: #f9f9f9; float: left;\"> ";
-            text = text + "       <img  draggable=\"false\"  border=\"1\"  src=\"" + text3 + "\"   style=\"max-width: 300px; padding:8px \" />";
-            text += "   </div> ";
+            html += "   <div style=\"margin-left: 0px; background: #f9f9f9; float: left;\"> ";
+            html = html + "       <img  draggable=\"false\"  border=\"1\"  src=\"" + previewImagePath + "\"   style=\"max-width: 300px; padding:8px \" />";
+            html += "   </div> ";
 
-            text += "<div style=\"float: left; margin-left: 18px; margin-top: 10px\"> ";
-            text = text + "<span style=\"color:black\">" + FrameworkStrings.Manufacturer + "</span>: <b>" + a.BrandName + " <BR> <BR></b>  ";
-            text = text + "<span style=\"color:black\">" + DrametroResourceStrings.SERIES + "</span>: <b>" + a.SeriesName +" <BR> <BR></b>  ";
-            text = text + "<span style=\"color:black\">" + FrameworkStrings.ORDER_NUMBER + "</span>: <b>" + a.OrderNumber + " <BR> <BR></b>  ";
-            text = text + "<span style=\"color:black\">" + DrametroResourceStrings.TYPE + "</span>: <b>" + a.GetObjectType().Description + " <BR> <BR></b>  ";
+            html += "<div style=\"float: left; margin-left: 18px; margin-top: 10px\"> ";
+            html = html + "<span style=\"color:black\">" + FrameworkStrings.Manufacturer + "</span>: <b>" + sanitaryObject.BrandName + " <BR> <BR></b>  ";
+            html = html + "<span style=\"color:black\">" + DrametroResourceStrings.SERIES + "</span>: <b>" + sanitaryObject.SeriesName +" <BR> <BR></b>  ";
+            html = html + "<span style=\"color:black\">" + FrameworkStrings.ORDER_NUMBER + "</span>: <b>" + sanitaryObject.OrderNumber + " <BR> <BR></b>  ";
+            html = html + "<span style=\"color:black\">" + DrametroResourceStrings.TYPE + "</span>: <b>" + sanitaryObject.GetObjectType().Description + " <BR> <BR></b>  ";
 
             // Dimensions are divided by 10 and rounded to one decimal, for example Width 1234
             // gives 123.4; the order shown is width ; thickness ; height.
-            string c = Math.Round(a.Width / 10.0, 1) + " ; " + Math.Round(a.Thickness / 10.0, 1) + " ; " + Math.Round(a.Height / 10.0, 1);
-            text = text + "<span style=\"color:black\">" + FrameworkStrings.SIZE + "</span>: <b>" + c + " <BR> <BR></b>  ";
+            string size = Math.Round(sanitaryObject.Width / 10.0, 1) + " ; " + Math.Round(sanitaryObject.Thickness / 10.0, 1) + " ; " + Math.Round(sanitaryObject.Height / 10.0, 1);
+            html = html + "<span style=\"color:black\">" + FrameworkStrings.SIZE + "</span>: <b>" + size + " <BR> <BR></b>  ";
 
             // This span is opened but never closed before the price.
-            text += "<span style=\"color:black\">" + FrameworkStrings.PRICE + ": <b>" + a.Price + " <BR><BR><BR> <BR></b>  ";
+            html += "<span style=\"color:black\">" + FrameworkStrings.PRICE + ": <b>" + sanitaryObject.Price + " <BR><BR><BR> <BR></b>  ";
 
-            text += "   </div> ";
+            html += "   </div> ";
 
-            text += "</div> ";
+            html += "</div> ";
 
-            text += "    </li> ";
-            text += "</ul>  ";
-            text += "</div> ";
+            html += "    </li> ";
+            html += "</ul>  ";
+            html += "</div> ";
 
             // Mounting PIC 
-            string b3 = GetMountingPath(a);
+            string mountingImagePath = GetMountingPath(sanitaryObject);
             // The mounting and size sections are emitted only when a matching image file exists,
             // so products without one simply have no section.
-            if (!string.IsNullOrEmpty(b3))
+            if (!string.IsNullOrEmpty(mountingImagePath))
             {
-                text += "  <div style=\"position: relative\"> ";
-                text += "   <ul class=\"profile-border\" style=\"margin-bottom: 10px; margin-left: 0px\"> ";
-                text = text + "   <li class=\"selectionTitle\" >  <b> " + DrametroResourceStrings.MOUNTING_INFO + "  </b> </li> ";
+                html += "  <div style=\"position: relative\"> ";
+                html += "   <ul class=\"profile-border\" style=\"margin-bottom: 10px; margin-left: 0px\"> ";
+                html = html + "   <li class=\"selectionTitle\" >  <b> " + DrametroResourceStrings.MOUNTING_INFO + "  </b> </li> ";
 
-                text += "   <li class=\"formItem-li\"> ";
+                html += "   <li class=\"formItem-li\"> ";
 
-                text += "<div  style=\"margin-left: 0px; float: left; width: 100%\"> ";
+                html += "<div  style=\"margin-left: 0px; float: left; width: 100%\"> ";
 
-                text += "   <div style=\"margin-left: 0px; float: left;\"> ";
-                text = text + "       <img   border=\"1\"  src=\"" + b3 + "\"   style=\"max-height: 800px\" />";
-                text += "   </div> ";
+                html += "   <div style=\"margin-left: 0px; float: left;\"> ";
+                html = html + "       <img   border=\"1\"  src=\"" + mountingImagePath + "\"   style=\"max-height: 800px\" />";
+                html += "   </div> ";
 
 
-                text += "    </li> ";
-                text += "</ul>  ";
-                text += "</div> ";
+                html += "    </li> ";
+                html += "</ul>  ";
+                html += "</div> ";
             }
 
             // Size PIC 
-            string b4 = GetSizePath(a);
-            if (!string.IsNullOrEmpty(b4))
+            string sizeImagePath = GetSizePath(sanitaryObject);
+            if (!string.IsNullOrEmpty(sizeImagePath))
             {
-                text += "  <div style=\"position: relative\"> ";
-                text += "   <ul class=\"profile-border\" style=\"margin-bottom: 20px; margin-left: 0px\"> ";
-                text = text + "   <li class=\"selectionTitle\" >  <b> " + DrametroResourceStrings.SIZE_INFO + "  </b> </li> ";
+                html += "  <div style=\"position: relative\"> ";
+                html += "   <ul class=\"profile-border\" style=\"margin-bottom: 20px; margin-left: 0px\"> ";
+                html = html + "   <li class=\"selectionTitle\" >  <b> " + DrametroResourceStrings.SIZE_INFO + "  </b> </li> ";
 
-                text += "   <li class=\"formItem-li\"> ";
+                html += "   <li class=\"formItem-li\"> ";
 
-                text += "<div  style=\"margin-left: 0px; float: left; width: 100%\"> ";
+                html += "<div  style=\"margin-left: 0px; float: left; width: 100%\"> ";
 
-                text += "   <div style=\"margin-left: 0px; float: left;\"> ";
-                text = text + "       <img   border=\"1\"  src=\"" + b4 + "\"   style=\"max-height: 800px\" />";
-                text += "   </div> ";
+                html += "   <div style=\"margin-left: 0px; float: left;\"> ";
+                html = html + "       <img   border=\"1\"  src=\"" + sizeImagePath + "\"   style=\"max-height: 800px\" />";
+                html += "   </div> ";
 
 
-                text += "    </li> ";
-                text += "</ul>  ";
-                text += "</div> ";
+                html += "    </li> ";
+                html += "</ul>  ";
+                html += "</div> ";
             }
             
             // evtl Variations 
-            SanitaryVariationManager isanitaryVariationManager = new SanitaryVariationManager(a);
+            SanitaryVariationManager isanitaryVariationManager = new SanitaryVariationManager(sanitaryObject);
             // The variations block is skipped when the product has no variation groups or when the
             // application's product name contains "PriteZa Server", compared without regard to
             // case.
             if (isanitaryVariationManager.VariationGroups.Count>0  && !Application.ProductName.ToLower().Contains("PriteZa Server".ToLower()) )
             {
-                text += "  <div style=\"position: relative\"> ";
-                text += "   <ul class=\"profile-border\" style=\"margin-bottom: 20px; margin-left: 0px\"> ";
-                text = text + "   <li class=\"selectionTitle\" >  <b> " + DrametroResourceStrings.VARIATION + "  </b> </li> ";
+                html += "  <div style=\"position: relative\"> ";
+                html += "   <ul class=\"profile-border\" style=\"margin-bottom: 20px; margin-left: 0px\"> ";
+                html = html + "   <li class=\"selectionTitle\" >  <b> " + DrametroResourceStrings.VARIATION + "  </b> </li> ";
 
-                text += "   <li class=\"formItem-li\"> ";
+                html += "   <li class=\"formItem-li\"> ";
 
-                foreach (ISanitaryVariationGroup item in isanitaryVariationManager.VariationGroups)
+                foreach (ISanitaryVariationGroup variationGroup in isanitaryVariationManager.VariationGroups)
                 {
                     
-                    text += " <table>";
-                    text += " <tr> <td >";
-                    text = text + "<h3> " + item.Description + "</h3>";
-                    text += "</td> </tr>";
+                    html += " <table>";
+                    html += " <tr> <td >";
+                    html = html + "<h3> " + variationGroup.Description + "</h3>";
+                    html += "</td> </tr>";
 
                     // column with the row
-                    text += " <tr> <td >";
+                    html += " <tr> <td >";
 
-                    text += " <div style=\"position: relative\">";
+                    html += " <div style=\"position: relative\">";
 
-                    foreach (ISanitaryVariationItem item2 in item.VariationItems)
+                    foreach (ISanitaryVariationItem variationItem in variationGroup.VariationItems)
                     {
-                        // The id suffix and the value attribute both carry b, the same key that is
-                        // used in VariationItemsById.
-                        text = text + "<div id=\"VARIATION_ITEM" + b + "\" style=\"float:left; position: relative; cursor: pointer; margin-right:12px; margin-bottom:15px; max-width:110px; height:130px; max-height:130px;\" value=" + b + " > ";        
-                        text += BuildVariationItemHtml(item2, a);
-                        text = text + "<div style=\"position: relative; max-height:20px; max-width:100px; \" > <small>" + item2.Description + " </small> </div>";
-                        text += "</div> ";
+                        // The id suffix and the value attribute both carry variationItemId, the same
+                        // key that is used in VariationItemsById.
+                        html = html + "<div id=\"VARIATION_ITEM" + variationItemId + "\" style=\"float:left; position: relative; cursor: pointer; margin-right:12px; margin-bottom:15px; max-width:110px; height:130px; max-height:130px;\" value=" + variationItemId + " > ";        
+                        html += BuildVariationItemHtml(variationItem, sanitaryObject);
+                        html = html + "<div style=\"position: relative; max-height:20px; max-width:100px; \" > <small>" + variationItem.Description + " </small> </div>";
+                        html += "</div> ";
 
                         // Registered after the markup is built, so this key always matches the id
                         // just written.
-                        VariationItemsById.Add(b, item2);
-                        b++;
+                        VariationItemsById.Add(variationItemId, variationItem);
+                        variationItemId++;
                     }
 
-                    text += " </div>";
+                    html += " </div>";
 
 
                     // This row close tag is written twice.
-                    text += "</td> </tr>";
+                    html += "</td> </tr>";
 
 
 
-                    text += "</td> </tr>";
+                    html += "</td> </tr>";
 
-                    text += " </table>";
+                    html += " </table>";
 
                 }
-                text += "    </li> ";
-                text += "</ul>  ";
-                text += "</div> ";
+                html += "    </li> ";
+                html += "</ul>  ";
+                html += "</div> ";
             }
 
-            text += "</body>";
-            text += "</html>";
-            return text;
+            html += "</body>";
+            html += "</html>";
+            return html;
         }
 
         /// <summary>
