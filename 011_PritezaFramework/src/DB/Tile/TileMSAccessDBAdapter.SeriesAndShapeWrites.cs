@@ -114,16 +114,16 @@ namespace Priteza.Framework.DB.Tile
 						// Dates go in as OLE DB parameters, which are matched by position, not by
 						// name; the order the parameters are added must match the order of their
 						// markers in the text below.
-						OleDbParameter oleDbParameter = new OleDbParameter("@NewDate", OleDbType.Date)
+						OleDbParameter newDateParameter = new OleDbParameter("@NewDate", OleDbType.Date)
 						{
 							Value = seria.NewDate
 						};
-						dbCommand.Parameters.Add(oleDbParameter);
-						OleDbParameter oleDbParameter2 = new OleDbParameter("@DeleteDate", OleDbType.Date)
+						dbCommand.Parameters.Add(newDateParameter);
+						OleDbParameter deleteDateParameter = new OleDbParameter("@DeleteDate", OleDbType.Date)
 						{
 							Value = seria.DeleteDate
 						};
-						dbCommand.Parameters.Add(oleDbParameter2);
+						dbCommand.Parameters.Add(deleteDateParameter);
 						dbCommand.CommandText = string.Concat(new object[]
 						{
 							"INSERT INTO ",
@@ -161,9 +161,9 @@ namespace Priteza.Framework.DB.Tile
 							"','",
 							seria.Description.Replace("'", "''"),
 							"', ",
-							oleDbParameter,
+							newDateParameter,
 							", ",
-							oleDbParameter2,
+							deleteDateParameter,
 							", ",
 							seria.Actual.ToString(),
 							",",
@@ -1069,16 +1069,16 @@ namespace Priteza.Framework.DB.Tile
 					{
 						// As in AppendSeries, the parameters are bound by position, so NewDate
 						// must be added before DeleteDate to match their order in the SET clause.
-						OleDbParameter oleDbParameter = new OleDbParameter("@Newdate", OleDbType.Date)
+						OleDbParameter newDateParameter = new OleDbParameter("@Newdate", OleDbType.Date)
 						{
 							Value = seria.NewDate
 						};
-						dbCommand.Parameters.Add(oleDbParameter);
-						OleDbParameter oleDbParameter2 = new OleDbParameter("@DeleteDate", OleDbType.Date)
+						dbCommand.Parameters.Add(newDateParameter);
+						OleDbParameter deleteDateParameter = new OleDbParameter("@DeleteDate", OleDbType.Date)
 						{
 							Value = seria.DeleteDate
 						};
-						dbCommand.Parameters.Add(oleDbParameter2);
+						dbCommand.Parameters.Add(deleteDateParameter);
 						uint seriesGroupID = (seria.SeriesGroup != null) ? seria.SeriesGroup.SeriesGroupID : 0u;
 						dbCommand.CommandText = string.Concat(new object[]
 						{
@@ -1099,11 +1099,11 @@ namespace Priteza.Framework.DB.Tile
 							", ",
 							this.Field("Series", "NewDate"),
 							" = ",
-							oleDbParameter,
+							newDateParameter,
 							", ",
 							this.Field("Series", "DeleteDate"),
 							" = ",
-							oleDbParameter2,
+							deleteDateParameter,
 							" , ",
 							this.Field("Series", "Description"),
 							"='",
