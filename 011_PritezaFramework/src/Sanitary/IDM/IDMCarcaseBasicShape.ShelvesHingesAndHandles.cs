@@ -55,8 +55,8 @@ namespace Priteza.Framework.Sanitary.IDM
 									Rectangle2D rectangle2D = shape.GetBounds();
 									// The bounds are narrowed to this cell's column, keeping the
 									// full height of the shape.
-									Rectangle2D shape2 = new Rectangle2D(geometryPart.CellLocation.X, rectangle2D.Y, geometryPart.DivisionLength, rectangle2D.Height);
-									geometryPart.ShelveGeometry = this.BuildShelfGroup(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape2, materialData, shelfStart, divisionLength);
+									Rectangle2D columnBounds = new Rectangle2D(geometryPart.CellLocation.X, rectangle2D.Y, geometryPart.DivisionLength, rectangle2D.Height);
+									geometryPart.ShelveGeometry = this.BuildShelfGroup(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, columnBounds, materialData, shelfStart, divisionLength);
 									materialData.TextureAllignment += textureTurn;
 								}
 							}
@@ -85,7 +85,7 @@ namespace Priteza.Framework.Sanitary.IDM
         protected void BuildPartitionsGeometry(List<IDMFrontDivisionPart> frontDivisions, IDMObject idmObject, IDMMaterialData materialData, 
              double width, double height, Shape shape, Point2D translatePos)
         {
-            Shape shape2 = AffineTransform.GetTranslateInstance(translatePos.X, translatePos.Y).CreateTransformedShape(shape);
+            Shape translatedShape = AffineTransform.GetTranslateInstance(translatePos.X, translatePos.Y).CreateTransformedShape(shape);
             using (List<IDMFrontDivisionPart>.Enumerator enumerator = frontDivisions.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -119,7 +119,7 @@ namespace Priteza.Framework.Sanitary.IDM
                                 }
                                 else if (frontCellTypes == IDMFrontCellTypes.FixedHorizontalPartition)
                                 {
-                                    geometryPart.ShelftGeometry2 = this.BuildShelfGroup(0, 0.0, shape2, materialData, geometryPart.CurrentCellPosition, 16.0);
+                                    geometryPart.ShelftGeometry2 = this.BuildShelfGroup(0, 0.0, translatedShape, materialData, geometryPart.CurrentCellPosition, 16.0);
                                 }
                             }
                             if (this.NeedsSeparatorShelf(geometryPart, previous, geometryPart.Height))
@@ -138,7 +138,7 @@ namespace Priteza.Framework.Sanitary.IDM
                                 {
                                     separatorOffset = -12;
                                 }
-                                geometryPart.ShelftGeometry2 = this.BuildShelfGroup(0, 16.0, shape2, materialData, geometryPart.CurrentCellPosition - separatorOffset, 16.0);
+                                geometryPart.ShelftGeometry2 = this.BuildShelfGroup(0, 16.0, translatedShape, materialData, geometryPart.CurrentCellPosition - separatorOffset, 16.0);
                             }
                         }
                     }
