@@ -669,8 +669,8 @@ namespace Priteza.Framework.UI.Graphics
 
                     using (Brush brush = GetBrush(dimension, isCurrent | isSelected, isHighlight))
                     {
-                        string text2 = dimension is SimpleDimension ? ((SimpleDimension)dimension).SecondLineText : string.Empty;
-                        DrawLabel(dimension, brush, dir, point, GetDimensionText(dimension), text2, scaleLabel, angle);
+                        string secondLineText = dimension is SimpleDimension ? ((SimpleDimension)dimension).SecondLineText : string.Empty;
+                        DrawLabel(dimension, brush, dir, point, GetDimensionText(dimension), secondLineText, scaleLabel, angle);
                     }
                 }
             }
