@@ -41,8 +41,8 @@ namespace IfcRoomImport
         /// </summary>
         public static Object3D ImportObject(string pathToFile)
         {
-            string text = Path.GetExtension(pathToFile).ToLower();
-            if (text == ".dae")
+            string fileExtension = Path.GetExtension(pathToFile).ToLower();
+            if (fileExtension == ".dae")
             {
                 // A cheap triangle count rejects empty files before the full import and texture
                 // extraction.
@@ -60,77 +60,77 @@ namespace IfcRoomImport
                 // Meshes that have no texture coordinates get automatic mapping, so textures
                 // assigned later can still be displayed.
                 SetDoubleSideOnMaterialUsingAlpha(object3D);
-                Matrix4D val = new Matrix4D();
+                Matrix4D rotation = new Matrix4D();
                 // Rotates the Y-up scene to Z-up, then bakes the rotation in before scaling with
                 // the unit factor.
-                val.RotateX(-(Math.PI / 2.0));
-                object3D.Transform = val;
+                rotation.RotateX(-(Math.PI / 2.0));
+                object3D.Transform = rotation;
                 object3D.CompileTransform();
                 object3D.EnableDoubleSide(value: false);
                 object3D.FixFaceOrientation();
                 ScaleObject(object3D, unitScaleToMm);
                 return object3D;
             }
-            if (text == ".skp")
+            if (fileExtension == ".skp")
             {
                 pathToFile = pathToFile.Replace("\\", "/");
                 return null;
             }
-            switch (text)
+            switch (fileExtension)
             {
                 case ".fbx":
                     {
-                        Object3D val2 = new FbxImport().ImportScene(pathToFile);
+                        Object3D fbxObject = new FbxImport().ImportScene(pathToFile);
                         // FBX and glTF results are mirrored on Y and then rotated +90° about X to
                         // reach the application's axes.
-                        val2.Flip(new Priteza.Geom3D.Vector3D(0.0, 1.0, 0.0));
-                        Matrix4D val3 = new Matrix4D();
-                        val3.RotateX(Math.PI / 2.0);
-                        val2.Transform = val3;
-                        val2.CompileTransform();
-                        return val2;
+                        fbxObject.Flip(new Priteza.Geom3D.Vector3D(0.0, 1.0, 0.0));
+                        Matrix4D rotation = new Matrix4D();
+                        rotation.RotateX(Math.PI / 2.0);
+                        fbxObject.Transform = rotation;
+                        fbxObject.CompileTransform();
+                        return fbxObject;
                     }
                 case ".glb":
                 case ".gltf":
                     {
-                        Object3DGroup val4 = new GltfExporter.Importer.GLTFImporter().ImportGLTF(pathToFile);
-                        val4.Flip(new Priteza.Geom3D.Vector3D(0.0, 1.0, 0.0));
-                        Matrix4D val5 = new Matrix4D();
-                        val5.RotateX(Math.PI / 2.0);
-                        val4.Transform = val5;
-                        val4.CompileTransform();
-                        return val4;
+                        Object3DGroup gltfGroup = new GltfExporter.Importer.GLTFImporter().ImportGLTF(pathToFile);
+                        gltfGroup.Flip(new Priteza.Geom3D.Vector3D(0.0, 1.0, 0.0));
+                        Matrix4D rotation = new Matrix4D();
+                        rotation.RotateX(Math.PI / 2.0);
+                        gltfGroup.Transform = rotation;
+                        gltfGroup.CompileTransform();
+                        return gltfGroup;
                     }
                 case ".ifc":
                     {
                         (bool? IsValid, bool? IsTriangulated, int? NumberOfMaterials) tuple = IfcRoomImporter.GetBasicModelInformation(pathToFile);
-                        bool? item = tuple.IsValid;
-                        bool? item2 = tuple.IsTriangulated;
-                        int? item3 = tuple.NumberOfMaterials;
-                        if (!item.HasValue || !item2.HasValue || !item3.HasValue)
+                        bool? isValid = tuple.IsValid;
+                        bool? isTriangulated = tuple.IsTriangulated;
+                        int? numberOfMaterials = tuple.NumberOfMaterials;
+                        if (!isValid.HasValue || !isTriangulated.HasValue || !numberOfMaterials.HasValue)
                         {
                             return null;
                         }
-                        Object3D object3D2 = IfcRoomImporter.Read3DObjects();
+                        Object3D ifcObject = IfcRoomImporter.Read3DObjects();
                         // IFC geometry is only mirrored on X. The model information check above
                         // only requires that each value is present.
-                        object3D2.Flip(Priteza.Geom3D.Vector3D.OrtX);
-                        return object3D2;
+                        ifcObject.Flip(Priteza.Geom3D.Vector3D.OrtX);
+                        return ifcObject;
                     }
                 case ".dwg":
                 case ".dxf":
                     {
-                        Object3D object3D3 = ImportByDxf(pathToFile);
-                        if (object3D3 == null)
+                        Object3D dxfObject = ImportByDxf(pathToFile);
+                        if (dxfObject == null)
                         {
                             return null;
                         }
                         // An identity transform is compiled for DXF/DWG, so the geometry keeps its
                         // stored coordinates.
-                        Matrix4D val6 = new Matrix4D();
-                        object3D3.Transform = val6;
-                        object3D3.CompileTransform();
-                        return object3D3;
+                        Matrix4D identity = new Matrix4D();
+                        dxfObject.Transform = identity;
+                        dxfObject.CompileTransform();
+                        return dxfObject;
                     }
             }
             Object3D importedObject = null;
@@ -166,9 +166,9 @@ namespace IfcRoomImport
             {
                 // This assignment replaces the earlier rotation, but that rotation was already
                 // baked in by CompileTransform, so both turns take effect.
-                Matrix4D val2 = new Matrix4D();
-                val2.RotateX(Math.PI / 2.0);
-                importedObject.Transform = val2;
+                Matrix4D rotation = new Matrix4D();
+                rotation.RotateX(Math.PI / 2.0);
+                importedObject.Transform = rotation;
                 importedObject.CompileTransform();
                 // Every mesh is given a single light-gray material, overriding any material in the
                 // file.
@@ -198,16 +198,16 @@ namespace IfcRoomImport
             }
             foreach (Object3D child in ((Object3DGroup)objectToSetMaterial).Children)
             {
-                Object3DGroup val = child as Object3DGroup;
-                if (val != null)
+                Object3DGroup childGroup = child as Object3DGroup;
+                if (childGroup != null)
                 {
-                    SetDoubleSideOnMaterialUsingAlpha(val);
+                    SetDoubleSideOnMaterialUsingAlpha(childGroup);
                     continue;
                 }
-                MaterialObejct3D val2 = child as MaterialObejct3D;
-                if (val2 != null && (val2.Geometry.TexCoords == null || !val2.Geometry.TexCoords.Any()))
+                MaterialObejct3D materialObject = child as MaterialObejct3D;
+                if (materialObject != null && (materialObject.Geometry.TexCoords == null || !materialObject.Geometry.TexCoords.Any()))
                 {
-                    GeometryBuilder.ApplyAutoMapping(val2);
+                    GeometryBuilder.ApplyAutoMapping(materialObject);
                 }
             }
         }
@@ -226,18 +226,18 @@ namespace IfcRoomImport
         /// </summary>
         public static void SetDefaultMaterial(Object3D object3D, PritezaMaterial defaultMaterial)
         {
-            Object3DGroup val = object3D as Object3DGroup;
-            foreach (Object3D item in val.Children)
+            Object3DGroup group = object3D as Object3DGroup;
+            foreach (Object3D item in group.Children)
             {
-                Object3DGroup val2 = item as Object3DGroup;
-                if (val2 != null)
+                Object3DGroup childGroup = item as Object3DGroup;
+                if (childGroup != null)
                 {
-                    SetDefaultMaterial(val2, defaultMaterial);
+                    SetDefaultMaterial(childGroup, defaultMaterial);
                 }
-                MaterialObejct3D val3 = item as MaterialObejct3D;
-                if (val3 != null)
+                MaterialObejct3D materialObject = item as MaterialObejct3D;
+                if (materialObject != null)
                 {
-                    val3.Material=(defaultMaterial);
+                    materialObject.Material = defaultMaterial;
                 }
             }
         }
@@ -250,10 +250,10 @@ namespace IfcRoomImport
         {
             if (object3D != null)
             {
-                string text = CreateTextureFolder(fileName);
-                if (text != null)
+                string textureFolder = CreateTextureFolder(fileName);
+                if (textureFolder != null)
                 {
-                    SetDefaultTexturePath(object3D, text);
+                    SetDefaultTexturePath(object3D, textureFolder);
                 }
             }
         }
@@ -264,11 +264,11 @@ namespace IfcRoomImport
         /// </summary>
         private static void SetDefaultTexturePath(Object3D object3D, string folder)
         {
-            Object3DGroup val = object3D as Object3DGroup;
-            if (val != null)
+            Object3DGroup group = object3D as Object3DGroup;
+            if (group != null)
             {
                 {
-                    foreach (Object3D child in val.Children)
+                    foreach (Object3D child in group.Children)
                     {
                         if (child is MaterialObejct3D)
                         {
@@ -319,30 +319,30 @@ namespace IfcRoomImport
             }
             // The file is moved, not copied, so the source location no longer holds the texture
             // afterwards.
-            string text = folder + fileName;
+            string texturePath = folder + fileName;
             if (File.Exists(textureFileName))
             {
-                if (File.Exists(text))
+                if (File.Exists(texturePath))
                 {
-                    text = textureFileName;
+                    texturePath = textureFileName;
                 }
                 else
                 {
-                    File.Move(textureFileName, text);
+                    File.Move(textureFileName, texturePath);
                 }
             }
             // Paths inside the TextureImages data folder are stored relative to it. For example
             // ...\Data\TextureImages\chair\wood.jpg becomes chair\wood.jpg; other paths stay
             // absolute.
-            string text2 = "\\Data\\TextureImages\\";
-            int num = text.IndexOf(text2);
-            if (num >= 0)
+            string textureImagesFolder = "\\Data\\TextureImages\\";
+            int folderIndex = texturePath.IndexOf(textureImagesFolder);
+            if (folderIndex >= 0)
             {
-                materialObject.Material.DiffuseMap = new UserImageTextureSource(text.Remove(0, num + text2.Length));
+                materialObject.Material.DiffuseMap = new UserImageTextureSource(texturePath.Remove(0, folderIndex + textureImagesFolder.Length));
             }
             else
             {
-                materialObject.Material.DiffuseMap = new UserImageTextureSource(text);
+                materialObject.Material.DiffuseMap = new UserImageTextureSource(texturePath);
             }
         }
 
@@ -353,31 +353,31 @@ namespace IfcRoomImport
         /// </summary>
         public static string CreateTextureFolder(string fileName)
         {
-            string text = GeometryHelpers.TextureFolderProvider.GetImportedTexturesFolder();
-            if (text == null)
+            string baseFolder = GeometryHelpers.TextureFolderProvider.GetImportedTexturesFolder();
+            if (baseFolder == null)
             {
                 return null;
             }
-            string text2 = ((fileName != null) ? Path.GetFileNameWithoutExtension(fileName) : "Textures");
+            string folderName = ((fileName != null) ? Path.GetFileNameWithoutExtension(fileName) : "Textures");
             // The base value is concatenated directly, so it must already end with a separator.
-            string text3 = text + text2;
-            if (System.IO.Directory.Exists(text3))
+            string folder = baseFolder + folderName;
+            if (System.IO.Directory.Exists(folder))
             {
-                text3 = FileNameGenerator.GenerateNextFolderName(text3);
+                folder = FileNameGenerator.GenerateNextFolderName(folder);
             }
             try
             {
-                System.IO.Directory.CreateDirectory(text3);
+                System.IO.Directory.CreateDirectory(folder);
             }
             catch (Exception)
             {
                 return null;
             }
-            if (!text3.EndsWith("\\"))
+            if (!folder.EndsWith("\\"))
             {
-                text3 += "\\";
+                folder += "\\";
             }
-            return text3;
+            return folder;
         }
 
         /// <summary>
