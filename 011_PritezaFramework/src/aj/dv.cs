@@ -84,7 +84,7 @@ namespace aj
                 BASIC_FRONT_SHAPE_ID = "A1",
                 GLASS = 0,
             };
-            return ah.Vb1lj.Instance.BuildFrontPartShape("", back, front, height, idmFrontShape, frontMat);
+            return FrontShapes.FrontShapeBuilderRegistry.Instance.BuildFrontPartShape("", back, front, height, idmFrontShape, frontMat);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace aj
             }
 
             if (front_variation != null)
-                return ah.Vb1lj.Instance.BuildFrontPartShape("", back, front, height, front_variation, frontMat);
+                return FrontShapes.FrontShapeBuilderRegistry.Instance.BuildFrontPartShape("", back, front, height, front_variation, frontMat);
           
                
 
@@ -240,7 +240,7 @@ namespace aj
             idmFrontShape.Parameters.Add(FrontShapeParameters.PANEL_DEPTH.ToString(), "1");
             idmFrontShape.Parameters.Add(FrontShapeParameters.SHAPE_SYMMETRICAL.ToString(), "0");
 
-            return ah.Vb1lj.Instance.BuildFrontPartShape("", back, front, height, idmFrontShape, frontMat);
+            return FrontShapes.FrontShapeBuilderRegistry.Instance.BuildFrontPartShape("", back, front, height, idmFrontShape, frontMat);
         }
 
 
@@ -265,7 +265,7 @@ namespace aj
             idmFrontShape.Parameters.Add(FrontShapeParameters.PANEL_DEPTH.ToString(), "1");
             idmFrontShape.Parameters.Add(FrontShapeParameters.CELL_BORDER_DEPTH.ToString(), "0.05");
 
-            return ah.Vb1lj.Instance.BuildFrontPartShape("", back, front, height, idmFrontShape, frontMat);
+            return FrontShapes.FrontShapeBuilderRegistry.Instance.BuildFrontPartShape("", back, front, height, idmFrontShape, frontMat);
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace aj
             idmFrontShape.Parameters.Add(FrontShapeParameters.WIDTH_AT_BOTTOM.ToString(), panelSize.ToString());
             idmFrontShape.Parameters.Add(FrontShapeParameters.WIDTH_AT_TOP.ToString(), panelSize.ToString());
 
-            return ah.Vb1lj.Instance.BuildFrontPartShape("", back, front, height, idmFrontShape, frontMat);
+            return FrontShapes.FrontShapeBuilderRegistry.Instance.BuildFrontPartShape("", back, front, height, idmFrontShape, frontMat);
         }
 
      

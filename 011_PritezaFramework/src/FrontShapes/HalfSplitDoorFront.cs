@@ -6,13 +6,13 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Geom3D;
 using Priteza.Geom2D.Shapes;
 
-namespace ah
+namespace FrontShapes
 {
     /// <summary>
     /// Door front whose body is split by BuildHalfSimpleSplit when an offset height or opening side
     /// is set, with an optional glass pane between the side frames; otherwise a plain framed plate.
     /// </summary>
-    class HalfSplitDoorFront :eb
+    class HalfSplitDoorFront :DoorFrontShapeBuilder
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {

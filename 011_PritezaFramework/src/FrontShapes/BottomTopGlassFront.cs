@@ -5,13 +5,13 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Geom2D.Shapes;
 
-namespace ah
+namespace FrontShapes
 {
     /// <summary>
     /// Front with solid bottom and top rails over the whole footprint and glass filling the height
     /// between them.
     /// </summary>
-    class BottomTopGlassFront :eb
+    class BottomTopGlassFront :DoorFrontShapeBuilder
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {

@@ -7,13 +7,13 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 
-namespace ah
+namespace FrontShapes
 {
     /// <summary>
     /// Framed plate with a raised centre panel, bevelled on all four sides when a plate distance is
     /// set.
     /// </summary>
-    class BevelledPanelDoorFront :eb
+    class BevelledPanelDoorFront :DoorFrontShapeBuilder
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {

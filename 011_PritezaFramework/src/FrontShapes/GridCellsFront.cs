@@ -8,13 +8,13 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Geom3D;
 using Priteza.Geom2D.Shapes;
 
-namespace ah
+namespace FrontShapes
 {
     /// <summary>
     /// Framed plate with a grid of glass cells, sized from the counts or the cell sizes, whichever
     /// are given.
     /// </summary>
-    class GridCellsFront :eb
+    class GridCellsFront :DoorFrontShapeBuilder
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {

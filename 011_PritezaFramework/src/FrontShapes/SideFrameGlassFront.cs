@@ -3,13 +3,13 @@ using Priteza.Framework.Sanitary.IDM;
 using Priteza.Geom2D;
 using Priteza.Geom3D.Objects3d;
 
-namespace ah
+namespace FrontShapes
 {
     /// <summary>
     /// Front with solid left and right stiles and a glass pane spanning the gap between them over
     /// the full height.
     /// </summary>
-    class SideFrameGlassFront :eb
+    class SideFrameGlassFront :DoorFrontShapeBuilder
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {

@@ -5,12 +5,12 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 
-namespace ah
+namespace FrontShapes
 {
     /// <summary>
     /// Four-sided frame with an optional centre infill.
     /// </summary>
-    class FrameGlassFront :eb
+    class FrameGlassFront :DoorFrontShapeBuilder
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using Priteza.Datamodel.IDM;
 using Priteza.Framework.Sanitary.IDM;
 
-namespace ah
+namespace FrontShapes
 {
     /// <summary>
     /// Base of the door fronts built from a basic front shape: reads the shape's attributes by the
     /// names in AttrNameDict and names the material slots a front can fill.
     /// </summary>
-    abstract class eb : FrontShapes.FrontShapeBuilder
+    abstract class DoorFrontShapeBuilder : FrontShapes.FrontShapeBuilder
     {
         protected const string default_body_material = "default_body_material";
         protected const string glass_material = "glass_material";

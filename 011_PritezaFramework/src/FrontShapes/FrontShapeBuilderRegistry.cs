@@ -4,15 +4,15 @@ using Priteza.Framework.Sanitary.IDM;
 using Priteza.Geom2D;
 using Priteza.Geom3D.Objects3d;
 
-namespace ah
+namespace FrontShapes
 {
     /// <summary>
     /// Builds the geometry of a front part from its basic front shape: the shape id picks the
     /// builder, and a shape id without one of its own is built as the plain A1 slab.
     /// </summary>
-    class Vb1lj
+    class FrontShapeBuilderRegistry
     {
-        private static Vb1lj instance;
+        private static FrontShapeBuilderRegistry instance;
 
         private readonly FrontShapes.FrontShapeBuilder defaultBuilder = new FrontShapes.PlainFrontShapeBuilder();
 
@@ -28,17 +28,17 @@ namespace ah
             { "A27", new BottomTopGlassFront() },
         };
 
-        private Vb1lj()
+        private FrontShapeBuilderRegistry()
         {
         }
 
-        public static Vb1lj Instance
+        public static FrontShapeBuilderRegistry Instance
         {
             get
             {
                 if (instance == null)
                 {
-                    instance = new Vb1lj();
+                    instance = new FrontShapeBuilderRegistry();
                 }
                 return instance;
             }
