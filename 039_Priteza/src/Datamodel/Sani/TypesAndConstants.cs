@@ -63,7 +63,7 @@ namespace Priteza.Datamodel.Sani
 		None = 1,
 		Rotation,
 		Translation,
-		// Movements of IDM fronts (IDMCarcaseBasicShape.7: a drawer moves, a door swings about its pivot) and of the sanitary exporters (032).
+		// Movements of IDM fronts (IDMCarcaseBasicShape.ShelvesHingesAndHandles: a drawer moves, a door swings about its pivot) and of the sanitary exporters (032).
 		ContinuousMove = Translation,
 		Swing = Rotation,
 		Slide = 6,

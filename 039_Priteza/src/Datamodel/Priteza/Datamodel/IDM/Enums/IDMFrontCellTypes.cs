@@ -147,7 +147,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
         Drawer_CarcaseWithCarcaseSlim,
         Drawer_CarcaseWithCarcaseFull,
 
-        // Cell types and categories that the IDM carcase base shape (IDMCarcaseBasicShape.4-.7) and the
+        // Cell types and categories that the IDM carcase base shape (the IDMCarcaseBasicShape pieces) and the
         // front division controls (032) name; their catalogue numbers are not known.
         NotSet,
         ScapeDoor,
