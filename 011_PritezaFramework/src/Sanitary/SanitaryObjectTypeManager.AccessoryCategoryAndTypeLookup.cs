@@ -362,7 +362,7 @@ namespace Priteza.Framework.Sanitary
 		}
 
 		/// <summary>
-		/// Records a placeholder type for each unmatched ID in gff. The ContainsKey check is needed
+		/// Records a placeholder type for each unmatched ID in loadedTypesByID. The ContainsKey check is needed
 		/// because Dictionary.Add throws on a duplicate key, and the same ID can be resolved many
 		/// times. The placeholder is placed under the UnknownType default subcategory and uses
 		/// MountingTypes.Unknown.
