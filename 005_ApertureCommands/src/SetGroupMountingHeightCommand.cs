@@ -61,7 +61,7 @@ namespace ApertureCommands
                 else child.GlobalConnector.Location += displaceVector;
             }
 
-            // PBS-4177: Requirement (B): Step 1: Sink relevant Mural Fillings while sinking parent hanging sanitary fixtures
+            // Sink relevant Mural Fillings while sinking parent hanging sanitary fixtures
             var sanitaryFixture = CabinetPlacementBase.FindSanitaryRoomObject(group, null);
             UndoCumulativeCommand metricSinkCumulative = null;
             if (sanitaryFixture != null)

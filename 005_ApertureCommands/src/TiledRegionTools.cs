@@ -52,7 +52,6 @@ namespace ApertureCommands
 
             foreach (Region container in surface.MainRegion.RegionsInHiererhy)
             {
-                // bug 12773
                 if (rem != null && (rem.Contains(container) || rem.Contains(container.ParentRegion)))
                 {
                     continue;
@@ -64,7 +63,7 @@ namespace ApertureCommands
                     // is, with no size or area test.
                     if (isCorner)
                     {
-                        // bug 12773 - for cornerMurals there is no need to test
+                        // For corner murals there is no need to test.
                         return tr;
                     }
 
@@ -73,7 +72,6 @@ namespace ApertureCommands
                     double containerArea = container.Area.CalculateArea();
                     if (TryGetTileSize(tr, out parOffset, out normalOffset))
                     {
-                        // bug 10484
                         if (!double.IsNaN(around) && Math.Abs(around - parOffset) > 1.0)
                         {
                             continue;
