@@ -614,7 +614,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     Segment2D pInnerSegment = new Segment2D(pOutline.P1 + plateThickness * perpVector,
                         pOutline.P2 + plateThickness * perpVector);
 
-                    Object3D frontPiece = aj.dv.BuildFrontPanel(
+                    Object3D frontPiece = FrontPanelBuilder.BuildFrontPanel(
                         idmObject,
                         te.FrontCellType,
                         pOutline,

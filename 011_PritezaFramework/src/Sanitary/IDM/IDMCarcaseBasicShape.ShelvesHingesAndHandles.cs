@@ -343,7 +343,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     }
                     point3d1 = new Point3D(cellItem.CellLocation, z);
                 }
-                animationProperties = aj.dv.GetDoorAnimation(frontCell.FRONT_CELL_NO, point3d1, cellWidth, cellHeight, hingesPositionType, BoardThickness, frontDirection, angle);
+                animationProperties = FrontPanelBuilder.GetDoorAnimation(frontCell.FRONT_CELL_NO, point3d1, cellWidth, cellHeight, hingesPositionType, BoardThickness, frontDirection, angle);
             }
             else if (frontCellCategoryType == IDMFrontCellTypes.DrawerExterior)
                 animationProperties = new AnimationProperties(frontCell.FRONT_CELL_NO, drawerDirection.X, drawerDirection.Y, 0.0, 0.0, 0.0, 0.0, AnimationTypes.ContinuousMove, 0.0, 0.0);

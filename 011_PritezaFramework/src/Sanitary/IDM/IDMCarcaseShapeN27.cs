@@ -389,7 +389,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 panelSegment = new Segment2D(new Point2D(offset, depth), new Point2D(length - offset, depth));
                 panelSegmentOut = new Segment2D(panelSegment.P1 + thicknessVector, panelSegment.P2 + thicknessVector);
-                Object3D panel = aj.dv.BuildFrontPanel(idmObject, cellType, panelSegment, panelSegmentOut, height, material, 70);
+                Object3D panel = FrontPanelBuilder.BuildFrontPanel(idmObject, cellType, panelSegment, panelSegmentOut, height, material, 70);
                 panel.Transform = Matrix4D.BuildTranslation(0, 0, elevation);
                 panel.CompileTransform();
                 return (panel, panelSegmentOut);
@@ -397,7 +397,7 @@ namespace Priteza.Framework.Sanitary.IDM
             Point2D end = new Point2D(width - offset, depth);
             Segment2D leftSegment = new Segment2D(new Point2D(width - length + offset, depth), end);
             Segment2D leftSegmentOut = new Segment2D(leftSegment.P1 + thicknessVector, leftSegment.P2 + thicknessVector);
-            Object3D leftPanel = aj.dv.BuildFrontPanel(idmObject, cellType, leftSegment, leftSegmentOut, height, material, 70);
+            Object3D leftPanel = FrontPanelBuilder.BuildFrontPanel(idmObject, cellType, leftSegment, leftSegmentOut, height, material, 70);
             leftPanel.Transform = Matrix4D.BuildTranslation(0, 0, elevation);
             leftPanel.CompileTransform();
             return (leftPanel, leftSegmentOut);

@@ -4,16 +4,15 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Sanitary.IDM;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Sani;
 
 
-namespace aj
+namespace Priteza.Framework.Sanitary.IDM
 {
-    internal class dv
+    internal class FrontPanelBuilder
     {
         private const int FRONT_9_PANEL = 70;
         private const int FRONT_20_PANEL = 178;
