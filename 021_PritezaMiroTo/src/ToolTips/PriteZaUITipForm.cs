@@ -249,11 +249,11 @@ namespace Priteza.MiroTo.ToolTips
 			var labelHeight = m_labelTopText.GetHeight();
 			var labelWidth = m_labelTopText.GetWidth();
 			// Centres the top label. A form 500 wide with a 200-wide label gives x = 150.
-			int num = (base.Width - labelWidth) / 2;
+			int labelX = (base.Width - labelWidth) / 2;
 			m_labelTopText.Size = new Size(labelWidth, labelHeight);
 			if (m_isReadMore)
 			{
-				m_labelTopText.Location = new Point(num, 0);
+				m_labelTopText.Location = new Point(labelX, 0);
 				m_labelMoreText.Location = new Point(GetLabelX(m_labelMoreText), m_labelTopText.Location.Y + m_labelTopText.Height);
 				// The help link sits directly above the expand button.
 				m_labelHelp.Location = new Point(GetLabelX(m_labelHelp), m_buttonMore.Location.Y - m_labelHelp.Height);
@@ -261,7 +261,7 @@ namespace Priteza.MiroTo.ToolTips
 			else
 			{
 				int top = DpiCompensateHelper.CompensateDpi(6);
-				m_labelTopText.Location = new Point(num, top);
+				m_labelTopText.Location = new Point(labelX, top);
 			}
 			BringToFront();
 			// Persisted on every layout so the next session reopens in the same view.
@@ -284,7 +284,7 @@ namespace Priteza.MiroTo.ToolTips
 			if (formMode == PanelFormMode.FormMode)
 			{
 				// Keeps the tip 6px inside the parent's right edge.
-				int num = base.ParentControl.ClientSize.Width - 6;
+				int rightEdge = base.ParentControl.ClientSize.Width - 6;
 				ViewPanelContainer viewPanelContainer = base.ParentControl as ViewPanelContainer;
 				if (viewPanelContainer?.CurrentViewPanel != null && viewPanelContainer.CurrentViewPanel.Controls.Count > 0)
 				{
@@ -293,7 +293,7 @@ namespace Priteza.MiroTo.ToolTips
 					// the tip stays clear of the scrollbar.
 					if (innerView != null && innerView.Dock == DockStyle.Fill && innerView is ScrollableControl scrollableControl && scrollableControl.VerticalScroll.Visible)
 					{
-						num = scrollableControl.ClientSize.Width;
+						rightEdge = scrollableControl.ClientSize.Width;
 					}
 				}
 				// When the owner is the parent, location is relative to it, so no parent offset is
@@ -302,7 +302,7 @@ namespace Priteza.MiroTo.ToolTips
 				int y = ((base.Owner != base.ParentControl) ? base.ParentControl.Location.Y : 0);
 				// The right edge minus one closed square. For a client width of 800, x is 800 - 6
 				// - 50 = 744.
-				return new Point(x + num - m_closedFormHeight, y + 6);
+				return new Point(x + rightEdge - m_closedFormHeight, y + 6);
 			}
 			return base.ParentControl.Location;
 		}
@@ -314,30 +314,30 @@ namespace Priteza.MiroTo.ToolTips
 				return m_closedFormHeight;
 			}
 			// The first row is at least as tall as the help icon.
-			int num = Math.Max(m_labelTopText.Height + (int)m_labelTopText.Spacing, m_iconHelp.Height);
-			num += (m_labelMoreText.Visible ? m_labelMoreText.Height : 0);
+			int height = Math.Max(m_labelTopText.Height + (int)m_labelTopText.Spacing, m_iconHelp.Height);
+			height += (m_labelMoreText.Visible ? m_labelMoreText.Height : 0);
 			if (IsInfoMode)
 			{
-				num += Math.Max(m_labelHelp.Height, m_labelHelp.Height);
+				height += Math.Max(m_labelHelp.Height, m_labelHelp.Height);
 			}
 			// Leaves room for the tab under the body plus a 4px gap.
-			num += mArchButtonBarHeight + DpiCompensateHelper.CompensateDpi(4);
-			return num;
+			height += mArchButtonBarHeight + DpiCompensateHelper.CompensateDpi(4);
+			return height;
 		}
 
 		private GraphicsPath CreateViewRegion()
 		{
 			// The outline is a rectangle with a centred tab below it, 2 × mArchButtonBarWidth
 			// wide. With a width of 500 and a bar width of 24, the tab spans x 226 to 274.
-			int num = base.Height - mArchButtonBarHeight;
+			int bodyBottom = base.Height - mArchButtonBarHeight;
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddLine(0, 0, base.Width, 0);
-			graphicsPath.AddLine(base.Width, 0, base.Width, num);
-			graphicsPath.AddLine(base.Width, num, base.Width / 2 + mArchButtonBarWidth, num);
-			graphicsPath.AddLine(base.Width / 2 + mArchButtonBarWidth, num, base.Width / 2 + mArchButtonBarWidth, base.Height);
+			graphicsPath.AddLine(base.Width, 0, base.Width, bodyBottom);
+			graphicsPath.AddLine(base.Width, bodyBottom, base.Width / 2 + mArchButtonBarWidth, bodyBottom);
+			graphicsPath.AddLine(base.Width / 2 + mArchButtonBarWidth, bodyBottom, base.Width / 2 + mArchButtonBarWidth, base.Height);
 			graphicsPath.AddLine(base.Width / 2 + mArchButtonBarWidth, base.Height - 1, base.Width / 2 - mArchButtonBarWidth, base.Height - 1);
-			graphicsPath.AddLine(base.Width / 2 - mArchButtonBarWidth, base.Height, base.Width / 2 - mArchButtonBarWidth, num);
-			graphicsPath.AddLine(base.Width / 2 - mArchButtonBarWidth, num, 0, num);
+			graphicsPath.AddLine(base.Width / 2 - mArchButtonBarWidth, base.Height, base.Width / 2 - mArchButtonBarWidth, bodyBottom);
+			graphicsPath.AddLine(base.Width / 2 - mArchButtonBarWidth, bodyBottom, 0, bodyBottom);
 			graphicsPath.CloseFigure();
 			return graphicsPath;
 		}
@@ -517,13 +517,13 @@ namespace Priteza.MiroTo.ToolTips
 		{
 			Pen gray = Pens.LightGray;
 			// Traces the region outline 1px inside so the lines stay within the clipped area.
-			int num = base.Height - 1 - mArchButtonBarHeight;
+			int bodyBottom = base.Height - 1 - mArchButtonBarHeight;
 			g.DrawLine(gray, 0, 0, base.Width, 0);
-			g.DrawLine(gray, 0, num, base.Width / 2 - mArchButtonBarWidth, num);
-			g.DrawLine(gray, base.Width / 2 - mArchButtonBarWidth, num, base.Width / 2 - mArchButtonBarWidth, base.Height);
+			g.DrawLine(gray, 0, bodyBottom, base.Width / 2 - mArchButtonBarWidth, bodyBottom);
+			g.DrawLine(gray, base.Width / 2 - mArchButtonBarWidth, bodyBottom, base.Width / 2 - mArchButtonBarWidth, base.Height);
 			g.DrawLine(gray, base.Width / 2 - mArchButtonBarWidth, base.Height - 2, base.Width / 2 + mArchButtonBarWidth, base.Height - 2);
-			g.DrawLine(gray, base.Width / 2 + mArchButtonBarWidth - 1, base.Height, base.Width / 2 + mArchButtonBarWidth - 1, num);
-			g.DrawLine(gray, base.Width / 2 + mArchButtonBarWidth - 1, num, base.Width, num);
+			g.DrawLine(gray, base.Width / 2 + mArchButtonBarWidth - 1, base.Height, base.Width / 2 + mArchButtonBarWidth - 1, bodyBottom);
+			g.DrawLine(gray, base.Width / 2 + mArchButtonBarWidth - 1, bodyBottom, base.Width, bodyBottom);
 		}
 
         protected override void Dispose(bool disposing)
