@@ -405,8 +405,8 @@ namespace Priteza.MiroTo
 			var standardToolBar = Get.UIManager.StandardToolBar;
 			var standardToolBar3D = Get.UIManager.StandardToolBar3D;
 			bool showCameraTutorial = cameraTutorialForm != null && cameraTutorialForm.IsVisible;
-			bool flag = !Get.UIManager.FullscreenView && !Get.UIManager.ConsultationMode && Get.UIManager.WorkMode != WorkModes.FullScreen3D && !showCameraTutorial;
-			if (!flag)
+			bool showToolBars = !Get.UIManager.FullscreenView && !Get.UIManager.ConsultationMode && Get.UIManager.WorkMode != WorkModes.FullScreen3D && !showCameraTutorial;
+			if (!showToolBars)
 			{
 				standardToolBar3D.Visible = false;
 				standardToolBar.Visible = false;
@@ -415,12 +415,12 @@ namespace Priteza.MiroTo
 			Control view = GetCurrentView();
 			if (view is PritezaView)
 			{
-				var view2 = (PritezaView)view;
-				standardToolBar.SetWorkView(view2);
-				view2.PerformUpdateToolBar();
+				var pritezaView = (PritezaView)view;
+				standardToolBar.SetWorkView(pritezaView);
+				pritezaView.PerformUpdateToolBar();
 				standardToolBar.Visible = true;
 				standardToolBar.BringToFront();
-				standardToolBar3D.SetWorkViewFor2D(view2);
+				standardToolBar3D.SetWorkViewFor2D(pritezaView);
 				standardToolBar3D.Visible = !standardToolBar.Visible;
 			}
 			else if (multipleViewsPanel.Panels.CurrentName == "3DVIEW")
@@ -732,9 +732,9 @@ namespace Priteza.MiroTo
 													modes != WorkModes.FullScreenConsultation &&
 													modes != WorkModes.PresentationMode &&
 													viewMode != ViewModes.Preview;
-			bool flag = (Get.Document != null) && (Get.CurRoom != null);
-			m_menuItemPrint.Enabled = flag;
-			m_menuItemPrintCurView.Enabled = flag;
+			bool canPrint = (Get.Document != null) && (Get.CurRoom != null);
+			m_menuItemPrint.Enabled = canPrint;
+			m_menuItemPrintCurView.Enabled = canPrint;
 			SetSelectionBasketBGMenuItem(backgroundMenuItem);
 			SetSelectionBasketBGMenuItem(backgroundMenuItemInOptionsMenu);
 			setSelectionBasketBackgroundVirtalInternetAssistant.Enabled = modes == WorkModes.BasketBackgroundMode ||

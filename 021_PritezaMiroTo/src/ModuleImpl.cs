@@ -311,15 +311,15 @@ namespace Priteza.MiroTo
             if ((parameters != null) && (parameters.Length >= 1))
             {
                 Form owner = parameters[0] as Form;
-                bool flag = true;
+                bool askToSave = true;
                 if (parameters.Length > 1)
                 {
-                    flag = (bool) parameters[1];
+                    askToSave = (bool) parameters[1];
                 }
                 // Returns without showing the form when the configurator is already visible, or
                 // when saving was asked for, the configurator wants a save and the user cancelled
                 // the prompt.
-                if (((flag && SystemDialogController.Instance.ConfiguratorForm.AskToSaveProject()) && (MainPritezaOperations.AskUserToSaveProjectIfNeeded(owner) == DialogResult.Cancel)) || SystemDialogController.Instance.ConfiguratorForm.Visible)
+                if (((askToSave && SystemDialogController.Instance.ConfiguratorForm.AskToSaveProject()) && (MainPritezaOperations.AskUserToSaveProjectIfNeeded(owner) == DialogResult.Cancel)) || SystemDialogController.Instance.ConfiguratorForm.Visible)
                 {
                     return null;
                 }
@@ -1419,16 +1419,16 @@ namespace Priteza.MiroTo
             if (Get.UIManager.ConsultationMode)
             {
                 IDatabaseBrand selectedDatabaseBrand = SystemDialogController.Instance.BasketBrowserControl.SelectedDatabaseBrand;
-                bool flag1;
+                bool noTileDatabaseSelected;
                 if (selectedDatabaseBrand == null)
                 {
-                    flag1 = true;
+                    noTileDatabaseSelected = true;
                 }
                 else
                 {
-                    flag1 = !(selectedDatabaseBrand.DatabaseType == DatabaseTypes.AllTiles);
+                    noTileDatabaseSelected = !(selectedDatabaseBrand.DatabaseType == DatabaseTypes.AllTiles);
                 }
-                if (flag1)
+                if (noTileDatabaseSelected)
                 {
                     return null;
                 }
