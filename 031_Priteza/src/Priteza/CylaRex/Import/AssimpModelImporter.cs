@@ -35,12 +35,12 @@ namespace Priteza.CylaRex.Import
                 {
                     return 0;
                 }
-                Int32 val = 0;
-                foreach (Mesh item in scene.Meshes)
+                int faceCount = 0;
+                foreach (Mesh mesh in scene.Meshes)
                 {
-                    val += item.FaceCount;
+                    faceCount += mesh.FaceCount;
                 }
-                return val;
+                return faceCount;
             }
         }
 
@@ -71,7 +71,7 @@ namespace Priteza.CylaRex.Import
 
         public static Object3D ImportGeometry(string filePath)
         {
-            return ImportGeometry(filePath, out var val);
+            return ImportGeometry(filePath, out _);
         }
 
         /// <summary>
@@ -112,30 +112,30 @@ namespace Priteza.CylaRex.Import
             if (scene.Metadata != null && scene.Metadata.ContainsKey("UnitScaleFactor"))
             {
                 Metadata.Entry entry = scene.Metadata["UnitScaleFactor"];
-                double val = 0.0;
+                double unitScaleFactor = 0.0;
                 switch (entry.DataType)
                 {
                     case MetaDataType.Float:
                         {
-                            val = (float)entry.Data;
+                            unitScaleFactor = (float)entry.Data;
                             break;
                         }
                     case MetaDataType.Double:
                         {
-                            val = (double)entry.Data;
+                            unitScaleFactor = (double)entry.Data;
                             break;
                         }
                     case MetaDataType.Int32:
                         {
-                            val = (int)entry.Data;
+                            unitScaleFactor = (int)entry.Data;
                             break;
                         }
                 }
                 // A zero, negative or unsupported metadata type falls through to the extension
                 // rule.
-                if (val > 0.0)
+                if (unitScaleFactor > 0.0)
                 {
-                    return val * 1000.0;
+                    return unitScaleFactor * 1000.0;
                 }
             }
             switch (System.IO.Path.GetExtension(filePath)?.ToLowerInvariant() ?? string.Empty)
@@ -159,10 +159,10 @@ namespace Priteza.CylaRex.Import
             {
                 foreach (int meshIndex in node.MeshIndices)
                 {
-                    MaterialObejct3D item = ConvertMesh(scene.Meshes[meshIndex], pritezaMaterials);
-                    if (item != null)
+                    MaterialObejct3D meshObject = ConvertMesh(scene.Meshes[meshIndex], pritezaMaterials);
+                    if (meshObject != null)
                     {
-                        parent.Children.Add(item);
+                        parent.Children.Add(meshObject);
                     }
                 }
             }
@@ -172,11 +172,11 @@ namespace Priteza.CylaRex.Import
             }
             foreach (Node child in node.Children)
             {
-                Object3DGroup val = new Object3DGroup();
-                ConvertNode(child, scene, pritezaMaterials, val);
-                if (val.Children.Count > 0)
+                Object3DGroup childGroup = new Object3DGroup();
+                ConvertNode(child, scene, pritezaMaterials, childGroup);
+                if (childGroup.Children.Count > 0)
                 {
-                    parent.Children.Add(val);
+                    parent.Children.Add(childGroup);
                 }
             }
         }
@@ -190,30 +190,30 @@ namespace Priteza.CylaRex.Import
             {
                 return null;
             }
-            IndexedFaceSet val = new IndexedFaceSet();
+            IndexedFaceSet faceSet = new IndexedFaceSet();
             for (int i = 0; i < mesh.VertexCount; i++)
             {
-                Assimp.Vector3D val2 = mesh.Vertices[i];
-                val.Coords.Add(new Point3DF(val2.X, val2.Y, val2.Z));
+                Assimp.Vector3D vertex = mesh.Vertices[i];
+                faceSet.Coords.Add(new Point3DF(vertex.X, vertex.Y, vertex.Z));
             }
             if (mesh.HasNormals)
             {
                 for (int j = 0; j < mesh.Normals.Count; j++)
                 {
-                    Assimp.Vector3D val3 = mesh.Normals[j];
-                    Vector3DF item4 = new Vector3DF(val3.X, val3.Y, val3.Z);
-                    item4.Normalize();
-                    val.Normals.Add(item4);
+                    Assimp.Vector3D normal = mesh.Normals[j];
+                    Vector3DF unitNormal = new Vector3DF(normal.X, normal.Y, normal.Z);
+                    unitNormal.Normalize();
+                    faceSet.Normals.Add(unitNormal);
                 }
             }
             if (mesh.HasTextureCoords(0))
             {
-                List<Assimp.Vector3D> val4 = mesh.TextureCoordinateChannels[0];
-                for (int k = 0; k < val4.Count; k++)
+                List<Assimp.Vector3D> texCoords = mesh.TextureCoordinateChannels[0];
+                for (int k = 0; k < texCoords.Count; k++)
                 {
                     // V is negated to convert between the two texture-origin conventions. A V of
                     // 0.25 is stored as -0.25 and relies on the texture wrapping.
-                    val.TexCoords.Add(new Point2DF(val4[k].X, -val4[k].Y));
+                    faceSet.TexCoords.Add(new Point2DF(texCoords[k].X, -texCoords[k].Y));
                 }
             }
             foreach (Face face in mesh.Faces)
@@ -222,20 +222,20 @@ namespace Priteza.CylaRex.Import
                 // dropped.
                 if (face.IndexCount == 3)
                 {
-                    val.Indexes.Add(face.Indices[0]);
-                    val.Indexes.Add(face.Indices[1]);
-                    val.Indexes.Add(face.Indices[2]);
+                    faceSet.Indexes.Add(face.Indices[0]);
+                    faceSet.Indexes.Add(face.Indices[1]);
+                    faceSet.Indexes.Add(face.Indices[2]);
                 }
             }
-            if (val.Indexes.Count == 0)
+            if (faceSet.Indexes.Count == 0)
             {
                 return null;
             }
-            val.FixTrianglesOrientation();
+            faceSet.FixTrianglesOrientation();
             // A material index outside the built list, for example when the scene has no
             // materials, falls back to plain white.
             PritezaMaterial pritezaMaterial = ((mesh.MaterialIndex < 0 || mesh.MaterialIndex >= pritezaMaterials.Count) ? new PritezaMaterial(System.Drawing.Color.White) : pritezaMaterials[mesh.MaterialIndex]);
-            return new MaterialObejct3D(pritezaMaterial, val);
+            return new MaterialObejct3D(pritezaMaterial, faceSet);
         }
 
         /// <summary>
@@ -244,18 +244,18 @@ namespace Priteza.CylaRex.Import
         /// </summary>
         private static List<PritezaMaterial> BuildMaterials(Scene scene, string filePath, string textureDir)
         {
-            List<PritezaMaterial> list = new List<PritezaMaterial>();
+            List<PritezaMaterial> materials = new List<PritezaMaterial>();
             if (!scene.HasMaterials)
             {
-                return list;
+                return materials;
             }
             string directoryName = Path.GetDirectoryName(filePath) ?? string.Empty;
-            foreach (Assimp.Material item in scene.Materials)
+            foreach (Assimp.Material material in scene.Materials)
             {
                 PritezaMaterial pritezaMaterial = new PritezaMaterial();
-                if (item.HasColorDiffuse)
+                if (material.HasColorDiffuse)
                 {
-                    Color4D colorDiffuse = item.ColorDiffuse;
+                    Color4D colorDiffuse = material.ColorDiffuse;
                     // Each channel from 0..1 becomes a byte: 1.0 maps to 255, and 0.5 gives 127.5,
                     // which is truncated to 127.
                     pritezaMaterial.Diffuse = System.Drawing.Color.FromArgb(ClampToByte(colorDiffuse.A * 255f), ClampToByte(colorDiffuse.R * 255f), ClampToByte(colorDiffuse.G * 255f), ClampToByte(colorDiffuse.B * 255f));
@@ -264,23 +264,23 @@ namespace Priteza.CylaRex.Import
                 {
                     pritezaMaterial.Diffuse = System.Drawing.Color.White;
                 }
-                if (item.HasOpacity)
+                if (material.HasOpacity)
                 {
                     // Opacity 0.8 becomes transparency 0.2.
-                    pritezaMaterial.Transparency = 1f - item.Opacity;
+                    pritezaMaterial.Transparency = 1f - material.Opacity;
                 }
-                if (item.HasTextureDiffuse)
+                if (material.HasTextureDiffuse)
                 {
-                    TextureSlot textureDiffuse = item.TextureDiffuse;
-                    string text = ResolveTexturePath(scene, item, textureDiffuse, directoryName, textureDir);
-                    if (text != null)
+                    TextureSlot textureDiffuse = material.TextureDiffuse;
+                    string texturePath = ResolveTexturePath(scene, material, textureDiffuse, directoryName, textureDir);
+                    if (texturePath != null)
                     {
-                        pritezaMaterial.DiffuseMap = new UserImageTextureSource(text);
+                        pritezaMaterial.DiffuseMap = new UserImageTextureSource(texturePath);
                     }
                 }
-                list.Add(pritezaMaterial);
+                materials.Add(pritezaMaterial);
             }
-            return list;
+            return materials;
         }
 
         /// <summary>
@@ -295,24 +295,24 @@ namespace Priteza.CylaRex.Import
             {
                 return null;
             }
-            if (filePath.StartsWith("*") && scene.HasTextures && int.TryParse(filePath.Substring(1), out var result) && result >= 0 && result < scene.TextureCount)
+            if (filePath.StartsWith("*") && scene.HasTextures && int.TryParse(filePath.Substring(1), out var textureIndex) && textureIndex >= 0 && textureIndex < scene.TextureCount)
             {
-                return SaveEmbeddedTexture(scene.Textures[result], result, textureDir);
+                return SaveEmbeddedTexture(scene.Textures[textureIndex], textureIndex, textureDir);
             }
             if (System.IO.File.Exists(filePath))
             {
                 return filePath;
             }
-            string text = Path.Combine(sceneDir, filePath);
-            if (System.IO.File.Exists(text))
+            string pathInSceneDir = Path.Combine(sceneDir, filePath);
+            if (System.IO.File.Exists(pathInSceneDir))
             {
-                return text;
+                return pathInSceneDir;
             }
             string fileName = Path.GetFileName(filePath);
-            string text2 = Path.Combine(sceneDir, fileName);
-            if (System.IO.File.Exists(text2))
+            string fileInSceneDir = Path.Combine(sceneDir, fileName);
+            if (System.IO.File.Exists(fileInSceneDir))
             {
-                return text2;
+                return fileInSceneDir;
             }
             return null;
         }
@@ -330,8 +330,8 @@ namespace Priteza.CylaRex.Import
                 {
                     // Compressed data is written unchanged, using the format hint as extension and
                     // png when there is no hint.
-                    string text = (string.IsNullOrEmpty(texture.CompressedFormatHint) ? "png" : texture.CompressedFormatHint);
-                    path = Path.Combine(textureDir, $"texture_{index}.{text}");
+                    string extension = (string.IsNullOrEmpty(texture.CompressedFormatHint) ? "png" : texture.CompressedFormatHint);
+                    path = Path.Combine(textureDir, $"texture_{index}.{extension}");
                     System.IO.File.WriteAllBytes(path, texture.CompressedData);
                     return path;
                 }
@@ -349,8 +349,8 @@ namespace Priteza.CylaRex.Import
                             {
                                 // Texels are stored row by row. With width 4, row 2, column 1 is
                                 // element 2 * 4 + 1 = 9.
-                                Texel val = nonCompressedData[i * width + j];
-                                bitmap.SetPixel(j, i, System.Drawing.Color.FromArgb(val.A, val.R, val.G, val.B));
+                                Texel texel = nonCompressedData[i * width + j];
+                                bitmap.SetPixel(j, i, System.Drawing.Color.FromArgb(texel.A, texel.R, texel.G, texel.B));
                             }
                         }
                         bitmap.Save(path, ImageFormat.Png);
@@ -366,9 +366,9 @@ namespace Priteza.CylaRex.Import
 
         private static string CreateTempTextureDirectory()
         {
-            string text = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            System.IO.Directory.CreateDirectory(text);
-            return text;
+            string directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            System.IO.Directory.CreateDirectory(directory);
+            return directory;
         }
 
         /// <summary>
