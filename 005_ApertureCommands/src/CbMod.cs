@@ -47,13 +47,13 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
-		/// Index b is applied after removal, so moving from 0 to 2 in [A,B,C,D] gives [B,C,A,D].
+		/// toIndex is applied after removal, so moving from 0 to 2 in [A,B,C,D] gives [B,C,A,D].
 		/// </summary>
-		public void MoveViewpoint(int a, int b)
+		public void MoveViewpoint(int fromIndex, int toIndex)
 		{
-			Viewpoint item = Viewpoints[a];
-			Viewpoints.RemoveAt(a);
-			Viewpoints.Insert(b, item);
+			Viewpoint item = Viewpoints[fromIndex];
+			Viewpoints.RemoveAt(fromIndex);
+			Viewpoints.Insert(toIndex, item);
 			Priteza.Framework.Get.DocumentManager.PerformUpdateViewPointsEvent();
 		}
 
@@ -61,48 +61,48 @@ namespace ApertureCommands
 		/// Moves the viewpoint past any hidden entries to the next visible slot; nothing happens
 		/// when it is already the last visible one.
 		/// </summary>
-		public void MoveViewpointDown(Viewpoint a)
+		public void MoveViewpointDown(Viewpoint viewpoint)
 		{
-			int num = Viewpoints.IndexOf(a);
-			int num2 = FindNextIndex(num);
-			if (num2 != -1)
+			int index = Viewpoints.IndexOf(viewpoint);
+			int newIndex = FindNextIndex(index);
+			if (newIndex != -1)
 			{
-				Viewpoints.RemoveAt(num);
-				Viewpoints.Insert(num2, a);
+				Viewpoints.RemoveAt(index);
+				Viewpoints.Insert(newIndex, viewpoint);
 				Priteza.Framework.Get.DocumentManager.PerformUpdateViewPointsEvent();
 			}
 		}
 
-		public void MoveViewpointUp(Viewpoint a)
+		public void MoveViewpointUp(Viewpoint viewpoint)
 		{
-			int num = Viewpoints.IndexOf(a);
-			int num2 = FindPreviousIndex(num);
-			if (num2 != -1)
+			int index = Viewpoints.IndexOf(viewpoint);
+			int newIndex = FindPreviousIndex(index);
+			if (newIndex != -1)
 			{
-				Viewpoints.RemoveAt(num);
-				Viewpoints.Insert(num2, a);
+				Viewpoints.RemoveAt(index);
+				Viewpoints.Insert(newIndex, viewpoint);
 				Priteza.Framework.Get.DocumentManager.PerformUpdateViewPointsEvent();
 			}
 		}
 
-		private int FindPreviousIndex(int a)
+		private int FindPreviousIndex(int index)
 		{
 			// Searches backward for the nearest slot that is neither an empty placeholder nor an
 			// auto viewpoint disabled for the current room; -1 if none.
-			for (int num = a - 1; num >= 0; num--)
+			for (int i = index - 1; i >= 0; i--)
 			{
-				AutoViewpointEx autoViewpointEx = Viewpoints[num] as AutoViewpointEx;
-				if ((autoViewpointEx == null || autoViewpointEx.IsEnabled(Priteza.Framework.Get.CurRoom)) && !(Viewpoints[num] is EmptyViewpoint))
+				AutoViewpointEx autoViewpointEx = Viewpoints[i] as AutoViewpointEx;
+				if ((autoViewpointEx == null || autoViewpointEx.IsEnabled(Priteza.Framework.Get.CurRoom)) && !(Viewpoints[i] is EmptyViewpoint))
 				{
-					return num;
+					return i;
 				}
 			}
 			return -1;
 		}
 
-		private int FindNextIndex(int a)
+		private int FindNextIndex(int index)
 		{
-			for (int i = a + 1; i < Viewpoints.Count; i++)
+			for (int i = index + 1; i < Viewpoints.Count; i++)
 			{
 				AutoViewpointEx autoViewpointEx = Viewpoints[i] as AutoViewpointEx;
 				if ((autoViewpointEx == null || autoViewpointEx.IsEnabled(Priteza.Framework.Get.CurRoom)) && !(Viewpoints[i] is EmptyViewpoint))
@@ -183,8 +183,8 @@ namespace ApertureCommands
 			{
 				return;
 			}
-			bool flag = viewpoint is AutoViewpoint;
-			if (flag)
+			bool isAutoViewpoint = viewpoint is AutoViewpoint;
+			if (isAutoViewpoint)
 			{
 				Size controlSize = GetViewpointPictureSize();
 				AutoViewpoint autoViewpoint = (AutoViewpoint)viewpoint;
@@ -214,7 +214,7 @@ namespace ApertureCommands
 				ArrayList invisibleObjects = viewpoint.GetInvisibleObjects(room);
 				// Only plain viewpoints reset and reapply hidden objects and murals; auto
 				// viewpoints change only wall and ceiling visibility.
-				if (!flag)
+				if (!isAutoViewpoint)
 				{
 					foreach (RoomObject roomObject in room.RoomObjects)
 					{
@@ -243,7 +243,7 @@ namespace ApertureCommands
 					// reappear.
 					HideShowWallCommand.SetWallVisibility(allWall, (!viewpoint.ForbidHideWalls && invisibleObjects.Contains(allWall)) ? false : true, null, false, null);
 				}
-				if (!flag)
+				if (!isAutoViewpoint)
 				{
 					foreach (object item in invisibleObjects)
 					{
@@ -283,9 +283,9 @@ namespace ApertureCommands
 			}
 		}
 
-		private void InvalidateSlaveConstructions(Mural a)
+		private void InvalidateSlaveConstructions(Mural mural)
 		{
-			foreach (Construction slaveConstruction in a.GetSlaveConstructions())
+			foreach (Construction slaveConstruction in mural.GetSlaveConstructions())
 			{
 				ChangeManager.Invalidate(slaveConstruction, ChangeAspect.Import);
 			}
@@ -343,10 +343,10 @@ namespace ApertureCommands
 			}
 			// A ceiling that must disappear is hidden before the camera moves, but one that must
 			// appear is shown only after the move.
-			bool flag = !endViewpoint.GetInvisibleObjects(room).Contains(level.Ceil);
-			if (!flag)
+			bool ceilingVisible = !endViewpoint.GetInvisibleObjects(room).Contains(level.Ceil);
+			if (!ceilingVisible)
 			{
-				SetLevelVisibility(level, flag);
+				SetLevelVisibility(level, ceilingVisible);
 			}
 			Updator.FireUpdate();
 			Priteza.Framework.Get.OperationManager.Execute("void MoveCameraToViewpoint(Viewpoint startViewpoint, Viewpoint endViewpoint)", startViewpoint, endViewpoint);
@@ -361,52 +361,52 @@ namespace ApertureCommands
 					HideShowWallCommand.SetWallVisibility(allWall2, !endViewpoint.GetInvisibleObjects(room).Contains(allWall2), null, false, null);
 				}
 			}
-			SetLevelVisibility(level, flag);
+			SetLevelVisibility(level, ceilingVisible);
 			Priteza.Framework.Get.Camera.Initialized = true;
 			endViewpoint.Apply(Priteza.Framework.Get.Camera);
 			Updator.Invalidate(Priteza.Framework.Get.Camera);
 		}
 
-		public static void SetLevelVisibility(Level a, bool b)
+		public static void SetLevelVisibility(Level level, bool visible)
 		{
-			((AbstractChild)a.Ceil).Visible = b;
-			foreach (Room room in a.Rooms)
+			((AbstractChild)level.Ceil).Visible = visible;
+			foreach (Room room in level.Rooms)
 			{
-				((AbstractChild)room.Ceil).Visible = b;
+				((AbstractChild)room.Ceil).Visible = visible;
 				// Murals mounted higher than the level height minus the ceiling hiding distance
 				// count as ceiling-mounted and follow ceiling visibility; murals hidden by the
 				// user are left alone.
-				double num = a.Height - LightCommands.CeilingHidingDistance;
+				double ceilingMuralHeight = level.Height - LightCommands.CeilingHidingDistance;
 				foreach (RoomObject roomObject in room.RoomObjects)
 				{
 					if (MuralSizing.IsOnCeiling(roomObject))
 					{
-						((AbstractChild)roomObject).Visible = b;
+						((AbstractChild)roomObject).Visible = visible;
 					}
 				}
 				foreach (Mural mural in room.Murals)
 				{
-					if (!((RoomElement)mural).Hidden && ((RoomElement)mural).GlobalMountingHeight > num)
+					if (!((RoomElement)mural).Hidden && ((RoomElement)mural).GlobalMountingHeight > ceilingMuralHeight)
 					{
-						((AbstractChild)mural).Visible = b;
+						((AbstractChild)mural).Visible = visible;
 					}
 				}
 			}
-			HideShowCeilCommand.SetRoofCornerMuralVisibility(a, b);
-			foreach (Wall allWall in a.Walls)
+			HideShowCeilCommand.SetRoofCornerMuralVisibility(level, visible);
+			foreach (Wall allWall in level.Walls)
 			{
-				((AbstractChild)allWall.RoofBevel).Visible = b && ((AbstractChild)allWall).Visible;
+				((AbstractChild)allWall.RoofBevel).Visible = visible && ((AbstractChild)allWall).Visible;
 			}
 		}
 
-		private static void HideWallsFacingCamera(Viewpoint a, Level b)
+		private static void HideWallsFacingCamera(Viewpoint viewpoint, Level level)
 		{
-			HideWallsFacingCamera(a, b, fitToMax: false);
+			HideWallsFacingCamera(viewpoint, level, fitToMax: false);
 		}
 
-		private static void HideWallsFacingCamera(Viewpoint a, Level b, bool fitToMax)
+		private static void HideWallsFacingCamera(Viewpoint viewpoint, Level level, bool fitToMax)
 		{
-			Room currentRoom = b.CurrentRoom;
+			Room currentRoom = level.CurrentRoom;
 			// Without a current room there are no wall faces to test, and visibility is left
 			// untouched.
 			if (currentRoom == null)
@@ -417,9 +417,9 @@ namespace ApertureCommands
 			// floor's bounding rectangle, so only the plan position matters, not height or look
 			// direction.
 			Rectangle2D bounds = ((Priteza.Datamodel.Regions.Region)((Surface)currentRoom.Floor.Surface).MainRegion).Area.GetBounds();
-			Point2D a2 = new Point2D(((RectangularShape)bounds).CenterX, ((RectangularShape)bounds).CenterY);
-			Point2D a3 = new Point2D(a.X, a.Y);
-			Vector2D vector2D = new Vector2D(a3, a2);
+			Point2D roomCenter = new Point2D(((RectangularShape)bounds).CenterX, ((RectangularShape)bounds).CenterY);
+			Point2D cameraPoint = new Point2D(viewpoint.X, viewpoint.Y);
+			Vector2D vector2D = new Vector2D(cameraPoint, roomCenter);
 			vector2D.Normalize();
 			foreach (WallFace wallFace in currentRoom.WallFaces)
 			{
@@ -520,14 +520,14 @@ namespace ApertureCommands
 			CursorPosition = Point2D.NaN;
 		}
 
-		public virtual void OnMouseDown(PritezaView a, Point2D b, object c)
+		public virtual void OnMouseDown(PritezaView view, Point2D cursorPosition, object context)
 		{
-			View = a;
-			CursorPosition = b;
-			OnExecute(c);
+			View = view;
+			CursorPosition = cursorPosition;
+			OnExecute(context);
 		}
 
-		protected virtual void OnExecute(object a)
+		protected virtual void OnExecute(object context)
 		{
 		}
 
@@ -582,13 +582,13 @@ namespace ApertureCommands
 		public static MenuItem[] BuildMenuItemsWithContext(PritezaView view, Point2D cursorPosition, object context)
 		{
 			List<MenuItem> list = new List<MenuItem>();
-			EntryGroup fC = MenuProviderFactory.CreateMenuProvider().GetPrimaryGroups();
-			if (fC == null || fC.Count == 0)
+			EntryGroup primaryGroups = MenuProviderFactory.CreateMenuProvider().GetPrimaryGroups();
+			if (primaryGroups == null || primaryGroups.Count == 0)
 			{
 				return null;
 			}
-			fC.OnMouseDown(view, cursorPosition, context);
-			AddGroupItems(fC, list, false);
+			primaryGroups.OnMouseDown(view, cursorPosition, context);
+			AddGroupItems(primaryGroups, list, false);
 			return list.ToArray();
 		}
 
@@ -646,11 +646,11 @@ namespace ApertureCommands
 				}
 				if (group[i] is EntryGroup)
 				{
-					EntryGroup fC = (EntryGroup)group[i];
-					bool hasSeparators = fC.HasSeparators;
+					EntryGroup subgroup = (EntryGroup)group[i];
+					bool hasSeparators = subgroup.HasSeparators;
 					// A separator goes before a subgroup only if the subgroup asks for one, it is
 					// not first, and an earlier item was enabled or had separators.
-					AddGroupItems(fC, list, hasSeparators && i > 0 && flag);
+					AddGroupItems(subgroup, list, hasSeparators && i > 0 && flag);
 					if (!flag)
 					{
 						flag = hasSeparators;
@@ -718,10 +718,10 @@ namespace ApertureCommands
 		{
 		}
 
-		public static Icon GetIcon(string a)
+		public static Icon GetIcon(string iconId)
 		{
 			// Icons are requested at 32 pixels from the current skin by id path.
-			return Priteza.Framework.Get.SkinManager.GetIconById(a, 32);
+			return Priteza.Framework.Get.SkinManager.GetIconById(iconId, 32);
 		}
 
 		public static Icon CopyIcon()
