@@ -60,7 +60,7 @@ namespace SanitaryBrowser {
 		/// Toggles the side browser. The control is created lazily on first use at 60 percent of
 		/// the tab width; for example, a 1243-pixel tab gives 745 pixels.
 		/// </summary>
-		private void OpenObjectSideBrowserCommand_Action(Object m, EventArgs n) {
+		private void OpenObjectSideBrowserCommand_Action(Object sender, EventArgs e) {
 			this.splitterObjectSet.Visible = !this.splitterObjectSet.Visible;
 			this.panelLightObjectBrowser.Visible = !this.panelLightObjectBrowser.Visible;
 			if (this.lightObjectBrowser == null) {
@@ -101,11 +101,11 @@ namespace SanitaryBrowser {
 			Clipboard.SetDataObject(new DataObject(DataFormats.Text, "Copy Objects"));
 		}
 
-		private void OnSanitaryObjectSelectionChanged(ISanitary m) {
-			this.sanitaryObjectViewer.ShowSanitaryObject(m, true);
+		private void OnSanitaryObjectSelectionChanged(ISanitary sanitaryObject) {
+			this.sanitaryObjectViewer.ShowSanitaryObject(sanitaryObject, true);
 		}
 
-		private void OnCloseObjectBrowserClick(Object m, EventArgs n) {
+		private void OnCloseObjectBrowserClick(Object sender, EventArgs e) {
 			this.ObjectSetsControl.CloseObjectBrowser();
 		}
 
@@ -117,7 +117,7 @@ namespace SanitaryBrowser {
 			base.OnOkClick(sender, e);
 		}
 
-		private void OnNavigatorTabChanged(Object m, EventArgs n) {
+		private void OnNavigatorTabChanged(Object sender, EventArgs e) {
 			this.UpdateNavigatorSelection();
 			this.UpdateButtonStates();
 		}
@@ -126,7 +126,7 @@ namespace SanitaryBrowser {
 		/// Resets AcceptButton every time; the web tabs clear it again so Enter goes to the
 		/// embedded browser and does not close the dialog.
 		/// </summary>
-		private void OnMainTabChanged(Object m, EventArgs n) {
+		private void OnMainTabChanged(Object sender, EventArgs e) {
 			this.AcceptButton = this.buttonOpen;
 			var isfavorite = this.mainTabs.SelectedTab == this.objectSetsTab;
 			this.databaseNavigator.SetGroupComboEnabled(!isfavorite);
@@ -151,7 +151,7 @@ namespace SanitaryBrowser {
 			else {
 				// Reloads the current navigator selection for non-web tabs; a null argument is
 				// passed as the event args.
-				this.OnDatabaseNavigatorAfterSelect(m, null);
+				this.OnDatabaseNavigatorAfterSelect(sender, null);
 				this.panelBottom.Visible = true;
 			}
 
@@ -166,54 +166,54 @@ namespace SanitaryBrowser {
 			this.favoritesTreeView.Invalidate();
 		}
 
-		private void OnMainSplitterMoved(Object m, SplitterEventArgs n) {
+		private void OnMainSplitterMoved(Object sender, SplitterEventArgs e) {
 			ModuleProperties.Instance.BrowserMainSplitterPosition = this.splitterMain.SplitPosition;
 		}
 
-		private void OnPreviewSplitterMoved(Object m, SplitterEventArgs n) {
+		private void OnPreviewSplitterMoved(Object sender, SplitterEventArgs e) {
 			ModuleProperties.Instance.BrowserPreviewSplitterPosition = this.splitterPreview.SplitPosition;
 		}
 
-		private void OnPreviewButtonClick(Object m, EventArgs n) {
+		private void OnPreviewButtonClick(Object sender, EventArgs e) {
 			this.SetPreviewVisible(!this.panelPreviewObject.Visible);
 		}
 
-		private void OnMainContextMenuOpening(Object m, CancelEventArgs n) {
+		private void OnMainContextMenuOpening(Object sender, CancelEventArgs e) {
 			// The menu is cancelled when the cursor is inside the list's panels, and also when no
 			// item applies.
 			if (this.objectListView.IsCursorOutsidePanels() == false) {
-				n.Cancel = true;
+				e.Cancel = true;
 				return;
 			}
 
 			if (this.UpdateMainContextMenuItems() == false) {
-				n.Cancel = true;
+				e.Cancel = true;
 			}
 		}
 
-		private void OnDatabaseContextMenuOpening(Object m, CancelEventArgs n) {
+		private void OnDatabaseContextMenuOpening(Object sender, CancelEventArgs e) {
 			this.UpdateDatabaseContextMenuItems();
 		}
 
-		private void OnCopyClick(Object m, EventArgs n) {
+		private void OnCopyClick(Object sender, EventArgs e) {
 			this.CopySelectedObjects();
 		}
 
-		private void OnCancelButtonClick(Object m, EventArgs n) {
+		private void OnCancelButtonClick(Object sender, EventArgs e) {
 			// Calls the closing logic directly, so background work is stopped even though this is
 			// not a real close event.
 			this.OnClosing(new CancelEventArgs());
 		}
 
-		private void OnFavoritesTreeAfterSelect(Object m, TreeViewEventArgs n) {
-			this.CurrentSelectedObject = n.Node.Tag;
+		private void OnFavoritesTreeAfterSelect(Object sender, TreeViewEventArgs e) {
+			this.CurrentSelectedObject = e.Node.Tag;
 			using (new WaitCursor()) {
 				this.ShowFavoriteObjects();
 				this.UpdateFavoriteSets(true);
 			}
 		}
 
-		private void OnCollapseAllClick(Object m, EventArgs n) {
+		private void OnCollapseAllClick(Object sender, EventArgs e) {
 			if (this.navigatorTabs.SelectedTab == this.databaseTab) {
 				this.databaseNavigator.CollapseAllNodes();
 				return;
@@ -224,29 +224,29 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void ShowCustomObjects(List<ISanitary> m) {
-			this.objectListView.ShowObjects(m);
+		private void ShowCustomObjects(List<ISanitary> objects) {
+			this.objectListView.ShowObjects(objects);
 		}
 
-		private void DisableAcceptButton(Object m, EventArgs n) {
+		private void DisableAcceptButton(Object sender, EventArgs e) {
 			this.AcceptButton = null;
 		}
 
-		private void RestoreAcceptButton(Object m, EventArgs n) {
+		private void RestoreAcceptButton(Object sender, EventArgs e) {
 			this.AcceptButton = this.buttonOpen;
 		}
 
-		private void OnCellValueChanged(String m, Object n, ISanitary p) {
-			this.ApplyPriceChange(m, n, p);
+		private void OnCellValueChanged(String columnName, Object newValue, ISanitary sanitaryObject) {
+			this.ApplyPriceChange(columnName, newValue, sanitaryObject);
 		}
 
-		private void OnLandingItemClick(Object m) {
+		private void OnLandingItemClick(Object tag) {
 			if (this.navigatorTabs.SelectedTab == this.databaseTab) {
-				this.databaseNavigator.SelectByTag(m);
+				this.databaseNavigator.SelectByTag(tag);
 			}
 		}
 
-		private void OnBackButtonClick(Object m, EventArgs n) {
+		private void OnBackButtonClick(Object sender, EventArgs e) {
 			if (this.navigatorTabs.SelectedTab == this.databaseTab) {
 				// Remembers the current node's tag so the landing view can highlight where the
 				// user came from.
@@ -261,15 +261,15 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnObjectDoubleClick(Object m, EventArgs n) {
-			NavigateObject(n);
+		private void OnObjectDoubleClick(Object sender, EventArgs e) {
+			NavigateObject(e);
 		}
 
-		private void OnExportPriceClick(Object m, List<ISanitary> n) {
-			this.ExportPrices(n);
+		private void OnExportPriceClick(Object sender, List<ISanitary> sanitaryObjects) {
+			this.ExportPrices(sanitaryObjects);
 		}
 
-		private void OnImportPriceClick(Object m, EventArgs n) {
+		private void OnImportPriceClick(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				// Afterwards the list is reloaded so the imported prices become visible.
 				SanitaryPriceHelper.ImportPrices(this);
@@ -278,11 +278,11 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnCloseInfoClick(Object m) {
+		private void OnCloseInfoClick(Object sender) {
 			this.objectListView.SetExtendedInfoChecked(false);
 		}
 
-		private void OnPrintQrCodeDbClick(Object m, EventArgs n) {
+		private void OnPrintQrCodeDbClick(Object sender, EventArgs e) {
 			// The null-conditional makes the null and the empty selection behave the same: no
 			// dialog is shown.
 			if (this.SelectedObjects?.Count > 0) {
@@ -291,62 +291,62 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnDeleteClick(Object m, EventArgs n) {
+		private void OnDeleteClick(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				this.DeleteSelectedObjects();
 			}
 		}
 
-		private void OnSettingsClick(Object m, EventArgs n) {
+		private void OnSettingsClick(Object sender, EventArgs e) {
 			this.ShowSettings();
 		}
 
-		private void OnAddSeriesClick(Object m, EventArgs n) {
+		private void OnAddSeriesClick(Object sender, EventArgs e) {
 			this.AddSeries();
 		}
 
-		private void OnDeleteSeriesClick(Object m, EventArgs n) {
+		private void OnDeleteSeriesClick(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				this.DeleteSeries();
 			}
 		}
 
-		private void OnRemoveFromFavoritesClick(Object m, EventArgs n) {
+		private void OnRemoveFromFavoritesClick(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				this.RemoveFromFavorites();
 			}
 		}
 
-		private void OnAddObjectClick(Object m, EventArgs n) {
+		private void OnAddObjectClick(Object sender, EventArgs e) {
 			this.AddObject();
 		}
 
-		private void OnPasteClick(Object m, EventArgs n) {
+		private void OnPasteClick(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				this.PasteObjects();
 			}
 		}
 
-		private void OnDatabasePasteClick(Object m, EventArgs n) {
+		private void OnDatabasePasteClick(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				this.PasteObjects();
 			}
 		}
 
-		private void OnReloadDatabases(Object m, EventArgs n) {
+		private void OnReloadDatabases(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				SanitarySelectionHandler.ReloadDatabases();
 				this.databaseNavigator.RefreshTree();
 			}
 		}
 
-		private void OnObjectListDragDrop(Object m, DragEventArgs n) {
+		private void OnObjectListDragDrop(Object sender, DragEventArgs e) {
 			using (new WaitCursor()) {
-				this.ImportDroppedData(n);
+				this.ImportDroppedData(e);
 			}
 		}
 
-		private void OnItemDrag(Object m, ItemDragEventArgs n) {
+		private void OnItemDrag(Object sender, ItemDragEventArgs e) {
 			this.StartItemDrag();
 			// The flag is set after the drag starts; OnActivated uses it together with
 			// ItemIsPlaced.
@@ -357,17 +357,17 @@ namespace SanitaryBrowser {
 			ItemIsPlaced = true;
 		}
 
-		private void OnGetLastPricesClick(Object m, EventArgs n) {
+		private void OnGetLastPricesClick(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				this.GetLastPrices();
 			}
 		}
 
-		private void OnGeneratePicturesClick(Object m, EventArgs n) {
+		private void OnGeneratePicturesClick(Object sender, EventArgs e) {
 			this.GeneratePictures();
 		}
 
-		private void OnReloadDatabasesClick(Object m, EventArgs n) {
+		private void OnReloadDatabasesClick(Object sender, EventArgs e) {
 			using (new WaitCursor()) {
 				SanitarySelectionHandler.ReloadDatabases();
 				this.databaseNavigator.RefreshTree();
@@ -377,15 +377,15 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Each debug button passes a fixed list file name to the improvement action.
 		/// </summary>
-		private void OnNormalsRebuildClick(Object m, EventArgs n) {
+		private void OnNormalsRebuildClick(Object sender, EventArgs e) {
 			ExecuteObjectImprovementAction("NormalsRebuildObjects.ns");
 		}
 
-		private void OnDoubleSideClick(Object m, EventArgs n) {
+		private void OnDoubleSideClick(Object sender, EventArgs e) {
 			ExecuteObjectImprovementAction("DoubleSideObjects.ds");
 		}
 
-		private void OnFlipNormalsClick(Object m, EventArgs n) {
+		private void OnFlipNormalsClick(Object sender, EventArgs e) {
 			ExecuteObjectImprovementAction("NormalsFlipObjects.nf");
 		}
 		#endregion
@@ -395,11 +395,11 @@ namespace SanitaryBrowser {
 		/// Shows what the navigator has selected, most specific first. On the object-sets tab the
 		/// sets of the selected brand are shown instead. A pending selection is applied afterwards.
 		/// </summary>
-		private void LoadCurrentDatabaseObjects(Boolean m) {
+		private void LoadCurrentDatabaseObjects(Boolean force) {
 			var nav = this.databaseNavigator;
 			if (this.mainTabs.SelectedTab == this.objectSetsTab) {
 				this.ObjectSetsControl.DBShortName = nav.CurrentDatabase?.BrandID;
-				this.ObjectSetsControl.Fill(m);
+				this.ObjectSetsControl.Fill(force);
 				return;
 			}
 
@@ -410,13 +410,13 @@ namespace SanitaryBrowser {
 				this.objectListView.ShowObjects(nav.CurrentProductLine);
 			}
 			else if (nav.CurrentSeries != null || nav.CurrentIdmFilter != null) {
-				this.objectListView.ShowObjects(nav.CurrentSeries, nav.CurrentSubCategory, nav.CurrentIdmFilter, m);
+				this.objectListView.ShowObjects(nav.CurrentSeries, nav.CurrentSubCategory, nav.CurrentIdmFilter, force);
 			}
 			else if (nav.CurrentSeriesGroup != null) {
 				this.objectListView.ShowObjects(SanitaryDataAccess.Instance.GetSanitaryObjects(nav.CurrentSeriesGroup));
 			}
 			else {
-				this.objectListView.ShowObjects(nav.CurrentDatabase, nav.CurrentSubCategory, m);
+				this.objectListView.ShowObjects(nav.CurrentDatabase, nav.CurrentSubCategory, force);
 			}
 
 			if (this.SanitaryObjectToSelect != null) {
@@ -424,8 +424,8 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnDatabaseNavigatorAfterSelect(Object m, TreeViewEventArgs? n) {
-			this.CurrentSelectedObject = n?.Node?.Tag;
+		private void OnDatabaseNavigatorAfterSelect(Object sender, TreeViewEventArgs? e) {
+			this.CurrentSelectedObject = e?.Node?.Tag;
 			using (new WaitCursor()) {
 				this.LoadCurrentDatabaseObjects(false);
 			}
@@ -489,18 +489,18 @@ namespace SanitaryBrowser {
 			this.Hide();
 		}
 
-		private void OnObjectSelectionChanged(Object m, ISanitary n) {
-			this.CurrentSelectedObject = n;
-			this.sanitaryObjectViewer.ShowSanitaryObject(n, true);
-			this.ShowObjectInfo(n);
+		private void OnObjectSelectionChanged(Object sender, ISanitary sanitaryObject) {
+			this.CurrentSelectedObject = sanitaryObject;
+			this.sanitaryObjectViewer.ShowSanitaryObject(sanitaryObject, true);
+			this.ShowObjectInfo(sanitaryObject);
 		}
 
-		private void OnObjectVariationChanged(Object m, EventArgs n) {
+		private void OnObjectVariationChanged(Object sender, EventArgs e) {
 			this.objectListView.RefreshSelectedItems();
 			this.sanitaryObjectViewer.ShowSanitaryObject(this.SelectedObjects.FirstOrDefault(), true);
 		}
 
-		private void OnPriceDoubleClick(Object m, EventArgs n) {
+		private void OnPriceDoubleClick(Object sender, EventArgs e) {
 			this.objectListView.EditSelectedItem();
 		}
 
@@ -508,17 +508,17 @@ namespace SanitaryBrowser {
 		/// Shows or hides the info panel; shown, it opens the home page of the selected object's
 		/// catalogue.
 		/// </summary>
-		private void OnExtendedInfoClick(Object m, Boolean n) {
-			this.panelExtendedInfo.Visible = n;
-			this.splitterExtendedInfo.Visible = n;
+		private void OnExtendedInfoClick(Object sender, Boolean showInfo) {
+			this.panelExtendedInfo.Visible = showInfo;
+			this.splitterExtendedInfo.Visible = showInfo;
 			var selected = this.SelectedObjects.FirstOrDefault();
-			if (n && selected != null) {
+			if (showInfo && selected != null) {
 				this.extendedInfoBrowser.ShowDatabaseHomePage2(SanitaryDatabaseManager.Instance.GetDatabase(selected.BrandID));
 			}
 		}
 
-		private void OnObjectListDragOver(Object m, DragEventArgs n) {
-			SanitarySelectionHandler.UpdateDragEffect(m, n);
+		private void OnObjectListDragOver(Object sender, DragEventArgs e) {
+			SanitarySelectionHandler.UpdateDragEffect(sender, e);
 		}
 
 		private void StartItemDrag() {
@@ -531,32 +531,32 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// The menu item's tag is the basket: the project's basket or one of the named ones.
 		/// </summary>
-		private void OnAddToBasketClick(Object m, EventArgs n) {
-			SanitarySelectionHandler.AddToSelectionBasket(this.SelectedObjects, (m as ToolStripItem)?.Tag as SelectionBasketItems);
+		private void OnAddToBasketClick(Object sender, EventArgs e) {
+			SanitarySelectionHandler.AddToSelectionBasket(this.SelectedObjects, (sender as ToolStripItem)?.Tag as SelectionBasketItems);
 		}
 
-		private void OnAddToFavoritesClick(Object m, EventArgs n) {
+		private void OnAddToFavoritesClick(Object sender, EventArgs e) {
 			Get.SaniSelector.Favorites.AddToFavorites(this.SelectedObjects);
 			this.NeedRefreshFavoritesList = true;
 		}
 
-		private void OnAddSeriesToFavoritesClick(Object m, EventArgs n) {
+		private void OnAddSeriesToFavoritesClick(Object sender, EventArgs e) {
 			if (this.databaseNavigator.CurrentSeries != null) {
 				Get.SaniSelector.Favorites.AddToFavorites(SanitaryDataAccess.Instance.GetSanitaryObjects(this.databaseNavigator.CurrentSeries));
 				this.NeedRefreshFavoritesList = true;
 			}
 		}
 
-		private void OnExportToFileClick(Object m, EventArgs n) {
+		private void OnExportToFileClick(Object sender, EventArgs e) {
 			SanitaryFileExchange.ExportObjects(this.SelectedObjects, false);
 		}
 
-		private void OnCreateSetClick(Object m, EventArgs n) {
+		private void OnCreateSetClick(Object sender, EventArgs e) {
 			this.ObjectSetsControl.CreateSetsAutomatically(this.SelectedObjects.ToList());
 			this.SelectNavigatorTab(true);
 		}
 
-		private void OnCreateSetsClick(Object m, EventArgs n) {
+		private void OnCreateSetsClick(Object sender, EventArgs e) {
 			var nav = this.databaseNavigator;
 			var objects = nav.CurrentSeries != null
 				? SanitaryDataAccess.Instance.GetSanitaryObjects(nav.CurrentSeries)
@@ -565,24 +565,24 @@ namespace SanitaryBrowser {
 			this.SelectNavigatorTab(true);
 		}
 
-		private void OnShowObjectProperties(ISanitary m) {
-			if (SanitarySelectionHandler.ShowSanitaryPropertiesDialog(this, m)) {
+		private void OnShowObjectProperties(ISanitary sanitaryObject) {
+			if (SanitarySelectionHandler.ShowSanitaryPropertiesDialog(this, sanitaryObject)) {
 				this.objectListView.RefreshSelectedItems();
 			}
 		}
 
-		private void OnPropertiesClick(Object m, EventArgs n) {
+		private void OnPropertiesClick(Object sender, EventArgs e) {
 			var selected = this.SelectedObjects.FirstOrDefault();
 			if (selected != null) {
 				this.OnShowObjectProperties(selected);
 			}
 		}
 
-		private void OnDatabasePropertiesClick(Object m, EventArgs n) {
+		private void OnDatabasePropertiesClick(Object sender, EventArgs e) {
 			SanitarySelectionHandler.ShowPropertiesForItem(this, this.databaseNavigator.GetSelectedNode()?.Tag, this.databaseNavigator.CurrentDatabase, out _);
 		}
 
-		private void OnEditDrametroInfoClick(Object m, EventArgs n) {
+		private void OnEditDrametroInfoClick(Object sender, EventArgs e) {
 			using (var form = new SanitaryPropertiesForm()) {
 				form.SetSanitaryObjects(this.SelectedObjects.ToList());
 				form.ShowDialog(this);
@@ -592,7 +592,7 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Opens the hub's front division editor on the first selected kitchen object.
 		/// </summary>
-		private void OnEditIdmFrontDivisionClick(Object m, EventArgs n) {
+		private void OnEditIdmFrontDivisionClick(Object sender, EventArgs e) {
 			if (this.SelectedObjects.FirstOrDefault() is IDMObjectData idm) {
 				ServiceHub.Instance.FrontDivisionEditorForm.LoadObject(idm.IDMObject);
 				if (ServiceHub.Instance.FrontDivisionEditorForm.ShowDialog(this) == DialogResult.OK) {
@@ -603,7 +603,7 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnCopyFrontDivisionClick(Object m, EventArgs n) {
+		private void OnCopyFrontDivisionClick(Object sender, EventArgs e) {
 			this.copiedFrontDivision = (this.SelectedObjects.FirstOrDefault() as IDMObjectData)?.IDMObject.FrontDivisions?.Clone();
 		}
 
@@ -611,7 +611,7 @@ namespace SanitaryBrowser {
 		/// Gives every selected kitchen object its own copy of the copied front divisions and
 		/// stores it in its catalogue.
 		/// </summary>
-		private void OnPasteFrontDivisionClick(Object m, EventArgs n) {
+		private void OnPasteFrontDivisionClick(Object sender, EventArgs e) {
 			if (this.copiedFrontDivision == null) {
 				return;
 			}
@@ -624,18 +624,18 @@ namespace SanitaryBrowser {
 			this.objectListView.RefreshSelectedItems();
 		}
 
-		private void OnExportDatabaseClick(Object m, EventArgs n) {
+		private void OnExportDatabaseClick(Object sender, EventArgs e) {
 			SanitaryFileExchange.ExportDatabase(this.databaseNavigator.CurrentDatabase, this.databaseNavigator.CurrentSeries);
 		}
 
-		private void OnImportDatabaseClick(Object m, EventArgs n) {
+		private void OnImportDatabaseClick(Object sender, EventArgs e) {
 			var db = this.databaseNavigator.CurrentDatabase;
 			SanitaryFileExchange.ImportDatabase(db, this.databaseNavigator.CurrentSeries);
 			this.databaseNavigator.ReloadDatabase(db);
 			this.LoadCurrentDatabaseObjects(true);
 		}
 
-		private void OnCreateDatabaseSetupClick(Object m, EventArgs n) {
+		private void OnCreateDatabaseSetupClick(Object sender, EventArgs e) {
 			var db = this.databaseNavigator.CurrentDatabase;
 			using (var dialog = new SaveFileDialog { Filter = "Zip (*.zip)|*.zip", FileName = db?.BrandID }) {
 				if (db != null && dialog.ShowDialog(this) == DialogResult.OK) {
@@ -707,8 +707,8 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void ExportPrices(List<ISanitary> m) {
-			SanitaryPriceHelper.ExportPrices(this, this.databaseNavigator.CurrentDatabase?.BrandID, m, Phase.Comma);
+		private void ExportPrices(List<ISanitary> sanitaryObjects) {
+			SanitaryPriceHelper.ExportPrices(this, this.databaseNavigator.CurrentDatabase?.BrandID, sanitaryObjects, Phase.Comma);
 		}
 
 		private void ShowSettings() {
@@ -755,7 +755,7 @@ namespace SanitaryBrowser {
 		/// Adds a new object to the selected series (or the default series) of a user catalogue; with a file, the
 		/// dialog opens with the file's model imported.
 		/// </summary>
-		private void AddObject(String m = null) {
+		private void AddObject(String fileName = null) {
 			var db = this.databaseNavigator.CurrentDatabase;
 			var series = this.databaseNavigator.CurrentSeries ?? (db == null ? null : SanitaryObjectOperations.GetOrCreateDefaultSeries(db));
 			if (!(series is SaniSanitarySeries saniSeries)) {
@@ -764,8 +764,8 @@ namespace SanitaryBrowser {
 
 			using (var form = new AddSaniObjectForm()) {
 				form.SetSaniSeries(saniSeries.Series);
-				if (m != null) {
-					form.ImportObject(form, m);
+				if (fileName != null) {
+					form.ImportObject(form, fileName);
 				}
 				if (form.ShowDialog(this) == DialogResult.OK) {
 					SanitaryObjectPersister.SaveSaniObject(form.SaniObject, form.Object3D, form.ObjectPreviewImage, true);
@@ -777,19 +777,19 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// A model file dropped on the list becomes a new object of the user catalogue, through the add-object dialog.
 		/// </summary>
-		private void ImportFile(String m) {
-			this.AddObject(m);
+		private void ImportFile(String fileName) {
+			this.AddObject(fileName);
 		}
 
 		/// <summary>
 		/// A group object dropped on the list (from a web page) is stored as an object of the selected series (or
 		/// the default series) of the user catalogue, as the module adds room elements to a series.
 		/// </summary>
-		private void ReplaceByGroupObject(GroupObject m) {
+		private void ReplaceByGroupObject(GroupObject groupObject) {
 			var db = this.databaseNavigator.CurrentDatabase;
 			var series = this.databaseNavigator.CurrentSeries ?? (db == null ? null : SanitaryObjectOperations.GetOrCreateDefaultSeries(db));
 			if (series is SaniSanitarySeries
-			    && (Boolean) Get.OperationManager.Execute("bool ElneNo::AddRoomElementToSeries(List<RoomElement> roomElements, ISanitarySeries series)", new List<RoomElement> { m }, series)) {
+			    && (Boolean) Get.OperationManager.Execute("bool ElneNo::AddRoomElementToSeries(List<RoomElement> roomElements, ISanitarySeries series)", new List<RoomElement> { groupObject }, series)) {
 				this.LoadCurrentDatabaseObjects(true);
 			}
 		}
@@ -798,7 +798,7 @@ namespace SanitaryBrowser {
 		/// Adds a snapping point to each selected catalogue (Drametro) object that has none: in the middle of the
 		/// object's back, on the floor, where the wall snapping takes the object.
 		/// </summary>
-		private void OnAddSnappingPointClick(Object m, EventArgs n) {
+		private void OnAddSnappingPointClick(Object sender, EventArgs e) {
 			foreach (var data in this.SelectedObjects.OfType<DrametroObjectData>()) {
 				var db = data.DrametroObject.DB;
 				var points = db.ReadConnectionPoints(data.DrametroObject.ID) ?? new PunktCollection();
@@ -813,7 +813,7 @@ namespace SanitaryBrowser {
 			this.objectListView.RefreshSelectedItems();
 		}
 
-		private void OnPublishToPriteZa360Click(Object m, EventArgs n) {
+		private void OnPublishToPriteZa360Click(Object sender, EventArgs e) {
 			Get.OperationManager.Execute("void ShowOnlineFileUploadingDialog(Form, List<object>)", this, this.SelectedObjects.ToList());
 		}
 
@@ -838,7 +838,7 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Unloads the selected catalogue as the updates manager uninstalls it, after the user agrees.
 		/// </summary>
-		private void OnUninstallDatabaseClick(Object m, EventArgs n) {
+		private void OnUninstallDatabaseClick(Object sender, EventArgs e) {
 			UpdateItemManager.GetLatestAvailableUpdateItemsInfoIfNeed();
 			var info = UpdateCommonFunctionality.GetUpdateItemInfo(this.databaseNavigator.CurrentDatabase);
 			if (info != null && PritezaMessageBox.Show(DrametroResourceStrings.DO_YOU_REALY_WANT_TO_UNINSTALL_DB, PritezaMessageBoxTypes.Question) == DialogResult.Yes) {
@@ -847,7 +847,7 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnGetLatestVersionClick(Object m, EventArgs n) {
+		private void OnGetLatestVersionClick(Object sender, EventArgs e) {
 			Get.OperationManager.Execute("void GetLatestVersion(Database)", this, this.databaseNavigator.CurrentDatabase);
 		}
 
@@ -855,7 +855,7 @@ namespace SanitaryBrowser {
 		/// With the company's PriteZa Server: a newer version of the selected catalogue there is taken through the
 		/// client's window; otherwise the catalogue's setup is made and published to the server.
 		/// </summary>
-		private void OnSynchronizeDatabaseClick(Object m, EventArgs n) {
+		private void OnSynchronizeDatabaseClick(Object sender, EventArgs e) {
 			var db = this.databaseNavigator.CurrentDatabase;
 			if (db == null) {
 				return;
@@ -875,10 +875,10 @@ namespace SanitaryBrowser {
 		/// Debug buttons: adds the selected objects (brand and order number, one a line) to the
 		/// list file of an improvement run in the user data folder.
 		/// </summary>
-		private void ExecuteObjectImprovementAction(String m) {
+		private void ExecuteObjectImprovementAction(String listFileName) {
 			var lines = this.SelectedObjects.Select(s => s.BrandID + ";" + s.OrderNumber).ToList();
-			File.AppendAllLines(Path.Combine(Get.PritezaSettings.UserDataPath, m), lines);
-			this.labelImprovementActionFeedback.Text = lines.Count + " -> " + m;
+			File.AppendAllLines(Path.Combine(Get.PritezaSettings.UserDataPath, listFileName), lines);
+			this.labelImprovementActionFeedback.Text = lines.Count + " -> " + listFileName;
 		}
 		#endregion
 	}

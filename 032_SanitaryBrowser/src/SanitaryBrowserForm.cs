@@ -316,12 +316,12 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Loads a specific database and optionally selects a series in that database.
 		/// </summary>
-		/// <param name="m">The database to load.</param>
-		/// <param name="n">The series to be selected after the database is loaded.</param>
-		internal void ShowDatabaseSeries(ISanitaryDatabase m, ISanitarySeries? n = null) {
-			this.databaseNavigator.SetDatabase(m, false);
-			if (n != null) {
-				this.databaseNavigator.SelectSeries(n);
+		/// <param name="database">The database to load.</param>
+		/// <param name="series">The series to be selected after the database is loaded.</param>
+		internal void ShowDatabaseSeries(ISanitaryDatabase database, ISanitarySeries? series = null) {
+			this.databaseNavigator.SetDatabase(database, false);
+			if (series != null) {
+				this.databaseNavigator.SelectSeries(series);
 			}
 		}
 
@@ -329,9 +329,9 @@ namespace SanitaryBrowser {
 		/// Queues the add on the UI thread without waiting. Nothing happens if the form is not
 		/// initialized yet, because BeginInvoke needs a window handle.
 		/// </summary>
-		internal void ShowDatabaseAsync(ISanitaryDatabase m) {
+		internal void ShowDatabaseAsync(ISanitaryDatabase database) {
 			Action del = () => {
-				this.databaseNavigator.AddDatabase(m);
+				this.databaseNavigator.AddDatabase(database);
 			};
 			if (this.IsInitializeForm) {
 				this.BeginInvoke(del);
@@ -341,11 +341,11 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Toggles between sanitary database and object set tab selection.
 		/// </summary>
-		/// <param name="m">
+		/// <param name="selectObjectSets">
 		/// True selects the object set tab, false the objects tab.
 		/// </param>
-		public void SelectNavigatorTab(Boolean m) {
-			if (m) {
+		public void SelectNavigatorTab(Boolean selectObjectSets) {
+			if (selectObjectSets) {
 				this.ShowDatabaseNavigatorTab();
 				this.mainTabs.SelectedTab = this.objectSetsTab;
 				return;
@@ -360,17 +360,17 @@ namespace SanitaryBrowser {
 		/// Set the type list view to display the objects with the specified sanitarycategory and selects the corresponding
 		/// object set.
 		/// </summary>
-		/// <param name="m">The category to set.</param>
-		/// <param name="n">The objectset to select.</param>
-		public void ShowFavoriteSetOfCategory(SanitaryCategoryTypes m, ObjectSet? n) {
+		/// <param name="category">The category to set.</param>
+		/// <param name="objectSet">The objectset to select.</param>
+		public void ShowFavoriteSetOfCategory(SanitaryCategoryTypes category, ObjectSet? objectSet) {
 			// A null set skips only the brand preselection; the category filter below is still
 			// applied.
-			if (n != null) {
-				var database = SanitaryDatabaseManager.Instance.GetDatabase(n.DBName);
+			if (objectSet != null) {
+				var database = SanitaryDatabaseManager.Instance.GetDatabase(objectSet.DBName);
 				this.databaseNavigator.SelectTreeNode(database.BrandID);
 			}
 
-			this.ObjectSetsControl.ApplyFilter(m);
+			this.ObjectSetsControl.ApplyFilter(category);
 
 			this.isFavoriteSetMode = true;
 			this.favoritesTreeView.ShowObjectSetPanel = true;
@@ -382,9 +382,9 @@ namespace SanitaryBrowser {
 			this.navigatorTabs.SelectedTab = this.databaseTab;
 
 			this.databaseNavigator.SetShowAllItems(true);
-			this.databaseNavigator.SetCategoryFilter(m);
+			this.databaseNavigator.SetCategoryFilter(category);
 			this.favoritesTreeView.SetCategoryFilterActive(true);
-			this.favoritesTreeView.SetCategoryFilter(m);
+			this.favoritesTreeView.SetCategoryFilter(category);
 
 			this.ObjectSetsControl.Fill(true);
 		}
@@ -402,11 +402,11 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Also stores the state in ModuleProperties, so the preview choice outlives this dialog.
 		/// </summary>
-		private void SetPreviewVisible(Boolean m) {
-			this.panelPreviewObject.Visible = m;
-			this.splitterPreview.Visible = m;
-			ModuleProperties.Instance.IsPreviewVisible = m;
-			this.buttonPreview.Text = m == false
+		private void SetPreviewVisible(Boolean visible) {
+			this.panelPreviewObject.Visible = visible;
+			this.splitterPreview.Visible = visible;
+			ModuleProperties.Instance.IsPreviewVisible = visible;
+			this.buttonPreview.Text = visible == false
 				? DrametroResourceStrings.SHOW_PREVIEW
 				: DrametroResourceStrings.HIDE_PREVIEW;
 		}
@@ -428,16 +428,16 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Set the form to database filter mode and resets the filter conditions etc.
 		/// </summary>
-		/// <param name="m">The database to preselect.</param>
-		/// <param name="n">The subcategory to preselect.</param>
-		internal void SetDatabaseFilter(ISanitaryDatabase m, SanitarySubCategoryTypes n) {
-			this.filterDatabase = m;
-			this.filterSubCategory = n;
+		/// <param name="database">The database to preselect.</param>
+		/// <param name="subCategory">The subcategory to preselect.</param>
+		internal void SetDatabaseFilter(ISanitaryDatabase database, SanitarySubCategoryTypes subCategory) {
+			this.filterDatabase = database;
+			this.filterSubCategory = subCategory;
 			this.FilterOnVisibilityChange = true;
 		}
 
-		internal void ShowDatabaseList(List<ISanitaryDatabase> m) {
-			this.databaseNavigator.SetDatabases(m);
+		internal void ShowDatabaseList(List<ISanitaryDatabase> databases) {
+			this.databaseNavigator.SetDatabases(databases);
 		}
 
 		/// <summary>
@@ -489,8 +489,8 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		public void ShowSubCategory(SanitarySubCategoryTypes m) {
-			this.objectListView.SelectSubCategoryType(m);
+		public void ShowSubCategory(SanitarySubCategoryTypes subCategory) {
+			this.objectListView.SelectSubCategoryType(subCategory);
 		}
 
 		/// <summary>
@@ -582,14 +582,14 @@ namespace SanitaryBrowser {
 		/// by SanitaryDataAccess is preferred. A hidden form keeps the pending object, and it is
 		/// applied elsewhere.
 		/// </summary>
-		public void SelectSanitaryObject(ISanitary m) {
-			if (m == null) {
+		public void SelectSanitaryObject(ISanitary sanitaryObject) {
+			if (sanitaryObject == null) {
 				return;
 			}
 			
 			ISanitary? foundSanitary = null;
-			if (m.DatabaseType == SanitaryDatabaseTypes.UserDB) {
-				foundSanitary = SanitaryDataAccess.Instance.FindDrametroObject(m);
+			if (sanitaryObject.DatabaseType == SanitaryDatabaseTypes.UserDB) {
+				foundSanitary = SanitaryDataAccess.Instance.FindDrametroObject(sanitaryObject);
 			}
 
 			if (foundSanitary != null) {
@@ -598,8 +598,8 @@ namespace SanitaryBrowser {
 			else {
 				// Only the passed-in object loads its required data; an object found by the lookup
 				// is used as returned.
-				m.LoadRequiredData();
-				this.SanitaryObjectToSelect = m;
+				sanitaryObject.LoadRequiredData();
+				this.SanitaryObjectToSelect = sanitaryObject;
 			}
 
 			if (!this.Visible) {
@@ -636,18 +636,18 @@ namespace SanitaryBrowser {
 			this.SanitaryObjectToSelect = null;
 		}
 
-		private void NavigateObject(EventArgs m) {
-			base.OnOkClick(this, m);
+		private void NavigateObject(EventArgs e) {
+			base.OnOkClick(this, e);
 		}
 
 		/// <summary>
 		/// Reacts only to edits of the price column. A masked price ("*****") or an object with
 		/// more than one order number is rejected, and the row is refreshed to undo the edit.
 		/// </summary>
-		private void ApplyPriceChange(String m, Object n, ISanitary p) {
-			if (m == FrameworkStrings.PRICE) {
-				var price = n as String;
-				if (price == "*****" || p.HasMoreOrderNumbers()) {
+		private void ApplyPriceChange(String columnName, Object newValue, ISanitary sanitaryObject) {
+			if (columnName == FrameworkStrings.PRICE) {
+				var price = newValue as String;
+				if (price == "*****" || sanitaryObject.HasMoreOrderNumbers()) {
 					this.objectListView.RefreshChangedItem();
 					return;
 				}
@@ -655,7 +655,7 @@ namespace SanitaryBrowser {
 				// An input that ApplyPriceInput rejects shows an error and reverts the row instead
 				// of propagating.
 				try {
-					SanitaryPriceHelper.ApplyPriceInput(p, price);
+					SanitaryPriceHelper.ApplyPriceInput(sanitaryObject, price);
 				}
 				catch (Exception) {
 					PritezaMessageBox.Show(DrametroResourceStrings.WRONG_PRICE, PritezaMessageBoxTypes.Error, false, null);
@@ -667,9 +667,9 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Applies a new color to the object list view.
 		/// </summary>
-		/// <param name="m">The color to apply.</param>
-		public void ApplyBackgroundColor(Color m) {
-			this.objectListView.SetListViewColor(m);
+		/// <param name="color">The color to apply.</param>
+		public void ApplyBackgroundColor(Color color) {
+			this.objectListView.SetListViewColor(color);
 		}
 
 		/// <summary>
@@ -683,13 +683,13 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Imports the sanitaryobject or the file which was dropped on the control.
 		/// </summary>
-		/// <param name="m">The DragDrop args.</param>
-		private void ImportDroppedData(DragEventArgs m) {
+		/// <param name="e">The DragDrop args.</param>
+		private void ImportDroppedData(DragEventArgs e) {
 			// HTML drops are either SketchUp Warehouse content, which is downloaded and imported
 			// as a file, or group objects, of which only the first one replaces anything.
-			if (m.Data.GetDataPresent(DataFormats.Html)) {
-				if (DragDropHandler.IsSketchUpWarehouse(m.Data)) {
-					var fileName = DragDropHandler.LoadSketchUpWarehouseFile(m.Data.GetData(DataFormats.Html) as String, true);
+			if (e.Data.GetDataPresent(DataFormats.Html)) {
+				if (DragDropHandler.IsSketchUpWarehouse(e.Data)) {
+					var fileName = DragDropHandler.LoadSketchUpWarehouseFile(e.Data.GetData(DataFormats.Html) as String, true);
 					if (File.Exists(fileName)) {
 						using (new WaitCursor()) {
 							this.ImportFile(fileName);
@@ -697,7 +697,7 @@ namespace SanitaryBrowser {
 					}
 				}
 				else {
-					List<GroupObject> groupObjects = DragDropHandler.LoadGroupObjects(m.Data.GetData(DataFormats.Html) as String, true);
+					List<GroupObject> groupObjects = DragDropHandler.LoadGroupObjects(e.Data.GetData(DataFormats.Html) as String, true);
 					if (groupObjects.Count > 0) {
 						this.ReplaceByGroupObject(groupObjects[0]);
 					}
@@ -706,8 +706,8 @@ namespace SanitaryBrowser {
 
 			// File drops import every file that still exists and has a supported geometry or
 			// PriteZa 3D format; other files are skipped silently.
-			if (m.Data.GetDataPresent(DataFormats.FileDrop)) {
-				var fileNames = (String[]) m.Data.GetData(DataFormats.FileDrop);
+			if (e.Data.GetDataPresent(DataFormats.FileDrop)) {
+				var fileNames = (String[]) e.Data.GetData(DataFormats.FileDrop);
 				foreach (var fileName in fileNames) {
 					if (File.Exists(fileName) == false) {
 						continue;
@@ -878,15 +878,15 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		public void ShowObjectInList(ISanitary m) {
-			this.objectListView.ApplyIdmDimensions(m);
+		public void ShowObjectInList(ISanitary sanitaryObject) {
+			this.objectListView.ApplyIdmDimensions(sanitaryObject);
 		}
 
 		/// <summary>
 		/// Skips the work while the sets panel is hidden, unless forced by passing true.
 		/// </summary>
-		private void UpdateFavoriteSets(Boolean m = false) {
-			if (!m && (this.panelObjectSets.Visible == false)) {
+		private void UpdateFavoriteSets(Boolean force = false) {
+			if (!force && (this.panelObjectSets.Visible == false)) {
 				return;
 			}
 
@@ -913,40 +913,40 @@ namespace SanitaryBrowser {
 		/// <summary>
 		/// Switches the object sets view to the type of the given set.
 		/// </summary>
-		/// <param name="m">The object set to show.</param>
-		public void SwitchSetMode(ObjectSet? m) {
-			if ((this.ObjectSetsControl != null) && (m != null)) {
-				this.ObjectSetsControl.SwitchModeForSetType(m);
+		/// <param name="objectSet">The object set to show.</param>
+		public void SwitchSetMode(ObjectSet? objectSet) {
+			if ((this.ObjectSetsControl != null) && (objectSet != null)) {
+				this.ObjectSetsControl.SwitchModeForSetType(objectSet);
 			}
 		}
 
 		/// <summary>
 		/// Shows the given object informations on the status bar.
 		/// </summary>
-		/// <param name="m">The object to display.</param>
-		private void ShowObjectInfo(ISanitary m) {
+		/// <param name="sanitaryObject">The object to display.</param>
+		private void ShowObjectInfo(ISanitary sanitaryObject) {
 			//No item has been selected, return. This can be the case if
 			//the header/description row is clicked.
-			if (m == null) {
+			if (sanitaryObject == null) {
 				return;
 			}
 			this.labelStatus.Text = string.Empty;
 			var sizeValues = string.Empty;
 			// Shown when the object has no series.
 			var seriesExtendedName = "---";
-			if (m.Series != null) {
-				seriesExtendedName = m.Series.DescriptionExtended;
+			if (sanitaryObject.Series != null) {
+				seriesExtendedName = sanitaryObject.Series.DescriptionExtended;
 			}
 
-			sizeValues = sizeValues + m.BrandName + " \\ " + seriesExtendedName + " \\ " + SanitaryDescriptionHelper.GetSanitaryType(m);
+			sizeValues = sizeValues + sanitaryObject.BrandName + " \\ " + seriesExtendedName + " \\ " + SanitaryDescriptionHelper.GetSanitaryType(sanitaryObject);
 			sizeValues += "\n";
 			sizeValues += string.Format("{0}: {1}",
-				FrameworkStrings.ORDER_NUMBER, m.OrderNumber);
+				FrameworkStrings.ORDER_NUMBER, sanitaryObject.OrderNumber);
 
 			if (Get.CurrentMeasurementSystem == Unit.MeasurementSystem.InchPound) {
-				var size = Unit.ConvertMillimetersToFeet(m.Width) + "; "
-				          + Unit.ConvertMillimetersToFeet(m.Thickness) + "; "
-				          + Unit.ConvertMillimetersToFeet(m.Height);
+				var size = Unit.ConvertMillimetersToFeet(sanitaryObject.Width) + "; "
+				          + Unit.ConvertMillimetersToFeet(sanitaryObject.Thickness) + "; "
+				          + Unit.ConvertMillimetersToFeet(sanitaryObject.Height);
 
 				sizeValues = sizeValues + "\n"
 									  + string.Format("{0}({1}): {2}", FrameworkStrings.SIZE, FrameworkStrings.INCHES, size);
@@ -956,9 +956,9 @@ namespace SanitaryBrowser {
 				// by 10 and keep one digit.
 				var unitDevisor = Get.CurrentUnit == Unit.cm ? 10 : 1;
 				var digits = Get.CurrentUnit == Unit.cm ? 1 : 0;
-				var size = Math.Round(m.Width / unitDevisor, digits) + " ; "
-				          + Math.Round(m.Thickness / unitDevisor, digits) + " ; "
-				          + Math.Round(m.Height / unitDevisor, digits);
+				var size = Math.Round(sanitaryObject.Width / unitDevisor, digits) + " ; "
+				          + Math.Round(sanitaryObject.Thickness / unitDevisor, digits) + " ; "
+				          + Math.Round(sanitaryObject.Height / unitDevisor, digits);
 				sizeValues = sizeValues + "\n"
 				                      + string.Format("{0}({1}): {2}", FrameworkStrings.SIZE,
 					                      Get.CurrentUnit == Unit.cm ? FrameworkStrings.UNIT_CM : FrameworkStrings.UNIT_MM, size);
