@@ -25,8 +25,8 @@ namespace ApertureTools
 		private NumericUpDownEx valueEditor;
 		private List<LevelGraphic2D.WallPropertyShape> wallPropertyShapes;
 		public override string InternalDescription => "Multi Select Wall Tool";
-		public WallMultiSelectTool(ToolManager e)
-			: base(e)
+		public WallMultiSelectTool(ToolManager toolManager)
+			: base(toolManager)
 		{
 		}
 		/// <summary>
@@ -145,7 +145,7 @@ namespace ApertureTools
 		/// because the comparison is &lt;=. Returns null if no current wall is set or no wall
 		/// qualifies.
 		/// </summary>
-		private Wall FindNearestWall(Point2D e)
+		private Wall FindNearestWall(Point2D point)
 		{
 			Wall curWall = Get.CurWall;
 			if (curWall == null)
@@ -156,16 +156,16 @@ namespace ApertureTools
 			{
 				return curWall;
 			}
-			double num = double.MaxValue;
+			double nearestDistance = double.MaxValue;
 			curWall = null;
 			foreach (Wall wall in Get.CurLevel.Walls)
 			{
 				if (LevelGraphic2D.EnabledDrawWallProperty(wall))
 				{
-					double num2 = wall.Line.Distance(e);
-					if (!(num2 > num))
+					double distance = wall.Line.Distance(point);
+					if (!(distance > nearestDistance))
 					{
-						num = num2;
+						nearestDistance = distance;
 						curWall = wall;
 					}
 				}
@@ -173,19 +173,19 @@ namespace ApertureTools
 			return curWall;
 		}
 		/// <summary>
-		/// Returns the knot nearest to e, with ties going to the later knot. Returns null when the
+		/// Returns the knot nearest to point, with ties going to the later knot. Returns null when the
 		/// level has no knots.
 		/// </summary>
-		private WallKnot FindNearestKnot(Point2D e)
+		private WallKnot FindNearestKnot(Point2D point)
 		{
-			double num = double.MaxValue;
+			double nearestDistance = double.MaxValue;
 			WallKnot result = null;
 			foreach (WallKnot knot in Get.CurLevel.Knots)
 			{
-				double num2 = knot.Point.Distance(e);
-				if (!(num2 > num))
+				double distance = knot.Point.Distance(point);
+				if (!(distance > nearestDistance))
 				{
-					num = num2;
+					nearestDistance = distance;
 					result = knot;
 				}
 			}
@@ -297,31 +297,31 @@ namespace ApertureTools
 				}
 			}
 		}
-		private void ShowWallLengthEditor(Wall e)
+		private void ShowWallLengthEditor(Wall wall)
 		{
 			// Straight walls take lengths from 200 up. Arc walls take radii from -10000, so the
 			// sign of the radius can be entered.
-			decimal num = (decimal)(double.IsNaN(e.Radius) ? 200 : (-10000));
-			Point2D wallEndPoint = GetWallLabelPoint(e);
+			decimal minimum = (decimal)(double.IsNaN(wall.Radius) ? 200 : (-10000));
+			Point2D wallEndPoint = GetWallLabelPoint(wall);
 			Point2D p = base.View.Transform(wallEndPoint);
-			decimal numericUpDownValue = (decimal)(double.IsNaN(e.Radius) ? e.Length : e.Radius);
-			ShowValueEditor(num, 100000m, e, p, numericUpDownValue);
+			decimal numericUpDownValue = (decimal)(double.IsNaN(wall.Radius) ? wall.Length : wall.Radius);
+			ShowValueEditor(minimum, 100000m, wall, p, numericUpDownValue);
 		}
-		private void ShowKnotAngleEditor(WallKnot e, Point2D f)
+		private void ShowKnotAngleEditor(WallKnot knot, Point2D knotPoint)
 		{
-			Point2D p = base.View.Transform(f);
+			Point2D p = base.View.Transform(knotPoint);
 			// The angle is read from the wall that starts at this knot: Walls[0] if it starts
 			// there, else Walls[1]. This assumes the knot joins at least two walls.
-			decimal numericUpDownValue = (decimal)((e != e.Walls[0].StartKnot) ? e.Walls[1] : e.Walls[0]).Angle;
-			ShowValueEditor(-360m, 360m, e, p, numericUpDownValue);
+			decimal numericUpDownValue = (decimal)((knot != knot.Walls[0].StartKnot) ? knot.Walls[1] : knot.Walls[0]).Angle;
+			ShowValueEditor(-360m, 360m, knot, p, numericUpDownValue);
 		}
-		private void ShowValueEditor(decimal e, decimal f, object userData, Point2D centerPoint, decimal value)
+		private void ShowValueEditor(decimal minimum, decimal maximum, object userData, Point2D centerPoint, decimal value)
 		{
 			RemoveValueEditor();
 			valueEditor = new NumericUpDownEx();
 			valueEditor.SetValue(DoubleEx.Empty);
-			valueEditor.Maximum = f;
-			valueEditor.Minimum = e;
+			valueEditor.Maximum = maximum;
+			valueEditor.Minimum = minimum;
 			((Control)valueEditor).Size = DpiCompensateHelper.CompensateDpi(new Size(64, 24));
 			valueEditor.VisibleButtons = false;
 			valueEditor.VisibleIncrementButton = true;
@@ -349,34 +349,34 @@ namespace ApertureTools
 			}
 			((Control)base.View).Invalidate();
 		}
-		private Point2D GetWallLabelPoint(Wall e)
+		private Point2D GetWallLabelPoint(Wall wall)
 		{
 			// The label is placed 12 screen pixels from the wall along its normal. At a scale of
 			// 2, for example, that offset is 6 model units.
-			double num = 12.0 / base.View.GetScale();
+			double offset = 12.0 / base.View.GetScale();
 			Point2D outerStartPoint;
 			Point2D outerEndPoint;
-			if (double.IsNaN(e.Radius))
+			if (double.IsNaN(wall.Radius))
 			{
-				outerStartPoint = e.OuterStartPoint;
-				outerEndPoint = e.OuterEndPoint;
+				outerStartPoint = wall.OuterStartPoint;
+				outerEndPoint = wall.OuterEndPoint;
 			}
 			else
 			{
-				Arc2D arc2D = (Arc2D)e.BackFace.Shape;
+				Arc2D arc2D = (Arc2D)wall.BackFace.Shape;
 				outerEndPoint = arc2D.Center;
 				outerStartPoint = arc2D.GetCenterPointOnArc();
 			}
-			return Point2D.GetMiddlePoint(outerStartPoint, outerEndPoint) - e.Normal * num;
+			return Point2D.GetMiddlePoint(outerStartPoint, outerEndPoint) - wall.Normal * offset;
 		}
 		/// <summary>
 		/// A non-empty value is applied according to the Tag: a length for a straight wall, a
 		/// radius for an arc wall, or an angle for a knot. The editor is closed in both branches
 		/// and focus goes back to the view.
 		/// </summary>
-		private void OnValueEditorChanged(object e, EventArgs f)
+		private void OnValueEditorChanged(object sender, EventArgs e)
 		{
-			valueEditor = e as NumericUpDownEx;
+			valueEditor = sender as NumericUpDownEx;
 			if (!valueEditor.Empty)
 			{
 				double value = valueEditor.GetValue();
@@ -391,9 +391,9 @@ namespace ApertureTools
 						new global::ApertureCommands.WallRadiusCommand(CommandsStrings.SET_WALL_RADIUS, value, wall).Invoke(true);
 					}
 				}
-				else if (((Control)valueEditor).Tag is WallKnot kc)
+				else if (((Control)valueEditor).Tag is WallKnot knot)
 				{
-					global::App.Apertures.WallEditor.SetKnotAngle(value, kc);
+					global::App.Apertures.WallEditor.SetKnotAngle(value, knot);
 				}
 				RemoveValueEditor();
 				base.PerformUpdate();
@@ -414,8 +414,8 @@ namespace ApertureTools
 			base.Draw(g);
 			if (valueEditor == null)
 			{
-				LevelGraphic2D el = (LevelGraphic2D)g;
-				wallPropertyShapes = el.DrawLevelProperties();
+				LevelGraphic2D levelGraphic = (LevelGraphic2D)g;
+				wallPropertyShapes = levelGraphic.DrawLevelProperties();
 			}
 		}
 	}
