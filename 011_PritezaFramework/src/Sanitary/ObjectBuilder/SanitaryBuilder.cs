@@ -63,7 +63,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
             }
             else
             {
-                return ae.SaniObjectGeometryCache.Instance.BuildGeometry(saniObject);
+                return SaniObjectGeometryCache.Instance.BuildGeometry(saniObject);
             }
         }
 

@@ -207,7 +207,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
             List<ObjectPartGroup> materialObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.Material);
             // Material variations run first, because the geometry and animation steps below remove
             // parts from these same material groups.
-            ae.MaterialVariationBuilder.Build(saniObject, dbManager, materialObjectPartGroups, assignVariations, modifiedVariationMaterials);
+            MaterialVariationBuilder.Build(saniObject, dbManager, materialObjectPartGroups, assignVariations, modifiedVariationMaterials);
 
             List<ObjectPartGroup> geometryObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.Variation);
             List<ObjectConnection> finalConnections = null;
@@ -221,7 +221,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
                 RemoveAnimationParts(materialObjectPartGroups, geometryObjectPartGroups);
 
                 //Geometry changes recreate geometry for object parts
-                ae.ObjectConnectionBuilder.Build(dbManager, saniObject, objectPartGroups, geometryObjectPartGroups, ref replacedObjectPartGroups, out finalConnections);
+                ObjectConnectionBuilder.Build(dbManager, saniObject, objectPartGroups, geometryObjectPartGroups, ref replacedObjectPartGroups, out finalConnections);
 
                 //Update geometry object part groups by the replaced parts
                 RemoveAnimationParts(geometryObjectPartGroups, replacedObjectPartGroups);
@@ -236,7 +236,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
             // Parts owned by geometry variations are removed from animation groups too, before the
             // animation builder collects transformable parts and animated IDs.
             RemoveAnimationParts(animationObjectPartGroups, geometryObjectPartGroups);
-            ae.AnimationPartsBuilder.Build(animationObjectPartGroups, transformableObjectParts, animatedObjectPartIDs, null, assingReferenceToObjectPart, 0);
+            AnimationPartsBuilder.Build(animationObjectPartGroups, transformableObjectParts, animatedObjectPartIDs, null, assingReferenceToObjectPart, 0);
 
             //Animations can also remove object parts 
             Object3DGroup group3d = BuildObject3DGroup(materialObjectPartGroups, animatedObjectPartIDs, assingReferenceToObjectPart);
@@ -291,7 +291,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
             // Only material groups are built here: no geometry variations, animations or
             // connections. Defaults are not merged into the selection either.
             List<ObjectPartGroup> objectPartGroups = dbManager.GetObjectPartGroups(saniObject.ObjectID, ObjectPartGroupTypes.Material);
-            ae.MaterialVariationBuilder.Build(saniObject, dbManager, objectPartGroups, false, null);
+            MaterialVariationBuilder.Build(saniObject, dbManager, objectPartGroups, false, null);
             List<ObjectPart> objectParts = new List<ObjectPart>();
             foreach (ObjectPartGroup objectPartGroup in objectPartGroups)
             {

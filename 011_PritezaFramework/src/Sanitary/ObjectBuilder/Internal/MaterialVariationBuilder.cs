@@ -4,7 +4,7 @@ using System.Linq;
 using Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.Sani;
 
-namespace ae
+namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
 {
     /// <summary>
     /// Assigns materials to the part groups of a product from its material variation selections.

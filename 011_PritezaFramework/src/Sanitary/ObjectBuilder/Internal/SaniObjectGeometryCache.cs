@@ -7,7 +7,7 @@ using Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.Sani;
 using Priteza.Geom3D.Objects3d;
 
-namespace ae
+namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
 {
     /// <summary>
     /// Process-wide cache of built geometry keyed by brand, product and variant selection. Each

@@ -6,7 +6,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.Sani;
 
-namespace ae
+namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
 {
     /// <summary>
     /// Attaches sub-products and part groups picked as geometry variants to a product's part

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Sani;
 using Priteza.Geom3D.Objects3d;
 
-namespace ae
+namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
 {
     /// <summary>
     /// Builds the tree of movable parts one level per call. Parts with parent ID 0 become roots,
