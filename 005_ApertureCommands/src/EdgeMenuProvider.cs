@@ -24,12 +24,12 @@ public class EdgeMenuProvider : DefaultMenuProvider
 
 	private static EntryGroup CreateEdgeGroup()
 	{
-		EntryGroup fC = new EntryGroup { new EdgeSelectionCommand2() };
+		EntryGroup group = new EntryGroup { new EdgeSelectionCommand2() };
 		// Uses the selected edges, or the current edge when none are selected, and an empty list
 		// when there is no current region. It reads the current room, so a region without a room
 		// fails.
 		System.Collections.Generic.List<Edge> content = ((Get.CurRegion != null) ? ((!Get.CurRoom.EdgeManager.Edges.Selected.Any()) ? new System.Collections.Generic.List<Edge> { Get.CurRoom.EdgeManager.CurrentEdge } : Get.CurRoom.EdgeManager.Edges.Selected.ToList()) : new System.Collections.Generic.List<Edge>());
-		fC.Add(new OverlappingEdgesCommand(content));
-		return fC;
+		group.Add(new OverlappingEdgesCommand(content));
+		return group;
 	}
 }

@@ -27,7 +27,7 @@ public class EditMenuProvider : DefaultMenuProvider
 
 	private static EntryGroup CreateItems()
 	{
-		EntryGroup fC = new EntryGroup();
+		EntryGroup group = new EntryGroup();
 		// Only the first back object decides the menu.
 		if (ToolManager.BackObjects.Count > 0)
 		{
@@ -36,7 +36,7 @@ public class EditMenuProvider : DefaultMenuProvider
 			// group, and the method returns early.
 			if (obj is RoomElement || obj is RoomObjectOnFace || obj is MuralOnFace || obj is MuralOnFaceEx || obj is MuralProjectionOnFace)
 			{
-				fC.Add(new EntryGroup
+				group.Add(new EntryGroup
 				{
 					new RoomElementSelector(),
 					new FaceRoomElementSelector(),
@@ -47,16 +47,16 @@ public class EditMenuProvider : DefaultMenuProvider
 					new HideRoomObjectCommand(),
 					new UnhideRoomObjectsCommand()
 				});
-				return fC;
+				return group;
 			}
 		}
-		fC.Add(new EntryGroup { new ShowElevationPageCommand() });
-		fC.Add(new EntryGroup
+		group.Add(new EntryGroup { new ShowElevationPageCommand() });
+		group.Add(new EntryGroup
 		{
 			new ChainDimensionPointCommand(),
 			new ChainDimensionKnotCommand()
 		});
-		fC.Add(new EntryGroup
+		group.Add(new EntryGroup
 		{
 			new ClipboardCopyCommand(),
 			new PasteCommand4(),
@@ -66,29 +66,29 @@ public class EditMenuProvider : DefaultMenuProvider
 		fC2.Add(new AutoCreatedElementCommand());
 		fC2.Add(new OutputElementCommand());
 		fC2.Add(new VisibleDraftElementsCommand());
-		fC.Add(new EntryGroup
+		group.Add(new EntryGroup
 		{
 			new DefaultToolCommand(),
 			fC2,
 			new ElevationMarkCommand(),
 			new HiddenElevationMarkCommand()
 		});
-		fC.Add(new EntryGroup
+		group.Add(new EntryGroup
 		{
 			new AssociatedModeCommand2(false),
 			new AssociatedModeCommand2(true)
 		});
-		fC.Add(new EntryGroup
+		group.Add(new EntryGroup
 		{
 			new DraftElementEditCommand(),
 			new DraftElementCommand()
 		});
-		fC.Add(new EntryGroup { new LabelExportCommand() });
-		fC.Add(new EntryGroup
+		group.Add(new EntryGroup { new LabelExportCommand() });
+		group.Add(new EntryGroup
 		{
 			new ShowHiddenRoomElementsCommand(),
 			new UnhideRoomObjectsCommand()
 		});
-		return fC;
+		return group;
 	}
 }

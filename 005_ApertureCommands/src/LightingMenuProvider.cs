@@ -24,14 +24,14 @@ public class LightingMenuProvider : DefaultMenuProvider
 	protected override EntryGroup BuildPrimaryMenu(ViewModes viewMode)
 	{
 		// The clipboard group comes first, then the tools for the view mode.
-		EntryGroup fC = new EntryGroup { CreateClipboardGroup(), CreateApertureGroup(viewMode) };
+		EntryGroup group = new EntryGroup { CreateClipboardGroup(), CreateApertureGroup(viewMode) };
 		EntryGroup ledGroup = new EntryGroup(CommandsStrings.ADD_LED_LIGTH);
 		ledGroup.Add(new NicheLedCommand(NicheLedLocations.Top));
 		ledGroup.Add(new NicheLedCommand(NicheLedLocations.Bottom));
 		ledGroup.Add(new NicheLedCommand(NicheLedLocations.TopAndBottom));
-		fC.Add(new EntryGroup { new FloorOpeningCommand(), ledGroup });
-		fC.Add(new EntryGroup { new FrontViewOfApertureCommand() });
-		return fC;
+		group.Add(new EntryGroup { new FloorOpeningCommand(), ledGroup });
+		group.Add(new EntryGroup { new FrontViewOfApertureCommand() });
+		return group;
 	}
 
 	protected override EntryGroup BuildSecondaryMenu(ViewModes viewMode)
@@ -50,36 +50,36 @@ public class LightingMenuProvider : DefaultMenuProvider
 	/// </summary>
 	private static EntryGroup CreateApertureGroup(ViewModes viewMode)
 	{
-		EntryGroup fC = new EntryGroup();
+		EntryGroup group = new EntryGroup();
 		switch (viewMode)
 		{
 		case ViewModes.PLAN_VIEW:
-			fC.Add(new ApertureSelectionTool());
+			group.Add(new ApertureSelectionTool());
 			break;
 		case ViewModes.FRONT_ELEVATION:
 		case ViewModes.WALL_VIEW:
-			fC.Add(new FaceApertureSelectionTool());
+			group.Add(new FaceApertureSelectionTool());
 			break;
 		case ViewModes.ELEVATION_SIDE_VIEW:
 			break;
 		case ViewModes.PANORAMIC:
 			break;
 		}
-		fC.Add(new SwitchApertureModeCommand());
+		group.Add(new SwitchApertureModeCommand());
 		EntryGroup content = new EntryGroup(CommandsStrings.MIRROR)
 		{
 			new MirrorApertureCommand2(Vector2D.OrtY, "X"),
 			new MirrorApertureCommand2(Vector2D.OrtX, "Y")
 		};
-		fC.Add(content);
-		fC.Add(new ApertureToolCommand());
-		fC.Add(new ApertureOperationCommand());
-		fC.Add(new EntryGroup(CommandsStrings.FIT_TO_TILE_GRID, MenuIcons.GetIcon("\\Menu\\FitToTileGrid.ico"))
+		group.Add(content);
+		group.Add(new ApertureToolCommand());
+		group.Add(new ApertureOperationCommand());
+		group.Add(new EntryGroup(CommandsStrings.FIT_TO_TILE_GRID, MenuIcons.GetIcon("\\Menu\\FitToTileGrid.ico"))
 		{
 			new HalfApertureCommandBase(),
 			new FitHalfApertureCommand()
 		});
-		return fC;
+		return group;
 	}
 
 	private static EntryGroup CreatePropertiesGroup()

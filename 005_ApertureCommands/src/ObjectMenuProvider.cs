@@ -18,19 +18,19 @@ public class ObjectMenuProvider : DefaultMenuProvider
 {
 	protected override EntryGroup BuildPrimaryMenu(ViewModes viewMode)
 	{
-		EntryGroup fC = new EntryGroup();
-		fC.Add(CreateRegionGroup());
-		fC.Add(CreateEditingGroup());
-		fC.Add(new RegionRemovalCommand());
-		fC.Add(new RegionInsertCommand());
+		EntryGroup group = new EntryGroup();
+		group.Add(CreateRegionGroup());
+		group.Add(CreateEditingGroup());
+		group.Add(new RegionRemovalCommand());
+		group.Add(new RegionInsertCommand());
 		// Borders, and tiled regions inside a border, get no rotation or transformation entries.
 		if (!(Get.CurRegion is TiledRegion && Get.CurRegion.ParentRegion is IBorder) && !(Get.CurRegion is IBorder))
 		{
-			fC.Add(CreateTransformationGroup());
+			group.Add(CreateTransformationGroup());
 		}
-		fC.Add(CreateTileGroup());
-		fC.Add(new EntryGroup { new ShowRegionIn3DAction() });
-		return fC;
+		group.Add(CreateTileGroup());
+		group.Add(new EntryGroup { new ShowRegionIn3DAction() });
+		return group;
 	}
 
 	private static EntryGroup CreateRegionGroup()
