@@ -81,7 +81,7 @@ namespace ApertureCommands
             new SelectRegionCommand(border).BlankInvoke();
             List<Tuple<Region, Vector2D>> intersectedBlocks;
             List<Tuple<TiledRegion, Point2D>> intersectedTiles;
-            calc(border, out intersectedBlocks, out intersectedTiles);
+            CollectShiftedRegions(border, out intersectedBlocks, out intersectedTiles);
             // Borders are carried onto reveals only when the caller asks for it and the user
             // setting allows it.
             if (CreateOnApertureHalfs && PritezaSettings.CurrentUserSettings.PlaceBordersOnHollowsAndApertures)
@@ -666,7 +666,7 @@ namespace ApertureCommands
         #endregion
 
         #region Do command
-        private void calc(StraightBorder border, out List<Tuple<Region, Vector2D>> intersectedBlocks,
+        private void CollectShiftedRegions(StraightBorder border, out List<Tuple<Region, Vector2D>> intersectedBlocks,
             out List<Tuple<TiledRegion, Point2D>> intersectedTiles)
         {
             CollectShiftedRegions(border, BorderPlace, LocalMousePosition, 0, out intersectedBlocks, out intersectedTiles);
@@ -679,7 +679,7 @@ namespace ApertureCommands
             intersectedBlocks = new List<Tuple<Region, Vector2D>>();
             intersectedTiles = new List<Tuple<TiledRegion, Point2D>>();
 
-            Vector2D v = calc(borderPlace, mousePositionLocal);
+            Vector2D v = GetGrowthDirection(borderPlace, mousePositionLocal);
             // d is the border height, so regions beside it are pushed out by the strip's width.
             double d = fRegion.GetHeight();
 
@@ -767,16 +767,16 @@ namespace ApertureCommands
             }
         }
 
-        private Vector2D calc(StraightBorder fRg)
+        private Vector2D GetGrowthDirection(StraightBorder fRg)
         {
-            return calc(BorderPlace, LocalMousePosition);
+            return GetGrowthDirection(BorderPlace, LocalMousePosition);
         }
 
         /// <summary>
         /// Gives the unit vector from the line to the mouse, which sets the side the border grows
         /// toward; centred borders use the line normal.
         /// </summary>
-        private static Vector2D calc(StraightBorderPlace borderPlace, Point2D mousePositionLocal)
+        private static Vector2D GetGrowthDirection(StraightBorderPlace borderPlace, Point2D mousePositionLocal)
         {
             Line2D l = (Line2D)borderPlace.Line.Copy();
 
