@@ -211,7 +211,7 @@ namespace Priteza.Framework.Materials
         public static List<TexturedMaterialInfo> GetTexturedRegionsMaterialsInfos()
         {
             // reset material name generator to get number sequence starting from 1 for each call
-            af.MaterialInfoManager.Instance.Reset();
+            MaterialInfoManager.Instance.Reset();
 
             List<TexturedMaterialInfo> result = new List<TexturedMaterialInfo>();
             // Groups are split by owner. Countertop surfaces are excluded upstream, so only wall,
@@ -404,7 +404,7 @@ namespace Priteza.Framework.Materials
                 // 2,500,000 mm² becomes 2.5.
                 double area = CountTextureAreaMM2(material.Regions) / 1e6;
                 TexturedMaterialInfo texturedMaterialInfo = new TexturedMaterialInfo(material.Material, material.MaterialOwner, area, material.RegionUVTransform);
-                texturedMaterialInfo.Name = af.MaterialInfoManager.Instance.GetMaterialInfoName(texturedMaterialInfo, hasOnlyOneValue);
+                texturedMaterialInfo.Name = MaterialInfoManager.Instance.GetMaterialInfoName(texturedMaterialInfo, hasOnlyOneValue);
                 info.Add(texturedMaterialInfo);
             }
             return info;

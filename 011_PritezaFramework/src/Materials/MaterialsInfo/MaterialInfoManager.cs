@@ -1,6 +1,6 @@
 using System;
 
-namespace af
+namespace Priteza.Framework.Materials.MaterialsInfo
 {
     /// <summary>
     /// Hands out display names for surface materials, numbering them per owner kind so several

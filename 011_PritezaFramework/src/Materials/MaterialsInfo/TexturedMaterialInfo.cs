@@ -4,7 +4,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D.Objects3d;
 using System.Collections.Generic;
 
-namespace af
+namespace Priteza.Framework.Materials.MaterialsInfo
 {
     /// <summary>
     /// Material info for a room object; the owner is always RoomObject.

@@ -4,7 +4,7 @@ using Priteza.Framework.Materials.MaterialsInfo;
 using Priteza.Geom2D.Shapes;
 using System.Collections.Generic;
 
-namespace af
+namespace Priteza.Framework.Materials.MaterialsInfo
 {
     /// <summary>
     /// Groups regions that share one region material and UV transform; the region list starts empty
