@@ -48,61 +48,61 @@ namespace ApertureCommands
 
         #endregion
 
-        public CreateApertureCommand2(ApertureConstructor a, Point2D b)
+        public CreateApertureCommand2(ApertureConstructor apertureConstructor, Point2D insertionPoint)
             : base(CommandsStrings.CREATE_APERTURE)
         {
-            this.ApertureConstructor = a;
-            this.InsertionPoint = b;
+            this.ApertureConstructor = apertureConstructor;
+            this.InsertionPoint = insertionPoint;
             CreateLight = true;
             AutoAdjustPosition = true;
         }
 
-        public CreateApertureCommand2(ApertureConstructor a, IAperturable b, Point2D c)
+        public CreateApertureCommand2(ApertureConstructor apertureConstructor, IAperturable aperturable, Point2D insertionPoint)
             : base(CommandsStrings.CREATE_APERTURE)
         {
-            this.ApertureConstructor = a;
-            this.InsertionPoint = c;
-            Aperturable = b;
+            this.ApertureConstructor = apertureConstructor;
+            this.InsertionPoint = insertionPoint;
+            Aperturable = aperturable;
             // Ceilings get no portal light with this constructor. Everything else does.
-            this.CreateLight = b as RoomCeil == null;
+            this.CreateLight = aperturable as RoomCeil == null;
             AutoAdjustPosition = true;
         }
 
-        public CreateApertureCommand2(Aperture a, Point2D b, bool fitToTileGrid = true, bool createLight = true, bool autoAdjustPosition = true)
+        public CreateApertureCommand2(Aperture aperture, Point2D insertionPoint, bool fitToTileGrid = true, bool createLight = true, bool autoAdjustPosition = true)
             : base(CommandsStrings.CREATE_APERTURE)
         {
-            this.aperture = a;
-            this.InsertionPoint = b;
+            this.aperture = aperture;
+            this.InsertionPoint = insertionPoint;
             this.fitToTileGrid = fitToTileGrid;
             CreateLight = createLight;
             AutoAdjustPosition = autoAdjustPosition;
         }
 
-        public CreateApertureCommand2(Aperture a, Point2D b, Point3D c, bool createLight = true, bool autoAdjustPosition = true)
+        public CreateApertureCommand2(Aperture aperture, Point2D insertionPoint, Point3D searchPoint3D, bool createLight = true, bool autoAdjustPosition = true)
            : base(CommandsStrings.CREATE_APERTURE)
         {
-            aperture = a;
-            InsertionPoint = b;
-            this.SearchAperturablePoint3D = c;
+            this.aperture = aperture;
+            InsertionPoint = insertionPoint;
+            this.SearchAperturablePoint3D = searchPoint3D;
             CreateLight = createLight;
             AutoAdjustPosition = autoAdjustPosition;
         }
 
-        public CreateApertureCommand2(Aperture a, IAperturable b, Point2D c, bool createLight = true)
+        public CreateApertureCommand2(Aperture aperture, IAperturable aperturable, Point2D insertionPoint, bool createLight = true)
             : base(CommandsStrings.CREATE_APERTURE)
         {
-            this.aperture = a;
-            this.InsertionPoint = c;
-            Aperturable = b;
+            this.aperture = aperture;
+            this.InsertionPoint = insertionPoint;
+            Aperturable = aperturable;
             CreateLight = createLight;
             AutoAdjustPosition = true;
         }
 
-        public CreateApertureCommand2(Aperture a, IAperturable b)
+        public CreateApertureCommand2(Aperture aperture, IAperturable aperturable)
             : base(CommandsStrings.CREATE_APERTURE)
         {
-            this.aperture = a;
-            this.Aperturable = b;
+            this.aperture = aperture;
+            this.Aperturable = aperturable;
             // NaN means "no placement point", so faces come from the aperture itself and no
             // auto-positioning happens.
             this.InsertionPoint = Point2D.NaN;
@@ -110,24 +110,24 @@ namespace ApertureCommands
             AutoAdjustPosition = true;
         }
 
-        public CreateApertureCommand2(Aperture a, IAperturable b, Point2D c, bool createLight, bool autoAdjustPosition)
-            : this(a, b, c, createLight)
+        public CreateApertureCommand2(Aperture aperture, IAperturable aperturable, Point2D insertionPoint, bool createLight, bool autoAdjustPosition)
+            : this(aperture, aperturable, insertionPoint, createLight)
         {
             this.AutoAdjustPosition = autoAdjustPosition;
         }
 
-        public CreateApertureCommand2(Aperture a, IAperturable b, Point2D c, bool fitToTileGrid, bool createLight, bool autoAdjustPosition)
-            : this(a, b, c, createLight)            
+        public CreateApertureCommand2(Aperture aperture, IAperturable aperturable, Point2D insertionPoint, bool fitToTileGrid, bool createLight, bool autoAdjustPosition)
+            : this(aperture, aperturable, insertionPoint, createLight)            
         {
             AutoAdjustPosition = autoAdjustPosition;
             this.fitToTileGrid = fitToTileGrid;
         }
 
-        public static CreateApertureCommand2 CreateUnadjusted(Aperture a, IAperturable b, Point2D c)
+        public static CreateApertureCommand2 CreateUnadjusted(Aperture aperture, IAperturable aperturable, Point2D insertionPoint)
         {
             // Same as the four-argument constructor (light on, position adjusted), but the depth
             // is not fitted to the construction.
-            return new CreateApertureCommand2(a, b, c, true) { fitToTileGrid = false };
+            return new CreateApertureCommand2(aperture, aperturable, insertionPoint, true) { fitToTileGrid = false };
         }
 
         #region Properties
@@ -748,83 +748,83 @@ namespace ApertureCommands
         /// door 900 wide in a face 800 long becomes 700 wide at distance 50. A Hollow 2000 high at
         /// mounting height 600 in a 2500 wall gets moved down to 450.
         /// </summary>
-        public static void ClampApertureToWall(Aperture a, double width, double height)
+        public static void ClampApertureToWall(Aperture aperture, double width, double height)
         {
             int distance = 0; // int odesunu
 
-            IDoor door = a as IDoor;
+            IDoor door = aperture as IDoor;
             if (door != null)
             {
                 distance = DoorOffset;
             }
 
             // pokud je otvor sirsi, nez stena, zmensi jej na dostupnou sirku
-            if (a.Width > width - distance * 2)
+            if (aperture.Width > width - distance * 2)
             {
                 // The width can go to zero or below when the face is shorter than twice the
                 // offset. Nothing here prevents that.
-                a.Width = width - distance * 2;
-                a.Distance = distance;
+                aperture.Width = width - distance * 2;
+                aperture.Distance = distance;
             }
             else
             {
-                if (a.Distance < distance)
+                if (aperture.Distance < distance)
                 {
-                    a.Distance = distance;
+                    aperture.Distance = distance;
                 }
 
-                if (a.Distance + a.Width > width - distance)
+                if (aperture.Distance + aperture.Width > width - distance)
                 {
-                    a.Distance = width - a.Width - distance;
+                    aperture.Distance = width - aperture.Width - distance;
                 }
             }
 
-            if (a is IDoor)
+            if (aperture is IDoor)
             {
-                if (a.Height >= height)
+                if (aperture.Height >= height)
                 {
-                    a.Height = height;
+                    aperture.Height = height;
                     // A door that is too tall is cut to the full height and stands on the floor.
                     // The top offset is then not kept.
-                    a.MountingHeight = 0;
+                    aperture.MountingHeight = 0;
                 }
                 else
                 {
-                    if (a.MountingHeight < 0)
+                    if (aperture.MountingHeight < 0)
                     {
-                        a.MountingHeight = 0;
+                        aperture.MountingHeight = 0;
                     }
 
-                    if (a.MountingHeight + a.Height > height - distance)
+                    if (aperture.MountingHeight + aperture.Height > height - distance)
                     {
-                        a.MountingHeight = height - distance - a.Height;
+                        aperture.MountingHeight = height - distance - aperture.Height;
                     }
                 }
             }
             else
             {
-                if (a.Height > height - 2*distance)
+                if (aperture.Height > height - 2*distance)
                 {
-                    a.Height = height - 2*distance;
-                    a.MountingHeight = distance;
+                    aperture.Height = height - 2*distance;
+                    aperture.MountingHeight = distance;
                 }
                 else
                 {
-                    if (a.MountingHeight < distance)
+                    if (aperture.MountingHeight < distance)
                     {
-                        a.MountingHeight = distance;
+                        aperture.MountingHeight = distance;
                     }
 
-                    if (a is Hollow)
+                    if (aperture is Hollow)
                     {
                         distance = HollowOffset;
                     }
 
-                    if (a.MountingHeight + a.Height > height - distance)
+                    if (aperture.MountingHeight + aperture.Height > height - distance)
                     {
                         // The mounting height never drops below 0, even if the aperture is taller
                         // than the space left above the offset.
-                        a.MountingHeight = Math.Max(0, height - distance - a.Height);
+                        aperture.MountingHeight = Math.Max(0, height - distance - aperture.Height);
                     }
                 }
             }
@@ -907,30 +907,30 @@ namespace ApertureCommands
             }
         }
 
-        public static void FitApertureToFaces(Aperture a, ConstructionFace frontSide, ConstructionFace backSide)
+        public static void FitApertureToFaces(Aperture aperture, ConstructionFace frontSide, ConstructionFace backSide)
         {
             // Round openings have their width and depth set together and skip the separate depth
             // and width limits.
-            if (a.OpeningType == OpeningType.Round)
+            if (aperture.OpeningType == OpeningType.Round)
             {
-                double newWidth, newHeight;
-                ApertureUtilities.FitRoundAperture(frontSide, backSide, a.Width, a.Depth, out newWidth, out newHeight);
-                a.Width = newWidth;
-                a.Depth = newHeight;
+                double newWidth, newDepth;
+                ApertureUtilities.FitRoundAperture(frontSide, backSide, aperture.Width, aperture.Depth, out newWidth, out newDepth);
+                aperture.Width = newWidth;
+                aperture.Depth = newDepth;
                 return;
             }
 
             // pokud je sirsi, nez je moznost v zedi, tak jej zmenim na mozny
-            double maxDepth = ApertureUtilities.GetMaxApertureDepth(frontSide, backSide, a.Width, a.FrameThickness);
-            if (a.Depth > maxDepth)
+            double maxDepth = ApertureUtilities.GetMaxApertureDepth(frontSide, backSide, aperture.Width, aperture.FrameThickness);
+            if (aperture.Depth > maxDepth)
             {
-                a.Depth = maxDepth;
+                aperture.Depth = maxDepth;
             }
 
-            double maxWidth = ApertureUtilities.GetMaxApertureWidth(frontSide, backSide, a.Depth, a.FrameThickness);
-            if (a.Width > maxWidth)
+            double maxWidth = ApertureUtilities.GetMaxApertureWidth(frontSide, backSide, aperture.Depth, aperture.FrameThickness);
+            if (aperture.Width > maxWidth)
             {
-                a.Width = maxWidth;
+                aperture.Width = maxWidth;
             }
         }
     }
