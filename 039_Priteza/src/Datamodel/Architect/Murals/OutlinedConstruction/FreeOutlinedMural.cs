@@ -114,144 +114,144 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 		/// </summary>
 		private ValueTuple<List<ShapePart>, double> CreateShapesFromFaces(FaceCollection faces)
 		{
-			double item = 0.0;
-			int num = -1;
-			double num2 = 0.0;
-			int num3 = 0;
-			List<ShapePart> list = new List<ShapePart>();
-			List<ShapePart> list2 = new List<ShapePart>();
-			List<ShapePart> list3 = new List<ShapePart>();
+			double thickness = 0.0;
+			int faceIndex = -1;
+			double maxLengthSqr = 0.0;
+			int straightFaceCount = 0;
+			List<ShapePart> shapes = new List<ShapePart>();
+			List<ShapePart> sideShapes = new List<ShapePart>();
+			List<ShapePart> oppositeSideShapes = new List<ShapePart>();
 			for (int i = 0; i < this.Faces.Count; i++)
 			{
 				Line2D line2D = this.Faces[i].Shape as Line2D;
 				if (line2D != null)
 				{
-					num3++;
+					straightFaceCount++;
 					double lengthSqr = line2D.LengthSqr;
-					if (lengthSqr > num2)
+					if (lengthSqr > maxLengthSqr)
 					{
-						num2 = lengthSqr;
-						num = i;
+						maxLengthSqr = lengthSqr;
+						faceIndex = i;
 					}
 				}
 			}
-			if (num >= 0)
+			if (faceIndex >= 0)
 			{
-				int num4 = -1;
-				double num5 = double.MaxValue;
-				Line2D line2D2 = (Line2D)this.Faces[num].Shape;
-				Vector2D v = new Vector2D(line2D2.GetP1(), line2D2.GetP2());
+				int oppositeIndex = -1;
+				double minDistance = double.MaxValue;
+				Line2D longestLine = (Line2D)this.Faces[faceIndex].Shape;
+				Vector2D v = new Vector2D(longestLine.GetP1(), longestLine.GetP2());
 				v.Normalize();
 				for (int j = 0; j < this.Faces.Count; j++)
 				{
-					if (num4 != num)
+					if (oppositeIndex != faceIndex)
 					{
-						Line2D line2D3 = this.Faces[j].Shape as Line2D;
-						if (line2D3 != null)
+						Line2D candidateLine = this.Faces[j].Shape as Line2D;
+						if (candidateLine != null)
 						{
-							Vector2D v2 = new Vector2D(line2D3.GetP1(), line2D3.GetP2());
+							Vector2D v2 = new Vector2D(candidateLine.GetP1(), candidateLine.GetP2());
 							v2.Normalize();
 							// A dot product near -1 means the two faces point in opposite
 							// directions.
 							if (Math.Abs(v * v2 + 1.0) < 0.001)
 							{
-								double distanceFromPoint = line2D2.GetDistanceFromPoint(line2D3.GetP1());
-								if (!(distanceFromPoint > num5))
+								double distanceFromPoint = longestLine.GetDistanceFromPoint(candidateLine.GetP1());
+								if (!(distanceFromPoint > minDistance))
 								{
-									num5 = distanceFromPoint;
-									num4 = j;
+									minDistance = distanceFromPoint;
+									oppositeIndex = j;
 								}
 							}
 						}
 					}
 				}
-				if (num4 < 0)
+				if (oppositeIndex < 0)
 				{
-					return new ValueTuple<List<ShapePart>, double>(list, item);
+					return new ValueTuple<List<ShapePart>, double>(shapes, thickness);
 				}
 				// Ordered so the walks below run from the lower index back and from the higher
 				// index forward.
-				if (num4 < num)
+				if (oppositeIndex < faceIndex)
 				{
-					int num6 = num;
-					num = num4;
-					num4 = num6;
+					int swap = faceIndex;
+					faceIndex = oppositeIndex;
+					oppositeIndex = swap;
 				}
-				int num7 = faces.Count;
-				int num8 = -1;
-				int num9 = num;
-				int num10 = num4;
-				list2.Add((ShapePart)faces[num].Shape);
-				list3.Add((ShapePart)faces[num4].Shape);
-				while (num8 < 0)
+				int faceCount = faces.Count;
+				int backwardEnd = -1;
+				int backwardIndex = faceIndex;
+				int oppositeForwardIndex = oppositeIndex;
+				sideShapes.Add((ShapePart)faces[faceIndex].Shape);
+				oppositeSideShapes.Add((ShapePart)faces[oppositeIndex].Shape);
+				while (backwardEnd < 0)
 				{
 					// A walk stops when the two sides come within two or three faces of each
 					// other, which leaves the end caps out.
-					int num11 = num9 - 3;
-					if (num11 < 0)
+					int threeBack = backwardIndex - 3;
+					if (threeBack < 0)
 					{
-						num11 = num7 + num11;
+						threeBack = faceCount + threeBack;
 					}
-					int num12 = num9 - 2;
-					if (num12 < 0)
+					int twoBack = backwardIndex - 2;
+					if (twoBack < 0)
 					{
-						num12 = num7 + num12;
+						twoBack = faceCount + twoBack;
 					}
-					if (num11 == num10)
+					if (threeBack == oppositeForwardIndex)
 					{
-						num8 = num9;
+						backwardEnd = backwardIndex;
 					}
-					else if (num12 == num10)
+					else if (twoBack == oppositeForwardIndex)
 					{
-						num8 = num9;
-					}
-					else
-					{
-						num9 = ((num9 - 1 < 0) ? (num7 - 1) : (num9 - 1));
-						num10 = ((num10 + 1 < num7) ? (num10 + 1) : 0);
-						list2.Insert(0, (ShapePart)faces[num9].Shape);
-						list3.Add((ShapePart)faces[num10].Shape);
-					}
-				}
-				int num13 = -1;
-				int num14 = num;
-				int num15 = num4;
-				while (num13 < 0)
-				{
-					int num16 = num14 + 2;
-					if (num16 >= num7)
-					{
-						num16 -= num7;
-					}
-					int num17 = num14 + 3;
-					if (num17 >= num7)
-					{
-						num17 -= num7;
-					}
-					if (num16 == num15)
-					{
-						num13 = num14;
-					}
-					else if (num17 == num15)
-					{
-						num13 = num14;
+						backwardEnd = backwardIndex;
 					}
 					else
 					{
-						num14 = ((num14 + 1 < num7) ? (num14 + 1) : 0);
-						num15 = ((num15 - 1 < 0) ? (num7 - 1) : (num15 - 1));
-						list2.Add((ShapePart)faces[num14].Shape);
-						list3.Insert(0, (ShapePart)faces[num15].Shape);
+						backwardIndex = ((backwardIndex - 1 < 0) ? (faceCount - 1) : (backwardIndex - 1));
+						oppositeForwardIndex = ((oppositeForwardIndex + 1 < faceCount) ? (oppositeForwardIndex + 1) : 0);
+						sideShapes.Insert(0, (ShapePart)faces[backwardIndex].Shape);
+						oppositeSideShapes.Add((ShapePart)faces[oppositeForwardIndex].Shape);
 					}
 				}
-				if (num8 >= 0 && num13 >= 0)
+				int forwardEnd = -1;
+				int forwardIndex = faceIndex;
+				int oppositeBackwardIndex = oppositeIndex;
+				while (forwardEnd < 0)
 				{
-					list = list2;
+					int twoAhead = forwardIndex + 2;
+					if (twoAhead >= faceCount)
+					{
+						twoAhead -= faceCount;
+					}
+					int threeAhead = forwardIndex + 3;
+					if (threeAhead >= faceCount)
+					{
+						threeAhead -= faceCount;
+					}
+					if (twoAhead == oppositeBackwardIndex)
+					{
+						forwardEnd = forwardIndex;
+					}
+					else if (threeAhead == oppositeBackwardIndex)
+					{
+						forwardEnd = forwardIndex;
+					}
+					else
+					{
+						forwardIndex = ((forwardIndex + 1 < faceCount) ? (forwardIndex + 1) : 0);
+						oppositeBackwardIndex = ((oppositeBackwardIndex - 1 < 0) ? (faceCount - 1) : (oppositeBackwardIndex - 1));
+						sideShapes.Add((ShapePart)faces[forwardIndex].Shape);
+						oppositeSideShapes.Insert(0, (ShapePart)faces[oppositeBackwardIndex].Shape);
+					}
+				}
+				if (backwardEnd >= 0 && forwardEnd >= 0)
+				{
+					shapes = sideShapes;
 					// The distance between the paired faces becomes the wall thickness.
-					item = num5;
+					thickness = minDistance;
 				}
 			}
-			return new ValueTuple<List<ShapePart>, double>(list, item);
+			return new ValueTuple<List<ShapePart>, double>(shapes, thickness);
 		}
 
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -289,16 +289,16 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 			Vector3D normal = planeSurface.GlobalPlane.Normal;
 			Point3D centerPoint = planeSurface.CenterPoint;
 			StreightLine3D streightLine3D = new StreightLine3D(centerPoint, normal);
-			ConstructionFace constructionFace2 = null;
-			double num = double.MaxValue;
+			ConstructionFace oppositeFace = null;
+			double nearestDistanceSqr = double.MaxValue;
 			using (List<ConstructionFace>.Enumerator enumerator = this.Faces.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					ConstructionFace constructionFace3 = enumerator.Current;
-					if (constructionFace != constructionFace3)
+					ConstructionFace candidateFace = enumerator.Current;
+					if (constructionFace != candidateFace)
 					{
-						PlaneSurface planeSurface2 = constructionFace3.Surface as PlaneSurface;
+						PlaneSurface planeSurface2 = candidateFace.Surface as PlaneSurface;
 						if (planeSurface2 != null)
 						{
 							Point3D point3D = planeSurface2.GlobalPlane.Intersect(streightLine3D);
@@ -321,11 +321,11 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 								if (!point2D.IsNaN() && planeSurface2.MainRegion.FullArea.ApproximateContains(point2D))
 								{
 									Point3D p = planeSurface2.TransformTo3D(point2D);
-									double num2 = p.DistanceSqr(centerPoint);
-									if (num2 < num)
+									double distanceSqr = p.DistanceSqr(centerPoint);
+									if (distanceSqr < nearestDistanceSqr)
 									{
-										constructionFace2 = constructionFace3;
-										num = num2;
+										oppositeFace = candidateFace;
+										nearestDistanceSqr = distanceSqr;
 									}
 								}
 							}
@@ -333,17 +333,17 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 					}
 				}
 			}
-			if (constructionFace2 == null)
+			if (oppositeFace == null)
 			{
 				return -1;
 			}
-			Point2D p2 = constructionFace2.Surface.Project(planeSurface.CenterPoint);
-			Point3D p3 = constructionFace2.Surface.TransformTo3D(p2);
+			Point2D p2 = oppositeFace.Surface.Project(planeSurface.CenterPoint);
+			Point3D p3 = oppositeFace.Surface.TransformTo3D(p2);
 			if (Math.Abs(planeSurface.CenterPoint.Distance(p3) - this.Thickness) > 1.0)
 			{
 				return -1;
 			}
-			return this.Faces.IndexOf(constructionFace2);
+			return this.Faces.IndexOf(oppositeFace);
 		}
 
 		public Level Level
