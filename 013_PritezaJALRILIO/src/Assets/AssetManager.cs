@@ -167,10 +167,10 @@ namespace Priteza.JALRILIO.Assets
 		/// </summary>
 		public IDisposable AllocateMesh(ushort[] indexes, Float3[] vertices, Float3[] normals, Float2[] texCoords, out string key)
 		{
-			string text = "Mesh#";
-			long num = this.m_resourceKeyIndexCounter;
-			this.m_resourceKeyIndexCounter = num + 1L;
-			key = text + num.ToString(CultureInfo.InvariantCulture);
+			string prefix = "Mesh#";
+			long resourceKeyIndex = this.m_resourceKeyIndexCounter;
+			this.m_resourceKeyIndexCounter = resourceKeyIndex + 1L;
+			key = prefix + resourceKeyIndex.ToString(CultureInfo.InvariantCulture);
 
 			IDisposable resource = this.AllocateMeshInternal(indexes, vertices, normals, texCoords);
 			AssetRecord assetRecord = new AssetRecord { Resource = resource, UsageCounter = 0, RecordType = AssetRecordTypes.Mesh };
@@ -181,10 +181,10 @@ namespace Priteza.JALRILIO.Assets
 
 		public IDisposable AllocateMesh(int[] indexes, Float3[] vertices, Float3[] normals, Float2[] texCoords, out string key)
 		{
-			string text = "Mesh#";
-			long num = this.m_resourceKeyIndexCounter;
-			this.m_resourceKeyIndexCounter = num + 1L;
-			key = text + num.ToString(CultureInfo.InvariantCulture);
+			string prefix = "Mesh#";
+			long resourceKeyIndex = this.m_resourceKeyIndexCounter;
+			this.m_resourceKeyIndexCounter = resourceKeyIndex + 1L;
+			key = prefix + resourceKeyIndex.ToString(CultureInfo.InvariantCulture);
 
 			IDisposable resource = this.AllocateMeshInternal(indexes, vertices, normals, texCoords);
 			AssetRecord assetRecord = new AssetRecord { Resource = resource, UsageCounter = 0, RecordType = AssetRecordTypes.Mesh };
