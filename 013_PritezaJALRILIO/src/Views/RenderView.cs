@@ -280,17 +280,17 @@ namespace Priteza.JALRILIO.Views
                 this.m_accumulatedElapsedEngineTime += elapsedTimeFrame;
                 // Splits the accumulated time into whole steps plus a remainder. For example, 40
                 // ms with a 16.6667 ms step gives 2 steps and about 6.67 ms carried over.
-                long num = this.m_accumulatedElapsedEngineTime.Ticks / this.TargetElapsedTime.Ticks;
+                long stepCount = this.m_accumulatedElapsedEngineTime.Ticks / this.TargetElapsedTime.Ticks;
                 this.m_accumulatedElapsedEngineTime = TimeSpan.FromTicks( this.m_accumulatedElapsedEngineTime.Ticks % this.TargetElapsedTime.Ticks );
                 this.m_lastFrameElapsedEngineTime = TimeSpan.Zero;
                 // No whole step is due, so the scene is not updated this frame and Time keeps its
                 // previous engine values.
-                if( num == 0L )
+                if( stepCount == 0L )
                     return;
                 var elapsedEngineTime = this.TargetElapsedTime;
                 // More than one step in a frame means the view is catching up. The older counter
                 // takes the previous count and the newer one restarts.
-                if( num > 1L )
+                if( stepCount > 1L )
                 {
                     this.m_updatesSinceRunningSlowly2 = this.m_updatesSinceRunningSlowly1;
                     this.m_updatesSinceRunningSlowly1 = 0;
@@ -307,9 +307,9 @@ namespace Priteza.JALRILIO.Views
                 this.m_drawRunningSlowly = this.m_updatesSinceRunningSlowly2 < 20;
                 // Stops early on shutdown. Steps left over are dropped, because their time was
                 // already taken out of the accumulator.
-                while( num > 0L && !Evdanor.Instance.IsShuttingDown )
+                while( stepCount > 0L && !Evdanor.Instance.IsShuttingDown )
                 {
-                    --num;
+                    --stepCount;
                     try
                     {
                         this.Time.ElapsedEngineTime = (float) elapsedEngineTime.TotalSeconds;
