@@ -41,8 +41,8 @@ namespace Priteza.MiroTo {
             Get.DocumentManager.CommandLineProjectInfo = null;//reset the previous command line project info
             var pathLower = path;
             if (!string.IsNullOrEmpty(path))        //if the welcome screen is visible it will be hidden
-                if (acm != null && acm.Visibility == Visibility.Visible)
-                    acm.Visibility = Visibility.Hidden;
+                if (m_welcomeScreen != null && m_welcomeScreen.Visibility == Visibility.Visible)
+                    m_welcomeScreen.Visibility = Visibility.Hidden;
             if (File.Exists(pathLower)) { //load the project from command line path
                 MainPritezaOperations.LoadCommandLineProject(pathLower);
             } else //process the protocol link
@@ -377,9 +377,9 @@ namespace Priteza.MiroTo {
 
 
         internal bool isWelcomePanelVisible() {
-            if (this.acm == null)
+            if (this.m_welcomeScreen == null)
                 return false;
-            return this.acm.IsVisible;
+            return this.m_welcomeScreen.IsVisible;
         }
 
 

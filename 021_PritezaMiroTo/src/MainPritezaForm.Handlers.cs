@@ -81,7 +81,7 @@ namespace Priteza.MiroTo
 
         private void OnLoadAutoRecovery(object sender, EventArgs e)
         {
-            yg.ShowDialog(this);
+            m_recoverForm.ShowDialog(this);
         }
 
         private void OnSelectionBasketShow(object sender, EventArgs e)

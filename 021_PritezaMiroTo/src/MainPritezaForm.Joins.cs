@@ -38,10 +38,10 @@ namespace Priteza.MiroTo
         private AdvancedButton buttonHiddenPanelHome => m_buttonOpenWelcomeScreen;
 
         // The function panel tab control with the Room, Tile, Object, View and Output tabs.
-        private ViewPanelTabControl _functionTab => vt;
+        private ViewPanelTabControl _functionTab => m_functionTabControl;
 
         // The tile placing tab control, which holds the Parquet tab.
-        private ViewPanelTabControl m_tabButtonsContainer => ada;
+        private ViewPanelTabControl m_tabButtonsContainer => m_tilePlaceTabControl;
 
         private ViewPanelContainer multipleViewsPanel => m_panelWorkArea;
 
@@ -74,7 +74,7 @@ namespace Priteza.MiroTo
         private ContextMenu m_toolContextMenu => m_contextMenuHelp;
 
         // The message center is a page of the welcome screen.
-        private WelcomeScreenNew.WelcomeScreenControlNew m_pritezaMessageControl => acm;
+        private WelcomeScreenNew.WelcomeScreenControlNew m_pritezaMessageControl => m_welcomeScreen;
 
         private Icon m_imageNewMessage => _mainMenuInfoHighlightIcon;
 

@@ -30,83 +30,83 @@ namespace Priteza.MiroTo
 			
 			Get.ViewPanelManager.RegisterViewPanelContainer("MAINVIEW", m_panelWorkArea);
 
-			vt = new ViewPanelTabControl();
-			vt.Name = "m_functpanel";
-			vt.TabIndex = 0;
-			vt.Width = yi.Width;
-			yi.Controls.Add(vt);
-			vt.Buttons.Add(new AdvancedTabButton("ROOM", "Room") { IsPrimary = true });
-			vt.Buttons.Add(new AdvancedTabButton("TILE", "Tile") { IsPrimary = true });
-			vt.Buttons.Add(new AdvancedTabButton("SANI", "Object") { IsPrimary = true });
-			vt.Buttons.Add(new AdvancedTabButton("VIEW", "View") { IsPrimary = true });
+			m_functionTabControl = new ViewPanelTabControl();
+			m_functionTabControl.Name = "m_functpanel";
+			m_functionTabControl.TabIndex = 0;
+			m_functionTabControl.Width = yi.Width;
+			yi.Controls.Add(m_functionTabControl);
+			m_functionTabControl.Buttons.Add(new AdvancedTabButton("ROOM", "Room") { IsPrimary = true });
+			m_functionTabControl.Buttons.Add(new AdvancedTabButton("TILE", "Tile") { IsPrimary = true });
+			m_functionTabControl.Buttons.Add(new AdvancedTabButton("SANI", "Object") { IsPrimary = true });
+			m_functionTabControl.Buttons.Add(new AdvancedTabButton("VIEW", "View") { IsPrimary = true });
 
 			bool shouldShowOutput = true;
 			AdvancedTabButton outputButton = new AdvancedTabButton("OUTPUT", "Output") { IsPrimary = true, Enabled = shouldShowOutput } ;
-			vt.Buttons.Add(outputButton);
+			m_functionTabControl.Buttons.Add(outputButton);
 			// The first argument of SetButtonSize is the button count used to divide the width.
-			// Every sub-panel passes vt.Width, so all tab rows line up.
-			vt.SetButtonSize(5, primaryButtonHeight, vt.Width);
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL", vt);
+			// Every sub-panel passes m_functionTabControl.Width, so all tab rows line up.
+			m_functionTabControl.SetButtonSize(5, primaryButtonHeight, m_functionTabControl.Width);
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL", m_functionTabControl);
 
-			acy = new ViewPanelTabControl();
-			acy.Name = "FuRoomTabControl";
-			acy.Buttons.Add(new AdvancedTabButton("WALL", "Wall"));
-			acy.Buttons.Add(new AdvancedTabButton("DW", "Door/Win"));
-			acy.Buttons.Add(new AdvancedTabButton("MURAL", "Mural"));
-			acy.Buttons.Add(new AdvancedTabButton("ROOF", "Roof"));
-			acy.Buttons.Add(new AdvancedTabButton("ROOFDORMER", "Dormer"));
-			acy.SetButtonSize(5, secondaryButtonHeight, vt.Width);
-			acy.ShowPanel += new ViewPanelEvent(this.OnSwitchToRoom);   
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/ROOM", acy);
+			m_roomTabControl = new ViewPanelTabControl();
+			m_roomTabControl.Name = "FuRoomTabControl";
+			m_roomTabControl.Buttons.Add(new AdvancedTabButton("WALL", "Wall"));
+			m_roomTabControl.Buttons.Add(new AdvancedTabButton("DW", "Door/Win"));
+			m_roomTabControl.Buttons.Add(new AdvancedTabButton("MURAL", "Mural"));
+			m_roomTabControl.Buttons.Add(new AdvancedTabButton("ROOF", "Roof"));
+			m_roomTabControl.Buttons.Add(new AdvancedTabButton("ROOFDORMER", "Dormer"));
+			m_roomTabControl.SetButtonSize(5, secondaryButtonHeight, m_functionTabControl.Width);
+			m_roomTabControl.ShowPanel += new ViewPanelEvent(this.OnSwitchToRoom);   
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/ROOM", m_roomTabControl);
 
-			acz = new ViewPanelTabControl();
-			acz.Name = "FuTileTabControl";
-			acz.Buttons.Add(new AdvancedTabButton("FAST", "Fast"));
-			acz.Buttons.Add(new AdvancedTabButton("REGION", "Region"));
-			acz.Buttons.Add(new AdvancedTabButton("PLACE", "Place"));
-			acz.Buttons.Add(new AdvancedTabButton("BORDER", "Borders"));
+			m_tileTabControl = new ViewPanelTabControl();
+			m_tileTabControl.Name = "FuTileTabControl";
+			m_tileTabControl.Buttons.Add(new AdvancedTabButton("FAST", "Fast"));
+			m_tileTabControl.Buttons.Add(new AdvancedTabButton("REGION", "Region"));
+			m_tileTabControl.Buttons.Add(new AdvancedTabButton("PLACE", "Place"));
+			m_tileTabControl.Buttons.Add(new AdvancedTabButton("BORDER", "Borders"));
 			if (!Get.UIManager.IsLiteMode)
 			{
-				acz.Buttons.Add(new AdvancedTabButton("EDGES", "Edges"));
+				m_tileTabControl.Buttons.Add(new AdvancedTabButton("EDGES", "Edges"));
 			}
 			// The count must match the buttons added above, which is 4 in lite mode because Edges
 			// is left out.
 			int tileWorkModeButtonCountOffest = Get.UIManager.IsLiteMode ? 4 : 5;
-			acz.SetButtonSize(tileWorkModeButtonCountOffest, secondaryButtonHeight, vt.Width);
-			acz.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE", acz);
+			m_tileTabControl.SetButtonSize(tileWorkModeButtonCountOffest, secondaryButtonHeight, m_functionTabControl.Width);
+			m_tileTabControl.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE", m_tileTabControl);
 
-			adb = new ViewPanelTabControl();
-			adb.Name = "FuTileFastTabControl";
-			adb.Buttons.Add(new AdvancedTabButton("TILEFAST", "Board"));
-			adb.Buttons.Add(new AdvancedTabButton("COMPOSITION", "Composition"));
-			adb.SetButtonSize(2, secondaryButtonHeight, vt.Width);
-			adb.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE/FAST", adb);
+			m_tileFastTabControl = new ViewPanelTabControl();
+			m_tileFastTabControl.Name = "FuTileFastTabControl";
+			m_tileFastTabControl.Buttons.Add(new AdvancedTabButton("TILEFAST", "Board"));
+			m_tileFastTabControl.Buttons.Add(new AdvancedTabButton("COMPOSITION", "Composition"));
+			m_tileFastTabControl.SetButtonSize(2, secondaryButtonHeight, m_functionTabControl.Width);
+			m_tileFastTabControl.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE/FAST", m_tileFastTabControl);
 
-			ada = new ViewPanelTabControl();
-			ada.Name = "FuTilePlaceTabControl";
-			ada.Buttons.Add(new AdvancedTabButton("TILES", "Tiles") { IsLowLevel = true });
-			ada.Buttons.Add(new AdvancedTabButton("TEXTURE", "Material"));
-			ada.Buttons.Add(new AdvancedTabButton("DECO", "Decor"));
+			m_tilePlaceTabControl = new ViewPanelTabControl();
+			m_tilePlaceTabControl.Name = "FuTilePlaceTabControl";
+			m_tilePlaceTabControl.Buttons.Add(new AdvancedTabButton("TILES", "Tiles") { IsLowLevel = true });
+			m_tilePlaceTabControl.Buttons.Add(new AdvancedTabButton("TEXTURE", "Material"));
+			m_tilePlaceTabControl.Buttons.Add(new AdvancedTabButton("DECO", "Decor"));
 			AdvancedTabButton parquetButton = new AdvancedTabButton("PARQUET", "Parquet");
-			ada.Buttons.Add(parquetButton);
-			ada.SetButtonSize(4, secondaryButtonHeight, vt.Width);
-			ada.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE/PLACE", ada);
+			m_tilePlaceTabControl.Buttons.Add(parquetButton);
+			m_tilePlaceTabControl.SetButtonSize(4, secondaryButtonHeight, m_functionTabControl.Width);
+			m_tilePlaceTabControl.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE/PLACE", m_tilePlaceTabControl);
 
-			adc = new ViewPanelTabControl();
-			adc.Name = "SANI";
-			adc.Buttons.Add(new AdvancedTabButton("SANI", "Sanitary"));
-			adc.Buttons.Add(new AdvancedTabButton("FAST", "Fast Layout"));
-			adc.SetButtonSize(2, secondaryButtonHeight, vt.Width);
+			m_saniTabControl = new ViewPanelTabControl();
+			m_saniTabControl.Name = "SANI";
+			m_saniTabControl.Buttons.Add(new AdvancedTabButton("SANI", "Sanitary"));
+			m_saniTabControl.Buttons.Add(new AdvancedTabButton("FAST", "Fast Layout"));
+			m_saniTabControl.SetButtonSize(2, secondaryButtonHeight, m_functionTabControl.Width);
 
 			// The size is set again after Kitchen is added, so three buttons share the row.
-			adc.Buttons.Add(new AdvancedTabButton("KITCHEN", "Kitchen"));
-			adc.SetButtonSize(3, secondaryButtonHeight, vt.Width);
+			m_saniTabControl.Buttons.Add(new AdvancedTabButton("KITCHEN", "Kitchen"));
+			m_saniTabControl.SetButtonSize(3, secondaryButtonHeight, m_functionTabControl.Width);
 
-			adc.ShowPanel += new ViewPanelEvent(this.OnSwitchToSani);
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/SANI", adc);
+			m_saniTabControl.ShowPanel += new ViewPanelEvent(this.OnSwitchToSani);
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/SANI", m_saniTabControl);
 
 			// Always active ViewPanelContainer. When mode is switched then this container switches its current
 			// view panel  only and the parent view panel container is not changed.
@@ -114,22 +114,22 @@ namespace Priteza.MiroTo
 			sanitaryObjectsContainer.Name = "FuSaniTabControl";
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/SANI/SANI", sanitaryObjectsContainer);
 			
-			ade = new ViewPanelTabControl();
-			ade.Name = "FuViewTabControl";
-			ade.Buttons.Add(new AdvancedTabButton("VIEW", "Camera"));
-			ade.Buttons.Add(new AdvancedTabButton("LIGHT", "Light"));
-			ade.Buttons.Add(new AdvancedTabButton("MATERIAL", "Material"));
+			m_viewTabControl = new ViewPanelTabControl();
+			m_viewTabControl.Name = "FuViewTabControl";
+			m_viewTabControl.Buttons.Add(new AdvancedTabButton("VIEW", "Camera"));
+			m_viewTabControl.Buttons.Add(new AdvancedTabButton("LIGHT", "Light"));
+			m_viewTabControl.Buttons.Add(new AdvancedTabButton("MATERIAL", "Material"));
 			if (!Get.UIManager.IsLiteMode)
 			{
-				ade.Buttons.Add(new AdvancedTabButton("ADVANCED", "Advanced"));
+				m_viewTabControl.Buttons.Add(new AdvancedTabButton("ADVANCED", "Advanced"));
 			}
-			ade.Buttons.Add(new AdvancedTabButton("RT3DDIAGNOSTICS", "RT 3D"));
-			// ade's buttons are sized inside this call, after all of its buttons have been added.
+			m_viewTabControl.Buttons.Add(new AdvancedTabButton("RT3DDIAGNOSTICS", "RT 3D"));
+			// m_viewTabControl's buttons are sized inside this call, after all of its buttons have been added.
 			this.UpdateDiagnosticsTabButton();
 
-			ade.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
+			m_viewTabControl.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
 
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW", ade);
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW", m_viewTabControl);
 
 			// Always active ViewPanelContainer. When mode is switched then this container switches its current
 			// view panel  only and the parent view panel container is not changed.
@@ -137,13 +137,13 @@ namespace Priteza.MiroTo
 			lightTabControl.Name = "FuLightTabControl";
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW/LIGHT", lightTabControl);
 
-			adg = new ViewPanelTabControl();
-			adg.Name = "m_innerLightPanel";
-			adg.Buttons.Add(new AdvancedTabButton("INSIDELIGHT", "Lights"));
-			adg.Buttons.Add(new AdvancedTabButton("SUNSKY", "Sun & Sky"));
-			adg.SetButtonSize(2, secondaryButtonHeight, vt.Width);
-			adg.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW/LIGHT/INNER", adg);
+			m_innerLightTabControl = new ViewPanelTabControl();
+			m_innerLightTabControl.Name = "m_innerLightPanel";
+			m_innerLightTabControl.Buttons.Add(new AdvancedTabButton("INSIDELIGHT", "Lights"));
+			m_innerLightTabControl.Buttons.Add(new AdvancedTabButton("SUNSKY", "Sun & Sky"));
+			m_innerLightTabControl.SetButtonSize(2, secondaryButtonHeight, m_functionTabControl.Width);
+			m_innerLightTabControl.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW/LIGHT/INNER", m_innerLightTabControl);
 
 			// Always active ViewPanelContainer. When mode is switched then this container switches its current
 			// view panel  only and the parent view panel container is not changed.
@@ -151,28 +151,28 @@ namespace Priteza.MiroTo
 			materialContainer.ShowPanel += new ViewPanelEvent(this.FunctionArea_SelectedViewPanelGroupChanged);
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW/MATERIAL", materialContainer);
 
-			adf = new ViewPanelTabControl();
-			adf.Name = "OUTPUT";
-			adf.Buttons.Add(new AdvancedTabButton("PLAN", "Plan"));
-			adf.Buttons.Add(new AdvancedTabButton("PARTLIST", "Part List"));
+			m_outputTabControl = new ViewPanelTabControl();
+			m_outputTabControl.Name = "OUTPUT";
+			m_outputTabControl.Buttons.Add(new AdvancedTabButton("PLAN", "Plan"));
+			m_outputTabControl.Buttons.Add(new AdvancedTabButton("PARTLIST", "Part List"));
 			if (!Get.UIManager.IsLiteMode)
 			{
-				adf.Buttons.Add(new AdvancedTabButton("PICTURE", "Picture Print"));
+				m_outputTabControl.Buttons.Add(new AdvancedTabButton("PICTURE", "Picture Print"));
 			}
 
 			// The count matches the buttons added above, which is 2 in lite mode because Picture
 			// Print is left out.
 			int fourthButtonPosition = Get.UIManager.IsLiteMode ? 2 : 3;
-			adf.SetButtonSize(fourthButtonPosition, secondaryButtonHeight, vt.Width);
-			adf.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
-			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/OUTPUT", adf);
+			m_outputTabControl.SetButtonSize(fourthButtonPosition, secondaryButtonHeight, m_functionTabControl.Width);
+			m_outputTabControl.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
+			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/OUTPUT", m_outputTabControl);
 		}
 
 		private void UpdateDiagnosticsTabButton()
 		{
 			bool developerMode = Get.PritezaSettings.CurrentUserSettings.DevelopersMode;
 			AdvancedTabButton rt3dButton = null;
-            foreach (AdvancedTabButton atb in ade.Buttons)
+            foreach (AdvancedTabButton atb in m_viewTabControl.Buttons)
             {
                 if (atb.ViewPanelName == "RT3DDIAGNOSTICS")
                 {
@@ -186,7 +186,7 @@ namespace Priteza.MiroTo
 
 			// When the diagnostics panel is current, the camera view is shown first, so the hidden
 			// tab does not stay active.
-			if (ade.Panels.CurrentName == "RT3DDIAGNOSTICS")
+			if (m_viewTabControl.Panels.CurrentName == "RT3DDIAGNOSTICS")
 				Get.ViewPanelManager.ShowViewPanel("FUNCPANEL/VIEW/VIEW");
 			rt3dButton.Visible = developerMode;
 			const int maxButtonCount = 5;
@@ -199,8 +199,8 @@ namespace Priteza.MiroTo
 				virtualButtonCount--;
 
 			int buttonHeight = Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi(28);
-			ade.SetButtonSize(virtualButtonCount, buttonHeight, vt.Width);
-			ade.Update();
+			m_viewTabControl.SetButtonSize(virtualButtonCount, buttonHeight, m_functionTabControl.Width);
+			m_viewTabControl.Update();
 		}
 
 
@@ -365,15 +365,15 @@ namespace Priteza.MiroTo
 				{
 					Update();
 					
-					if (this.acm != null)
+					if (this.m_welcomeScreen != null)
 					{
 						// The startup screen is given the main form's current bounds, so it
 						// appears over the window.
-						this.acm.NonDpiScaledWidth = Width; // Unscale to the Old Width Screen 
-						this.acm.NonDpiScaledHeight = Height; // Unscale to the Old Height Screen  
-						this.acm.Left = Location.X;
-						this.acm.Top = Location.Y;
-						this.acm.ShowDialog();
+						this.m_welcomeScreen.NonDpiScaledWidth = Width; // Unscale to the Old Width Screen 
+						this.m_welcomeScreen.NonDpiScaledHeight = Height; // Unscale to the Old Height Screen  
+						this.m_welcomeScreen.Left = Location.X;
+						this.m_welcomeScreen.Top = Location.Y;
+						this.m_welcomeScreen.ShowDialog();
 					}
 				}
 			}
@@ -512,7 +512,7 @@ namespace Priteza.MiroTo
 		{
 			if (Get.Document == null || Get.CurRoom == null)
 			{
-				acm?.SelectUltimateTab();
+				m_welcomeScreen?.SelectUltimateTab();
 				this.ShowStartupScreen();
 			}
 			else
@@ -574,19 +574,19 @@ namespace Priteza.MiroTo
 				// window never becomes smaller than 1024x768.
 				FormBorderStyle = FormBorderStyle.Sizable;
 				
-				// adj is true once a windowed geometry exists. The first time the window leaves
+				// m_hasWindowedGeometry is true once a windowed geometry exists. The first time the window leaves
 				// full screen there is none, so the form is sized to the screen with a margin of
 				// 30 instead.
-				if (adj)
+				if (m_hasWindowedGeometry)
 				{
-					Location = adh;
-					this.Width = adi.Width;
-					this.Height = adi.Height;
+					Location = m_windowedLocation;
+					this.Width = m_windowedSize.Width;
+					this.Height = m_windowedSize.Height;
 				}
 				else
 				{
 					UIManager.ResizeFormToScreen(this, 30);
-					adj = true;
+					m_hasWindowedGeometry = true;
 				}
 			}
 			else
@@ -626,8 +626,8 @@ namespace Priteza.MiroTo
 		{
 			// The windowed position and size are saved before the borders are removed.
 			// ToggleFullScreenMode uses them later to restore the window.
-			adh = Location;
-			adi = new Size(Width, Height);
+			m_windowedLocation = Location;
+			m_windowedSize = new Size(Width, Height);
 
 			if (FormBorderStyle != FormBorderStyle.None)
 			{
@@ -645,18 +645,18 @@ namespace Priteza.MiroTo
 
 		private FormWindowState TrackedWindowState
 		{
-			get { return adk; }
+			get { return m_trackedWindowState; }
 			set
 			{
-				// Setting the same value again is ignored, so o3 and the event do not fire again
+				// Setting the same value again is ignored, so MainForm_PositionRepairNavigationPanel and the event do not fire again
 				// on every resize.
-				if (value == adk)
+				if (value == m_trackedWindowState)
 					return;
 
-				adk = value;
+				m_trackedWindowState = value;
 				MainForm_PositionRepairNavigationPanel();
 
-				Get.UIManager.RaiseWindowFormStateChanged(adk);
+				Get.UIManager.RaiseWindowFormStateChanged(m_trackedWindowState);
 			}
 		}
 
@@ -668,7 +668,7 @@ namespace Priteza.MiroTo
 			{
 				// The panel is moved only when it was already out of place when the drag began, or
 				// is out of place now, so a position the user chose inside the window is kept.
-				if (adl || IsNavigationPanelMisplaced(m_navigationViewPanel.Size))
+				if (m_navigationPanelMisplaced || IsNavigationPanelMisplaced(m_navigationViewPanel.Size))
 				{
 					MoveNavigationPanel(m_navigationViewPanel.Size);
 				}
@@ -692,10 +692,10 @@ namespace Priteza.MiroTo
 
 			if (m_navigationViewPanel != null)
 			{
-				// The misplacement state is captured when resizing starts. While adl stays true,
+				// The misplacement state is captured when resizing starts. While m_navigationPanelMisplaced stays true,
 				// every resize during the drag keeps re-docking the panel, even once the
 				// intermediate sizes no longer look misplaced.
-				adl = IsNavigationPanelMisplaced(m_navigationViewPanel.Size);
+				m_navigationPanelMisplaced = IsNavigationPanelMisplaced(m_navigationViewPanel.Size);
 			}
 		}
 

@@ -47,7 +47,7 @@ namespace Priteza.MiroTo
 
 		internal AdvancedPanel vs;
 
-		internal ViewPanelTabControl vt;
+		internal ViewPanelTabControl m_functionTabControl;
 
 		internal ViewPanelContainer vu;
 
@@ -224,7 +224,7 @@ namespace Priteza.MiroTo
 
 		private AdvancedButton yf;
 
-		internal RecoverForm yg;
+		internal RecoverForm m_recoverForm;
 
 		private Label yh;
 
@@ -352,7 +352,7 @@ namespace Priteza.MiroTo
         private MenuItem acj;
         private MenuItem ack;
         private UpdatesManagerInfoPanel acl;
-        internal WelcomeScreenControlNew acm;
+        internal WelcomeScreenControlNew m_welcomeScreen;
         private VerticalSeparator acn;
 		private MenuItem aco;
         private MenuItem acp;
@@ -364,20 +364,20 @@ namespace Priteza.MiroTo
         private MenuItem acv;
 		private MenuItem acw;
 		private MenuItem acx;
-        private ViewPanelTabControl acy;
-        private ViewPanelTabControl acz;
-        private ViewPanelTabControl ada;
-        private ViewPanelTabControl adb;
-        private ViewPanelTabControl adc;
-        private ViewPanelTabControl ade;
-        private ViewPanelTabControl adf;
-        private ViewPanelTabControl adg;
-        private Point adh;
-        private Size adi;
+        private ViewPanelTabControl m_roomTabControl;
+        private ViewPanelTabControl m_tileTabControl;
+        private ViewPanelTabControl m_tilePlaceTabControl;
+        private ViewPanelTabControl m_tileFastTabControl;
+        private ViewPanelTabControl m_saniTabControl;
+        private ViewPanelTabControl m_viewTabControl;
+        private ViewPanelTabControl m_outputTabControl;
+        private ViewPanelTabControl m_innerLightTabControl;
+        private Point m_windowedLocation;
+        private Size m_windowedSize;
 
-        private bool adj;
-		private FormWindowState adk;
-		private bool adl;
+        private bool m_hasWindowedGeometry;
+		private FormWindowState m_trackedWindowState;
+		private bool m_navigationPanelMisplaced;
 		private const uint ado = 10000012u;
 		private const uint adp = 10000014u;
 		private ViewModes adt;
@@ -407,7 +407,7 @@ namespace Priteza.MiroTo
 			Priteza.Framework.Get.UIManager.SetSplashScrText(ControlsStrings.MODULE_LOADING_STRING);
 			InitializeFunctionPanels();
 			CreateWelcomeScreen();
-            yg = new RecoverForm(this);
+            m_recoverForm = new RecoverForm(this);
             m_navigationViewPanel = new NavigationPanelForm();
             m_navigationViewPanel.CollapseParentPanel += M_navigationViewPanel_CollapseParentPanel;
 			m_mainMenu.PopupEx += OnContextMenuStrip_Popup;
@@ -458,19 +458,19 @@ namespace Priteza.MiroTo
 
 		private void CreateWelcomeScreen()
 		{
-			// A failure here is reported and swallowed, so the constructor goes on with acm
+			// A failure here is reported and swallowed, so the constructor goes on with m_welcomeScreen
 			// possibly unset or only partly wired.
 			try
 			{
-				acm = new WelcomeScreenControlNew(this);
-				acm.IsVisibleChanged += OnWelcomeScreenVisibleChanged;
-				acm.ContentRendered += NsWelcomeScreen_OnContentRenderedEvent;
+				m_welcomeScreen = new WelcomeScreenControlNew(this);
+				m_welcomeScreen.IsVisibleChanged += OnWelcomeScreenVisibleChanged;
+				m_welcomeScreen.ContentRendered += NsWelcomeScreen_OnContentRenderedEvent;
 				Form form = new Form();
 				form.Owner = this;
 				// The WPF welcome screen cannot take a WinForms form as its owner directly, so it
 				// is given the Win32 handle of a helper form that this window owns. The ownership
 				// chain keeps it above the main window and minimises it with the main window.
-				System.Windows.Interop.WindowInteropHelper owner = new System.Windows.Interop.WindowInteropHelper(acm);
+				System.Windows.Interop.WindowInteropHelper owner = new System.Windows.Interop.WindowInteropHelper(m_welcomeScreen);
 				// Reading form.Handle creates the helper's window handle, even though the helper
 				// form is never shown.
 				owner.Owner = form.Handle;

@@ -106,7 +106,7 @@ namespace Priteza.MiroTo
         // The auto-recovery copies are what the program keeps of a deleted or lost project.
         internal static void RestoreDeleted()
         {
-            ModuleImpl.mainForm?.yg.ShowDialog(ModuleImpl.mainForm);
+            ModuleImpl.mainForm?.m_recoverForm.ShowDialog(ModuleImpl.mainForm);
         }
 
         /// <summary>
