@@ -21,14 +21,14 @@ namespace BacksplashLayout
         {
             // Starts empty so callers can add pairs without a null check. AreaTypes, LeftSide and
             // RightSide stay null until set.
-            Backsplashes = new List<(ag.WorktopRegion, Segment2D)>();
+            Backsplashes = new List<(WorktopRegion, Segment2D)>();
         }
 
 
         /// <summary>
         /// Assigned Backsplashes for this region
         /// </summary>
-        public List<(ag.WorktopRegion, Segment2D)> Backsplashes
+        public List<(WorktopRegion, Segment2D)> Backsplashes
         {
             get; set;
         }
@@ -37,7 +37,7 @@ namespace BacksplashLayout
         /// <summary>
         /// If there is a backsplash for the left side, the field contains the attached backsplash
         /// </summary>
-        public (ag.WorktopRegion, Segment2D) LeftBacksplash
+        public (WorktopRegion, Segment2D) LeftBacksplash
         {
             // Until set, this holds a default tuple whose Backsplash item is null, so test the
             // item rather than the tuple.
@@ -47,7 +47,7 @@ namespace BacksplashLayout
         /// <summary>
         /// If there is a backsplash for the right side, the field contains the attached backsplash
         /// </summary>
-        public (ag.WorktopRegion, Segment2D) RightBacksplash
+        public (WorktopRegion, Segment2D) RightBacksplash
         {
             get; set;
         }

@@ -13,7 +13,6 @@ using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
-using ag;
 using BacksplashLayout;
 
 

@@ -11,7 +11,6 @@ using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using ag;
 
 namespace Priteza.Framework.WorktopTileReuseCalculator
 {

@@ -10,7 +10,6 @@ using Priteza.Geom3D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Datamodel;
-using ag;
 using BacksplashLayout;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;

@@ -4,7 +4,6 @@ using System.Linq;
 using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
 using System.Xml.Linq;
 using Priteza.Geom2D.Shapes;
-using ag;
 using BacksplashLayout;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom2D;

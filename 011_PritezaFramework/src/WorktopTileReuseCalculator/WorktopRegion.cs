@@ -5,7 +5,7 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using System.Collections.Generic;
 
-namespace ag
+namespace Priteza.Framework.WorktopTileReuseCalculator
 {
     class WorktopRegion : BaseWorktopRegion
     {

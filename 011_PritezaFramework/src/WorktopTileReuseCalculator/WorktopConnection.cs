@@ -2,7 +2,7 @@ using Priteza.Geom2D;
 using Priteza.Geom3D;
 using System.Collections.Generic;
 
-namespace ag
+namespace Priteza.Framework.WorktopTileReuseCalculator
 {
     /// <summary>
     /// Holds the lines that join neighbouring worktops.
