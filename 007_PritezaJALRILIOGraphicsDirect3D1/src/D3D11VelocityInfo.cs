@@ -168,22 +168,22 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                         break;
                     case 3:
                         {
-                            ulong num = frameIndex % 4;
+                            ulong sampleIndex = frameIndex % 4;
                             // Maps the [0,1) Hammersley point to [-1,1), e.g. sample 1 of 4 gives
                             // (-0.5, 0).
-                            rawJitter = Hammersley2D(num, 4) * 2 - new Float2(1.0f);
+                            rawJitter = Hammersley2D(sampleIndex, 4) * 2 - new Float2(1.0f);
                             break;
                         }
                     case 4:
                         {
-                            ulong num = frameIndex % 8;
-                            rawJitter = Hammersley2D(num, 8) * 2 - new Float2(1.0f);
+                            ulong sampleIndex = frameIndex % 8;
+                            rawJitter = Hammersley2D(sampleIndex, 8) * 2 - new Float2(1.0f);
                             break;
                         }
                     case 5:
                         {
-                            ulong num = frameIndex % 16;
-                            rawJitter = Hammersley2D(num, 16) * 2 - new Float2(1.0f);
+                            ulong sampleIndex = frameIndex % 16;
+                            rawJitter = Hammersley2D(sampleIndex, 16) * 2 - new Float2(1.0f);
                             break;
                         }
                 }
