@@ -83,15 +83,15 @@ namespace ApertureEditor
 				}
 				else
 				{
-					List<DoorHandle> list;
+					List<DoorHandle> handles;
 					// A door without handles keeps the control states from before, and the
 					// orientation panel is not updated.
-					if ((list = this.DoorHandles) == null || list.Count == 0)
+					if ((handles = this.DoorHandles) == null || handles.Count == 0)
 						return;
 
 					// Only the first handle is shown; the handlers below write to every handle in
 					// the list.
-					DoorHandle doorHandle = list[0];
+					DoorHandle doorHandle = handles[0];
 					this.m_checkBoxHandlesEnabled.Checked = doorHandle.Enabled;
 					HandleOrientation handleOrientation = doorHandle.HandleOrientation;
 					// Bottom maps to Horizontal and Side to Vertical, the same mapping
@@ -124,8 +124,7 @@ namespace ApertureEditor
 
 		private void UpdateHandleMaterialImage(DoorHandle handle)
 		{
-			bool flag = handle.Material == null;
-			if (flag)
+			if (handle.Material == null)
 			{
 				this.m_pictureBoxMaterial.Image = TextureImageManager.NAImage;
 			}
@@ -139,14 +138,13 @@ namespace ApertureEditor
 		{
 			// Orientation can be chosen only for plain windows; doors and the listed window shapes
 			// always have the panel disabled.
-			bool flag = !(this.Aperture is IDoor) && !(this.Aperture is TopRoundedWindow) &&
+			bool canChooseOrientation = !(this.Aperture is IDoor) && !(this.Aperture is TopRoundedWindow) &&
 			            !(this.Aperture is TopRoundedDoubleWindow) && !(this.Aperture is TopRoundedWindowEx) &&
 			            !(this.Aperture is TriangularWindow) && !(this.Aperture is SemicircleWindow) &&
 			            !(this.Aperture is DoubleWindow);
-			bool flag2 = flag;
-			if (flag2)
+			if (canChooseOrientation)
 			{
-				this.m_panelOrientation.Enabled = (flag && this.m_checkBoxHandlesEnabled.Checked);
+				this.m_panelOrientation.Enabled = (canChooseOrientation && this.m_checkBoxHandlesEnabled.Checked);
 				this.m_labelOrientation.Enabled = this.m_panelOrientation.Enabled;
 			}
 			else
@@ -159,18 +157,16 @@ namespace ApertureEditor
 		private void OnEnabledClick(object sender, EventArgs e)
 		{
 			WindowAperture windowAperture = this.Aperture as WindowAperture;
-			bool flag = windowAperture != null;
-			if (flag)
+			if (windowAperture != null)
 			{
 				windowAperture.WindowHandleEnabled = this.m_checkBoxHandlesEnabled.Checked;
 			}
 			else
 			{
-				List<DoorHandle> list = this.DoorHandles;
-				bool flag2 = list != null;
-				if (flag2)
+				List<DoorHandle> handles = this.DoorHandles;
+				if (handles != null)
 				{
-					foreach (DoorHandle doorHandle in list)
+					foreach (DoorHandle doorHandle in handles)
 					{
 						// Applies the checkbox state to every handle of the door, not only the
 						// first.
@@ -194,8 +190,7 @@ namespace ApertureEditor
 		private void OnHandleTypeClick(object sender, EventArgs e)
 		{
 			// Handle models can be picked only for doors; a click on a window does nothing.
-			bool flag = this.Aperture is WindowAperture;
-			if (!flag)
+			if (!(this.Aperture is WindowAperture))
 			{
 				App.Apertures.ViewInstances.BrushRegistryInstance.ShowDialog(new EventHandler(this.OnHandleTypeSelected));
 			}
@@ -204,34 +199,30 @@ namespace ApertureEditor
 		private void OnHandleTypeSelected(object sender, EventArgs e)
 		{
 			string resultFileName = App.Apertures.ViewInstances.BrushRegistryInstance.GetResultFileName();
-			bool flag = string.IsNullOrEmpty(resultFileName);
-			if (!flag)
+			if (!string.IsNullOrEmpty(resultFileName))
 			{
 				string filename = PritezaSettings.HandlesPath + resultFileName;
 				// Swaps the last three characters of the picked name for "wrl"; for example
 				// "Lever.png" becomes "Lever.wrl". The full path is used for the import, and the
 				// bare name is stored on each handle.
-				string text = filename.Substring(0, filename.Length - 3) + "wrl";
+				string importPath = filename.Substring(0, filename.Length - 3) + "wrl";
 				string fileName = resultFileName.Substring(0, resultFileName.Length - 3) + "wrl";
-				bool flag2 = string.IsNullOrEmpty(fileName);
-				if (!flag2)
+				if (!string.IsNullOrEmpty(fileName))
 				{
-					bool flag3 = this.Aperture is WindowAperture;
-					if (flag3)
+					if (this.Aperture is WindowAperture)
 					{
 						this.m_pictureBoxType.Image = null;
 					}
 					else
 					{
-						Object3D object3D = HandleControl.ImportVrmlObject(text);
-						List<DoorHandle> list = this.DoorHandles;
-						foreach (DoorHandle doorHandle in list)
+						Object3D object3D = HandleControl.ImportVrmlObject(importPath);
+						List<DoorHandle> handles = this.DoorHandles;
+						foreach (DoorHandle doorHandle in handles)
 						{
 							doorHandle.HandleFileName = fileName;
 							// If the import gives no object, each handle keeps its old object but
 							// still takes the new file name.
-							bool flag4 = object3D != null;
-							if (flag4)
+							if (object3D != null)
 							{
 								doorHandle.HandleObject = object3D;
 							}
@@ -240,8 +231,8 @@ namespace ApertureEditor
 						// This preview from the picked file is replaced straight away by the image
 						// loaded for the first handle, when the door has one.
 						this.m_pictureBoxType.Image = ImageUtil.FitImageToScale(new Bitmap(filename), this.m_pictureBoxType.Size);
-						if (list.Count > 0)
-							this.UpdateHandleTypeImage(list[0]);
+						if (handles.Count > 0)
+							this.UpdateHandleTypeImage(handles[0]);
 					}
 
 					this.NotifyPropertiesChanged();
@@ -253,9 +244,8 @@ namespace ApertureEditor
 		{
 			// The VRML import runs through the OperationManager by its signature string; when it
 			// is not registered the result is null.
-			bool flag = OperationManager.Exist("Object3D ImportVRMLObject(string fileName)");
 			Object3D result;
-			if (flag)
+			if (OperationManager.Exist("Object3D ImportVRMLObject(string fileName)"))
 			{
 				result = (OperationManager.Execute("Object3D ImportVRMLObject(string fileName)", new object[] { fileName }) as Object3D);
 			}
@@ -279,14 +269,12 @@ namespace ApertureEditor
 
 		private void OnMaterialSelected(object sender, EventArgs e)
 		{
-			bool flag = this.Aperture is WindowAperture;
-			if (flag)
+			if (this.Aperture is WindowAperture)
 			{
 				// Windows store only a texture file name; doors take a whole Material from the
 				// browser.
 				string resultTextureFileName = MaterialLibraryBrowser.GetResultTextureFileName();
-				bool flag2 = !string.IsNullOrEmpty(resultTextureFileName);
-				if (flag2)
+				if (!string.IsNullOrEmpty(resultTextureFileName))
 				{
 					WindowAperture windowAperture = this.Aperture as WindowAperture;
 					windowAperture.HandlesTexture = resultTextureFileName;
@@ -297,16 +285,16 @@ namespace ApertureEditor
 			{
 				Material resultRegionMaterial = MaterialLibraryBrowser.GetResultRegionMaterial();
 				// A null result means nothing was picked, so the handles are left as they are.
-				bool flag3 = resultRegionMaterial == null;
-				if (!flag3)
+				bool nothingPicked = resultRegionMaterial == null;
+				if (!nothingPicked)
 				{
-					List<DoorHandle> list = this.DoorHandles;
-					foreach (DoorHandle doorHandle in list)
+					List<DoorHandle> handles = this.DoorHandles;
+					foreach (DoorHandle doorHandle in handles)
 					{
 						doorHandle.Material = resultRegionMaterial;
 					}
-					if (list.Count > 0)
-						this.UpdateHandleMaterialImage(list[0]);
+					if (handles.Count > 0)
+						this.UpdateHandleMaterialImage(handles[0]);
 				}
 			}
 
@@ -319,8 +307,7 @@ namespace ApertureEditor
 			// The two buttons act as a radio pair, since AutoCheck is off on both.
 			this.m_buttonSide.Checked = (sender == this.m_buttonSide);
 			this.m_buttonBottom.Checked = (sender == this.m_buttonBottom);
-			bool flag = this.Aperture is WindowAperture;
-			if (flag)
+			if (this.Aperture is WindowAperture)
 			{
 				// Side maps to WindowHandlePositions.Side; anything else maps to Bottom.
 				this.Aperture.HandlePosition = ((!this.m_buttonSide.Checked) ? WindowHandlePositions.Bottom : WindowHandlePositions.Side);
