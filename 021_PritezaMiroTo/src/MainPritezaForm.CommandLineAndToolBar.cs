@@ -363,8 +363,8 @@ namespace Priteza.MiroTo {
         private void InitTb() {
             string s = "0|0|1816|905|Normal|1";
             ya.Visible = false;
-            abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
-            abq.Description = MiroTo.ControlsStrings.MAXIMIZE;
+            m_buttonWindowMode.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
+            m_buttonWindowMode.Description = MiroTo.ControlsStrings.MAXIMIZE;
 
             FormBorderStyle = FormBorderStyle.Sizable;
 

@@ -33,8 +33,8 @@ namespace Priteza.MiroTo
 			m_functionTabControl = new ViewPanelTabControl();
 			m_functionTabControl.Name = "m_functpanel";
 			m_functionTabControl.TabIndex = 0;
-			m_functionTabControl.Width = yi.Width;
-			yi.Controls.Add(m_functionTabControl);
+			m_functionTabControl.Width = m_panelFunctional.Width;
+			m_panelFunctional.Controls.Add(m_functionTabControl);
 			m_functionTabControl.Buttons.Add(new AdvancedTabButton("ROOM", "Room") { IsPrimary = true });
 			m_functionTabControl.Buttons.Add(new AdvancedTabButton("TILE", "Tile") { IsPrimary = true });
 			m_functionTabControl.Buttons.Add(new AdvancedTabButton("SANI", "Object") { IsPrimary = true });
@@ -440,7 +440,7 @@ namespace Priteza.MiroTo
 			UpdatePriceSummaryForm();
 			UpdateProjectLabel();
 			
-			yj.Invalidate();
+			m_panelNavigationCotrols.Invalidate();
 		}
 
 		private void OnPrimaryActionClick(object sender, EventArgs e)
@@ -565,8 +565,8 @@ namespace Priteza.MiroTo
 				Get.PritezaSettings.MainFormFullScreenMode = false;
 				ya.Visible = false;
 
-				abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
-				abq.Description = ControlsStrings.MAXIMIZE;
+				m_buttonWindowMode.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
+				m_buttonWindowMode.Description = ControlsStrings.MAXIMIZE;
 
 				//Do not remove this line of code.
 				this.MinimumSize = new Size(1024, 768);
@@ -594,8 +594,8 @@ namespace Priteza.MiroTo
 				Get.PritezaSettings.MainFormFullScreenMode = true;
 				ya.Visible = true;
 
-                abq.Icon = Get.SkinManager.GetIconById("Main\\minimizeWindow.ico", 16);
-				abq.Description = ControlsStrings.RESTORE_DOWN;
+                m_buttonWindowMode.Icon = Get.SkinManager.GetIconById("Main\\minimizeWindow.ico", 16);
+				m_buttonWindowMode.Description = ControlsStrings.RESTORE_DOWN;
 				EnterFullScreen();
 			}
 		}
@@ -604,8 +604,8 @@ namespace Priteza.MiroTo
 		{
 			ya.Visible = false;
 
-			abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
-			abq.Description = ControlsStrings.MAXIMIZE;
+			m_buttonWindowMode.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
+			m_buttonWindowMode.Description = ControlsStrings.MAXIMIZE;
 
 			FormBorderStyle = FormBorderStyle.Sizable;
 
@@ -895,13 +895,13 @@ namespace Priteza.MiroTo
 
 		private Point GetNavigationPanelLocation(Size panelSize)
 		{
-			// The panel is docked to the bottom-right of the client area, above yj. Using the
+			// The panel is docked to the bottom-right of the client area, above m_panelNavigationCotrols. Using the
 			// smaller of the current and requested size keeps the panel from being pushed off the
 			// left or top edge. For example, in a 1200x800 client area with a 200x150 panel and a
-			// yj height of 30, the location is (1000, 620).
+			// m_panelNavigationCotrols height of 30, the location is (1000, 620).
 			return new Point(
 				ClientSize.Width - Math.Min(m_navigationViewPanel.Width, panelSize.Width),
-				ClientSize.Height - Math.Min(m_navigationViewPanel.Height, panelSize.Height) - yj.Height
+				ClientSize.Height - Math.Min(m_navigationViewPanel.Height, panelSize.Height) - m_panelNavigationCotrols.Height
 				);
 		}
 	}

@@ -228,10 +228,6 @@ namespace Priteza.MiroTo
 
 		private Label yh;
 
-		private Panel yi => m_panelFunctional;
-
-		private Panel yj => m_panelNavigationCotrols;
-
 		private Panel yk;
 
 		private PictureBox yl;
@@ -328,7 +324,6 @@ namespace Priteza.MiroTo
         private MenuItem abn;
         private MenuItem abo;
         private MenuItem abp;
-        private AdvancedButton abq => m_buttonWindowMode;
         private AdvancedPanel abr;
         private Panel abs;
 
@@ -420,11 +415,11 @@ namespace Priteza.MiroTo
             m_navigationViewPanel.ShowMeButton = m_buttonNavigationPanel;
             m_navigationViewPanel.SetDockToRightPanel(m_dockNavigationPanel);
 			m_navigationViewPanel.DockToLeftPanel = yr;
-			// This places the navigation panel at the bottom-right of the screen, lifted by yj's
-			// height. For example, on a 1920x1080 screen with a 300x200 panel and yj 40 high, it
+			// This places the navigation panel at the bottom-right of the screen, lifted by m_panelNavigationCotrols's
+			// height. For example, on a 1920x1080 screen with a 300x200 panel and m_panelNavigationCotrols 40 high, it
 			// starts at (1620, 840). x and y are 0, so the screen's own Bounds origin is not
 			// added.
-			m_navigationViewPanel.StartingLocation = new Point(x + width - m_navigationViewPanel.Width, y + height - m_navigationViewPanel.Height - yj.Height);
+			m_navigationViewPanel.StartingLocation = new Point(x + width - m_navigationViewPanel.Width, y + height - m_navigationViewPanel.Height - m_panelNavigationCotrols.Height);
             // Both widths come from adq, the DPI-compensated 450, so the two stay aligned at any
             // scaling. Change them together.
             abr.Width = adq;
@@ -482,16 +477,16 @@ namespace Priteza.MiroTo
 		}
 
         /// <summary>
-        /// The event argument selects between two layouts. When true, the splitter is hidden and yj
+        /// The event argument selects between two layouts. When true, the splitter is hidden and m_panelNavigationCotrols
         /// shrinks to exactly the height of the button handed to the panel as ShowMeButton. When
-        /// false, the splitter returns and yj takes the configured dock height.
+        /// false, the splitter returns and m_panelNavigationCotrols takes the configured dock height.
         /// </summary>
         private void M_navigationViewPanel_CollapseParentPanel(bool ShowButton)
         {
            if(ShowButton)
             {
                 m_splitterNavigationPanel.Visible = false;
-                yj.Height = m_buttonNavigationPanel.Height;
+                m_panelNavigationCotrols.Height = m_buttonNavigationPanel.Height;
             }
             else
             {
@@ -499,7 +494,7 @@ namespace Priteza.MiroTo
                 // The splitter is brought to the front so that it sits above its sibling controls
                 // in z-order and stays draggable after being shown again.
                 m_splitterNavigationPanel.BringToFront();
-                yj.Height = ModuleProperties.Instance.NavigationPanelDockRightHeight;
+                m_panelNavigationCotrols.Height = ModuleProperties.Instance.NavigationPanelDockRightHeight;
             }
         }
 
