@@ -33,10 +33,10 @@ namespace FrontShapes
         private Object3D Build(Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, Dictionary<string, IDMMaterialData> materials, IDMMaterialData defaultMaterial)
         {
             double defaultValue = 1.0;
-            double x = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_FRAME, defaultValue);
-            double y = getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_FRAME, defaultValue);
-            double z = getDoorAttributeValue(frontShape, AttrNameDict.DOWN_FRAME, defaultValue);
-            double w = getDoorAttributeValue(frontShape, AttrNameDict.UP_FRAME, defaultValue);
+            double leftFrame = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_FRAME, defaultValue);
+            double rightFrame = getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_FRAME, defaultValue);
+            double downFrame = getDoorAttributeValue(frontShape, AttrNameDict.DOWN_FRAME, defaultValue);
+            double upFrame = getDoorAttributeValue(frontShape, AttrNameDict.UP_FRAME, defaultValue);
             double fThickness = getDoorAttributeValue(frontShape, AttrNameDict.THICKNESS, defaultValue);
             double hThickness = getDoorAttributeValue(frontShape, AttrNameDict.H_THICKNESS, defaultValue);
             double vThickness = getDoorAttributeValue(frontShape, AttrNameDict.V_THICKNESS, 0.0);
@@ -45,16 +45,16 @@ namespace FrontShapes
 
             // Returns null unless the frames plus the bevel run, panel edge and clearance on both
             // sides fit the height; the same rule applies to the length below.
-            if (h < z + w + 2 * (plateDistance + vThickness + bottomClearance)) return null;
+            if (h < downFrame + upFrame + 2 * (plateDistance + vThickness + bottomClearance)) return null;
             double length = front.Length;
-            if (length < x + y + 2 * (plateDistance + vThickness + bottomClearance)) return null;
+            if (length < leftFrame + rightFrame + 2 * (plateDistance + vThickness + bottomClearance)) return null;
             if (defaultMaterial == null) defaultMaterial = IDMMaterialBuilder.Instance.GetHelperMaterialData();
             IDMMaterialData databaseMaterial = GetMaterial(default_body_material, materials, defaultMaterial);
             IDMMaterialData bestMaterial = GetMaterial(glass_material, materials, databaseMaterial);
             GetMaterial(back_left_material, materials, databaseMaterial);
             // The bevels use the back_right material; the back_left lookup result is not used.
             IDMMaterialData frameMaterial = GetMaterial(back_right_material, materials, databaseMaterial);
-            Object3DGroup result = GetPlateWithFrame(back, front, databaseMaterial, h, x, y, z, w, fThickness, 0.0, null);
+            Object3DGroup result = GetPlateWithFrame(back, front, databaseMaterial, h, leftFrame, rightFrame, downFrame, upFrame, fThickness, 0.0, null);
             Vector2D direction = ((StreightLine2D)front).GetNormalizedVector();
             Vector2D inward = -((StreightLine2D)front).Normal;
             if (plateDistance > 0.0)
@@ -62,32 +62,32 @@ namespace FrontShapes
                 // Bevel strip width is the slope length; e.g. thickness 3 and plate distance 4
                 // give 5.
                 double bevelWidth = (fThickness * inward + plateDistance * direction).Length();
-                Point3D startPoint = new Point3D(((StreightLine2D)front).P1 + x * direction, z);
+                Point3D startPoint = new Point3D(((StreightLine2D)front).P1 + leftFrame * direction, downFrame);
                 // Left bevel slopes along the front and back towards the back, the right one
                 // mirrors it, so the two meet the panel edges from opposite sides.
                 Vector2D bevelDirection = plateDistance * direction - fThickness * inward;
                 bevelDirection.Normalize();
-                MaterialObejct3D leftBevel = CreatePlane(startPoint, new Vector3D(bevelDirection.X, bevelDirection.Y, 0.0), Vector3D.OrtZ, bevelWidth, h - z - w, frameMaterial, flip: true);
+                MaterialObejct3D leftBevel = CreatePlane(startPoint, new Vector3D(bevelDirection.X, bevelDirection.Y, 0.0), Vector3D.OrtZ, bevelWidth, h - downFrame - upFrame, frameMaterial, flip: true);
                 result.Children.Add(leftBevel);
-                Point3D rightStartPoint = new Point3D(((StreightLine2D)front).P2 - y * direction, z);
+                Point3D rightStartPoint = new Point3D(((StreightLine2D)front).P2 - rightFrame * direction, downFrame);
                 bevelDirection = -(plateDistance * direction + fThickness * inward);
                 bevelDirection.Normalize();
-                MaterialObejct3D rightBevel = CreatePlane(rightStartPoint, new Vector3D(bevelDirection.X, bevelDirection.Y, 0.0), Vector3D.OrtZ, bevelWidth, h - z - w, frameMaterial, flip: false);
+                MaterialObejct3D rightBevel = CreatePlane(rightStartPoint, new Vector3D(bevelDirection.X, bevelDirection.Y, 0.0), Vector3D.OrtZ, bevelWidth, h - downFrame - upFrame, frameMaterial, flip: false);
                 result.Children.Add(rightBevel);
-                Point3D topStartPoint = new Point3D(((StreightLine2D)front).P1 + x * direction, h - w);
+                Point3D topStartPoint = new Point3D(((StreightLine2D)front).P1 + leftFrame * direction, h - upFrame);
                 // Top and bottom bevels slope in height instead of along the front; the sign of
                 // the Z part points each one towards the panel.
                 Vector3D simpleVector = new Vector3D(-fThickness * inward, 0.0) - plateDistance * Vector3D.OrtZ;
                 simpleVector.Normalize();
-                MaterialObejct3D topBevel = CreatePlane(topStartPoint, new Vector3D(direction, 0.0), simpleVector, length - x - y, bevelWidth, frameMaterial, flip: false);
+                MaterialObejct3D topBevel = CreatePlane(topStartPoint, new Vector3D(direction, 0.0), simpleVector, length - leftFrame - rightFrame, bevelWidth, frameMaterial, flip: false);
                 result.Children.Add(topBevel);
                 simpleVector = new Vector3D(-fThickness * inward, 0.0) + plateDistance * Vector3D.OrtZ;
                 simpleVector.Normalize();
-                MaterialObejct3D bottomBevel = CreatePlane(startPoint, new Vector3D(direction, 0.0), simpleVector, length - x - y, bevelWidth, frameMaterial, flip: true);
+                MaterialObejct3D bottomBevel = CreatePlane(startPoint, new Vector3D(direction, 0.0), simpleVector, length - leftFrame - rightFrame, bevelWidth, frameMaterial, flip: true);
                 result.Children.Add(bottomBevel);
             }
-            double panelLength = length - x - y;
-            double panelHeight = h - z - w;
+            double panelLength = length - leftFrame - rightFrame;
+            double panelHeight = h - downFrame - upFrame;
             GeneralPath generalPath = new GeneralPath();
             Point2D origin = Point2D.Zero;
             generalPath.MoveTo(origin);
@@ -116,8 +116,8 @@ namespace FrontShapes
             MaterialObejct3D panel = new MaterialObejct3D(bestMaterial.Material, indexedFaceSet);
             // Panel sits past the left frame, clearance and bevel, set back by the frame thickness
             // from the front line.
-            Point2D panelOrigin = ((StreightLine2D)front).P1 + x * direction + (bottomClearance + plateDistance) * direction - fThickness * inward;
-            panel.Transform = (ITransform3D)Matrix4D.BuildTranslation(panelOrigin.X, panelOrigin.Y, z + bottomClearance + plateDistance);
+            Point2D panelOrigin = ((StreightLine2D)front).P1 + leftFrame * direction + (bottomClearance + plateDistance) * direction - fThickness * inward;
+            panel.Transform = (ITransform3D)Matrix4D.BuildTranslation(panelOrigin.X, panelOrigin.Y, downFrame + bottomClearance + plateDistance);
             panel.CompileTransform();
             result.Children.Add(panel);
             return result;

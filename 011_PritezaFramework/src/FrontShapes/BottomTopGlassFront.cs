@@ -15,15 +15,14 @@ namespace FrontShapes
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {
-            // Here x and y hold the down and up frame heights, not the side frames.
-            double x = getDoorAttributeValue(frontShape, AttrNameDict.DOWN_FRAME, 0.0);
-            double y = getDoorAttributeValue(frontShape, AttrNameDict.UP_FRAME, 0.0);
+            double downFrame = getDoorAttributeValue(frontShape, AttrNameDict.DOWN_FRAME, 0.0);
+            double upFrame = getDoorAttributeValue(frontShape, AttrNameDict.UP_FRAME, 0.0);
             double fThickness = getDoorAttributeValue(frontShape, AttrNameDict.THICKNESS, 0.0);
             // The edge-distance attribute is passed on as the glass inset from the front line.
             double edgeDistance = getDoorAttributeValue(frontShape, AttrNameDict.ED, 0.0);
             IDMMaterialData glassMaterial = GetFrontMaterial(databaseID, frontShape, mainMaterial);
             IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial :GetParameterMaterial(databaseID, frontShape, default_body_material);
-            return BuildSimpleSideAccessWithBottom(back, front, h, bodyMaterial, glassMaterial, x, y, fThickness, edgeDistance);
+            return BuildSimpleSideAccessWithBottom(back, front, h, bodyMaterial, glassMaterial, downFrame, upFrame, fThickness, edgeDistance);
         }
         private Object3D BuildSimpleSideAccessWithBottom(Segment2D back, Segment2D front, double h, IDMMaterialData bodyMaterial, IDMMaterialData glassMaterial, double downFrame, double upFrame, double fThickness, double offsetTop)
         {

@@ -35,34 +35,34 @@ namespace FrontShapes
         private Object3D Build(Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, Dictionary<string, IDMMaterialData> materials, IDMMaterialData defaultMaterial)
         {
             double defaultValue = 1.0;
-            double x = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_FRAME, defaultValue);
-            double y = getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_FRAME, defaultValue);
-            double z = getDoorAttributeValue(frontShape, AttrNameDict.DOWN_FRAME, defaultValue);
-            double w = getDoorAttributeValue(frontShape, AttrNameDict.UP_FRAME, defaultValue);
+            double leftFrame = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_FRAME, defaultValue);
+            double rightFrame = getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_FRAME, defaultValue);
+            double downFrame = getDoorAttributeValue(frontShape, AttrNameDict.DOWN_FRAME, defaultValue);
+            double upFrame = getDoorAttributeValue(frontShape, AttrNameDict.UP_FRAME, defaultValue);
             double fThickness = getDoorAttributeValue(frontShape, AttrNameDict.THICKNESS, defaultValue);
-            double z1 = getDoorAttributeValue(frontShape, AttrNameDict.OFFSET_HEIGHT, -1);
-            double z2 = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_OPENING_SIDE, -1);
+            double offsetHeight = getDoorAttributeValue(frontShape, AttrNameDict.OFFSET_HEIGHT, -1);
+            double leftOpeningSide = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_OPENING_SIDE, -1);
             getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_OPENING_SIDE, -1);
             double edgeDistance = getDoorAttributeValue(frontShape, AttrNameDict.ED, 0.0);
 
             // Returns null when the top and bottom frames plus an edge distance on each side
             // exceed the height; with the default frames of 1 and no edge distance, h must be at
             // least 2.
-            if (h < z + w + 2 * edgeDistance) return null;
+            if (h < downFrame + upFrame + 2 * edgeDistance) return null;
             double length = front.Length;
-            if (length < x + y + 2 * edgeDistance) return null;
+            if (length < leftFrame + rightFrame + 2 * edgeDistance) return null;
             if (defaultMaterial == null) defaultMaterial = IDMMaterialBuilder.Instance.GetHelperMaterialData();
             IDMMaterialData databaseMaterial = GetMaterial(default_body_material, materials, defaultMaterial);
             IDMMaterialData bestMaterial = GetMaterial(glass_material, materials, databaseMaterial);
 
             // Both attributes default to -1, so the split branch runs only when at least one of
             // them is set to zero or more.
-            if (z1 >= 0 || z2 >= 0)
+            if (offsetHeight >= 0 || leftOpeningSide >= 0)
             {
                 Object3DGroup result = new Object3DGroup();
                 // With glass the split body gets thickness 0.0 and the pane built below fills the
                 // opening instead.
-                Object3D body = BuildFramedPanel(back, front, defaultMaterial, h, x, y, z, w, z2 > 0 || z1 < 0, z2, frontShape.GLASS == 1 ? 0.0 : fThickness);
+                Object3D body = BuildFramedPanel(back, front, defaultMaterial, h, leftFrame, rightFrame, downFrame, upFrame, leftOpeningSide > 0 || offsetHeight < 0, leftOpeningSide, frontShape.GLASS == 1 ? 0.0 : fThickness);
                 result.Children.Add(body);
                 if (frontShape.GLASS == 1 && bestMaterial != null)
                 {
@@ -72,22 +72,22 @@ namespace FrontShapes
                     Vector2D inward = -((StreightLine2D)front).Normal;
                     Point2D basePoint = ((StreightLine2D)back).Project(((StreightLine2D)front).P1);
                     double depth = basePoint.Distance(((StreightLine2D)front).P1);
-                    double glassLength = front.Length - x - y;
+                    double glassLength = front.Length - leftFrame - rightFrame;
                     // The pane is the back-to-front depth less the frame thickness and is centred
                     // in that depth; e.g. depth 20 and thickness 4 give a 16 deep pane offset 2
                     // from the back.
                     double glassThickness = depth - fThickness;
                     Rectangle2D shape = new Rectangle2D(0.0, 0.0, glassLength, glassThickness);
-                    Object3D geometry = IDMCarcaseBasicShape.GetGeometry(bestMaterial, new Area((Shape)shape), h - z - w);
-                    Point2D glassOrigin = basePoint + x * direction + inward * (depth - glassThickness) / 2.0;
-                    geometry.Transform = (ITransform3D)Matrix4D.BuildTranslation(glassOrigin.X, glassOrigin.Y, z);
+                    Object3D geometry = IDMCarcaseBasicShape.GetGeometry(bestMaterial, new Area((Shape)shape), h - downFrame - upFrame);
+                    Point2D glassOrigin = basePoint + leftFrame * direction + inward * (depth - glassThickness) / 2.0;
+                    geometry.Transform = (ITransform3D)Matrix4D.BuildTranslation(glassOrigin.X, glassOrigin.Y, downFrame);
                     geometry.CompileTransform();
                     result.Children.Add(geometry);
                 }
                 return result;
             }
             // Without a split the front is a plain plate inside the four frames.
-            return BuildFramedPanel(back, front, defaultMaterial, h, x, y, z, w, true);
+            return BuildFramedPanel(back, front, defaultMaterial, h, leftFrame, rightFrame, downFrame, upFrame, true);
         }
     }
 }

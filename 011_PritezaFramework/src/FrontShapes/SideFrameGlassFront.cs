@@ -13,12 +13,12 @@ namespace FrontShapes
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {
-            double x = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_FRAME, 0.0);
-            double y = getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_FRAME, 0.0);
+            double leftFrame = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_FRAME, 0.0);
+            double rightFrame = getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_FRAME, 0.0);
             double fThickness = getDoorAttributeValue(frontShape, AttrNameDict.THICKNESS, 0.0);
             IDMMaterialData glassMaterial = GetFrontMaterial(databaseID, frontShape, mainMaterial);
             IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : GetParameterMaterial(databaseID, frontShape, default_body_material);
-            return Build(back, front, h, bodyMaterial, glassMaterial, x, y, fThickness);
+            return Build(back, front, h, bodyMaterial, glassMaterial, leftFrame, rightFrame, fThickness);
         }
 
         private Object3D Build(Segment2D back, Segment2D front, double h, IDMMaterialData bodyMaterial, IDMMaterialData glassMaterial, double leftFrame, double rightFrame, double fThickness)
@@ -37,9 +37,9 @@ namespace FrontShapes
             Object3D rightPart = IDMCarcaseBasicShape.GetGeometryByParallelLines(new Segment2D(rightBack, ((StreightLine2D)back).P2), new Segment2D(rightInner, ((StreightLine2D)front).P2), bodyMaterial, h);
             // Glass runs from the back forward by depth less thickness, leaving that thickness
             // open at the front.
-            double val = depth - fThickness;
+            double glassDepth = depth - fThickness;
             Vector2D normal = direction.Normal();
-            Object3D glassPart = IDMCarcaseBasicShape.GetGeometryByParallelLines(new Segment2D(leftBack, rightBack), new Segment2D(leftBack + val * normal, rightBack + val * normal), glassMaterial, h);
+            Object3D glassPart = IDMCarcaseBasicShape.GetGeometryByParallelLines(new Segment2D(leftBack, rightBack), new Segment2D(leftBack + glassDepth * normal, rightBack + glassDepth * normal), glassMaterial, h);
             return new Object3DGroup
             {
                 Children = {
