@@ -1100,18 +1100,18 @@ namespace VeltaZa.Exporter
 
                     if (expectedTypes != null)
                     {
-                        bool flag = false;
+                        bool derivesFromExpected = false;
                         foreach (var type in expectedTypes)
                         {
                             if (actualType.IsSubclassOf(type))
                             {
-                                flag = true;
+                                derivesFromExpected = true;
                                 break;
                             }
                         }
 
                         // A type passes if it equals an expected type or derives from one.
-                        if (!expectedTypes.Contains(actualType) && !flag)
+                        if (!expectedTypes.Contains(actualType) && !derivesFromExpected)
                         {
                             continue;
                         }
