@@ -27,23 +27,23 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 
 	protected RoomObject OwnerRoomObject => _roomObject;
 
-	public IDMObjectEquipmentCreationCommand(RoomObject a, AbstractConnector b)
+	public IDMObjectEquipmentCreationCommand(RoomObject roomObject, AbstractConnector connector)
 		: base("IDMObjectEquipmentCreationCommand")
 	{
-		_roomObject = a;
-		_connector = b;
+		_roomObject = roomObject;
+		_connector = connector;
 	}
 
-	public IDMObjectEquipmentCreationCommand(RoomObject a, List<IDMEquipmentProxy> b)
+	public IDMObjectEquipmentCreationCommand(RoomObject roomObject, List<IDMEquipmentProxy> equipmentProxies)
 		: base("IDMObjectEquipmentCreationCommand")
 	{
 		// The owner connector is aligned to the object's current location and angle, so equipment
 		// built from these proxies is placed at the object as it now stands.
-		_roomObject = a;
-		_connector = a.Connector;
-		_connector.Location = a.Location;
-		_connector.RotationZ = a.Angle;
-		_equipmentProxies = b;
+		_roomObject = roomObject;
+		_connector = roomObject.Connector;
+		_connector.Location = roomObject.Location;
+		_connector.RotationZ = roomObject.Angle;
+		_equipmentProxies = equipmentProxies;
 	}
 
 	protected override Command DoCommand()

@@ -42,19 +42,19 @@ namespace ApertureCommands
         protected MirrorLevelOperation(String s) : base(s)
         {
         }
-        protected bool MirrorLevel(Level a)
+        protected bool MirrorLevel(Level level)
         {
-            if (a.Walls.Count == 0) return false;
+            if (level.Walls.Count == 0) return false;
             // A single wall has no meaningful bounding box to mirror about, so its midpoint is
             // used as the centre; otherwise the level's bounding rectangle centre is the mirror
             // centre for every later step.
-            var surPoint = a.Walls.Count == 1 ? Point2D.GetMiddlePoint(a.Walls[0].StartPoint, a.Walls[0].EndPoint) : a.BoundingRectangle.Center;
+            var surPoint = level.Walls.Count == 1 ? Point2D.GetMiddlePoint(level.Walls[0].StartPoint, level.Walls[0].EndPoint) : level.BoundingRectangle.Center;
             // Aperture, arc and dormer data are captured before any knot moves, because the
             // offsets depend on the wall lengths and directions that the mirror changes.
-            IEnumerable<Tuple<Aperture, double>> aperturants = CollectApertureOffsets(a);
-            var arcs = GetArcWallCenters(a);
+            IEnumerable<Tuple<Aperture, double>> aperturants = CollectApertureOffsets(level);
+            var arcs = GetArcWallCenters(level);
             var dormers = new List<Tuple<RoofDormer, double>>();
-            foreach (var w in a.Walls)
+            foreach (var w in level.Walls)
             {
                 if (w.RoofBevel.IsAvailable)
                 {
@@ -66,11 +66,11 @@ namespace ApertureCommands
                     }
                 }
             }
-            if (a.Walls.Count == 1)            
-                 ReflectSingleWall(a);            
+            if (level.Walls.Count == 1)            
+                 ReflectSingleWall(level);            
             else
             {
-                foreach (var knot in a.Knots)
+                foreach (var knot in level.Knots)
                 {
                     knot.Point = MirrorPoint((Point2D)knot.Point, surPoint);
 
@@ -80,7 +80,7 @@ namespace ApertureCommands
                 // Mirroring knots inverts wall orientation; the walls are then reversed so that
                 // their start and end order, and with it the faces and aperture distances, match
                 // the mirrored geometry.
-                new ReverseWallsCommand("", false).BuildCommand(a);
+                new ReverseWallsCommand("", false).BuildCommand(level);
             }
             foreach (var e in arcs)
             {
@@ -95,35 +95,35 @@ namespace ApertureCommands
                 e.Item1.DistanceX = e.Item2;
             }
             ApplyApertureOffsets(aperturants);
-            MirrorFloorAndCeilingApertures(a, surPoint);
-            MirrorMurals(a, surPoint);
-            MirrorRoomObjects(a, surPoint, Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.MirrorSanitaryGeometryWhileRoomFlip);
-            UpdateFaceSurfaces(a);
-            MirrorLights(a, surPoint);
-            UpdateSunSettings(a);
-            MirrorElevations(a.Document, surPoint);
-            MirrorDraftElements(a.Document, a.BoundingRectangle, surPoint);
-            MirrorViewpoints(a.Document, surPoint);
+            MirrorFloorAndCeilingApertures(level, surPoint);
+            MirrorMurals(level, surPoint);
+            MirrorRoomObjects(level, surPoint, Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.MirrorSanitaryGeometryWhileRoomFlip);
+            UpdateFaceSurfaces(level);
+            MirrorLights(level, surPoint);
+            UpdateSunSettings(level);
+            MirrorElevations(level.Document, surPoint);
+            MirrorDraftElements(level.Document, level.BoundingRectangle, surPoint);
+            MirrorViewpoints(level.Document, surPoint);
             return true;
         }
-        internal static IEnumerable<Tuple<Wall, Point2D, double, Command>> GetArcWallCenters(Level a)
+        internal static IEnumerable<Tuple<Wall, Point2D, double, Command>> GetArcWallCenters(Level level)
         {
             List<Tuple<Wall, Point2D, double, Command>> C = new List<Tuple<Wall, Point2D, double, Command>>();
-            foreach (Wall W in a.Walls)
+            foreach (Wall W in level.Walls)
             {
                 if (!double.IsNaN(W.Radius))
                 {
                     // The radius command is built here, before any geometry changes; its command
                     // is kept in the tuple and run later when the arc centres are restored.
-                    C.Add(new Tuple<Wall, Point2D, double, Command>(W, W.GetArcCenterPoint(), W.Radius, new WallRadiusCommand("!", double.NaN, W).BuildCommand(a)));
+                    C.Add(new Tuple<Wall, Point2D, double, Command>(W, W.GetArcCenterPoint(), W.Radius, new WallRadiusCommand("!", double.NaN, W).BuildCommand(level)));
                 }
             }
             return C;
         }
-        protected IEnumerable<Tuple<Aperture, double>> CollectApertureOffsets(Level a)
+        protected IEnumerable<Tuple<Aperture, double>> CollectApertureOffsets(Level level)
         {
             List<Tuple<Aperture, double>> L = new List<Tuple<Aperture, double>>();
-            foreach (Wall W in a.Walls)
+            foreach (Wall W in level.Walls)
             {
                 bool hasArc = !double.IsNaN(W.Radius);
                 foreach (Aperture A in W.Apertures)
@@ -166,9 +166,9 @@ namespace ApertureCommands
             }
             return L;
         }
-        protected void ApplyApertureOffsets(IEnumerable<Tuple<Aperture, double>> a)
+        protected void ApplyApertureOffsets(IEnumerable<Tuple<Aperture, double>> apertureOffsets)
         {
-            foreach (var A in a)
+            foreach (var A in apertureOffsets)
             {
                 var v = A.Item1;
                 if (v.EnabledLeftCorner || v.EnabledRightCorner)
@@ -190,54 +190,54 @@ namespace ApertureCommands
                 ChangeManager.Invalidate(v, ChangeAspect.Geometry);
             }
         }
-        protected void MirrorFloorAndCeilingApertures(Level a, Point2D da)
+        protected void MirrorFloorAndCeilingApertures(Level level, Point2D surPoint)
         {
-            var b = GetMirrorAxis();
-            foreach (Room R in a.Rooms)
+            var mirrorAxis = GetMirrorAxis();
+            foreach (Room R in level.Rooms)
             {
                 foreach (var A in R.Floor.Apertures)
                 {
                     // On floors only window lights are mirrored; every ceiling aperture is.
                     if (A.Type == ApertureTypes.WindowLight)
                     {
-                        MirrorHorizontalAperture(A, da, b);
+                        MirrorHorizontalAperture(A, surPoint, mirrorAxis);
                     }
                 }
                 foreach (var A in R.Ceil.Apertures)
                 {
-                    MirrorHorizontalAperture(A, da, b);
+                    MirrorHorizontalAperture(A, surPoint, mirrorAxis);
                 }
             }
         }
-        private void MirrorHorizontalAperture(Aperture a, Point2D pba, Vector2D vec)
+        private void MirrorHorizontalAperture(Aperture aperture, Point2D pba, Vector2D vec)
         {
-            if (a == null) return;
-            double d = a.Distance;
-            var mhe = a.MountingHeight;
-            if (a is EmptyAperture)
-                (new MirrorApertureCommand("!", (EmptyAperture)a, vec)).BlankInvoke();
+            if (aperture == null) return;
+            double d = aperture.Distance;
+            var mhe = aperture.MountingHeight;
+            if (aperture is EmptyAperture)
+                (new MirrorApertureCommand("!", (EmptyAperture)aperture, vec)).BlankInvoke();
             var pNew = MirrorPoint(new Point2D(d, mhe), pba);
             // Only the coordinate that changed by at least 0.1 is rewritten, and the aperture's
             // extent is subtracted so its start corner stays the lower or left edge after
             // mirroring.
             if (Math.Abs(pNew.X - d) < 0.1)
-                a.MountingHeight = pNew.Y - a.Height;
+                aperture.MountingHeight = pNew.Y - aperture.Height;
             else
                if (Math.Abs(pNew.Y - mhe) < 0.1)
-                a.Distance = pNew.X - a.Width;
-            ChangeManager.Invalidate(a, ChangeAspect.ReferencePoint);
+                aperture.Distance = pNew.X - aperture.Width;
+            ChangeManager.Invalidate(aperture, ChangeAspect.ReferencePoint);
         }
-        private void FlipLightAperture(Aperture a)
+        private void FlipLightAperture(Aperture aperture)
         {
-            if (a.Type == ApertureTypes.WindowLight ||
-                a.Type == ApertureTypes.DoorLight)
+            if (aperture.Type == ApertureTypes.WindowLight ||
+                aperture.Type == ApertureTypes.DoorLight)
             {
-                new MirrorApertureCommand("!", (EmptyAperture)a, Vector2D.OrtY).BlankInvoke();
+                new MirrorApertureCommand("!", (EmptyAperture)aperture, Vector2D.OrtY).BlankInvoke();
             }
         }
-        protected void ToggleHingesDirection(Aperture a)
+        protected void ToggleHingesDirection(Aperture aperture)
         {
-            if (!(a is StandardAperture s)) return;
+            if (!(aperture is StandardAperture s)) return;
             if (s.HingesDirection == HingesDirections.LeftHanded)
             {
                 s.HingesDirection = HingesDirections.ForceRightHanded;
@@ -247,20 +247,20 @@ namespace ApertureCommands
                 s.HingesDirection = HingesDirections.LeftHanded;
             }
         }
-        private Point2D MirrorPointHorizontally(Point2D a, Point2D surPoint)
+        private Point2D MirrorPointHorizontally(Point2D point, Point2D surPoint)
         {
-            return new Point2D(2 * surPoint.X - a.X, a.Y);
+            return new Point2D(2 * surPoint.X - point.X, point.Y);
         }
-        protected void MirrorRoomElement(Point2D a, RoomElement b, WorkModes m)
+        protected void MirrorRoomElement(Point2D surPoint, RoomElement element, WorkModes workMode)
         {
-            var pNew = MirrorPoint(b, a);
-            var d = new Vector2D(a, pNew);
+            var pNew = MirrorPoint(element, surPoint);
+            var d = new Vector2D(surPoint, pNew);
             var axisX = GetMirrorAxis();
-            (new MirrorCommand(new List<RoomElement>() { b }, axisX)).BlankInvoke();
-            SwapConnectorOriginType(b);
+            (new MirrorCommand(new List<RoomElement>() { element }, axisX)).BlankInvoke();
+            SwapConnectorOriginType(element);
             // The element was mirrored in place about its own axis; it is then moved by twice the
             // vector from the centre to its mirrored point.
-            new TranslateElementsCommand("!", new List<RoomElement>() { b }, -2 * new Vector3D(d, 0), m, false).BlankInvoke();
+            new TranslateElementsCommand("!", new List<RoomElement>() { element }, -2 * new Vector3D(d, 0), workMode, false).BlankInvoke();
 
         }
         protected void MirrorMurals(Level l, Point2D av)
@@ -439,18 +439,18 @@ namespace ApertureCommands
 
             }
         }
-        protected void RepositionAperture(Aperture a, double newPosition)
+        protected void RepositionAperture(Aperture aperture, double newPosition)
         {
-            if (a.Type != ApertureTypes.WindowLight &&
-                a.Type != ApertureTypes.Window) return;
-            var f = a.BackHalf ?? a.FrontHalf;
+            if (aperture.Type != ApertureTypes.WindowLight &&
+                aperture.Type != ApertureTypes.Window) return;
+            var f = aperture.BackHalf ?? aperture.FrontHalf;
             var pla = f?.BottomFace;
             if (pla == null) return;
             // Without a full area, a unit-wide rectangle of the area's height stands in as the
             // mirroring limits.
             var r = pla.Surface.MainRegion.FullArea != null ? pla.Surface.MainRegion.FullArea.GetBounds() :
                 new Rectangle2D(0, 0, 1, pla.Surface.MainRegion.Area.GetBounds().Height);
-            MirrorFilledRegion(pla.Surface.MainRegion, r, new Vector2D(newPosition - a.Distance, 0), false);
+            MirrorFilledRegion(pla.Surface.MainRegion, r, new Vector2D(newPosition - aperture.Distance, 0), false);
 
         }
         protected void MirrorFaceRegion(ConstructionFace WF)
@@ -658,19 +658,19 @@ namespace ApertureCommands
                     s.Direction = MirrorDirection(s.Direction);
             }
         }
-        protected void UpdateSunSettings(Level a)
+        protected void UpdateSunSettings(Level level)
         {
-            Sun s = a.Document.Sun;
-            var t = GetNorthAngle(a);
+            Sun s = level.Document.Sun;
+            var t = GetNorthAngle(level);
             var c = new SunAzimuthCommand(t, s.AutoSettings);
             c.BlankInvoke();
         }
-        private void MirrorElevations(Document d, Point2D ba)
+        private void MirrorElevations(Document document, Point2D ba)
         {
-            if (d == null)
+            if (document == null)
                 return;
             // The settings are copied into a new dictionary before being iterated.
-            var dict = new Dictionary<AssociatedMode, PlanPageNodeSettings>(d.PlanPageNodeSettings);
+            var dict = new Dictionary<AssociatedMode, PlanPageNodeSettings>(document.PlanPageNodeSettings);
             foreach (KeyValuePair<AssociatedMode, PlanPageNodeSettings> pair in dict)
             {
                 if (pair.Key.Object is OutputElevationData oed)
@@ -689,9 +689,9 @@ namespace ApertureCommands
                 }
             }
         }
-        private void MirrorDraftElements(Document d, Rectangle2D oldLimits, Point2D ba)
+        private void MirrorDraftElements(Document document, Rectangle2D oldLimits, Point2D ba)
         {
-            foreach (var e in d.DraftElements)
+            foreach (var e in document.DraftElements)
             {
                 if (IsMirrorable(e))
                 {
@@ -788,38 +788,38 @@ namespace ApertureCommands
             ((Dimension)sd).ControlPoint = pnew3;
             ((Dimension)sd).Shift *= -1;
         }
-        private Vector2D GetDraftElementShift(Point2D a, double w, double h, double ang, Rectangle2D b, Point2D c, bool d = false)
+        private Vector2D GetDraftElementShift(Point2D location, double w, double h, double ang, Rectangle2D limits, Point2D surPoint, bool flipHorizontally = false)
         {
             var angleInRadian = ang * Math.PI / 180;
             Vector2D toCenter = new Vector2D(w / 2.0, h / 2.0).Rotate(angleInRadian);
-            var center = a + toCenter;
+            var center = location + toCenter;
             // Labels and symbols whose centre lies outside the limits stay where they are.
-            if (!b.Contains(center)) return Vector2D.Zero;
-            if (d)
-                return 2 * new Vector2D(center, new Point2D(c.X, center.Y));
-            return GetMirrorOffset(c, center);
+            if (!limits.Contains(center)) return Vector2D.Zero;
+            if (flipHorizontally)
+                return 2 * new Vector2D(center, new Point2D(surPoint.X, center.Y));
+            return GetMirrorOffset(surPoint, center);
 
         }
-        private void MirrorViewpoints(Document d, Point2D b)
+        private void MirrorViewpoints(Document document, Point2D surPoint)
         {
-            foreach (var v in d.Viewpoints)
+            foreach (var v in document.Viewpoints)
             {
                 if (v is CustomViewpoint)
                 {
-                    v.Location = MirrorLocation(v.Location, b);
+                    v.Location = MirrorLocation(v.Location, surPoint);
                     v.Pan = MirrorPan(v.Pan, v.Tilt);
                 }
             }
-            if (d.Camera != null)
+            if (document.Camera != null)
             {
-                d.Camera.Location = MirrorLocation(d.Camera.Location, b);
-                d.Camera.Pan = MirrorPan(d.Camera.Pan, d.Camera.Tilt);
-                Updator.Invalidate(d.Camera);
+                document.Camera.Location = MirrorLocation(document.Camera.Location, surPoint);
+                document.Camera.Pan = MirrorPan(document.Camera.Pan, document.Camera.Tilt);
+                Updator.Invalidate(document.Camera);
             }
         }
-        private Point3D MirrorLocation(Point3D a, Point2D b)
+        private Point3D MirrorLocation(Point3D location, Point2D surPoint)
         {
-            return new Point3D(MirrorPoint(a.ToPointXY(), b), a.Z);
+            return new Point3D(MirrorPoint(location.ToPointXY(), surPoint), location.Z);
         }
         private double MirrorPan(double rotationInDocument, double tilt)
         {
