@@ -137,19 +137,19 @@ namespace Priteza.Geom3D.Objects3d
                 // Close segments carry no coordinates, so they are skipped.
                 if (pathIterator.CurrentSegment(coords) != PathIteratorSeg.Close)
                 {
-                    double item = coords[1];
-                    if (!yValues.Contains(item))
+                    double y = coords[1];
+                    if (!yValues.Contains(y))
                     {
-                        yValues.Add(item);
+                        yValues.Add(y);
                     }
-                    double num2 = coords[0];
-                    if (num2 < minValue)
+                    double x = coords[0];
+                    if (x < minValue)
                     {
-                        minValue = num2;
+                        minValue = x;
                     }
-                    if (num2 > maxValue)
+                    if (x > maxValue)
                     {
-                        maxValue = num2;
+                        maxValue = x;
                     }
                 }
                 pathIterator.Next();
@@ -164,17 +164,17 @@ namespace Priteza.Geom3D.Objects3d
             Rectangle2D bounds = profile.GetBounds();
             for (int i = 1; i < yValues.Count; i++)
             {
-                double num3 = yValues[i];
-                double num6 = yValues[i - 1];
+                double top = yValues[i];
+                double bottom = yValues[i - 1];
                 // This is the band strip of the cut area, for example Y from 10 to 25 across the
                 // whole X range of the cuts.
-                Area plgCutted = new Area(minValue, num6, maxValue - minValue, num3 - num6);
+                Area plgCutted = new Area(minValue, bottom, maxValue - minValue, top - bottom);
                 plgCutted.Intersect(area);
 
                 // The profile is cut with the band's Y range applied to its X axis, so the cut's Y
                 // axis runs along the profile's X axis. A band from 10 to 25 keeps profile X from
                 // 10 to 25.
-                Area plgProfileCutted = new Area(num6, bounds.MinY, num3 - num6, bounds.Height);
+                Area plgProfileCutted = new Area(bottom, bounds.MinY, top - bottom, bounds.Height);
                 plgProfileCutted.Intersect(profile);
                 Area[] areaArray = AreaSplitter.Process(plgProfileCutted);
                 Area[] areaArray2 = AreaSplitter.Process(plgCutted);
@@ -184,7 +184,7 @@ namespace Priteza.Geom3D.Objects3d
                     {
                         // Returns null when the band piece cannot be read as a trapezium, and such
                         // pieces add no geometry.
-                        Trapezium trapz2 = Trapezium.FromShape(area3, num3, num6);
+                        Trapezium trapz2 = Trapezium.FromShape(area3, top, bottom);
                         if (trapz2 != null)
                         {
                             Plane startCutPlane = BuildCutPlane(plane, trapz2.TopLeftPt, trapz2.BottomLeftPt, false);
