@@ -325,7 +325,7 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 			m_shape = new Area();
 			// With no members the lowest mounting height starts at 0, so an empty group gets
 			// height 0 instead of a huge negative value from double.MaxValue.
-			double num = ((Children.Count == 0) ? 0.0 : double.MaxValue);
+			double lowestMountingHeight = ((Children.Count == 0) ? 0.0 : double.MaxValue);
 			foreach (RoomElement child in Children)
 			{
 				// Member outlines are refreshed first so that GetShapeOnGround reflects their
@@ -340,12 +340,12 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 				}
 				m_shape.Add(child.GetShapeOnGround());
 				m_height = Math.Max(m_height, child.Height + child.GlobalMountingHeight);
-				if (num > child.GlobalMountingHeight)
+				if (lowestMountingHeight > child.GlobalMountingHeight)
 				{
-					num = child.GlobalMountingHeight;
+					lowestMountingHeight = child.GlobalMountingHeight;
 				}
 			}
-			m_height -= num;
+			m_height -= lowestMountingHeight;
 			// The summed outline is in room coordinates. The inverse of the group matrix brings it
 			// into the group's own frame, so width and thickness are measured unrotated.
 			Area area = GetMatrix2D().Inverse.CreateTransformedArea(m_shape);
@@ -528,12 +528,12 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 
 		public List<Surface> GetAllSurfaces()
 		{
-			List<Surface> list = new List<Surface>();
+			List<Surface> surfaces = new List<Surface>();
 			foreach (Mural item in Children.OfType<Mural>())
 			{
-				list.AddRange(item.AllSurfaces);
+				surfaces.AddRange(item.AllSurfaces);
 			}
-			return list;
+			return surfaces;
 		}
 
 		public override bool ContainsSurface(Surface surface)
@@ -725,7 +725,7 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 		public void SetupLocation(bool needUpdateChildren = true)
 		{
 			// With no members this stays double.MaxValue and becomes the default mounting height.
-			double num = double.MaxValue;
+			double lowestMountingHeight = double.MaxValue;
 			Area area = new Area();
 			foreach (RoomElement child in Children)
 			{
@@ -740,9 +740,9 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 					child.InvalidateLocation();
 				}
 				double globalMountingHeight = child.GlobalMountingHeight;
-				if (globalMountingHeight < num)
+				if (globalMountingHeight < lowestMountingHeight)
 				{
-					num = globalMountingHeight;
+					lowestMountingHeight = globalMountingHeight;
 				}
 				area.Add(child.GetShapeOnGround());
 			}
@@ -760,7 +760,7 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 			else
 			{
 				Rectangle2D bounds = area.GetBounds();
-				GlobalConnector.Location = new Point3D(bounds.X, bounds.Y, num);
+				GlobalConnector.Location = new Point3D(bounds.X, bounds.Y, lowestMountingHeight);
 				GlobalConnector.RotationZ = 0.0;
 				if (Connector != null)
 				{
@@ -768,7 +768,7 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 					Connector.RotationZ = Angle;
 				}
 			}
-			SetDefaultMountingHeight(num);
+			SetDefaultMountingHeight(lowestMountingHeight);
 			UpdateBoundingBoxInternal(transformShape: true);
 		}
 
@@ -815,16 +815,16 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 		/// </summary>
 		private List<RoomElement> GetAllSubgroupChildren(GroupObject group)
 		{
-			List<RoomElement> list = new List<RoomElement>();
+			List<RoomElement> children = new List<RoomElement>();
 			foreach (RoomElement child in group.Children)
 			{
 				if (child is GroupObject groupObject)
 				{
-					list.AddRange(groupObject.GetAllSubgroupsChildren());
+					children.AddRange(groupObject.GetAllSubgroupsChildren());
 				}
-				list.Add(child);
+				children.Add(child);
 			}
-			return list;
+			return children;
 		}
 
 		/// <summary>
