@@ -64,9 +64,9 @@ namespace Priteza.Framework.Sanitary.IDM
 
             // Returns null when the object has no supported front style, which sends the call on
             // to the plain default shape.
-            Priteza.Geom3D.Objects3d.Object3D f3d = BuildFront46_39Panel(idmObject, cellType, back, front, cellHeight, frontMat);
-            if (f3d != null)
-                return f3d;
+            Priteza.Geom3D.Objects3d.Object3D stylePanel = BuildFront46_39Panel(idmObject, cellType, back, front, cellHeight, frontMat);
+            if (stylePanel != null)
+                return stylePanel;
 
 
             return BuildDefaultFrontPartShape(back, front, cellHeight, frontMat);
@@ -204,28 +204,28 @@ namespace Priteza.Framework.Sanitary.IDM
         private static Priteza.Geom3D.Objects3d.Object3D BuildFrontNKCPanel(IDMTypeKeys idmTypeKey, Priteza.Geom2D.Segment2D back, Priteza.Geom2D.Segment2D front,
            IDMMaterialData frontMat, double height)
         {
-            int tube = FRONT_46_21_FRIDGE_PANEL;
-            int profile = FRONT_20_PANEL;
+            int topWidth = FRONT_46_21_FRIDGE_PANEL;
+            int bottomWidth = FRONT_20_PANEL;
             
 
             // These limits have the same values as NKC_HEIGHT_MEDIUM and NKC_HEIGHT_TALL but are
             // written out, so changing the constants does not move them.
             if (height >= 700 && height < 900)
             {
-                tube = FRONT_46_21_FREEZER_PANEL;
+                topWidth = FRONT_46_21_FREEZER_PANEL;
             }
             else if (height >= 900)
             {
-                tube = FRONT_46_39_FRIDGE_PANEL;
+                topWidth = FRONT_46_39_FRIDGE_PANEL;
             }
 
             // A bottom fridge swaps the two widths. For example, at height 800 the widths change
             // from bottom 178 / top 287 to bottom 287 / top 178.
             if (idmTypeKey == IDMTypeKeys.BaseCabinet)
             {
-                var xx = tube;
-                tube = profile;
-                profile = xx;
+                var swappedWidth = topWidth;
+                topWidth = bottomWidth;
+                bottomWidth = swappedWidth;
             }
 
             Priteza.Datamodel.IDM.IDMFrontShape idmFrontShape = new Priteza.Datamodel.IDM.IDMFrontShape
@@ -234,8 +234,8 @@ namespace Priteza.Framework.Sanitary.IDM
                 GLASS = 1,
             };
 
-            idmFrontShape.Parameters.Add(FrontShapeParameters.WIDTH_AT_BOTTOM.ToString(), profile.ToString());
-            idmFrontShape.Parameters.Add(FrontShapeParameters.WIDTH_AT_TOP.ToString(), tube.ToString());
+            idmFrontShape.Parameters.Add(FrontShapeParameters.WIDTH_AT_BOTTOM.ToString(), bottomWidth.ToString());
+            idmFrontShape.Parameters.Add(FrontShapeParameters.WIDTH_AT_TOP.ToString(), topWidth.ToString());
             idmFrontShape.Parameters.Add(FrontShapeParameters.PANEL_DEPTH.ToString(), "1");
             idmFrontShape.Parameters.Add(FrontShapeParameters.SHAPE_SYMMETRICAL.ToString(), "0");
 
