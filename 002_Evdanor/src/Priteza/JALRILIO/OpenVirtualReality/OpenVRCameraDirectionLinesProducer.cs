@@ -159,11 +159,10 @@ namespace Priteza.JALRILIO.OpenVirtualReality
             {
                 CreateObjects();
 
-                List<DrawingEffect> list = new List<DrawingEffect>();
-                list = LookDirection(frame, resources, commonData);
+                List<DrawingEffect> list = LookDirection(frame, resources, commonData);
                 list.AddRange(UpDirection(frame, resources, commonData));
 
-                (frame.MasterRenderItems).AddRange(list);
+                frame.MasterRenderItems.AddRange(list);
             }
         }
 
