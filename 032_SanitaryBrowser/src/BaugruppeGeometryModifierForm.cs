@@ -209,7 +209,7 @@ namespace SanitaryBrowser
 		/// RefreshPreview, so the ratio compares like units. Old and new must be read before the
 		/// rescale; after it, RefreshPreview rewrites all three boxes with flag off.
 		/// </summary>
-		private void OnSizeXChanged(object a, EventArgs b)
+		private void OnSizeXChanged(object sender, EventArgs e)
 		{
 			if (!DoEventHandler)
 				return;
@@ -230,7 +230,7 @@ namespace SanitaryBrowser
 			}
 		}
 
-		private void OnSizeZChanged(object a, EventArgs b)
+		private void OnSizeZChanged(object sender, EventArgs e)
 		{
 			if (!DoEventHandler)
 				return;
@@ -250,7 +250,7 @@ namespace SanitaryBrowser
 			}
 		}
 
-		private void OnSizeYChanged(object a, EventArgs b)
+		private void OnSizeYChanged(object sender, EventArgs e)
 		{
 			if (!DoEventHandler)
 				return;

@@ -133,7 +133,7 @@ namespace SanitaryBrowser {
 			m_sanitaryObjectListView.SetInfoSymbolsVisible(false);
 		}
 
-		private void OnMenuItemCopyClicked(object k, EventArgs l)
+		private void OnMenuItemCopyClicked(object sender, EventArgs e)
 		{
 			CopyObjects();
 		}
@@ -228,12 +228,12 @@ namespace SanitaryBrowser {
 			SanitaryItemSelected?.Invoke(k, l);
 		}
 
-		private void OnAddButtonClicked(object k, System.EventArgs l)
+		private void OnAddButtonClicked(object sender, System.EventArgs e)
 		{
 			OnMenuItemCreateNewObjectClicked();
 		}
 
-		private void OnListViewDoubleClick(object k, System.EventArgs l)
+		private void OnListViewDoubleClick(object sender, System.EventArgs e)
 		{
 			using (new Priteza.Framework.Util.WaitCursor(this))
 			{
@@ -241,7 +241,7 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnDeleteButtonClicked(object k, System.EventArgs l)
+		private void OnDeleteButtonClicked(object sender, System.EventArgs e)
 		{
 			// The footer Delete button and the Delete menu item run the same delete routine under
 			// a wait cursor.
@@ -251,7 +251,7 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnEditButtonClicked(object k, System.EventArgs l)
+		private void OnEditButtonClicked(object sender, System.EventArgs e)
 		{
 			using (new Priteza.Framework.Util.WaitCursor(this))
 			{
@@ -311,7 +311,7 @@ namespace SanitaryBrowser {
 			};
 		}
 
-		private void OnMenuItemPasteClicked(object k, System.EventArgs l)
+		private void OnMenuItemPasteClicked(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -439,7 +439,7 @@ namespace SanitaryBrowser {
 			AddToSeries(new Priteza.Datamodel.Drametro.DrametroObject(sceneObject));
 		}
 
-		private void OnMenuItemImportClicked(object k, System.EventArgs l)
+		private void OnMenuItemImportClicked(object sender, System.EventArgs e)
 		{
 			if (SanitaryHelpers.IsSanitaryEditBlocked(CurrentDatabase)) return;
 
@@ -470,7 +470,7 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnMenuItemCreateNewObjectClicked(object k, System.EventArgs l)
+		private void OnMenuItemCreateNewObjectClicked(object sender, System.EventArgs e)
 		{
 			OnMenuItemCreateNewObjectClicked();
 		}
@@ -620,7 +620,7 @@ namespace SanitaryBrowser {
 			DrametroDbService.Instance.AddGeometrie2(db, hatGeometrie.Geometrie);
 		}
 
-		private void OnMenuItemDeleteClicked(object k, System.EventArgs l)
+		private void OnMenuItemDeleteClicked(object sender, System.EventArgs e)
 		{
 			using (new Priteza.Framework.Util.WaitCursor())
 			{
@@ -628,12 +628,12 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnMenuItemSetMountingDataClicked(object k, System.EventArgs l)
+		private void OnMenuItemSetMountingDataClicked(object sender, System.EventArgs e)
 		{
 			ModifySelectedObjectsMountingHeight();
 		}
 
-		private void OnMenuItemFilterObjectsClicked(object k, System.EventArgs l)
+		private void OnMenuItemFilterObjectsClicked(object sender, System.EventArgs e)
 		{
 			var database = CurrentDatabase as Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase;
 			if (database == null)
@@ -703,14 +703,14 @@ namespace SanitaryBrowser {
 			s_copiedObjects.AddRange(GetSelectedSanitaryObjects());
 		}
 
-		private void OnMenuItemCutClicked(object k, EventArgs l)
+		private void OnMenuItemCutClicked(object sender, EventArgs e)
 		{
 			s_copiedObjects.Clear();
 			s_cutObjects.Clear();
 			s_cutObjects.AddRange(GetSelectedSanitaryObjects());
 		}
 
-		private void OnContextMenuOpening(object k, System.ComponentModel.CancelEventArgs l)
+		private void OnContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			bool hasSelection = GetSelectedSanitaryObjects().Count > 0;
 			m_menuItemCopy.Enabled = m_menuItemCutObjects.Enabled = m_menuItemDelete.Enabled = m_menuItemProperties.Enabled = hasSelection;
@@ -732,7 +732,7 @@ namespace SanitaryBrowser {
 			}
 		}
 
-		private void OnMenuItemPropertiesClicked(object k, EventArgs l)
+		private void OnMenuItemPropertiesClicked(object sender, EventArgs e)
 		{
 			OnMenuItemPropertiesClicked();
 		}
@@ -831,7 +831,7 @@ namespace SanitaryBrowser {
 			LoadObjects(true);
 		}
 
-		private void OnMenuItemSetObjectTypeClicked(object k, EventArgs l)
+		private void OnMenuItemSetObjectTypeClicked(object sender, EventArgs e)
 		{
 			var objects = GetSelectedDrametroObjects();
 			var database = CurrentDatabase as Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase;
@@ -862,7 +862,7 @@ namespace SanitaryBrowser {
 		/// Takes the selected objects out of the current product type only; the objects stay in the
 		/// database.
 		/// </summary>
-		private void OnMenuItemRemoveObjectFromProductTypeClicked(object k, EventArgs l)
+		private void OnMenuItemRemoveObjectFromProductTypeClicked(object sender, EventArgs e)
 		{
 			var productType = CurrentProductType as DrametroProductType;
 			var database = CurrentDatabase as Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase ?? productType?.Database as Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase;

@@ -164,17 +164,17 @@ namespace SanitaryBrowser
 			this.m_treeView.MouseUp += new MouseEventHandler(this.OnTreeViewMouseUp);
 		}
 
-		private void OnTreeViewMouseUp(object a, MouseEventArgs b)
+		private void OnTreeViewMouseUp(object sender, MouseEventArgs e)
 		{
 			this.m_isMouseDown = false;
 		}
         
-		private void OnTreeViewMouseDown(object a, MouseEventArgs b)
+		private void OnTreeViewMouseDown(object sender, MouseEventArgs e)
 		{
 			this.m_isMouseDown = true;
 		}
 
-		private void OnTreeViewAfterSelect(object a, TreeViewEventArgs b)
+		private void OnTreeViewAfterSelect(object sender, TreeViewEventArgs e)
 		{
 			Object3D object3D = this.m_treeView.GetSelectedObject();
 			if (object3D == null)
@@ -326,22 +326,22 @@ namespace SanitaryBrowser
 			this.m_object3DViewer.Refresh();
 		}
 
-		private void OnExpandAllClick(object a, EventArgs b)
+		private void OnExpandAllClick(object sender, EventArgs e)
 		{
 			this.m_treeView.ExpandAll();
 		}
 
-		private void OnCollapseAllClick(object a, EventArgs b)
+		private void OnCollapseAllClick(object sender, EventArgs e)
 		{
 			this.m_treeView.CollapseAll();
 		}
 
-		private void OnOptimizeTreeCheckedChanged(object a, EventArgs b)
+		private void OnOptimizeTreeCheckedChanged(object sender, EventArgs e)
 		{
 			this.m_treeView.Rebuild(this.m_optimizeTreeCheckBox.Checked);
 		}
 
-		private void OnFlipObjectPartCheckedChanged(object a, EventArgs b)
+		private void OnFlipObjectPartCheckedChanged(object sender, EventArgs e)
 		{
 			// Selection changes and ClearPartInfo set Checked with this flag false; only user
 			// clicks get past here and change the database.
@@ -375,7 +375,7 @@ namespace SanitaryBrowser
 			this.ShowFirstObjectPart();
 		}
 
-		private void OnTreeViewMouseLeave(object a, EventArgs b)
+		private void OnTreeViewMouseLeave(object sender, EventArgs e)
 		{
 			// A drag starts only when the pointer leaves the tree with a button still held down,
 			// which means the drag carries the geometry of the part selected at that moment.
@@ -432,7 +432,7 @@ namespace SanitaryBrowser
 			return (IDataObject) dataObject;
 		}
 
-		private void OnAttachTemplateClick(object a, EventArgs b)
+		private void OnAttachTemplateClick(object sender, EventArgs e)
 		{
 			DrametroObjectPartData drametroObjectPartData = this.m_treeView.GetSelectedPartData();
 			if (drametroObjectPartData == null)
@@ -505,7 +505,7 @@ namespace SanitaryBrowser
 			ShowFirstObjectPart();
 		}
 
-		private void OnAttachToObjectClick(object a, EventArgs b)
+		private void OnAttachToObjectClick(object sender, EventArgs e)
 		{
 			DrametroObjectPartData drametroObjectPartData = this.m_treeView.GetSelectedPartData();
 			if (drametroObjectPartData == null)
@@ -555,16 +555,16 @@ namespace SanitaryBrowser
 			MaterialManager.ClearTemporaryMaterials();
 		}
 
-		private void OnOkClick(object a, EventArgs b)
+		private void OnOkClick(object sender, EventArgs e)
 		{
 		}
 
-		private void OnCancelClick(object a, EventArgs b)
+		private void OnCancelClick(object sender, EventArgs e)
 		{
 			this.Close();
 		}
 
-		private void OnSaveVrmlClick(object a, EventArgs b)
+		private void OnSaveVrmlClick(object sender, EventArgs e)
 		{
 			if (string.IsNullOrEmpty(m_vrmlTextBox.Text))
 			{
@@ -582,7 +582,7 @@ namespace SanitaryBrowser
 			File.WriteAllText(saveFileDialog.FileName, m_vrmlTextBox.Text);
 		}
 
-		private void OnShowInViewerClick(object a, EventArgs b)
+		private void OnShowInViewerClick(object sender, EventArgs e)
 		{
 			if (string.IsNullOrEmpty(m_vrmlTextBox.Text))
 				return;

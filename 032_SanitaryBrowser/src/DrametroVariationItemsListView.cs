@@ -127,7 +127,7 @@ namespace SanitaryBrowser {
             m_isUpdatingViewMode = false;
         }
 
-        private void OnViewModeChanged(object a, EventArgs b)
+        private void OnViewModeChanged(object sender, EventArgs e)
         {
             if (!m_isUpdatingViewMode)
             {
@@ -256,7 +256,7 @@ namespace SanitaryBrowser {
             a.SubItems.Add(text2);
         }
 
-        private void OnQuickSearchTextChanged(object a, EventArgs b)
+        private void OnQuickSearchTextChanged(object sender, EventArgs e)
         {
             if (!DissableQuickSearch)
             {

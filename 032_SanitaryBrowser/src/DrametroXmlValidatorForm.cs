@@ -44,7 +44,7 @@ namespace SanitaryBrowser
 			m_tabControlXMLValidator.ItemSize = DpiCompensateHelper.CompensateDpi(new System.Drawing.Size(160, 24));
 		}
 
-		private void OnRefreshUserInterface(object a, EventArgs e)
+		private void OnRefreshUserInterface(object sender, EventArgs e)
 		{
 			this.RefreshUserInterface();
 		}
@@ -140,9 +140,9 @@ namespace SanitaryBrowser
         /// <summary>
         /// Method which is calling when VAR Validation button is clicked.
         /// </summary>
-        /// <param name="a">Object who triggers the event</param>
+        /// <param name="sender">Object who triggers the event</param>
         /// <param name="e">Event arguments</param>
-        private void OnVarValidationClick(object a, EventArgs e)
+        private void OnVarValidationClick(object sender, EventArgs e)
 		{
 			using (new WaitCursor())
 			{
@@ -156,9 +156,9 @@ namespace SanitaryBrowser
         /// <summary>
         /// Method which is calling when GEO Validation button is clicked.
         /// </summary>
-        /// <param name="a">Object who triggers the event</param>
+        /// <param name="sender">Object who triggers the event</param>
         /// <param name="e">Event arguments</param>
-        private void OnGeoValidationClick(object a, EventArgs e)
+        private void OnGeoValidationClick(object sender, EventArgs e)
         {
 			using (new WaitCursor())
 			{
@@ -175,7 +175,7 @@ namespace SanitaryBrowser
         /// GEO fails, VAR stays rewritten and the database is not reloaded. DrametroDB must have been
         /// set by LoadBrandErrors before any button is used.
         /// </summary>
-        private void OnFixOrderingClick(object a, EventArgs e)
+        private void OnFixOrderingClick(object sender, EventArgs e)
         {
             (m_tabControlXMLValidator).SelectedTab = m_tabPageReportValidation;
             m_richTextBoxValidation.Clear();
@@ -236,7 +236,7 @@ namespace SanitaryBrowser
         /// in-place sequence as the reordering. It asks for confirmation first because the
         /// originals are overwritten.
         /// </summary>
-        private void OnSchemaCleanerClick(object a, EventArgs e)
+        private void OnSchemaCleanerClick(object sender, EventArgs e)
         {
             if (PritezaMessageBox.Show("Are you sure that you want to clear unknown elements and attributes?\nClear unknown elements and attributes", PritezaMessageBoxTypes.YesNo) != DialogResult.Yes) return;
             m_richTextBoxValidation.Clear();

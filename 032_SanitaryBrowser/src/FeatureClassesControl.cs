@@ -238,17 +238,17 @@ namespace SanitaryBrowser
 			m_listViewFeatures.SetDataGridViewColumns(list, false);
 		}
 
-		private void OnAddFeatureButtonClick(object a, EventArgs b)
+		private void OnAddFeatureButtonClick(object sender, EventArgs e)
 		{
 			AddFeatures();
 		}
 
-		private void OnAddFeatureMenuItemClick(object a, EventArgs b)
+		private void OnAddFeatureMenuItemClick(object sender, EventArgs e)
 		{
 			AddFeatures();
 		}
 
-		private void OnDeleteFeatureMenuItemClick(object a, EventArgs b)
+		private void OnDeleteFeatureMenuItemClick(object sender, EventArgs e)
 		{
 			DeleteSelectedFeature();
 		}

@@ -42,7 +42,7 @@ namespace SanitaryBrowser
             InitializeComponent();
         }
 
-        private void OnRefreshIcons(object a, EventArgs b)
+        private void OnRefreshIcons(object sender, EventArgs e)
         {
              ApplyIcons();
         }

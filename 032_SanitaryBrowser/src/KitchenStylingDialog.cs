@@ -157,7 +157,7 @@ namespace SanitaryBrowser
             return item.TypeKey;
         }
 
-        private void SkinManager_SkinThemeChanged(object a, EventArgs c)
+        private void SkinManager_SkinThemeChanged(object sender, EventArgs e)
         {
             RefreshIcons();
         }
@@ -195,7 +195,7 @@ namespace SanitaryBrowser
             this.SelectedCabinetVariationLayerType = IDMTypeKeys.Invalid;
         }
 
-        private void Main_OnDocumentLoaded(object a, EventArgs c)
+        private void Main_OnDocumentLoaded(object sender, EventArgs e)
         {
             if (Get.Document.MapIDMBrandVariationPropertiesLayers != null)
             {
@@ -643,7 +643,7 @@ namespace SanitaryBrowser
             }
         }
 
-        private void m_comboBoxBoxList_SelectedIndexChanged(object a, EventArgs c)
+        private void m_comboBoxBoxList_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Programmatic changes during Initialize are ignored.
             if (m_initialized)
@@ -665,7 +665,7 @@ namespace SanitaryBrowser
             }
         }
 
-        private void m_comboBoxCabinetType_SelectedIndexChanged(object a, EventArgs c)
+        private void m_comboBoxCabinetType_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (m_initialized)
             {
@@ -1244,7 +1244,7 @@ namespace SanitaryBrowser
             }
         }
 
-        private void m_buttonApply_Click(object a, EventArgs c)
+        private void m_buttonApply_Click(object sender, EventArgs e)
         {
             IDMManufacturerDBManager wdb = null;
 
@@ -1277,7 +1277,7 @@ namespace SanitaryBrowser
             }
         }
 
-        private void m_buttonOk_Click(object a, EventArgs c)
+        private void m_buttonOk_Click(object sender, EventArgs e)
         {
             IDMManufacturerDBManager wdb = null;
 
@@ -1309,7 +1309,7 @@ namespace SanitaryBrowser
             this.Hide();
         }
 
-        private void m_buttonCancel_Click(object a, EventArgs c)
+        private void m_buttonCancel_Click(object sender, EventArgs e)
         {
             this.Hide();
         }
@@ -1322,11 +1322,11 @@ namespace SanitaryBrowser
             m_selectedBrandsVariationPropertiesLayers = null;
         }
 
-        private void IDMKitchenStylingDialog_Load(object a, EventArgs c)
+        private void IDMKitchenStylingDialog_Load(object sender, EventArgs e)
         {
         }
 
-        private void m_buttonShowFavorites_Click(object a, EventArgs c)
+        private void m_buttonShowFavorites_Click(object sender, EventArgs e)
         {
             // Favorites and Collection act as mutually exclusive toggles. Turning one off returns
             // the control to the item tab.
@@ -1347,7 +1347,7 @@ namespace SanitaryBrowser
         /// Stores a copy of the selected brand's layers as a favourite style under the next free
         /// name, and refreshes the favourites when they are shown.
         /// </summary>
-        private void m_buttonAddToFavorites_Click(object a, EventArgs c)
+        private void m_buttonAddToFavorites_Click(object sender, EventArgs e)
         {
             if (this.CurrentSelectedBrand == null || !this.MapBrandsVariationPropertiesLayers.ContainsKey(this.CurrentSelectedBrand.BrandID))
             {
@@ -1362,7 +1362,7 @@ namespace SanitaryBrowser
             }
         }
 
-        private void m_buttonFavoritesCollection_Click(object a, EventArgs c)
+        private void m_buttonFavoritesCollection_Click(object sender, EventArgs e)
         {
             m_buttonShowFavorites.Checked = false;
 
@@ -1392,7 +1392,7 @@ namespace SanitaryBrowser
             }
         }
 
-        private void OnSearchTextChanged(object a, EventArgs c)
+        private void OnSearchTextChanged(object sender, EventArgs e)
         {
             if (DissableQuickSearch)
             {

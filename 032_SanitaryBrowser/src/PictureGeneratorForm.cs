@@ -551,12 +551,12 @@ namespace SanitaryBrowser
 		}
 		#endregion
 
-		private void OnCheckAllClick(object a, EventArgs e)
+		private void OnCheckAllClick(object sender, EventArgs e)
 		{
 			FillCheckList( true , true );
 		}
 
-		private void OnNoCheckClick(object a, EventArgs e)
+		private void OnNoCheckClick(object sender, EventArgs e)
 		{
 			FillCheckList( false , true );
 		}
@@ -586,7 +586,7 @@ namespace SanitaryBrowser
 			m_buttonStop.Enabled = m_checkedListBoxDB.Items.Count > 0;
 		}
 
-		private void OnLoad(object a, EventArgs e)
+		private void OnLoad(object sender, EventArgs e)
 		{
 			FillCheckList( false , false );
 			// The size and overwrite values saved by Close are restored here. Values outside 16 to
@@ -662,7 +662,7 @@ namespace SanitaryBrowser
 			}
 		}
 
-		private void OnButtonCloseClick(object a, EventArgs e)
+		private void OnButtonCloseClick(object sender, EventArgs e)
 		{
 			// The decimal values are truncated to whole pixels. These settings are persisted only
 			// when Close is clicked.
@@ -915,7 +915,7 @@ namespace SanitaryBrowser
 		/// <summary>
 		/// Close and Start stay disabled while the checked databases are generated; Stop enables them again.
 		/// </summary>
-		private void OnButtonGenerateClick(object a, EventArgs e)
+		private void OnButtonGenerateClick(object sender, EventArgs e)
 		{
 			m_buttonClose.Enabled = false;
 			m_buttonGenerate.Enabled = false;
@@ -960,7 +960,7 @@ namespace SanitaryBrowser
 			return RenderImage( object3D , Visible ? new Size( (int)m_numericWidth.Value , (int)m_numericHeight.Value ) : ModuleProperties.Instance.CurrentPictureGenerationSize );
 		}
 
-		private void OnStopClick(object a, EventArgs e)
+		private void OnStopClick(object sender, EventArgs e)
 		{
 			// Only the flag is set here. The running loop notices it at its next DoEvents and does
 			// the cleanup.

@@ -605,9 +605,9 @@ namespace SanitaryBrowser
         /// <summary>
         /// Fully reload if needed
         /// </summary>
-        /// <param name="c">NO USE</param>
+        /// <param name="sender">NO USE</param>
         /// <param name="e">Event handler</param>
-        private void OnSubCategoryDropDown(object c, HandledEventArgs e)
+        private void OnSubCategoryDropDown(object sender, HandledEventArgs e)
         {
             if (objectTypes == null)
             {
@@ -630,9 +630,9 @@ namespace SanitaryBrowser
         /// <summary>
         /// Check if filter section should be updated
         /// </summary>
-        /// <param name="c">NO USE</param>
+        /// <param name="sender">NO USE</param>
         /// <param name="e">HandledEventArgs</param>
-        private void OnObjectTypeDropDown(object c, HandledEventArgs e)
+        private void OnObjectTypeDropDown(object sender, HandledEventArgs e)
         {
             if (this.objectTypes == null)
             {
@@ -650,9 +650,9 @@ namespace SanitaryBrowser
         /// <summary>
         /// Check if filter section should be changed
         /// </summary>
-        /// <param name="c">NO USE</param>
+        /// <param name="sender">NO USE</param>
         /// <param name="e">HandledEventArgs</param>
-        private void OnThirdSizeDropDown(object c, HandledEventArgs e)
+        private void OnThirdSizeDropDown(object sender, HandledEventArgs e)
         {
             if (this.heightSizeRanges == null)
             {
@@ -668,9 +668,9 @@ namespace SanitaryBrowser
         /// <summary>
         /// Check if filter section should be changed
         /// </summary>
-        /// <param name="c">NO USE</param>
+        /// <param name="sender">NO USE</param>
         /// <param name="e">HandledEventArgs</param>
-        private void OnSecondSizeDropDown(object c, HandledEventArgs e)
+        private void OnSecondSizeDropDown(object sender, HandledEventArgs e)
         {
             if (this.filteredSizeRanges == null)
             {
@@ -686,9 +686,9 @@ namespace SanitaryBrowser
         /// <summary>
         /// Check if filter section should be changed
         /// </summary>
-        /// <param name="c">NO USE</param>
+        /// <param name="sender">NO USE</param>
         /// <param name="e">HandledEventArgs</param>
-        private void OnFirstSizeDropDown(object c, HandledEventArgs e)
+        private void OnFirstSizeDropDown(object sender, HandledEventArgs e)
         {
             if (this.firstSizeRanges == null)
             {

@@ -253,7 +253,7 @@ namespace SanitaryBrowser
         /// Runs when the shared column layout changes anywhere. The new columns must be applied
         /// before the list is refilled, so the rows are built against them.
         /// </summary>
-        private void OnColumnsChanged(object c, EventArgs e)
+        private void OnColumnsChanged(object sender, EventArgs e)
         {
             using (WaitCursor waitCursor = new WaitCursor())
             {
@@ -274,7 +274,7 @@ namespace SanitaryBrowser
             }
         }
 
-        private void OnSkinThemeChanged(object c, EventArgs e)
+        private void OnSkinThemeChanged(object sender, EventArgs e)
         {
             this.ApplySkin();
         }
