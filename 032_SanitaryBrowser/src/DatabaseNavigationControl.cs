@@ -109,14 +109,14 @@ namespace SanitaryBrowser
             this.RefreshAutocompleteList();
         }
 
-        public void SetShowAllItems(bool a)
+        public void SetShowAllItems(bool showAll)
         {
-            this.databaseTreeView.SetFilterEnabled(a);
+            this.databaseTreeView.SetFilterEnabled(showAll);
         }
 
-        public void SetCategoryFilter(SanitaryCategoryTypes a)
+        public void SetCategoryFilter(SanitaryCategoryTypes categoryType)
         {
-            this.databaseTreeView.SetCategoryFilter(a);
+            this.databaseTreeView.SetCategoryFilter(categoryType);
         }
 
         protected override void OnInvalidated(InvalidateEventArgs e)
@@ -275,24 +275,24 @@ namespace SanitaryBrowser
             }
         }
 
-        public void SelectGroupMode(ProductGroupModes a)
+        public void SelectGroupMode(ProductGroupModes groupMode)
         {
-            if (a == ProductGroupModes.Series)
+            if (groupMode == ProductGroupModes.Series)
             {
                 this.groupComboBox.SelectedIndex = 0;
                 return;
             }
-            if (a == ProductGroupModes.ProductLine)
+            if (groupMode == ProductGroupModes.ProductLine)
             {
                 this.groupComboBox.SelectedIndex = 1;
                 return;
             }
-            if (a == ProductGroupModes.ProductType)
+            if (groupMode == ProductGroupModes.ProductType)
             {
                 this.groupComboBox.SelectedIndex = 2;
                 return;
             }
-            if (a == ProductGroupModes.SubCategories)
+            if (groupMode == ProductGroupModes.SubCategories)
             {
                 this.groupComboBox.SelectedIndex = 3;
                 return;
@@ -339,9 +339,9 @@ namespace SanitaryBrowser
             this.databaseTreeView.CollapseAll();
         }
 
-        public void SelectTreeNode(string a)
+        public void SelectTreeNode(string brandId)
         {
-            this.databaseTreeView.SelectBrandNode(a);
+            this.databaseTreeView.SelectBrandNode(brandId);
         }
 
         public bool IsTreeFiltered()
@@ -349,50 +349,50 @@ namespace SanitaryBrowser
             return this.databaseTreeView.SelectParentNode();
         }
 
-        public TreeNode FindNodeByText(string a)
+        public TreeNode FindNodeByText(string text)
         {
-            return this.databaseTreeView.FindDatabaseNode(a);
+            return this.databaseTreeView.FindDatabaseNode(text);
         }
 
-        public void SelectSeries(ISanitarySeries a)
+        public void SelectSeries(ISanitarySeries series)
         {
-            this.databaseTreeView.SelectSeries(a);
+            this.databaseTreeView.SelectSeries(series);
         }
 
         /// <summary>
         /// IDM objects and plain objects are located differently. In Series and ProductLine modes
         /// an IDMObjectData is selected directly; any other IDM object falls back to its series.
         /// </summary>
-        public void NavigateToObject(ISanitary a)
+        public void NavigateToObject(ISanitary sanitaryObject)
         {
-            if (a.DatabaseType == SanitaryDatabaseTypes.IdmDrametro || a.DatabaseType == SanitaryDatabaseTypes.Idm)
+            if (sanitaryObject.DatabaseType == SanitaryDatabaseTypes.IdmDrametro || sanitaryObject.DatabaseType == SanitaryDatabaseTypes.Idm)
             {
                 if (this.databaseTreeView.ProductGroupMode == ProductGroupModes.Series || this.databaseTreeView.ProductGroupMode == ProductGroupModes.ProductLine)
                 {
-                    IDMObjectData iDMObjectData = a as IDMObjectData;
+                    IDMObjectData iDMObjectData = sanitaryObject as IDMObjectData;
                     if (iDMObjectData != null)
                     {
                         this.databaseTreeView.SelectIdmObject(iDMObjectData);
                         return;
                     }
-                    this.databaseTreeView.SelectSeries(a.Series);
+                    this.databaseTreeView.SelectSeries(sanitaryObject.Series);
                     return;
                 }
                 else
                 {
                     if (this.databaseTreeView.ProductGroupMode == ProductGroupModes.ProductType)
                     {
-                        this.databaseTreeView.SelectProductType(a.ProductType);
+                        this.databaseTreeView.SelectProductType(sanitaryObject.ProductType);
                         return;
                     }
                     if (this.databaseTreeView.ProductGroupMode == ProductGroupModes.SubCategories)
                     {
-                        this.databaseTreeView.SelectSanitaryObject(a);
+                        this.databaseTreeView.SelectSanitaryObject(sanitaryObject);
                         return;
                     }
                     // For an unrecognised mode, only the owning database is selected. This line
                     // and the fallback at 397 need a.Series to be set.
-                    this.databaseTreeView.EnsureDatabaseSelected(a.Series.Database);
+                    this.databaseTreeView.EnsureDatabaseSelected(sanitaryObject.Series.Database);
                     return;
                 }
             }
@@ -400,40 +400,40 @@ namespace SanitaryBrowser
             {
                 if (this.databaseTreeView.ProductGroupMode == ProductGroupModes.Series)
                 {
-                    this.databaseTreeView.SelectSeries(a.Series);
+                    this.databaseTreeView.SelectSeries(sanitaryObject.Series);
                     return;
                 }
                 if (this.databaseTreeView.ProductGroupMode == ProductGroupModes.ProductLine)
                 {
                     // ProductLine mode in the non-IDM branch selects the series node itself, not
                     // the series as SelectSeries does in Series mode.
-                    this.databaseTreeView.SelectSeriesNode(a.Series);
+                    this.databaseTreeView.SelectSeriesNode(sanitaryObject.Series);
                     return;
                 }
                 if (this.databaseTreeView.ProductGroupMode == ProductGroupModes.ProductType)
                 {
-                    this.databaseTreeView.SelectProductType(a.ProductType);
+                    this.databaseTreeView.SelectProductType(sanitaryObject.ProductType);
                     return;
                 }
                 if (this.databaseTreeView.ProductGroupMode == ProductGroupModes.SubCategories)
                 {
-                    this.databaseTreeView.SelectSanitaryObject(a);
+                    this.databaseTreeView.SelectSanitaryObject(sanitaryObject);
                     return;
                 }
-                this.databaseTreeView.EnsureDatabaseSelected(a.Series.Database);
+                this.databaseTreeView.EnsureDatabaseSelected(sanitaryObject.Series.Database);
                 return;
             }
         }
 
-        public void SetDatabase(ISanitaryDatabase a, bool b = false)
+        public void SetDatabase(ISanitaryDatabase database, bool checkUpdate = false)
         {
-            this.databaseTreeView.UpdateDatabaseNode(a, b);
-            this.UpdateSelectionState(a);
+            this.databaseTreeView.UpdateDatabaseNode(database, checkUpdate);
+            this.UpdateSelectionState(database);
         }
 
-        public void ReloadDatabase(ISanitaryDatabase a)
+        public void ReloadDatabase(ISanitaryDatabase database)
         {
-            this.databaseTreeView.SelectDatabase(a);
+            this.databaseTreeView.SelectDatabase(database);
         }
 
         public void EnableFiltering()
@@ -441,12 +441,12 @@ namespace SanitaryBrowser
             this.databaseTreeView.LoadUpdateItems(true);
         }
 
-        public void AddDatabase(ISanitaryDatabase a)
+        public void AddDatabase(ISanitaryDatabase database)
         {
-            this.databaseTreeView.RemoveDatabase(a);
+            this.databaseTreeView.RemoveDatabase(database);
         }
 
-        private void OnDatabaseTreeViewAfterSelect(object a, TreeViewEventArgs b)
+        private void OnDatabaseTreeViewAfterSelect(object sender, TreeViewEventArgs e)
         {
             object tag = null;
             // The tag is null when no node is selected, and that clears the selection state.
@@ -459,7 +459,7 @@ namespace SanitaryBrowser
             {
                 if (this.AfterSelect != null)
                 {
-                    this.AfterSelect(this, b);
+                    this.AfterSelect(this, e);
                     // Focus goes back to the tree only when a subscriber is attached. Exceptions
                     // thrown by subscribers are reported and swallowed, so selection handling
                     // keeps going.
@@ -481,11 +481,11 @@ namespace SanitaryBrowser
             this.AddSeriesButton.Visible = database != null && !database.IsReadOnly;
         }
 
-        private void OnAddSeriesButtonClick(object a, EventArgs b)
+        private void OnAddSeriesButtonClick(object sender, EventArgs e)
         {
             if (this.ButtonAddSeriesAndObjectClick != null)
             {
-                this.ButtonAddSeriesAndObjectClick(a, b);
+                this.ButtonAddSeriesAndObjectClick(sender, e);
             }
         }
 
@@ -494,7 +494,7 @@ namespace SanitaryBrowser
         /// changes they cause are ignored here and do not rebuild the tree or overwrite the stored
         /// group mode.
         /// </summary>
-        private void OnGroupComboBoxSelectedIndexChanged(object a, EventArgs b)
+        private void OnGroupComboBoxSelectedIndexChanged(object sender, EventArgs e)
         {
             if (this.IsInitComboBoxGroup)
             {
@@ -559,15 +559,15 @@ namespace SanitaryBrowser
             }
         }
 
-        private void OnAutocompleteItemSelected(string a, string b)
+        private void OnAutocompleteItemSelected(string text, string parentText)
         {
             TreeNode treeNode = null;
             // With no parent text, the search is not narrowed to a node.
-            if (!string.IsNullOrEmpty(b))
+            if (!string.IsNullOrEmpty(parentText))
             {
-                treeNode = this.databaseTreeView.FindNodeByText(b);
+                treeNode = this.databaseTreeView.FindNodeByText(parentText);
             }
-            this.databaseTreeView.SearchNodes(a, treeNode);
+            this.databaseTreeView.SearchNodes(text, treeNode);
             // Focus goes back to the search box so the user can keep typing.
             this.SearchTextBox.Focus();
         }
@@ -577,29 +577,29 @@ namespace SanitaryBrowser
             return this.SearchTextBox.IsQuickSearchControlFocused();
         }
 
-        internal void SetDatabases(List<ISanitaryDatabase> a)
+        internal void SetDatabases(List<ISanitaryDatabase> databases)
         {
-            this.databaseTreeView.SetDatabasesList(a);
+            this.databaseTreeView.SetDatabasesList(databases);
         }
 
-        internal void SetGroupComboEnabled(bool a)
+        internal void SetGroupComboEnabled(bool enabled)
         {
-            this.groupComboBox.Enabled = a;
+            this.groupComboBox.Enabled = enabled;
         }
 
-        public bool ChangeNavigationMode(Phase a)
+        public bool ChangeNavigationMode(Phase phase)
         {
             // Returns false without touching the tree when the phase is unchanged.
-            if (a == this.currentPhase)
+            if (phase == this.currentPhase)
             {
                 return false;
             }
-            this.currentPhase = a;
+            this.currentPhase = phase;
             // The index is saved before the combo is refilled, so a change of index caused by the
             // new item list can be detected. For example, index 3 before and a two-item IDM list
             // after gives a new index of 0, so the selection is applied.
             int selectedIndex = this.groupComboBox.SelectedIndex;
-            if (a == Phase.IdmOnly)
+            if (phase == Phase.IdmOnly)
             {
                 this.FillIdmGroupItems();
             }
@@ -617,7 +617,7 @@ namespace SanitaryBrowser
             }
             // FillByNodeFilter runs first, so it executes even when flag is already true. Returns
             // true when either the filter or the grouping changed the tree.
-            return this.databaseTreeView.FillByNodeFilter(a) || flag;
+            return this.databaseTreeView.FillByNodeFilter(phase) || flag;
         }
 
         internal TreeNode GetSelectedNode()
@@ -630,38 +630,38 @@ namespace SanitaryBrowser
         /// several selections in this order. A ProductLine tag only ensures its database is
         /// selected.
         /// </summary>
-        internal void ApplyNodeTag(TreeNode a)
+        internal void ApplyNodeTag(TreeNode node)
         {
-            if (a == null)
+            if (node == null)
             {
                 return;
             }
-            ISanitaryDatabase sanitaryDatabase = a.Tag as ISanitaryDatabase;
+            ISanitaryDatabase sanitaryDatabase = node.Tag as ISanitaryDatabase;
             if (sanitaryDatabase != null)
             {
                 this.databaseTreeView.EnsureDatabaseSelected(sanitaryDatabase);
             }
-            ISanitarySeriesGroup sanitarySeriesGroup = a.Tag as ISanitarySeriesGroup;
+            ISanitarySeriesGroup sanitarySeriesGroup = node.Tag as ISanitarySeriesGroup;
             if (sanitarySeriesGroup != null)
             {
                 this.databaseTreeView.SelectSeriesGroup(sanitarySeriesGroup);
             }
-            ISanitarySeries sanitarySeries = a.Tag as ISanitarySeries;
+            ISanitarySeries sanitarySeries = node.Tag as ISanitarySeries;
             if (sanitarySeries != null)
             {
                 this.databaseTreeView.SelectSeries(sanitarySeries);
             }
-            ISanitaryProductLine sanitaryProductLine = a.Tag as ISanitaryProductLine;
+            ISanitaryProductLine sanitaryProductLine = node.Tag as ISanitaryProductLine;
             if (sanitaryProductLine != null)
             {
                 this.databaseTreeView.EnsureDatabaseSelected(sanitaryProductLine.Database);
             }
-            IDMCombinationObjectFilter iDMCombinationObjectFilter = a.Tag as IDMCombinationObjectFilter;
+            IDMCombinationObjectFilter iDMCombinationObjectFilter = node.Tag as IDMCombinationObjectFilter;
             // An IDM filter node is resolved through its parent, which must be tagged with a
             // series; a root filter node is ignored.
-            if (iDMCombinationObjectFilter != null && a.Parent != null)
+            if (iDMCombinationObjectFilter != null && node.Parent != null)
             {
-                ISanitarySeries sanitarySeries2 = a.Parent.Tag as ISanitarySeries;
+                ISanitarySeries sanitarySeries2 = node.Parent.Tag as ISanitarySeries;
                 if (sanitarySeries2 != null)
                 {
                     this.databaseTreeView.SelectSeriesFilter(sanitarySeries2, iDMCombinationObjectFilter);
@@ -673,33 +673,33 @@ namespace SanitaryBrowser
         /// Like ApplyNodeTag, but a product line selects the line itself, and product types are
         /// handled too. IDM filters are not handled.
         /// </summary>
-        public void SelectByTag(object a)
+        public void SelectByTag(object tag)
         {
-            if (a == null)
+            if (tag == null)
             {
                 return;
             }
-            ISanitaryDatabase sanitaryDatabase = a as ISanitaryDatabase;
+            ISanitaryDatabase sanitaryDatabase = tag as ISanitaryDatabase;
             if (sanitaryDatabase != null)
             {
                 this.databaseTreeView.EnsureDatabaseSelected(sanitaryDatabase);
             }
-            ISanitarySeriesGroup sanitarySeriesGroup = a as ISanitarySeriesGroup;
+            ISanitarySeriesGroup sanitarySeriesGroup = tag as ISanitarySeriesGroup;
             if (sanitarySeriesGroup != null)
             {
                 this.databaseTreeView.SelectSeriesGroup(sanitarySeriesGroup);
             }
-            ISanitarySeries sanitarySeries = a as ISanitarySeries;
+            ISanitarySeries sanitarySeries = tag as ISanitarySeries;
             if (sanitarySeries != null)
             {
                 this.databaseTreeView.SelectSeries(sanitarySeries);
             }
-            ISanitaryProductLine sanitaryProductLine = a as ISanitaryProductLine;
+            ISanitaryProductLine sanitaryProductLine = tag as ISanitaryProductLine;
             if (sanitaryProductLine != null)
             {
                 this.databaseTreeView.SelectProductLine(sanitaryProductLine);
             }
-            ISanitaryProductType sanitaryProductType = a as ISanitaryProductType;
+            ISanitaryProductType sanitaryProductType = tag as ISanitaryProductType;
             if (sanitaryProductType != null)
             {
                 this.databaseTreeView.SelectProductType(sanitaryProductType);
