@@ -25,18 +25,18 @@ namespace Priteza.Datamodel.Drametro
             int count = zuordnungElements.Count;
             if (count > 0)
             {
-                foreach (XmlNode obj in zuordnungElements)
+                foreach (XmlNode objektNode in zuordnungElements)
                 {
                     // The IDs are normalised through GetStrID so lookups match entries filed under
                     // the same normalised key. The raw value is kept as well, to detect references
                     // whose case differs from the stored object.
-                    string nodeIdentifier = GetStrID(GetStringAttribute(obj, "Objekt_ID"));
+                    string nodeIdentifier = GetStrID(GetStringAttribute(objektNode, "Objekt_ID"));
                     // This is the same normalised value as nodeIdentifier. The case check below
                     // compares only the target ID, never the source ID.
-                    string originalNodeIdentifier = GetStrID(GetStringAttribute(obj, "Objekt_ID"));
-                    if (obj.HasChildNodes)
+                    string originalNodeIdentifier = GetStrID(GetStringAttribute(objektNode, "Objekt_ID"));
+                    if (objektNode.HasChildNodes)
                     {
-                        var refererence = ((XmlElement)obj)["Objekt_REFS"];
+                        var refererence = ((XmlElement)objektNode)["Objekt_REFS"];
                         if (refererence != null)
                         {
                             foreach (XmlElement referenceObj in refererence)
@@ -383,27 +383,27 @@ namespace Priteza.Datamodel.Drametro
             {
                 foreach (var item in geoObjects)
                 {
-                    var obj = item as XmlNode;
+                    var objektNode = item as XmlNode;
                     // A missing or non-numeric ID parses to 0 because TryParse's result is
                     // ignored. Several such objects would all use key 0 in GeoObjects.
-                    uint.TryParse(obj.Attributes?["Objekt_ID"]?.InnerText, out var objektID);
+                    uint.TryParse(objektNode.Attributes?["Objekt_ID"]?.InnerText, out var objektID);
                     uint objektIDParam = objektID;
-                    uint.TryParse(obj["Objekt_REFS"]?["ObjektTyp_REF"]?.Attributes["ObjektTyp_ID"]?.InnerText, out var objektTypREF);
+                    uint.TryParse(objektNode["Objekt_REFS"]?["ObjektTyp_REF"]?.Attributes["ObjektTyp_ID"]?.InnerText, out var objektTypREF);
                     uint objektTypREFParam = objektTypREF;
-                    double rotationXParam = GetDoubleNode(obj, "RotationX", 0);
-                    double rotationYParam = GetDoubleNode(obj, "RotationY", 0);
-                    double rotationZParam = GetDoubleNode(obj, "RotationZ", 0);
-                    double skalierungXParam = GetDoubleNode(obj, "SkalierungX", 1);
-                    double skalierungYParam = GetDoubleNode(obj, "SkalierungY", 1);
-                    double skalierungZParam = GetDoubleNode(obj, "SkalierungZ", 1);
-                    double einbauhoeheParam = GetDoubleNode(obj, "Einbauhoehe", 0);
-                    double bezugshoeheParam = GetDoubleNode(obj, "Bezugshoehe", 0);
-                    double wandAbstandParam = GetDoubleNode(obj, "Wandabstand", 0);
+                    double rotationXParam = GetDoubleNode(objektNode, "RotationX", 0);
+                    double rotationYParam = GetDoubleNode(objektNode, "RotationY", 0);
+                    double rotationZParam = GetDoubleNode(objektNode, "RotationZ", 0);
+                    double skalierungXParam = GetDoubleNode(objektNode, "SkalierungX", 1);
+                    double skalierungYParam = GetDoubleNode(objektNode, "SkalierungY", 1);
+                    double skalierungZParam = GetDoubleNode(objektNode, "SkalierungZ", 1);
+                    double einbauhoeheParam = GetDoubleNode(objektNode, "Einbauhoehe", 0);
+                    double bezugshoeheParam = GetDoubleNode(objektNode, "Bezugshoehe", 0);
+                    double wandAbstandParam = GetDoubleNode(objektNode, "Wandabstand", 0);
                     GeoObject geoObject = new GeoObject(objektIDParam, objektTypREFParam, GetXYZ(rotationXParam, rotationYParam, rotationZParam), GetXYZ(skalierungXParam, skalierungYParam, skalierungZParam), einbauhoeheParam, bezugshoeheParam, wandAbstandParam, null);
                     GeoObjects.Add(objektIDParam, geoObject);
 
-                    geoObject.InfoText = GetStringNode(obj, "INFOTEXT");
-                    string articleNumberParam = GetStringNode(obj, "Artikelnummer");
+                    geoObject.InfoText = GetStringNode(objektNode, "INFOTEXT");
+                    string articleNumberParam = GetStringNode(objektNode, "Artikelnummer");
                     geoObject.Artikelnummer = articleNumberParam;
                     string stringID = GetStrID(articleNumberParam);
                     // The article map is tried first, so if an ID exists in both maps, the article
@@ -915,23 +915,21 @@ namespace Priteza.Datamodel.Drametro
                             XmlElement splObjektTyp = spl["ObjektTyp_REF"];
                             foreach (XmlNode objekttypRef in spl.ChildNodes)
                             {
-                                var obj = objekttypRef;
-
                                 if (objekttypRef.Name == "Baugruppe_REF")
                                 {
-                                    uint baugruppeRef = GetUintNodeAtribute(obj, "Baugruppe_ID");
+                                    uint baugruppeRef = GetUintNodeAtribute(objekttypRef, "Baugruppe_ID");
 
-                                    double translationX = GetDoubleNode(obj, "TranslationX", 0);
-                                    double translationY = GetDoubleNode(obj, "TranslationY", 0);
-                                    double translationZ = GetDoubleNode(obj, "TranslationZ", 0);
+                                    double translationX = GetDoubleNode(objekttypRef, "TranslationX", 0);
+                                    double translationY = GetDoubleNode(objekttypRef, "TranslationY", 0);
+                                    double translationZ = GetDoubleNode(objekttypRef, "TranslationZ", 0);
 
-                                    double rotationX = GetDoubleNode(obj, "RotationX", 0);
-                                    double rotationY = GetDoubleNode(obj, "RotationY", 0);
-                                    double rotationZ = GetDoubleNode(obj, "RotationZ", 0);
+                                    double rotationX = GetDoubleNode(objekttypRef, "RotationX", 0);
+                                    double rotationY = GetDoubleNode(objekttypRef, "RotationY", 0);
+                                    double rotationZ = GetDoubleNode(objekttypRef, "RotationZ", 0);
 
-                                    double skalierungX = GetDoubleNode(obj, "SkalierungX", 1);
-                                    double skalierungY = GetDoubleNode(obj, "SkalierungY", 1);
-                                    double skalierungZ = GetDoubleNode(obj, "SkalierungZ", 1);
+                                    double skalierungX = GetDoubleNode(objekttypRef, "SkalierungX", 1);
+                                    double skalierungY = GetDoubleNode(objekttypRef, "SkalierungY", 1);
+                                    double skalierungZ = GetDoubleNode(objekttypRef, "SkalierungZ", 1);
 
                                     var currentObjekt = GeoObjects[objekttypID];
                                     var refBaugruppeItem = Baugruppes[baugruppeRef];
@@ -969,23 +967,22 @@ namespace Priteza.Datamodel.Drametro
                                 // assemblies, they have no scaling.
                                 if (objekttypRef.Name == "Objekt_REF")
                                 {
-                                    var obj2 = objekttypRef;
-                                    uint objekt_id_ref_set = GetUintNodeAtribute(obj2, "Objekt_ID");
+                                    uint objekt_id_ref_set = GetUintNodeAtribute(objekttypRef, "Objekt_ID");
 
                                     GeoObject currentObjekt = GeoObjects[objekttypID];
                                     var refObjekt = GeoObjects[objekt_id_ref_set];
 
-                                    double translationX = GetDoubleNode(obj2, "TranslationX", 0);
-                                    double translationY = GetDoubleNode(obj2, "TranslationY", 0);
-                                    double translationZ = GetDoubleNode(obj2, "TranslationZ", 0);
+                                    double translationX = GetDoubleNode(objekttypRef, "TranslationX", 0);
+                                    double translationY = GetDoubleNode(objekttypRef, "TranslationY", 0);
+                                    double translationZ = GetDoubleNode(objekttypRef, "TranslationZ", 0);
 
-                                    double rotationX = GetDoubleNode(obj2, "RotationX", 0);
-                                    double rotationY = GetDoubleNode(obj2, "RotationY", 0);
-                                    double rotationZ = GetDoubleNode(obj2, "RotationZ", 0);
+                                    double rotationX = GetDoubleNode(objekttypRef, "RotationX", 0);
+                                    double rotationY = GetDoubleNode(objekttypRef, "RotationY", 0);
+                                    double rotationZ = GetDoubleNode(objekttypRef, "RotationZ", 0);
 
                                     // SetMember_ID is read before the existence check but only
                                     // stored when both objects exist.
-                                    uint setMemberID = GetUintNode(obj2, "SetMember_ID");
+                                    uint setMemberID = GetUintNode(objekttypRef, "SetMember_ID");
                                     if (currentObjekt == null || refObjekt == null)
                                     {
                                         Log($"Refference in SetHatObject to unexisting ObjektID {objekttypID} or {objekt_id_ref_set}");
