@@ -251,13 +251,13 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            string str1 = "Z" + web;
+            string zonePart = "Z" + web;
             // The definition nests two equal S parts under one Z, for example web 300 and ttype
             // 625 give "Z300(S625[1]S625[2])".
-            string str2 = "(S" + ttype + "[1]S" + ttype + "[2])";
-            string str = str1 + str2;
+            string splitPart = "(S" + ttype + "[1]S" + ttype + "[2])";
+            string definition = zonePart + splitPart;
 
-            division.FRONT_DIVISION_DEF = str;
+            division.FRONT_DIVISION_DEF = definition;
             division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 13 : 3, lip1Index)));
             division.FRONT_CELL.Add(CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 11 : 1, lip1Index)));
             group.FRONT_DIVISION.Add(division);

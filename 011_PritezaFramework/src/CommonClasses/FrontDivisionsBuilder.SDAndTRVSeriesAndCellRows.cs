@@ -300,12 +300,12 @@ namespace CommonClasses {
                             fd.FRONT_DIVISION_DEF += def;
                             AddFrontCell(fd, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                         } else {
-                            IDMFrontDivisions divisions2 = NewOneDivisionInstance(359, NewFixedBlindCell(1U));
-                            IDMFrontDivision fd2 = divisions2.FRONT_GROUP[0].FRONT_DIVISION[0];
-                            AddFrontCell(fd2, 40, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
-                            AppendBlindCell(fd2, rearDivHeightNameId);
-                            AddFrontCell(fd2, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
-                            return divisions2;
+                            IDMFrontDivisions fallbackDivisions = NewOneDivisionInstance(359, NewFixedBlindCell(1U));
+                            IDMFrontDivision fallbackDivision = fallbackDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                            AddFrontCell(fallbackDivision, 40, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
+                            AppendBlindCell(fallbackDivision, rearDivHeightNameId);
+                            AddFrontCell(fallbackDivision, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
+                            return fallbackDivisions;
                         }
                     } else {
                         if (widths != null) {
