@@ -43,9 +43,9 @@ namespace Priteza.MiroTo.BriraLixsCenter
 
         public new DialogResult ShowDialog(IWin32Window owner, string filename, string configurationFilePath)
         {
-            // Go must run before the fields are assigned, since it clears all of them and would
+            // ResetState must run before the fields are assigned, since it clears all of them and would
             // wipe the new values.
-            this.Go();
+            this.ResetState();
             this.PdfFilePath = filename;
             this.ConfigurationFilePath = configurationFilePath;
             return base.ShowDialog(owner);
@@ -53,14 +53,14 @@ namespace Priteza.MiroTo.BriraLixsCenter
 
         public new DialogResult ShowDialog(IWin32Window owner, ImageListView imageListView)
         {
-            this.Go();
+            this.ResetState();
             this.ImageListView = imageListView;
             return base.ShowDialog(owner);
         }
 
         public DialogResult ShowDialogAuthorization(IWin32Window owner, BriraLixCenterSettings settings)
         {
-            this.Go();
+            this.ResetState();
             this.m_settings = settings;
             return base.ShowDialog(owner);
         }
@@ -75,7 +75,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
         /// Resets the state so that a reused dialog instance does not pick up the job of its
         /// previous showing; No is the result unless a job sets OK.
         /// </summary>
-        private void Go() 
+        private void ResetState() 
         {
             this.DialogResult = DialogResult.No;
             this.Viewpoints = null;
@@ -198,7 +198,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
                 }
                 finally
                 {
-                    // Disposed even if the wait throws; the result is then still No from Go.
+                    // Disposed even if the wait throws; the result is then still No from ResetState.
                     oAuth2Service.Dispose();
                 }
 

@@ -40,18 +40,18 @@ namespace Priteza.MiroTo.OnlineServices
 
 
         /// <summary>
-        /// Go clears both paths, so the paths must be assigned after it and before ShowDialog
+        /// ResetState clears both paths, so the paths must be assigned after it and before ShowDialog
         /// starts the work in OnShown.
         /// </summary>
         public DialogResult ShowDialog(IWin32Window owner, string filename,string configurationFilePath)
         {
-            Go();
+            ResetState();
             PdfFilePath = filename;
             ConfigurationFilePath = configurationFilePath;
             return this.ShowDialog(owner);
         }
 
-        private void Go()
+        private void ResetState()
         {
             // Result stays No unless generation completes.
             this.DialogResult = DialogResult.No;

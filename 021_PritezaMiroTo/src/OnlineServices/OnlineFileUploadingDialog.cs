@@ -102,9 +102,9 @@ namespace Priteza.MiroTo.OnlineServices
 		#region Methods
 
         /// <summary>
-        /// Goes this instance.
+        /// Clears the albums and the upload item of an earlier showing.
         /// </summary>
-        private void Go()
+        private void ResetState()
         {
             UserAlbums = null;
             m_UploadItem = null;
@@ -1083,7 +1083,7 @@ namespace Priteza.MiroTo.OnlineServices
                 return DialogResult.Cancel;
             }
 
-            Go();
+            ResetState();
 
             m_ProgressBar.Value = 0;
             UserAlbums = userAlbums;
@@ -1116,7 +1116,7 @@ namespace Priteza.MiroTo.OnlineServices
                 return DialogResult.Cancel;
             }
 
-            Go();
+            ResetState();
 
             m_ProgressBar.Value = 0;
             UserAlbums = userAlbums;
@@ -1155,7 +1155,7 @@ namespace Priteza.MiroTo.OnlineServices
                 return DialogResult.Cancel;
             }
 
-            Go();
+            ResetState();
 
             m_ProgressBar.Value = 0;
             UserAlbums = userAlbums;
@@ -1199,7 +1199,7 @@ namespace Priteza.MiroTo.OnlineServices
                 return DialogResult.Cancel;
             }
 
-            Go();
+            ResetState();
 
             m_ProgressBar.Value = 0;
             UserAlbums = userAlbums;
