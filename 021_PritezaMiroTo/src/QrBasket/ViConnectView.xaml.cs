@@ -109,10 +109,10 @@ namespace Priteza.MiroTo.QrBasket
 
 		public void SetQrCodeImageSource()
 		{
-			ON();
+			ShowSessionQrCode();
 		}
 
-		private void ON()
+		private void ShowSessionQrCode()
 		{
 			// The skin's QR_Basket picture set by Init stays until the session has a QR code.
 			var qrCode = ViConnectManager.GetSessionQRCode(ViConnectManager.SessionId);
@@ -120,7 +120,7 @@ namespace Priteza.MiroTo.QrBasket
 				LogoImageView.Source = qrCode.ToImageSource();
 		}
 
-		private void OO()
+		private void ShowQrCodeEnlarged()
 		{
 			// The QR code is shown enlarged in the shared QR window, which hides itself again.
 			var qrWindow = SystemDialogController.Instance.QrImageContainerControl;
@@ -269,7 +269,7 @@ namespace Priteza.MiroTo.QrBasket
 
 		private void BorderQrCode_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			OO();
+			ShowQrCodeEnlarged();
 		}
 		#endregion
 	}
