@@ -108,7 +108,7 @@ namespace Program.Tests.MiroTo
                         Field<ComboBox>(form, "visualizationModeBox").SelectedIndex = 2;
                         ComboBox skies = Field<ComboBox>(form, "comboBoxSkies");
                         skies.SelectedIndex = skies.Items.Count - 1;
-                        sky = Field<List<string>>(form, "diy")[skies.SelectedIndex];
+                        sky = Field<List<string>>(form, "skyKeys")[skies.SelectedIndex];
                     });
                     Assert.False(form.Visible);
                     Assert.Equal(FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")", shownUnit);

@@ -131,7 +131,7 @@ namespace Priteza.MiroTo.Preferences
         private void preferencesForm_FormClosed(object sender, EventArgs e)
         {
 
-            if ((!dkv)) { return; }
+            if ((!warnDatabasesNotInstalled)) { return; }
             if (!m_checkBox1.Checked)
             {
                 PritezaMessageBox.Show(

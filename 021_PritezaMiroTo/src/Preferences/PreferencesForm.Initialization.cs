@@ -302,15 +302,15 @@ namespace Priteza.MiroTo.Preferences
         private void InitSkyComboBox()
         {
             comboBoxSkies.Items.Clear();
-            diy.Clear();
+            skyKeys.Clear();
             // Names and keys are added in the same pass, so index i in dfr always matches key i in
-            // diy; entries the sky manager treats as a world box are left out of both.
+            // skyKeys; entries the sky manager treats as a world box are left out of both.
             foreach (var item in SkyManager.GetSkyNamesDictionary())
             {
                 if (!Get.Framework.SkyManager.IsWorldBox(item.Value))
                 {
                     comboBoxSkies.Items.Add(item.Value);
-                    diy.Add(item.Key);
+                    skyKeys.Add(item.Key);
                 }
             }
         }

@@ -11,9 +11,9 @@ namespace Priteza.MiroTo.Preferences
     partial class PreferencesForm
     {
         /// <summary>The keys of the skies listed in the sky box, in the same order.</summary>
-        private readonly List<string> diy = new List<string>();
+        private readonly List<string> skyKeys = new List<string>();
         /// <summary>Set when closing must warn that the required databases are not installed.</summary>
-        private bool dkv;
+        private bool warnDatabasesNotInstalled;
         private bool isPreferencesFormLoading;
         private bool isSideBrowserSettingsProfileInitializing;
         private bool measurementUnitChanged;

@@ -488,7 +488,7 @@ public partial class PreferencesForm : PritezaDialog
         }
         if (this.comboBoxSkies.SelectedIndex >= 0)
         {
-            PritezaSettings.DefaultSkyName = diy[this.comboBoxSkies.SelectedIndex];
+            PritezaSettings.DefaultSkyName = skyKeys[this.comboBoxSkies.SelectedIndex];
         }
         if (this.cbDefaultViewType.SelectedItem != null)
         {
