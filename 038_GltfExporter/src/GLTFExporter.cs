@@ -254,13 +254,13 @@ namespace GltfExporter
                 foreach (var abstractChildToObject3D in copyMap)
                 {
                     Aperture key = abstractChildToObject3D.Key as Aperture;
-                    RotatableGeometry val1 = abstractChildToObject3D.Key as RotatableGeometry;
-                    TranslatableGeometry val2 = abstractChildToObject3D.Key as TranslatableGeometry;
+                    RotatableGeometry rotatable = abstractChildToObject3D.Key as RotatableGeometry;
+                    TranslatableGeometry translatable = abstractChildToObject3D.Key as TranslatableGeometry;
 
-                    bool condition1 = key != null && aperture.Key == key;
-                    bool condition2 = val1 != null && aperture.Key == val1.Parent;
-                    bool condition3 = val2 != null && aperture.Key == val2.Parent;
-                    if (condition1 || condition2 || condition3)
+                    bool isTheAperture = key != null && aperture.Key == key;
+                    bool isRotatablePart = rotatable != null && aperture.Key == rotatable.Parent;
+                    bool isTranslatablePart = translatable != null && aperture.Key == translatable.Parent;
+                    if (isTheAperture || isRotatablePart || isTranslatablePart)
                     {
                         aperture.Value.Children.Add(abstractChildToObject3D.Value);
                         abstractChildToObject3DGroupMap.Remove(abstractChildToObject3D.Key);
