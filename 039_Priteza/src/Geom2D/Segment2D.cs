@@ -74,8 +74,8 @@ namespace Priteza.Geom2D
 			// segment that is flat in that axis, within 1e-10, still passes.
 			if (!bIncludeEndingPoints)
 			{
-				double num = 1E-10;
-				if ((this.P1.X < x && this.P2.X > x || this.P1.X > x && this.P2.X < x || (Math.Abs(this.P1.X - x) < num && Math.Abs(this.P2.X - x) < num)) && (this.P1.Y < y && this.P2.Y > y || this.P1.Y > y && this.P2.Y < y || (Math.Abs(this.P1.Y - y) < num && Math.Abs(this.P2.Y - y) < num)) && (l.P1.X < x && l.P2.X > x || l.P1.X > x && l.P2.X < x || (Math.Abs(l.P1.X - x) < num && Math.Abs(l.P2.X - x) < num)) && (l.P1.Y < y && l.P2.Y > y || l.P1.Y > y && l.P2.Y < y || (Math.Abs(l.P1.Y - y) < num && Math.Abs(l.P2.Y - y) < num)))
+				double tolerance = 1E-10;
+				if ((this.P1.X < x && this.P2.X > x || this.P1.X > x && this.P2.X < x || (Math.Abs(this.P1.X - x) < tolerance && Math.Abs(this.P2.X - x) < tolerance)) && (this.P1.Y < y && this.P2.Y > y || this.P1.Y > y && this.P2.Y < y || (Math.Abs(this.P1.Y - y) < tolerance && Math.Abs(this.P2.Y - y) < tolerance)) && (l.P1.X < x && l.P2.X > x || l.P1.X > x && l.P2.X < x || (Math.Abs(l.P1.X - x) < tolerance && Math.Abs(l.P2.X - x) < tolerance)) && (l.P1.Y < y && l.P2.Y > y || l.P1.Y > y && l.P2.Y < y || (Math.Abs(l.P1.Y - y) < tolerance && Math.Abs(l.P2.Y - y) < tolerance)))
 				{
 					crossPoint = new Point2D(x, y);
 					return true;
@@ -85,11 +85,11 @@ namespace Priteza.Geom2D
 			{
 				// With end points, each bounding box is widened by epselon on every side. With
 				// epselon 0.001, a cross at x = 5.0005 still counts for a segment ending at x = 5.
-				double num2 = x + epselon;
-				double num3 = x - epselon;
-				double num4 = y + epselon;
-				double num5 = y - epselon;
-				if ((this.P1.X <= num2 && this.P2.X >= num3 || this.P1.X >= num3 && this.P2.X <= num2) && (this.P1.Y <= num4 && this.P2.Y >= num5 || this.P1.Y >= num5 && this.P2.Y <= num4) && (l.P1.X <= num2 && l.P2.X >= num3 || l.P1.X >= num3 && l.P2.X <= num2) && (l.P1.Y <= num4 && l.P2.Y >= num5 || l.P1.Y >= num5 && l.P2.Y <= num4))
+				double maxX = x + epselon;
+				double minX = x - epselon;
+				double maxY = y + epselon;
+				double minY = y - epselon;
+				if ((this.P1.X <= maxX && this.P2.X >= minX || this.P1.X >= minX && this.P2.X <= maxX) && (this.P1.Y <= maxY && this.P2.Y >= minY || this.P1.Y >= minY && this.P2.Y <= maxY) && (l.P1.X <= maxX && l.P2.X >= minX || l.P1.X >= minX && l.P2.X <= maxX) && (l.P1.Y <= maxY && l.P2.Y >= minY || l.P1.Y >= minY && l.P2.Y <= maxY))
 				{
 					crossPoint = new Point2D(x, y);
 					return true;
