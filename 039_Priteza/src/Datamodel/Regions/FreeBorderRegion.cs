@@ -281,10 +281,10 @@ namespace Priteza.Datamodel.Regions
                 }
             }
 
-            // maxIndex is taken after padding, so the branch for num > maxIndex does not run while
-            // padding keeps the list at least as long as the piece count.
+            // maxIndex is taken after padding, so the branch for borderIndex > maxIndex does not run
+            // while padding keeps the list at least as long as the piece count.
             int maxIndex = CosmeticRegions.Count - 1;
-            int num = 0;
+            int borderIndex = 0;
             foreach (SingleBorder sb in compB.Borders)
             {
                 Vector2D vect = sb.Vector;
@@ -294,7 +294,7 @@ namespace Priteza.Datamodel.Regions
                 TiledRegion tiRegion;
 
                 bool toAdd = false;
-                if (num > maxIndex)
+                if (borderIndex > maxIndex)
                 {
                     tiRegion = new TiledRegion(ts, js.Clone());
                     toAdd = true;
@@ -303,9 +303,9 @@ namespace Priteza.Datamodel.Regions
                 {
                     // Each existing slot is replaced with a new region rather than updated in
                     // place, so settings kept on the old region are dropped.
-                    CosmeticRegions.RemoveAt(num);
-                    CosmeticRegions.Insert(num, new TiledRegion(ts, js.Clone()));
-                    tiRegion = (TiledRegion)CosmeticRegions[num];
+                    CosmeticRegions.RemoveAt(borderIndex);
+                    CosmeticRegions.Insert(borderIndex, new TiledRegion(ts, js.Clone()));
+                    tiRegion = (TiledRegion)CosmeticRegions[borderIndex];
 
                     if (sb.Type == SingleBorderType.Line)
                     {
@@ -352,7 +352,7 @@ namespace Priteza.Datamodel.Regions
                 // The chief outline is the union of all piece shapes, appended without joining so
                 // each piece stays a separate subpath.
                 chiefGP.Append(sb.Shape, false);
-                num++;
+                borderIndex++;
             }
 
             // Surplus regions from an earlier, longer build are kept but emptied, so their count
@@ -379,17 +379,17 @@ namespace Priteza.Datamodel.Regions
         /// </summary>
         public static GeneralPath EnlargePath(GeneralPath path)
         {
-            List<Shape> list = ShapeTools.GetSeparatedShapes(path);
+            List<Shape> shapes = ShapeTools.GetSeparatedShapes(path);
             // The last separated part is dropped when there is more than one, and the code treats
             // it as the closing segment.
-            if (list.Count > 1)
+            if (shapes.Count > 1)
             {
-                list.RemoveAt(list.Count - 1);
+                shapes.RemoveAt(shapes.Count - 1);
             }
 
-            if (list.Count > 0)
+            if (shapes.Count > 0)
             {
-                ShapePart firstShape = list[0] as ShapePart;
+                ShapePart firstShape = shapes[0] as ShapePart;
                 if (firstShape == null)
                 {
                     // Only ShapePart pieces carry the end points and tangents the extension needs.
@@ -404,12 +404,12 @@ namespace Priteza.Datamodel.Regions
                 snapVect.Normalize();
 
                 Point2D newStartPoint = startPoint + snapVect * SIMPLE_BORDER_ENLARGE_COEF;
-                list.Insert(0, new Line2D(newStartPoint, startPoint));
+                shapes.Insert(0, new Line2D(newStartPoint, startPoint));
             }
 
-            if (list.Count > 0)
+            if (shapes.Count > 0)
             {
-                ShapePart lastShape = list[list.Count - 1] as ShapePart;
+                ShapePart lastShape = shapes[shapes.Count - 1] as ShapePart;
                 if (lastShape == null)
                 {
                     throw new NotSupportedException();
@@ -420,11 +420,11 @@ namespace Priteza.Datamodel.Regions
                 snapVect.Normalize();
 
                 Point2D newEndPoint = endPoint + snapVect * SIMPLE_BORDER_ENLARGE_COEF;
-                list.Add(new Line2D(endPoint, newEndPoint));
+                shapes.Add(new Line2D(endPoint, newEndPoint));
             }
 
             GeneralPath enlPath = new GeneralPath();
-            foreach (Shape shape in list)
+            foreach (Shape shape in shapes)
             {
                 enlPath.Append(shape, true);
             }
