@@ -74,11 +74,11 @@ namespace SanitaryBrowser
         }
 
         /// <summary>
-        /// Sets height (c), width (e), depth (f) and catalogue option (g) selections in one pass.
+        /// Sets the height, width, depth and catalogue option selections in one pass.
         /// isInitialized stays false throughout so the selection-change handlers do not refilter
         /// once per combo box.
         /// </summary>
-        private void SetSizeFilterSelections(SanitaryObjectSizeRange c, SanitaryObjectSizeRange e, SanitaryObjectSizeRange f, FilterItem g)
+        private void SetSizeFilterSelections(SanitaryObjectSizeRange heightRange, SanitaryObjectSizeRange widthRange, SanitaryObjectSizeRange depthRange, FilterItem option)
         {
             try
             {
@@ -86,33 +86,33 @@ namespace SanitaryBrowser
 
                 // A value that is not yet among the items is added first, so the SelectedItem
                 // assignment below has something to match. A null argument clears that selection.
-                if (c != null && !firstSizeComboBox.Items.Contains(c))
+                if (heightRange != null && !firstSizeComboBox.Items.Contains(heightRange))
                 {
-                    firstSizeComboBox.Items.Add(c);
+                    firstSizeComboBox.Items.Add(heightRange);
                 }
 
-                firstSizeComboBox.SelectedItem = c;
+                firstSizeComboBox.SelectedItem = heightRange;
 
-                if (e != null && !filteredRangeComboBox.Items.Contains(e))
+                if (widthRange != null && !filteredRangeComboBox.Items.Contains(widthRange))
                 {
-                    filteredRangeComboBox.Items.Add(e);
+                    filteredRangeComboBox.Items.Add(widthRange);
                 }
 
-                filteredRangeComboBox.SelectedItem = e;
+                filteredRangeComboBox.SelectedItem = widthRange;
 
-                if (f != null && !heightRangeComboBox.Items.Contains(f))
+                if (depthRange != null && !heightRangeComboBox.Items.Contains(depthRange))
                 {
-                    heightRangeComboBox.Items.Add(f);
+                    heightRangeComboBox.Items.Add(depthRange);
                 }
 
-                heightRangeComboBox.SelectedItem = f;
+                heightRangeComboBox.SelectedItem = depthRange;
 
-                if (g != null && !filterComboBox.Items.Contains(g))
+                if (option != null && !filterComboBox.Items.Contains(option))
                 {
-                    filterComboBox.Items.Add(g);
+                    filterComboBox.Items.Add(option);
                 }
 
-                filterComboBox.SelectedItem = g;
+                filterComboBox.SelectedItem = option;
             }
             finally
             {
@@ -124,12 +124,12 @@ namespace SanitaryBrowser
         /// Button visibility is updated on every call, but the sort combo box is rebuilt only when
         /// the collapsed state actually changes.
         /// </summary>
-        public void SetFilterPanelCollapsed(bool c)
+        public void SetFilterPanelCollapsed(bool collapsed)
         {
-            collectionsButton.Visible = !c;
-            backButton.Visible = !c;
+            collectionsButton.Visible = !collapsed;
+            backButton.Visible = !collapsed;
 
-            if (c == collapsedState)
+            if (collapsed == collapsedState)
             {
                 return;
             }
@@ -139,10 +139,10 @@ namespace SanitaryBrowser
                 // change it causes does not re-run the filter with a half-built list. The finally
                 // block turns filtering back on.
                 allowFiltering = false;
-                collapsedState = c;
+                collapsedState = collapsed;
 
                 // Collapsed state uses the kitchen sort choices, expanded state the general ones.
-                if (c)
+                if (collapsed)
                 {
                     InitKitchenSortComboBox();
                 }
@@ -163,33 +163,33 @@ namespace SanitaryBrowser
         /// becomes a separate copy of the result, so later edits to SanitaryObjectsToShow do not
         /// change it.
         /// </summary>
-        private void FilterSanitaryObjects(SanitaryObjectSizeRange c, SanitaryObjectSizeRange e, SanitaryObjectSizeRange f, FilterItem g)
+        private void FilterSanitaryObjects(SanitaryObjectSizeRange heightRange, SanitaryObjectSizeRange widthRange, SanitaryObjectSizeRange depthRange, FilterItem option)
         {
             // The copy is taken before Clear, because clearing SanitaryObjectsToShow first would
             // filter an empty list.
-            var h = new List<ISanitary>(SanitaryObjectsToShow);
+            var objects = new List<ISanitary>(SanitaryObjectsToShow);
             SanitaryObjectsToShow.Clear();
-            if (c != null)
+            if (heightRange != null)
             {
-                h = SanitaryObjectSizeRange.FilterBySize(h, c, SanitarySizeTypes.Heights);
+                objects = SanitaryObjectSizeRange.FilterBySize(objects, heightRange, SanitarySizeTypes.Heights);
             }
 
-            if (e != null)
+            if (widthRange != null)
             {
-                h = SanitaryObjectSizeRange.FilterBySize(h, e, SanitarySizeTypes.Widths);
+                objects = SanitaryObjectSizeRange.FilterBySize(objects, widthRange, SanitarySizeTypes.Widths);
             }
 
-            if (f != null)
+            if (depthRange != null)
             {
-                h = SanitaryObjectSizeRange.FilterBySize(h, f, SanitarySizeTypes.Depths);
+                objects = SanitaryObjectSizeRange.FilterBySize(objects, depthRange, SanitarySizeTypes.Depths);
             }
 
-            if (g != null)
+            if (option != null)
             {
-                h = FilterByIdmOption(h, g);
+                objects = FilterByIdmOption(objects, option);
             }
 
-            SanitaryObjectsToShow.AddRange(h);
+            SanitaryObjectsToShow.AddRange(objects);
             FilteredSanitaryObjects = new List<ISanitary>(SanitaryObjectsToShow);
         }
 
@@ -198,9 +198,9 @@ namespace SanitaryBrowser
             developerColumn.Visible = PritezaSettings.CurrentUserSettings.DevelopersMode;
         }
 
-        internal void SetActionButtonEnabled(bool c)
+        internal void SetActionButtonEnabled(bool enabled)
         {
-            actionButton.Enabled = c;
+            actionButton.Enabled = enabled;
         }
 
         /// <summary>
@@ -303,9 +303,9 @@ namespace SanitaryBrowser
         /// Check if subcategory should be changed.
         /// if show all (subcategory is null) - fit subcategories to filter
         /// </summary>
-        /// <param name="c">Subcategory</param>
-        /// <param name="e">Refresh sizes</param>
-        private void LoadSubCategory(SanitarySubCategory c, bool e = true)
+        /// <param name="subCategory">Subcategory</param>
+        /// <param name="refreshSizes">Refresh sizes</param>
+        private void LoadSubCategory(SanitarySubCategory subCategory, bool refreshSizes = true)
         {
             if (this.SanitaryObjects == null)
             {
@@ -317,8 +317,9 @@ namespace SanitaryBrowser
             ClearSearchText();
 
             #region Show all
-            // Show all always refreshes the object types, size ranges and view, whatever e says.
-            if (c == null)
+            // Show all always refreshes the object types, size ranges and view, whatever
+            // refreshSizes says.
+            if (subCategory == null)
             {
                 this.SanitaryObjectsToShow.AddRange(this.SanitaryObjects);
                 var d = GetObjectTypes(this.SanitaryObjectsToShow);
@@ -335,13 +336,13 @@ namespace SanitaryBrowser
             {
                 // Objects match on subcategory Type, not on reference, so equal types from
                 // different instances still match.
-                if (d.GetObjectType().SubCategory.Type == c.Type)
+                if (d.GetObjectType().SubCategory.Type == subCategory.Type)
                 {
                     this.SanitaryObjectsToShow.Add(d);
                 }
                    
             }
-            if (e)
+            if (refreshSizes)
             {
                 // Keeps only distinct object types, in first-seen order.
                 var types = new List<SanitaryObjectType>();
@@ -353,15 +354,15 @@ namespace SanitaryBrowser
                     }
                 }
                 this.SetObjectTypes(types);
-                LoadFirstSizeRanges(c, null, null);
-                LoadSecondSizeRanges(c, null, null);
-                UpdateSizeRangeChoices(c, null, null);
+                LoadFirstSizeRanges(subCategory, null, null);
+                LoadSecondSizeRanges(subCategory, null, null);
+                UpdateSizeRangeChoices(subCategory, null, null);
             }
 
             FilteredSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
 
 
-            if (e)
+            if (refreshSizes)
             {
                 FillListView(true, 0, true);
             }
@@ -371,19 +372,19 @@ namespace SanitaryBrowser
         /// Change sanitary view and sorting.
         /// if show all(subcategory combobox is null) - change filter
         /// </summary>
-        /// <param name="c">Subcategory</param>
-        /// <param name="e">Sanitary</param>
-        /// <param name="f">refresh</param>
-        private void LoadObjectType(SanitarySubCategory c, SanitaryObjectType e, bool f = true)
+        /// <param name="subCategory">Subcategory</param>
+        /// <param name="objectType">Sanitary</param>
+        /// <param name="refresh">refresh</param>
+        private void LoadObjectType(SanitarySubCategory subCategory, SanitaryObjectType objectType, bool refresh = true)
         {
             SanitaryObjectsToShow.Clear();
             ClearSearchText();
 
-            if (c != null && e == null)
+            if (subCategory != null && objectType == null)
             {
                 foreach (var ioi in this.SanitaryObjects)
                 {
-                    if (ioi.GetObjectType().SubCategory.Type == c.Type)
+                    if (ioi.GetObjectType().SubCategory.Type == subCategory.Type)
                     {
                         SanitaryObjectsToShow.Add(ioi);
                     }
@@ -396,26 +397,26 @@ namespace SanitaryBrowser
                 return;
             }
 
-            if (e != null)
+            if (objectType != null)
             {
                 foreach (var ioi in this.SanitaryObjects)
                 {
-                    if (ioi.GetObjectType().ObjectTypeID == e.ObjectTypeID)
+                    if (ioi.GetObjectType().ObjectTypeID == objectType.ObjectTypeID)
                     {
                         SanitaryObjectsToShow.Add(ioi);
                     }
                 }
             }
-            if (e == null)
+            if (objectType == null)
             {
                 this.SanitaryObjectsToShow.AddRange(this.SanitaryObjects);
             }
 
-            if (f)
+            if (refresh)
             {
-                LoadFirstSizeRanges(c, null, null);
-                LoadSecondSizeRanges(c, null, null);
-                UpdateSizeRangeChoices(c, null, null); 
+                LoadFirstSizeRanges(subCategory, null, null);
+                LoadSecondSizeRanges(subCategory, null, null);
+                UpdateSizeRangeChoices(subCategory, null, null); 
             }
 
             FilteredSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
@@ -426,22 +427,22 @@ namespace SanitaryBrowser
         /// <summary>
         /// Filter sanitary objects by type and sizes
         /// </summary>
-        /// <param name="c">Sanitary family</param>
-        /// <param name="e">Object type</param>
-        /// <param name="f">Height filter</param>
-        /// <param name="g">Width filter</param>
-        /// <param name="h">Depth filter</param>
-        private void LoadSizeFilteredObjects(SanitarySubCategory c, SanitaryObjectType e, SanitaryObjectSizeRange f, SanitaryObjectSizeRange g, SanitaryObjectSizeRange h)
+        /// <param name="subCategory">Sanitary family</param>
+        /// <param name="objectType">Object type</param>
+        /// <param name="heightRange">Height filter</param>
+        /// <param name="widthRange">Width filter</param>
+        /// <param name="depthRange">Depth filter</param>
+        private void LoadSizeFilteredObjects(SanitarySubCategory subCategory, SanitaryObjectType objectType, SanitaryObjectSizeRange heightRange, SanitaryObjectSizeRange widthRange, SanitaryObjectSizeRange depthRange)
         {
             ClearSearchText();
-            if (c != null)
+            if (subCategory != null)
             {
-                this.LoadSubCategory(c, false);
+                this.LoadSubCategory(subCategory, false);
             }
-            if ((c != null) && (e != null))
+            if ((subCategory != null) && (objectType != null))
             {
                 // The object type is applied only when a subcategory is given as well.
-                this.LoadObjectType(c, e, false);
+                this.LoadObjectType(subCategory, objectType, false);
             }
 
             // Size filtering starts from baseSanitaryObjects, not from the lists just built above,
@@ -449,19 +450,19 @@ namespace SanitaryBrowser
             var filteredAll = new List<ISanitary>(this.baseSanitaryObjects);
             this.SanitaryObjectsToShow.Clear();
 
-            if (f != null)
+            if (heightRange != null)
             {
-                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, f, SanitarySizeTypes.Heights);
+                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, heightRange, SanitarySizeTypes.Heights);
             }
 
-            if (g != null)
+            if (widthRange != null)
             {
-                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, g, SanitarySizeTypes.Widths);
+                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, widthRange, SanitarySizeTypes.Widths);
             }
 
-            if (h != null)
+            if (depthRange != null)
             {
-                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, h, SanitarySizeTypes.Depths);
+                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, depthRange, SanitarySizeTypes.Depths);
             }
 
 
@@ -518,24 +519,24 @@ namespace SanitaryBrowser
         /// <summary>
         /// Get all sanitary object kinds.
         /// </summary>
-        /// <param name="c">Sanitary objects</param>
+        /// <param name="sanitaryObjects">Sanitary objects</param>
         /// <returns>Sanitary object kinds</returns>
-        private List<SanitaryObjectType> GetObjectTypes(List<ISanitary> c)
+        private List<SanitaryObjectType> GetObjectTypes(List<ISanitary> sanitaryObjects)
         {
-            var e = new List<SanitaryObjectType>();
-            foreach (ISanitary ioi in c)
+            var objectTypes = new List<SanitaryObjectType>();
+            foreach (ISanitary ioi in sanitaryObjects)
             {
-                if (!e.Contains(ioi.GetObjectType()))
+                if (!objectTypes.Contains(ioi.GetObjectType()))
                 {
-                    e.Add(ioi.GetObjectType());
+                    objectTypes.Add(ioi.GetObjectType());
                 }
             }
-            return e;
+            return objectTypes;
         }
 
-        private void SetObjectTypes(List<SanitaryObjectType> c)
+        private void SetObjectTypes(List<SanitaryObjectType> objectTypes)
         {
-            this.objectTypes = c;
+            this.objectTypes = objectTypes;
             this.objectTypeCombo.Text = "";
             this.objectTypeCombo.Items.Clear();
         }
@@ -545,25 +546,25 @@ namespace SanitaryBrowser
         /// box is null or hidden, nothing happens. Items count as equal when the counts match and
         /// every new element is already present, whatever the order.
         /// </summary>
-        private bool RefillComboBox(ComboBoxEx c, List<object> e)
+        private bool RefillComboBox(ComboBoxEx comboBox, List<object> items)
         {
             if (!IsHandleCreated)
             {
                 return false;
             }
-            if ((c == null) || (!c.Visible))
+            if ((comboBox == null) || (!comboBox.Visible))
             {
                 return false;
             }
 
             var refresh = true;
 
-            if (c.Items.Count == e.Count)
+            if (comboBox.Items.Count == items.Count)
             {
                 refresh = false;
-                for (int f = 0; f < c.Items.Count; f++)
+                for (int i = 0; i < comboBox.Items.Count; i++)
                 {
-                    if (!c.Items.Contains(e[f]))
+                    if (!comboBox.Items.Contains(items[i]))
                     {
                         refresh = true;
                         break;
@@ -579,26 +580,26 @@ namespace SanitaryBrowser
 
             // The previous text is matched by ToString against the new items, so a size-range
             // selection survives the refill.
-            string g = c.Text;
-            c.BeginUpdate();
-            c.Items.Clear();
-            c.Items.AddRange(e.ToArray());
-            foreach (object result in c.Items)
+            string previousText = comboBox.Text;
+            comboBox.BeginUpdate();
+            comboBox.Items.Clear();
+            comboBox.Items.AddRange(items.ToArray());
+            foreach (object result in comboBox.Items)
             {
-                if (result.ToString() == g)
+                if (result.ToString() == previousText)
                 {
                     var sanitaryObjectSizeRange = result as SanitaryObjectSizeRange;
                     if (sanitaryObjectSizeRange != null)
                     {
-                        SelectMatchingSizeRange(c, sanitaryObjectSizeRange, false);
+                        SelectMatchingSizeRange(comboBox, sanitaryObjectSizeRange, false);
                         break;
                     }
                 }
             }
 
             // Re-enables the box, which a caller may have disabled during the refill.
-            c.Enabled= true;
-            c.EndUpdate();
+            comboBox.Enabled= true;
+            comboBox.EndUpdate();
             return true;
         }
 
@@ -704,12 +705,12 @@ namespace SanitaryBrowser
         /// <summary>
         /// Do Initial filtering settings
         /// </summary>
-        /// <param name="c">Filters</param>
-        public void SelectSubCategoryType(SanitarySubCategoryTypes c)
+        /// <param name="subCategoryType">Filters</param>
+        public void SelectSubCategoryType(SanitarySubCategoryTypes subCategoryType)
         {
             if (this.objectTypeComboBox.Items.Count == 0)
             {
-                var sub = SanitaryObjectTypeManager.Instance.GetSubcategory(c);
+                var sub = SanitaryObjectTypeManager.Instance.GetSubcategory(subCategoryType);
 
                 this.selectedSubCategory = sub;
                 this.LoadSubCategory(sub, true);
@@ -720,7 +721,7 @@ namespace SanitaryBrowser
             foreach (object obj in this.objectTypeComboBox.Items)
             {
                 var sanitarySubCategory = obj as SanitarySubCategory;
-                if ((sanitarySubCategory != null) && (sanitarySubCategory.Type == c))
+                if ((sanitarySubCategory != null) && (sanitarySubCategory.Type == subCategoryType))
                 {
                     this.objectTypeComboBox.SelectedItem = obj;
                     break;
@@ -731,16 +732,16 @@ namespace SanitaryBrowser
         /// <summary>
         /// Get all possible application filters for sanitary and update them.
         /// </summary>
-        /// <param name="c">Sanitary Subcategory type.</param>
-        /// <param name="e">Filtered Height</param>
-        /// <param name="f">Sanitary objects.</param>
-        private void LoadFirstSizeRanges(SanitarySubCategory c, SanitaryObjectSizeRange e = null, List<ISanitary> f = null)
+        /// <param name="subCategory">Sanitary Subcategory type.</param>
+        /// <param name="heightRange">Filtered Height</param>
+        /// <param name="sanitaryObjects">Sanitary objects.</param>
+        private void LoadFirstSizeRanges(SanitarySubCategory subCategory, SanitaryObjectSizeRange heightRange = null, List<ISanitary> sanitaryObjects = null)
         {
             this.firstSizeComboBox.Text = string.Empty;
             this.firstSizeComboBox.Items.Clear();
             var sanitaryObjectSizeRange = (this.filteredRangeComboBox.SelectedItem as SanitaryObjectSizeRange);
             var sanitaryObjectSizeRange2 = (this.heightRangeComboBox.SelectedItem as SanitaryObjectSizeRange);
-            List<ISanitary> list = new List<ISanitary>(f ?? this.SanitaryObjectsToShow);
+            List<ISanitary> list = new List<ISanitary>(sanitaryObjects ?? this.SanitaryObjectsToShow);
             if (list.Count == 0)
             {
                 return;
@@ -756,29 +757,29 @@ namespace SanitaryBrowser
                 list = SanitaryObjectSizeRange.FilterBySize(list, sanitaryObjectSizeRange2, SanitarySizeTypes.Depths);
             }
 
-            this.firstSizeRanges = (SanitarySizeHelper.Instance.GetSizeRanges(list, SanitarySizeTypes.Heights, e));
+            this.firstSizeRanges = (SanitarySizeHelper.Instance.GetSizeRanges(list, SanitarySizeTypes.Heights, heightRange));
             // The given range is added as the only item so it can be selected before the dropdown
             // refills the full list.
-            if (e != null)
+            if (heightRange != null)
             {
-                this.firstSizeComboBox.Items.Add(e);
-                this.SelectMatchingSizeRange(this.firstSizeComboBox, e, false);
+                this.firstSizeComboBox.Items.Add(heightRange);
+                this.SelectMatchingSizeRange(this.firstSizeComboBox, heightRange, false);
             }
         }
 
         /// <summary>
         /// Get all possible application filters for sanitary and update them.
         /// </summary>
-        /// <param name="c">Sanitary Subcategory type.</param>
-        /// <param name="e">Filtered Width</param>
-        /// <param name="f">Sanitary objects.</param>
-        private void LoadSecondSizeRanges(SanitarySubCategory c, SanitaryObjectSizeRange e = null, List<ISanitary> f = null)
+        /// <param name="subCategory">Sanitary Subcategory type.</param>
+        /// <param name="widthRange">Filtered Width</param>
+        /// <param name="sanitaryObjects">Sanitary objects.</param>
+        private void LoadSecondSizeRanges(SanitarySubCategory subCategory, SanitaryObjectSizeRange widthRange = null, List<ISanitary> sanitaryObjects = null)
         {   
             this.filteredRangeComboBox.Text = string.Empty;
             this.filteredRangeComboBox.Items.Clear();
             var sanitaryObjectSizeRange = (this.firstSizeComboBox.SelectedItem as SanitaryObjectSizeRange);
             var sanitaryObjectSizeRange2 = (this.heightRangeComboBox.SelectedItem as SanitaryObjectSizeRange);
-            List<ISanitary> list = new List<ISanitary>(f ?? this.SanitaryObjectsToShow);
+            List<ISanitary> list = new List<ISanitary>(sanitaryObjects ?? this.SanitaryObjectsToShow);
             if (list.Count == 0)
             {
                 return;
@@ -796,11 +797,11 @@ namespace SanitaryBrowser
 
             filteredRangeComboBox.Visible= true;
 
-            this.filteredSizeRanges = (SanitarySizeHelper.Instance.GetSizeRanges(list, SanitarySizeTypes.Widths, e));
-            if (e != null)
+            this.filteredSizeRanges = (SanitarySizeHelper.Instance.GetSizeRanges(list, SanitarySizeTypes.Widths, widthRange));
+            if (widthRange != null)
             {
-                this.filteredRangeComboBox.Items.Add(e);
-                this.SelectMatchingSizeRange(this.filteredRangeComboBox, e, false);
+                this.filteredRangeComboBox.Items.Add(widthRange);
+                this.SelectMatchingSizeRange(this.filteredRangeComboBox, widthRange, false);
             }
         }
     }
