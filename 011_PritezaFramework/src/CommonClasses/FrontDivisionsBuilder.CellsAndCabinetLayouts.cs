@@ -34,7 +34,7 @@ namespace CommonClasses {
         /// The orientation is copied only when positive, and CreateFrontCell writes it only when above 1, so -1
         /// and 1 both leave it unset.
         /// </summary>
-        private static IDMFrontDivisions FrontDivisionsForRSGA(int topHeight, int bottomHeight, IDMFrontCellTypes bottomType = (IDMFrontCellTypes)1, int handlePos = 1, int handleOrientation = -1) {
+        private static IDMFrontDivisions FrontDivisionsForRSGA(int topHeight, int bottomHeight, IDMFrontCellTypes bottomType = IDMFrontCellTypes.Doors, int handlePos = 1, int handleOrientation = -1) {
             Intermediate bottomCell = new Intermediate(bottomHeight, bottomType, handlePos, 0);
             if(handleOrientation > 0) {
                 bottomCell.HandleOrientation = handleOrientation;

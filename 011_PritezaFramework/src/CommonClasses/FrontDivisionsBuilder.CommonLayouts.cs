@@ -141,7 +141,7 @@ namespace CommonClasses
                 // The over value is applied only when overSTD_E is positive; every other cell gets
                 // 0.
                 if (overSTD_E > 0 && OverSTD_D == i) { over = overSTD_E; } else { over = 0; }
-                FrontDivisionsBuilder.Intermediate cellInfo = new FrontDivisionsBuilder.Intermediate(list[i - 1], (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, angle, over);
+                FrontDivisionsBuilder.Intermediate cellInfo = new FrontDivisionsBuilder.Intermediate(list[i - 1], Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Doors, angle, over);
                 cellInfo.HandleOrientation = orientation;
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell((uint)i, cellInfo);
                 division.FRONT_CELL.Add(frontCell);
@@ -157,8 +157,8 @@ namespace CommonClasses
         /// otherwise both get 0. The flange cell also carries ttype.
         /// </summary>
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsFor2DoorsH(int web, int flange, int ttype = 0, bool lip = true, bool overSTD = false,
-            Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes webType = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)302,
-            Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes flangeType = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)303)
+            Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes webType = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Folding_Door,
+            Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes flangeType = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Folding_Door2)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
@@ -177,7 +177,7 @@ namespace CommonClasses
 
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForOneDoor(int web, int kind = 1, int brace = 0)
         {
-            return (FrontDivisionsForOneDoor(web, (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, kind, brace, -1));
+            return (FrontDivisionsForOneDoor(web, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Doors, kind, brace, -1));
         }
 
         /// <summary>
@@ -225,11 +225,11 @@ namespace CommonClasses
             // Web heights below 600 take lip index 1, others keep 2.
             if (WebHeight < 600) { LipIndex = 1; }
 
-            IDMFrontCellTypes ty = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)99;
+            IDMFrontCellTypes ty = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Glass_Doors;
 
             // Codes ending in "Q" or "QT34" use cell type 55; all others use 99.
             if (code.EndsWith("Q") || code.EndsWith("QT34")) {
-                ty = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)55;
+                ty = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Glass_Doors_Horizontal;
             }
 
             // Flanges wider than 60 become a braced pair, with the flange turned into the S size

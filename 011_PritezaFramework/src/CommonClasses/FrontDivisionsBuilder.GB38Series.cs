@@ -77,7 +77,7 @@ namespace CommonClasses
                 var divisions = CreateWebTopBottomLip(576, 594, 1);
                 // 200-03 and 200-04 share this AppendShelvesRecessBlindAndCell call and differ only in the builder, CreateWebTopBottomLip with
                 // 576 or CreateStandardWithLip with 287 and 287. Keep the two calls alike.
-                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 385, 41, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), MarginBottom);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 385, 41, new Intermediate(287, IDMFrontCellTypes.Flap_Doors, -1, 0), MarginBottom);
                 return divisions;
             }
             if (modelCode.EndsWith("200-04"))
@@ -87,7 +87,7 @@ namespace CommonClasses
                     287,
                     287
                 }, 594);
-                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 385, 41, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), MarginBottom);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 385, 41, new Intermediate(287, IDMFrontCellTypes.Flap_Doors, -1, 0), MarginBottom);
                 return divisions;
             }
             if (modelCode.EndsWith("214-01"))
@@ -115,7 +115,7 @@ namespace CommonClasses
                 var divisions = CreateWebTopBottomLip(576, 594, 1);
                 // This uses 386 and 117 with a 354 cell, where the 200 pair uses 385 and 41 with a
                 // 287 cell.
-                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 117, new Intermediate(354, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 117, new Intermediate(354, IDMFrontCellTypes.Flap_Doors, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (modelCode.EndsWith("214-04"))
@@ -125,7 +125,7 @@ namespace CommonClasses
                     287,
                     287
                 }, 594);
-                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 117, new Intermediate(354, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 117, new Intermediate(354, IDMFrontCellTypes.Flap_Doors, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             // Each test returns at once, so the first matching suffix wins. A new code that is a
@@ -158,7 +158,7 @@ namespace CommonClasses
                 AppendCells(division, new List<Intermediate>
                 {
                     new Intermediate(576, 1, -1),
-                    new Intermediate(354, (IDMFrontCellTypes)1, -1, 0)
+                    new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0)
                 });
                 return divisions;
             }
@@ -176,7 +176,7 @@ namespace CommonClasses
                 AppendCells(division, new List<Intermediate>
                 {
                     new Intermediate(576, 1, -1),
-                    new Intermediate(354, (IDMFrontCellTypes)1, -1, 0)
+                    new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0)
                 });
                 return divisions;
             }
@@ -207,7 +207,7 @@ namespace CommonClasses
             if (modelCode.EndsWith("207-03"))
             {
                 var divisions = CreateWebTopBottomLip(648, 594, 1);
-                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, new Intermediate(287, IDMFrontCellTypes.Flap_Doors, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (modelCode.EndsWith("207-04"))
@@ -219,7 +219,7 @@ namespace CommonClasses
                     359,
                     287
                 }, 594);
-                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, new Intermediate(287, IDMFrontCellTypes.Flap_Doors, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (modelCode.EndsWith("221-13"))

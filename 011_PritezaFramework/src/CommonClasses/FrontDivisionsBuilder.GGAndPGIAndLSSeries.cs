@@ -26,7 +26,7 @@ namespace CommonClasses
             else if (articleCode == prefix + "143")
             {
                 IDMFrontDivisions divisions = FrontDivisionsForGGA(287, DefaultDoorWidth, 5);
-                InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 310, (IDMFrontCellTypes)1);
+                InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 310, IDMFrontCellTypes.Doors);
                 return divisions;
             }
             else if (articleCode.StartsWith(prefix + "17"))
@@ -127,7 +127,7 @@ namespace CommonClasses
                     AppendFrontCell(division, 167);
                     size = 431;
                 }
-                InsertFrontCell(division, size, (IDMFrontCellTypes)304);
+                InsertFrontCell(division, size, IDMFrontCellTypes.LiftDoor);
                 return divisions;
             }
             else if (articleCode.StartsWith(prefix + "214"))
@@ -138,14 +138,14 @@ namespace CommonClasses
                 {
                     AppendFrontCell(division, 97);
                     AppendCells(division, new List<Intermediate>(){
-                        new Intermediate(576, (IDMFrontCellTypes)304),
-                        new Intermediate(354, (IDMFrontCellTypes)1)
+                        new Intermediate(576, IDMFrontCellTypes.LiftDoor),
+                        new Intermediate(354, IDMFrontCellTypes.Doors)
                     });
                 }
                 else
                 {
                     AppendCells(division, new List<Intermediate>(){
-                        new Intermediate(454, (IDMFrontCellTypes)304),
+                        new Intermediate(454, IDMFrontCellTypes.LiftDoor),
                         new Intermediate(576, 1, -1)
                     });
                 }
@@ -161,14 +161,14 @@ namespace CommonClasses
                 {
                     AppendFrontCell(division, 165);
                     AppendCells(division, new List<Intermediate>(){
-                        new Intermediate(431, (IDMFrontCellTypes)304),
+                        new Intermediate(431, IDMFrontCellTypes.LiftDoor),
                         new Intermediate(576, 1, -1)
                     });
                 }
                 else
                 {
                     AppendCells(division, new List<Intermediate>(){
-                        new Intermediate(455, (IDMFrontCellTypes)304),
+                        new Intermediate(455, IDMFrontCellTypes.LiftDoor),
                         new Intermediate(DefaultDoorWidth, 2, -1)
                     });
                 }
@@ -183,14 +183,14 @@ namespace CommonClasses
                 {
                     AppendFrontCell(division, 92);
                     AppendCells(division, new List<Intermediate>(){
-                        new Intermediate(431, (IDMFrontCellTypes)304),
+                        new Intermediate(431, IDMFrontCellTypes.LiftDoor),
                         new Intermediate(DefaultDoorWidth, 2, -1)
                     });
                 }
                 else
                 {
                     AppendCells(division, new List<Intermediate>(){
-                        new Intermediate(526, (IDMFrontCellTypes)304),
+                        new Intermediate(526, IDMFrontCellTypes.LiftDoor),
                         new Intermediate(DefaultDoorWidth, 2, -1)
                     });
                 }
@@ -292,8 +292,8 @@ namespace CommonClasses
             SortedList<string, (int, Intermediate)> variants = new SortedList<string, (int, Intermediate)>();
             variants.Add("114", (1, null));
             variants.Add("128", (2, null));
-            variants.Add("150", (1, new Intermediate(354, (IDMFrontCellTypes)1)));
-            variants.Add("143", (1, new Intermediate(287, (IDMFrontCellTypes)301)));
+            variants.Add("150", (1, new Intermediate(354, IDMFrontCellTypes.Doors)));
+            variants.Add("143", (1, new Intermediate(287, IDMFrontCellTypes.Flap_Doors)));
             string baseCode = articleCode;
             // "KFR" must be tested before "FR" and "K", since it ends with both; the other order
             // would cut off only part of the suffix.
@@ -312,7 +312,7 @@ namespace CommonClasses
             string suffix = baseCode.Substring(baseCode.Length - 3, 3);
             // Codes that start with "HG" get cell type 99 for the main 936 cell; all other codes
             // get type 1.
-            IDMFrontCellTypes cellType = articleCode.StartsWith("HG") ? (IDMFrontCellTypes)99 : (IDMFrontCellTypes)1;
+            IDMFrontCellTypes cellType = articleCode.StartsWith("HG") ? IDMFrontCellTypes.Glass_Doors : IDMFrontCellTypes.Doors;
             Intermediate mainCell = new Intermediate(936, cellType, 11, 2);
             List<int> widths = new List<int>();
             // The first table value is the number of equal columns, so 128 gives two and the
@@ -365,7 +365,7 @@ namespace CommonClasses
                 IDMFrontDivisions divisions = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 2);
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 AppendRecessBlindCells(division, Es8v5Es8v5, 55);
-                AddFrontCell(division, 38, (IDMFrontCellTypes)801);
+                AddFrontCell(division, 38, IDMFrontCellTypes.Miscellaneous);
                 return divisions;
             }
             if (articleCode.EndsWith("86"))
@@ -374,7 +374,7 @@ namespace CommonClasses
                     );
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 AppendRecessBlindCells(division, Es8v5Es8v5, 55);
-                AddFrontCell(division, 38, (IDMFrontCellTypes)801);
+                AddFrontCell(division, 38, IDMFrontCellTypes.Miscellaneous);
                 return divisions;
             }
             if (articleCode.EndsWith("87"))
@@ -384,7 +384,7 @@ namespace CommonClasses
                     );
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 AppendRecessBlindCells(division, Es8v5Es8v5, 55);
-                AddFrontCell(division, 38, (IDMFrontCellTypes)801);
+                AddFrontCell(division, 38, IDMFrontCellTypes.Miscellaneous);
                 return divisions;
             }
             return null;
@@ -401,11 +401,11 @@ namespace CommonClasses
             // same -75/-76/-77 ending gives different sizes under each number.
             if (articleCode.EndsWith("200-75"))
             {
-                AppendRecessBlindAndCell(division, 392, 123, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), MarginBottom);
+                AppendRecessBlindAndCell(division, 392, 123, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), MarginBottom);
             }
             else if (articleCode.EndsWith("200-76"))
             {
-                AppendRecessBlindAndCell(division, 462, 53, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), MarginBottom);
+                AppendRecessBlindAndCell(division, 462, 53, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), MarginBottom);
             }
             else if (articleCode.EndsWith("214-75"))
             {
@@ -419,11 +419,11 @@ namespace CommonClasses
             }
             else if (articleCode.EndsWith("214-76"))
             {
-                AppendRecessBlindAndCell(division, 462, 197, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 462, 197, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("214-77"))
             {
-                AppendRecessBlindAndCell(division, 602, 57, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 602, 57, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("184-75"))
             {
@@ -447,7 +447,7 @@ namespace CommonClasses
             }
             else if (articleCode.EndsWith("207-77"))
             {
-                AppendRecessBlindAndCell(division, 597, 62, new Intermediate(287, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 597, 62, new Intermediate(287, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("221-75"))
             {
@@ -574,7 +574,7 @@ namespace CommonClasses
                 return FrontDivisionsForSegments(new List<Intermediate>(){
                     new Intermediate(359, 0, 0),
                     new Intermediate(359, 0, 1),
-                    new Intermediate(1178, (IDMFrontCellTypes)1)
+                    new Intermediate(1178, IDMFrontCellTypes.Doors)
                 });
             }
             if (articleCode.EndsWith("214-01"))
@@ -582,7 +582,7 @@ namespace CommonClasses
                 return FrontDivisionsForSegments(new List<Intermediate>(){
                     new Intermediate(359, 0, 0),
                     new Intermediate(359, 0, 1),
-                    new Intermediate(1323,(IDMFrontCellTypes)1)
+                    new Intermediate(1323,IDMFrontCellTypes.Doors)
                 });
             }
             if (articleCode == "LS4I60229-102")
@@ -590,8 +590,8 @@ namespace CommonClasses
                 return FrontDivisionsForSegments(new List<Intermediate>(){
                     new Intermediate(359, 0, 0),
                     new Intermediate(359, 0, 1),
-                    new Intermediate(1178, (IDMFrontCellTypes)1),
-                    new Intermediate(287, (IDMFrontCellTypes)301)
+                    new Intermediate(1178, IDMFrontCellTypes.Doors),
+                    new Intermediate(287, IDMFrontCellTypes.Flap_Doors)
                 });
             }
             if (articleCode == "LS4I60236-02")
@@ -599,8 +599,8 @@ namespace CommonClasses
                 return FrontDivisionsForSegments(new List<Intermediate>(){
                     new Intermediate(359, 0, 0),
                     new Intermediate(359, 0, 1),
-                    new Intermediate(1178, (IDMFrontCellTypes)1),
-                    new Intermediate(354,(IDMFrontCellTypes)1)
+                    new Intermediate(1178, IDMFrontCellTypes.Doors),
+                    new Intermediate(354,IDMFrontCellTypes.Doors)
                 });
             }
             return null;
@@ -616,7 +616,7 @@ namespace CommonClasses
                 return FrontDivisionsForSegments(new List<Intermediate>(){
                     new Intermediate(359, 0, 0),
                     new Intermediate(359, 0, 0),
-                    new Intermediate(1178, (IDMFrontCellTypes)1)
+                    new Intermediate(1178, IDMFrontCellTypes.Doors)
                 });
             }
             if (articleCode.EndsWith("214"))
@@ -624,7 +624,7 @@ namespace CommonClasses
                 return FrontDivisionsForSegments(new List<Intermediate>(){
                     new Intermediate(359, 0, 0),
                     new Intermediate(359, 0, 0),
-                    new Intermediate(1323,(IDMFrontCellTypes)1)
+                    new Intermediate(1323,IDMFrontCellTypes.Doors)
                 });
             }
             if (articleCode == "LSB60229-101")
@@ -632,8 +632,8 @@ namespace CommonClasses
                 return FrontDivisionsForSegments(new List<Intermediate>(){
                     new Intermediate(359, 0, 0),
                     new Intermediate(359, 0, 0),
-                    new Intermediate(1178, (IDMFrontCellTypes)1),
-                    new Intermediate(287, (IDMFrontCellTypes)301)
+                    new Intermediate(1178, IDMFrontCellTypes.Doors),
+                    new Intermediate(287, IDMFrontCellTypes.Flap_Doors)
                 });
             }
             if (articleCode == "LSB60236-01")
@@ -641,8 +641,8 @@ namespace CommonClasses
                 return FrontDivisionsForSegments(new List<Intermediate>(){
                     new Intermediate(359, 0, 0),
                     new Intermediate(359, 0, 0),
-                    new Intermediate(1178, (IDMFrontCellTypes)1),
-                    new Intermediate(354,(IDMFrontCellTypes)1)
+                    new Intermediate(1178, IDMFrontCellTypes.Doors),
+                    new Intermediate(354,IDMFrontCellTypes.Doors)
                 });
             }
             return null;
