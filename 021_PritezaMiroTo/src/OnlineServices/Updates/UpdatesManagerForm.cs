@@ -79,7 +79,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         // =================================================
 
         // Service providers
-        private UpdateTaskManager IUT{ get { return UpdateTaskManager.Instance; } }
+        private UpdateTaskManager TaskManager{ get { return UpdateTaskManager.Instance; } }
         // =================================================
 
         // Controlls
@@ -230,11 +230,11 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 
         private void CefSharpInitializeTileEditionManagerBinding_EditionLoadedEvent()
         {
-            IUT.ItemStatusChanged += new UpdateTaskManager.ItemStatusChangedDelegate(ItemStatusChanged);
-            IUT.DownloadItemProgressChanged += new System.Net.DownloadProgressChangedEventHandler(UpdateTaskManager_DownloadItemProgressChanged);
-            IUT.DownloadItemProgressPercentageChanged += new UpdateTaskManager.DownloadProgressChangedDelegate(HandleDownloadItemProgressPercentage);
-            IUT.CountTasksChanged += new EventHandler(UpdateTaskManager_CountTasksChanged);
-            IUT.TotalUpdatesInstalled += new ProgressChangedEventHandler(UpdateTaskManager_DownloadItemProgressChanged);
+            TaskManager.ItemStatusChanged += new UpdateTaskManager.ItemStatusChangedDelegate(ItemStatusChanged);
+            TaskManager.DownloadItemProgressChanged += new System.Net.DownloadProgressChangedEventHandler(UpdateTaskManager_DownloadItemProgressChanged);
+            TaskManager.DownloadItemProgressPercentageChanged += new UpdateTaskManager.DownloadProgressChangedDelegate(HandleDownloadItemProgressPercentage);
+            TaskManager.CountTasksChanged += new EventHandler(UpdateTaskManager_CountTasksChanged);
+            TaskManager.TotalUpdatesInstalled += new ProgressChangedEventHandler(UpdateTaskManager_DownloadItemProgressChanged);
 
             NetworkHelper.ConnectionRestored += ConnectionRestoreHandler;
 
@@ -429,7 +429,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             // update items filtered by tab, status filter, search text and sort mode.
             if (m_updatesManagerFilterPanel.SelectedTabPageType == TabPageTypes.ProcessingItems)
             {
-                items = IUT.GetProcessinItems(m_updatesManagerFilterPanel.GetSearchText());
+                items = TaskManager.GetProcessinItems(m_updatesManagerFilterPanel.GetSearchText());
             }
             else
             {
@@ -444,9 +444,9 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                     databaseFilterStatusType, m_updatesManagerFilterPanel.GetSearchText(), m_currentSortMode);
                 foreach (var item in items)
                 {
-                    if (IUT.IsContainsInTasks(item.ID))
+                    if (TaskManager.IsContainsInTasks(item.ID))
                     {
-                        UpdateInfoListItem.UpdateStatusTypes status = IUT.GetTaskStatus(item.ID);
+                        UpdateInfoListItem.UpdateStatusTypes status = TaskManager.GetTaskStatus(item.ID);
                         // A task's status overrides the listed status only when it isn't Idle.
                         // Idle tasks keep the status the helper derived.
                         if (status != UpdateInfoListItem.UpdateStatusTypes.Idle)
@@ -551,7 +551,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         {
             if (m_updatesManagerFilterPanel.SelectedTabPageType == TabPageTypes.ProcessingItems)
             {
-                m_updatesManagerFilterPanel.SetUpdateAllCount(IUT.CountActiveTasks);
+                m_updatesManagerFilterPanel.SetUpdateAllCount(TaskManager.CountActiveTasks);
                 return;
             }
             VersionType versionType = UpdateInfoListItemHelper.GetVersionType(m_updatesManagerFilterPanel.SelectedTabPageType);
@@ -651,7 +651,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         
         void SetupCountOfActiveUpdateTasks()
         {
-            m_updatesManagerFilterPanel.SetCountTasks(IUT.CountActiveTasks);
+            m_updatesManagerFilterPanel.SetCountTasks(TaskManager.CountActiveTasks);
         }
 
 
@@ -818,8 +818,8 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             UpdateItemManager.ReloadUpdateItemsFromServer();
             ShowUpdateItemInfo();
             CalcNewItemsCounts();
-            IUT.RestartTasksWithErrors();
-            IUT.NotifyTotalUpdatesInstalled();
+            TaskManager.RestartTasksWithErrors();
+            TaskManager.NotifyTotalUpdatesInstalled();
         }
 
         private void m_updateItemListView_ContextMenuOpened(object sender, System.Windows.RoutedEventArgs e)
@@ -854,7 +854,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             // Available tab opens otherwise.
             if (TabPageToSelect == TabPageTypes.None)
             {
-                if (IUT.CountActiveTasks > 0)
+                if (TaskManager.CountActiveTasks > 0)
                 {
                     TabPageToSelect = TabPageTypes.ProcessingItems;
                 }
@@ -887,7 +887,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             bool visible = true;
             // The search box is hidden on the Installed tab, and on the Processing tab when there
             // are no tasks at all.
-            if (m_lastSelectedTabPageType == TabPageTypes.InstalledItems || (m_lastSelectedTabPageType == TabPageTypes.ProcessingItems && IUT.AllTasksCount == 0))
+            if (m_lastSelectedTabPageType == TabPageTypes.InstalledItems || (m_lastSelectedTabPageType == TabPageTypes.ProcessingItems && TaskManager.AllTasksCount == 0))
             {
                 visible = false;
             }
@@ -1013,12 +1013,12 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             UpdateItemInfo itemInfo = updateItemInfo.SourceType as UpdateItemInfo;
             // Items in OnlyDBImportation are stopped through the separate tile-maps stop call.
             // Everything else stops the current update download.
-            if (IUT.GetTaskStatus(itemInfo.ID) == UpdateInfoListItem.UpdateStatusTypes.OnlyDBImportation)
+            if (TaskManager.GetTaskStatus(itemInfo.ID) == UpdateInfoListItem.UpdateStatusTypes.OnlyDBImportation)
             {
-                IUT.StopDownloadCurrentTileMapsItem();
+                TaskManager.StopDownloadCurrentTileMapsItem();
                 return;
             }
-            IUT.StopDownloadCurrentUpdateItem(true);
+            TaskManager.StopDownloadCurrentUpdateItem(true);
         }
         
         private void m_updateItemListView_RefreshImageClicked(UpdateInfoListItem updateItem)
@@ -1030,9 +1030,9 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             }
             // An item that failed because of a connection error goes back into the install queue.
             // Any other item goes through the normal download checks.
-            if (IUT.GetTaskStatus(itemInfo.ID) == UpdateInfoListItem.UpdateStatusTypes.InternetConnectionError)
+            if (TaskManager.GetTaskStatus(itemInfo.ID) == UpdateInfoListItem.UpdateStatusTypes.InternetConnectionError)
             {
-                IUT.AddToInstallQueue(itemInfo);
+                TaskManager.AddToInstallQueue(itemInfo);
                 return;
             }
             DownloadSelectedItem(updateItem);
@@ -1058,7 +1058,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 ShowUpdateItemInfo();
                 m_updateItemListView.SelectFirstItem();
                 bool visible = true;
-                if (m_lastSelectedTabPageType == TabPageTypes.InstalledItems || (m_lastSelectedTabPageType == TabPageTypes.ProcessingItems && IUT.AllTasksCount == 0))
+                if (m_lastSelectedTabPageType == TabPageTypes.InstalledItems || (m_lastSelectedTabPageType == TabPageTypes.ProcessingItems && TaskManager.AllTasksCount == 0))
                 {
                     visible = false;
                 }
@@ -1426,7 +1426,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                     ShowUpdateItemInfo();
                     CalcNewItemsCounts();
                     SetupCountOfActiveUpdateTasks();
-                    IUT.RestartTasksWithErrors();
+                    TaskManager.RestartTasksWithErrors();
                 }));
         }
 
@@ -1603,7 +1603,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 }
             }
             // Only selected items with an UpdateItemInfo source are passed on for removal.
-            IUT.RemoveTaskItems(versionInfos);
+            TaskManager.RemoveTaskItems(versionInfos);
 
             ShowUpdateItemInfo();
         }
@@ -1623,7 +1623,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                         UpdateCommonFunctionality.UninstallDatabase(beginningVerInfo);
                         // After each database is uninstalled, its task is also removed from the
                         // queue.
-                        IUT.RemoveTaskItem(beginningVerInfo, true);
+                        TaskManager.RemoveTaskItem(beginningVerInfo, true);
                     }
                 }
             }
@@ -1714,7 +1714,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             {
                 return;
             }
-            IUT.StartDownloadImmediately(item);
+            TaskManager.StartDownloadImmediately(item);
             // The first selected item starts immediately. The rest are queued as normal tasks, and
             // items that need a newer program version than the one running are skipped.
             foreach (UpdateInfoListItem info in m_updateItemListView.SelectedItems)
@@ -1729,7 +1729,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                             continue;
                         }
                     }
-                    IUT.AddToTask(item);
+                    TaskManager.AddToTask(item);
                 }
             }
         }
@@ -1739,13 +1739,13 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             if (m_updateItemListView.SelectedItems.Count == 1 
                 && m_updateItemListView.SelectedItems[0].StatusType == UpdateInfoListItem.UpdateStatusTypes.Downloading)
             {
-                IUT.StopDownloadCurrentUpdateItem(true);
+                TaskManager.StopDownloadCurrentUpdateItem(true);
                 return;
             }
             if (m_updateItemListView.SelectedItems.Count == 1
                 && m_updateItemListView.SelectedItems[0].StatusType == UpdateInfoListItem.UpdateStatusTypes.OnlyDBImportation)
             {
-                IUT.StopDownloadCurrentTileMapsItem();
+                TaskManager.StopDownloadCurrentTileMapsItem();
                 return;
             }
         }
@@ -1886,11 +1886,11 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                     {
                         if (m_updatesManagerFilterPanel.SelectedDatabaseFilterStatusType != DatabaseFilterStatusTypes.NotInstalled && uii.StatusType == UpdateInfoListItem.UpdateStatusTypes.NotUpdated)
                         {
-                            IUT.AddToTask(uii);
+                            TaskManager.AddToTask(uii);
                         }
                         else if (m_updatesManagerFilterPanel.SelectedDatabaseFilterStatusType == DatabaseFilterStatusTypes.NotInstalled && uii.StatusType == UpdateInfoListItem.UpdateStatusTypes.NotInstalled)
                         {
-                            IUT.AddToTask(uii);
+                            TaskManager.AddToTask(uii);
                         }
                     }
                 }
@@ -1899,15 +1899,15 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         
         private void StartStopUpdateTaskManager()
         {
-            if (IUT.IsRunningTasks())
+            if (TaskManager.IsRunningTasks())
             {
-                IUT.Stop();
+                TaskManager.Stop();
             }
             else
             {
                 // After starting, tasks that failed earlier are restarted too.
-                IUT.Run();
-                IUT.RestartTasksWithErrors();
+                TaskManager.Run();
+                TaskManager.RestartTasksWithErrors();
             }
             SetupUpdateAllButton();
         }
@@ -1922,9 +1922,9 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             m_updatesManagerFilterPanel.SetUpdateAllButtonIsEnabled(true);
             if (m_updatesManagerFilterPanel.SelectedTabPageType == TabPageTypes.ProcessingItems)
             {
-                if (IUT.CountActiveTasks > 0)
+                if (TaskManager.CountActiveTasks > 0)
                 {
-                    if (IUT.IsRunningTasks())
+                    if (TaskManager.IsRunningTasks())
                     {
                         m_updatesManagerFilterPanel.SetUpdateAllButtonText(ControlsStrings.STOP_ALL_DOWNLOADS);
                     }
@@ -1980,7 +1980,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 // The status is set to queued before the task is added, so the list shows the
                 // change at once.
                 UpdateInfoListItemHelper.SetItemStatus(updateItemInfo, UpdateInfoListItem.UpdateStatusTypes.AddedInInstallationQueue);
-                IUT.AddToTask(itemInfo);
+                TaskManager.AddToTask(itemInfo);
             }
             catch (Exception ex)
             {
@@ -2011,7 +2011,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         {
             using (new WaitCursor())
             {
-                IUT.RemoveAllTasks();
+                TaskManager.RemoveAllTasks();
                 ShowUpdateItemInfo();
             }
         }
@@ -2027,7 +2027,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 ShowUpdateItemInfo();
                 CalcNewItemsCounts();
                 SetupCountOfActiveUpdateTasks();
-                IUT.RestartTasksWithErrors();
+                TaskManager.RestartTasksWithErrors();
             }));
         }
 
