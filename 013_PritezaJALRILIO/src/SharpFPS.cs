@@ -28,7 +28,7 @@ namespace Priteza.JALRILIO
         /// <summary>
         /// Counts Update calls since the current one-second window began.
         /// </summary>
-        int n1;
+        int callsInWindow;
         long timeout;
         Stopwatch watch;
 
@@ -49,7 +49,7 @@ namespace Priteza.JALRILIO
         public void Reset()
         {
             watch.Reset();
-            n1 = 0;
+            callsInWindow = 0;
             timeout = watch.ElapsedMilliseconds;
             FPS = 0;
             watch.Start();
@@ -57,15 +57,15 @@ namespace Priteza.JALRILIO
 
         public void Update()
         {
-            n1++;
+            callsInWindow++;
 
             // FPS is published once per window of at least 1000 ms. For example, 60 calls within
             // 1003 ms give FPS = 60. The next window starts at the moment of publishing, not at an
             // exact 1000 ms boundary.
             if (watch.ElapsedMilliseconds - timeout >= 1000)
             {
-                FPS = n1;
-                n1 = 0;
+                FPS = callsInWindow;
+                callsInWindow = 0;
                 timeout = watch.ElapsedMilliseconds;
             }
 
