@@ -19,14 +19,14 @@ internal class MuralSuccessiveTilingCommand : MuralTilingCommand
 {
     private bool PlaceSuccessively { get; }
 
-    public MuralSuccessiveTilingCommand(string a, Mural mural, bool placeSuccessively = false)
-            : base(a, mural)
+    public MuralSuccessiveTilingCommand(string description, Mural mural, bool placeSuccessively = false)
+            : base(description, mural)
     {
         this.PlaceSuccessively = placeSuccessively;
     }
 
-    public MuralSuccessiveTilingCommand(string a, Mural b, TilingSchema c)
-            : base(a, b, c)
+    public MuralSuccessiveTilingCommand(string description, Mural mural, TilingSchema tilingSchema)
+            : base(description, mural, tilingSchema)
     {
     }
 

@@ -1110,7 +1110,7 @@ namespace ApertureCommands
             return row;
         }
 
-        private static Point2D GetPointIn(double a, double y, double angle)
+        private static Point2D GetPointIn(double width, double y, double angle)
         {
             double x = y;
             // The half of the reflex part of the angle is used, in radians. An angle of 270 gives
@@ -1118,11 +1118,11 @@ namespace ApertureCommands
             angle = 360.0 - angle;
             angle = angle / 2 * Math.PI / 180;
             double Y = x / Math.Tan(angle);
-            // If the slope would reach past width a, the point is clamped to x = a and the height
+            // If the slope would reach past the width, the point is clamped to x = width and the height
             // is scaled down to match.
-            if (Y > a)
+            if (Y > width)
             {
-                Y = a;
+                Y = width;
                 x = Y * Math.Tan(angle);
             }
 

@@ -97,18 +97,18 @@ namespace ApertureCommands
 			return command2;
 		}
 
-		private UndoCumulativeCommand CreateRemoveWaterTargetsCommand(RoomObject a)
+		private UndoCumulativeCommand CreateRemoveWaterTargetsCommand(RoomObject roomObject)
 		{
 			// Water points are only removed when requested, for ungrouped objects with sanitary
 			// data.
-			if (!removeConnectedObject || a?.Group != null || a?.SanitaryObject == null)
+			if (!removeConnectedObject || roomObject?.Group != null || roomObject?.SanitaryObject == null)
 			{
 				return null;
 			}
 			UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
-			if (a.SanitaryObject.GetObjectType().SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ArmatureShower)
+			if (roomObject.SanitaryObject.GetObjectType().SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ArmatureShower)
 			{
-				List<RoomObject> list = CollectWaterTargets(a, base.EffectiveRoom.RoomObjects);
+				List<RoomObject> list = CollectWaterTargets(roomObject, base.EffectiveRoom.RoomObjects);
 				// Removal commands are added in reverse of collection order.
 				for (int num = list.Count - 1; num >= 0; num--)
 				{
@@ -122,15 +122,15 @@ namespace ApertureCommands
 			return undoCumulativeCommand;
 		}
 
-		private Command CreateRemoveIdmChildCommand(RoomObject a)
+		private Command CreateRemoveIdmChildCommand(RoomObject roomObject)
 		{
-			if (a?.SanitaryObject == null)
+			if (roomObject?.SanitaryObject == null)
 			{
 				return null;
 			}
 			// The child is detached only if its parent still lists it, so a child already detached
 			// produces no command.
-			if (a?.SanitaryObject is IDMObjectData iDMObjectData && iDMObjectData.IDMObject?.Parent != null && iDMObjectData.IDMObject.Parent.Children.Contains(iDMObjectData.IDMObject))
+			if (roomObject?.SanitaryObject is IDMObjectData iDMObjectData && iDMObjectData.IDMObject?.Parent != null && iDMObjectData.IDMObject.Parent.Children.Contains(iDMObjectData.IDMObject))
 			{
 				return new RemoveIdmChildCommand(iDMObjectData.IDMObject.Parent, iDMObjectData.IDMObject).InvokeWithUndo();
 			}

@@ -19,11 +19,11 @@ namespace ApertureCommands
 			base(descr)
 		{    }
 
-		protected void RaiseRoomObjectSelected(RoomObject a)
+		protected void RaiseRoomObjectSelected(RoomObject roomObject)
 		{
 			if (RoomObjectSelected != null)
 			{
-				RoomObjectSelected(a);
+				RoomObjectSelected(roomObject);
 			}
 		}
 

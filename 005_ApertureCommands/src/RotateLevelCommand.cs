@@ -323,9 +323,9 @@ namespace ApertureCommands
             }
         }
 
-        private void ModifyTexture(TexturedRegion a, Point2D pivot, double angle)
+        private void ModifyTexture(TexturedRegion region, Point2D pivot, double angle)
         {
-            if (a == null)
+            if (region == null)
             {
                 return;
             }
@@ -334,14 +334,14 @@ namespace ApertureCommands
             // rotated around that point; this keeps the texture fixed to the floor.
             Vector2D v = new Vector2D(pivot, Point2D.Zero);
             Point2D center = pivot + v.Rotate(angle);
-            Vector2D offset = (-a.UVTransform.Offset).Rotate(angle);
+            Vector2D offset = (-region.UVTransform.Offset).Rotate(angle);
             Point2D newPos = center + offset;
 
-            a.UVTransform.Offset = new Vector2D(-newPos.X, -newPos.Y);
+            region.UVTransform.Offset = new Vector2D(-newPos.X, -newPos.Y);
 
             // The texture angle is decreased, in the opposite direction to the rotation.
-            a.UVTransform.Angle -= angle;
-            a.UVTransform.Angle %= 2 * Math.PI;
+            region.UVTransform.Angle -= angle;
+            region.UVTransform.Angle %= 2 * Math.PI;
         }
 
         private void ModifyFreeLights(Document doc, AffineTransform at)
@@ -466,19 +466,19 @@ namespace ApertureCommands
             }
         }
 
-        private bool IsPlanOrNarrative(DraftElement a)
+        private bool IsPlanOrNarrative(DraftElement element)
         {
-            if (a?.AssociatedMode == null)
+            if (element?.AssociatedMode == null)
             {
                 return false;
             }
 
-            if (a.AssociatedMode.ViewMode == 1)
+            if (element.AssociatedMode.ViewMode == 1)
             {
                 return true;
             }
 
-            if (a.AssociatedMode.ViewMode == 64)
+            if (element.AssociatedMode.ViewMode == 64)
             {
                 return true;
             }

@@ -992,25 +992,25 @@ namespace ApertureCommands
         /// whose vertical range overlaps z to z + height. Touching ranges count as overlap, because
         /// the skips use strict comparisons.
         /// </summary>
-        private bool CheckMountingSpot(Room f, ConstructionFace g, Point2D p1, Point2D p2, Point2D p3, double z,
+        private bool CheckMountingSpot(Room room, ConstructionFace face, Point2D p1, Point2D p2, Point2D p3, double z,
             double height, List<RoomObject> sanitaryFurniture)
         {
-            foreach (Region region in g.Surface.MainRegion.Connections)
+            foreach (Region region in face.Surface.MainRegion.Connections)
             {
                 Area area = region.Area;
 
-                Point2D mp = g.Surface.Project(new Point3D(p1, z + height));
+                Point2D mp = face.Surface.Project(new Point3D(p1, z + height));
 
                 if (area.Contains(mp) ||
-                    area.Contains(g.Surface.Project(new Point3D(p1,
+                    area.Contains(face.Surface.Project(new Point3D(p1,
                         z + height / 2))) ||
-                    area.Contains(g.Surface.Project(new Point3D(p2,
+                    area.Contains(face.Surface.Project(new Point3D(p2,
                         z + height))) ||
-                    area.Contains(g.Surface.Project(new Point3D(p2,
+                    area.Contains(face.Surface.Project(new Point3D(p2,
                         z + height / 2))) ||
-                    area.Contains(g.Surface.Project(new Point3D(p3,
+                    area.Contains(face.Surface.Project(new Point3D(p3,
                         z + height))) ||
-                    area.Contains(g.Surface.Project(new Point3D(p3,
+                    area.Contains(face.Surface.Project(new Point3D(p3,
                         z + height / 2))))
                 {
                     return false;
@@ -1037,7 +1037,7 @@ namespace ApertureCommands
                 }
             }
 
-            foreach (Mural mural in f.Murals)
+            foreach (Mural mural in room.Murals)
             {
                 Area outer = mural.GetShapeOnGround();
 
@@ -1415,47 +1415,48 @@ namespace ApertureCommands
         }
 
         /// <summary>
-        /// Returns, in degrees, the angle between g's X axis and f's X axis turned back by f's own
-        /// RotationZ. Callers assign the result to g.RotationZ, so the host connector lines up with
-        /// the placed object.
+        /// Returns, in degrees, the angle between hostConnector's X axis and objectConnector's X
+        /// axis turned back by its own RotationZ. Callers assign the result to
+        /// hostConnector.RotationZ, so the host connector lines up with the placed object.
         /// </summary>
-        private double ObtainRotation(AbstractConnector f, AbstractConnector g)
+        private double ObtainRotation(AbstractConnector objectConnector, AbstractConnector hostConnector)
         {
-            double res = f.RotationZ * Math.PI / 180;
-            Vector3D vect = Matrix4D.BuildRotation(Vector3D.OrtZ, -res).Transform(f.OrtX);
+            double res = objectConnector.RotationZ * Math.PI / 180;
+            Vector3D vect = Matrix4D.BuildRotation(Vector3D.OrtZ, -res).Transform(objectConnector.OrtX);
 
-            res = g.Matrix.Transform(Vector3D.OrtX).GetAngle(vect) * 180 / Math.PI;
+            res = hostConnector.Matrix.Transform(Vector3D.OrtX).GetAngle(vect) * 180 / Math.PI;
 
             return res;
         }
 
         /// <summary>
-        /// Returns, in degrees, the angle between f's X axis and g's X axis turned back by g's
-        /// RotationZ. Callers assign the result to the placed object's RotationZ after fixing the
-        /// host connector's rotation, usually at 0.
+        /// Returns, in degrees, the angle between objectConnector's X axis and hostConnector's X
+        /// axis turned back by hostConnector's RotationZ. Callers assign the result to the placed
+        /// object's RotationZ after fixing the host connector's rotation, usually at 0.
         /// </summary>
-        private double ObtainObjectRotation(AbstractConnector f, AbstractConnector g)
+        private double ObtainObjectRotation(AbstractConnector objectConnector, AbstractConnector hostConnector)
         {
-            double res = g.RotationZ * Math.PI / 180;
-            Vector3D vect = g.Matrix.Transform(Vector3D.OrtX);
+            double res = hostConnector.RotationZ * Math.PI / 180;
+            Vector3D vect = hostConnector.Matrix.Transform(Vector3D.OrtX);
             Vector3D v2 = Matrix4D.BuildRotation(Vector3D.OrtZ, -res).Transform(vect);
 
-            res = f.OrtX.GetAngle(v2);
+            res = objectConnector.OrtX.GetAngle(v2);
             return res * 180 / Math.PI;
         }
 
         /// <summary>
-        /// Splits the back segment g around the footprint of the object standing in front of it.
-        /// Each corner is projected onto g and sorted into one of three groups: before P1, past P2,
-        /// or between the two ends. Item1 is the free stretch from P1 to the nearest middle
-        /// projection. Item2 is the stretch from the farthest middle projection to P2. Example: g
-        /// runs from 0 to 1000 and the corners project to 200 and 800, giving (0..200, 800..1000).
+        /// Splits the back segment around the footprint of the object standing in front of it. Each
+        /// corner is projected onto the segment and sorted into one of three groups: before P1,
+        /// past P2, or between the two ends. Item1 is the free stretch from P1 to the nearest
+        /// middle projection. Item2 is the stretch from the farthest middle projection to P2.
+        /// Example: the segment runs from 0 to 1000 and the corners project to 200 and 800, giving
+        /// (0..200, 800..1000).
         /// </summary>
-        private ValueTuple<Segment2D, Segment2D> GetAvailableSegment(Segment2D g, List<Point2D> points)
+        private ValueTuple<Segment2D, Segment2D> GetAvailableSegment(Segment2D segment, List<Point2D> points)
         {
-            Point2D ini = g.P1;
-            Point2D fin = g.P2;
-            Vector2D v = g.Vector;
+            Point2D ini = segment.P1;
+            Point2D fin = segment.P2;
+            Vector2D v = segment.Vector;
 
             List<Point2D> middle = new List<Point2D>();
             List<Point2D> illegalStart = new List<Point2D>();
@@ -1463,7 +1464,7 @@ namespace ApertureCommands
 
             foreach (Point2D p in points)
             {
-                Point2D pj = g.Project(p);
+                Point2D pj = segment.Project(p);
                 Vector2D v1 = new Vector2D(ini, pj);
 
                 if (v1 * v < 0)
@@ -1489,7 +1490,7 @@ namespace ApertureCommands
             // after the object can be returned, and that part is returned as Item2.
             if (illegalStart.Count > 0)
             {
-                // Corners on both sides of g mean the object covers the whole back, so neither
+                // Corners on both sides of the segment mean the object covers the whole back, so neither
                 // segment is free.
                 if (illegalEnd.Count > 0)
                 {
@@ -1501,7 +1502,7 @@ namespace ApertureCommands
                     return new ValueTuple<Segment2D, Segment2D>(null, new Segment2D(middle[0], fin));
                 }
 
-                // No corner lands inside g, so the whole of g is returned as Item1.
+                // No corner lands inside the segment, so the whole segment is returned as Item1.
                 return new ValueTuple<Segment2D, Segment2D>(new Segment2D(ini, fin), null);
             }
 
@@ -1516,7 +1517,7 @@ namespace ApertureCommands
             return new ValueTuple<Segment2D, Segment2D>(null, null);
         }
 
-        private RoomObject FindWashSanitaryObject(Room f, Point2D g, List<RoomObject> objects)
+        private RoomObject FindWashSanitaryObject(Room room, Point2D point, List<RoomObject> objects)
         {
             foreach (RoomObject roomObj in objects)
             {
@@ -1527,13 +1528,13 @@ namespace ApertureCommands
                 }
 
                 // Wash objects whose top comes within 50 of the room height are ignored.
-                if (f.Height - (roomObj.GlobalMountingHeight + roomObj.Height) < 50)
+                if (room.Height - (roomObj.GlobalMountingHeight + roomObj.Height) < 50)
                 {
                     continue;
                 }
 
                 Point2D center = roomObj.GetShapeOnGround().GetBounds().Center;
-                if (center.Distance(g) < 500)
+                if (center.Distance(point) < 500)
                 {
                     return roomObj;
                 }
