@@ -64,12 +64,12 @@ namespace CommonClasses
         /// Makes the smallest layout: group 0, one division, and the given cell numbered 1 in the
         /// definition.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions NewOneDivisionInstance(int height, Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell cell)
+        private static IDMFrontDivisions NewOneDivisionInstance(int height, IDMFrontCell cell)
         {
             // Minimum for all IDMFrontDivisions
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", height);
             division.FRONT_CELL.Add(cell);
             group.FRONT_DIVISION.Add(division);
@@ -77,18 +77,18 @@ namespace CommonClasses
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForL04UBWithRadius(List<int> xList, FrontDivisionsBuilder.Intermediate cell)
+        private static IDMFrontDivisions FrontDivisionsForL04UBWithRadius(List<int> xList, Intermediate cell)
         {
-            return CreateWithExtraCells(xList, new List<FrontDivisionsBuilder.Intermediate> { cell });
+            return CreateWithExtraCells(xList, new List<Intermediate> { cell });
         }
 
         /// <summary>
         /// Extra cells go into the first division of group 0, which FrontDivisionsForDoors always
         /// creates.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithExtraCells(List<int> xList, List<FrontDivisionsBuilder.Intermediate> cells)
+        private static IDMFrontDivisions CreateWithExtraCells(List<int> xList, List<Intermediate> cells)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsForDoors(xList);
+            IDMFrontDivisions divisions = FrontDivisionsForDoors(xList);
             AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cells);
             return divisions;
         }
@@ -98,11 +98,11 @@ namespace CommonClasses
         /// "Z300[1]Z200[2]". An empty list gives an empty definition with no cells rather than
         /// null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForDoors(List<int> list)
+        private static IDMFrontDivisions FrontDivisionsForDoors(List<int> list)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             var fzdef = string.Empty;
             for (var i = 1; i <= list.Count; i++) {
                 fzdef += string.Format("Z{0}[{1}]", list[i - 1], i);
@@ -118,13 +118,13 @@ namespace CommonClasses
         /// HeightGap serves as the 1-based index of the cell that gets the lip angle, and by
         /// default also as the index that gets overSTD_E. An empty list gives null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForU(List<int> list, int HeightGap, int lipangle = 1, int lipstraght = 1, int overSTD_E = 0,
+        private static IDMFrontDivisions FrontDivisionsForU(List<int> list, int HeightGap, int lipangle = 1, int lipstraght = 1, int overSTD_E = 0,
                                                                               int overSTD_D = 0)
         {
             if (list.Count == 0) { return null; }
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             var fzdef = string.Empty;
             // A zero overSTD_D falls back to HeightGap. For example, HeightGap 2 with overSTD_E 5
             // puts angle and over both on cell 2.
@@ -141,9 +141,9 @@ namespace CommonClasses
                 // The over value is applied only when overSTD_E is positive; every other cell gets
                 // 0.
                 if (overSTD_E > 0 && OverSTD_D == i) { over = overSTD_E; } else { over = 0; }
-                FrontDivisionsBuilder.Intermediate cellInfo = new FrontDivisionsBuilder.Intermediate(list[i - 1], Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Doors, angle, over);
+                Intermediate cellInfo = new Intermediate(list[i - 1], IDMFrontCellTypes.Doors, angle, over);
                 cellInfo.HandleOrientation = orientation;
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell((uint)i, cellInfo);
+                IDMFrontCell frontCell = CreateFrontCell((uint)i, cellInfo);
                 division.FRONT_CELL.Add(frontCell);
             }
             division.FRONT_DIVISION_DEF = fzdef;
@@ -156,18 +156,18 @@ namespace CommonClasses
         /// The web cell gets 12 when lip is set and the flange cell gets 12 when overSTD is set;
         /// otherwise both get 0. The flange cell also carries ttype.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsFor2DoorsH(int web, int flange, int ttype = 0, bool lip = true, bool overSTD = false,
-            Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes webType = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Folding_Door,
-            Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes flangeType = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Folding_Door2)
+        private static IDMFrontDivisions FrontDivisionsFor2DoorsH(int web, int flange, int ttype = 0, bool lip = true, bool overSTD = false,
+            IDMFrontCellTypes webType = IDMFrontCellTypes.Folding_Door,
+            IDMFrontCellTypes flangeType = IDMFrontCellTypes.Folding_Door2)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             var fzdef = string.Empty;
             fzdef += string.Format("Z{0}[1]Z{1}[2]", web, flange);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, webType, lip ? 12 : 0, 0));
+            IDMFrontCell frontCell = CreateFrontCell(1, new Intermediate(web, webType, lip ? 12 : 0, 0));
             division.FRONT_CELL.Add(frontCell);
-            frontCell = CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(flange, flangeType, overSTD ? 12 : 0, ttype));
+            frontCell = CreateFrontCell(2, new Intermediate(flange, flangeType, overSTD ? 12 : 0, ttype));
             division.FRONT_CELL.Add(frontCell);
             division.FRONT_DIVISION_DEF = fzdef;
             group.FRONT_DIVISION.Add(division);
@@ -175,25 +175,25 @@ namespace CommonClasses
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForOneDoor(int web, int kind = 1, int brace = 0)
+        private static IDMFrontDivisions FrontDivisionsForOneDoor(int web, int kind = 1, int brace = 0)
         {
-            return (FrontDivisionsForOneDoor(web, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Doors, kind, brace, -1));
+            return (FrontDivisionsForOneDoor(web, IDMFrontCellTypes.Doors, kind, brace, -1));
         }
 
         /// <summary>
         /// HandleOrientation is left unset unless handleOrientation is positive, so the default -1 leaves
         /// it alone.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForOneDoor(int web, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes ft,
+        private static IDMFrontDivisions FrontDivisionsForOneDoor(int web, IDMFrontCellTypes ft,
                                                                                int kind, int shelvesCount = 0, int handleOrientation = -1)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", web);
-            var cellInfo = new FrontDivisionsBuilder.Intermediate(web, ft, kind, shelvesCount);
+            var cellInfo = new Intermediate(web, ft, kind, shelvesCount);
             if (handleOrientation > 0) { cellInfo.HandleOrientation = handleOrientation; }
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell(1, cellInfo);
+            IDMFrontCell frontCell = CreateFrontCell(1, cellInfo);
             division.FRONT_CELL.Add(frontCell);
             group.FRONT_DIVISION.Add(division);
             oFrontDivisions.FRONT_GROUP.Add(group);
@@ -206,7 +206,7 @@ namespace CommonClasses
         /// a leading "1x" means a three-digit flange, so "125" gives 125 with the web part at
         /// start+3.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForHG(string code, int start, bool LeftToRight = true)
+        private static IDMFrontDivisions FrontDivisionsForHG(string code, int start, bool LeftToRight = true)
         {
             int WebSideIndex = 2;
             int LipIndex = 2;
@@ -225,11 +225,11 @@ namespace CommonClasses
             // Web heights below 600 take lip index 1, others keep 2.
             if (WebHeight < 600) { LipIndex = 1; }
 
-            IDMFrontCellTypes ty = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Glass_Doors;
+            IDMFrontCellTypes ty = IDMFrontCellTypes.Glass_Doors;
 
             // Codes ending in "Q" or "QT34" use cell type 55; all others use 99.
             if (code.EndsWith("Q") || code.EndsWith("QT34")) {
-                ty = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Glass_Doors_Horizontal;
+                ty = IDMFrontCellTypes.Glass_Doors_Horizontal;
             }
 
             // Flanges wider than 60 become a braced pair, with the flange turned into the S size
@@ -245,12 +245,12 @@ namespace CommonClasses
         /// Both cells share the same web height and type and differ only in kind: 13 and 11 left to
         /// right, 3 and 1 otherwise.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateBraced(Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes cType, int web, int ttype,
+        private static IDMFrontDivisions CreateBraced(IDMFrontCellTypes cType, int web, int ttype,
                                                                                   int lip1Index, bool LtoR = true)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             string zonePart = "Z" + web;
             // The definition nests two equal S parts under one Z, for example web 300 and ttype
             // 625 give "Z300(S625[1]S625[2])".
@@ -258,8 +258,8 @@ namespace CommonClasses
             string definition = zonePart + splitPart;
 
             division.FRONT_DIVISION_DEF = definition;
-            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 13 : 3, lip1Index)));
-            division.FRONT_CELL.Add(CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 11 : 1, lip1Index)));
+            division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(web, cType, LtoR ? 13 : 3, lip1Index)));
+            division.FRONT_CELL.Add(CreateFrontCell(2, new Intermediate(web, cType, LtoR ? 11 : 1, lip1Index)));
             group.FRONT_DIVISION.Add(division);
             oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
@@ -269,18 +269,18 @@ namespace CommonClasses
         /// Cell numbers follow list order from 1 and the definition uses each cell's own Height. An
         /// empty list gives null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForSegments(List<FrontDivisionsBuilder.Intermediate> denlist)
+        private static IDMFrontDivisions FrontDivisionsForSegments(List<Intermediate> denlist)
         {
             if (denlist.Count == 0) { return null; }
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             string fzdef = string.Empty;
 
             for (int i = 1; i <= denlist.Count; i++) {
-                FrontDivisionsBuilder.Intermediate cell = denlist[i - 1];
+                Intermediate cell = denlist[i - 1];
                 fzdef += string.Format("Z{0}[{1}]", cell.Height, i);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell((uint)i, cell);
+                IDMFrontCell frontCell = CreateFrontCell((uint)i, cell);
                 division.FRONT_CELL.Add(frontCell);
             }
             division.FRONT_DIVISION_DEF = fzdef;
@@ -289,13 +289,13 @@ namespace CommonClasses
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebTwoFlanges(int web, int flange1, int flange2, int shelvesCount = 0)
+        private static IDMFrontDivisions CreateWebTwoFlanges(int web, int flange1, int flange2, int shelvesCount = 0)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
 
-            var webCell = new FrontDivisionsBuilder.Intermediate(web, shelvesCount, 0);
+            var webCell = new Intermediate(web, shelvesCount, 0);
             // The definition lists flange1 as cell 2 and flange2 as cell 3.
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", web, flange1, flange2);
             division.FRONT_CELL.Add(CreateFrontCell(1, webCell));
@@ -306,13 +306,13 @@ namespace CommonClasses
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateThreeFlanges(int fl1, int fl2, int fl3, int shelvesCount = 0)
+        private static IDMFrontDivisions CreateThreeFlanges(int fl1, int fl2, int fl3, int shelvesCount = 0)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, fl2, fl3);
-            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(fl1, shelvesCount, 0)));
+            division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(fl1, shelvesCount, 0)));
             division.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
             division.FRONT_CELL.Add(NewFixedBlindCell(3));
             group.FRONT_DIVISION.Add(division);
@@ -320,29 +320,29 @@ namespace CommonClasses
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPU(int lip, int web, int shelvesCount = 0)
+        private static IDMFrontDivisions FrontDivisionsForPU(int lip, int web, int shelvesCount = 0)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", lip, web);
-            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(lip, shelvesCount, 0)));
+            division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(lip, shelvesCount, 0)));
             division.FRONT_CELL.Add(GetLightFrontCell(2));
             group.FRONT_DIVISION.Add(division);
             oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFlangeWebFlange(int fl1, int web, int fl2, int shelvesCount = 0, int lastShelvesCount = 0)
+        private static IDMFrontDivisions CreateFlangeWebFlange(int fl1, int web, int fl2, int shelvesCount = 0, int lastShelvesCount = 0)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             // The definition holds fl1, web and fl2 in that order.
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, web, fl2);
-            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(fl1, shelvesCount, 0)));
+            division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(fl1, shelvesCount, 0)));
             division.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
-            division.FRONT_CELL.Add(CreateFrontCell(3, new FrontDivisionsBuilder.Intermediate(fl1, lastShelvesCount, 0)));
+            division.FRONT_CELL.Add(CreateFrontCell(3, new Intermediate(fl1, lastShelvesCount, 0)));
             group.FRONT_DIVISION.Add(division);
             oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
@@ -353,12 +353,12 @@ namespace CommonClasses
         /// last one, renumbering cells as it goes. For example, [a,b,c] gives a[1] t[2] b[3] t[4]
         /// c[5], and [a,b] gives a[1] t[2] b[3]. Lists shorter than 2 or longer than 4 give null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsFor2DoorsOneHalf(List<int> denlist, int trw)
+        private static IDMFrontDivisions FrontDivisionsFor2DoorsOneHalf(List<int> denlist, int trw)
         {
             if (denlist.Count < 2 || denlist.Count > 4) { return null; }
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             string fzdef = string.Empty;
             uint fccount = 0;
             for (int i = 0; i < denlist.Count; i++) {
@@ -394,12 +394,12 @@ namespace CommonClasses
         /// there is more than one, and the hat cell last. For example, [a,b] gives a[1] siden[2]
         /// b[3] sesto[4] trw[5], and [a] gives a[1] siden[2] trw[3]. Other counts give null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsFor2DoorsPlusFixAWithoutDoors(List<int> xlist, int trw, int siden, int sesto, int hatset, int overSTD = 0)
+        private static IDMFrontDivisions FrontDivisionsFor2DoorsPlusFixAWithoutDoors(List<int> xlist, int trw, int siden, int sesto, int hatset, int overSTD = 0)
         {
             if (xlist.Count < 1 || xlist.Count > 3) { return null; }
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
 
             string fzdef = string.Empty;
             uint fccount = 0;
@@ -424,7 +424,7 @@ namespace CommonClasses
             fzdef += string.Format("Z{0}[{1}]", trw, fccount.ToString());
             // The closing hat cell is built directly with hatset as its front type; PARAMETER_1 is
             // set only for a positive overSTD.
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell { FRONT_CELL_NO = fccount, FRONT_TYPE = hatset };
+            IDMFrontCell fc = new IDMFrontCell { FRONT_CELL_NO = fccount, FRONT_TYPE = hatset };
             if (overSTD > 0) { fc.PARAMETER_1 = overSTD; }
             division.FRONT_CELL.Add(fc);
 
@@ -439,11 +439,11 @@ namespace CommonClasses
         /// after the last. For example, [a,b,c] gives a[1] 40[2] b[3] c[4] lip[5]. With a single
         /// height only the lip cell follows, because the last-item branch is tested first.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPU2A(List<int> HeightList, int lipHeight = 38)
+        private static IDMFrontDivisions FrontDivisionsForPU2A(List<int> HeightList, int lipHeight = 38)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             var fzdef = string.Empty;
 
             int fccount = 0;
@@ -452,7 +452,7 @@ namespace CommonClasses
             {
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", HeightList[i - 1], fccount);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell((uint)fccount, HeightList[i - 1], 0, 0, 1);
+                IDMFrontCell fc = CreateFrontCell((uint)fccount, HeightList[i - 1], 0, 0, 1);
                 division.FRONT_CELL.Add(fc);
 
                 if (i == HeightList.Count) {
@@ -473,24 +473,24 @@ namespace CommonClasses
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebTopBottomLip(int web, int lip1Height, int lip1Web = 0)
+        private static IDMFrontDivisions CreateWebTopBottomLip(int web, int lip1Height, int lip1Web = 0)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, lip1Height);
-            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, lip1Web, 1)));
+            division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(web, lip1Web, 1)));
             division.FRONT_CELL.Add(NewFrontCell(2));
             group.FRONT_DIVISION.Add(division);
             oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForUHS(int web, int fl2)
+        private static IDMFrontDivisions FrontDivisionsForUHS(int web, int fl2)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl2);
             division.FRONT_CELL.Add(CreateFrontCell(1, web, 2, 0, 1));
             division.FRONT_CELL.Add(NewFrontCell(2));
@@ -503,25 +503,25 @@ namespace CommonClasses
         /// The lip cell is appended after the standard cells and numbered one past them. For
         /// example, two heights plus lip 38 add "Z38[3]".
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateStandardWithLip(List<int> hList, int lipheight)
+        private static IDMFrontDivisions CreateStandardWithLip(List<int> hList, int lipheight)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = FrontDivisionsForDoors(hList);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = oFrontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+            IDMFrontDivisions oFrontDivisions = FrontDivisionsForDoors(hList);
+            IDMFrontDivision division = oFrontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
             uint fcount = (uint)division.FRONT_CELL.Count + 1;
             division.FRONT_DIVISION_DEF = division.FRONT_DIVISION_DEF + string.Format("Z{0}[{1}]", lipheight, fcount);
             division.FRONT_CELL.Add(NewFrontCell(fcount));
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithLips(int web, int lip1Height, int lip2Height, FrontDivisionsBuilder.Intermediate lastCell, int shelvesCount = 0)
+        private static IDMFrontDivisions CreateWebWithLips(int web, int lip1Height, int lip2Height, Intermediate lastCell, int shelvesCount = 0)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             // The fourth Z takes its size from lastCell.Height, and lastCell itself becomes cell 4.
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]Z{3}[4]", web, lip1Height, lip2Height, lastCell.Height);
 
-            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, shelvesCount, 1)));
+            division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(web, shelvesCount, 1)));
             division.FRONT_CELL.Add(NewFrontCell(2));
             division.FRONT_CELL.Add(NewFixedBlindCell(3));
             division.FRONT_CELL.Add(CreateFrontCell(4, lastCell));
@@ -530,14 +530,14 @@ namespace CommonClasses
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForUS(int web, int fl, int ttype = 0, int lipindex = 1)
+        private static IDMFrontDivisions FrontDivisionsForUS(int web, int fl, int ttype = 0, int lipindex = 1)
 
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
+            IDMFrontCell fc = CreateFrontCell(1, new Intermediate(web, ttype, lipindex));
             division.FRONT_CELL.Add(fc);
             division.FRONT_CELL.Add(NewFixedBlindCell(2));
             group.FRONT_DIVISION.Add(division);
@@ -545,13 +545,13 @@ namespace CommonClasses
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForMUH(int web, int fl, int ttype = 0, int lipindex = 1)
+        private static IDMFrontDivisions FrontDivisionsForMUH(int web, int fl, int ttype = 0, int lipindex = 1)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            IDMFrontDivisions oFrontDivisions = new IDMFrontDivisions();
+            IDMFrontGroup group = new IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
+            IDMFrontCell fc = CreateFrontCell(1, new Intermediate(web, ttype, lipindex));
             division.FRONT_CELL.Add(fc);
             division.FRONT_CELL.Add(CreateFrontCell(2, fl, 2, 0, 1));
             group.FRONT_DIVISION.Add(division);

@@ -1,4 +1,6 @@
 using Priteza.Datamodel;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +15,7 @@ namespace CommonClasses
         /// In that case the longer or more specific ending must come first, or the shorter one
         /// would capture it.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForGB45(string code)
+        private static IDMFrontDivisions FrontDivisionsForGB45(string code)
 		{
 			// Calling EndsWith on a null code throws a NullReferenceException, so callers must
 			// pass a non-null code. The single-argument EndsWith(string) overload compares using
@@ -24,14 +26,14 @@ namespace CommonClasses
 				// first division in place. That indexing assumes each builder fills
 				// FRONT_GROUP[0].FRONT_DIVISION[0]. A builder that produced no group or no
 				// division would make the indexing throw.
-				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsForDoors(new System.Collections.Generic.List<int>
+				IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 				{
 					287,
-					FrontDivisionsBuilder.DefaultClearance
+					DefaultClearance
 				});
 				// The height passed here is a literal minus a shared constant. Changing that
 				// constant shifts every branch that subtracts it, not just this one.
-				FrontDivisionsBuilder.AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - FrontDivisionsBuilder.dT54SdT54S, 42);
+				AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - dT54SdT54S, 42);
 				return divisions;
 			}
             // This branch and the "200-01", "214-01", "229-101", "229-105", "179-01", "207-01" and
@@ -39,18 +41,18 @@ namespace CommonClasses
             // step that follows is what tells those layouts apart.
             if (code.EndsWith("143-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 467 - FrontDivisionsBuilder.MarginLeft, FrontDivisionsBuilder.DefaultClearance);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
+                AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 467 - MarginLeft, DefaultClearance);
                 return divisions;
             }
             if (code.EndsWith("143-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForFirstCellAndDrawers(576, new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = FrontDivisionsForFirstCellAndDrawers(576, new List<int>
 				{
-					FrontDivisionsBuilder.DefaultClearance,
-					FrontDivisionsBuilder.DefaultClearance
+					DefaultClearance,
+					DefaultClearance
 				}, 1);
-                FrontDivisionsBuilder.AppendRecessCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
+                AppendRecessCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
                 return divisions;
             }
             if (code.EndsWith("143-53"))
@@ -58,8 +60,8 @@ namespace CommonClasses
                 // This is the same FrontDivisionsForMUH call as "143-01" except for the first argument and the
                 // third argument (2 instead of 1). The "200-17" and "214-17" branches repeat this
                 // exact call.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
-                FrontDivisionsBuilder.AppendRecessCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultDoorWidth, DefaultClearance, 2, 1);
+                AppendRecessCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
                 return divisions;
             }
             if (code.EndsWith("172-06"))
@@ -69,29 +71,29 @@ namespace CommonClasses
                 // explicit list of two 287 widths. The same pattern repeats for 200-06/07,
                 // 214-19/20, 229-06/07, 236-06/07, 236-19/20, 179-06/07, 207-06/07 and 221-19/20.
                 // Keep each pair's second-step arguments in step when editing one of them.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 466, 1);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, FrontDivisionsBuilder.MarginTop);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(576, 466, 1);
+                AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, MarginTop);
                 return divisions;
             }
             if (code.EndsWith("172-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287,
 					287
 				}, 466);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, FrontDivisionsBuilder.MarginTop);
+                AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, MarginTop);
                 return divisions;
             }
             if (code.EndsWith("172-13"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForOneDoor(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 1, 3);
-                FrontDivisionsBuilder.AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 475 - FrontDivisionsBuilder.MarginTop, 82);
+                IDMFrontDivisions divisions = FrontDivisionsForOneDoor(X8Wa6ZX8Wa6Z, 1, 3);
+                AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 475 - MarginTop, 82);
                 return divisions;
             }
             if (code.EndsWith("172-25"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForDoors(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 				{
 					287, 
 					287
@@ -99,33 +101,33 @@ namespace CommonClasses
                 // Intermediate is built here with a size, a cell type and two trailing ints (-1, 0).
                 // Elsewhere it is built with three ints, such as (576, 1, -1). Both constructor
                 // forms are in use, so check which overload a new call binds to.
-                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - FrontDivisionsBuilder.MarginTop, new FrontDivisionsBuilder.Intermediate(576, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimL, -1, 0));
+                AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - MarginTop, new Intermediate(576, IDMFrontCellTypes.TrimL, -1, 0));
                 return divisions;
             }
             if (code.EndsWith("172-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287,
-					FrontDivisionsBuilder.DefaultClearance
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 463, 115, FrontDivisionsBuilder.MarginTop);
+					DefaultClearance
+				}, Es8tYEs8tY);
+                AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 463, 115, MarginTop);
                 return divisions;
             }
             if (code.EndsWith("200-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(576, 462, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("200-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287,
 					287
 				}, 462);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("200-11"))
@@ -133,236 +135,236 @@ namespace CommonClasses
                 // This branch returns the CreateWebWithLips result directly, with no further edits to a
                 // division. Any extra step added here means storing the result first, as the other
                 // branches do.
-                return FrontDivisionsBuilder.CreateWebWithLips(964, 461 - FrontDivisionsBuilder.MarginBottom, FrontDivisionsBuilder.DefaultSmallWidth, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+                return CreateWebWithLips(964, 461 - MarginBottom, DefaultSmallWidth, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), 2);
             }
             if (code.EndsWith("200-13"))
             {
-                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 457 - FrontDivisionsBuilder.MarginBottom, 26, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+                return CreateWebWithLips(X8Wa6ZX8Wa6Z, 457 - MarginBottom, 26, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), 2);
             }
             if (code.EndsWith("200-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
                 // Arguments follow the order used at every AppendRecessBlindAndCell call: division, a height, a size,
                 // a width, a shared constant, then a trailing small int (0, 1 or 2).
-                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, FrontDivisionsBuilder.DefaultClearance, 576, FrontDivisionsBuilder.MarginBottom, 1);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, DefaultClearance, 576, MarginBottom, 1);
                 return divisions;
             }
             if (code.EndsWith("200-17"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
-                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.MarginBottom, 576, 1);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultDoorWidth, DefaultClearance, 2, 1);
+                AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - MarginBottom, 576, 1);
                 return divisions;
             }
             if (code.EndsWith("200-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287,
-					FrontDivisionsBuilder.DefaultClearance
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 48, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.MarginBottom);
+					DefaultClearance
+				}, Es8tYEs8tY);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 48, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), MarginBottom);
                 return divisions;
             }
             if (code.EndsWith("214-11"))
             {
-                return FrontDivisionsBuilder.CreateWebWithLips(964, 462 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 41, new FrontDivisionsBuilder.Intermediate(576, 1, -1), 3);
+                return CreateWebWithLips(964, 462 - u8N3ZZu8N3ZZ, 41, new Intermediate(576, 1, -1), 3);
             }
             if (code.EndsWith("214-13"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 464 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 3);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(X8Wa6ZX8Wa6Z, 464 - u8N3ZZu8N3ZZ, 3);
                 // Two identical TrimR entries of 258 are passed as a list, so the division
                 // receives both in the order given.
-                FrontDivisionsBuilder.AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new System.Collections.Generic.List<FrontDivisionsBuilder.Intermediate>
+                AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 				{
-					new FrontDivisionsBuilder.Intermediate(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 
-					new FrontDivisionsBuilder.Intermediate(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0)
+					new Intermediate(258, IDMFrontCellTypes.TrimR, -1, 0), 
+					new Intermediate(258, IDMFrontCellTypes.TrimR, -1, 0)
 				});
                 return divisions;
             }
             if (code.EndsWith("214-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, FrontDivisionsBuilder.DefaultClearance, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("214-17"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
-                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, FrontDivisionsBuilder.DefaultDoorWidth, 2);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultDoorWidth, DefaultClearance, 2, 1);
+                AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("214-08"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, FrontDivisionsBuilder.Es8tYEs8tY, 1);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 42, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(576, Es8tYEs8tY, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 42, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-19"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(576, 462, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new Intermediate(431, 1, -1), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-20"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new Intermediate(431, 1, -1), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-52"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287,
 					287
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 47, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+				}, Es8tYEs8tY);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 47, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(576, 462, 1);
                 // This branch passes 106 as the third argument, while the sibling "229-07" branch
                 // passes 105. The two branches of this pair are not identical.
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 106, new FrontDivisionsBuilder.Intermediate(576, 1, -1),
-                    FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 106, new Intermediate(576, 1, -1),
+                    u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(576, 1, -1), 
-                    FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new Intermediate(576, 1, -1), 
+                    u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-11"))
             {
-                return FrontDivisionsBuilder.CreateWebWithLips(964, 462 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 43, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), 2);
+                return CreateWebWithLips(964, 462 - u8N3ZZu8N3ZZ, 43, new Intermediate(DefaultDoorWidth, 2, -1), 2);
             }
             if (code.EndsWith("229-13"))
             {
-                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 462 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 89, new FrontDivisionsBuilder.Intermediate(576, 1, -1), 3);
+                return CreateWebWithLips(X8Wa6ZX8Wa6Z, 462 - u8N3ZZu8N3ZZ, 89, new Intermediate(576, 1, -1), 3);
             }
             if (code.EndsWith("229-101"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 71, 936, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 71, 936, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("229-117"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 2, 1);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 2, 1);
                 // The first division is kept in a local because two steps edit it in turn. AppendRecessAndCell
                 // runs before InsertFrontCell, and the second call works on the division as the first one left
                 // it.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                FrontDivisionsBuilder.AppendRecessAndCell(division, 605 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 576, 1); 
-                FrontDivisionsBuilder.InsertFrontCell(division, 287,
-                    Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, 12, 0);
+                IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                AppendRecessAndCell(division, 605 - u8N3ZZu8N3ZZ, 576, 1); 
+                InsertFrontCell(division, 287,
+                    IDMFrontCellTypes.TrimR, 12, 0);
                 return divisions;
             }
             if (code.EndsWith("229-15"))
             {
-                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.DefaultDoorWidth, 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 73, new FrontDivisionsBuilder.Intermediate(936, 3, -1), 2);
+                return CreateWebWithLips(DefaultDoorWidth, 460 - u8N3ZZu8N3ZZ, 73, new Intermediate(936, 3, -1), 2);
             }
             if (code.EndsWith("229-105"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                FrontDivisionsBuilder.AppendRecessCell(division, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(division, 16, 456, 49, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
+                IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                AppendRecessCell(division, Es8tYEs8tY);
+                AppendShelvesRecessBlindAndCell(division, 16, 456, 49, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-112"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.Es8tYEs8tY, 2);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 116, new FrontDivisionsBuilder.Intermediate(287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, Es8tYEs8tY, 2);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 116, new Intermediate(287, IDMFrontCellTypes.TrimR, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 464, 1);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(576, 464, 1);
+                IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 // This AppendShelvesRecessBlindAndCell overload takes a size and a cell type directly instead of a Intermediate. It
                 // is followed by a InsertFrontCell call with the same 354 FrontModule pair, so the two calls
                 // must change together.
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
-                FrontDivisionsBuilder.InsertFrontCell(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
+                AppendShelvesRecessBlindAndCell(division, 16, 455, 38, 354, IDMFrontCellTypes.FrontModule, u8N3ZZu8N3ZZ);
+                InsertFrontCell(division, 354, IDMFrontCellTypes.FrontModule, -1, 0);
                 return divisions;
             }
             if (code.EndsWith("236-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287,
 					287
 				}, 464);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
-                FrontDivisionsBuilder.InsertFrontCell(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
+                IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                AppendShelvesRecessBlindAndCell(division, 16, 455, 38, 354, IDMFrontCellTypes.FrontModule, u8N3ZZu8N3ZZ);
+                InsertFrontCell(division, 354, IDMFrontCellTypes.FrontModule, -1, 0);
                 return divisions;
             }
             if (code.EndsWith("236-11"))
             {
-                return FrontDivisionsBuilder.CreateWebWithLips(964, 462 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 113, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), 3);
+                return CreateWebWithLips(964, 462 - u8N3ZZu8N3ZZ, 113, new Intermediate(DefaultDoorWidth, 2, -1), 3);
             }
             if (code.EndsWith("236-13"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 478 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 3);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(X8Wa6ZX8Wa6Z, 478 - u8N3ZZu8N3ZZ, 3);
                 // This InsertFrontCell overload takes a size and a count, unlike the five-argument form used
                 // elsewhere.
-                FrontDivisionsBuilder.InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], FrontDivisionsBuilder.DefaultDoorWidth, 2);
+                InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("236-19"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(576, 462, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new Intermediate(DefaultDoorWidth, 2, -1), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-20"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new Intermediate(DefaultDoorWidth, 2, -1), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-101"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForFirstCellAndDrawers(576, new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = FrontDivisionsForFirstCellAndDrawers(576, new List<int>
 				{
-					FrontDivisionsBuilder.DefaultClearance,
-					FrontDivisionsBuilder.DefaultClearance
+					DefaultClearance,
+					DefaultClearance
 				}, 1);
-                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 936, 2);
+                AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - u8N3ZZu8N3ZZ, 936, 2);
                 return divisions;
             }
             if (code.EndsWith("236-105"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, FrontDivisionsBuilder.Es8tYEs8tY, 1);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(576, Es8tYEs8tY, 1);
                 // This AppendShelvesRecessBlindAndCell overload ends with a width, a shared constant and a small int rather
                 // than a Intermediate.
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 41, 576, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 41, 576, u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             if (code.EndsWith("236-152"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					354
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 119, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+				}, Es8tYEs8tY);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 119, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             // Two endings share one layout. Both must stay in the same condition so that neither
@@ -371,46 +373,46 @@ namespace CommonClasses
             {
                 // This branch and the similar 179-* and 207-* branches start from 359 wide parts
                 // where the 143-*, 172-*, 200-*, 214-*, 229-* and 236-* branches use 287 or 576.
-                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.DefaultDoorWidthM, 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 70,
-                    new FrontDivisionsBuilder.Intermediate(359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0), 2);
+                return CreateWebWithLips(DefaultDoorWidthM, 465 - u8N3ZZu8N3ZZ, 70,
+                    new Intermediate(359, IDMFrontCellTypes.FrontModule, -1, 0), 2);
             }
             if (code.EndsWith("179-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, u8N3ZZu8N3ZZ, 0);
                 return divisions;
             }
             if (code.EndsWith("179-02"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForDoors(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 				{
 					359,
 					287,
-					FrontDivisionsBuilder.DefaultClearance
+					DefaultClearance
 				});
-                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, u8N3ZZu8N3ZZ, 0);
                 return divisions;
             }
             if (code.EndsWith("179-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 461, 1);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultWidthM, 461, 1);
+                AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("179-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					359,
 					287
 				}, 461);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("179-13"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(X8Wa6ZX8Wa6Z, 465 - u8N3ZZu8N3ZZ, 2);
+                IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 // This appends a fixed segment to the division definition string.
                 // string.Format("Z{0}[{1}]", "161", 3) gives "Z161[3]". If FRONT_DIVISION_DEF is
                 // null, C# concatenation treats it as empty, so the result is just "Z161[3]".
@@ -424,142 +426,142 @@ namespace CommonClasses
             }
             if (code.EndsWith("179-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					359,
-					FrontDivisionsBuilder.DefaultClearance
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 465, 110, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+					DefaultClearance
+				}, Es8tYEs8tY);
+                AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 465, 110, u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-15") || code.EndsWith("207-04"))
             {
                 // This is the same pattern as the "179-14"/"179-04" pair: two endings map to one
                 // layout.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultDoorWidthM, 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
-                FrontDivisionsBuilder.InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], FrontDivisionsBuilder.DefaultDoorWidth, 2);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidthM, 460 - u8N3ZZu8N3ZZ, 2);
+                InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("207-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, FrontDivisionsBuilder.DefaultDoorWidth, 2);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
+                AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("207-02"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					359,
 					287,
-					FrontDivisionsBuilder.DefaultClearance
-				}, 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
-                FrontDivisionsBuilder.InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], FrontDivisionsBuilder.DefaultDoorWidth, 2);
+					DefaultClearance
+				}, 460 - u8N3ZZu8N3ZZ);
+                InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("207-13"))
             {
-                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 85, new FrontDivisionsBuilder.Intermediate(359,
-                    Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+                return CreateWebWithLips(X8Wa6ZX8Wa6Z, 465 - u8N3ZZu8N3ZZ, 85, new Intermediate(359,
+                    IDMFrontCellTypes.TrimR, -1, 0), 2);
             }
             if (code.EndsWith("207-05"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.Es8tYEs8tY, 1);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultWidthM, Es8tYEs8tY, 1);
                 // This AppendShelvesRecessAndCell call subtracts the shared constant from 456 in place. The "207-09"
                 // branch uses the same expression, so the two stay equal only while both are
                 // written the same way.
-                FrontDivisionsBuilder.AppendShelvesRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 258, 
-                    Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
+                AppendShelvesRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - u8N3ZZu8N3ZZ, 258, 
+                    IDMFrontCellTypes.TrimR);
                 return divisions;
             }
             if (code.EndsWith("207-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 462, 1);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultWidthM, 462, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 38, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					359, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new Intermediate(354, IDMFrontCellTypes.TrimR, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-09"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					359,
 					287
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.AppendShelvesRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
+				}, Es8tYEs8tY);
+                AppendShelvesRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - u8N3ZZu8N3ZZ, 258, IDMFrontCellTypes.TrimR);
                 return divisions;
             }
             if (code.EndsWith("221-14") || code.EndsWith("221-04"))
             {
-                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.DefaultDoorWidthM, 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 138, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), 2); 
+                return CreateWebWithLips(DefaultDoorWidthM, 465 - u8N3ZZu8N3ZZ, 138, new Intermediate(DefaultDoorWidth, 2, -1), 2); 
             }
             if (code.EndsWith("221-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("221-02"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForDoors(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 				{
 					359,
 					287,
-					FrontDivisionsBuilder.DefaultClearance
+					DefaultClearance
 				});
-                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("221-13"))
             {
                 // The CreateWebWithLips result is stored here because a InsertFrontCell call follows. The InsertFrontCell call then adds
                 // a 287 TrimR on top of the 258 TrimR passed to CreateWebWithLips.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 464 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 42,
-                    new FrontDivisionsBuilder.Intermediate(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
-                FrontDivisionsBuilder.InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0);
+                IDMFrontDivisions divisions = CreateWebWithLips(X8Wa6ZX8Wa6Z, 464 - u8N3ZZu8N3ZZ, 42,
+                    new Intermediate(258, IDMFrontCellTypes.TrimR, -1, 0), 2);
+                InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.TrimR, -1, 0);
                 return divisions;
             }
             if (code.EndsWith("221-08"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.Es8tYEs8tY, 1);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultWidthM, Es8tYEs8tY, 1);
                 // This AppendShelvesRecessBlindAndCell overload takes the size and cell type directly. The "221-52" branch
                 // repeats these exact arguments.
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, IDMFrontCellTypes.TrimR, u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-52"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					359, 
 					287
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+				}, Es8tYEs8tY);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, IDMFrontCellTypes.TrimR, u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-19"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 462, 1);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultWidthM, 462, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new Intermediate(431, 1, -1), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-20"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					359, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new Intermediate(431, 1, -1), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             // Unknown endings return null, so callers must handle a missing layout.
@@ -571,24 +573,24 @@ namespace CommonClasses
 		/// match wins, and null when nothing matches. Its endings do not repeat any ending tested
 		/// in the primary lookup.
 		/// </summary>
-		private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForGB60(string code)
+		private static IDMFrontDivisions FrontDivisionsForGB60(string code)
 		{
 			if (code.EndsWith("143-02"))
 			{
-				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+				IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					287
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-				FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 39, FrontDivisionsBuilder.MarginLeft);
+				}, Es8tYEs8tY);
+				AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 39, MarginLeft);
 				return divisions;
 			}
 			if (code.EndsWith("143-03"))
 			{
-				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
+				IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 				{
 					258
-				}, FrontDivisionsBuilder.Es8tYEs8tY);
-				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+				}, Es8tYEs8tY);
+				IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
 				// The definition gains "Z16[3]" here, since {0} is filled with 16 and the [3] is
 				// literal. As with the "179-13" branch, the GetFrontCell(3u) cell added next must stay
 				// paired with this segment.
@@ -598,15 +600,15 @@ namespace CommonClasses
 			}
             if (code.EndsWith("172-02"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForDoors(new System.Collections.Generic.List<int>
+                IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 				{
 					287,
 					287,
-					FrontDivisionsBuilder.DefaultClearance
+					DefaultClearance
 				});
                 // The height is a literal minus the shared constant, and the size 287 matches the
                 // first two widths passed to FrontDivisionsForDoors.
-                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 611 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 287, 0);
+                AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 611 - u8N3ZZu8N3ZZ, 287, 0);
                 return divisions;
             }
             // A null return means neither this lookup nor its callers' other paths produced a

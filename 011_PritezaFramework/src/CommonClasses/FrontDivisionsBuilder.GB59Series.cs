@@ -209,10 +209,10 @@ namespace CommonClasses
 						287,
 						287
 					}, height);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -240,10 +240,10 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, height);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -299,10 +299,10 @@ namespace CommonClasses
 					}, height);
 					// AppendCells fills cells in list order; the list holds a typed green-stripe cell
 					// followed by one built from a numeric argument.
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
+						new Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(431, 1, -1)
 					});
 					return divisions;
 				}
@@ -325,10 +325,10 @@ namespace CommonClasses
 						287,
 						287
 					}, 603 - u8N3ZZu8N3ZZ);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -340,10 +340,10 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, height);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -369,10 +369,10 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-09"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 605, 0);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, 1, -1),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(576, 1, -1),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -383,7 +383,7 @@ namespace CommonClasses
 				{
 					// CreateWebWithLips builds and returns the full layout in one call, so no cell is added
 					// afterwards.
-					return CreateWebWithLips(DefaultDoorWidth, 607 - u8N3ZZu8N3ZZ, DefaultClearance, new FrontDivisionsBuilder.Intermediate(DefaultDoorWidth, 2, -1), 2);
+					return CreateWebWithLips(DefaultDoorWidth, 607 - u8N3ZZu8N3ZZ, DefaultClearance, new Intermediate(DefaultDoorWidth, 2, -1), 2);
 				}
 				if (articleNumber.EndsWith("-102"))
 				{
@@ -408,7 +408,7 @@ namespace CommonClasses
 				{
 					// Same shape as -101 but with a 597-based height, 152 in place of DefaultClearance
 					// and last argument 0.
-					return CreateWebWithLips(DefaultDoorWidth, 597 - u8N3ZZu8N3ZZ, 152, new FrontDivisionsBuilder.Intermediate(DefaultDoorWidth, 2, -1), 0);
+					return CreateWebWithLips(DefaultDoorWidth, 597 - u8N3ZZu8N3ZZ, 152, new Intermediate(DefaultDoorWidth, 2, -1), 0);
 				}
 				if (articleNumber.EndsWith("-31"))
 				{
@@ -428,10 +428,10 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, 606 - u8N3ZZu8N3ZZ);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
+						new Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(431, 1, -1)
 					});
 					return divisions;
 				}
@@ -442,20 +442,20 @@ namespace CommonClasses
 						287,
 						287
 					}, 605 - u8N3ZZu8N3ZZ);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(576, 1, -1)
+						new Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(576, 1, -1)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-21"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 605 - u8N3ZZu8N3ZZ, 2);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -467,10 +467,10 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, 605 - u8N3ZZu8N3ZZ);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -483,10 +483,10 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-09"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 608, 0);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, 1, -1),
-						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
+						new Intermediate(576, 1, -1),
+						new Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
 					});
 					return divisions;
 				}
@@ -540,20 +540,20 @@ namespace CommonClasses
 					// the list initialisers in other branches; three cells are added in this
 					// order.
 					IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-					List<FrontDivisionsBuilder.Intermediate> cells = new List<FrontDivisionsBuilder.Intermediate>();
-					cells.Add(new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0));
-					cells.Add(new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0));
-					cells.Add(new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0));
+					List<Intermediate> cells = new List<Intermediate>();
+					cells.Add(new Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0));
+					cells.Add(new Intermediate(287, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0));
+					cells.Add(new Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0));
 					AppendCells(division, cells);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-21"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 608 - u8N3ZZu8N3ZZ, 2);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
+						new Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
 					});
 					return divisions;
 				}
@@ -565,10 +565,10 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, 608 - u8N3ZZu8N3ZZ);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
+						new Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
 					});
 					return divisions;
 				}
@@ -688,10 +688,10 @@ namespace CommonClasses
 						359,
 						287
 					}, height);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -702,10 +702,10 @@ namespace CommonClasses
 						359,
 						DefaultClearance
 					}, height);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
+						new Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -756,10 +756,10 @@ namespace CommonClasses
 						359,
 						287
 					}, height);
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
-						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
+						new Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new Intermediate(431, 1, -1)
 					});
 					return divisions;
 				}
@@ -772,16 +772,16 @@ namespace CommonClasses
 					}, height);
 					// The green-stripe cell here takes 1 as its last argument, where the other
 					// green-stripe cells pass 0.
-					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>
 					{
-						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 1),
-						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
+						new Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 1),
+						new Intermediate(431, 1, -1)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-05"))
 				{
-					return CreateWebWithLips(X8Wa6ZX8Wa6Z, 600 - u8N3ZZu8N3ZZ, 23, new FrontDivisionsBuilder.Intermediate(431, 1, -1), 2);
+					return CreateWebWithLips(X8Wa6ZX8Wa6Z, 600 - u8N3ZZu8N3ZZ, 23, new Intermediate(431, 1, -1), 2);
 				}
 			}
 			// Reached for any unknown series or unknown variant suffix; callers must handle null.

@@ -13,7 +13,7 @@ namespace CommonClasses
         /// Each check matches only the end of the article code, so the height digits must come
         /// last. A code that matches none of them gets null, so the caller can try another layout.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForSGS2A(string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForSGS2A(string articleCode)
         {
             if (articleCode.EndsWith("214")) return FrontDivisionsForL04UBWithRadius(new List<int> { 287, 287, DefaultClearance }, new Intermediate(1323, 3, -1));
             if (articleCode.EndsWith("179")) return FrontDivisionsForL04UBWithRadius(new List<int> { 359, 287, DefaultClearance }, new Intermediate(889, 2, -1));
@@ -27,7 +27,7 @@ namespace CommonClasses
         /// plain check never catches a "-01" code. The plain codes start the list with 576 or
         /// DefaultDoorWidth before 1323; the "-01" codes use DefaultDoorWidth before 1178.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForSH60(string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForSH60(string articleCode)
         {
             // Checks run top to bottom and the first match returns, so a suffix listed in two
             // checks always takes the earlier result.
@@ -197,7 +197,7 @@ namespace CommonClasses
         /// The first FrontDivisionsForOneDoor argument comes from GetHeightWidthMirroredRecordForSVASeries of the three height digits. The second is always
         /// 6. The third is 0 for most finishes, 4 or 5 for AT, and 6 for WA and GA.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForSHDT60(string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForSHDT60(string articleCode)
         {
             if (articleCode.EndsWith("200FH") || articleCode.EndsWith("200OS") || articleCode.EndsWith("200WK") || articleCode.EndsWith("200SR") || articleCode.EndsWith("200SA"))
                 return FrontDivisionsForOneDoor(GetHeightWidthMirroredRecordForSVASeries("200"), 6, 0);
@@ -233,7 +233,7 @@ namespace CommonClasses
         /// Plain height codes are tried first. A code such as "200-01" does not end with "200", so
         /// it falls through to the short-height branch below.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForSK60(string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForSK60(string articleCode)
         {
             var fullHeight = 1323;
             var firstHeight = 0;
@@ -306,7 +306,7 @@ namespace CommonClasses
             return null;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForSKDT60(string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForSKDT60(string articleCode)
         {
             // The last three characters are taken as the height key. A code shorter than three
             // characters makes Substring throw, and a null code throws as well.
@@ -321,7 +321,7 @@ namespace CommonClasses
         /// "143" gets a single-division layout. The other heights list their divisions in order,
         /// each with three values passed to Intermediate.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForSD30(string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForSD30(string articleCode)
         {
             if (articleCode.EndsWith("143")) return FrontDivisionsForOneDoor(1323, 22, 2);
 
@@ -344,7 +344,7 @@ namespace CommonClasses
         /// The "-06" variants reverse the list, putting 1323 first, and pass 1 instead of 2 as the
         /// second FrontDivisionsForU argument.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForS4I(string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForS4I(string articleCode)
         {
             if (articleCode.EndsWith("172")) return FrontDivisionsForU(new List<int> { 287, 1323 }, 2, 6, 2, 0, 0);
 
@@ -417,7 +417,7 @@ namespace CommonClasses
         /// The hinge is assigned before the code is checked, so it changes even when no code
         /// matches and null is returned.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPHEBT(IDMObject item, bool useAlternateHinge, string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForPHEBT(IDMObject item, bool useAlternateHinge, string articleCode)
         {
             item.Hinge = useAlternateHinge ? RightInsertCode : LeftInsertCode;
 
@@ -430,7 +430,7 @@ namespace CommonClasses
             return null;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPHFLH(IDMObject item, string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForPHFLH(IDMObject item, string articleCode)
         {
             // The two-digit size keys are the last two digits of the flap codes, before any "-01".
             var sizes = GetHeightWidthAndColorForHG(new List<string> { "58", "72", "94" });
@@ -491,7 +491,7 @@ namespace CommonClasses
         /// This matches HE codes with levels 60 to 90 (each also with "-01") and the extra "HE65"
         /// level, across the sizes 58, 72 and 94.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForHE(IDMObject item, string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForHE(IDMObject item, string articleCode)
         {
             var sizes = GetHeightWidthAndColorForHG(new List<string> { "58", "72", "94" });
 
@@ -529,7 +529,7 @@ namespace CommonClasses
         /// This accepts only "HEBT80xx-40" and "HEBT90xx". Unlike FrontDivisionsForPHEBT, the hinge
         /// is set only when the code matches.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForHEBT(IDMObject item, bool useAlternateHinge, string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForHEBT(IDMObject item, bool useAlternateHinge, string articleCode)
         {
             var prefix = "HEBT";
             var sizes = GetHeightWidthAndColorForHG(new List<string> { "58", "72", "94" });
@@ -562,7 +562,7 @@ namespace CommonClasses
         /// <summary>
         /// Only the levels 60 and 65 exist, and the size key is always the last two characters.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForHED(string articleCode)
+        private static IDMFrontDivisions FrontDivisionsForHED(string articleCode)
         {
             var prefix = "HED";
             var sizes = GetHeightWidthAndColorForHG(new List<string> { "58", "72", "94" });
@@ -588,7 +588,7 @@ namespace CommonClasses
         /// Valid codes have the form "H", then the height (20 to 100, or 45), then a two-digit
         /// size, then optionally "-01" or "T56".
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions GetFrontDivisionsForHGandHK(string articleCode, string hinge)
+        private static IDMFrontDivisions GetFrontDivisionsForHGandHK(string articleCode, string hinge)
         {
             var sizes = GetHeightWidthAndColorForHG(new List<string> { "29", "36", "58", "72", "94" });
 

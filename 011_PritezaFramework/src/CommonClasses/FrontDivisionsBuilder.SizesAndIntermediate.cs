@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace CommonClasses
 {
@@ -24,16 +26,16 @@ namespace CommonClasses
         /// When a fridge appears more than once among the equipment types, every fridge after the
         /// first gets equipment number 0, so only the first keeps its number.
         /// </summary>
-        private static void ClearDuplicateFridgeNumbers(Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject target)
+        private static void ClearDuplicateFridgeNumbers(IDMObject target)
         {
             // Does nothing when the list is null or has no fridge.
-            if (target.EquipmentTypes != null && target.EquipmentTypes.Contains(Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMEquipmentTypes.Fridge))
+            if (target.EquipmentTypes != null && target.EquipmentTypes.Contains(IDMEquipmentTypes.Fridge))
             {
                 List<int> indexes = new List<int>();
 
                 for (int i = 0; i < target.EquipmentTypes.Count; i++)
                 {
-                    if (target.EquipmentTypes[i] == Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMEquipmentTypes.Fridge)
+                    if (target.EquipmentTypes[i] == IDMEquipmentTypes.Fridge)
                         indexes.Add(i);
                 }
 
@@ -89,7 +91,7 @@ namespace CommonClasses
             /// <summary>
             /// Lets a caller give height and shelf count first while the cell type stays P1.
             /// </summary>
-            public Intermediate(int height, int shelvesCount, int handlePos = -1) : this(height, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Doors, handlePos, shelvesCount)
+            public Intermediate(int height, int shelvesCount, int handlePos = -1) : this(height, IDMFrontCellTypes.Doors, handlePos, shelvesCount)
             {
             }
 
@@ -98,7 +100,7 @@ namespace CommonClasses
             public int HandleOrientation { get; set; } = 1;
 
 
-            public Intermediate(int height, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes type = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Doors, int handlePos = -1, int shelvesCount = 0)
+            public Intermediate(int height, IDMFrontCellTypes type = IDMFrontCellTypes.Doors, int handlePos = -1, int shelvesCount = 0)
             {
                 Height = height;
                 Type = (int)type;
