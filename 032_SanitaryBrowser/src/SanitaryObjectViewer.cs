@@ -78,30 +78,30 @@ namespace SanitaryBrowser
 			InitializeViewer();
 		}
 		/// <summary>
-		/// Does nothing while the control is hidden; null clears the panel; b chooses whether the
-		/// camera is reset after showing.
+		/// Does nothing while the control is hidden; null clears the panel; resetCamera chooses
+		/// whether the camera is reset after showing.
 		/// </summary>
-		public void ShowSanitaryObject(ISanitary a, bool b = true)
+		public void ShowSanitaryObject(ISanitary sanitaryObject, bool resetCamera = true)
 		{
 			if (!Visible)
 			{
 				return;
 			}
-			if (a == null)
+			if (sanitaryObject == null)
 			{
 				ClearObjectView();
 				return;
 			}
 			if (ViewerHidden)
 			{
-				ShowThumbnail(a);
+				ShowThumbnail(sanitaryObject);
 				return;
 			}
-			ShowObjectInternal(a, b);
+			ShowObjectInternal(sanitaryObject, resetCamera);
 		}
-		public void SetViewerBackColor(Color a)
+		public void SetViewerBackColor(Color color)
 		{
-			((Control)m_object3DViewer).BackColor = a;
+			((Control)m_object3DViewer).BackColor = color;
 		}
 		public void ClearView()
 		{
@@ -164,7 +164,7 @@ namespace SanitaryBrowser
 		/// IDM objects are built from a clone of their IDM object, so building the preview works on
 		/// a copy and not the catalogue object.
 		/// </summary>
-		private void ShowObjectInternal(ISanitary a, bool b = true)
+		private void ShowObjectInternal(ISanitary sanitaryObject, bool resetCamera = true)
 		{
 			using (new WaitCursor())
 			{
@@ -174,13 +174,13 @@ namespace SanitaryBrowser
 				string text;
 				try
 				{
-					if (a.DatabaseType == SanitaryDatabaseTypes.IDM)
+					if (sanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
 					{
-						object3d = SanitaryGeometryBuilder.GetObject3DCopy(new IDMObjectData(((IDMObjectData)a).IDMObject.Clone()));
+						object3d = SanitaryGeometryBuilder.GetObject3DCopy(new IDMObjectData(((IDMObjectData)sanitaryObject).IDMObject.Clone()));
 					}
 					else
 					{
-						object3d = SanitaryGeometryBuilder.GetObject3DCopy(a);
+						object3d = SanitaryGeometryBuilder.GetObject3DCopy(sanitaryObject);
 					}
 					if (ShowObjectInGrayColor)
 					{
@@ -222,17 +222,17 @@ namespace SanitaryBrowser
 					m_labelSize.Text = FrameworkStrings.SIZE_MILLIMETERS;
 					m_textBoxSize.Text = Math.Round(boundingBox.SizeX, 0) + " ; " + Math.Round(boundingBox.SizeY, 0) + " ; " + Math.Round(boundingBox.SizeZ, 0);
 				}
-				text = a.OrderNumber;
+				text = sanitaryObject.OrderNumber;
 				// Falls back to the item name when the order number is empty; a null order number
 				// is not replaced.
 				if (text == string.Empty)
 				{
-					text = a.Name;
+					text = sanitaryObject.Name;
 				}
 				m_textBoxOrder.Text = text;
-				m_labelBrand.Text = " " + DrametroResourceStrings.BRAND + ":  " + a.BrandName + ";   " + DrametroResourceStrings.SERIES + ":  " + a.SeriesName;
-				ModuleProperties.Instance.CurrentObject = a.ObjectID.ToString();
-				if (b)
+				m_labelBrand.Text = " " + DrametroResourceStrings.BRAND + ":  " + sanitaryObject.BrandName + ";   " + DrametroResourceStrings.SERIES + ":  " + sanitaryObject.SeriesName;
+				ModuleProperties.Instance.CurrentObject = sanitaryObject.ObjectID.ToString();
+				if (resetCamera)
 				{
 					ResetCamera();
 				}
@@ -243,24 +243,24 @@ namespace SanitaryBrowser
 		/// Shows bare geometry with no catalogue data, so the order field is cleared and the brand
 		/// label holds a single space.
 		/// </summary>
-		public void ShowGeometry(Object3D a, bool b = true)
+		public void ShowGeometry(Object3D object3D, bool resetCamera = true)
 		{
 			using (new WaitCursor())
 			{
 				ClearObjectView();
-				if (a == null)
+				if (object3D == null)
 				{
 					return;
 				}
 				BoundingBox boundingBox = null;
 				try
 				{
-					boundingBox = a.CalculateBoundingBox();
+					boundingBox = object3D.CalculateBoundingBox();
 					if (boundingBox.SizeX == 0.0 && boundingBox.SizeY == 0.0 && boundingBox.SizeZ == 0.0)
 					{
 						throw new Exception("Object BoundingBox size XYZ = 0");
 					}
-					m_object3DViewer.ShowObject(a);
+					m_object3DViewer.ShowObject(object3D);
 				}
 				catch (Exception ex)
 				{
@@ -281,14 +281,14 @@ namespace SanitaryBrowser
 				}
 				m_textBoxOrder.Text = "";
 				m_labelBrand.Text = " ";
-				if (b)
+				if (resetCamera)
 				{
 					ResetCamera();
 				}
 				((Control)m_object3DViewer).Refresh();
 			}
 		}
-		private void ShowThumbnail(ISanitary a)
+		private void ShowThumbnail(ISanitary sanitaryObject)
 		{
 			using (new WaitCursor())
 			{
@@ -302,7 +302,7 @@ namespace SanitaryBrowser
 				{
 					// Failure to load or scale the thumbnail is swallowed; the size and order
 					// fields are still filled.
-					Image image = ImageUtil.DecodeVsJpeg(a.ThumbnailFileName, true);
+					Image image = ImageUtil.DecodeVsJpeg(sanitaryObject.ThumbnailFileName, true);
 					image = ImageUtil.FitImageToScale(image, m_pictureBox.Size);
 					m_pictureBox.Image = image;
 				}
@@ -311,21 +311,21 @@ namespace SanitaryBrowser
 				}
 				if (Get.CurrentMeasurementSystem == Unit.MeasurementSystem.Mils)
 				{
-					m_textBoxSize.Text = Unit.ConvertMillimetersToFeet(a.Width) + "; " + Unit.ConvertMillimetersToFeet(a.Height) + "; " + Unit.ConvertMillimetersToFeet(a.Thickness);
+					m_textBoxSize.Text = Unit.ConvertMillimetersToFeet(sanitaryObject.Width) + "; " + Unit.ConvertMillimetersToFeet(sanitaryObject.Height) + "; " + Unit.ConvertMillimetersToFeet(sanitaryObject.Thickness);
 				}
 				else
 				{
 					// The metric branch divides Width, Height and Thickness by 10 and rounds to
 					// one decimal, so 600 shows as 60.0, unlike the whole-millimetre rounding of
 					// the 3D path.
-					m_textBoxSize.Text = Math.Round(a.Width / 10.0, 1) + " ; " + Math.Round(a.Height / 10.0, 1) + " ; " + Math.Round(a.Thickness / 10.0, 1);
+					m_textBoxSize.Text = Math.Round(sanitaryObject.Width / 10.0, 1) + " ; " + Math.Round(sanitaryObject.Height / 10.0, 1) + " ; " + Math.Round(sanitaryObject.Thickness / 10.0, 1);
 				}
-				m_textBoxOrder.Text = a.OrderNumber;
-				m_labelBrand.Text = " " + DrametroResourceStrings.BRAND + ":  " + a.BrandName;
-				ModuleProperties.Instance.CurrentObject = a.ObjectID.ToString();
+				m_textBoxOrder.Text = sanitaryObject.OrderNumber;
+				m_labelBrand.Text = " " + DrametroResourceStrings.BRAND + ":  " + sanitaryObject.BrandName;
+				ModuleProperties.Instance.CurrentObject = sanitaryObject.ObjectID.ToString();
 			}
 		}
-		public void ShowImage(Image a)
+		public void ShowImage(Image image)
 		{
 			using (new WaitCursor())
 			{
@@ -338,7 +338,7 @@ namespace SanitaryBrowser
 				// Switches the shared picture box to Zoom; ShowThumbnail never sets it back to
 				// AutoSize.
 				m_pictureBox.SizeMode = PictureBoxSizeMode.Zoom;
-				m_pictureBox.Image = a;
+				m_pictureBox.Image = image;
 				m_textBoxSize.Text = "";
 				m_textBoxOrder.Text = "";
 				m_labelBrand.Text = "";
