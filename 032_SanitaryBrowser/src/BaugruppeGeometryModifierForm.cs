@@ -130,14 +130,14 @@ namespace SanitaryBrowser
 		/// The viewer must exist before ResetViewer and RefreshPreview use it, hence EnsureLoaded
 		/// first.
 		/// </summary>
-		public void ShowBaugruppe(DrametroObject a, Baugruppe b)
+		public void ShowBaugruppe(DrametroObject drametroObject, Baugruppe baugruppe)
 		{
 			EnsureLoaded();
-			CurrDrametroObject = a;
-			CurrBaugruppe = b;
+			CurrDrametroObject = drametroObject;
+			CurrBaugruppe = baugruppe;
 			ResetViewer();
-			RefreshPreview(b);
-			m_baugruppeTree.SetRootBaugruppe(b, a.DB);
+			RefreshPreview(baugruppe);
+			m_baugruppeTree.SetRootBaugruppe(baugruppe, drametroObject.DB);
 		}
 
 		/// <summary>
@@ -145,9 +145,9 @@ namespace SanitaryBrowser
 		/// here. The factor 1000 puts the bounding box in the unit of the size boxes; a 0.6 wide
 		/// part shows 600.
 		/// </summary>
-		private void RefreshPreview(Baugruppe a)
+		private void RefreshPreview(Baugruppe baugruppe)
 		{
-			Object3D object3D = a.BuildThisBaugruppe(new BuildData(CurrDrametroObject), a.Auspraegung_Key);
+			Object3D object3D = baugruppe.BuildThisBaugruppe(new BuildData(CurrDrametroObject), baugruppe.Auspraegung_Key);
 			((IObject3DViewer)m_object3DViewer).ShowObject(object3D.Clone());
 			object3D.Transform = (ITransform3D)Matrix4D.BuildScale(1000.0, 1000.0, 1000.0);
 			object3D.CompileTransform();
@@ -172,10 +172,10 @@ namespace SanitaryBrowser
 		/// whose Tag matches the selected node gets a red wall material, optionally wireframe, or
 		/// null when neither box is checked.
 		/// </summary>
-		protected void OnPreviewObjectChanged(object a, Object3D b)
+		protected void OnPreviewObjectChanged(object sender, Object3D object3D)
 		{
-			m_selectedObject3D = b;
-			if (b == null)
+			m_selectedObject3D = object3D;
+			if (object3D == null)
 			{
 				((IObject3DViewer)m_object3DViewer).ShowObject((Object3D)null);
 			}
@@ -192,9 +192,9 @@ namespace SanitaryBrowser
 					associativeMaterial.SetParameter("Wireframe", true);
 				MaterialApplier materialApplier = new MaterialApplier();
 				if (m_checkBoxHightliteSelectedGeometry.Checked || m_checkBoxWireframeSelectedGeometry.Checked)
-					materialApplier.ApplyMaterialByTag(baugruppe3D, b.Tag as string, associativeMaterial);
+					materialApplier.ApplyMaterialByTag(baugruppe3D, object3D.Tag as string, associativeMaterial);
 				else
-					materialApplier.ApplyMaterialByTag(baugruppe3D, b.Tag as string, (Material)null);
+					materialApplier.ApplyMaterialByTag(baugruppe3D, object3D.Tag as string, (Material)null);
 				((IObject3DViewer)m_object3DViewer).ShowObject(baugruppe3D);
 			}
 		}
@@ -271,20 +271,20 @@ namespace SanitaryBrowser
 		}
 
 		/// <summary>
-		/// b is the current size, c the requested size along axis e; f scales all axes alike. b of
-		/// zero gives an infinite or NaN ratio.
+		/// Scales from currentSize to requestedSize along axis; scaleAllAxes scales all axes alike.
+		/// A currentSize of zero gives an infinite or NaN ratio.
 		/// </summary>
-		private void ScaleGeometries(Baugruppe a, double b, double c, Vector3D e, bool f)
+		private void ScaleGeometries(Baugruppe baugruppe, double currentSize, double requestedSize, Vector3D axis, bool scaleAllAxes)
 		{
-			// Example: b = 500, c = 600 gives 1.2. Unlocked with e = OrtX, (1,1,1) - (1,0,0) +
-			// (1.2,0,0) = (1.2,1,1), so only X changes.
-			double num = Convert.ToDouble(c) / b;
+			// Example: currentSize = 500, requestedSize = 600 gives 1.2. Unlocked with axis = OrtX,
+			// (1,1,1) - (1,0,0) + (1.2,0,0) = (1.2,1,1), so only X changes.
+			double ratio = requestedSize / currentSize;
 			Vector3D vector3D;
-			if (f)
-				vector3D = new Vector3D(num, num, num);
+			if (scaleAllAxes)
+				vector3D = new Vector3D(ratio, ratio, ratio);
 			else
-				vector3D = new Vector3D(1.0, 1.0, 1.0) - e + e * num;
-			foreach (HatGeometrie geometry in a.Geometries)
+				vector3D = new Vector3D(1.0, 1.0, 1.0) - axis + axis * ratio;
+			foreach (HatGeometrie geometry in baugruppe.Geometries)
 			{
 				geometry.Skalierung.X *= vector3D.X;
 				geometry.Skalierung.Y *= vector3D.Y;
@@ -297,18 +297,18 @@ namespace SanitaryBrowser
 		/// recreated. The cache is cleared afterwards so later reads do not return the old
 		/// geometry.
 		/// </summary>
-		protected void SaveGeometryFile(HatGeometrie a, MaterialObejct3D b, IDrametroDB c)
+		protected void SaveGeometryFile(HatGeometrie geometry, MaterialObejct3D materialObject, IDrametroDB database)
 		{
-			string wrmFileName = a.Geometrie.WrmFileName;
-			string path1 = Get.PritezaSettings.DrametroDatabasePath + "\\" + c.ShortName + "\\GEO\\" + wrmFileName;
-			string path2 = Get.PritezaSettings.DrametroDatabasePath + "\\" + c.ShortName + "\\Geometry\\" + (object)a.GeometrieID + ".ifs";
-			string content = ExportHelpers.ToIndexedFaceSet(b.Geometry);
+			string wrmFileName = geometry.Geometrie.WrmFileName;
+			string path1 = Get.PritezaSettings.DrametroDatabasePath + "\\" + database.ShortName + "\\GEO\\" + wrmFileName;
+			string path2 = Get.PritezaSettings.DrametroDatabasePath + "\\" + database.ShortName + "\\Geometry\\" + (object)geometry.GeometrieID + ".ifs";
+			string content = ExportHelpers.ToIndexedFaceSet(materialObject.Geometry);
 			if (File.Exists(path2))
 				File.Delete(path2);
 			if (File.Exists(path1))
 				File.Delete(path1);
 			File.WriteAllText(path1, content);
-			c.GeometryCache.Clear();
+			database.GeometryCache.Clear();
 		}
 	}
 }
