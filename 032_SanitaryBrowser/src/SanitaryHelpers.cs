@@ -20,11 +20,11 @@ namespace SanitaryBrowser
     /// <summary>
     /// Meldung falls modifikation mit schreibgeschützteZieldatenbank
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="database"></param>
     /// <returns></returns>
-    public static bool IsSanitaryEditBlocked(ISanitaryDatabase a)
+    public static bool IsSanitaryEditBlocked(ISanitaryDatabase database)
     {
-      DrametroDatabase sanitaryDatabase = a as DrametroDatabase;
+      DrametroDatabase sanitaryDatabase = database as DrametroDatabase;
 
       return (IsDrametroEditBlocked(sanitaryDatabase?.DrametroDb));
     }
@@ -32,23 +32,23 @@ namespace SanitaryBrowser
     /// <summary>
     /// Meldung falls modifikation mit schreibgeschützteZieldatenbank
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="database"></param>
     /// <returns></returns>
-    public static bool IsDrametroDatabaseEditBlocked(DrametroDatabase a)
+    public static bool IsDrametroDatabaseEditBlocked(DrametroDatabase database)
     {
-      return (IsDrametroEditBlocked(a?.DrametroDb));
+      return (IsDrametroEditBlocked(database?.DrametroDb));
     }
 
     /// <summary>
     /// Meldung falls modifikation mit schreibgeschützteZieldatenbank
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="database"></param>
     /// <returns></returns>
-    public static bool IsDrametroEditBlocked(IDrametroDB a)
+    public static bool IsDrametroEditBlocked(IDrametroDB database)
     {
       // A null database, including a non-DrametroDatabase passed to the wrappers above, is reported as
       // not selected and counts as blocked.
-      if (a == null)
+      if (database == null)
       {
         Priteza.Framework.UI.PritezaMessageBox.Show("The database is not selected!", Priteza.Framework.UI.PritezaMessageBoxTypes.Stop, false, null);
         return true;
@@ -56,7 +56,7 @@ namespace SanitaryBrowser
 
       // A writable database returns without any message; the message box appears only when editing
       // is refused.
-      if (!a.Readonly) { return false; }
+      if (!database.Readonly) { return false; }
 
       Priteza.Framework.UI.PritezaMessageBox.Show("The current database is read-only! \n\rYou can't make changes.", Priteza.Framework.UI.PritezaMessageBoxTypes.Stop, false, null);
       return true;
@@ -66,63 +66,63 @@ namespace SanitaryBrowser
     /// <summary>
     /// Arg -> Grad
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="radians"></param>
     /// <returns></returns>
-    public static decimal RadiansToDecimalDegrees(double a)
+    public static decimal RadiansToDecimalDegrees(double radians)
     {
       // The product is computed in double and then cast. Example: Math.PI gives about 180 but not
       // exactly 180, because of double rounding. The decimal cast throws OverflowException for
       // NaN, infinity or magnitudes beyond decimal's range.
-      return ((decimal)(a * (180.0 / Math.PI)));
+      return ((decimal)(radians * (180.0 / Math.PI)));
     }
     /// <summary>
     /// Grad -> Arg
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="degrees"></param>
     /// <returns></returns>
-    public static double DegreesToRadians(double a)
+    public static double DegreesToRadians(double degrees)
     {
-      return (a * (Math.PI / 180.0));
+      return (degrees * (Math.PI / 180.0));
     }
     /// <summary>
     /// Grad -> Arg
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="degrees"></param>
     /// <returns></returns>
-    public static double DecimalDegreesToRadians(decimal a)
+    public static double DecimalDegreesToRadians(decimal degrees)
     {
-      return ((double)a) * (Math.PI / 180.0);
+      return ((double)degrees) * (Math.PI / 180.0);
     }
 
     //#### m/Meter->mm/Millimeter
     /// <summary>
     /// Meter zu millimeter
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="meters"></param>
     /// <returns></returns>
-    public static decimal MetersToMillimeters(double a)
+    public static decimal MetersToMillimeters(double meters)
     {
       // The decimal cast throws for NaN, infinity or values beyond decimal's range. Example: 1.25
       // m gives 1250 mm.
-      return ((decimal)(a * 1000));
+      return ((decimal)(meters * 1000));
     }
     /// <summary>
     /// Millimeter zu Meter
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="millimeters"></param>
     /// <returns></returns>
-    public static double MillimetersToMeters(double a)
+    public static double MillimetersToMeters(double millimeters)
     {
-      return (a / 1000);
+      return (millimeters / 1000);
     }
     /// <summary>
     /// Millimeter zu Meter
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="millimeters"></param>
     /// <returns></returns>
-    public static double DecimalMillimetersToMeters(decimal a)
+    public static double DecimalMillimetersToMeters(decimal millimeters)
     {
-      return (((double)a) / 1000);
+      return (((double)millimeters) / 1000);
     }
 
 
@@ -556,25 +556,25 @@ namespace SanitaryBrowser
     /// <summary>
     /// Kurzcode: Anzahl der Kennbuchstaben, danach der Rest ohne Kennbuchstaben und Bindestriche
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="code"></param>
     /// <returns></returns>
-    public static string BuildMaterialCode(string a)
+    public static string BuildMaterialCode(string code)
     {
       // Counting is case sensitive and covers only these thirteen uppercase letters. A null input
       // throws here.
-      int c1 = a.Count(d => d == 'A');
-      int c2 = a.Count(d => d == 'O');
-      int c3 = a.Count(d => d == 'H');
-      int c4 = a.Count(d => d == 'B');
-      int c5 = a.Count(d => d == 'T');
-      int c6 = a.Count(d => d == 'V');
-      int c7 = a.Count(d => d == 'C');
-      int c8 = a.Count(d => d == 'R');
-      int c9 = a.Count(d => d == 'U');
-      int c10 = a.Count(d => d == 'G');
-      int c11 = a.Count(d => d == 'F');
-      int c12 = a.Count(d => d == 'P');
-      int c13 = a.Count(d => d == 'W');
+      int c1 = code.Count(d => d == 'A');
+      int c2 = code.Count(d => d == 'O');
+      int c3 = code.Count(d => d == 'H');
+      int c4 = code.Count(d => d == 'B');
+      int c5 = code.Count(d => d == 'T');
+      int c6 = code.Count(d => d == 'V');
+      int c7 = code.Count(d => d == 'C');
+      int c8 = code.Count(d => d == 'R');
+      int c9 = code.Count(d => d == 'U');
+      int c10 = code.Count(d => d == 'G');
+      int c11 = code.Count(d => d == 'F');
+      int c12 = code.Count(d => d == 'P');
+      int c13 = code.Count(d => d == 'W');
 
       // The A count is always written, even when it is zero, while the other letters appear only
       // when present. So "12" yields "0A_12" and an empty string yields "0A_". The letter order in
@@ -596,7 +596,7 @@ namespace SanitaryBrowser
       // Removes every one of the thirteen counted letters, uppercase only, so lowercase letters
       // and digits stay in the tail. Example: "AAB-12" gives prefix "2A1B" and tail "-12", which
       // becomes "2A1B_12" once the hyphen is removed.
-      shorty += "_" + a.Replace("A", "").Replace("O", "").Replace("H", "").Replace("B", "").Replace("T", "").Replace("V", "").Replace("C", "").Replace("R", "").Replace("U", "").Replace("G", "").Replace("F", "").Replace("P", "").Replace("W", "");
+      shorty += "_" + code.Replace("A", "").Replace("O", "").Replace("H", "").Replace("B", "").Replace("T", "").Replace("V", "").Replace("C", "").Replace("R", "").Replace("U", "").Replace("G", "").Replace("F", "").Replace("P", "").Replace("W", "");
 
       shorty = shorty.Replace("-", "");
 
