@@ -319,15 +319,15 @@ namespace Priteza.Datamodel.Architect
 				{
 					return null;
 				}
-				int num = Construction.Sides.IndexOf(this);
+				int sideIndex = Construction.Sides.IndexOf(this);
 				int index;
-				if (num == Construction.Sides.Count - 1)
+				if (sideIndex == Construction.Sides.Count - 1)
 				{
 					index = 0;
 				}
 				else
 				{
-					index = num + 1;
+					index = sideIndex + 1;
 				}
 				return Construction.Sides[index];
 			}
@@ -344,15 +344,15 @@ namespace Priteza.Datamodel.Architect
 				{
 					return null;
 				}
-				int num = Construction.Sides.IndexOf(this);
+				int sideIndex = Construction.Sides.IndexOf(this);
 				int index;
-				if (num == 0)
+				if (sideIndex == 0)
 				{
 					index = Construction.Sides.Count - 1;
 				}
 				else
 				{
-					index = num - 1;
+					index = sideIndex - 1;
 				}
 				return Construction.Sides[index];
 			}
@@ -536,12 +536,12 @@ namespace Priteza.Datamodel.Architect
 
 		public ICollection GetAllHalfApertures()
 		{
-			var list = new ArrayList(HalfsApertures);
+			var apertures = new ArrayList(HalfsApertures);
 			foreach (MainRegion s in Surface.MainRegion.Slaves)
 			{
-				list.AddRange(s.Surface.Face.HalfsApertures);
+				apertures.AddRange(s.Surface.Face.HalfsApertures);
 			}
-			return list;
+			return apertures;
 		}
 
 		public Point2D GlobalStartPoint
