@@ -210,22 +210,22 @@ namespace GalmeRel
                 return false;
             }
 
-            var num1 = (plane.Normal.X * ray.Origin.X) + (plane.Normal.Y * ray.Origin.Y) + (plane.Normal.Z * ray.Origin.Z);
-            var num2 = (-plane.D - num1) / den;
+            var normalDotOrigin = (plane.Normal.X * ray.Origin.X) + (plane.Normal.Y * ray.Origin.Y) + (plane.Normal.Z * ray.Origin.Z);
+            var hitDistance = (-plane.D - normalDotOrigin) / den;
             // Slightly negative results within 1e-6 are rounded to a hit at the origin, so an
             // origin on the plane still counts.
-            if (num2 < 0)
+            if (hitDistance < 0)
             {
-                if (num2 < -0.000001f)
+                if (hitDistance < -0.000001f)
                 {
                     distance = 0;
                     return false;
                 }
                 else
-                    num2 = 0;
+                    hitDistance = 0;
             }
 
-            distance = num2;
+            distance = hitDistance;
             return true;
         }
     }
