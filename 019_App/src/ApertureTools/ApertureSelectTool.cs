@@ -70,37 +70,37 @@ namespace ApertureTools
 		{
 			ConstructionFace curFace = Priteza.Framework.Get.CurRoom.CurrentVisibleFace;
 			Aperture curAperture = Priteza.Framework.Get.CurAperture;
-			var item = ApertureOnFace.GetAperturesOnFace(curFace, true, (ConstructionFace)null);
+			var aperturesOnFace = ApertureOnFace.GetAperturesOnFace(curFace, true, (ConstructionFace)null);
 			if (curAperture != null)
 			{
-				using (IEnumerator<ApertureOnFace> enumerator = item.GetEnumerator())
+				using (IEnumerator<ApertureOnFace> enumerator = aperturesOnFace.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						ApertureOnFace current = enumerator.Current;
 						if (current.Aperture == curAperture)
 						{
-							int num = item.IndexOf(current) + 1;
-							while (num < item.Count)
+							int index = aperturesOnFace.IndexOf(current) + 1;
+							while (index < aperturesOnFace.Count)
 							{
-								if (item[num].ShapeOnPlane.Contains(point))
+								if (aperturesOnFace[index].ShapeOnPlane.Contains(point))
 								{
-									return item[num].Aperture;
+									return aperturesOnFace[index].Aperture;
 								}
-								num++;
+								index++;
 							}
 						}
 					}
 				}
 			}
-			using (IEnumerator<ApertureOnFace> enumerator = item.GetEnumerator())
+			using (IEnumerator<ApertureOnFace> enumerator = aperturesOnFace.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					ApertureOnFace current2 = enumerator.Current;
-					if (current2.ShapeOnPlane.Contains(point))
+					ApertureOnFace apertureOnFace = enumerator.Current;
+					if (apertureOnFace.ShapeOnPlane.Contains(point))
 					{
-						return current2.Aperture;
+						return apertureOnFace.Aperture;
 					}
 				}
 			}
