@@ -515,7 +515,7 @@ namespace Priteza.MiroTo
         private bool IsInitializedSidePanel { get; set; }
 
         /// <summary>
-        /// Changes to the current tool and to the transform tool both lead to the same Nh refresh.
+        /// Changes to the current tool and to the transform tool both lead to the same UpdateUndoRedoState refresh.
         /// </summary>
         private void OnCurrentToolChanged()
         {
@@ -536,10 +536,10 @@ namespace Priteza.MiroTo
         }
 
         /// <summary>
-        /// After o0, the current project is closed only when the network update server is enabled.
+        /// After ResetLanguage, the current project is closed only when the network update server is enabled.
         /// Otherwise the project stays open.
         /// </summary>
-        private void Gf()
+        private void ResetLanguageAndCloseNetworkProject()
 	    {
 	        ResetLanguage();
 	        if (Priteza.Framework.Get.PritezaSettings.EnableUseNetworkUpdateServer)
