@@ -83,7 +83,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
         private Point3D coord;
         private float tilt;
         private float pan;
-        private float fow;
+        private float angleOfView;
         private float offset;
         private int goToVpNum;
         private bool needGoTo;
@@ -213,7 +213,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
                                 Location = new Point3D(coord[0], coord[1], coord[2]),
                                 Pan = pan,
                                 Tilt = tilt,
-                                AngleOfView = fow,
+                                AngleOfView = angleOfView,
                                 Offset = offset
                             };
                         viewpoint2 = vps[nextVp];
@@ -274,7 +274,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
                         Location = new Point3D(coord[0], coord[1], coord[2]),
                         Pan = pan,
                         Tilt = tilt,
-                        AngleOfView = fow,
+                        AngleOfView = angleOfView,
                         Offset = offset
                     };
                 breakAnimation = false;
@@ -379,7 +379,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
                                 Location = new Point3D(coord[0], coord[1], coord[2]),
                                 Pan = pan,
                                 Tilt = tilt,
-                                AngleOfView = fow,
+                                AngleOfView = angleOfView,
                                 Offset = offset
                             };
                         viewpoint2 = vps[nextVp];
@@ -450,7 +450,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
                         Location = new Point3D(coord[0], coord[1], coord[2]),
                         Pan = pan,
                         Tilt = tilt,
-                        AngleOfView = fow,
+                        AngleOfView = angleOfView,
                         Offset = offset
                     };
                 breakAnimation = false;
@@ -547,7 +547,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
                         Location = new Point3D(coord[0], coord[1], coord[2]),
                         Pan = pan,
                         Tilt = tilt,
-                        AngleOfView = fow,
+                        AngleOfView = angleOfView,
                         Offset = offset
                     };
                 breakAnimation = false;
@@ -990,7 +990,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             this.pan = pan1 + (pan2 - pan1) * morphRatio;
 
             // AngleOfView
-            fow = (float)(frame1.AngleOfView + (frame2.AngleOfView - frame1.AngleOfView) * morphRatio);
+            angleOfView = (float)(frame1.AngleOfView + (frame2.AngleOfView - frame1.AngleOfView) * morphRatio);
             offset = (float)(frame1.Offset + (frame2.Offset - frame1.Offset) * morphRatio);
         }
 
@@ -1000,7 +1000,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             // Direct assigning does not work here because AngleOfView setter invokes ApplyPerspective method and it does not work in this case
             Camera cameraClone = provider.Camera.Clone();
             cameraClone.Offset = offset;
-            cameraClone.AngleOfView = fow;
+            cameraClone.AngleOfView = angleOfView;
             cameraClone.Tilt = tilt;
             cameraClone.Pan = pan;
             cameraClone.Location = new Point3D(coord[0], coord[1], coord[2]);
