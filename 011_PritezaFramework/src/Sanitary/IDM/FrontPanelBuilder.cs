@@ -183,13 +183,13 @@ namespace Priteza.Framework.Sanitary.IDM
             if (categoryType == IDMFrontCellTypes.Drawers)
                 return true;
 
-            if ((int)categoryType == 201)
+            if (categoryType == IDMFrontCellTypes.Pull_Outs)
                 return true;
 
-            if ((int)categoryType == 301)
+            if (categoryType == IDMFrontCellTypes.Flap_Doors)
                 return true;
 
-            if (cellType == IDMFrontCellTypes.None || (int)cellType == 601)
+            if (cellType == IDMFrontCellTypes.None || cellType == IDMFrontCellTypes.Fixed_Blinds)
                 return true;
 
             return false;
