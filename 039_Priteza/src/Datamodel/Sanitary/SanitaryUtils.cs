@@ -332,14 +332,14 @@ namespace Priteza.Datamodel.Sanitary
 
     private static bool EqualFaces(DefaultConvexFace<Vertex> v1, DefaultConvexFace<Vertex> v2)
     {
-      Point2D point2D1 = new Point2D(v1.Vertices[0].Position[0], v1.Vertices[0].Position[1]);
-      Point2D point2D2 = new Point2D(v1.Vertices[1].Position[0], v1.Vertices[1].Position[1]);
-      Point2D point2D3 = new Point2D(v2.Vertices[0].Position[0], v2.Vertices[0].Position[1]);
-      Point2D point2D4 = new Point2D(v2.Vertices[1].Position[0], v2.Vertices[1].Position[1]);
+      Point2D start1 = new Point2D(v1.Vertices[0].Position[0], v1.Vertices[0].Position[1]);
+      Point2D end1 = new Point2D(v1.Vertices[1].Position[0], v1.Vertices[1].Position[1]);
+      Point2D start2 = new Point2D(v2.Vertices[0].Position[0], v2.Vertices[0].Position[1]);
+      Point2D end2 = new Point2D(v2.Vertices[1].Position[0], v2.Vertices[1].Position[1]);
       double tolerance = 1E-05;
       // Squared distances are compared against 1E-05, so endpoints count as equal within about
       // 0.003 units.
-      return point2D1.DistanceSqr(point2D3) < tolerance && point2D2.DistanceSqr(point2D4) < tolerance || point2D1.DistanceSqr(point2D4) < tolerance && point2D2.DistanceSqr(point2D3) < tolerance;
+      return start1.DistanceSqr(start2) < tolerance && end1.DistanceSqr(end2) < tolerance || start1.DistanceSqr(end2) < tolerance && end1.DistanceSqr(start2) < tolerance;
     }
 
     private static Area GetBiggestSingularArea(Area area)
@@ -390,18 +390,18 @@ namespace Priteza.Datamodel.Sanitary
         cutPlane = ((PlaneSurface) topFace.Surface).Plane.Clone();
         cutPlane.Shift(-mural.Height);
       }
-      Area area1 = SanitaryUtils.CalculateIntersection(cutPlane, obj3d, shift, roomObject.Height);
-      area1 = RingTools.RemoveRepeatingPoints(area1);
-      Area area2 = area1;
+      Area section = SanitaryUtils.CalculateIntersection(cutPlane, obj3d, shift, roomObject.Height);
+      section = RingTools.RemoveRepeatingPoints(section);
+      Area outline = section;
       if (naturalPlate != null)
       {
-        area2 = topFace.Surface.Project(area1, (IProjector) bottomSurface, true);
+        outline = topFace.Surface.Project(section, (IProjector) bottomSurface, true);
         // For natural plates the projected outline is mirrored in Y to match the bottom face's
         // orientation.
-        area2 = AffineTransform.GetScaleInstance(1.0, -1.0).CreateTransformedArea(area2);
+        outline = AffineTransform.GetScaleInstance(1.0, -1.0).CreateTransformedArea(outline);
       }
-      area2 = AreaTools.RemoveSmallSegments(area2, 5.0);
-      return area2;
+      outline = AreaTools.RemoveSmallSegments(outline, 5.0);
+      return outline;
     }
 
     /// <summary>
@@ -1159,49 +1159,49 @@ namespace Priteza.Datamodel.Sanitary
         // Rays from an edge's start: one backward along the edge and one along the negative
         // normal. From the previous edge's end: one forward and one along its negative normal.
         // Each keeps the nearest floor crossing.
-        Segment2D segment2D1 = new Segment2D(lines[index].GetP1(), -direction * maxDist);
-        Segment2D segment2D2 = new Segment2D(segment2D1.P1, -direction.Normal() * maxDist);
+        Segment2D backwardRay = new Segment2D(lines[index].GetP1(), -direction * maxDist);
+        Segment2D normalRay = new Segment2D(backwardRay.P1, -direction.Normal() * maxDist);
         double minDirDist = double.MaxValue;
         double minPrevDist = double.MaxValue;
         double minN1Dist = double.MaxValue;
         double minN2Dist = double.MaxValue;
         Line2D prev = lines.GetPrev(index);
         Vector2D vector = prev.GetVector(true);
-        Segment2D segment2D3 = new Segment2D(prev.GetP2(), vector * maxDist);
-        Segment2D segment2D4 = new Segment2D(segment2D3.P1, -vector.Normal() * maxDist);
+        Segment2D prevForwardRay = new Segment2D(prev.GetP2(), vector * maxDist);
+        Segment2D prevNormalRay = new Segment2D(prevForwardRay.P1, -vector.Normal() * maxDist);
         for (int i = 0; i < floorSegments.Count; ++i)
         {
           Point2D crossed;
-          if (floorSegments[i].CrossedWith(segment2D1, out crossed, true))
+          if (floorSegments[i].CrossedWith(backwardRay, out crossed, true))
           {
-            double distance = crossed.Distance(segment2D1.P1);
+            double distance = crossed.Distance(backwardRay.P1);
             if (minDirDist > distance)
             {
               helperData.SetDirectionData(crossed, i);
               minDirDist = distance;
             }
           }
-          if (floorSegments[i].CrossedWith(segment2D3, out crossed, true))
+          if (floorSegments[i].CrossedWith(prevForwardRay, out crossed, true))
           {
-            double distance = crossed.Distance(segment2D3.P1);
+            double distance = crossed.Distance(prevForwardRay.P1);
             if (minPrevDist > distance)
             {
               helperData.SetNormalData(crossed, i);
               minPrevDist = distance;
             }
           }
-          if (floorSegments[i].CrossedWith(segment2D2, out crossed, true))
+          if (floorSegments[i].CrossedWith(normalRay, out crossed, true))
           {
-            double distance = crossed.Distance(segment2D2.P1);
+            double distance = crossed.Distance(normalRay.P1);
             if (minN1Dist > distance)
             {
               helperData.SetNormal1Data(crossed, i);
               minN1Dist = distance;
             }
           }
-          if (floorSegments[i].CrossedWith(segment2D4, out crossed, true))
+          if (floorSegments[i].CrossedWith(prevNormalRay, out crossed, true))
           {
-            double distance = crossed.Distance(segment2D4.P1);
+            double distance = crossed.Distance(prevNormalRay.P1);
             if (minN2Dist > distance)
             {
               helperData.SetNormal2Data(crossed, i);
