@@ -94,9 +94,9 @@ namespace SanitaryBrowser
 			this.m_object3DViewer.PickObject += new Object3DViewerControl.PickEventHandler(this.OnObjectPicked);
 		}
 
-		private void OnObjectPicked(object a)
+		private void OnObjectPicked(object pickedObject)
 		{
-			if (!(a is Object3D object3D))
+			if (!(pickedObject is Object3D object3D))
 			{
 				return;
 			}
@@ -271,16 +271,16 @@ namespace SanitaryBrowser
 		/// <summary>
 		/// Adds the object and then all of its descendants depth first, parents before children.
 		/// </summary>
-		private void CollectObjects(Object3D a)
+		private void CollectObjects(Object3D object3D)
 		{
-			this.m_objects.Add(a);
-			if (!(a is Object3DGroup object3DGroup))
+			this.m_objects.Add(object3D);
+			if (!(object3D is Object3DGroup object3DGroup))
 			{
 				return;
 			}
-			foreach (Object3D a1 in object3DGroup.Children)
+			foreach (Object3D child in object3DGroup.Children)
 			{
-				this.CollectObjects(a1);
+				this.CollectObjects(child);
 			}
 		}
 

@@ -81,13 +81,13 @@ namespace SanitaryBrowser {
         {
         }
 
-        public void SetDatabase(ISanitaryDatabase a, List<VariationPropertyItem> b)
+        public void SetDatabase(ISanitaryDatabase database, List<VariationPropertyItem> variationItems)
         {
             // The search is cleared before the database changes, so the old filter never applies
             // to the new items and the reset causes no reload.
             ClearQuickSearch();
             EnsureInitialized();
-            DrametroDatabase drametroDatabase = a as DrametroDatabase;
+            DrametroDatabase drametroDatabase = database as DrametroDatabase;
             // The list view's thread is stopped before its items are cleared.
             m_listViewVariationItems.StopThread();
             m_listViewVariationItems.Clear();
@@ -103,7 +103,7 @@ namespace SanitaryBrowser {
             CurrDatabase = drametroDatabase;
             // The database is loaded before its variation items are listed.
             CurrDatabase.DrametroDb.LoadDatabase();
-            LoadVariationItems(b);
+            LoadVariationItems(variationItems);
         }
 
         private void FillViewModeComboBox()
@@ -164,9 +164,9 @@ namespace SanitaryBrowser {
         /// True selects the detail table, false the thumbnails. Switching to thumbnails also
         /// removes all items.
         /// </summary>
-        public void SetViewMode(bool a)
+        public void SetViewMode(bool details)
         {
-            if (a)
+            if (details)
             {
                 m_listViewVariationItems.ViewMode = ImageListViewMode.ReportDetail;
                 m_listViewVariationItems.SmallImgList.Images.Clear();
@@ -230,30 +230,30 @@ namespace SanitaryBrowser {
             m_listViewVariationItems.SetDataGridViewColumns(list, false);
         }
 
-        private void FillVariationItem(ImageListViewItem a, VariationPropertyItem b)
+        private void FillVariationItem(ImageListViewItem listItem, VariationPropertyItem variationItem)
         {
             // Old subitems are removed first, so refilling an existing item does not append a
             // second set.
-            a.SubItems.Clear();
-            a.Text = b.CodeName;
-            a.Tag = b;
-            a.SubItems.Add(b.InternalDescription);
+            listItem.SubItems.Clear();
+            listItem.Text = variationItem.CodeName;
+            listItem.Tag = variationItem;
+            listItem.SubItems.Add(variationItem.InternalDescription);
             // A null InternalAuswahl gives a null cell text.
-            a.SubItems.Add(b.InternalAuswahl?.ToString());
-            a.SubItems.Add(b.Key.ToString());
+            listItem.SubItems.Add(variationItem.InternalAuswahl?.ToString());
+            listItem.SubItems.Add(variationItem.Key.ToString());
             string text = "";
             // Items with a Prev get a check mark in the Secondary column; the others stay empty.
-            if (b.Prev != null)
+            if (variationItem.Prev != null)
             {
                 text = "\u2714\uFE0F";
             }
-            a.SubItems.Add(text);
+            listItem.SubItems.Add(text);
             // Only material variation items with a MaterialVariation property have a geometry
             // group; every other item gets null.
-            var name = ((b as MaterialVariationItem)?.VariationProperty as MaterialVariation)?.Geometriegruppe;
+            var name = ((variationItem as MaterialVariationItem)?.VariationProperty as MaterialVariation)?.Geometriegruppe;
             string text2 = "";
             text2 = name;
-            a.SubItems.Add(text2);
+            listItem.SubItems.Add(text2);
         }
 
         private void OnQuickSearchTextChanged(object sender, EventArgs e)

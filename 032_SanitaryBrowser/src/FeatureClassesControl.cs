@@ -57,7 +57,7 @@ namespace SanitaryBrowser
 			m_idmObjectsListViewControl.ObjectSelected += OnObjectSelected;
 		}
 
-		public void SetProductGroup(IDMSanitarySeriesProductGroup a)
+		public void SetProductGroup(IDMSanitarySeriesProductGroup productGroup)
 		{
 			// Initialisation is deferred to the first SetProductGroup call. If it failed, it is
 			// retried on the next call, because the flag is only set after every step succeeds.
@@ -68,17 +68,17 @@ namespace SanitaryBrowser
 			// A null group clears the list and label, but CurrentDB, ProductGroup and the side
 			// panel keep their previous values, so the add and delete actions still act on the
 			// last group.
-			if (a == null)
+			if (productGroup == null)
 			{
 				m_listViewFeatures.Clear();
 				m_labelFeatureClass.Text = "Feature Class: ";
 				return;
 			}
-			CurrentDB = (a.Database as IDMSanitaryDatabase)?.Database;
-			ProductGroup = a;
-			m_labelFeatureClass.Text = "Feature Class: " + a?.ProductGroup?.FeatureClassID;
-			LoadFeatures(a.ProductGroup);
-			m_idmObjectsListViewControl.SetCurrentContext(null, a, null, null, null);
+			CurrentDB = (productGroup.Database as IDMSanitaryDatabase)?.Database;
+			ProductGroup = productGroup;
+			m_labelFeatureClass.Text = "Feature Class: " + productGroup?.ProductGroup?.FeatureClassID;
+			LoadFeatures(productGroup.ProductGroup);
+			m_idmObjectsListViewControl.SetCurrentContext(null, productGroup, null, null, null);
 		}
 
 		public void EnsureInitialized()
@@ -125,9 +125,9 @@ namespace SanitaryBrowser
 			m_listViewFeatures.SetRowHeadersVisibility(isVisible: false);
 		}
 
-		public void LoadFeatures(IDMProductGroup a)
+		public void LoadFeatures(IDMProductGroup productGroup)
 		{
-			if (a == null)
+			if (productGroup == null)
 			{
 				return;
 			}
@@ -138,9 +138,9 @@ namespace SanitaryBrowser
 			IDMFeatureClass iDMFeatureClass = null;
 			// A missing class ID, a missing map or an unknown class leaves the list empty. The
 			// list was already cleared above, so no stale features are shown.
-			if (a.FeatureClassID != null && manufacturerDBManager.MapFeatureClasses != null && manufacturerDBManager.MapFeatureClasses.ContainsKey(a.FeatureClassID))
+			if (productGroup.FeatureClassID != null && manufacturerDBManager.MapFeatureClasses != null && manufacturerDBManager.MapFeatureClasses.ContainsKey(productGroup.FeatureClassID))
 			{
-				iDMFeatureClass = manufacturerDBManager.MapFeatureClasses[a.FeatureClassID];
+				iDMFeatureClass = manufacturerDBManager.MapFeatureClasses[productGroup.FeatureClassID];
 			}
 			else
 			{
@@ -177,20 +177,20 @@ namespace SanitaryBrowser
 			m_listViewFeatures.ScrollToTop();
 		}
 
-		private void UpdateItem(ImageListViewItem a, IDMFeature b)
+		private void UpdateItem(ImageListViewItem listItem, IDMFeature feature)
 		{
-			a.SubItems.Clear();
-			string variationTypeName = b.Name;
+			listItem.SubItems.Clear();
+			string variationTypeName = feature.Name;
 			string shortLanguageID = IDMStringHelper.GetShortLanguageID(PritezaSettings.CurrentUserSettings.CurrentLanguage);
 			if (CurrentDB.Catalog == null || CurrentDB.Catalog.ISO_Language_ID.ToLower() != shortLanguageID)
 			{
-				variationTypeName = IDMStringHelper.GetVariationTypeName(b.FeatureID);
+				variationTypeName = IDMStringHelper.GetVariationTypeName(feature.FeatureID);
 			}
 			// In details view, column one shows the FeatureID and the sub-item shows the name.
 			// This matches the column order set in InitColumns, which is ID first and Name second.
-			a.Text = b.FeatureID.ToString();
-			a.Tag = b;
-			a.SubItems.Add(variationTypeName);
+			listItem.Text = feature.FeatureID.ToString();
+			listItem.Tag = feature;
+			listItem.SubItems.Add(variationTypeName);
 		}
 
 		public void SetViewMode(bool visible)
@@ -347,11 +347,11 @@ namespace SanitaryBrowser
 			}
 		}
 
-		private void OnObjectSelected(object a, ISanitary b)
+		private void OnObjectSelected(object sender, ISanitary sanitaryObject)
 		{
 			// This forwards the side panel's selection to subscribers, passing this control as the
 			// sender.
-			this.SelectedIndexChanged?.Invoke(this, b);
+			this.SelectedIndexChanged?.Invoke(this, sanitaryObject);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -161,22 +161,22 @@ namespace SanitaryBrowser
             return l;
         }
 
-        private void OnAddedSubItem(object a, DivisionCellControl b)
+        private void OnAddedSubItem(object sender, DivisionCellControl cell)
         {
-            (a as DivisionRowControl).PrependCell(b);
-            DivisionCache.AddCell(a as DivisionRowControl, b);
+            (sender as DivisionRowControl).PrependCell(cell);
+            DivisionCache.AddCell(sender as DivisionRowControl, cell);
 
-            var items = (a as DivisionRowControl).GetCells();
+            var items = (sender as DivisionRowControl).GetCells();
             // The row's cells are resized to equal shares of the object width, for example a width
-            // of 600 with 3 cells gives 200 each. Count is at least 1 because b was just added.
+            // of 600 with 3 cells gives 200 each. Count is at least 1 because cell was just added.
             var width = this.IDMObject.Width / items.Count;
             foreach (var item in items)
             {
                 item.SetCellWidth((uint)width);
             }
 
-            b.DivisionCellItemChanged += this.OnDivisionCellItemChanged;
-            b.DeletedDivisionCellItem += this.OnDeletedDivisionCellItem;
+            cell.DivisionCellItemChanged += this.OnDivisionCellItemChanged;
+            cell.DeletedDivisionCellItem += this.OnDeletedDivisionCellItem;
             DivisionChanged?.Invoke(this, 0);
         }
 
@@ -184,16 +184,16 @@ namespace SanitaryBrowser
         /// Deletion finds the cell's row through DivisionCache. A cell that is not in the cache is
         /// left alone, but the change is still reported.
         /// </summary>
-        private void OnDeletedDivisionCellItem(object a, EventArgs b)
+        private void OnDeletedDivisionCellItem(object sender, EventArgs e)
         {
-            DivisionCellControl c = a as DivisionCellControl;
-            DivisionRowControl e = DivisionCache.RemoveCell(c);
-            if (e != null)
+            DivisionCellControl cell = sender as DivisionCellControl;
+            DivisionRowControl row = DivisionCache.RemoveCell(cell);
+            if (row != null)
             {
-                e.DetachCell(c);
+                row.DetachCell(cell);
                 // A row with no cells left is taken off the panel so that no empty rows remain.
-                if (e.GetCells().Count == 0)
-                    this.m_panelRowCellsControls.Controls.Remove(e);
+                if (row.GetCells().Count == 0)
+                    this.m_panelRowCellsControls.Controls.Remove(row);
             }
             DivisionChanged?.Invoke(this, 0);
         }
@@ -203,19 +203,19 @@ namespace SanitaryBrowser
             return DivisionCache.BuildDivisions();
         }
 
-        private void OnDivisionCellItemChanged(object a, UInt32 b)
+        private void OnDivisionCellItemChanged(object sender, UInt32 cellNumber)
         {
-            DivisionChanged?.Invoke(this, b);
+            DivisionChanged?.Invoke(this, cellNumber);
         }
 
         private void m_buttonAddFrontDivisionCell_Click(object sender, EventArgs e)
         {
             // The new cell takes its number from DivisionCache, and that number is sent with the
             // change event.
-            uint a = DivisionCache.NextCellNumber();
-            DivisionRowControl o = this.AddDivisionCell(a, 250, 500, IDMFrontCellTypes.HalfSizeHalfShelf, 101, 1, 2, 0, null, IDMObject.Height);
-            this.ControlClicked(o);
-            DivisionChanged?.Invoke(this, a);
+            uint cellNumber = DivisionCache.NextCellNumber();
+            DivisionRowControl row = this.AddDivisionCell(cellNumber, 250, 500, IDMFrontCellTypes.HalfSizeHalfShelf, 101, 1, 2, 0, null, IDMObject.Height);
+            this.ControlClicked(row);
+            DivisionChanged?.Invoke(this, cellNumber);
         }
 
         private void m_buttonTemplates_Click(object sender, EventArgs e)

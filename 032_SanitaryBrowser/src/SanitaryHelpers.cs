@@ -698,10 +698,10 @@ namespace SanitaryBrowser
   /// </summary>
   internal class DrametroObjectTypeInfo
   {
-    public DrametroObjectTypeInfo(uint a, string b)
+    public DrametroObjectTypeInfo(uint drametroObjectTypeId, string description)
     {
-      DrametroObjectTypeID = a;
-      Description = b;
+      DrametroObjectTypeID = drametroObjectTypeId;
+      Description = description;
     }
 
     public uint DrametroObjectTypeID { get; set; }
