@@ -165,7 +165,7 @@ namespace Priteza.MiroTo.SelectionBasket
             Invalidated += OnControlInvalidated;
 
         }
-        private void OnControlInvalidated(object b, InvalidateEventArgs e)
+        private void OnControlInvalidated(object sender, InvalidateEventArgs e)
         {
             // Each invalidation reapplies the splitter colour, so the base panel follows colour
             // scheme changes.
@@ -224,39 +224,39 @@ namespace Priteza.MiroTo.SelectionBasket
         /// <summary>
         /// Applies to browser button and explorer button. Sets specific styles.
         /// </summary>
-        /// <param name="b"></param>
-        /// <param name="e"></param>
-        /// <param name="f"></param>
-        /// <param name="g"></param>
-        private void SetupButton(AdvancedButton b, Size e, string f, ButtonStyles g = ButtonStyles.Bottom | ButtonStyles.Top)
+        /// <param name="button"></param>
+        /// <param name="size"></param>
+        /// <param name="name"></param>
+        /// <param name="style"></param>
+        private void SetupButton(AdvancedButton button, Size size, string name, ButtonStyles style = ButtonStyles.Bottom | ButtonStyles.Top)
         {
-            b.Size = e;
-            b.TabStop = false;
-            b.CanFocus = false;
-            b.Orientation = Orientation.Vertical;
+            button.Size = size;
+            button.TabStop = false;
+            button.CanFocus = false;
+            button.Orientation = Orientation.Vertical;
             // Dropping is enabled here because basket tabs receive dragged items through
             // OnBasketButtonDragOver and OnBasketButtonDragDrop.
-            b.AllowDrop = true;
-            b.Style = g;
-            b.Dock = DockStyle.Bottom;
-            b.Name = f;
+            button.AllowDrop = true;
+            button.Style = style;
+            button.Dock = DockStyle.Bottom;
+            button.Name = name;
             // CanFocus is set twice. The result is the same false value.
-            b.CanFocus = false;
-            b.BorderStyleLeft = BorderStyles.Bottom | BorderStyles.Top;
-            b.BorderStyleRight = BorderStyles.Bottom | BorderStyles.Top;
-            b.BackColorGradient = ColorSchema.SplitterBackColor;
-            b.BottomColorGradient = ColorSchema.SplitterBackColor;
-            b.DarkShadeColor = ColorSchema.SplitterBackColor;
-            b.ForeColorGradient = ColorSchema.SplitterBackColor;
-            b.ForeColor = ColorSchema.FontColor;
-            b.UseRightLine = true;
+            button.CanFocus = false;
+            button.BorderStyleLeft = BorderStyles.Bottom | BorderStyles.Top;
+            button.BorderStyleRight = BorderStyles.Bottom | BorderStyles.Top;
+            button.BackColorGradient = ColorSchema.SplitterBackColor;
+            button.BottomColorGradient = ColorSchema.SplitterBackColor;
+            button.DarkShadeColor = ColorSchema.SplitterBackColor;
+            button.ForeColorGradient = ColorSchema.SplitterBackColor;
+            button.ForeColor = ColorSchema.FontColor;
+            button.UseRightLine = true;
 
-            b.Click += this.OnButtonClick;
-            b.DoubleClick += this.OnButtonDoubleClick;
-            b.DragOver += this.OnBasketButtonDragOver;
-            b.DragDrop += this.OnBasketButtonDragDrop;
-            b.RightClick += this.OnButtonRightClick;
-            b.ContextMenuStrip = this.m_contextMenuBasket;
+            button.Click += this.OnButtonClick;
+            button.DoubleClick += this.OnButtonDoubleClick;
+            button.DragOver += this.OnBasketButtonDragOver;
+            button.DragDrop += this.OnBasketButtonDragDrop;
+            button.RightClick += this.OnButtonRightClick;
+            button.ContextMenuStrip = this.m_contextMenuBasket;
         }
 
         /// <summary>
@@ -385,9 +385,9 @@ namespace Priteza.MiroTo.SelectionBasket
 
         #region Event Handling methods
 
-        private void OnButtonDoubleClick(object b, EventArgs e)
+        private void OnButtonDoubleClick(object sender, EventArgs e)
         {
-            this.OnButtonClick(b, e);
+            this.OnButtonClick(sender, e);
 
             // The double click first acts as a click, then reopens a collapsed panel so the chosen
             // view is visible.
@@ -398,17 +398,17 @@ namespace Priteza.MiroTo.SelectionBasket
         }
 
         // click response method for the side panel buttons
-        private void OnButtonClick(object b, EventArgs e)
+        private void OnButtonClick(object sender, EventArgs e)
         {
-            if (b == this.m_buttonMinimize)
+            if (sender == this.m_buttonMinimize)
             {
                 this.SwitchMode();
             }
-            else if (b == this.m_buttonExplorer)
+            else if (sender == this.m_buttonExplorer)
             {
                 this.ShowExplorer();
             }
-            else if (b == this.m_buttonBrowser)
+            else if (sender == this.m_buttonBrowser)
             {
                 // A second click on an already active browser does nothing, unless the basket
                 // browser is hosted in a form. In that case it is shown again.
@@ -418,7 +418,7 @@ namespace Priteza.MiroTo.SelectionBasket
             }
             else
             {
-                AdvancedButton bsb = b as AdvancedButton;
+                AdvancedButton bsb = sender as AdvancedButton;
                 if (bsb != null)
                 {
                     this.SelectBasketButton(bsb);
@@ -557,12 +557,12 @@ namespace Priteza.MiroTo.SelectionBasket
             this.m_buttonBrowser.Checked = false;
         }
 
-        private void OnButtonRightClick(object b, EventArgs e)
+        private void OnButtonRightClick(object sender, EventArgs e)
         {
             // The favorites item is hidden first on every right-click. It reappears only for an
             // ordinary basket when the configurator add-on is allowed.
             this.m_menuItemAddToFavorites.Visible = false;
-            if (b == this.m_buttonMinimize)
+            if (sender == this.m_buttonMinimize)
             {
                 this.m_menuItemDelete.Enabled = false;
                 this.m_menuItemRename.Enabled = false;
@@ -576,10 +576,10 @@ namespace Priteza.MiroTo.SelectionBasket
                 }
 
             }
-            else if (b != this.m_buttonExplorer)
+            else if (sender != this.m_buttonExplorer)
             {
 
-                AdvancedButton bsb = b as AdvancedButton;
+                AdvancedButton bsb = sender as AdvancedButton;
                 if (bsb != null && bsb.Tag!=null && bsb.Tag is SelectionBasketItems)
                 {
                     // Right-clicking a basket tab also makes it the active basket, so menu
@@ -694,7 +694,7 @@ namespace Priteza.MiroTo.SelectionBasket
             BasketImportExporter.OpenBasket(SelectionBasketManager.Instance.ActiveBasket);
         }
 
-        private void OnSkinThemeChanged(object b, EventArgs e)
+        private void OnSkinThemeChanged(object sender, EventArgs e)
         {
             this.ApplySkin();
             // The QR basket button may not exist yet, so its image is only refreshed when it is
@@ -728,24 +728,24 @@ namespace Priteza.MiroTo.SelectionBasket
         }
 
         // "Save basket" context menu item
-        private void OnSaveBasketClick(object b, EventArgs e)
+        private void OnSaveBasketClick(object sender, EventArgs e)
         {
             BasketImportExporter.SaveBasket(SelectionBasketManager.Instance.ActiveBasket);
         }
 
         // "Open basket" context menu item
-        private void OnOpenBasketClick(object b, EventArgs e)
+        private void OnOpenBasketClick(object sender, EventArgs e)
         {
             BasketImportExporter.OpenBasket(SelectionBasketManager.Instance.ActiveBasket);
         }
 
         // Menu item "Import from file"
-        private void OnImportFromFileClick(object b, EventArgs e)
+        private void OnImportFromFileClick(object sender, EventArgs e)
         {
             BasketImportExporter.ImportBasket(SelectionBasketManager.Instance.ActiveBasket);
         }
 
-        private void OnImportIDMObjectsClick(object b, EventArgs e)
+        private void OnImportIDMObjectsClick(object sender, EventArgs e)
         {
             this.ImportIDMObjectsToBasket();
         }
@@ -780,7 +780,7 @@ namespace Priteza.MiroTo.SelectionBasket
             }
         }
 
-        private void OnExportToFileClick(object b, EventArgs e)
+        private void OnExportToFileClick(object sender, EventArgs e)
         {
             BasketImportExporter.ExportBasket(SelectionBasketManager.Instance.ActiveBasket);
         }
@@ -932,7 +932,7 @@ namespace Priteza.MiroTo.SelectionBasket
             this.ResumeLayout(false);
         }
 
-        private void OnMoreBasketsMouseDown(object b, EventArgs e)
+        private void OnMoreBasketsMouseDown(object sender, EventArgs e)
         {
             this.FillMoreBasketsMenu();
 
@@ -962,16 +962,16 @@ namespace Priteza.MiroTo.SelectionBasket
             }
             set { }
         }
-        private int MeasureButtonWidth(AdvancedButton b)
+        private int MeasureButtonWidth(AdvancedButton button)
         {
             // The Graphics object is created for measuring only.
             Graphics graphics = this.CreateGraphics();
-            SizeF size = graphics.MeasureString(b.Text, b.Font);
+            SizeF size = graphics.MeasureString(button.Text, button.Font);
             // The width is the text width plus 16 scaled pixels of padding plus the image height,
             // because the button is drawn vertically. Text 50 wide with a 16-pixel image gives 50
             // + 16 + 16 = 82. Without an image, the image term is 0.
             int width = (int)size.Width;
-            int? height = b?.Image?.Height;
+            int? height = button?.Image?.Height;
             var result = width + DpiCompensateHelper.CompensateDpi(16);
             result += height ?? 0;
             return result;
@@ -989,9 +989,9 @@ namespace Priteza.MiroTo.SelectionBasket
             SelectBasketButton(newBasket);
         }
 
-        private void OnBasketButtonDragOver(object b, DragEventArgs e)
+        private void OnBasketButtonDragOver(object sender, DragEventArgs e)
         {
-            AdvancedButton button = b as AdvancedButton;
+            AdvancedButton button = sender as AdvancedButton;
             // When the Tag is not a basket, Effect is left untouched, so the drag shows no drop
             // permission for this tab.
             if (button != null && button.Tag is SelectionBasketItems)
@@ -1004,9 +1004,9 @@ namespace Priteza.MiroTo.SelectionBasket
                 e.Effect = copy ? DragDropEffects.Copy : DragDropEffects.Move;
             }
         }
-        private void OnBasketButtonDragDrop(object b, DragEventArgs e)
+        private void OnBasketButtonDragDrop(object sender, DragEventArgs e)
         {
-            AdvancedButton button = b as AdvancedButton;
+            AdvancedButton button = sender as AdvancedButton;
 
             if (button != null)
             {
@@ -1205,7 +1205,7 @@ namespace Priteza.MiroTo.SelectionBasket
         }
 
         // "Rename" context menu item
-        private void OnRenameClick(object b, EventArgs e)
+        private void OnRenameClick(object sender, EventArgs e)
         {
             this.RenameActiveBasket();
         }
@@ -1255,13 +1255,13 @@ namespace Priteza.MiroTo.SelectionBasket
         }
 
         // "Delete" context menu item
-        private void OnDeleteClick(object b, EventArgs e)
+        private void OnDeleteClick(object sender, EventArgs e)
         {
             this.DeleteActiveBasket();
         }
 
         // "Create new" context menu item
-        private void OnCreateNewClick(object b, EventArgs e)
+        private void OnCreateNewClick(object sender, EventArgs e)
         {
             this.CreateNewBasket();
         }
@@ -1310,7 +1310,7 @@ namespace Priteza.MiroTo.SelectionBasket
         }
 
         // "Add to favorites" context menu item
-        private void OnAddToFavoritesClick(object b, EventArgs e)
+        private void OnAddToFavoritesClick(object sender, EventArgs e)
         {
             var basket = GetActiveButtonBasket();
             // Same precondition as the helper-driven toggle: an active basket tab must exist.
@@ -1521,18 +1521,18 @@ namespace Priteza.MiroTo.SelectionBasket
                 button.Checked = basket != null && button.Tag == basket;
         }
 
-        internal void RaiseActivateBasket(SelectionBasketItems b)
+        internal void RaiseActivateBasket(SelectionBasketItems basket)
         {
             if (OnActivateBasket != null)
             {
-                OnActivateBasket(b, EventArgs.Empty);
+                OnActivateBasket(basket, EventArgs.Empty);
             }
         }
 
 
         #endregion
 
-        private void OnContextMenuBasketOpening(object b, CancelEventArgs e)
+        private void OnContextMenuBasketOpening(object sender, CancelEventArgs e)
         {
             // Opening is cancelled while a rename or create dialog is open, so the menu cannot
             // start a second dialog on top of it. The enabled states below are still recalculated.
@@ -1553,13 +1553,13 @@ namespace Priteza.MiroTo.SelectionBasket
             m_menuItemSaveBasket.Enabled = m_menuItemExportToFile.Enabled = m_menuItemImportFromFile.Enabled = m_menuItemImportIDMObjects.Enabled = !basket.IsQrBasket || AddOnsManager.IsLiveActivated();
         }
 
-        private void OnBasketAddedExternally(SelectionBasketItems b)
+        private void OnBasketAddedExternally(SelectionBasketItems basket)
         {
             // A tab is created and the new basket is activated, so an externally added basket
             // becomes the visible one.
-            CreateButton(b.Name, new Size(20, 100), b);
+            CreateButton(basket.Name, new Size(20, 100), basket);
             LayOutBasketButtons();
-            this.ActivateBasket(b);
+            this.ActivateBasket(basket);
 
             // The event fires twice here: once from ActivateBasket with the basket as sender, then
             // again with this control as sender.
