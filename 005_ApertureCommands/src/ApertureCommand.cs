@@ -56,19 +56,19 @@ namespace ApertureCommands
 		{
 			LoadApertureDefaults();
 			Aperture aperture = ah.Construct(null);
-			bool flag = aperture is ConstructiveAperture;
-			bool flag2 = newAp is ConstructiveAperture;
-			bool flag3 = !flag && aperture is DoorAperture;
-			bool flag4 = flag || aperture is WindowAperture;
+			bool isConstructive = aperture is ConstructiveAperture;
+			bool newIsConstructive = newAp is ConstructiveAperture;
+			bool isDoor = !isConstructive && aperture is DoorAperture;
+			bool isWindow = isConstructive || aperture is WindowAperture;
 			// Dormer constructors never count as windows, so their result is never replaced by
 			// newAp.
 			if (ah.GetApertureType() == ApertureTypes.Dormer)
 			{
-				flag4 = false;
+				isWindow = false;
 			}
-			bool flag5 = (flag2 && newAp.Type == ApertureTypes.Loop2d) || newAp is WindowAperture;
-			bool flag6 = !flag2 && newAp is DoorAperture;
-			bool reuseNew = oldAp == null && newAp != null && ((flag3 && flag6) || (flag4 && flag5));
+			bool newIsWindow = (newIsConstructive && newAp.Type == ApertureTypes.Loop2d) || newAp is WindowAperture;
+			bool newIsDoor = !newIsConstructive && newAp is DoorAperture;
+			bool reuseNew = oldAp == null && newAp != null && ((isDoor && newIsDoor) || (isWindow && newIsWindow));
 			if (reuseNew)
 			{
 				if (newAp.EnabledLeftCorner || newAp.EnabledRightCorner)

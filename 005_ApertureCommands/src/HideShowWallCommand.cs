@@ -70,7 +70,7 @@ namespace ApertureCommands
       wall.Visible = newVisible;
       // Whether the ceiling is visible decides if ceiling-near murals and objects may reappear
       // with the wall.
-      bool flag = wall.Level.Ceil.Visible;
+      bool ceilingVisible = wall.Level.Ceil.Visible;
       wall.RoofBevel.Visible = newVisible;
       HideShowWallCommand.SetDependEdgesVisibility((RoomElement) wall, newVisible);
       foreach (RoomElement child in HideShowWallCommand.GetChildren(wall, skip))
@@ -79,20 +79,20 @@ namespace ApertureCommands
         {
           if (newVisible)
           {
-            bool flag2;
-            if (!flag && child is Mural)
-              flag2 = wall.Level.Height / 2.0 < LightCommands.CeilingHidingDistance || child.GlobalMountingHeight <= wall.Level.Height - LightCommands.CeilingHidingDistance;
-            else if (!flag && child is RoomObject)
-              flag2 = !MuralSizing.IsOnCeiling((RoomObject) child);
+            bool childVisible;
+            if (!ceilingVisible && child is Mural)
+              childVisible = wall.Level.Height / 2.0 < LightCommands.CeilingHidingDistance || child.GlobalMountingHeight <= wall.Level.Height - LightCommands.CeilingHidingDistance;
+            else if (!ceilingVisible && child is RoomObject)
+              childVisible = !MuralSizing.IsOnCeiling((RoomObject) child);
             else
-              flag2 = flag || !(child is RoofCornerMural);
+              childVisible = ceilingVisible || !(child is RoofCornerMural);
             // Set when the visibility really flips, so only the children that changed are
             // invalidated.
-            bool flag3 = child.Visible && !flag2 || !child.Visible & flag2;
-            child.Visible = flag2;
+            bool visibilityChanged = child.Visible && !childVisible || !child.Visible & childVisible;
+            child.Visible = childVisible;
             if (child is Mural && !child.Hidden)
-              EdgeCommander2.ApplyRoomElement(child, flag2);
-            if (flag3)
+              EdgeCommander2.ApplyRoomElement(child, childVisible);
+            if (visibilityChanged)
               ChangeManager.Invalidate((object) child, ChangeAspect.Delete);
           }
           else if (child is RoomObject)
@@ -111,7 +111,7 @@ namespace ApertureCommands
           {
             if (child is WindowSillMural)
               child.Visible = newVisible;
-            else if (HideShowWallCommand.HideMuralsWithWall | flag || !HideShowCeilCommand.ShouldHideMural((Mural) child))
+            else if (HideShowWallCommand.HideMuralsWithWall | ceilingVisible || !HideShowCeilCommand.ShouldHideMural((Mural) child))
             {
               EdgeCommander2.ApplyRoomElement(child, !HideShowWallCommand.HideMuralsWithWall);
               child.Visible = !HideShowWallCommand.HideMuralsWithWall;

@@ -821,8 +821,8 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		}
 		// Plinths are only generated when the owner's connector is at most 201 above the floor;
 		// anything mounted higher gets none.
-		double num = 201.0;
-		if (ownerConnector.Location.Z > num)
+		double maxPlinthHeight = 201.0;
+		if (ownerConnector.Location.Z > maxPlinthHeight)
 		{
 			return;
 		}
@@ -832,42 +832,41 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			return;
 		}
 		IDMObject iDMObject = iDMObjectData.IDMObject;
-		List<IDMPlinthObject.PlinthSideTypes> list = IDMGeometryBuilder.Instance.GetSupportedPlinthTypes(iDMObject);
-		List<IDMPlinthObject.PlinthSideTypes> list2 = new List<IDMPlinthObject.PlinthSideTypes>();
+		List<IDMPlinthObject.PlinthSideTypes> supportedSides = IDMGeometryBuilder.Instance.GetSupportedPlinthTypes(iDMObject);
+		List<IDMPlinthObject.PlinthSideTypes> sideOrder = new List<IDMPlinthObject.PlinthSideTypes>();
 		// Front, left and right plinths are placed in this fixed order and only where the geometry
 		// builder supports that side; end plinths are handled separately below.
-		list2.Add(IDMPlinthObject.PlinthSideTypes.FrontSide);
-		list2.Add(IDMPlinthObject.PlinthSideTypes.LeftSide);
-		list2.Add(IDMPlinthObject.PlinthSideTypes.RightSide);
-		List<IDMPlinthObject.PlinthSideTypes> list3 = list2;
-		foreach (IDMPlinthObject.PlinthSideTypes item in list3)
+		sideOrder.Add(IDMPlinthObject.PlinthSideTypes.FrontSide);
+		sideOrder.Add(IDMPlinthObject.PlinthSideTypes.LeftSide);
+		sideOrder.Add(IDMPlinthObject.PlinthSideTypes.RightSide);
+		foreach (IDMPlinthObject.PlinthSideTypes item in sideOrder)
 		{
-			if (list.Contains(item))
+			if (supportedSides.Contains(item))
 			{
 				var (insObj3, insCmd3) = SanitaryPlacement.PlacePlinth(owner, ownerConnector, iDMObject, item, _equipmentProxies);
 				AddRoomObjectToCommand(commands, insObj3, insCmd3, iDMObjectData.IDMObject, createdObjects);
 			}
 		}
-		if (list.Contains(IDMPlinthObject.PlinthSideTypes.RightEndSide))
+		if (supportedSides.Contains(IDMPlinthObject.PlinthSideTypes.RightEndSide))
 		{
 			// End plinths are found by the same before and after selection check as side ceiling
 			// fillers, because the plinth command does not return what it created.
-			RoomObject currentRoomObject3 = EffectiveRoom.CurrentRoomObject;
+			RoomObject previousCurrentRight = EffectiveRoom.CurrentRoomObject;
 			commands.Insert(new CreatePlinthCommand2(owner, IDMPlinthObject.PlinthSideTypes.RightEndSide).InvokeWithUndo(true));
-			RoomObject currentRoomObject4 = EffectiveRoom.CurrentRoomObject;
-			if (currentRoomObject3 != currentRoomObject4 && currentRoomObject4.Group == null)
+			RoomObject newCurrentRight = EffectiveRoom.CurrentRoomObject;
+			if (previousCurrentRight != newCurrentRight && newCurrentRight.Group == null)
 			{
-				createdObjects.Add(currentRoomObject4);
+				createdObjects.Add(newCurrentRight);
 			}
 		}
-		if (list.Contains(IDMPlinthObject.PlinthSideTypes.LeftEndSide))
+		if (supportedSides.Contains(IDMPlinthObject.PlinthSideTypes.LeftEndSide))
 		{
-			RoomObject currentRoomObject5 = EffectiveRoom.CurrentRoomObject;
+			RoomObject previousCurrentLeft = EffectiveRoom.CurrentRoomObject;
 			commands.Insert(new CreatePlinthCommand2(owner, IDMPlinthObject.PlinthSideTypes.LeftEndSide).InvokeWithUndo(true));
-			RoomObject currentRoomObject6 = EffectiveRoom.CurrentRoomObject;
-			if (currentRoomObject5 != currentRoomObject6 && currentRoomObject6.Group == null)
+			RoomObject newCurrentLeft = EffectiveRoom.CurrentRoomObject;
+			if (previousCurrentLeft != newCurrentLeft && newCurrentLeft.Group == null)
 			{
-				createdObjects.Add(currentRoomObject6);
+				createdObjects.Add(newCurrentLeft);
 			}
 		}
 	}

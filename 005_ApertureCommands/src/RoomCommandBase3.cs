@@ -50,26 +50,26 @@ namespace ApertureCommands
 			}
 			if (roomObject.SanitaryObject.GetObjectType().SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ArmatureShower)
 			{
-				foreach (RoomObject roomObject2 in roomObjects)
+				foreach (RoomObject candidate in roomObjects)
 				{
-					if (roomObject2 != roomObject && roomObject2.SanitaryObject != null && roomObject2.Group == null)
+					if (candidate != roomObject && candidate.SanitaryObject != null && candidate.Group == null)
 					{
-						Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType objectType = roomObject2.SanitaryObject.GetObjectType();
+						Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType objectType = candidate.SanitaryObject.GetObjectType();
 						// Example: an armature mounted at 1000 with height 400 accepts a
 						// waterpoint from 1000 up to a top at or below 1400.
-						if (objectType != null && objectType.SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.WaterConnections && roomObject2.GlobalMountingHeight >= roomObject.GlobalMountingHeight && roomObject2.GlobalMountingHeight + roomObject2.Height <= roomObject.GlobalMountingHeight + roomObject.Height)
+						if (objectType != null && objectType.SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.WaterConnections && candidate.GlobalMountingHeight >= roomObject.GlobalMountingHeight && candidate.GlobalMountingHeight + candidate.Height <= roomObject.GlobalMountingHeight + roomObject.Height)
 						{
-							Point2D point2D = roomObject2.GlobalConnector.Location.ToPointXY();
-							Point2D point2D2 = roomObject.GlobalConnector.Location.ToPointXY();
+							Point2D waterPoint = candidate.GlobalConnector.Location.ToPointXY();
+							Point2D armaturePoint = roomObject.GlobalConnector.Location.ToPointXY();
 							// Comparing squared distance with squared width avoids a square root.
-							if (point2D.DistanceSqr(point2D2) <= roomObject.Width * roomObject.Width && roomObject.Connector != null)
+							if (waterPoint.DistanceSqr(armaturePoint) <= roomObject.Width * roomObject.Width && roomObject.Connector != null)
 							{
-								Vector2D vector2D = roomObject.GetMatrix2D().Transform(Vector2D.OrtX);
+								Vector2D armatureAxis = roomObject.GetMatrix2D().Transform(Vector2D.OrtX);
 								// A positive dot product means the waterpoint lies in front of the
 								// armature along its rotated X axis.
-								if (new Vector2D(point2D2, point2D) * vector2D > 0.0)
+								if (new Vector2D(armaturePoint, waterPoint) * armatureAxis > 0.0)
 								{
-									list.Add(roomObject2);
+									list.Add(candidate);
 								}
 							}
 						}
