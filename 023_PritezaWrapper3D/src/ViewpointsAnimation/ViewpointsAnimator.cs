@@ -924,38 +924,38 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
 
             double zOrt = -(frame1.X - x1);
 
-            double ugol1 = Math.Atan2(zOrt * Vector2D.OrtX.Y + (-frame1.Y - y1) * Vector2D.OrtX.X, ((frame1.X - x1) * Vector2D.OrtX.X + (-frame1.Y - y1) * Vector2D.OrtX.Y));
-            double ugol2 = Math.Atan2(-(frame2.X - x1) * Vector2D.OrtX.Y + (-frame2.Y - y1) * Vector2D.OrtX.X, ((frame2.X - x1) * Vector2D.OrtX.X + (-frame2.Y - y1) * Vector2D.OrtX.Y));
-            double ugol3 = Math.Atan2(-(a.X - x1) * Vector2D.OrtX.Y + (a.Y - y1) * Vector2D.OrtX.X, ((a.X - x1) * Vector2D.OrtX.X + (a.Y - y1) * Vector2D.OrtX.Y));
+            double angle1 = Math.Atan2(zOrt * Vector2D.OrtX.Y + (-frame1.Y - y1) * Vector2D.OrtX.X, ((frame1.X - x1) * Vector2D.OrtX.X + (-frame1.Y - y1) * Vector2D.OrtX.Y));
+            double angle2 = Math.Atan2(-(frame2.X - x1) * Vector2D.OrtX.Y + (-frame2.Y - y1) * Vector2D.OrtX.X, ((frame2.X - x1) * Vector2D.OrtX.X + (-frame2.Y - y1) * Vector2D.OrtX.Y));
+            double angleA = Math.Atan2(-(a.X - x1) * Vector2D.OrtX.Y + (a.Y - y1) * Vector2D.OrtX.X, ((a.X - x1) * Vector2D.OrtX.X + (a.Y - y1) * Vector2D.OrtX.Y));
 
-            ugol1 = (ugol1 < 0) ? 2f * Math.PI + ugol1 : ugol1;
-            ugol2 = (ugol2 < 0) ? 2f * Math.PI + ugol2 : ugol2;
-            ugol3 = (ugol3 < 0) ? 2f * Math.PI + ugol3 : ugol3;
+            angle1 = (angle1 < 0) ? 2f * Math.PI + angle1 : angle1;
+            angle2 = (angle2 < 0) ? 2f * Math.PI + angle2 : angle2;
+            angleA = (angleA < 0) ? 2f * Math.PI + angleA : angleA;
 
             // Angles are normalised to 0..2π. One end is then shifted by a full turn so the sweep
-            // from ugol1 to ugol2 passes through ugol3, the direction of a. The camera goes round
+            // from angle1 to angle2 passes through angleA, the direction of a. The camera goes round
             // the side that point a lies on.
-            if (ugol1 < ugol2)
+            if (angle1 < angle2)
             {
-                if ((ugol3 < ugol1) || (ugol3 > ugol2))
-                    ugol2 -= 2f * Math.PI;
+                if ((angleA < angle1) || (angleA > angle2))
+                    angle2 -= 2f * Math.PI;
             }
             else
             {
-                if (ugol2 < ugol1)
+                if (angle2 < angle1)
                 {
-                    if ((ugol3 < ugol2) || (ugol3 > ugol1))
-                        ugol1 -= 2f * Math.PI;
+                    if ((angleA < angle2) || (angleA > angle1))
+                        angle1 -= 2f * Math.PI;
                 }
             }
 
-            double ugol = ugol1 + (ugol2 - ugol1) * morphRatio;
+            double angle = angle1 + (angle2 - angle1) * morphRatio;
 
             // The radius is taken from frame1 only, so the path is a circle centred on x1,y1 and Z
             // is left to the linear interpolation above.
             double zd = new Vector2D(frame1.X - x1, -frame1.Y - y1).Length();
-            coord[0] = (float)(x1 + zd * Math.Cos(ugol));
-            coord[1] = -(float)(y1 + zd * Math.Sin(ugol));
+            coord[0] = (float)(x1 + zd * Math.Cos(angle));
+            coord[1] = -(float)(y1 + zd * Math.Sin(angle));
         }
 
         private void AnimateLine(Viewpoint frame1, Viewpoint frame2, float morphRatio)
