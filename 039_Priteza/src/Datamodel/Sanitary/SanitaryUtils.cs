@@ -1186,7 +1186,7 @@ namespace Priteza.Datamodel.Sanitary
             double distance = crossed.Distance(prevForwardRay.P1);
             if (minPrevDist > distance)
             {
-              helperData.SetNormalData(crossed, i);
+              helperData.SetPrevData(crossed, i);
               minPrevDist = distance;
             }
           }
@@ -1251,7 +1251,7 @@ namespace Priteza.Datamodel.Sanitary
         this.CrossLineDirIndex = index;
       }
 
-      public void SetNormalData(Point2D p, int index)
+      public void SetPrevData(Point2D p, int index)
       {
         this.CrossPointPrev = p;
         this.CrossLinePrevIndex = index;
