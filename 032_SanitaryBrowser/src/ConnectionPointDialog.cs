@@ -76,20 +76,20 @@ namespace SanitaryBrowser {
     /// In tool mode the third panel is hidden and the tool buttons and zone group are shown;
     /// passing false does the reverse.
     /// </summary>
-    public void SetToolMode( bool b ) {
-      thirdPanel.Visible = !b;
-      buttonSearch.Visible = b;
-      buttonOK.Visible = b;
-      buttonAction.Visible = b;
-      buttonLocZ1Up.Visible = b;
-      buttonSaveConPoint.Visible = b;
-      buttonCancel.Visible = b;
-      groupBoxZone.Visible = b;
-      IntegrationToolMode = b;
+    public void SetToolMode( bool toolMode ) {
+      thirdPanel.Visible = !toolMode;
+      buttonSearch.Visible = toolMode;
+      buttonOK.Visible = toolMode;
+      buttonAction.Visible = toolMode;
+      buttonLocZ1Up.Visible = toolMode;
+      buttonSaveConPoint.Visible = toolMode;
+      buttonCancel.Visible = toolMode;
+      groupBoxZone.Visible = toolMode;
+      IntegrationToolMode = toolMode;
     }
     public bool MountingPivotMode { get; private set; }
-    public void SetPivotMode( bool b ) {
-      MountingPivotMode = b;
+    public void SetPivotMode( bool pivotMode ) {
+      MountingPivotMode = pivotMode;
     }
 
     private Object3D MountingObject {
@@ -411,8 +411,8 @@ namespace SanitaryBrowser {
     /// <summary>
     /// Types not listed in the switch leave the current zone radio button unchanged.
     /// </summary>
-    private void selectZone( ConnectionPointTypes a ) {
-      switch ( a ) {
+    private void selectZone( ConnectionPointTypes connectionPointType ) {
+      switch ( connectionPointType ) {
         case ConnectionPointTypes.Pressure:
           this.radioButtonZone6.Checked = true;
           break;

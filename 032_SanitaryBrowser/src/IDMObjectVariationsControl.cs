@@ -61,15 +61,15 @@ namespace SanitaryBrowser
 
         #region Methods
 
-        public void LoadVariations(IDMObject a)
+        public void LoadVariations(IDMObject idmObject)
         {
-            IDMObject = a;
+            IDMObject = idmObject;
             DeleteVariationButtons();
 
             SelectedVariationButton = null;
             // Features come from the manufacturer database of the object's series. A missing map
             // or a missing ID 1 leaves ProgramStyleFeature1 as it was.
-            IDMManufacturerDBManager mdb = IDMDbManager.Instance.GetManufacturerDBManager(a.ProductGroup.Series.DatabaseInfo);
+            IDMManufacturerDBManager mdb = IDMDbManager.Instance.GetManufacturerDBManager(idmObject.ProductGroup.Series.DatabaseInfo);
             if (mdb.MapFeatures != null)
             {
                 if (mdb.MapFeatures.ContainsKey(1))
@@ -78,7 +78,7 @@ namespace SanitaryBrowser
                 }
             }
 
-            List<IDMFeature> features = IDMVariationManager.GetFeatures(a);
+            List<IDMFeature> features = IDMVariationManager.GetFeatures(idmObject);
 
             // The final order is all non-basic features in reverse, then the basic features sorted
             // and reversed. Buttons dock to the top, so this sequence decides their on-screen
@@ -105,11 +105,11 @@ namespace SanitaryBrowser
                 List<IDMOption> options = ProgramStyleFeature1.Options;
                 IDMOption selectedProgramStyleOption = options?.FirstOrDefault();
 
-                if (a.SelectedVariationIDs.ContainsKey(ProgramStyleFeature1.FeatureID.ToString()))
+                if (idmObject.SelectedVariationIDs.ContainsKey(ProgramStyleFeature1.FeatureID.ToString()))
                 {
                     foreach (IDMOption featureOption in ProgramStyleFeature1.Options)
                     {
-                        if (a.SelectedVariationIDs[ProgramStyleFeature1.FeatureID.ToString()] == featureOption.OptionKey)
+                        if (idmObject.SelectedVariationIDs[ProgramStyleFeature1.FeatureID.ToString()] == featureOption.OptionKey)
                         {
                             selectedProgramStyleOption = featureOption;
                             break;
@@ -147,12 +147,12 @@ namespace SanitaryBrowser
             ReloadButtonStates();
         }
 
-        private void ApplyVariationToImageListViewItem(ImageListViewItemIDMVariation i, IDMOption a)
+        private void ApplyVariationToImageListViewItem(ImageListViewItemIDMVariation listItem, IDMOption option)
         {
-            i.SubItems.Clear();
-            i.Text = a.Name;
-            i.Tag = a;
-            i.SubItems.Add(a.FeatureID);
+            listItem.SubItems.Clear();
+            listItem.Text = option.Name;
+            listItem.Tag = option;
+            listItem.SubItems.Add(option.FeatureID);
         }
 
         private void VariationButtonClick(FeatureButton tabButton)

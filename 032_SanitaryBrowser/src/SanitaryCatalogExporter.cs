@@ -14,22 +14,22 @@ namespace SanitaryBrowser
         /// The output folder is the target file path without its extension. For example,
         /// C:\out\cat.html writes into C:\out\cat.
         /// </summary>
-        public static void ExportDatabase(ISanitaryDatabase a, ISanitarySeries c, string d)
+        public static void ExportDatabase(ISanitaryDatabase database, ISanitarySeries series, string fileName)
         {
-            string directory = Path.GetDirectoryName(d) + "\\" + Path.GetFileNameWithoutExtension(d);
+            string directory = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileNameWithoutExtension(fileName);
             List<ISanitary> objects = null;
             List<ISanitarySeries> seriesList = null;
             // With no series given, the whole database is exported and every series gets its own
             // page. With a series given, the series list stays null, so only index.html is
             // written.
-            if (c == null)
+            if (series == null)
             {
-                objects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(a);
-                seriesList = a.GetSeries(true);
+                objects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(database);
+                seriesList = database.GetSeries(true);
             }
             else
             {
-                objects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(c);
+                objects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(series);
             }
 
             ExportObjects(objects, seriesList, directory);
@@ -39,11 +39,11 @@ namespace SanitaryBrowser
         /// The finally clears s_cache even when writing fails, so nothing carries over into the
         /// next export.
         /// </summary>
-        public static void ExportObjects(List<ISanitary> a, List<ISanitarySeries> c, string d)
+        public static void ExportObjects(List<ISanitary> objects, List<ISanitarySeries> seriesList, string directory)
         {
             try
             {
-                WriteSite(a, c, d);
+                WriteSite(objects, seriesList, directory);
             }
             finally
             {
@@ -51,24 +51,24 @@ namespace SanitaryBrowser
             }
         }
 
-        public static void WriteSite(List<ISanitary> a, List<ISanitarySeries> c, string d)
+        public static void WriteSite(List<ISanitary> objects, List<ISanitarySeries> seriesList, string directory)
         {
-            if (!Directory.Exists(d))
+            if (!Directory.Exists(directory))
             {
-                Directory.CreateDirectory(d);
+                Directory.CreateDirectory(directory);
             }
 
-            string text = Path.Combine(d, "Objects");
-            if (!Directory.Exists(text))
+            string objectsFolder = Path.Combine(directory, "Objects");
+            if (!Directory.Exists(objectsFolder))
             {
-                Directory.CreateDirectory(text);
+                Directory.CreateDirectory(objectsFolder);
             }
 
             // A missing or already existing logo is ignored, because File.Copy does not overwrite
             // and the IOException is swallowed. The export goes on without it.
             try
             {
-                File.Copy(global::Priteza.Framework.Get.PritezaSettings.PritezaDataPath + "Images\\MessageCenter\\logo.png", d + "\\logo.png");
+                File.Copy(global::Priteza.Framework.Get.PritezaSettings.PritezaDataPath + "Images\\MessageCenter\\logo.png", directory + "\\logo.png");
             }
             catch (IOException)
             {
@@ -79,44 +79,44 @@ namespace SanitaryBrowser
             try
             {
                 string source = global::Priteza.Framework.Get.PritezaSettings.PritezaDataPath + "Sani\\CSS";
-                string text2 = Path.Combine(d, "css");
-                if (!Directory.Exists(text2))
+                string cssFolder = Path.Combine(directory, "css");
+                if (!Directory.Exists(cssFolder))
                 {
-                    Directory.CreateDirectory(text2);
+                    Directory.CreateDirectory(cssFolder);
                 }
 
-                new CopyDirectoryOperation(source, text2).Run();
+                new CopyDirectoryOperation(source, cssFolder).Run();
             }
             catch (IOException)
             {
             }
 
-            string text4 = string.Empty;
-            if (c != null)
+            string page = string.Empty;
+            if (seriesList != null)
             {
                 // Each series page loads its own objects from the database manager instead of
                 // filtering the list passed in.
-                foreach (ISanitarySeries current in c)
+                foreach (ISanitarySeries series in seriesList)
                 {
-                    List<ISanitary> sanitaryObjects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(current);
-                    text4 = BuildHeader("Objects Library");
-                    text4 += BuildBody(sanitaryObjects, c, current, text);
-                    text4 += BuildFooter();
+                    List<ISanitary> sanitaryObjects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(series);
+                    page = BuildHeader("Objects Library");
+                    page += BuildBody(sanitaryObjects, seriesList, series, objectsFolder);
+                    page += BuildFooter();
                     // Pages are named series{SeriesID}.html. BuildBody builds its links with the
                     // same pattern, so the two must stay in step.
-                    StreamWriter streamWriter = new StreamWriter(d + "\\series" + current.SeriesID + ".html");
-                    streamWriter.Write(text4);
+                    StreamWriter streamWriter = new StreamWriter(directory + "\\series" + series.SeriesID + ".html");
+                    streamWriter.Write(page);
                     streamWriter.Close();
                 }
             }
 
             // index.html is always written last and lists every object passed in.
-            text4 = BuildHeader("Objects Library");
-            text4 += BuildBody(a, c, null, text);
-            text4 += BuildFooter();
-            StreamWriter streamWriter2 = new StreamWriter(d + "\\index.html");
-            streamWriter2.Write(text4);
-            streamWriter2.Close();
+            page = BuildHeader("Objects Library");
+            page += BuildBody(objects, seriesList, null, objectsFolder);
+            page += BuildFooter();
+            StreamWriter indexWriter = new StreamWriter(directory + "\\index.html");
+            indexWriter.Write(page);
+            indexWriter.Close();
         }
 
         private static string BuildHeader(string title)
@@ -150,7 +150,7 @@ namespace SanitaryBrowser
         /// That series is shown in bold and all others as links. The fourth argument is passed
         /// through to BuildObjectCell.
         /// </summary>
-        private static string BuildBody(List<ISanitary> a, List<ISanitarySeries> c, ISanitarySeries d, string e)
+        private static string BuildBody(List<ISanitary> objects, List<ISanitarySeries> seriesList, ISanitarySeries currentSeries, string objectsFolder)
         {
             string text = string.Empty;
             text = " <body> ";
@@ -175,7 +175,7 @@ namespace SanitaryBrowser
             text += "<td >";
             text += "</td>";
             text += "<td  align=\"Center\" > ";
-            if (d == null)
+            if (currentSeries == null)
             {
                 text += "<b> All Objects </b> &nbsp;  &nbsp;";
             }
@@ -184,13 +184,13 @@ namespace SanitaryBrowser
                 text += " <a href=\"index.html\" > All Objects </a>   &nbsp;  &nbsp;";
             }
 
-            if (c != null)
+            if (seriesList != null)
             {
-                foreach (ISanitarySeries current in c)
+                foreach (ISanitarySeries current in seriesList)
                 {
                     // The series are compared by reference, so the current series must be the same
                     // instance that appears in the list.
-                    if (d != current)
+                    if (currentSeries != current)
                     {
                         text = text + " <a href=\"series" + current.SeriesID + ".html\" > " + current.Name + "</a>  &nbsp;  &nbsp;";
                     }
@@ -212,14 +212,14 @@ namespace SanitaryBrowser
             // num counts the cells in the open row. A row is closed after its sixth cell, so there
             // are six objects per row.
             int num = 0;
-            foreach (ISanitary current2 in a)
+            foreach (ISanitary current2 in objects)
             {
                 if (num == 0)
                 {
                     text += "<tr>";
                 }
 
-                text = text + "<td width =\"150\" align=\"center\"> " + BuildObjectCell(current2, e) + "</td>";
+                text = text + "<td width =\"150\" align=\"center\"> " + BuildObjectCell(current2, objectsFolder) + "</td>";
                 if (num >= 5)
                 {
                     text += "</tr>";
