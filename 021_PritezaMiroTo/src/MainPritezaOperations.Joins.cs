@@ -17,17 +17,17 @@ namespace Priteza.MiroTo
     {
         // The Room, Tile and Object buttons of the form show the function panel registered under
         // that name (MainPritezaForm.InitializeFunctionPanels).
-        internal static void SwithcFunctPanelToRoom(Form a)
+        internal static void SwithcFunctPanelToRoom(Form owner)
         {
             Get.ViewPanelManager.ShowViewPanel("FUNCPANEL/ROOM");
         }
 
-        internal static void SwitchFunctPanelToTile(Form a)
+        internal static void SwitchFunctPanelToTile(Form owner)
         {
             Get.ViewPanelManager.ShowViewPanel("FUNCPANEL/TILE");
         }
 
-        internal static void SwitchFunctPanelToSani(Form a)
+        internal static void SwitchFunctPanelToSani(Form owner)
         {
             Get.ViewPanelManager.ShowViewPanel("FUNCPANEL/SANI");
         }
@@ -82,12 +82,12 @@ namespace Priteza.MiroTo
         /// Saves the project and, unless the save was cancelled, packs it as ExportToVpr does.
         /// Returns the answer of the save.
         /// </summary>
-        internal static DialogResult SaveAndExport(Form a, bool hideSan = false, bool archive = false)
+        internal static DialogResult SaveAndExport(Form owner, bool hideSan = false, bool archive = false)
         {
-            DialogResult result = SaveProject(a);
+            DialogResult result = SaveProject(owner);
             if (result != DialogResult.Cancel)
             {
-                ExportToVpr(a, hideSan, archive);
+                ExportToVpr(owner, hideSan, archive);
             }
             return result;
         }
@@ -98,9 +98,9 @@ namespace Priteza.MiroTo
         }
 
         // The project browser lists the recently used projects.
-        internal static void LoadRecentlyUsedDocuments(Form a)
+        internal static void LoadRecentlyUsedDocuments(Form owner)
         {
-            ShowProjectBrowser(a);
+            ShowProjectBrowser(owner);
         }
 
         // The auto-recovery copies are what the program keeps of a deleted or lost project.
@@ -113,11 +113,11 @@ namespace Priteza.MiroTo
         /// Reads the 2D regions of a CAD drawing the user picks. One region is created at once;
         /// several start the tool that lets the user choose one.
         /// </summary>
-        internal static void ImportDrawing(Form a)
+        internal static void ImportDrawing(Form owner)
         {
             using (var openFileDialog = new OpenFileDialog { Filter = GetCADFilesFilter() })
             {
-                if (openFileDialog.ShowDialog(a) != DialogResult.OK)
+                if (openFileDialog.ShowDialog(owner) != DialogResult.OK)
                 {
                     return;
                 }

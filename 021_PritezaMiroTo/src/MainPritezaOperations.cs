@@ -83,7 +83,7 @@ namespace Priteza.MiroTo
         public static string ZipExtension = "zip";
 
         #region Project
-        internal static DialogResult AskUserToSaveProjectIfNeeded(Form a)
+        internal static DialogResult AskUserToSaveProjectIfNeeded(Form owner)
         {
             #region Check
             if (Get.Document == null)
@@ -100,11 +100,11 @@ namespace Priteza.MiroTo
                 return DialogResult.None;
             #endregion
 
-            DialogResult result = PritezaMessageBox.Show(a, ControlsStrings.DO_YOU_WANT_TO_SAVE_YOUR_CHANGES, PritezaMessageBoxTypes.QuestionEx, false, true);
+            DialogResult result = PritezaMessageBox.Show(owner, ControlsStrings.DO_YOU_WANT_TO_SAVE_YOUR_CHANGES, PritezaMessageBoxTypes.QuestionEx, false, true);
 
             if (result == DialogResult.Yes || result == DialogResult.OK)
             {
-                DialogResult saveResult = SaveProject(a);
+                DialogResult saveResult = SaveProject(owner);
                 return saveResult;
             }
 
@@ -138,14 +138,14 @@ namespace Priteza.MiroTo
             return !(Get.Document.VariationsManager.ProjectIsSavedAfterApplyingVariation || Get.Document.VariationsCount <= 1);
         }
 
-        internal static DialogResult SaveProjectAs(Form a)
+        internal static DialogResult SaveProjectAs(Form owner)
         {
             #region Check
             if (Get.CurRoom == null)
                 return DialogResult.None;
             #endregion
 
-            DialogResult result = SystemDialogController.Instance.SaveProjectForm.ShowDialog(a);
+            DialogResult result = SystemDialogController.Instance.SaveProjectForm.ShowDialog(owner);
 
             if (result == DialogResult.OK)
             {
@@ -164,7 +164,7 @@ namespace Priteza.MiroTo
             return result;
         }
 
-        internal static DialogResult SaveProject(Form a)
+        internal static DialogResult SaveProject(Form owner)
         {
             #region Check
             if (Get.CurRoom == null)
@@ -175,7 +175,7 @@ namespace Priteza.MiroTo
 
             if (Priteza.Framework.Get.PritezaSettings.EnableUseNetworkUpdateServer &&
                 NetworkProjectOperation.IsNetworkProject(Get.DocumentManager.CurrentProjectFolder) &&
-                !NetworkProjectOperation.CanSaveProject(Get.DocumentManager.CurrentProjectFolder, a))
+                !NetworkProjectOperation.CanSaveProject(Get.DocumentManager.CurrentProjectFolder, owner))
             {
                 return DialogResult.None;
             }
@@ -187,7 +187,7 @@ namespace Priteza.MiroTo
                 Get.Document.IsReadOnly ||
                 DocumentReadOnlyManager.CheckDirectoryIsReadOnly(Get.DocumentManager.CurrentProjectFolder))
             {
-                DialogResult result = SaveProjectAs(a);
+                DialogResult result = SaveProjectAs(owner);
                 return result;
             }
 
@@ -281,24 +281,24 @@ namespace Priteza.MiroTo
         #endregion
 
         #region Project Manager
-        internal static void ShowProjectBrowser(Form a)
+        internal static void ShowProjectBrowser(Form owner)
         {
             #region Check
             if (SystemDialogController.Instance.ProjectBrowserForm.Visible == true)
                 return;
             #endregion
 
-            DialogResult result = AskUserToSaveProjectIfNeeded(a);
+            DialogResult result = AskUserToSaveProjectIfNeeded(owner);
             if (result != DialogResult.Cancel)
             {
                 SystemDialogController.Instance.ProjectBrowserForm.BrowserMode = ProjectBrowserModes.Projects;
-                SystemDialogController.Instance.ProjectBrowserForm.ShowDialog(a);
+                SystemDialogController.Instance.ProjectBrowserForm.ShowDialog(owner);
             }
         }
 
-        internal static DialogResult NewProject(Form a)
+        internal static DialogResult NewProject(Form owner)
         {
-            DialogResult result = AskUserToSaveProjectIfNeeded(a);
+            DialogResult result = AskUserToSaveProjectIfNeeded(owner);
             CheckProjectPath();
 
             if (result != DialogResult.Cancel)
@@ -310,11 +310,11 @@ namespace Priteza.MiroTo
             return result;
         }
 
-        internal static void RunProject(Form a)
+        internal static void RunProject(Form owner)
         {
-            a.Cursor = Cursors.WaitCursor;
+            owner.Cursor = Cursors.WaitCursor;
 
-            Get.UIManager.SendMessageUrgent(new ChangeUIModeMessage(a, WorkModes.Presentation));
+            Get.UIManager.SendMessageUrgent(new ChangeUIModeMessage(owner, WorkModes.Presentation));
 
             Get.ViewPanelManager.DeactivateAllPanels();
             WorkModes prevWorkMode = Get.UIManager.WorkMode;
@@ -334,7 +334,7 @@ namespace Priteza.MiroTo
                 Get.UIManager.WorkMode = prevWorkMode;
                 Get.ViewPanelManager.ActivateAllPanels();
 
-                a.Cursor = Cursors.Arrow;
+                owner.Cursor = Cursors.Arrow;
             }
         }
         #endregion
@@ -381,13 +381,13 @@ namespace Priteza.MiroTo
         #endregion
 
         #region Import Export
-        internal static void ExportToVpr(Form a, bool hideSan, bool archive = false)
+        internal static void ExportToVpr(Form owner, bool hideSan, bool archive = false)
         {
             #region Check statements
             if (Get.Document == null || Get.CurRoom == null)
                 return;
 
-            var result = AskUserToSaveProjectIfNeeded(a);
+            var result = AskUserToSaveProjectIfNeeded(owner);
             if (result == DialogResult.Cancel) return;
             if (result == DialogResult.No && Get.Document.FileName == "Untitled") return;
 
@@ -400,7 +400,7 @@ namespace Priteza.MiroTo
             saveFileDialog.DefaultExt = ZipExtension;
             saveFileDialog.FileName = projectRecord.Name;
 
-            if (saveFileDialog.ShowDialog(a) == DialogResult.OK)
+            if (saveFileDialog.ShowDialog(owner) == DialogResult.OK)
             {
                 if (archive)
                 {
@@ -437,16 +437,16 @@ namespace Priteza.MiroTo
             }
         }
 
-        internal static void ImportProject(Form a)
+        internal static void ImportProject(Form owner)
         {
-            DialogResult result = AskUserToSaveProjectIfNeeded(a);
+            DialogResult result = AskUserToSaveProjectIfNeeded(owner);
 
             if (result != DialogResult.Cancel)
             {
                 OpenFileDialog ofd = new OpenFileDialog();
                 string roomExtension = JSONRoomDataBuilder.FileExtension;
                 ofd.Filter = ZipFileFilter + "|Light project (*" + roomExtension + ") | *" + roomExtension;
-                if (ofd.ShowDialog(a) == DialogResult.OK)
+                if (ofd.ShowDialog(owner) == DialogResult.OK)
                 {
                     if (ofd.FileName.EndsWith(roomExtension))
                     {
@@ -462,7 +462,7 @@ namespace Priteza.MiroTo
                     {
                         // Extracting project folder(s)
                         var folderDlg = SystemDialogController.Instance.ImportedProjectPathForm;
-                        if (folderDlg.ShowDialog(a) == DialogResult.OK)
+                        if (folderDlg.ShowDialog(owner) == DialogResult.OK)
                         {
                             ProjectRecord pr = ExtractProject(ofd.FileName, folderDlg.FolderPath);
 
@@ -471,7 +471,7 @@ namespace Priteza.MiroTo
                             {
                                 Get.DocumentManager.NewMainDocument();
                                 ChangeManager.PerformUpdate();
-                                Get.DocumentManager.LoadFromFile(pr, true, true, a);
+                                Get.DocumentManager.LoadFromFile(pr, true, true, owner);
                             }
                             #endregion
                         }
@@ -1324,11 +1324,11 @@ namespace Priteza.MiroTo
             }
         }
 
-        internal static void RunLiveView(Form a)
+        internal static void RunLiveView(Form owner)
         {
             uint liveViewAddonId = 10000012;
             var operationName = "void LivingWall::Start(Form parent)";
-            if (TryRunAddonOperation(liveViewAddonId, operationName, a) == true)
+            if (TryRunAddonOperation(liveViewAddonId, operationName, owner) == true)
             {
                 Task.Run(() => { Priteza360Helper.ReportProgramAction(ActionType.RunPritezaLive, string.Empty); });
             }
