@@ -489,7 +489,7 @@ namespace ExporterLights
 
                 try
                 {
-                    float wtf = material.GetParameterFloat("BumpFactor");
+                    float bumpFactor = material.GetParameterFloat("BumpFactor");
 
                     // try to create the mesh
                     if (hasMorePointsThatUShortCount)
