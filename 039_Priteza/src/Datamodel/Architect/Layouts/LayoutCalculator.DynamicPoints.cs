@@ -99,11 +99,11 @@ namespace Priteza.Datamodel.Architect.Layouts
                             {
                                 var oppositePrev = prev.Prev;
                                 if (oppositePrev != null)
-                                    foreach (var item3 in oppositePrev.PlacedObjects)
+                                    foreach (var placedObject in oppositePrev.PlacedObjects)
                                     {
-                                        if (item3.Item2 == item.Item2)
+                                        if (placedObject.Item2 == item.Item2)
                                         {
-                                            wfA = item3.Item1.Length;
+                                            wfA = placedObject.Item1.Length;
                                             minDist = dist;
                                             doorSaniFound = true;
                                             // An object on the wall before prev that shares a type
@@ -136,25 +136,25 @@ namespace Priteza.Datamodel.Architect.Layouts
                         //checks if there is opposite group
 
                         //search the segment for something
-                        foreach (var item3 in prev.PlacedObjects)
+                        foreach (var placedObject in prev.PlacedObjects)
                         {
-                            var dist = item3.Item1.P2.Distance(prev.MainSegment.P2);
+                            var dist = placedObject.Item1.P2.Distance(prev.MainSegment.P2);
                             if (dist < minDist)
                             {
-                                wfA = item3.Item3;
+                                wfA = placedObject.Item3;
                                 minDist = dist;
                             }
                         }
-                        foreach (var item3 in prev.Apertures)
+                        foreach (var aperturePair in prev.Apertures)
                         {
-                            if (item3.Item1.OpeningType == OpeningType.Door)
+                            if (aperturePair.Item1.OpeningType == OpeningType.Door)
                             {
-                                var dist = item3.Item2.P2.Distance(prev.MainSegment.P2);
+                                var dist = aperturePair.Item2.P2.Distance(prev.MainSegment.P2);
                                 if (dist < minDist)
                                 {
-                                    if (item3.Item1.OpeningDirection == OpeningDirections.Inside)
+                                    if (aperturePair.Item1.OpeningDirection == OpeningDirections.Inside)
                                     {
-                                        wfA = item3.Item2.Length;
+                                        wfA = aperturePair.Item2.Length;
                                         minDist = dist;
                                     }
                                     else if (lenA < typeData.MaxThickness)//wall is not thick and the swing of the door is outside
@@ -211,11 +211,11 @@ namespace Priteza.Datamodel.Architect.Layouts
                             {
                                 var oppositeNext = next.Next;
                                 if (oppositeNext != null)
-                                    foreach (var item3 in oppositeNext.PlacedObjects)
+                                    foreach (var placedObject in oppositeNext.PlacedObjects)
                                     {
-                                        if (item3.Item2 == item.Item2)
+                                        if (placedObject.Item2 == item.Item2)
                                         {
-                                            wfA = item3.Item1.Length;
+                                            wfA = placedObject.Item1.Length;
                                             minDist = dist;
                                             doorSaniFound = true;
                                             manipSeg.P2 = segment.P2 - dir * (wfA + obj.GetWalkFlankValue());
@@ -242,25 +242,25 @@ namespace Priteza.Datamodel.Architect.Layouts
                         //checks if there is opposite group
 
                         //search the segment for something
-                        foreach (var item3 in next.PlacedObjects)
+                        foreach (var placedObject in next.PlacedObjects)
                         {
-                            var dist = item3.Item1.P1.Distance(next.MainSegment.P1);
+                            var dist = placedObject.Item1.P1.Distance(next.MainSegment.P1);
                             if (dist < minDist)
                             {
-                                wfA = item3.Item3;
+                                wfA = placedObject.Item3;
                                 minDist = dist;
                             }
                         }
-                        foreach (var item3 in next.Apertures)
+                        foreach (var aperturePair in next.Apertures)
                         {
-                            if (item3.Item1.OpeningType == OpeningType.Door)
+                            if (aperturePair.Item1.OpeningType == OpeningType.Door)
                             {
-                                var dist = item3.Item2.P1.Distance(next.MainSegment.P1);
+                                var dist = aperturePair.Item2.P1.Distance(next.MainSegment.P1);
                                 if (dist < minDist)
                                 {
-                                    if (item3.Item1.OpeningDirection == OpeningDirections.Inside)
+                                    if (aperturePair.Item1.OpeningDirection == OpeningDirections.Inside)
                                     {
-                                        wfA = item3.Item2.Length;
+                                        wfA = aperturePair.Item2.Length;
                                         minDist = dist;
                                     }
                                     else if (lenA < typeData.MaxThickness)//wall is not thick and the swing of the door is outside
