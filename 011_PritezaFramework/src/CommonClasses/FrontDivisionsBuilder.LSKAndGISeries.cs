@@ -273,10 +273,10 @@ namespace CommonClasses
                 {
                     // Only the last two characters are checked, because the branch already
                     // guarantees a 207-10 or 207-14 ending. 207-10 gives 2 and 207-14 gives 0.
-                    int _num = pdmSoftLayoutCode.EndsWith("10") ? 2 : 0;
+                    int shelvesCount = pdmSoftLayoutCode.EndsWith("10") ? 2 : 0;
                     return FrontDivisionsForSegments(new List<Intermediate>()
                     {
-                        new Intermediate(DefaultDoorWidthM, _num, 1),
+                        new Intermediate(DefaultDoorWidthM, shelvesCount, 1),
                         new Intermediate(1178, IDMFrontCellTypes.Roller_shutter_fronts, -1, 0)
                     });
                 }
@@ -316,10 +316,10 @@ namespace CommonClasses
                 {
                     // This follows the same rule as the 207-10/207-14 branch: the "10" ending
                     // gives 2 and the "14" ending gives 0.
-                    int _num = pdmSoftLayoutCode.EndsWith("10") ? 2 : 0;
+                    int shelvesCount = pdmSoftLayoutCode.EndsWith("10") ? 2 : 0;
                     return FrontDivisionsForSegments(new List<Intermediate>()
                     {
-                        new Intermediate(DefaultDoorWidthM, _num, 1),
+                        new Intermediate(DefaultDoorWidthM, shelvesCount, 1),
                         new Intermediate(1323, IDMFrontCellTypes.Roller_shutter_fronts, -1, 0)
                     });
                 }

@@ -60,8 +60,8 @@ namespace CommonClasses
             {
                 // This branch is reached only for "207-85" or "207-88", so checking "85" without
                 // the hyphen is enough. "85" gives 2 and "88" gives 0.
-                int door = model.EndsWith("85") ? 2 : 0;
-                return CreateFlangeWebFlange(758, 38, 1178, door, 0);
+                int shelvesCount = model.EndsWith("85") ? 2 : 0;
+                return CreateFlangeWebFlange(758, 38, 1178, shelvesCount, 0);
                 
             }
             else if (model.EndsWith("221-75"))
@@ -72,8 +72,8 @@ namespace CommonClasses
             else if (model.EndsWith("221-85") || model.EndsWith("221-88"))
             {
                 // Same rule as for 207: "221-85" gives 2 and "221-88" gives 0.
-                int door = model.EndsWith("85") ? 2 : 0;
-                return CreateFlangeWebFlange(758, 37, 1323, door, 0);
+                int shelvesCount = model.EndsWith("85") ? 2 : 0;
+                return CreateFlangeWebFlange(758, 37, 1323, shelvesCount, 0);
                 
             }
             else if (model.EndsWith("221-86"))
@@ -127,13 +127,13 @@ namespace CommonClasses
         /// doors and then replace the content of the first division of the first group. That relies
         /// on the creator always producing at least one group with at least one division.
         /// </summary>
-        private static IDMFrontDivisions FrontDivisionsForPGB59(IDMObject iDm, string model)
+        private static IDMFrontDivisions FrontDivisionsForPGB59(IDMObject idmObject, string model)
         {
             if (model.EndsWith("104-01"))
             {
-                // Only this branch writes to iDm. Every other branch leaves the object untouched,
+                // Only this branch writes to idmObject. Every other branch leaves the object untouched,
                 // so the side effect belongs to the "104-01" layout alone.
-                AddEquipment(iDm, IDMEquipmentTypes.FRONT_1);
+                AddEquipment(idmObject, IDMEquipmentTypes.FRONT_1);
                 return FrontDivisionsForOneDoor(936, 1);
             }
             else if (model.EndsWith("143-01"))
@@ -433,28 +433,28 @@ namespace CommonClasses
             Intermediate tray = new Intermediate(359, 0, 0);
             if (model.EndsWith("-76"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0],
                     CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
-                return iDMf;
+                return frontDivisions;
             }
             else if (model.EndsWith("-77"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0],
                     CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
-                return iDMf;
+                return frontDivisions;
             }
             else if(model.EndsWith("-75") ||
                     model.EndsWith("-78"))
             {
                 // Only "-75" and "-78" reach this point, so the check without the hyphen is
                 // unambiguous: "-75" gives 2 and "-78" gives 0.
-                int door = model.EndsWith("75") ? 2 : 0;
-                IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultClearance, door);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                int shelvesCount = model.EndsWith("75") ? 2 : 0;
+                IDMFrontDivisions frontDivisions = CreateWebTwoFlanges(758, 40, DefaultClearance, shelvesCount);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0],
 					CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
-                return iDMf;
+                return frontDivisions;
             }
             return null;
         }
@@ -469,71 +469,71 @@ namespace CommonClasses
             {
                 // This matches the "-71" branch in FrontDivisionsForPGB38207, except that the 359 leaf
                 // here is a safe compartment.
-                IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                IDMFrontDivisions frontDivisions = CreateThreeFlanges(936, 40, 50, 2);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0],
 					392, 123, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0), MarginBottom);
-                return iDMf;
+                return frontDivisions;
             }
             else if (model.EndsWith("-75"))
             {
-                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-76"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-77"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-85"))
             {
                 // The "-8x" endings pass an extra 40 and use DefaultSmallWidth for the last width. The
                 // "-7x" endings use DefaultClearance.
-                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-86"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-87"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-65"))
             {
                 // The "-6x" endings use the same doors as the matching "-8x" endings. The
                 // difference is that the 576 part is a tray leaf instead of a width with a count.
-                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+                IDMFrontDivisions frontDivisions = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
 					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
-                return iDMf;
+                return frontDivisions;
             }
             else if (model.EndsWith("-66"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
 					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
-                return iDMf;
+                return frontDivisions;
             }
             else if (model.EndsWith("-67"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
 					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
-                return iDMf;
+                return frontDivisions;
             }
             return null;
 
@@ -547,52 +547,52 @@ namespace CommonClasses
         {
             if (model.EndsWith("-71"))
             {
-                IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                IDMFrontDivisions frontDivisions = CreateThreeFlanges(936, 40, 50, 2);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0],
 					392, 123, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
-                return iDMf;
+                return frontDivisions;
             }
             else if (model.EndsWith("-75") || model.EndsWith("-78"))
             {
                 // The hyphenated check is exact here. It gives the same result as the unhyphenated
                 // form used in FrontDivisionsForPGB38184.
-                int door = model.EndsWith("-75") ? 2 : 0;
-                IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultClearance, door);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
-                return iDMf;
+                int shelvesCount = model.EndsWith("-75") ? 2 : 0;
+                IDMFrontDivisions frontDivisions = CreateWebTwoFlanges(758, 40, DefaultClearance, shelvesCount);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                return frontDivisions;
             }
             else if (model.EndsWith("-76"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                return frontDivisions;
             }
             else if (model.EndsWith("-77"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                return frontDivisions;
             }
             else if (model.EndsWith("-85") || model.EndsWith("-88"))
             {
-                int door = model.EndsWith("-85") ? 2 : 0;
+                int shelvesCount = model.EndsWith("-85") ? 2 : 0;
                 // Unlike the NO_CLR variant, the "-8x" layouts here use 385 and doors of width
                 // 758. Those layouts use 384 and 686.
-                IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultSmallWidth, door);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = CreateWebTwoFlanges(758, 40, DefaultSmallWidth, shelvesCount);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-86"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultSmallWidth }, 40);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultSmallWidth }, 40);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-87"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultSmallWidth }, 40);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultSmallWidth }, 40);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
+                return frontDivisions;
             }
             return null;
         }
@@ -605,45 +605,45 @@ namespace CommonClasses
         {
             if (model.EndsWith("-71"))
             {
-                IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 50, 576, u8N3ZZu8N3ZZ, 1);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = CreateThreeFlanges(936, 40, 50, 2);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 50, 576, u8N3ZZu8N3ZZ, 1);
+                return frontDivisions;
             }
             else if (model.EndsWith("-75"))
             {
-                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
+                return frontDivisions;
             }
             else if (model.EndsWith("-76"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
+                return frontDivisions;
             }
             else if (model.EndsWith("-77"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
-                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
+                AppendRecessBlindAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
+                return frontDivisions;
             }
             else if (model.EndsWith("-85"))
             {
-                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
+                return frontDivisions;
             }
             else if (model.EndsWith("-86"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
+                return frontDivisions;
             }
             else if (model.EndsWith("-87"))
             {
-                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
-                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
-                return iDMf;
+                IDMFrontDivisions frontDivisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
+                AppendRecessBlindMiscellaneousAndCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
+                return frontDivisions;
             }
             // Suffixes such as "-78" or "-88" are not handled here and return null.
             return null;
