@@ -171,27 +171,27 @@ namespace SanitaryBrowser
 		}
 
 
-		public void ShowDrametroObject(DrametroObject c)
+		public void ShowDrametroObject(DrametroObject drametroObject)
 		{
 			EnsureInitialized();
 			// CurrDrametroObject must be set before the tree and controls are filled, because their
 			// events rebuild the preview from it.
-			CurrDrametroObject = c;
+			CurrDrametroObject = drametroObject;
 			
 			InitCamera();
 			InitCameraSelectedPart();
 
-			Bt21ParaToCtrl(c);
+			ShowPreview(drametroObject);
 
 			_bAnimation = false;
-			objectTreeViewer.SetDrametroObject(c);
+			objectTreeViewer.SetDrametroObject(drametroObject);
 
 			// The tracker is read from the tree after SetDrametroObject, so the properties and
 			// variations controls share the tracker of the current object.
-			m_drametroDrametroObjectPropertiesControl.ShowDrametroObject(c, objectTreeViewer.DrametroObjectModifiedProperties);
+			m_drametroDrametroObjectPropertiesControl.ShowDrametroObject(drametroObject, objectTreeViewer.DrametroObjectModifiedProperties);
 			m_tabControlTreeNodeProperties.SelectedTab = m_tabDrametroObjectProperties;
 
-			m_drametroVariationGroupsControl.ShowDrametroObject(c, objectTreeViewer.DrametroObjectModifiedProperties);
+			m_drametroVariationGroupsControl.ShowDrametroObject(drametroObject, objectTreeViewer.DrametroObjectModifiedProperties);
 		}
 
 		IDrametroDB BaugruppeDatabase { get; set; }
@@ -203,7 +203,7 @@ namespace SanitaryBrowser
 
 
 
-		public void ShowBaugruppe(Baugruppe c, IDrametroDB e)
+		public void ShowBaugruppe(Baugruppe baugruppe, IDrametroDB database)
 		{
 			EnsureInitialized();
 
@@ -213,9 +213,9 @@ namespace SanitaryBrowser
 			m_tabControlTreeNodeProperties.TabPages.Remove(m_tabDrametroObjectProperties);
 			m_tabControlTreeNodeProperties.TabPages.Remove(m_tabPageGeoObject);
 
-			BaugruppeDatabase = e;
+			BaugruppeDatabase = database;
 
-			CurrBaugruppe = c;
+			CurrBaugruppe = baugruppe;
 			// CurrDrametroObject is cleared so that UpdateSelectedObjectPreview and the DB lookups
 			// fall back to the Baugruppe.
 			CurrDrametroObject = null;
@@ -223,18 +223,18 @@ namespace SanitaryBrowser
 			InitCamera();
 			InitCameraSelectedPart();
 
-			Bt21ParaToCtrl(c);
+			ShowPreview(baugruppe);
 
 			_bAnimation = false;
-			objectTreeViewer.SetRootBaugruppe(c, e);
+			objectTreeViewer.SetRootBaugruppe(baugruppe, database);
 			m_drametroDrametroObjectPropertiesControl.Enabled = false;
 			m_tabControlTreeNodeProperties.SelectedTab = m_tabPageBaugruppeProperties;
 			m_drametroVariationGroupsControl.Enabled = false;
 		}
 
-		public void RefreshPropertiesControl(DrametroObject c)
+		public void RefreshPropertiesControl(DrametroObject drametroObject)
 		{
-			m_drametroDrametroObjectPropertiesControl.ApplyTransformToObject(c);
+			m_drametroDrametroObjectPropertiesControl.ApplyTransformToObject(drametroObject);
 		}
 
 		protected override void OnVisibleChanged(EventArgs e)
@@ -261,14 +261,14 @@ namespace SanitaryBrowser
 			}
 		}
 
-		private void Bt21ParaToCtrl(DrametroObject drametroObject)
+		private void ShowPreview(DrametroObject drametroObject)
 		{
 			// The viewer gets a copy of the geometry rather than the object's own Object3D.
 			Object3D scene = SanitaryGeometryBuilder.GetObject3DCopy(new DrametroObjectData(drametroObject, true));
 			((IObject3DViewer)m_object3DViewer).ShowObject(scene);
 		}
 
-		private void Bt21ParaToCtrl(Baugruppe bg)
+		private void ShowPreview(Baugruppe bg)
 		{
 			// Placeholder DrametroObject that serves only as build context for BuildThisBaugruppe.
 			DrametroObject obj = new DrametroObject(new SceneObject(VarObjectType.AS, new VarDatabaseObjektTableForignKey("MB", "1"), "dummy", NummernSchema.Empty(), BaugruppeDatabase, 0, 0, 0) { GeoObject = new GeoObject(0, (uint)5000, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0, null) });
@@ -324,7 +324,7 @@ namespace SanitaryBrowser
 						CurrDrametroObject.SelectedProperties[varPara] = item;
 						CurrDrametroObject.CalculateAllVariations();
 
-						Bt21ParaToCtrl(CurrDrametroObject);
+						ShowPreview(CurrDrametroObject);
 
 						Text = "Drametro Object Properties - " + CurrDrametroObject.OrderNumber;
 					}
@@ -336,7 +336,7 @@ namespace SanitaryBrowser
 		{
 			using (new Priteza.Framework.Util.WaitCursor())
 			{
-				Bt21ParaToCtrl(CurrDrametroObject);
+				ShowPreview(CurrDrametroObject);
 			}		
 		}
 
@@ -344,7 +344,7 @@ namespace SanitaryBrowser
 		{
 			using (new Priteza.Framework.Util.WaitCursor())
 			{
-				Bt21ParaToCtrl(CurrDrametroObject);
+				ShowPreview(CurrDrametroObject);
 			}
 		}
 
@@ -352,7 +352,7 @@ namespace SanitaryBrowser
 		{
 			using (new Priteza.Framework.Util.WaitCursor())
 			{
-				Bt21ParaToCtrl(CurrDrametroObject);
+				ShowPreview(CurrDrametroObject);
 			}
 		}
 
@@ -360,7 +360,7 @@ namespace SanitaryBrowser
 		{
 			using (new Priteza.Framework.Util.WaitCursor())
 			{
-				Bt21ParaToCtrl(CurrDrametroObject);
+				ShowPreview(CurrDrametroObject);
 			}
 		}
 
@@ -369,7 +369,7 @@ namespace SanitaryBrowser
 		{
 			using (new Priteza.Framework.Util.WaitCursor())
 			{
-				Bt21ParaToCtrl(CurrDrametroObject);
+				ShowPreview(CurrDrametroObject);
 			}
 		}
 
@@ -377,7 +377,7 @@ namespace SanitaryBrowser
 		{
 			using (new Priteza.Framework.Util.WaitCursor())
 			{
-				Bt21ParaToCtrl(CurrDrametroObject);
+				ShowPreview(CurrDrametroObject);
 			}
 		}
 
@@ -407,7 +407,7 @@ namespace SanitaryBrowser
 			{
 				// The Baugruppe needs an owning DrametroObject to build from. This placeholder uses a
 				// fixed key and a unit-scale GeoObject at the origin. It matches the one built in
-				// Bt21ParaToCtrl(Baugruppe).
+				// ShowPreview(Baugruppe).
 				var obj = new DrametroObject(new SceneObject(VarObjectType.AS, new VarDatabaseObjektTableForignKey("MB", "1"), "dummy", NummernSchema.Empty(), BaugruppeDatabase, 0, 0, 0) { GeoObject = new GeoObject(0, (uint)5000, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0, null) });
 				root = CurrBaugruppe.BuildThisBaugruppe(new BuildData(obj), CurrBaugruppe.Auspraegung_Key);
 			}
@@ -612,7 +612,7 @@ namespace SanitaryBrowser
 				{
 					objectTreeViewer.DrametroObjectModifiedProperties?.MarkBaugruppeModified(bg);
 				}
-				Bt21ParaToCtrl(CurrDrametroObject);
+				ShowPreview(CurrDrametroObject);
 			}
 		}
 

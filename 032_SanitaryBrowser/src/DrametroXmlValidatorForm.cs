@@ -101,14 +101,14 @@ namespace SanitaryBrowser
 		/// <summary>
 		/// Method that sets the current drametro db for an Drametro Xml Validator form.
 		/// </summary>
-		/// <param name="a">current Drametro db instance.</param>
-		public void LoadBrandErrors(Priteza.Datamodel.Drametro.IDrametroDB a)
+		/// <param name="database">current Drametro db instance.</param>
+		public void LoadBrandErrors(Priteza.Datamodel.Drametro.IDrametroDB database)
 		{
-			DrametroDB = a;
+			DrametroDB = database;
             m_richTextBoxBrandErrors.Clear();
             // Brand data errors come from the database's short name, not from the XML files. The
             // tab title shows the count, for example "DB Errors (3)".
-            List<string> errors = DrametroCommon.GetBrandErrors(a.ShortName);
+            List<string> errors = DrametroCommon.GetBrandErrors(database.ShortName);
             m_tabPageErorrs.Text = string.Format("DB Errors ({0})", errors.Count);
             foreach (var error in errors)
             {
@@ -127,14 +127,14 @@ namespace SanitaryBrowser
                 this.AppendBrandError(String.Format("XML validation failed: Occur erros {0}", errors.Count), Color.Red);
             }
 		}
-        private void AppendBrandError(string s, Color c)
+        private void AppendBrandError(string message, Color color)
         {
             // Same end-of-text selection trick as LogMessage, so each error line keeps its own
             // colour.
             m_richTextBoxBrandErrors.SelectionStart = m_richTextBoxBrandErrors.TextLength;
             m_richTextBoxBrandErrors.SelectionLength = 0;
-            m_richTextBoxBrandErrors.SelectionColor = c;
-            m_richTextBoxBrandErrors.AppendText(s);
+            m_richTextBoxBrandErrors.SelectionColor = color;
+            m_richTextBoxBrandErrors.AppendText(message);
             m_richTextBoxBrandErrors.SelectionColor = m_richTextBoxBrandErrors.ForeColor;
         }
         /// <summary>

@@ -207,9 +207,9 @@ namespace SanitaryBrowser
             fg.SubItems.Add(j.GetCountPolygons().ToString());
         }
 
-        public void SetDetailedView(bool a)
+        public void SetDetailedView(bool detailed)
         {
-            if (a)
+            if (detailed)
             {
                 m_listViewObjectParts.ViewMode = ImageListViewMode.Details;
                 m_listViewObjectParts.SmallImgList.Images.Clear();

@@ -60,9 +60,9 @@ namespace SanitaryBrowser {
         /// <summary>
         /// The optional second argument is passed to the list control unchanged.
         /// </summary>
-        public void SetDatabase(Priteza.Datamodel.Drametro.IDrametroDB a, string b = null)
+        public void SetDatabase(Priteza.Datamodel.Drametro.IDrametroDB drametroDB, string selectedSchemaID = null)
         {
-            m_drametroOrderNumberSchemaControl.SetDatabase(a, b);
+            m_drametroOrderNumberSchemaControl.SetDatabase(drametroDB, selectedSchemaID);
         }
 
         public Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema GetNumberSchema()

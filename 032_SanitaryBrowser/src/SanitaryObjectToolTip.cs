@@ -127,9 +127,9 @@ namespace SanitaryBrowser
         /// The object's thumbnail fitted into the preview box, or the skin's "not available" image
         /// when the thumbnail cannot be read.
         /// </summary>
-        private System.Drawing.Image GetPreviewImage(ISanitary c)
+        private System.Drawing.Image GetPreviewImage(ISanitary sanitaryObject)
         {
-            System.Drawing.Image image = global::Priteza.Framework.Util.ImageUtil.DecodeVsJpeg(c.ThumbnailFileName, true);
+            System.Drawing.Image image = global::Priteza.Framework.Util.ImageUtil.DecodeVsJpeg(sanitaryObject.ThumbnailFileName, true);
             if (image == null)
             {
                 image = Priteza.Framework.Get.SkinManager.GetImageById("\\ImageListView\\NA_big.jpg");
@@ -137,15 +137,15 @@ namespace SanitaryBrowser
             return global::Priteza.Framework.Util.ImageUtil.FitImageToScale(image, this.m_pictureBoxPreview.Size, System.Drawing.Color.Transparent, true);
         }
 
-        private void FillValues(ISanitary c, bool e)
+        private void FillValues(ISanitary sanitaryObject, bool showDescription)
         {
-            this.m_pictureBoxPreview.Image = this.GetPreviewImage(c);
-            this.m_labelDescription.Text = e ? c.Description : string.Empty;
-            this.m_labelBrandNameValue.Text = c.BrandName;
-            this.m_labelSeriesNameValue.Text = c.Series?.DescriptionExtended;
+            this.m_pictureBoxPreview.Image = this.GetPreviewImage(sanitaryObject);
+            this.m_labelDescription.Text = showDescription ? sanitaryObject.Description : string.Empty;
+            this.m_labelBrandNameValue.Text = sanitaryObject.BrandName;
+            this.m_labelSeriesNameValue.Text = sanitaryObject.Series?.DescriptionExtended;
             // Falls back to the object ID when the order number is null or empty.
-            this.m_labelOrderNumberValue.Text = string.IsNullOrEmpty(c.OrderNumber) ? c.ObjectID : c.OrderNumber;
-            this.m_labelTypeValue.Text = c.GetObjectType().Description;
+            this.m_labelOrderNumberValue.Text = string.IsNullOrEmpty(sanitaryObject.OrderNumber) ? sanitaryObject.ObjectID : sanitaryObject.OrderNumber;
+            this.m_labelTypeValue.Text = sanitaryObject.GetObjectType().Description;
             string sizeText;
             // The size caption is rewritten on every fill, because the unit suffix follows the
             // current measurement system.
@@ -154,11 +154,11 @@ namespace SanitaryBrowser
                 this.m_labelSize.Text = string.Format("{0} ({1})", FrameworkStrings.SIZE, FrameworkStrings.UNIT_NAME_INCH);
                 sizeText = string.Concat(new object[]
                 {
-                    Unit.ConvertMillimetersToFeet(c.Width),
+                    Unit.ConvertMillimetersToFeet(sanitaryObject.Width),
                     "; ",
-                    Unit.ConvertMillimetersToFeet(c.Thickness),
+                    Unit.ConvertMillimetersToFeet(sanitaryObject.Thickness),
                     "; ",
-                    Unit.ConvertMillimetersToFeet(c.Height)
+                    Unit.ConvertMillimetersToFeet(sanitaryObject.Height)
                 });
             }
             else
@@ -170,17 +170,17 @@ namespace SanitaryBrowser
                 int decimals = (Get.CurrentUnit == Unit.cm) ? 1 : 0;
                 sizeText = string.Concat(new object[]
                 {
-                    Math.Round(c.Width / divisor, decimals),
+                    Math.Round(sanitaryObject.Width / divisor, decimals),
                     " ; ",
-                    Math.Round(c.Thickness / divisor, decimals),
+                    Math.Round(sanitaryObject.Thickness / divisor, decimals),
                     " ; ",
-                    Math.Round(c.Height / divisor, decimals)
+                    Math.Round(sanitaryObject.Height / divisor, decimals)
                 });
             }
             this.m_labelSizeValue.Text = sizeText;
             // A price of exactly zero hides both the caption and the value. The early return is
             // safe because price is the last field filled.
-            if (c.Price == decimal.Zero)
+            if (sanitaryObject.Price == decimal.Zero)
             {
                 this.m_labelPrice.Visible = false;
                 this.m_labelPriceValue.Visible = false;
@@ -188,7 +188,7 @@ namespace SanitaryBrowser
             }
             this.m_labelPrice.Visible = true;
             this.m_labelPriceValue.Visible = true;
-            this.m_labelPriceValue.Text = c.Price.ToString();
+            this.m_labelPriceValue.Text = sanitaryObject.Price.ToString();
         }
 
         /// <summary>
