@@ -379,14 +379,14 @@ namespace ApertureCommands
             double angle = currentRoomObject.Angle;
             // Water targets are collected before the connector and location change. They are then
             // re-placed relative to the original connector.
-            List<RoomObject> list = this.CollectWaterTargets(currentRoomObject, (List<RoomObject>)this.EffectiveRoom.RoomObjects);
+            List<RoomObject> waterTargets = this.CollectWaterTargets(currentRoomObject, (List<RoomObject>)this.EffectiveRoom.RoomObjects);
             if (this.targetConnector != null)
                 currentRoomObject.Connector = this.targetConnector.Copy();
             currentRoomObject.Angle = this.targetAngle;
             currentRoomObject.Location = this.targetLocation;
             scopeLocals.idmData = currentRoomObject.SanitaryObject?.GetIDMObjectData();
             scopeLocals.tolerance = 0.001;
-            Command command1 = (Command)null;
+            Command propertiesCommand = null;
             // IDM-backed objects change size through their shape parameters "b", "t" and "h",
             // wrapped in a properties command. Plain objects have their dimensions set directly.
             if (scopeLocals.idmData != null)
@@ -394,7 +394,7 @@ namespace ApertureCommands
                 if (Math.Abs(scopeLocals.idmData.Width - this.targetWidth) > scopeLocals.tolerance || Math.Abs(scopeLocals.idmData.Thickness - this.targetThickness) > scopeLocals.tolerance || Math.Abs(scopeLocals.idmData.Height - this.targetHeight) > scopeLocals.tolerance)
                 {
                     Action<RoomObject> operation = new Action<RoomObject>(scopeLocals.ApplyShapeParameters);
-                    command1 = (Command)new SanitaryObjectPropertiesCommand(currentRoomObject, operation);
+                    propertiesCommand = new SanitaryObjectPropertiesCommand(currentRoomObject, operation);
                 }
             }
             else
@@ -409,18 +409,18 @@ namespace ApertureCommands
                     currentRoomObject.Height = this.targetHeight;
             }
             UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
-            if (command1 != null)
-                ((CumulativeCommand)undoCumulativeCommand).Add(command1.InvokeWithUndo(true));
+            if (propertiesCommand != null)
+                ((CumulativeCommand)undoCumulativeCommand).Add(propertiesCommand.InvokeWithUndo(true));
             if (this.adjustMurals)
             {
-                Command command2 = MuralSizing.AdjustMuralsToNewObject(currentRoomObject);
-                if (command2 != Command.DoNothing)
-                    ((CumulativeCommand)undoCumulativeCommand).Insert(command2);
+                Command adjustMuralsCommand = MuralSizing.AdjustMuralsToNewObject(currentRoomObject);
+                if (adjustMuralsCommand != Command.DoNothing)
+                    ((CumulativeCommand)undoCumulativeCommand).Insert(adjustMuralsCommand);
             }
             ChangeManager.Invalidate((object)currentRoomObject, ChangeAspect.BackgroundLines);
             ((CumulativeCommand)undoCumulativeCommand).Insert((Command)new ResizeRoomObjectCommand(this.Description, connector, width, thickness, height, angle, location, false));
-            if (list.Count > 0)
-                this.PlaceObjectsAtConnector(currentRoomObject, connector, list);
+            if (waterTargets.Count > 0)
+                this.PlaceObjectsAtConnector(currentRoomObject, connector, waterTargets);
             // Backsplash regions are recreated on the faces found before the resize, and only for
             // IDM objects.
             if (scopeLocals.idmData != null)
@@ -485,86 +485,86 @@ namespace ApertureCommands
         /// </summary>
         private void PlaceRow(UndoCumulativeCommand undoCommand, WallFace startFace, List<RoomObject> row, List<RoomObject> leading)
         {
-            RoomObject roomObject = null;
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject iDMObject = null;
+            RoomObject anchor = null;
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject handingReference = null;
             WallFace wallFace = startFace;
             for (int i = 0; i < row.Count; i++)
             {
-                RoomObject roomObject2 = row[i];
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject iDMObject2 = roomObject2.SanitaryObject.GetIDMObjectData().IDMObject;
-                bool flag = CabinetPlacementBase.IsStandardCarcaseShape(iDMObject2);
+                RoomObject rowItem = row[i];
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject rowItemIdm = rowItem.SanitaryObject.GetIDMObjectData().IDMObject;
+                bool isStandard = CabinetPlacementBase.IsStandardCarcaseShape(rowItemIdm);
                 // The handing reference is set from the first item only if it is a standard
                 // carcase. Otherwise it stays null until a later standard item replaces it, and
                 // IsLeftHanded would then receive null.
-                if (i == 0 && flag)
+                if (i == 0 && isStandard)
                 {
-                    iDMObject = iDMObject2;
+                    handingReference = rowItemIdm;
                 }
-                if (roomObject == null)
+                if (anchor == null)
                 {
-                    double defaultMountingHeight = roomObject2.GetDefaultMountingHeight();
+                    double defaultMountingHeight = rowItem.GetDefaultMountingHeight();
                     // Left-handed standard carcases sit flush with the far end of the face: x =
                     // face length - width. For example, 3000 - 600 = 2400. Everything else starts
                     // at 0.
-                    double x = (flag && IsLeftHanded(iDMObject2)) ? (wallFace.Length - iDMObject2.Width) : 0.0;
+                    double x = (isStandard && IsLeftHanded(rowItemIdm)) ? (wallFace.Length - rowItemIdm.Width) : 0.0;
                     SideFaceConnector value = new SideFaceConnector(wallFace)
                     {
                         Location = new Point3D(x, 0.0, defaultMountingHeight)
                     };
                     SideFaceConnector connector = value;
-                    undoCommand.Insert(new AddRoomObjectCommand(roomObject2, connector).InvokeWithUndo(true));
+                    undoCommand.Insert(new AddRoomObjectCommand(rowItem, connector).InvokeWithUndo(true));
                     // The anchor only advances if the add actually put the object in a room. A
                     // failed add leaves the next item to try placing again as a first item.
-                    if (roomObject2.Room != null)
+                    if (rowItem.Room != null)
                     {
-                        roomObject = roomObject2;
+                        anchor = rowItem;
                     }
                 }
                 else
                 {
-                    if (flag && wallFace.PrevInRoom != null)
+                    if (isStandard && wallFace.PrevInRoom != null)
                     {
                         // A standard carcase with the same handing as the previous one turns the
                         // corner onto the preceding face. A right-handed one after a left-handed
                         // one skips two faces back. Otherwise it is simply connected to the
                         // previous cabinet.
-                        if (IsLeftHanded(iDMObject) == IsLeftHanded(iDMObject2))
+                        if (IsLeftHanded(handingReference) == IsLeftHanded(rowItemIdm))
                         {
                             wallFace = wallFace.PrevInRoom;
-                            double defaultMountingHeight2 = roomObject2.GetDefaultMountingHeight();
-                            double x2 = IsLeftHanded(iDMObject2) ? (wallFace.Length - iDMObject2.Width) : 0.0;
+                            double defaultMountingHeight2 = rowItem.GetDefaultMountingHeight();
+                            double x2 = IsLeftHanded(rowItemIdm) ? (wallFace.Length - rowItemIdm.Width) : 0.0;
                             SideFaceConnector value2 = new SideFaceConnector(wallFace)
                             {
                                 Location = new Point3D(x2, 0.0, defaultMountingHeight2)
                             };
                             SideFaceConnector connector2 = value2;
-                            undoCommand.Insert(new AddRoomObjectCommand(roomObject2, connector2).InvokeWithUndo(true));
+                            undoCommand.Insert(new AddRoomObjectCommand(rowItem, connector2).InvokeWithUndo(true));
                         }
-                        else if (!IsLeftHanded(iDMObject2) && wallFace.PrevInRoom.PrevInRoom != null)
+                        else if (!IsLeftHanded(rowItemIdm) && wallFace.PrevInRoom.PrevInRoom != null)
                         {
                             wallFace = wallFace.PrevInRoom.PrevInRoom;
                             SideFaceConnector value3 = new SideFaceConnector(wallFace)
                             {
-                                Location = new Point3D(0.0, 0.0, roomObject2.GetDefaultMountingHeight())
+                                Location = new Point3D(0.0, 0.0, rowItem.GetDefaultMountingHeight())
                             };
                             SideFaceConnector connector3 = value3;
-                            undoCommand.Insert(new AddRoomObjectCommand(roomObject2, connector3).InvokeWithUndo(true));
+                            undoCommand.Insert(new AddRoomObjectCommand(rowItem, connector3).InvokeWithUndo(true));
                         }
                         else
                         {
-                            CabinetConnectCommand connectCommand = new CabinetConnectCommand(roomObject2, roomObject, false, true);
+                            CabinetConnectCommand connectCommand = new CabinetConnectCommand(rowItem, anchor, false, true);
                             undoCommand.Insert(connectCommand.InvokeWithUndo(true));
                         }
-                        iDMObject = iDMObject2;
+                        handingReference = rowItemIdm;
                     }
                     else
                     {
-                        CabinetConnectCommand connectCommand2 = new CabinetConnectCommand(roomObject2, roomObject, false, true);
+                        CabinetConnectCommand connectCommand2 = new CabinetConnectCommand(rowItem, anchor, false, true);
                         undoCommand.Insert(connectCommand2.InvokeWithUndo(true));
                     }
-                    if (roomObject2.Room != null)
+                    if (rowItem.Room != null)
                     {
-                        roomObject = roomObject2;
+                        anchor = rowItem;
                     }
                 }
             }
@@ -572,14 +572,14 @@ namespace ApertureCommands
             // This throws if the row is empty while the leading list is not.
             if (leading != null && leading.Count > 0)
             {
-                roomObject = row[0];
+                anchor = row[0];
                 foreach (RoomObject item in leading)
                 {
-                    CabinetConnectCommand connectCommand3 = new CabinetConnectCommand(item, roomObject, true, false);
+                    CabinetConnectCommand connectCommand3 = new CabinetConnectCommand(item, anchor, true, false);
                     undoCommand.Insert(connectCommand3.InvokeWithUndo(true));
                     if (item.Room != null)
                     {
-                        roomObject = item;
+                        anchor = item;
                     }
                 }
             }
@@ -602,51 +602,51 @@ namespace ApertureCommands
         /// </summary>
         private (List<RoomObject> primaryRow, List<RoomObject> primaryLeading, List<RoomObject> secondaryRow, List<RoomObject> secondaryLeading) SplitRows(List<RoomObject> source)
         {
-            List<RoomObject> list = new List<RoomObject>();
-            List<RoomObject> list2 = null;
-            List<RoomObject> list3 = new List<RoomObject>();
-            List<RoomObject> list4 = null;
-            RoomObject roomObject = null;
-            double num = 0.0;
-            double num2 = 0.0;
+            List<RoomObject> primaryRow = new List<RoomObject>();
+            List<RoomObject> primaryLeading = null;
+            List<RoomObject> secondaryRow = new List<RoomObject>();
+            List<RoomObject> secondaryLeading = null;
+            RoomObject kitchenBase = null;
+            double leadingWidthCap = 0.0;
+            double secondaryLeadingWidth = 0.0;
             for (int i = 0; i < source.Count; i++)
             {
                 IDMObjectData iDMObjectData = source[i].SanitaryObject?.GetIDMObjectData();
                 if (iDMObjectData != null)
                 {
                     Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject iDMObject = iDMObjectData.IDMObject;
-                    bool flag = CabinetPlacementBase.HasSideFillerEquipment(iDMObject);
-                    bool flag2 = CabinetPlacementBase.IsCornerOrPanelWithEquipment(iDMObject);
-                    if (flag2 || flag)
+                    bool hasSideFillers = CabinetPlacementBase.HasSideFillerEquipment(iDMObject);
+                    bool isCornerOrPanel = CabinetPlacementBase.IsCornerOrPanelWithEquipment(iDMObject);
+                    if (isCornerOrPanel || hasSideFillers)
                     {
-                        RoomObject roomObject2 = (RoomObject)source[i].DeepClone();
-                        if (flag)
+                        RoomObject clone = (RoomObject)source[i].DeepClone();
+                        if (hasSideFillers)
                         {
                             // Only when a kitchen base countertop with side fillers comes before
                             // any other filler item does its clone get "t_v" set to 555.0, if that
                             // parameter exists. Its 3D object and cached geometry are then cleared
                             // so the new value is rebuilt.
-                            if (iDMObject.TypeKeyClass == Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeyClass.Countertop && iDMObject.BaseType == IDMTypeKeys._100_KITCHEN_BASE && list.Count == 0 && iDMObject.BasicProfile?.ShapeParameters != null)
+                            if (iDMObject.TypeKeyClass == Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeyClass.Countertop && iDMObject.BaseType == IDMTypeKeys._100_KITCHEN_BASE && primaryRow.Count == 0 && iDMObject.BasicProfile?.ShapeParameters != null)
                             {
-                                iDMObject = roomObject2.SanitaryObject.GetIDMObjectData().IDMObject;
+                                iDMObject = clone.SanitaryObject.GetIDMObjectData().IDMObject;
                                 if (iDMObject.BasicProfile.ShapeParameters.ContainsKey("t_v"))
                                 {
                                     iDMObject.BasicProfile.SetShapeParameters("t_v", 555.0);
                                 }
-                                roomObject2.InvalidateObject3D();
-                                roomObject2.SanitaryObject.ClearCachedGeometry();
+                                clone.InvalidateObject3D();
+                                clone.SanitaryObject.ClearCachedGeometry();
                             }
                             // The first standard carcase shape with side fillers starts the
                             // primary row. Everything collected before it becomes the primary
                             // leading list, reversed so it can be chained backwards from that
                             // item.
-                            if (list2 == null && CabinetPlacementBase.IsStandardCarcaseShape(iDMObject))
+                            if (primaryLeading == null && CabinetPlacementBase.IsStandardCarcaseShape(iDMObject))
                             {
-                                list2 = list;
-                                list2.Reverse();
-                                list = new List<RoomObject>
+                                primaryLeading = primaryRow;
+                                primaryLeading.Reverse();
+                                primaryRow = new List<RoomObject>
                                 {
-                                    roomObject2
+                                    clone
                                 };
                                 // A kitchen base starting the primary row also heads the secondary
                                 // row. The combined width of the primary leading items caps how
@@ -654,46 +654,46 @@ namespace ApertureCommands
                                 // For example, leading widths 300 and 450 give a cap of 750.
                                 if (iDMObject.BaseType == IDMTypeKeys._100_KITCHEN_BASE)
                                 {
-                                    roomObject = roomObject2;
-                                    if (list4 == null)
+                                    kitchenBase = clone;
+                                    if (secondaryLeading == null)
                                     {
-                                        list4 = new List<RoomObject>();
-                                        foreach (RoomObject item in list2)
+                                        secondaryLeading = new List<RoomObject>();
+                                        foreach (RoomObject item in primaryLeading)
                                         {
-                                            num += item.Width;
+                                            leadingWidthCap += item.Width;
                                         }
-                                        list3.Insert(0, roomObject);
+                                        secondaryRow.Insert(0, kitchenBase);
                                     }
                                 }
                             }
                             else
                             {
-                                list.Add(roomObject2);
+                                primaryRow.Add(clone);
                             }
                         }
-                        else if (flag2)
+                        else if (isCornerOrPanel)
                         {
                             // The first standard carcase with corner/panel equipment starts the
                             // secondary row, and what came before becomes its reversed leading
                             // list. This only happens if the secondary leading list was not
                             // already created by a kitchen base.
-                            if (list4 == null && CabinetPlacementBase.IsStandardCarcaseShape(iDMObject))
+                            if (secondaryLeading == null && CabinetPlacementBase.IsStandardCarcaseShape(iDMObject))
                             {
-                                list4 = list3;
-                                list4.Reverse();
-                                list3 = new List<RoomObject>
+                                secondaryLeading = secondaryRow;
+                                secondaryLeading.Reverse();
+                                secondaryRow = new List<RoomObject>
                                 {
-                                    roomObject2
+                                    clone
                                 };
                             }
-                            else if (list4 != null && roomObject != null && num2 + roomObject2.Width <= num)
+                            else if (secondaryLeading != null && kitchenBase != null && secondaryLeadingWidth + clone.Width <= leadingWidthCap)
                             {
-                                list4.Insert(0, roomObject2);
-                                num2 += roomObject2.Width;
+                                secondaryLeading.Insert(0, clone);
+                                secondaryLeadingWidth += clone.Width;
                             }
                             else
                             {
-                                list3.Add(roomObject2);
+                                secondaryRow.Add(clone);
                             }
                         }
                     }
@@ -702,21 +702,21 @@ namespace ApertureCommands
             // With no secondary leading items, the kitchen bases at the front of the primary row
             // are copied into the secondary row, in order, up to the first non-kitchen base. These
             // objects appear in both rows.
-            if (list4 == null || list4.Count == 0)
+            if (secondaryLeading == null || secondaryLeading.Count == 0)
             {
-                for (int j = 0; j < list.Count; j++)
+                for (int j = 0; j < primaryRow.Count; j++)
                 {
-                    if (list[j].SanitaryObject.GetIDMObjectData().IDMObject.BaseType != IDMTypeKeys._100_KITCHEN_BASE)
+                    if (primaryRow[j].SanitaryObject.GetIDMObjectData().IDMObject.BaseType != IDMTypeKeys._100_KITCHEN_BASE)
                     {
                         break;
                     }
-                    if (!list3.Contains(list[j]))
+                    if (!secondaryRow.Contains(primaryRow[j]))
                     {
-                        list3.Insert(j, list[j]);
+                        secondaryRow.Insert(j, primaryRow[j]);
                     }
                 }
             }
-            return (list, list2, list3, list4);
+            return (primaryRow, primaryLeading, secondaryRow, secondaryLeading);
         }
     }
 }
