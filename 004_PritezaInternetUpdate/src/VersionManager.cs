@@ -212,23 +212,23 @@ namespace Priteza.InternetUpdate
             if (sanitaryDrametroDatabase == null || sanitaryDrametroDatabase.DrametroDb == null)
                 return null;
 
-            IDrametroDB argedb = sanitaryDrametroDatabase.DrametroDb;
-            if (SaniDBManager.Instance.OriginalDrametroIDs.Contains(argedb.ShortName))
+            IDrametroDB drametroDb = sanitaryDrametroDatabase.DrametroDb;
+            if (SaniDBManager.Instance.OriginalDrametroIDs.Contains(drametroDb.ShortName))
                 return null;
             
             VersionInfo info = new VersionInfo();
-            int year = int.Parse(argedb.DBBestandsVersion);
+            int year = int.Parse(drametroDb.DBBestandsVersion);
             double db_model = 0;
             // If the model version fails to parse, db_model stays 0 and the month becomes 0.
-            double.TryParse(argedb.DBModellVersion, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out db_model);
+            double.TryParse(drametroDb.DBModellVersion, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out db_model);
             // The int cast of (db_model % 1) is always 0, so month is just the integer part. For
             // example, 4.7 gives 4 + 0 = 4.
             int month = (int)db_model + (int)(db_model % 1);
 
             info.Version = new global::Priteza.CommonInternet.TransferData.Version(year, month);
-            info.Name = argedb.HerstellerName;
+            info.Name = drametroDb.HerstellerName;
             info.Type = VersionType.Sani;
-            info.ID = argedb.ShortName;
+            info.ID = drametroDb.ShortName;
 
             return info;
         }
@@ -275,14 +275,14 @@ namespace Priteza.InternetUpdate
                     if (sanitaryDrametroDatabase.DrametroDb == null)
                         break;
 
-                    IDrametroDB argedb = sanitaryDrametroDatabase.DrametroDb;
+                    IDrametroDB drametroDb = sanitaryDrametroDatabase.DrametroDb;
                     VersionInfo info = new VersionInfo();
 
                     
 
-                    if (argedb.HasAdditionaInfoDB)
+                    if (drametroDb.HasAdditionaInfoDB)
                     {
-                        Priteza.Datamodel.Priteza.Datamodel.drametro.AdditionalInfoDrametro additionalInfo = argedb.GetAdditionalInfo();
+                        Priteza.Datamodel.Priteza.Datamodel.drametro.AdditionalInfoDrametro additionalInfo = drametroDb.GetAdditionalInfo();
                         info.Version = new global::Priteza.CommonInternet.TransferData.Version(additionalInfo.Updated.Year, additionalInfo.Updated.Month, additionalInfo.Updated.Day);
                     }
                     else
@@ -292,9 +292,9 @@ namespace Priteza.InternetUpdate
                         info.Version = new global::Priteza.CommonInternet.TransferData.Version(0, 0, 0);
                     }
 
-                    info.Name = argedb.HerstellerName;
+                    info.Name = drametroDb.HerstellerName;
                     info.Type = VersionType.SaniAdditionalInfo;
-                    info.ID = argedb.ShortName;
+                    info.ID = drametroDb.ShortName;
 
                     versionInfos.Add(info);
                 }
