@@ -65,36 +65,36 @@ public class MessageFilter : IMessageFilter
     return false;
   }
 
-  private bool ProcessKeyUp(Keys a)
+  private bool ProcessKeyUp(Keys key)
   {
     //forward key up message
-    return UIManager.ProcessKeyUpByActiveTool(a);
+    return UIManager.ProcessKeyUpByActiveTool(key);
   }
-  private bool ProcessKeyDown(Keys a)
+  private bool ProcessKeyDown(Keys key)
   {
     //Accelerators works for a specific form, mainPriteza parent
-    bool flag = this.mainForm.ProcessKey(a);
+    bool handled = this.mainForm.ProcessKey(key);
     // The digit redirect and the active tool only run when the main form reports a suitable focus;
     // otherwise only the main form's own key handling applies.
     if (this.mainForm.IsSuitableFocus())
     {
-      char c = this.KeyToChar(a);
+      char c = this.KeyToChar(key);
       if (NumericUpDownEx.IsDigit(c))
         this.mainForm.SetFocusToDefaultControlOnTabPage(c);
       //forward key event to active tool
-      if (!flag)
-        flag = UIManager.ProcessKeyDownByActiveTool(a);
+      if (!handled)
+        handled = UIManager.ProcessKeyDownByActiveTool(key);
     }
-    return flag;
+    return handled;
   }
 
   /// <summary>
   /// Numeric keypad keys are mapped explicitly because their key codes do not convert to digit
   /// characters.
   /// </summary>
-  private char KeyToChar(Keys a)
+  private char KeyToChar(Keys key)
   {
-    switch (a)
+    switch (key)
     {
       case Keys.NumPad0:
         return '0';
@@ -118,6 +118,6 @@ public class MessageFilter : IMessageFilter
         return '9';
     }
     // Other keys convert their key code directly, so for example Keys.D5 becomes '5'.
-    return Convert.ToChar((object)a);
+    return Convert.ToChar(key);
   }
 }
