@@ -18,9 +18,9 @@ namespace Priteza.MiroTo.ProjectBrowser
 		{
 		}
 
-		private static bool isSpaceAtTheEnd(string a)
+		private static bool isSpaceAtTheEnd(string text)
 		{
-			if(a[a.Length-1]==' ')
+			if(text[text.Length-1]==' ')
 			{
 				return true;
 			}
@@ -28,9 +28,9 @@ namespace Priteza.MiroTo.ProjectBrowser
 				return false;
 		}
 		
-		private static bool isPeriodAtTheEnd(string a)
+		private static bool isNoPeriodOrCommaAtTheEnd(string text)
 		{
-			if(a[a.Length-1]=='.'||a[a.Length-1]==',')
+			if(text[text.Length-1]=='.'||text[text.Length-1]==',')
 			{
 				return false;
 			}
@@ -62,9 +62,9 @@ namespace Priteza.MiroTo.ProjectBrowser
 				return false;
 			}
 			
-			// isPeriodAtTheEnd returns false when the name ends in '.' or ',', so false here means
+			// isNoPeriodOrCommaAtTheEnd returns false when the name ends in '.' or ',', so false here means
 			// rejection.
-			if(!isPeriodAtTheEnd(name))
+			if(!isNoPeriodOrCommaAtTheEnd(name))
 			{
 				if (throwException)
 					new ValidatorException(ControlsStrings.INCORRECT_PROJECT_NAME);
