@@ -176,8 +176,8 @@ namespace App.Geometry
                 }
                 else if (attachment is TextAttachment)
                 {
-                    TextAttachment text = attachment as TextAttachment;
-                    var comment = text.CommentData.Replace("\n", System.Environment.NewLine);
+                    TextAttachment textAttachment = attachment as TextAttachment;
+                    var comment = textAttachment.CommentData.Replace("\n", System.Environment.NewLine);
                     // Each text attachment overwrites the project comment, so only the last one in
                     // the list remains. Newlines are normalized to the platform line break.
                     Priteza.Framework.Get.Document.ProjectInfo.Comment = comment;
@@ -1738,10 +1738,9 @@ namespace App.Geometry
             var obj = (JObject)json[key];
             if (obj == null)
                 throw new ArgumentException();
-            // The local names are swapped, but the result is still (x, y) in JSON order.
-            Single y = obj.GetInvariantFloat("x");
-            Single x = obj.GetInvariantFloat("y");
-            return new Float2(y, x);
+            Single x = obj.GetInvariantFloat("x");
+            Single y = obj.GetInvariantFloat("y");
+            return new Float2(x, y);
         }
 
         public static Float3 GetRequiredVector3(this JObject json, String key)
