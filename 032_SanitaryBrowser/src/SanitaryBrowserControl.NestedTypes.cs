@@ -88,36 +88,36 @@ namespace SanitaryBrowser
 				Default = new ItemComparers();
 			}
 
-			internal int CompareAsStrings(object c, object e)
+			internal int CompareAsStrings(object x, object y)
 			{
-				return c.ToString().CompareTo(e.ToString());
+				return x.ToString().CompareTo(y.ToString());
 			}
 
 			internal int CompareSeriesKeys(
-			  IDMTypeKeys c,
-			  IDMTypeKeys e)
+			  IDMTypeKeys x,
+			  IDMTypeKeys y)
 			{
-				int priority1 = IDMSeriesSorter.Instance.GetPriority(c);
-				int priority2 = IDMSeriesSorter.Instance.GetPriority(e);
+				int priority1 = IDMSeriesSorter.Instance.GetPriority(x);
+				int priority2 = IDMSeriesSorter.Instance.GetPriority(y);
 				if (priority1 == priority2)
 				{
-					return string.Compare(IDMStringHelper.GetTypeKeyName(c), IDMStringHelper.GetTypeKeyName(e));
+					return string.Compare(IDMStringHelper.GetTypeKeyName(x), IDMStringHelper.GetTypeKeyName(y));
 				}
 				// Higher priority sorts first because the operands are swapped; equal priorities
 				// fall back to alphabetical type-key names.
 				return priority2.CompareTo(priority1);
 			}
 
-			internal int CompareItemsAsStrings(object c, object e)
+			internal int CompareItemsAsStrings(object x, object y)
 			{
-				return c.ToString().CompareTo(e.ToString());
+				return x.ToString().CompareTo(y.ToString());
 			}
 
 			internal int CompareItemNames(
-			  SeriesLandingListItem c,
-			  SeriesLandingListItem e)
+			  SeriesLandingListItem x,
+			  SeriesLandingListItem y)
 			{
-				return c.Name.CompareTo(e.Name);
+				return x.Name.CompareTo(y.Name);
 			}
 		}
 		/// <summary>

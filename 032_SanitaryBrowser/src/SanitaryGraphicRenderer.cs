@@ -40,8 +40,8 @@ namespace SanitaryBrowser {
     /// Indexes are read in groups of three as triangles; a count not divisible by three would read
     /// past the end.
     /// </summary>
-    public void DrawWireframe( Object3D a ) {
-      foreach ( Geometry3D source in a.GetGeometries() ) {
+    public void DrawWireframe( Object3D object3D ) {
+      foreach ( Geometry3D source in object3D.GetGeometries() ) {
         for ( int i = 0 ; i < source.Indexes.Count ; i += 3 ) {
           Point2D p0 = new Point2D( (float)source.Coords[source.Indexes[i]].X , (float)source.Coords[source.Indexes[i]].Y );
           Point2D p1 = new Point2D( (float)source.Coords[source.Indexes[i + 1]].X , (float)source.Coords[source.Indexes[i + 1]].Y );
@@ -117,9 +117,9 @@ namespace SanitaryBrowser {
     /// <summary>
     /// d is a radius, so the bounding box is centred on cp and 2d wide.
     /// </summary>
-    public void DrawPointMarker( Point2D cp , double d , Color color ) {
+    public void DrawPointMarker( Point2D cp , double radius , Color color ) {
       SolidBrush brush = new SolidBrush( color );
-      Shape shape = new Ellipse2D( cp.X - d , cp.Y - d , d * 2.0 , d * 2.0 );
+      Shape shape = new Ellipse2D( cp.X - radius , cp.Y - radius , radius * 2.0 , radius * 2.0 );
       Pen pen = new Pen( Color.Green , 1f );
       DrawShape( shape , pen , brush );
     }
@@ -128,8 +128,8 @@ namespace SanitaryBrowser {
     /// <summary>
     /// Same triangle walk as DrawWireframe, projected onto XZ for the front view.
     /// </summary>
-    public void DrawWireframeXZ( Object3D a ) {
-      foreach ( Geometry3D source in a.GetGeometries() ) {
+    public void DrawWireframeXZ( Object3D object3D ) {
+      foreach ( Geometry3D source in object3D.GetGeometries() ) {
         for ( int i = 0 ; i < source.Indexes.Count ; i += 3 ) {
           Point2D p0 = new Point2D( (float)source.Coords[source.Indexes[i]].X , (float)source.Coords[source.Indexes[i]].Z );
           Point2D p1 = new Point2D( (float)source.Coords[source.Indexes[i + 1]].X , (float)source.Coords[source.Indexes[i + 1]].Z );
@@ -166,12 +166,12 @@ namespace SanitaryBrowser {
     /// The head has a fixed size of 0.5 model units, so it does not scale with zoom or with the
     /// arrow length.
     /// </summary>
-    public void DrawArrow( Point2D p0 , Point2D p1 , Color c ) {
-      Pen pen = new Pen( c , 3f );
+    public void DrawArrow( Point2D p0 , Point2D p1 , Color color ) {
+      Pen pen = new Pen( color , 3f );
       DrawLine( pen , p0 , p1 );
       GeneralPath gp = new GeneralPath();
       gp.MoveTo( p1 );
-      double num = 0.5;
+      double barbRatio = 0.5;
       double angle = 0.3;
       Priteza.Geom2D.Vector2D vector2D1 = new Priteza.Geom2D.Vector2D( p0 , p1 );
       Priteza.Geom2D.Vector2D vector2D2 = new Priteza.Geom2D.Vector2D( p0 , p1 );
@@ -180,21 +180,21 @@ namespace SanitaryBrowser {
       vector2D1.Normal();
       vector2D2.Normal();
       // Negated so the barbs point back along the shaft from the tip.
-      Priteza.Geom2D.Vector2D vector2D3 = ( -vector2D1 * num ).Rotate( angle );
-      Priteza.Geom2D.Vector2D vector2D4 = ( -vector2D2 * num ).Rotate( -angle );
+      Priteza.Geom2D.Vector2D vector2D3 = ( -vector2D1 * barbRatio ).Rotate( angle );
+      Priteza.Geom2D.Vector2D vector2D4 = ( -vector2D2 * barbRatio ).Rotate( -angle );
       gp.LineTo( p1 + vector2D3 );
       gp.LineTo( p1 + vector2D4 );
       gp.ClosePath();
-      SolidBrush brush = new SolidBrush( c );
+      SolidBrush brush = new SolidBrush( color );
       DrawShape( gp , (Pen)null , brush );
     }
 
     /// <summary>
-    /// Unlike DrawArrow, the direction is normalised first, so each barb is exactly 4s long; e.g. s
-    /// = 2 gives barbs of length 8.
+    /// Unlike DrawArrow, the direction is normalised first, so each barb is exactly 4 * scale
+    /// long; e.g. scale = 2 gives barbs of length 8.
     /// </summary>
-    public void DrawScaledArrow( Point2D p0 , Point2D p1 , double s , Color c ) {
-      Pen pen = new Pen( c , 3f );
+    public void DrawScaledArrow( Point2D p0 , Point2D p1 , double scale , Color color ) {
+      Pen pen = new Pen( color , 3f );
       DrawLine( pen , p0 , p1 );
       GeneralPath gp = new GeneralPath();
       gp.MoveTo( p1 );
@@ -205,12 +205,12 @@ namespace SanitaryBrowser {
       vector2D2.Normal();
       vector2D1.Normalize();
       vector2D2.Normalize();
-      Priteza.Geom2D.Vector2D vector2D3 = ( ( -vector2D1 * s ) * 4.0 ).Rotate( angle );
-      Priteza.Geom2D.Vector2D vector2D4 = ( ( -vector2D2 * s ) * 4.0 ).Rotate( -angle );
+      Priteza.Geom2D.Vector2D vector2D3 = ( ( -vector2D1 * scale ) * 4.0 ).Rotate( angle );
+      Priteza.Geom2D.Vector2D vector2D4 = ( ( -vector2D2 * scale ) * 4.0 ).Rotate( -angle );
       gp.LineTo( p1 + vector2D3 );
       gp.LineTo( p1 + vector2D4 );
       gp.ClosePath();
-      SolidBrush brush = new SolidBrush( c );
+      SolidBrush brush = new SolidBrush( color );
       DrawShape( gp , (Pen)null , brush );
     }
   }
