@@ -66,76 +66,76 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		{
 			// Side connection runs first and is appended, while the equipment command is put in
 			// with Insert, so the two commands are ordered apart in the undo step.
-			Command command5 = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
-			if (command5 != Command.DoNothing)
+			Command stepCommand = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
-			command5 = CreateCabinetEquipment(_roomObject, _connector);
-			if (command5 != Command.DoNothing)
+			stepCommand = CreateCabinetEquipment(_roomObject, _connector);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Insert(command5);
+				result.Insert(stepCommand);
 			}
 			break;
 		}
 		case IDMTypeKeys.Worktop:
 		{
-			Command command5 = new ConnectSidesInRangeCommand(_roomObject).InvokeWithUndo(true);
-			if (command5 != Command.DoNothing)
+			Command stepCommand = new ConnectSidesInRangeCommand(_roomObject).InvokeWithUndo(true);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
-			command5 = CreateHoodEquipment(_roomObject, _connector);
-			if (command5 != Command.DoNothing)
+			stepCommand = CreateHoodEquipment(_roomObject, _connector);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
 			break;
 		}
 		case IDMTypeKeys.WallCabinet:
 		{
-			Command command5 = new ConnectSidesInRangeCommand(_roomObject).InvokeWithUndo(true);
-			if (command5 != Command.DoNothing)
+			Command stepCommand = new ConnectSidesInRangeCommand(_roomObject).InvokeWithUndo(true);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
-			command5 = CreateCeilingFillers(_roomObject, _connector);
-			if (command5 != Command.DoNothing)
+			stepCommand = CreateCeilingFillers(_roomObject, _connector);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
 			break;
 		}
 		case IDMTypeKeys.TallCabinet:
 		{
-			Command command5 = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
-			if (command5 != Command.DoNothing)
+			Command stepCommand = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
-			command5 = new ConnectSidesInRangeCommand(_roomObject).InvokeWithUndo(true);
-			if (command5 != Command.DoNothing)
+			stepCommand = new ConnectSidesInRangeCommand(_roomObject).InvokeWithUndo(true);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
-			command5 = CreateTallCabinetEquipment(_roomObject, _connector);
-			if (command5 != Command.DoNothing)
+			stepCommand = CreateTallCabinetEquipment(_roomObject, _connector);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
 			break;
 		}
 		case IDMTypeKeys.WorktopRecessElement:
 		{
-			Command command5 = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
-			if (command5 != Command.DoNothing)
+			Command stepCommand = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
-			command5 = CreateTallCabinetEquipment(_roomObject, _connector);
-			if (command5 != Command.DoNothing)
+			stepCommand = CreateTallCabinetEquipment(_roomObject, _connector);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
 			break;
 		}
@@ -147,15 +147,15 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				break;
 			}
-			Command command5 = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
-			if (command5 != Command.DoNothing)
+			Command stepCommand = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
-			command5 = CreateCooktopEquipment(_roomObject, _connector);
-			if (command5 != Command.DoNothing)
+			stepCommand = CreateCooktopEquipment(_roomObject, _connector);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Insert(command5);
+				result.Insert(stepCommand);
 			}
 			break;
 		}
@@ -171,10 +171,10 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				return Command.DoNothing;
 			}
-			Command command5 = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
-			if (command5 != Command.DoNothing)
+			Command stepCommand = new ConnectSidesCommand(_roomObject).InvokeWithUndo(true);
+			if (stepCommand != Command.DoNothing)
 			{
-				result.Add(command5);
+				result.Add(stepCommand);
 			}
 			break;
 		}
@@ -188,12 +188,12 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 	{
 		IDMObjectData iDMObjectData = owner?.SanitaryObject as IDMObjectData;
 		CumulativeCommand cumulativeCommand = new CumulativeCommand(base.Description);
-		List<RoomObject> list = new List<RoomObject>();
+		List<RoomObject> createdObjects = new List<RoomObject>();
 		// Tall units share the plinth, appliance and ceiling filler steps, but without cabinet
 		// shift, worktops or sink.
 		if (iDMObjectData.IDMObject.GeneratePlinth)
 		{
-			CreatePlinths(cumulativeCommand, owner, ownerConnector, list);
+			CreatePlinths(cumulativeCommand, owner, ownerConnector, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes>
 		{
@@ -220,7 +220,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMObject6.Location
 			}, insertedObj5.GlobalConnector, connector5.Location.Z + iDMObject6.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj5, connector5, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj5, connector5, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Microwave }))
 		{
@@ -233,7 +233,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMObject12.Location
 			}, insertedObj10.GlobalConnector, connector10.Location.Z + iDMObject12.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj10, connector10, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj10, connector10, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Refrigerator }))
 		{
@@ -248,7 +248,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMFridgeObject.Location
 			}, insertedObj12.GlobalConnector, connector12.Location.Z + iDMFridgeObject.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj12, connector12, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj12, connector12, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.FridgeFreezer }))
 		{
@@ -261,7 +261,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMFridgeObject2.Location
 			}, insertedObj13.GlobalConnector, connector13.Location.Z + iDMFridgeObject2.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj13, connector13, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj13, connector13, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Dishwasher }))
 		{
@@ -274,7 +274,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMDishwasherObject.Location
 			}, insertedObj11.GlobalConnector, connector11.Location.Z + iDMDishwasherObject.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj11, connector11, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj11, connector11, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.GenerateCeilingFiller && IDMDatabaseBuilder.Instance.CanGenerateCeilingFiller && SanitaryPlacement.HasBrandVariationTypeB(iDMObjectData.BrandID))
 		{
@@ -294,17 +294,17 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 					// unchanged.
 					if (currentRoomObject4 != currentRoomObject5 && currentRoomObject5.Group == null)
 					{
-						list.Add(currentRoomObject5);
+						createdObjects.Add(currentRoomObject5);
 					}
 				}
 				else
 				{
 					var (insObj15, insCmd4) = SanitaryPlacement.PlaceCeilingFiller(owner, ownerConnector, iDMObjectData.IDMObject, ceilingFillerSideTypes, (List<IDMEquipmentProxy>)null);
-					AddRoomObjectToCommand(cumulativeCommand, insObj15, insCmd4, iDMObjectData.IDMObject, list);
+					AddRoomObjectToCommand(cumulativeCommand, insObj15, insCmd4, iDMObjectData.IDMObject, createdObjects);
 				}
 			}
 		}
-		GroupRoomObjects(list, owner, iDMObjectData.Name, cumulativeCommand);
+		GroupRoomObjects(createdObjects, owner, iDMObjectData.Name, cumulativeCommand);
 		// DoNothing is returned when nothing was created so callers can leave it out of the undo
 		// step.
 		if (cumulativeCommand.Commands.Count <= 0)
@@ -318,7 +318,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 	{
 		IDMObjectData iDMObjectData = owner?.SanitaryObject as IDMObjectData;
 		CumulativeCommand cumulativeCommand = new CumulativeCommand(base.Description);
-		List<RoomObject> list = new List<RoomObject>();
+		List<RoomObject> createdObjects = new List<RoomObject>();
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes>
 		{
 			IDMEquipmentTypes.Hood_Container_Corp,
@@ -335,7 +335,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMExtractorHoodObject.Location
 			}, insertedObj.GlobalConnector, connector.Location.Z + iDMExtractorHoodObject.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj, connector, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj, connector, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.GenerateCeilingFiller && IDMDatabaseBuilder.Instance.CanGenerateCeilingFiller && SanitaryPlacement.HasBrandVariationTypeB(iDMObjectData.BrandID))
 		{
@@ -349,17 +349,17 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 					RoomObject currentRoomObject2 = EffectiveRoom.CurrentRoomObject;
 					if (currentRoomObject != currentRoomObject2 && currentRoomObject2.Group == null)
 					{
-						list.Add(currentRoomObject2);
+						createdObjects.Add(currentRoomObject2);
 					}
 				}
 				else
 				{
 					var (insObj, insCmd) = SanitaryPlacement.PlaceCeilingFiller(owner, ownerConnector, iDMObjectData.IDMObject, ceilingFillerSideTypes, (List<IDMEquipmentProxy>)null);
-					AddRoomObjectToCommand(cumulativeCommand, insObj, insCmd, iDMObjectData.IDMObject, list);
+					AddRoomObjectToCommand(cumulativeCommand, insObj, insCmd, iDMObjectData.IDMObject, createdObjects);
 				}
 			}
 		}
-		GroupRoomObjects(list, owner, iDMObjectData.Name, cumulativeCommand);
+		GroupRoomObjects(createdObjects, owner, iDMObjectData.Name, cumulativeCommand);
 		if (cumulativeCommand.Commands.Count <= 0)
 		{
 			return Command.DoNothing;
@@ -371,7 +371,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 	{
 		IDMObjectData iDMObjectData = owner?.SanitaryObject as IDMObjectData;
 		CumulativeCommand cumulativeCommand = new CumulativeCommand(base.Description);
-		List<RoomObject> list = new List<RoomObject>();
+		List<RoomObject> createdObjects = new List<RoomObject>();
 		if (iDMObjectData.IDMObject.GenerateCeilingFiller && IDMDatabaseBuilder.Instance.CanGenerateCeilingFiller && SanitaryPlacement.HasBrandVariationTypeB(iDMObjectData.BrandID))
 		{
 			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject).ToArray();
@@ -384,17 +384,17 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 					RoomObject currentRoomObject2 = EffectiveRoom.CurrentRoomObject;
 					if (currentRoomObject != currentRoomObject2 && currentRoomObject2.Group == null)
 					{
-						list.Add(currentRoomObject2);
+						createdObjects.Add(currentRoomObject2);
 					}
 				}
 				else
 				{
 					var (insObj, insCmd) = SanitaryPlacement.PlaceCeilingFiller(owner, ownerConnector, iDMObjectData.IDMObject, ceilingFillerSideTypes, (List<IDMEquipmentProxy>)null);
-					AddRoomObjectToCommand(cumulativeCommand, insObj, insCmd, iDMObjectData.IDMObject, list);
+					AddRoomObjectToCommand(cumulativeCommand, insObj, insCmd, iDMObjectData.IDMObject, createdObjects);
 				}
 			}
 		}
-		GroupRoomObjects(list, owner, iDMObjectData.Name, cumulativeCommand);
+		GroupRoomObjects(createdObjects, owner, iDMObjectData.Name, cumulativeCommand);
 		if (cumulativeCommand.Commands.Count <= 0)
 		{
 			return Command.DoNothing;
@@ -411,10 +411,10 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		}
 		Vector2D cabinetShift = IDMGeometryBuilder.Instance.GetCabinetShift(iDMObjectData.IDMObject);
 		CumulativeCommand cumulativeCommand = new CumulativeCommand(base.Description);
-		List<RoomObject> list = new List<RoomObject>();
+		List<RoomObject> createdObjects = new List<RoomObject>();
 		if (iDMObjectData.IDMObject.GeneratePlinth)
 		{
-			CreatePlinths(cumulativeCommand, owner, ownerConnector, list);
+			CreatePlinths(cumulativeCommand, owner, ownerConnector, createdObjects);
 		}
 		IDMSinkObject iDMSinkObject = null;
 		if (iDMObjectData.IDMObject.HasEquipment(IDMEquipmentTypes.Sink))
@@ -441,7 +441,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			// adjusted sink connector Z, so the carcase correction above also moves the sink up or
 			// down.
 			AlignConnector(connector, sinkConnector, insertedObj.GlobalConnector, connector.Location.Z + iDMSinkObject.Location.Z + sinkConnector.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj, connector, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj, connector, iDMObjectData.IDMObject, createdObjects);
 			var (proxy2, iDMObject2) = FindEquipmentByType(IDMTypeKeys.Armature);
 			IDMArmatureObject armatureObject = new IDMArmatureObject(iDMObjectData.IDMObject, iDMObject2, proxy2 as IDMArmatureObject);
 			RoomObject insertedObject = new RoomObject(new IDMObjectData(armatureObject), true);
@@ -455,7 +455,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			// The tap's global connector is reset to the origin because its final position comes
 			// only from the socket connector passed to the add command.
 			insertedObject.GlobalConnector.Location = Point3D.Zero;
-			AddRoomObjectToCommand(cumulativeCommand, insertedObject, sourceConnector, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObject, sourceConnector, iDMObjectData.IDMObject, createdObjects);
 		}
 		bool flag = false;
 		double i = 0.0;
@@ -493,7 +493,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 				AbstractConnector connector2 = ownerConnector.Copy();
 				AbstractConnector worktopConnector = IDMGeometryBuilder.Instance.GetWorktopConnector(iDMWorktopObject);
 				AlignConnector(connector2, worktopConnector, roomObject2.GlobalConnector, iDMObjectData.Height + owner.MountingHeight);
-				AddRoomObjectToCommand(cumulativeCommand, roomObject2, connector2, iDMObjectData.IDMObject, list);
+				AddRoomObjectToCommand(cumulativeCommand, roomObject2, connector2, iDMObjectData.IDMObject, createdObjects);
 				// The last worktop decides the carcase height used for the connector and
 				// accessory, taken from the original object or else from the created object's
 				// height.
@@ -506,7 +506,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 					if (insObj != null && insCmd != null)
 					{
 						cumulativeCommand.Insert(insCmd);
-						list.Add(insObj);
+						createdObjects.Add(insObj);
 					}
 				}
 				if (iDMSinkObject != null)
@@ -525,7 +525,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 					if (IDMGeometryBuilder.Instance.ConnctedToSurface(ownerConnector, iDMObjectData.IDMObject, IDMSideTypesMapper.GetSideType(recessElementTypes)))
 					{
 						var (insObj2, insCmd2) = SanitaryPlacement.PlaceRecessElement(ownerConnector, iDMObjectData.IDMObject, recessElementTypes, roomObject, 0.0, _equipmentProxies);
-						AddRoomObjectToCommand(cumulativeCommand, insObj2, insCmd2, iDMObjectData.IDMObject, list);
+						AddRoomObjectToCommand(cumulativeCommand, insObj2, insCmd2, iDMObjectData.IDMObject, createdObjects);
 					}
 				}
 			}
@@ -554,7 +554,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = location
 			}, roomObject3.GlobalConnector, connector3.Location.Z + iDMHobObject.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, roomObject3, connector3, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, roomObject3, connector3, iDMObjectData.IDMObject, createdObjects);
 			// A hob always asks for a worktop accessory, while a sink only does so when the top
 			// worktop came last.
 			flag = true;
@@ -566,7 +566,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			if (insObj != null && insCmd != null)
 			{
 				cumulativeCommand.Insert(insCmd);
-				list.Add(insObj);
+				createdObjects.Add(insObj);
 			}
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes>
@@ -593,7 +593,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = location3
 			}, insertedObj7.GlobalConnector, connector5.Location.Z + iDMObject7.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj7, connector5, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj7, connector5, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Microwave }))
 		{
@@ -609,7 +609,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			// This microwave add command is inserted and run once here, and AddRoomObjectToCommand
 			// below adds and runs it again.
 			cumulativeCommand.Insert(new AddRoomObjectCommand(insertedObj9, connector6).InvokeWithUndo(true));
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj9, connector6, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj9, connector6, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Dishwasher }))
 		{
@@ -622,9 +622,9 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMDishwasherObject.Location
 			}, insertedObj10.GlobalConnector, connector7.Location.Z + iDMDishwasherObject.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj10, connector7, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj10, connector7, iDMObjectData.IDMObject, createdObjects);
 		}
-		GroupRoomObjects(list, owner, iDMObjectData.Name, cumulativeCommand);
+		GroupRoomObjects(createdObjects, owner, iDMObjectData.Name, cumulativeCommand);
 		if (cumulativeCommand.Commands.Count <= 0)
 		{
 			return Command.DoNothing;
@@ -640,10 +640,10 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			return Command.DoNothing;
 		}
 		CumulativeCommand cumulativeCommand = new CumulativeCommand(base.Description);
-		List<RoomObject> list = new List<RoomObject>();
+		List<RoomObject> createdObjects = new List<RoomObject>();
 		if (iDMObjectData.IDMObject.GeneratePlinth)
 		{
-			CreatePlinths(cumulativeCommand, owner, ownerConnector, list);
+			CreatePlinths(cumulativeCommand, owner, ownerConnector, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.GenerateWorktop && owner.Height < 1200.0 && CanGenerateWorktop(iDMObjectData))
 		{
@@ -667,7 +667,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 				AbstractConnector connector = ownerConnector.Copy();
 				AbstractConnector worktopConnector = IDMGeometryBuilder.Instance.GetWorktopConnector(iDMWorktopObject);
 				AlignConnector(connector, worktopConnector, roomObject2.GlobalConnector, iDMObjectData.Height + owner.MountingHeight);
-				AddRoomObjectToCommand(cumulativeCommand, roomObject2, connector, iDMObjectData.IDMObject, list);
+				AddRoomObjectToCommand(cumulativeCommand, roomObject2, connector, iDMObjectData.IDMObject, createdObjects);
 			}
 			if (iDMObjectData.IDMObject.GenerateRecessElements && IDMDatabaseBuilder.Instance.CanGenerateRecessElement && SanitaryPlacement.HasBrandVariationTypeA(iDMObjectData.BrandID))
 			{
@@ -677,7 +677,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 					if (IDMGeometryBuilder.Instance.ConnctedToSurface(ownerConnector, iDMObjectData.IDMObject, IDMSideTypesMapper.GetSideType(recessElementTypes)))
 					{
 						var (insObj, insCmd) = SanitaryPlacement.PlaceRecessElement(ownerConnector, iDMObjectData.IDMObject, recessElementTypes, roomObject, 0.0, _equipmentProxies);
-						AddRoomObjectToCommand(cumulativeCommand, insObj, insCmd, iDMObjectData.IDMObject, list);
+						AddRoomObjectToCommand(cumulativeCommand, insObj, insCmd, iDMObjectData.IDMObject, createdObjects);
 					}
 				}
 			}
@@ -693,7 +693,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMDishwasherObject.Location
 			}, insertedObj4.GlobalConnector, connector3.Location.Z + iDMDishwasherObject.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj4, connector3, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj4, connector3, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Refrigerator }))
 		{
@@ -706,9 +706,9 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMFridgeObject.Location
 			}, insertedObj5.GlobalConnector, connector4.Location.Z + iDMFridgeObject.Location.Z);
-			AddRoomObjectToCommand(cumulativeCommand, insertedObj5, connector4, iDMObjectData.IDMObject, list);
+			AddRoomObjectToCommand(cumulativeCommand, insertedObj5, connector4, iDMObjectData.IDMObject, createdObjects);
 		}
-		GroupRoomObjects(list, owner, iDMObjectData.Name, cumulativeCommand);
+		GroupRoomObjects(createdObjects, owner, iDMObjectData.Name, cumulativeCommand);
 		if (cumulativeCommand.Commands.Count <= 0)
 		{
 			return Command.DoNothing;
