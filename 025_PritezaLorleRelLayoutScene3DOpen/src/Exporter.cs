@@ -832,9 +832,9 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
                 // vertical angle.
                 for (int i = 0; i < light.IesMap.VerticalAnglesCount; i++)
                 {
-                    var cadela = light.IesMap.AngleCandelas[i, 0];
+                    var angleCandela = light.IesMap.AngleCandelas[i, 0];
                     var key = String.Format("AngleCandelasItem{0}", i);
-                    element.Properties.Items.Add(new Record(key, new Float3(cadela.horizontalAngle, cadela.verticalAngle, cadela.candela)));
+                    element.Properties.Items.Add(new Record(key, new Float3(angleCandela.horizontalAngle, angleCandela.verticalAngle, angleCandela.candela)));
                 }
 
                 // The table is scaled by the ratio of actual to rated lumens. For example, 1600 lm
