@@ -66,20 +66,20 @@ namespace Priteza.MiroTo.BasketBrowser
         /// <param name="a">    Source of the event. </param>
         /// <param name="b">    Key event information.  </param>
 
-        private void TextBoxKeyUpEvents(Object a, KeyEventArgs b)
+        private void TextBoxKeyUpEvents(Object sender, KeyEventArgs e)
         {
             // The timer is still running after the last change, so a search is pending; raising
             // KeyUp now would act on text the listeners have not seen yet.
             if (m_searchTimer.Enabled)
             {
                 m_keyUpPending = true;
-                m_pendingKeyUpArgs = b;
+                m_pendingKeyUpArgs = e;
                 return;
             }
 
             if (KeyUp != null)
             {
-                KeyUp(this, b);
+                KeyUp(this, e);
             }
         }
 
@@ -103,7 +103,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
         }
 
-        protected override void _textBoxSearch_TextChanged(Object a, System.EventArgs b)
+        protected override void _textBoxSearch_TextChanged(Object sender, System.EventArgs e)
         {
             // Stop before Start restarts the full interval, so each new change pushes the delayed
             // events back.
@@ -115,16 +115,16 @@ namespace Priteza.MiroTo.BasketBrowser
         ///
         /// <param name="a">    Source of the event.    </param>
         /// <param name="b">        Event information.  </param>
-        private void BasketTimerOnTick(Object a, EventArgs b)
+        private void BasketTimerOnTick(Object sender, EventArgs e)
         {
             // Stopped first so one pause raises the events once rather than on every interval.
             m_searchTimer.Stop();
 
-            RaiseDelayedEvents(a, b);
+            RaiseDelayedEvents(sender, e);
         }
 
 
-        private void RaiseDelayedEvents(Object a, EventArgs b)
+        private void RaiseDelayedEvents(Object sender, EventArgs e)
         {
             if (String.IsNullOrEmpty(Text) && _pictureBoxReset.Visible)
             {
@@ -137,7 +137,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             if (TextChanged != null)
             {
-                TextChanged(a, b);
+                TextChanged(sender, e);
             }
 
             // KeyUp comes after TextChanged so listeners handle the key against the updated text.

@@ -37,7 +37,7 @@ namespace Priteza.MiroTo.Preferences
         /// Each click creates a new modal dialog and blocks until it is closed. This page does not
         /// read back any result from it.
         /// </summary>
-        private void OnOutputSettings_Click(object a, EventArgs b)
+        private void OnOutputSettings_Click(object sender, EventArgs e)
         {
             new SaveOutputConfigurationControl().ShowDialog();
         }
@@ -46,7 +46,7 @@ namespace Priteza.MiroTo.Preferences
         /// Like the output dialog, this one is created anew each time and shown modally. Nothing is
         /// read back from it.
         /// </summary>
-        private void OnPrintSettings_Click(object a, EventArgs b)
+        private void OnPrintSettings_Click(object sender, EventArgs e)
         {
             (new PrintSettingsControl()).ShowDialog();
         }
@@ -75,7 +75,7 @@ namespace Priteza.MiroTo.Preferences
         /// The browse button is the only place the path is checked. Text typed by hand reaches
         /// SaveToPreferences as it stands.
         /// </summary>
-        private void OnClick_ButtonChangeConfigurationsPath(object a, EventArgs b)
+        private void OnClick_ButtonChangeConfigurationsPath(object sender, EventArgs e)
         {
 			// Unusable text is replaced by the default before it is used below. This keeps
 			// CreateDirectory and the dialog's starting folder from being given malformed input.

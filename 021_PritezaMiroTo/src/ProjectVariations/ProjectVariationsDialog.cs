@@ -238,7 +238,7 @@ namespace Priteza.MiroTo.ProjectVariations
         /// </summary>
         /// <param name="a">The a.</param>
         /// <param name="b">The <see cref="EventArgs"/> instance containing the event data.</param>
-        private void OnDoubleClickOnEntry(object a, EventArgs b)
+        private void OnDoubleClickOnEntry(object sender, EventArgs e)
         {
             ConfirmApplyingCurrentSnapshot();
         }
@@ -248,7 +248,7 @@ namespace Priteza.MiroTo.ProjectVariations
         /// </summary>
         /// <param name="a">The a.</param>
         /// <param name="b">The <see cref="EventArgs"/> instance containing the event data.</param>
-        private void OnSelectionChanged(object a, EventArgs b)
+        private void OnSelectionChanged(object sender, EventArgs e)
         {
             UpdateButtons();
         }
@@ -370,7 +370,7 @@ namespace Priteza.MiroTo.ProjectVariations
         /// </summary>
         /// <param name="a">The a.</param>
         /// <param name="b">The <see cref="EventArgs"/> instance containing the event data.</param>
-        private void OnAddVariationClick(object a, EventArgs b)
+        private void OnAddVariationClick(object sender, EventArgs e)
         {
             AddNewSnapshot();
         }
@@ -380,7 +380,7 @@ namespace Priteza.MiroTo.ProjectVariations
         /// </summary>
         /// <param name="a">The a.</param>
         /// <param name="b">The <see cref="EventArgs"/> instance containing the event data.</param>
-        private void OnRenameClick(object a, EventArgs b)
+        private void OnRenameClick(object sender, EventArgs e)
         {
             RenameSnapshot();
         }
@@ -511,7 +511,7 @@ namespace Priteza.MiroTo.ProjectVariations
         /// </summary>
         /// <param name="a">The a.</param>
         /// <param name="b">The <see cref="EventArgs"/> instance containing the event data.</param>
-        private void OnDeleteSelectedClick(object a, EventArgs b)
+        private void OnDeleteSelectedClick(object sender, EventArgs e)
         {
             DeleteSelectedSnapshots();
         }

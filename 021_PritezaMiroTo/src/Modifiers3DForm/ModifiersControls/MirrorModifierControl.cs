@@ -37,14 +37,14 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
         /// </summary>
         public event EventHandler ButtonApplyClicked;
 
-        private void txtPlaneMirrorAppluButton_Click(EventArgs a)
+        private void txtPlaneMirrorAppluButton_Click(EventArgs e)
         {
             // The handler is copied to a local first, so a subscriber leaving between the null
             // check and the call cannot cause a null call.
             EventHandler eventHandler = ButtonApplyClicked;
             if (eventHandler != null)
             {
-                eventHandler(this, a);
+                eventHandler(this, e);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
             }
         }
 
-        private void m_buttonApply_Click(object a, System.EventArgs b)
+        private void m_buttonApply_Click(object sender, System.EventArgs e)
         {
             txtPlaneMirrorAppluButton_Click(System.EventArgs.Empty);
         }

@@ -74,7 +74,7 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
             }
         }
 
-        private void m_buttonApply_Click(object a, System.EventArgs b)
+        private void m_buttonApply_Click(object sender, System.EventArgs e)
         {
             m_buttonApply.Enabled = true;
             // Subscribers read SmoothAngle during this call, so they get the value shown at the

@@ -63,12 +63,12 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
             m_buttonReset.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\iDelete.ico", 24);
         }
 
-        private void OnRotationNumericsValueChanged(System.EventArgs a)
+        private void OnRotationNumericsValueChanged(System.EventArgs e)
         {
             System.EventHandler eventHandler = RotationNumericsValueChanged;
             if (eventHandler != null)
             {
-                eventHandler(this, a);
+                eventHandler(this, e);
             }
         }
 
@@ -113,7 +113,7 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
             _tempZAngle = m_numericUpDownRotateByZ.Value;
             return result;
         }
-        private void m_numericUpDownRotateByX_ValueChanged(object a, System.EventArgs b)
+        private void m_numericUpDownRotateByX_ValueChanged(object sender, System.EventArgs e)
         {
             // The rotate flags are never set to true anywhere in this class, so this branch runs
             // only if that changes. When it runs, it makes the new value the baseline, so the next
@@ -126,7 +126,7 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
             OnRotationNumericsValueChanged(System.EventArgs.Empty);
         }
 
-        private void m_numericUpDownRotateByY_ValueChanged(object a, System.EventArgs b)
+        private void m_numericUpDownRotateByY_ValueChanged(object sender, System.EventArgs e)
         {
             if (rotateY)
             {
@@ -136,7 +136,7 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
             OnRotationNumericsValueChanged(System.EventArgs.Empty);
         }
 
-        private void m_numericUpDownRotateByZ_ValueChanged(object a, System.EventArgs b)
+        private void m_numericUpDownRotateByZ_ValueChanged(object sender, System.EventArgs e)
         {
             if (rotateZ)
             {
@@ -146,7 +146,7 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
             OnRotationNumericsValueChanged(System.EventArgs.Empty);
         }
 
-        private void m_buttonReset_Click(object a, System.EventArgs b)
+        private void m_buttonReset_Click(object sender, System.EventArgs e)
         {
             // Only the boxes are cleared, not the stored angles. The next CalculateChangedAngle
             // call therefore returns the full amount to undo, such as 30 after going from 30 back
