@@ -34,10 +34,10 @@ namespace ApertureControls
 
         public delegate void PanelUpdatedHandler(AperturePartControl control);
         public static event PanelUpdatedHandler OnPanelUpdated;
-        protected void RaisePanelUpdated(AperturePartControl e)
+        protected void RaisePanelUpdated(AperturePartControl control)
         {
             if (OnPanelUpdated != null)
-                OnPanelUpdated(e);
+                OnPanelUpdated(control);
         }
 
         protected virtual void OnPanelChanged(AperturePartControl e)
@@ -48,17 +48,17 @@ namespace ApertureControls
         /// Depth-first search of this panel and its descendants for the panel bound to the given
         /// element. Returns null for a null element or when nothing matches.
         /// </summary>
-        public AperturePartControl FindPanelForElement(ApertureElement e)
+        public AperturePartControl FindPanelForElement(ApertureElement element)
         {
-            if (e == null)
+            if (element == null)
                 return null;
 
-            if (Element == e)
+            if (Element == element)
                 return this;
 
             foreach (CollapsiblePanel p in ChildPanels)
             {
-                AperturePartControl result = ((AperturePartControl)p).FindPanelForElement(e);
+                AperturePartControl result = ((AperturePartControl)p).FindPanelForElement(element);
                 if (result != null)
                     return result;
             }

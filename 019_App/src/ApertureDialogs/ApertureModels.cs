@@ -16,14 +16,14 @@ namespace ApertureDialogs
         /// Builds a see-through box 2 units larger than the element's bounds, coloured by element
         /// type. Returns null when the geometry has empty bounds.
         /// </summary>
-        public static Object3D CreateModel(ApertureElement e)
+        public static Object3D CreateModel(ApertureElement element)
         {
             // The colour lookup throws NotImplementedException for element types outside the
             // switch, before any geometry is read.
-            var material = new Material(GetColorByElementType(e)) { Transparency = 0.57f };
+            var material = new Material(GetColorByElementType(element)) { Transparency = 0.57f };
             material.SetParameter("Ambient", 0.3f);
 
-            var objBounds = GetGeometryDependsType(e).CalculateBoundingBox();
+            var objBounds = GetGeometryDependsType(element).CalculateBoundingBox();
 
             if (objBounds.IsEmpty)
             {
@@ -40,9 +40,9 @@ namespace ApertureDialogs
         /// Same kind of highlight box for a dialog part control, always blue. Returns null for
         /// non-window apertures, disabled controls or unmatched parts.
         /// </summary>
-        public static Object3D CreateModel(AperturePartControl e)
+        public static Object3D CreateModel(AperturePartControl control)
         {
-            var geom = GetGeometryDependsType(e);
+            var geom = GetGeometryDependsType(control);
             if (geom == null)
             {
                 return null;
@@ -63,19 +63,19 @@ namespace ApertureDialogs
             return new MaterialObejct3D(material, boxGeometry);
         }
 
-        private static Object3D GetGeometryDependsType(AperturePartControl e)
+        private static Object3D GetGeometryDependsType(AperturePartControl control)
         {
-            var sourceObj = e.Aperture as WindowAperture;
+            var sourceObj = control.Aperture as WindowAperture;
             if (sourceObj == null)
             {
                 return null;
             }
-            if (!e.Enabled)
+            if (!control.Enabled)
             {
                 return null;
             }
 
-            var frameControl = e as FrameControl;
+            var frameControl = control as FrameControl;
 
             if (frameControl != null)
             {
@@ -99,19 +99,19 @@ namespace ApertureDialogs
             }
             else
             {
-                if (e is FillingControl)
+                if (control is FillingControl)
                 {
                     return sourceObj.GetFillingGeometry();
                 }
                 else
                 {
-                    if (e is CrossbeamsControl)
+                    if (control is CrossbeamsControl)
                     {
                         return sourceObj.GetCrossBeamsGeometry();
                     }
                     else
                     {
-                        if (e is HandleControl)
+                        if (control is HandleControl)
                         {
                             return sourceObj.GetHandlesGeometry();
                         }
@@ -124,13 +124,13 @@ namespace ApertureDialogs
             }
         }
 
-        private static Object3D GetGeometryDependsType(ApertureElement e)
+        private static Object3D GetGeometryDependsType(ApertureElement element)
         {
             // A handle is highlighted together with all handle siblings under the same parent, so
             // the box spans every handle on the leaf.
-            if (e is DoorHandle && e.ParentElement != null)
+            if (element is DoorHandle && element.ParentElement != null)
             {
-                var siblingExt = e.ParentElement.GetChildElementsOfType<DoorHandle>();
+                var siblingExt = element.ParentElement.GetChildElementsOfType<DoorHandle>();
 
                 var groupExt = new Object3DGroup();
                 foreach (var item in siblingExt)
@@ -141,12 +141,12 @@ namespace ApertureDialogs
                 return groupExt;
             }
 
-            return e.GetSingleGeometry();
+            return element.GetSingleGeometry();
         }
 
-        private static System.Drawing.Color GetColorByElementType(ApertureElement e)
+        private static System.Drawing.Color GetColorByElementType(ApertureElement element)
         {
-            switch (e.ElementType)
+            switch (element.ElementType)
             {
                 case ElementType.Door:
                 case ElementType.Fanlight:

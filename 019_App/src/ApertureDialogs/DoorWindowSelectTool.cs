@@ -122,9 +122,9 @@ namespace ApertureDialogs
         /// <summary>
         /// The manager hands the view's door over each time the tool is taken.
         /// </summary>
-        public void SetDoor(DoorAperture e)
+        public void SetDoor(DoorAperture door)
         {
-            Door = e;
+            Door = door;
         }
 
         protected override bool OnMouseMove()

@@ -20,7 +20,7 @@ namespace ApertureDialogs
         readonly DoorWindowEditTool editDoorWindowsTool;
         readonly DoorWindowCreateTool createDoorWindowTool;
 
-        public DoorWindowToolManager(DoorWindowView e) : base(e)
+        public DoorWindowToolManager(DoorWindowView view) : base(view)
         {
             selectDoorWindowTool = new DoorWindowSelectTool(this);
             editDoorWindowsTool = new DoorWindowEditTool(this);
@@ -60,15 +60,15 @@ namespace ApertureDialogs
         /// A non-door aperture becomes null through the cast, which leaves both tools without a
         /// door.
         /// </summary>
-        public void UpdateAperture(StandardAperture e)
+        public void UpdateAperture(StandardAperture aperture)
         {
-            selectDoorWindowTool.SetDoor(e as DoorAperture);
-            editDoorWindowsTool.SetDoor(e as DoorAperture);
+            selectDoorWindowTool.SetDoor(aperture as DoorAperture);
+            editDoorWindowsTool.SetDoor(aperture as DoorAperture);
         }
 
-        public void SetSnappingEnabled(bool e)
+        public void SetSnappingEnabled(bool enabled)
         {
-            createDoorWindowTool.EnableSnappingInternal = e;
+            createDoorWindowTool.EnableSnappingInternal = enabled;
         }
     }
 
@@ -80,7 +80,7 @@ namespace ApertureDialogs
     {
         public override string InternalDescription => "Create DoorWindow Tool";
 
-        public DoorWindowCreateTool(PritezaToolManager e) : base(e, true)
+        public DoorWindowCreateTool(PritezaToolManager toolManager) : base(toolManager, true)
         {
             EnableSnappingInternal = true;
         }
@@ -294,9 +294,9 @@ namespace ApertureDialogs
 
         DoorAperture Door { get; set; }
 
-        public void SetDoor(DoorAperture e)
+        public void SetDoor(DoorAperture door)
         {
-            Door = e;
+            Door = door;
         }
 
         protected override void OnDeactivate()

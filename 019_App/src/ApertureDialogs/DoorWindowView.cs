@@ -64,10 +64,10 @@ namespace ApertureDialogs
         /// The tools are updated before FitToAll so the view frame is computed against the new
         /// aperture.
         /// </summary>
-        public void SetAperture(Aperture e)
+        public void SetAperture(Aperture aperture)
         {
-            Aperture = e;
-            (ToolManager as DoorWindowToolManager).UpdateAperture(e as StandardAperture);
+            Aperture = aperture;
+            (ToolManager as DoorWindowToolManager).UpdateAperture(aperture as StandardAperture);
             FitToAll();
         }
 
@@ -117,9 +117,9 @@ namespace ApertureDialogs
             }
         }
 
-        public void SetSnappingEnabled(bool e)
+        public void SetSnappingEnabled(bool enabled)
         {
-            (ToolManager as DoorWindowToolManager).SetSnappingEnabled(e);
+            (ToolManager as DoorWindowToolManager).SetSnappingEnabled(enabled);
         }
 
         protected override void DrawBackLayer()

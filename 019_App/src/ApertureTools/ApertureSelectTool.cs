@@ -18,7 +18,7 @@ namespace ApertureTools
 {
 	public class ApertureSelectTool : SimpleSelectObjectTool
 	{
-		public ApertureSelectTool(PritezaToolManager e) : base(e)
+		public ApertureSelectTool(PritezaToolManager toolManager) : base(toolManager)
 		{
 		}
 		public BaseFaceView CurrentFaceView

@@ -42,7 +42,7 @@ namespace ApertureTools
 		}
 
 		private bool autoCloseEnabled = true;
-		public DrawWallsTool(PritezaToolManager e) : base(e)
+		public DrawWallsTool(PritezaToolManager toolManager) : base(toolManager)
 		{
 			base.Description = Priteza.LevelEditor.LevelStrings.DRAW_WALL;
 			try

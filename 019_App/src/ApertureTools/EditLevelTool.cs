@@ -45,7 +45,7 @@ namespace ApertureTools
 		/// The cursor is optional: a load failure is reported, and the tool keeps working with its
 		/// default cursor.
 		/// </summary>
-		public EditLevelTool(PritezaToolManager e) : base(e, true)
+		public EditLevelTool(PritezaToolManager toolManager) : base(toolManager, true)
 		{
 			this.IsNeededDrawClosedRoom = false;
 			base.Description = Priteza.LevelEditor.LevelStrings.EDIT_WALL;

@@ -46,8 +46,8 @@ namespace ApertureTools
 		/// Every tool takes this manager. The manager also subscribes to the static ortho-mode
 		/// event, so it must be disposed to drop that subscription.
 		/// </summary>
-		public PlanToolManager(PritezaView e)
-			: base(e)
+		public PlanToolManager(PritezaView view)
+			: base(view)
 		{
 			wallMultiSelectTool = new WallMultiSelectTool(this);
 			apertureSelectTool = new ApertureSelectTool(this);

@@ -165,7 +165,7 @@ namespace ApertureTools
         /// Конструктор
         /// </summary>
         /// <param name="e"></param>
-        public TransformApertureTool(Priteza.Framework.UI.Tools.PritezaToolManager e) : base(e)
+        public TransformApertureTool(Priteza.Framework.UI.Tools.PritezaToolManager toolManager) : base(toolManager)
         {
         }
 
@@ -1023,7 +1023,7 @@ namespace ApertureTools
         /// Конструктор
         /// </summary>
         /// <param name="e"></param>
-        public TransformChainLightOnFaceTool(Priteza.Framework.UI.Tools.PritezaToolManager e) : base(e)
+        public TransformChainLightOnFaceTool(Priteza.Framework.UI.Tools.PritezaToolManager toolManager) : base(toolManager)
         {
             
         }

@@ -808,17 +808,17 @@ namespace App.Apertures
         /// <summary>
         /// Observerへのデータ設定ルーチン
         /// </summary>
-        /// <param name="e"></param>
-        private void SetTabPagesWorkView(PritezaView e)
+        /// <param name="view"></param>
+        private void SetTabPagesWorkView(PritezaView view)
         {
             // All six tab-page controls always receive the same view, or null. A new side tab has
             // to be added here to follow the active view.
-            wallTabPageControl.SetWorkView(e);            
-            apertureTabPageControl.SetWorkView(e);
-            roofTabPageControl.SetWorkView(e);
-            roofDormerTabPageControl.SetWorkView(e);
-            lightTabPageControl.SetWorkView(e);
-            insideLightTabPageControl.SetWorkView(e);
+            wallTabPageControl.SetWorkView(view);            
+            apertureTabPageControl.SetWorkView(view);
+            roofTabPageControl.SetWorkView(view);
+            roofDormerTabPageControl.SetWorkView(view);
+            lightTabPageControl.SetWorkView(view);
+            insideLightTabPageControl.SetWorkView(view);
         }
         //****************************************************************************************************
 

@@ -1069,12 +1069,12 @@ namespace App.Apertures
             toolBar.UpdateControls();
         }
 
-        private void EnableAdvancedProperties(bool e)
+        private void EnableAdvancedProperties(bool enabled)
         {
-            ((Control)this.m_buttonAdvancedDormerProperty).Enabled = e;
+            ((Control)this.m_buttonAdvancedDormerProperty).Enabled = enabled;
             // When the button is disabled it is also unchecked, so it cannot stay pressed while
             // unavailable.
-            if (e)
+            if (enabled)
                 return;
             this.m_buttonAdvancedDormerProperty.Checked = false;
         }

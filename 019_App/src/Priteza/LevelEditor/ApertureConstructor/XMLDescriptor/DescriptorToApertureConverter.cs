@@ -24,9 +24,9 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
     /// </summary>
     public sealed class DescriptorToApertureConverter
     {
-        public DescriptorToApertureConverter(ApertureDescriptor e)
+        public DescriptorToApertureConverter(ApertureDescriptor descriptor)
         {
-            Descriptor = e;
+            Descriptor = descriptor;
             FillStructure();
         }
 

@@ -34,10 +34,10 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
         /// This constructor leaves ChildElements null, and the converter iterates it without a null
         /// check.
         /// </summary>
-        public ElementDescriptor(ConstructiveElementType e, string f)
+        public ElementDescriptor(ConstructiveElementType elementType, string name)
         {
-            ElementType = e;
-            Name = f;
+            ElementType = elementType;
+            Name = name;
         }
 
         [XmlAttribute("ElementType")]
