@@ -12,12 +12,12 @@ namespace SanitaryBrowser
         /// Nodes are removed in list order. Only the last node's result is returned, so an empty
         /// list gives null.
         /// </summary>
-        public static Baugruppe RemoveBaugruppes(List<DrametroTreeNode> list, DrametroObject drametroWiring, DrametroObjectChangeTracker geometryConfiguration)
+        public static Baugruppe RemoveBaugruppes(List<DrametroTreeNode> list, DrametroObject drametroObject, DrametroObjectChangeTracker changeTracker)
         {
             Baugruppe result = null;
             foreach (DrametroTreeNode item in list)
             {
-                result = DeleteBaugruppe(item, drametroWiring, geometryConfiguration);
+                result = DeleteBaugruppe(item, drametroObject, changeTracker);
             }
             return result;
         }
@@ -27,107 +27,107 @@ namespace SanitaryBrowser
         /// whose own Baugruppe is set is left untouched and returns null. Otherwise geometry,
         /// variation and point group are checked in that order.
         /// </summary>
-        private static Baugruppe DeleteBaugruppe(DrametroTreeNode rcd, DrametroObject drametroWiring, DrametroObjectChangeTracker geometryConfiguration)
+        private static Baugruppe DeleteBaugruppe(DrametroTreeNode node, DrametroObject drametroObject, DrametroObjectChangeTracker changeTracker)
         {
             Baugruppe baugruppe = null;
-            if (rcd?.HatBaugruppe != null)
+            if (node?.HatBaugruppe != null)
             {
-                Baugruppe baugruppe2 = null;
-                if (rcd.Parent == null)
+                Baugruppe modifiedBaugruppe = null;
+                if (node.Parent == null)
                 {
                     // A top-level link hangs off the scene object, so the change is flagged on the
                     // scene object, not on an assembly.
-                    drametroWiring.SceneObject.GeoObject.Baugruppes.Remove(rcd.HatBaugruppe);
+                    drametroObject.SceneObject.GeoObject.Baugruppes.Remove(node.HatBaugruppe);
                 }
-                else if (rcd.Parent.HatBaugruppe != null)
+                else if (node.Parent.HatBaugruppe != null)
                 {
                     // For a parent that is itself a link, the collection edited and the assembly
                     // marked modified is the linked assembly, not a node field.
-                    rcd.Parent.HatBaugruppe.Baugruppe.Baugruppes.Remove(rcd.HatBaugruppe);
-                    baugruppe2 = rcd.Parent.HatBaugruppe.Baugruppe;
+                    node.Parent.HatBaugruppe.Baugruppe.Baugruppes.Remove(node.HatBaugruppe);
+                    modifiedBaugruppe = node.Parent.HatBaugruppe.Baugruppe;
                 }
-                else if (rcd.Parent.Baugruppe != null)
+                else if (node.Parent.Baugruppe != null)
                 {
-                    rcd.Parent.Baugruppe.Baugruppes.Remove(rcd.HatBaugruppe);
-                    baugruppe2 = rcd.Parent.Baugruppe;
+                    node.Parent.Baugruppe.Baugruppes.Remove(node.HatBaugruppe);
+                    modifiedBaugruppe = node.Parent.Baugruppe;
                 }
                 // The deletion is recorded whichever branch ran above.
-                geometryConfiguration.DeletedBaugruppes.Add(rcd.HatBaugruppe.Baugruppe);
-                if (baugruppe2 != null)
+                changeTracker.DeletedBaugruppes.Add(node.HatBaugruppe.Baugruppe);
+                if (modifiedBaugruppe != null)
                 {
-                    geometryConfiguration.MarkBaugruppeModified(baugruppe2);
+                    changeTracker.MarkBaugruppeModified(modifiedBaugruppe);
                 }
                 else
                 {
-                    geometryConfiguration.SceneObjectMofified = true;
+                    changeTracker.SceneObjectMofified = true;
                 }
-                baugruppe = baugruppe2;
+                baugruppe = modifiedBaugruppe;
             }
-            else if (rcd?.Baugruppe == null)
+            else if (node?.Baugruppe == null)
             {
                 // Geometries, variations and point groups are always taken from a parent node,
                 // never from the scene object.
-                if (rcd.HatGeometrie != null)
+                if (node.HatGeometrie != null)
                 {
-                    Baugruppe baugruppe3 = null;
-                    if (rcd.Parent.HatBaugruppe != null)
+                    Baugruppe modifiedBaugruppe = null;
+                    if (node.Parent.HatBaugruppe != null)
                     {
-                        rcd.Parent.HatBaugruppe.Baugruppe.Geometries.Remove(rcd.HatGeometrie);
-                        baugruppe3 = rcd.Parent.HatBaugruppe.Baugruppe;
+                        node.Parent.HatBaugruppe.Baugruppe.Geometries.Remove(node.HatGeometrie);
+                        modifiedBaugruppe = node.Parent.HatBaugruppe.Baugruppe;
                     }
-                    else if (rcd.Parent.Baugruppe != null)
+                    else if (node.Parent.Baugruppe != null)
                     {
-                        rcd.Parent.Baugruppe.Geometries.Remove(rcd.HatGeometrie);
-                        baugruppe3 = rcd.Parent.Baugruppe;
+                        node.Parent.Baugruppe.Geometries.Remove(node.HatGeometrie);
+                        modifiedBaugruppe = node.Parent.Baugruppe;
                     }
-                    geometryConfiguration.DeletedGeometries.Add(rcd.HatGeometrie.Geometrie);
-                    if (baugruppe3 != null)
+                    changeTracker.DeletedGeometries.Add(node.HatGeometrie.Geometrie);
+                    if (modifiedBaugruppe != null)
                     {
-                        geometryConfiguration.MarkBaugruppeModified(baugruppe3);
+                        changeTracker.MarkBaugruppeModified(modifiedBaugruppe);
                     }
                     // If the parent is neither a link nor an assembly, nothing is marked modified
                     // and null is returned, but the deletion is still recorded.
-                    baugruppe = baugruppe3;
+                    baugruppe = modifiedBaugruppe;
                 }
-                else if (rcd.GeoVariation != null)
+                else if (node.GeoVariation != null)
                 {
-                    Baugruppe baugruppe4 = null;
-                    if (rcd.Parent.HatBaugruppe != null)
+                    Baugruppe modifiedBaugruppe = null;
+                    if (node.Parent.HatBaugruppe != null)
                     {
-                        rcd.Parent.HatBaugruppe.Baugruppe.Variations.Remove(rcd.GeoVariation);
-                        baugruppe4 = rcd.Parent.HatBaugruppe.Baugruppe;
+                        node.Parent.HatBaugruppe.Baugruppe.Variations.Remove(node.GeoVariation);
+                        modifiedBaugruppe = node.Parent.HatBaugruppe.Baugruppe;
                     }
-                    else if (rcd.Parent.Baugruppe != null)
+                    else if (node.Parent.Baugruppe != null)
                     {
-                        rcd.Parent.Baugruppe.Variations.Remove(rcd.GeoVariation);
-                        baugruppe4 = rcd.Parent.Baugruppe;
+                        node.Parent.Baugruppe.Variations.Remove(node.GeoVariation);
+                        modifiedBaugruppe = node.Parent.Baugruppe;
                     }
-                    geometryConfiguration.DeletedGeoVariation.Add(rcd.GeoVariation);
-                    if (baugruppe4 != null)
+                    changeTracker.DeletedGeoVariation.Add(node.GeoVariation);
+                    if (modifiedBaugruppe != null)
                     {
-                        geometryConfiguration.MarkBaugruppeModified(baugruppe4);
+                        changeTracker.MarkBaugruppeModified(modifiedBaugruppe);
                     }
-                    baugruppe = baugruppe4;
+                    baugruppe = modifiedBaugruppe;
                 }
-                else if (rcd.Punktgruppe != null)
+                else if (node.Punktgruppe != null)
                 {
-                    Baugruppe baugruppe5 = null;
-                    if (rcd.Parent.HatBaugruppe != null)
+                    Baugruppe modifiedBaugruppe = null;
+                    if (node.Parent.HatBaugruppe != null)
                     {
-                        rcd.Parent.HatBaugruppe.Baugruppe.Punktgruppes.Remove(rcd.Punktgruppe);
-                        baugruppe5 = rcd.Parent.HatBaugruppe.Baugruppe;
+                        node.Parent.HatBaugruppe.Baugruppe.Punktgruppes.Remove(node.Punktgruppe);
+                        modifiedBaugruppe = node.Parent.HatBaugruppe.Baugruppe;
                     }
-                    else if (rcd.Parent.Baugruppe != null)
+                    else if (node.Parent.Baugruppe != null)
                     {
-                        rcd.Parent.Baugruppe.Punktgruppes.Remove(rcd.Punktgruppe);
-                        baugruppe5 = rcd.Parent.Baugruppe;
+                        node.Parent.Baugruppe.Punktgruppes.Remove(node.Punktgruppe);
+                        modifiedBaugruppe = node.Parent.Baugruppe;
                     }
-                    geometryConfiguration.DeletedPunktgruppe.Add(rcd.Punktgruppe);
-                    if (baugruppe5 != null)
+                    changeTracker.DeletedPunktgruppe.Add(node.Punktgruppe);
+                    if (modifiedBaugruppe != null)
                     {
-                        geometryConfiguration.MarkBaugruppeModified(baugruppe5);
+                        changeTracker.MarkBaugruppeModified(modifiedBaugruppe);
                     }
-                    baugruppe = baugruppe5;
+                    baugruppe = modifiedBaugruppe;
                 }
             }
             return baugruppe;

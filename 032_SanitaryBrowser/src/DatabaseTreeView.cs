@@ -802,17 +802,17 @@ namespace SanitaryBrowser
         /// <param name="node">Узел в котором необходимо вывести подузлы.</param>
         private void TreeViewTillExpand(TreeNode node)
         {
-            SanitarySubCategory sc = node.Tag as SanitarySubCategory;
-            if (sc != null && IsNotExpanded(node))
+            SanitarySubCategory subCategory = node.Tag as SanitarySubCategory;
+            if (subCategory != null && IsNotExpanded(node))
             {
-                ExpandSubCategoryDbs(node, sc);
+                ExpandSubCategoryDbs(node, subCategory);
                 return;
             }
 
-            IDMSanitaryTypeKeySeries TSS = node.Tag as IDMSanitaryTypeKeySeries;
-            if (TSS != null && IsNotExpanded(node))
+            IDMSanitaryTypeKeySeries typeKeySeries = node.Tag as IDMSanitaryTypeKeySeries;
+            if (typeKeySeries != null && IsNotExpanded(node))
             {
-                ExpandIDMFiltersForTypeKeySeries(node, TSS);
+                ExpandIDMFiltersForTypeKeySeries(node, typeKeySeries);
                 return;
             }
 
@@ -845,10 +845,10 @@ namespace SanitaryBrowser
                                 // In SubCategory mode a database node sits under a subcategory
                                 // node, and that parent gives the object type. A database with no
                                 // subcategory parent is left unloaded.
-                                sc = node.Parent?.Tag as SanitarySubCategory;
-                                if (sc != null)
+                                subCategory = node.Parent?.Tag as SanitarySubCategory;
+                                if (subCategory != null)
                                 {
-                                    ExpandSCProducts(db, node, sc.Type);
+                                    ExpandSCProducts(db, node, subCategory.Type);
                                 }
                                 break;
                             default:
@@ -872,10 +872,10 @@ namespace SanitaryBrowser
                             // Sani databases load lazily only in SubCategory mode. In other modes
                             // FillDatabases already filled them.
                             case (ProductGroupModes.SubCategory):
-                                sc = node.Parent?.Tag as SanitarySubCategory;
-                                if (sc != null)
+                                subCategory = node.Parent?.Tag as SanitarySubCategory;
+                                if (subCategory != null)
                                 {
-                                    ExpandSCProducts(db, node, sc.Type);
+                                    ExpandSCProducts(db, node, subCategory.Type);
                                 }
                                 break;
                         }
@@ -916,12 +916,12 @@ namespace SanitaryBrowser
             }
         }
 
-        private void ExpandIDMFiltersForTypeKeySeries(TreeNode node, IDMSanitaryTypeKeySeries TSS)
+        private void ExpandIDMFiltersForTypeKeySeries(TreeNode node, IDMSanitaryTypeKeySeries typeKeySeries)
         {
             node.Nodes.Clear();
             // A null filter list leaves the node empty, so it loses its expand glyph. Empty
             // filters are skipped.
-            List<IDMCombinationObjectFilter> objectFilters = IDMCombinationFilters.GetObjectFilters(TSS.Database.BrandID, (IDMTypeKeys)TSS.TypeKey);
+            List<IDMCombinationObjectFilter> objectFilters = IDMCombinationFilters.GetObjectFilters(typeKeySeries.Database.BrandID, (IDMTypeKeys)typeKeySeries.TypeKey);
             if (objectFilters == null)
             {
                 return;
@@ -1059,22 +1059,22 @@ namespace SanitaryBrowser
             }
         }
 
-        private void ExpandSubCategoryDbs(TreeNode node, SanitarySubCategory sc)
+        private void ExpandSubCategoryDbs(TreeNode node, SanitarySubCategory subCategory)
         {
             node.Nodes.Clear();
-            var sanitarySc = SanitaryDatabaseManager.Instance;
+            var databaseManager = SanitaryDatabaseManager.Instance;
             // The null argument is passed through as given. Each database gets a placeholder so
             // that its products load on expand.
-            foreach (ISanitaryDatabase u in sanitarySc.GetDatabases(sc.Type, null))
+            foreach (ISanitaryDatabase database in databaseManager.GetDatabases(subCategory.Type, null))
             {
-                if (SkipDrametroDatabase && u.DatabaseType == SanitaryDatabaseTypes.Drametro) continue;
-                if (SkipSaniDatabase && u.DatabaseType == SanitaryDatabaseTypes.Sani) continue;
+                if (SkipDrametroDatabase && database.DatabaseType == SanitaryDatabaseTypes.Drametro) continue;
+                if (SkipSaniDatabase && database.DatabaseType == SanitaryDatabaseTypes.Sani) continue;
 
-                var dbNode = new TreeNode(u.BrandName)
+                var dbNode = new TreeNode(database.BrandName)
                 {
-                    Tag = u
+                    Tag = database
                 };
-                SetDatabaseImage(u, dbNode);
+                SetDatabaseImage(database, dbNode);
                 node.Nodes.Add(dbNode);
                 dbNode.Nodes.Add("tempNode");
             }

@@ -473,7 +473,7 @@ namespace SanitaryBrowser
             this.ResumeLayout(false);
         }
 
-        private void OnButtonOkClick(Object otb, EventArgs cancelEventArgs)
+        private void OnButtonOkClick(Object sender, EventArgs e)
         {
             this.Close();
         }
@@ -498,7 +498,7 @@ namespace SanitaryBrowser
             
         }
 
-        private void ApplyDarkBackground(Object otb, EventArgs obs)
+        private void ApplyDarkBackground(Object sender, EventArgs e)
         {
             this.m_object3DViewer.BackColor = Color.DarkGray;
             ((ViewAdapter)this.m_object3DViewer.GetViewAdapter()).BackgroundColor = Color.DarkGray;
@@ -783,7 +783,7 @@ namespace SanitaryBrowser
             }
         }
 
-        private void OnButtonCancelClick(Object otb, EventArgs cancelEventArgs)
+        private void OnButtonCancelClick(Object sender, EventArgs e)
         {
             // Cancel only hides the form, so the same instance can be shown again. The
             // DialogResult is still set to Cancel.
