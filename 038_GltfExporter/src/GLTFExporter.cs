@@ -190,7 +190,7 @@ namespace GltfExporter
                 else if (abstractChildToObject3D.Key is Edge || abstractChildToObject3D.Key is CornerEdge)
                 {
                     Edge edge = abstractChildToObject3D.Key as Edge;
-                    CornerEdge corEge = abstractChildToObject3D.Key as CornerEdge;
+                    CornerEdge cornerEdge = abstractChildToObject3D.Key as CornerEdge;
                     foreach (var mural in Get.CurRoom.Murals)
                     {
                         // An edge belongs to a mural when any surface at its start point is built
@@ -200,9 +200,9 @@ namespace GltfExporter
                         if (edge != null &&
                             (edge.Start.Surface1?.Construction == mural || 
                              edge.Start.Surface2?.Construction == mural || edge.Start.Surface3?.Construction == mural) ||
-                            corEge != null &&
-                            (corEge.Surface1?.Construction == mural ||
-                             corEge.Surface2?.Construction == mural || corEge.Surface3?.Construction == mural))
+                            cornerEdge != null &&
+                            (cornerEdge.Surface1?.Construction == mural ||
+                             cornerEdge.Surface2?.Construction == mural || cornerEdge.Surface3?.Construction == mural))
                         {
                             if (!muralDictionary.ContainsKey(mural))
                             {
