@@ -222,7 +222,7 @@ namespace ApertureCommands
 
 		protected override Command DoCommand()
 		{
-			this.State.gW();
+			this.State.Restore();
 			return base.DoCommand();
 		}
 	}

@@ -16,7 +16,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// The step is fixed at construction and passed unchanged on each run.
 		/// </summary>
-		public RotateFlipCommand(RotateFlipStep step) { type = step; Gc(); }
+		public RotateFlipCommand(RotateFlipStep step) { type = step; SetTitle(); }
 
         /// <summary>
         /// Флаг возможности команды: <see cref="RotateFlipCommand"/>.
@@ -34,7 +34,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Titles the command after its step: a flip by its axis, a rotation by its angle in degrees.
 		/// </summary>
-		private void Gc()
+		private void SetTitle()
 		{
 			if (type.StepType == RotateFlipStepType.Flip)
 			{

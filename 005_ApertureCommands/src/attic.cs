@@ -444,7 +444,7 @@ namespace ApertureCommands
 		/// Restores the recorded selection and current element in the recorded mode; the active
 		/// mode is left as it was.
 		/// </summary>
-		public void gW()
+		public void Restore()
 		{
 			Priteza.Datamodel.DraftElements.AssociatedMode associatedMode = DraftElementManager.GetAssociatedMode();
 			if (mode != null && mode != associatedMode)
