@@ -111,13 +111,13 @@ namespace Priteza.MiroTo.BasketBrowser
         }
 
         /// <summary>
-        /// Returns the series in se that are missing from list, keeping the order of se.
+        /// Returns the series in series that are missing from list, keeping their order.
         /// </summary>
-        private static List<IDBCommonProperties> GetSeries(List<IDatabaseSeries> se, List<IDBCommonProperties> list)
+        private static List<IDBCommonProperties> GetSeries(List<IDatabaseSeries> series, List<IDBCommonProperties> list)
         {
             List<IDBCommonProperties> results = new List<IDBCommonProperties>();
 
-            foreach (var s in se)
+            foreach (var s in series)
             {
                 if (!list.Contains(s))
                     results.Add(s);
@@ -130,9 +130,9 @@ namespace Priteza.MiroTo.BasketBrowser
         /// Returns the first series whose IDM type key equals keyType. Series of other types, or
         /// with a different key, are skipped. Returns null if none matches.
         /// </summary>
-        private static IDBCommonProperties GetSerie(List<IDatabaseSeries> se, IDMTypeKeys keyType)
+        private static IDBCommonProperties GetSerie(List<IDatabaseSeries> series, IDMTypeKeys keyType)
         {
-            foreach (var s in se)
+            foreach (var s in series)
             {
                 if (s is KitchenDatabaseSeries serie)
                 {

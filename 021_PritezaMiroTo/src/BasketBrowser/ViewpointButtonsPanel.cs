@@ -69,9 +69,9 @@ namespace Priteza.MiroTo.BasketBrowser
             return Framework.Util.DpiCompensateHelper.CompensateDpi(new Size(2 * Padding.Left + 160, Padding.Top + 40 + Padding.Bottom));
         }
 
-        internal void SetDataGridView(DatabaseObjectListView v)
+        internal void SetDataGridView(DatabaseObjectListView listView)
         {
-            m_listView = v;
+            m_listView = listView;
         }
         private void m_buttonCreateNew_Click(object sender, EventArgs e)
         {

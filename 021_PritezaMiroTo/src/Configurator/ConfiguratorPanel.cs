@@ -410,9 +410,9 @@ namespace Priteza.MiroTo.Configurator
 			return m_databaseObjectListView.SelectedItem;
 		}
 
-		internal void SetMenu(ContextMenuStrip b)
+		internal void SetMenu(ContextMenuStrip menu)
 		{
-			m_topButton.ContextMenuStrip = b;
+			m_topButton.ContextMenuStrip = menu;
 		}
 
 		internal bool ApplyLayoutParameters(LayoutParameters layoutParameters)
