@@ -788,9 +788,9 @@ namespace App.Apertures
         /// <summary>
         /// Before a view stops being current, an edit left open in it is accepted.
         /// </summary>
-        private void OnViewBeforeResetCurrent(object e, EventArgs f)
+        private void OnViewBeforeResetCurrent(object sender, EventArgs e)
         {
-            ((e as ViewPanel)?.GetInnerView() as Priteza.Framework.UI.View)?.ToolManager?.CancelEditMode(true);
+            ((sender as ViewPanel)?.GetInnerView() as Priteza.Framework.UI.View)?.ToolManager?.CancelEditMode(true);
         }
 
         /// <summary>
@@ -858,14 +858,14 @@ namespace App.Apertures
             base.OnClosing(e);
         }
 
-        private void m_menuItemEdit_Popup(object e, System.EventArgs f)
+        private void m_menuItemEdit_Popup(object sender, System.EventArgs e)
         {
         }
 
         /// <summary>
         /// A view tab carries its ViewModes value in Tag, so the tab chosen sets the view mode.
         /// </summary>
-        private void onTabControlsChanged(object e, System.EventArgs f)
+        private void onTabControlsChanged(object sender, System.EventArgs e)
         {
             if (viewTabControl.SelectedTab != null && viewTabControl.SelectedTab.Tag is ViewModes)
             {
@@ -876,7 +876,7 @@ namespace App.Apertures
         /// <summary>
         /// A side tab carries its WorkModes value in Tag, so the tab chosen sets the work mode.
         /// </summary>
-        private void onRightTabControlsChanged(object e, System.EventArgs f)
+        private void onRightTabControlsChanged(object sender, System.EventArgs e)
         {
             if (rightTabControl.SelectedTab != null && rightTabControl.SelectedTab.Tag is WorkModes)
             {
