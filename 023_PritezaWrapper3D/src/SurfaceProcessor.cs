@@ -412,15 +412,15 @@ namespace Priteza.Wrapper3D
             // which has no alpha channel.
             using (Bitmap bm = new Bitmap(Priteza.Datamodel.ExternalManagment.ExternalManagers.TextureImageLoader.GetDecodedTextureStream(tileModuleMaterial.DiffuseMap, true, true)))
             {
-                Bitmap bmphl = new Bitmap(bm);
-                bmphl.SetResolution(bm.HorizontalResolution, bm.VerticalResolution);
-                Graphics gs = Graphics.FromImage(bmphl);
+                Bitmap bakedBitmap = new Bitmap(bm);
+                bakedBitmap.SetResolution(bm.HorizontalResolution, bm.VerticalResolution);
+                Graphics gs = Graphics.FromImage(bakedBitmap);
                 gs.Clear(tileRegion.TiledRegion.JointSettings.Material.Diffuse);
                 gs.DrawImageUnscaled(bm, 0, 0);
 
                 Material newMaterial = tileRegion.Material.Copy();
                 MemoryStream stream = new MemoryStream();
-                bmphl.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);
+                bakedBitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);
                 stream.Position = 0;
                 // The name comes from the stream's hash code plus ".jpg", so each bake gets its
                 // own texture name.
