@@ -127,8 +127,8 @@ namespace SanitaryBrowser
 
         public void RefreshAutocompleteList()
         {
-            List<ISanitaryDatabase> list = SanitaryDataAccess.Instance.GetDatabases(true);
-            List<ISanitaryDatabase> list2 = new List<ISanitaryDatabase>();
+            List<ISanitaryDatabase> databases = SanitaryDataAccess.Instance.GetDatabases(true);
+            List<ISanitaryDatabase> autocompleteDatabases = new List<ISanitaryDatabase>();
             // Chooses which databases feed the autocomplete. AllDatabases keeps every database,
             // DrametroOnly keeps only Drametro, WithoutIdm drops only Idm (IdmDrametro stays), and IdmOnly
             // keeps only Idm. Any other phase value leaves the list empty.
@@ -137,42 +137,42 @@ namespace SanitaryBrowser
             {
                 case Phase.AllDatabases:
                     // This shares the list returned by GetDatabases rather than copying it.
-                    list2 = list;
+                    autocompleteDatabases = databases;
                     break;
 
                 case Phase.DrametroOnly:
-                    foreach (ISanitaryDatabase current in list)
+                    foreach (ISanitaryDatabase database in databases)
                     {
-                        if (current.DatabaseType == SanitaryDatabaseTypes.Drametro)
+                        if (database.DatabaseType == SanitaryDatabaseTypes.Drametro)
                         {
-                            list2.Add(current);
+                            autocompleteDatabases.Add(database);
                         }
                     }
                     break;
 
                 case Phase.WithoutIdm:
-                    foreach (ISanitaryDatabase current2 in list)
+                    foreach (ISanitaryDatabase database in databases)
                     {
-                        if (current2.DatabaseType != SanitaryDatabaseTypes.Idm)
+                        if (database.DatabaseType != SanitaryDatabaseTypes.Idm)
                         {
-                            list2.Add(current2);
+                            autocompleteDatabases.Add(database);
                         }
                     }
                     break;
 
                 case Phase.IdmOnly:
-                    foreach (ISanitaryDatabase current3 in list)
+                    foreach (ISanitaryDatabase database in databases)
                     {
-                        if (current3.DatabaseType == SanitaryDatabaseTypes.Idm)
+                        if (database.DatabaseType == SanitaryDatabaseTypes.Idm)
                         {
-                            list2.Add(current3);
+                            autocompleteDatabases.Add(database);
                         }
                     }
                     break;
             }
             // Uses the tree's current grouping mode, so this must run after ProductGroupMode has
             // been set.
-            List<BrandSeriesListViewItem> listViewItems = AutocompleteListItemsHalper.GetListViewItems(this.databaseTreeView.ProductGroupMode, list2, this.databaseTreeView.SanitarySubCategories);
+            List<BrandSeriesListViewItem> listViewItems = AutocompleteListItemsHalper.GetListViewItems(this.databaseTreeView.ProductGroupMode, autocompleteDatabases, this.databaseTreeView.SanitarySubCategories);
             this.SearchTextBox.FillAutocompleteList(listViewItems);
         }
 
@@ -607,17 +607,17 @@ namespace SanitaryBrowser
             {
                 this.FillGroupItems();
             }
-            bool flag = false;
+            bool groupingChanged = false;
             if (selectedIndex != this.groupComboBox.SelectedIndex)
             {
-                flag = true;
+                groupingChanged = true;
                 // ApplyGroupSelection is called directly because the fill suppressed the
                 // SelectedIndexChanged handler.
                 this.ApplyGroupSelection();
             }
-            // FillByNodeFilter runs first, so it executes even when flag is already true. Returns
-            // true when either the filter or the grouping changed the tree.
-            return this.databaseTreeView.FillByNodeFilter(phase) || flag;
+            // FillByNodeFilter runs first, so it executes even when groupingChanged is already
+            // true. Returns true when either the filter or the grouping changed the tree.
+            return this.databaseTreeView.FillByNodeFilter(phase) || groupingChanged;
         }
 
         internal TreeNode GetSelectedNode()

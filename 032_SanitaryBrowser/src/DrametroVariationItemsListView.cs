@@ -116,13 +116,13 @@ namespace SanitaryBrowser {
                 DrametroResourceStrings.THUMBNAILS,
                 DrametroResourceStrings.DETAILS
             });
-            int num = m_comboBoxViewMode.Items.IndexOf(DrametroResourceStrings.THUMBNAILS);
+            int thumbnailsIndex = m_comboBoxViewMode.Items.IndexOf(DrametroResourceStrings.THUMBNAILS);
             // Falls back to the first entry if the thumbnails caption is not found.
-            if (num == -1)
+            if (thumbnailsIndex == -1)
             {
-                num = 0;
+                thumbnailsIndex = 0;
             }
-            m_comboBoxViewMode.SelectedIndex = num;
+            m_comboBoxViewMode.SelectedIndex = thumbnailsIndex;
             m_comboBoxViewMode.EndUpdate();
             m_isUpdatingViewMode = false;
         }
@@ -251,9 +251,7 @@ namespace SanitaryBrowser {
             // Only material variation items with a MaterialVariation property have a geometry
             // group; every other item gets null.
             var name = ((variationItem as MaterialVariationItem)?.VariationProperty as MaterialVariation)?.Geometriegruppe;
-            string text2 = "";
-            text2 = name;
-            listItem.SubItems.Add(text2);
+            listItem.SubItems.Add(name);
         }
 
         private void OnQuickSearchTextChanged(object sender, EventArgs e)

@@ -186,17 +186,17 @@ namespace SanitaryBrowser
 
             if (seriesList != null)
             {
-                foreach (ISanitarySeries current in seriesList)
+                foreach (ISanitarySeries series in seriesList)
                 {
                     // The series are compared by reference, so the current series must be the same
                     // instance that appears in the list.
-                    if (currentSeries != current)
+                    if (currentSeries != series)
                     {
-                        text = text + " <a href=\"series" + current.SeriesID + ".html\" > " + current.Name + "</a>  &nbsp;  &nbsp;";
+                        text = text + " <a href=\"series" + series.SeriesID + ".html\" > " + series.Name + "</a>  &nbsp;  &nbsp;";
                     }
                     else
                     {
-                        text = text + "<b>" + current.Name + "</b>  &nbsp;  &nbsp;";
+                        text = text + "<b>" + series.Name + "</b>  &nbsp;  &nbsp;";
                     }
                 }
             }
@@ -209,33 +209,33 @@ namespace SanitaryBrowser
             text += "</td>";
             text += "  <td>";
             text += "<table align=\"center\" cellpadding = \"2\"  CELLSPACING = \"10\" width=\"1024\"  style=\"font-family: Arial; font-size: 9px\"  > ";
-            // num counts the cells in the open row. A row is closed after its sixth cell, so there
-            // are six objects per row.
-            int num = 0;
-            foreach (ISanitary current2 in objects)
+            // cellsInRow counts the cells in the open row. A row is closed after its sixth cell, so
+            // there are six objects per row.
+            int cellsInRow = 0;
+            foreach (ISanitary sanitaryObject in objects)
             {
-                if (num == 0)
+                if (cellsInRow == 0)
                 {
                     text += "<tr>";
                 }
 
-                text = text + "<td width =\"150\" align=\"center\"> " + BuildObjectCell(current2, objectsFolder) + "</td>";
-                if (num >= 5)
+                text = text + "<td width =\"150\" align=\"center\"> " + BuildObjectCell(sanitaryObject, objectsFolder) + "</td>";
+                if (cellsInRow >= 5)
                 {
                     text += "</tr>";
-                    num = 0;
+                    cellsInRow = 0;
                 }
                 else
                 {
-                    num++;
+                    cellsInRow++;
                 }
             }
 
             // A partial last row is padded with empty cells up to six. For example, 14 objects
             // give two full rows plus 2 objects and 4 blank cells.
-            if (num > 0 && num < 6)
+            if (cellsInRow > 0 && cellsInRow < 6)
             {
-                for (int i = 0; i < 6 - num; i++)
+                for (int i = 0; i < 6 - cellsInRow; i++)
                 {
                     text += "<td width =\"150\" align=\"center\"> </td>";
                 }

@@ -267,25 +267,25 @@ namespace SanitaryBrowser
         private bool IsFavoriteEnabled() {
             // The placed object is preferred, but only if it carries a sanitary object. Otherwise
             // the selector's object is used.
-            RoomObject b = Get.CurRoomObject;
-            if (b == null || b.SanitaryObject == null) {
-                b = Get.SaniSelector.CurrentRoomObject;
+            RoomObject roomObject = Get.CurRoomObject;
+            if (roomObject == null || roomObject.SanitaryObject == null) {
+                roomObject = Get.SaniSelector.CurrentRoomObject;
             }
             // Without a sanitary object nothing can be looked up, so favourites stay disabled.
-            if (b == null || b.SanitaryObject == null) {
+            if (roomObject == null || roomObject.SanitaryObject == null) {
                 return false;
             }
             // Only the last object checked is remembered. Asking about a different object queries
             // the database again and replaces the entry, so switching back and forth between two
             // objects queries the database each time.
-            if (this.m_databaseCheckCache.HasValue && this.m_databaseCheckCache.Value.Key == b) {
+            if (this.m_databaseCheckCache.HasValue && this.m_databaseCheckCache.Value.Key == roomObject) {
                 return this.m_databaseCheckCache.Value.Value;
             }
             // The result is stored as a nullable pair so that "not checked yet" differs from a
             // cached false.
-            bool flag = SanitaryDatabaseManager.Instance.IsObjectInDatabase(b.SanitaryObject);
-            this.m_databaseCheckCache = new KeyValuePair<RoomObject, bool>?(new KeyValuePair<RoomObject, bool>(b, flag));
-            return flag;
+            bool isInDatabase = SanitaryDatabaseManager.Instance.IsObjectInDatabase(roomObject.SanitaryObject);
+            this.m_databaseCheckCache = new KeyValuePair<RoomObject, bool>?(new KeyValuePair<RoomObject, bool>(roomObject, isInDatabase));
+            return isInDatabase;
         }
 
         private void UpdateControls() {
@@ -318,24 +318,24 @@ namespace SanitaryBrowser
             // Enabling is decided before the early return, so the button state is updated even
             // when no object exists and the icon is left untouched.
             this.m_buttonFavorites.Enabled = this.IsFavoriteEnabled();
-            RoomObject b;
-            if ((b = (Get.CurRoomObject ?? Get.SaniSelector.CurrentRoomObject)) == null) {
+            RoomObject roomObject;
+            if ((roomObject = (Get.CurRoomObject ?? Get.SaniSelector.CurrentRoomObject)) == null) {
                 return;
             }
             // An object without a sanitary object gets the unliked icon, but its description keeps
             // its previous text.
-            if (b.SanitaryObject == null) {
+            if (roomObject.SanitaryObject == null) {
                 this.m_buttonFavorites.Icon = Get.SkinManager.GetIconById("Main\\UnLike.ico", 0x10);
                 return;
             }
             // The icon and the description both follow this single favourite check, so they cannot
             // disagree.
-            bool flag = Get.SaniSelector.Favorites.IsFavorite(b.SanitaryObject);
-            this.m_buttonFavorites.Icon = flag
+            bool isFavorite = Get.SaniSelector.Favorites.IsFavorite(roomObject.SanitaryObject);
+            this.m_buttonFavorites.Icon = isFavorite
                 ? Get.SkinManager.GetIconById("Main\\Like16.ico", 0x10)
                 : Get.SkinManager.GetIconById("Main\\UnLike.ico", 0x10);
             string description;
-            if (flag) {
+            if (isFavorite) {
                 description = FrameworkStrings.REMOVE_FROM_FAVORITES;
             }
             else {
