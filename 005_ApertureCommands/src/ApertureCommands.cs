@@ -526,17 +526,17 @@ namespace ApertureCommands
 				if (reuseData.IsMainItem)
 				{
 					TiledRegion tiledRegion = reuseData.TileRegion.TiledRegion;
-					Point2D point2D = new Point2D(longSide / 2.0, shortSide / 2.0);
+					Point2D tileCenter = new Point2D(longSide / 2.0, shortSide / 2.0);
 					// Reuse transforms map the surface into tile space; the inverse brings the
 					// tile centre and origin back into surface coordinates.
 					AffineTransform inverse = reuseData.Transform.Inverse;
-					Point2D point2D2 = inverse.Transform(point2D);
+					Point2D surfaceTileCenter = inverse.Transform(tileCenter);
 					// This is computed before the null check because GetTileGridAngle accepts a
 					// null region and then returns tileAngle unchanged.
-					double num = GetTileGridAngle((VisibleRegion)tiledRegion, inverse, tileAngle);
+					double gridAngle = GetTileGridAngle((VisibleRegion)tiledRegion, inverse, tileAngle);
 					if (tiledRegion != null)
 					{
-						TiledRegion newTiledRegion = ReplaceTiledRegion(tiledRegion, num, point2D2, simpleSchema);
+						TiledRegion newTiledRegion = ReplaceTiledRegion(tiledRegion, gridAngle, surfaceTileCenter, simpleSchema);
 						reuseData.TileRegion.TiledRegion = newTiledRegion;
 					}
 					else if (reuseData.TexturedRegion != null)
@@ -544,18 +544,18 @@ namespace ApertureCommands
 						Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction.AdvancedCounterTopMural advancedCounterTopMural = reuseData.TexturedRegion.Surface.Construction as Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction.AdvancedCounterTopMural;
 						if (advancedCounterTopMural != null)
 						{
-							Point2D point2D3 = inverse.Transform(Point2D.Zero);
-							num = GetTileGridAngle(reuseData.TexturedRegion, inverse, tileAngle);
-							RotateMaterial(advancedCounterTopMural, num, tile);
-							advancedCounterTopMural.MapTranslationX = point2D3.X;
-							advancedCounterTopMural.MapTranslationY = point2D3.Y;
+							Point2D surfaceOrigin = inverse.Transform(Point2D.Zero);
+							gridAngle = GetTileGridAngle(reuseData.TexturedRegion, inverse, tileAngle);
+							RotateMaterial(advancedCounterTopMural, gridAngle, tile);
+							advancedCounterTopMural.MapTranslationX = surfaceOrigin.X;
+							advancedCounterTopMural.MapTranslationY = surfaceOrigin.Y;
 							ChangeManager.Invalidate(advancedCounterTopMural, ChangeAspect.Appearance | ChangeAspect.Size);
 						}
 					}
 				}
 				for (int index = 0; index < reuseData.Offcuts.Count; index++)
 				{
-					double num2 = 0.0;
+					double offcutGridAngle = 0.0;
 					TileOffcut tileOffcut = reuseData.Offcuts[index];
 					if (tileOffcut.AcceptorRegion != null)
 					{
@@ -566,25 +566,25 @@ namespace ApertureCommands
 							// This overwrites the angle read from the reuse item, so later offcuts
 							// of the same item see the angle of the last main offcut processed.
 							tileAngle = freeTileOffcut.TileAngle;
-							Point2D point2D4 = new Point2D(longSide / 2.0, shortSide / 2.0);
+							Point2D offcutTileCenter = new Point2D(longSide / 2.0, shortSide / 2.0);
 							AffineTransform offcutInverse = freeTileOffcut.Transform.Inverse;
-							Point2D point2D5 = offcutInverse.Transform(point2D4);
+							Point2D surfaceOffcutCenter = offcutInverse.Transform(offcutTileCenter);
 							if (acceptorTiledRegion != null)
 							{
-								num2 = GetTileGridAngle(acceptorTiledRegion, offcutInverse, tileAngle);
-								TiledRegion newAcceptorTiledRegion = ReplaceTiledRegion(acceptorTiledRegion, num2, point2D5, simpleSchema);
+								offcutGridAngle = GetTileGridAngle(acceptorTiledRegion, offcutInverse, tileAngle);
+								TiledRegion newAcceptorTiledRegion = ReplaceTiledRegion(acceptorTiledRegion, offcutGridAngle, surfaceOffcutCenter, simpleSchema);
 								tileOffcut.AcceptorRegion.TiledRegion = newAcceptorTiledRegion;
 							}
 							else if (freeTileOffcut.TexturedRegion != null)
 							{
-								num2 = GetTileGridAngle(freeTileOffcut.TexturedRegion, offcutInverse, tileAngle);
-								Point2D point2D6 = offcutInverse.Transform(Point2D.Zero);
+								offcutGridAngle = GetTileGridAngle(freeTileOffcut.TexturedRegion, offcutInverse, tileAngle);
+								Point2D offcutSurfaceOrigin = offcutInverse.Transform(Point2D.Zero);
 								Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction.AdvancedCounterTopMural advancedCounterTopMural2 = freeTileOffcut.TexturedRegion.Surface.Construction as Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction.AdvancedCounterTopMural;
 								if (advancedCounterTopMural2 != null)
 								{
-									RotateMaterial(advancedCounterTopMural2, num2, tile);
-									advancedCounterTopMural2.MapTranslationX = point2D6.X;
-									advancedCounterTopMural2.MapTranslationY = point2D6.Y;
+									RotateMaterial(advancedCounterTopMural2, offcutGridAngle, tile);
+									advancedCounterTopMural2.MapTranslationX = offcutSurfaceOrigin.X;
+									advancedCounterTopMural2.MapTranslationY = offcutSurfaceOrigin.Y;
 									ChangeManager.Invalidate(advancedCounterTopMural2, ChangeAspect.Appearance | ChangeAspect.Size);
 								}
 							}
@@ -604,7 +604,7 @@ namespace ApertureCommands
 
 		private static double GetTileGridAngle(VisibleRegion region, AffineTransform transform, double tileAngle)
 		{
-			double num = 0.0;
+			double gridAngle = 0.0;
 			if (region == null)
 			{
 				return tileAngle;
@@ -613,23 +613,23 @@ namespace ApertureCommands
 			if (planeSurface == null)
 			{
 				// Regions that are not on a plane surface get an angle of 0, not the tile angle.
-				return num;
+				return gridAngle;
 			}
 			// Surfaces whose normal is within 0.001 of the Z axis are treated as horizontal and
 			// get their own angle logic. Other plane surfaces use only the transform's rotation
 			// plus the tile angle.
 			if (planeSurface.GlobalPlane.Normal.Equals(Vector3D.OrtZ, 0.001))
 			{
-				num = GetHorizontalTileGridAngle(region, transform, planeSurface, tileAngle);
+				gridAngle = GetHorizontalTileGridAngle(region, transform, planeSurface, tileAngle);
 			}
 			else
 			{
-				Vector2D vector2D = transform.Transform(Vector2D.OrtX);
-				double angle = Vector2D.OrtX.GetAngle(vector2D);
-				num = 0.0 - angle + tileAngle;
+				Vector2D rotatedAxis = transform.Transform(Vector2D.OrtX);
+				double angle = Vector2D.OrtX.GetAngle(rotatedAxis);
+				gridAngle = 0.0 - angle + tileAngle;
 			}
 
-            return num;
+            return gridAngle;
 		}
 
 		private static double GetHorizontalTileGridAngle(VisibleRegion region, AffineTransform transform, PlaneSurface surface, double tileAngle)
@@ -697,15 +697,15 @@ namespace ApertureCommands
 			}
 			else
 			{
-				int num = filledRegion.CosmeticRegions.IndexOf(region);
-				if (num == -1)
+				int index = filledRegion.CosmeticRegions.IndexOf(region);
+				if (index == -1)
 				{
 					return null;
 				}
 				tiledRegion.FullArea = region.FullArea.Clone();
 				// Inserting at the old index before removing the old region keeps the cosmetic
 				// regions in the same order.
-				filledRegion.CosmeticRegions.Insert(num, tiledRegion);
+				filledRegion.CosmeticRegions.Insert(index, tiledRegion);
 				filledRegion.CosmeticRegions.Remove(region);
 			}
 			// The starting point is set only after the region is attached to its parent.
@@ -808,8 +808,8 @@ namespace ApertureCommands
 				// Remainder of the tiles-area width over one tile width; values within the
 				// tolerance of 0 or of a whole tile mean the width is an exact multiple of the
 				// tile.
-				double num = bounds.Width % tileWidth;
-				if (num < Tolerance || Math.Abs(num - tileWidth) < Tolerance)
+				double widthRemainder = bounds.Width % tileWidth;
+				if (widthRemainder < Tolerance || Math.Abs(widthRemainder - tileWidth) < Tolerance)
 				{
 					point2D.X = tileWidth / 2.0;
 				}
@@ -912,21 +912,21 @@ namespace ApertureCommands
 		{
 			// Counts two red tiles as one, with an odd red left over rounded up. Example: green 3,
 			// yellow 1, red 5 gives 3 + 1 + 2 + 1 = 7. A lower total ranks first.
-			int num = first.GreenCount + first.YellowCount + first.RedCount / 2;
+			int firstScore = first.GreenCount + first.YellowCount + first.RedCount / 2;
 			if (first.RedCount % 2 == 1)
 			{
-				num++;
+				firstScore++;
 			}
-			int num2 = second.GreenCount + second.YellowCount + second.RedCount / 2;
+			int secondScore = second.GreenCount + second.YellowCount + second.RedCount / 2;
 			if (second.RedCount % 2 == 1)
 			{
-				num2++;
+				secondScore++;
 			}
-			if (num > num2)
+			if (firstScore > secondScore)
 			{
 				return 1;
 			}
-			if (num < num2)
+			if (firstScore < secondScore)
 			{
 				return -1;
 			}
