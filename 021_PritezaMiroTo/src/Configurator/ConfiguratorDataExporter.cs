@@ -328,8 +328,7 @@ namespace Priteza.MiroTo.Configurator
             // Only files directly under Basket are passed on, not subfolders, even though export
             // writes each basket with ExportBasketToDirectory.
             string[] files = Directory.GetFiles(basketDir);
-            string[] array = files;
-            foreach (string basketFilePath in array)
+            foreach (string basketFilePath in files)
             {
                 BasketImportExporter.ImportBasketFromDirectory(basketFilePath);
             }
@@ -564,21 +563,19 @@ namespace Priteza.MiroTo.Configurator
             string customSetFolder = "CustomSet";
             List<string> brandIds = new List<string>();
             string[] directories = Directory.GetDirectories(drametroDir);
-            string[] array = directories;
-            foreach (string setFolder in array)
+            foreach (string setFolder in directories)
             {
                 string folderName = Path.GetFileName(setFolder);
                 if (folderName == customSetFolder)
                 {
                     string[] subDirs = Directory.GetDirectories(setFolder);
-                    string[] array2 = subDirs;
-                    foreach (string setDir2 in array2)
+                    foreach (string customSetDir in subDirs)
                     {
                         if (!Directory.Exists(Priteza.Framework.Document.Selectors.ObjectsetsManager.CustomSetFolderPath))
                         {
                             Directory.CreateDirectory(Priteza.Framework.Document.Selectors.ObjectsetsManager.CustomSetFolderPath);
                         }
-                        string setFolderName = Path.GetFileName(setDir2);
+                        string setFolderName = Path.GetFileName(customSetDir);
                         if (!brandIds.Contains(setFolderName))
                         {
                             brandIds.Add(setFolderName);
@@ -592,14 +589,13 @@ namespace Priteza.MiroTo.Configurator
                         {
                             Directory.CreateDirectory(destSetsDir);
                         }
-                        string sourceSetsDir = Path.Combine(setDir2, "Sets");
+                        string sourceSetsDir = Path.Combine(customSetDir, "Sets");
                         if (!Directory.Exists(sourceSetsDir))
                         {
                             continue;
                         }
                         string[] files = Directory.GetFiles(sourceSetsDir);
-                        string[] array3 = files;
-                        foreach (string setFile in array3)
+                        foreach (string setFile in files)
                         {
                             string setFileName = Path.GetFileName(setFile);
                             string destSetFile = Path.Combine(destSetsDir, setFileName);
@@ -732,8 +728,7 @@ namespace Priteza.MiroTo.Configurator
             DirectoryInfo[] dirs = dir.GetDirectories();
             Directory.CreateDirectory(destDirPath);
             FileInfo[] files = dir.GetFiles();
-            FileInfo[] array = files;
-            foreach (FileInfo file in array)
+            foreach (FileInfo file in files)
             {
                 string tempPath = Path.Combine(destDirPath, file.Name);
                 file.CopyTo(tempPath, overwrite: false);
@@ -742,11 +737,10 @@ namespace Priteza.MiroTo.Configurator
             {
                 return;
             }
-            DirectoryInfo[] array2 = dirs;
-            foreach (DirectoryInfo subDir in array2)
+            foreach (DirectoryInfo subDir in dirs)
             {
-                string tempPath2 = Path.Combine(destDirPath, subDir.Name);
-                CopyFiles(subDir.FullName, tempPath2, isRecursive);
+                string destSubDirPath = Path.Combine(destDirPath, subDir.Name);
+                CopyFiles(subDir.FullName, destSubDirPath, isRecursive);
             }
         }
     }
