@@ -314,11 +314,11 @@ namespace Priteza.MiroTo.MaterialBrowser
 					// The stored value is split on '#': "B1#X9" gives brand "B1" and ID "X9"; with
 					// no '#' there is one part and the method returns false. Parts after the
 					// second are ignored.
-					string[] array = materialString.ValueString.Split(new char[1] { '#' });
-					if (array.Length >= 2)
+					string[] parts = materialString.ValueString.Split(new char[1] { '#' });
+					if (parts.Length >= 2)
 					{
-						brandID = array[0];
-						globalUniqueID = array[1];
+						brandID = parts[0];
+						globalUniqueID = parts[1];
 						return true;
 					}
 				}
@@ -331,11 +331,11 @@ namespace Priteza.MiroTo.MaterialBrowser
 			// The path is split on backslashes; the first segment is the manufacturer and the
 			// third is the product file name passed to the manufacturer's database. Fewer than
 			// three segments, or an unknown manufacturer, gives null.
-			string[] array = relativeTextureFileName.Split(new char[1] { '\\' });
-			if (array.Length >= 3)
+			string[] segments = relativeTextureFileName.Split(new char[1] { '\\' });
+			if (segments.Length >= 3)
 			{
-				string manufacturer = array[0];
-				string productFileName = array[2];
+				string manufacturer = segments[0];
+				string productFileName = segments[2];
 				MaterialLibraryManufacturerDBManager manufacturerDBManager = MaterialLibraryDBManager.Instance.GetManufacturerDBManager(manufacturer);
 				if (manufacturerDBManager != null)
 				{

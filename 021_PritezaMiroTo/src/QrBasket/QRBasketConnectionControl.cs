@@ -161,10 +161,10 @@ namespace Priteza.MiroTo.QrBasket
       this.linkLabel.Location = new System.Drawing.Point(this.linkLabel.Location.X, this.qrPictureBox.Location.Y + this.qrPictureBox.Height + DpiCompensateHelper.CompensateDpi(10));
       // The Android and Apple icons move as one pair; their span is kept and centred under the
       // link label.
-      int num = this.applePictureBox.Right - this.androidPictureBox.Left;
-      int x = (this.Width - num) / 2;
+      int iconsSpan = this.applePictureBox.Right - this.androidPictureBox.Left;
+      int x = (this.Width - iconsSpan) / 2;
       this.androidPictureBox.Location = new System.Drawing.Point(x, this.linkLabel.Location.Y + this.linkLabel.Height + DpiCompensateHelper.CompensateDpi(2));
-      this.applePictureBox.Location = new System.Drawing.Point(x + num - this.applePictureBox.Width, this.linkLabel.Location.Y + this.linkLabel.Height + DpiCompensateHelper.CompensateDpi(2));
+      this.applePictureBox.Location = new System.Drawing.Point(x + iconsSpan - this.applePictureBox.Width, this.linkLabel.Location.Y + this.linkLabel.Height + DpiCompensateHelper.CompensateDpi(2));
       if (this.m_connectionLabel.Width != this.Width)
         this.m_connectionLabel.Width = this.Width;
       // The offline label and refresh button move by half the growth, matching the QR box they
@@ -301,8 +301,8 @@ namespace Priteza.MiroTo.QrBasket
       this.m_isTickRunning = true;
       try
       {
-        long num = await ViConnectManager.GetSessionTimestamp(ViConnectManager.SessionId);
-        if (num <= this.lastTimestamp)
+        long timestamp = await ViConnectManager.GetSessionTimestamp(ViConnectManager.SessionId);
+        if (timestamp <= this.lastTimestamp)
           return;
         // The timer is stopped while the basket is rebuilt, so a tick cannot start a second
         // rebuild while the awaits are running.
@@ -310,7 +310,7 @@ namespace Priteza.MiroTo.QrBasket
         await this.UpdateBasket();
         // The timestamp is stored only after the rebuild, so the next tick does not skip a change
         // that arrived mid-update.
-        this.lastTimestamp = num;
+        this.lastTimestamp = timestamp;
         ViConnectManager.IsSessionAvailable = true;
         ViConnectManager.Timer.Start();
       }
