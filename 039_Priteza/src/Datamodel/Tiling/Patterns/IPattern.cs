@@ -69,7 +69,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
         /// <summary>
         /// The meaning of the two boolean flags is set by each implementation.
         /// </summary>
-        void ShapeDraw(Graphics e, bool param1, bool param2);
+        void ShapeDraw(Graphics graphics, bool loadChecked, bool showMagnets);
 
         bool Contain(PointF p);
 

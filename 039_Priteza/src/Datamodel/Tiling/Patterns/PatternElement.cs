@@ -710,7 +710,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 			return new PatternElement(this);
 		}
 
-		public void ShapeDraw(Graphics e, bool param1, bool param2)
+		public void ShapeDraw(Graphics graphics, bool loadChecked, bool showMagnets)
 		{
 
 				// The fill colour is taken from the KnownColor values, offset from the element
@@ -718,7 +718,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 				var pb = new Pen(Color.FromKnownColor((KnownColor)(this.m_elementIndex + 50)));
 				// Drawn 1 pixel smaller than the box so that neighbouring tiles stay visibly
 				// apart.
-				e.FillRectangle(pb.Brush, m_location.X, m_location.Y, m_size.Width - 1, m_size.Height - 1);
+				graphics.FillRectangle(pb.Brush, m_location.X, m_location.Y, m_size.Width - 1, m_size.Height - 1);
 				pb.Dispose();
 			// The rotation dot is drawn only for ungrouped tiles or tiles owned by Shapes[0], so
 			// that Shapes is not empty here. It sits at the corner that matches the angle and uses
@@ -731,28 +731,28 @@ namespace Priteza.Datamodel.Tiling.Patterns
 					case Angles.a0:
 					{
 						var p = new Pen(Color.Black);
-						e.FillEllipse(p.Brush, this.BoundingBoxLocation.X, this.BoundingBoxLocation.Y, 4, 4);
+						graphics.FillEllipse(p.Brush, this.BoundingBoxLocation.X, this.BoundingBoxLocation.Y, 4, 4);
 						p.Dispose();
 						break;
 					}
 					case Angles.a90:
 					{
 						var p = new Pen(Color.Black);
-						e.FillEllipse(p.Brush, this.BoundingBoxLocation.X + this.Size.Width - 5, this.BoundingBoxLocation.Y, 4, 4);
+						graphics.FillEllipse(p.Brush, this.BoundingBoxLocation.X + this.Size.Width - 5, this.BoundingBoxLocation.Y, 4, 4);
 						p.Dispose();
 						break;
 					}
 					case Angles.a180:
 					{
 						var p = new Pen(Color.Black);
-						e.FillEllipse(p.Brush, this.BoundingBoxLocation.X + this.Size.Width - 5, this.BoundingBoxLocation.Y + this.Size.Height - 5, 4, 4);
+						graphics.FillEllipse(p.Brush, this.BoundingBoxLocation.X + this.Size.Width - 5, this.BoundingBoxLocation.Y + this.Size.Height - 5, 4, 4);
 						p.Dispose();
 						break;
 					}
 					case Angles.a270:
 					{
 						var p = new Pen(Color.Black);
-						e.FillEllipse(p.Brush, this.BoundingBoxLocation.X, this.BoundingBoxLocation.Y + this.Size.Height - 5, 4, 4);
+						graphics.FillEllipse(p.Brush, this.BoundingBoxLocation.X, this.BoundingBoxLocation.Y + this.Size.Height - 5, 4, 4);
 						p.Dispose();
 						break;
 					}
@@ -760,13 +760,13 @@ namespace Priteza.Datamodel.Tiling.Patterns
 			}
 
 
-			// Magnet circles are shown only while selected and only when param2 is set.
-			if (param2 && this.m_selected)
+			// Magnet circles are shown only while selected and only when showMagnets is set.
+			if (showMagnets && this.m_selected)
 			{
 
 				foreach (Magnet magnet in this.m_magnets)
 				{
-					e.DrawEllipse(new Pen(Color.White), magnet.Location.X - Magnet.RADIUS, magnet.Location.Y - Magnet.RADIUS, Magnet.RADIUS * 2, Magnet.RADIUS * 2);
+					graphics.DrawEllipse(new Pen(Color.White), magnet.Location.X - Magnet.RADIUS, magnet.Location.Y - Magnet.RADIUS, Magnet.RADIUS * 2, Magnet.RADIUS * 2);
 				}
 			}
 		}
@@ -895,12 +895,12 @@ namespace Priteza.Datamodel.Tiling.Patterns
 		/// <summary>
 		/// Method to compare shape's sizes
 		/// </summary>
-		/// <param name="e"></param>
+		/// <param name="other"></param>
 		/// <returns></returns>
-		private bool IsSame(PatternElement e)
+		private bool IsSame(PatternElement other)
 		{
 			// True when the sizes match, either as they are or with one rotated by 90 degrees.
-			return (m_size.Width == e.m_size.Width && m_size.Height == e.m_size.Height) || (m_size.Width == e.m_size.Height && m_size.Height == e.m_size.Width);
+			return (m_size.Width == other.m_size.Width && m_size.Height == other.m_size.Height) || (m_size.Width == other.m_size.Height && m_size.Height == other.m_size.Width);
 		}
 		/// <summary>
 		/// Event handler to check if the shape is one of them which were selected and have to be inactive from drag them

@@ -447,10 +447,10 @@ namespace Priteza.Datamodel.Tiling.Patterns
 			return false;
 		}
 
-		public void ShapeDraw(Graphics e, bool param1, bool param2)
+		public void ShapeDraw(Graphics graphics, bool loadChecked, bool showMagnets)
 		{
 			foreach (IPattern item in m_items)
-				item.ShapeDraw(e, param1, param2);
+				item.ShapeDraw(graphics, loadChecked, showMagnets);
 		}
 
 		public bool Contain(PointF p)
