@@ -184,13 +184,13 @@ namespace ReflectionProbeSorting
       xRating |= (uint)(x.MaxReflectivity * 0xff) << 2;
       yRating |= (uint)(y.MaxReflectivity * 0xff) << 2;
 
-      int xiw = EnlistedLargestTypes.IndexOf(x.SaniType);
-      int yiw = EnlistedLargestTypes.IndexOf(y.SaniType);
+      int xTypeIndex = EnlistedLargestTypes.IndexOf(x.SaniType);
+      int yTypeIndex = EnlistedLargestTypes.IndexOf(y.SaniType);
 
       // Listed types are multiplied by (count - index) * 10. With 17 entries, the first entry gets
       // x170 and the last gets x10; unlisted types are not multiplied.
-      if (xiw >= 0) xRating *= (uint)(EnlistedLargestTypes.Count - xiw) * weight0;
-      if (yiw >= 0) yRating *= (uint)(EnlistedLargestTypes.Count - yiw) * weight0;
+      if (xTypeIndex >= 0) xRating *= (uint)(EnlistedLargestTypes.Count - xTypeIndex) * weight0;
+      if (yTypeIndex >= 0) yRating *= (uint)(EnlistedLargestTypes.Count - yTypeIndex) * weight0;
 
       // The unsigned difference is cast to int, so the sign gives descending order only while the
       // two ratings differ by less than 2^31.
