@@ -197,9 +197,9 @@ namespace SanitaryBrowser
 			// The geometry text read from the database is wrapped in a VRML 2.0 Transform with
 			// identity translation and scale, so the text box holds a complete file that can be
 			// saved or opened as it is.
-			string str1 = "#VRML V2.0 utf8\r\n#Cosmo Worlds V2.0\r\nDEF Handle Transform {\r\nchildren\r\n[\r\nShape {\r\ngeometry ";
-			string str2 = "  }\r\n]\r\n  translation   0 0 0\r\n scale 1 1 1\r\n}";
-			this.m_vrmlTextBox.Text = str1 + this.m_drametroObjectData?.DrametroObject?.DB?.ReadVRML(drametroObjectPartData.GeometryID) + str2;
+			string vrmlHeader = "#VRML V2.0 utf8\r\n#Cosmo Worlds V2.0\r\nDEF Handle Transform {\r\nchildren\r\n[\r\nShape {\r\ngeometry ";
+			string vrmlFooter = "  }\r\n]\r\n  translation   0 0 0\r\n scale 1 1 1\r\n}";
+			this.m_vrmlTextBox.Text = vrmlHeader + this.m_drametroObjectData?.DrametroObject?.DB?.ReadVRML(drametroObjectPartData.GeometryID) + vrmlFooter;
 			string materialName = drametroObjectPartData.MaterialName;
 			this.m_materialNameTextBox.Text = materialName;
 			this.m_templateMaterialTextBox.Text = drametroObjectPartData.MaterialTemplateName;
@@ -207,12 +207,12 @@ namespace SanitaryBrowser
 			this.m_shininessTextBox.Text = drametroObjectPartData.MaterialShininess.ToString(CultureInfo.CurrentCulture);
 			this.m_diffuseColorBox.Color = drametroObjectPartData.MaterialDiffuse;
 			this.m_emissiveColorBox.Color = drametroObjectPartData.MaterialEmissive;
-			string str3 = m_drametroObjectData.DrametroObject.DB?.GetMaterialTemplateName(materialName);
+			string materialTemplateName = m_drametroObjectData.DrametroObject.DB?.GetMaterialTemplateName(materialName);
 			// A missing or empty template name maps to the "-" entry that
 			// FillMaterialTemplateComboBoxes puts first in both lists.
-			this.m_templateMaterialsComboBox.SelectedItem = string.IsNullOrEmpty(str3) ? (object)"-" : (object)str3;
-			string str4 = m_drametroObjectData.DrametroObject.DB?.GetObjectMaterialTemplateName(m_drametroObjectData.DrametroObject.ID, materialName);
-			this.m_objectAutoApplyListComboBox.SelectedItem = string.IsNullOrEmpty(str4) ? (object)"-" : (object)str4;
+			this.m_templateMaterialsComboBox.SelectedItem = string.IsNullOrEmpty(materialTemplateName) ? (object)"-" : (object)materialTemplateName;
+			string objectTemplateName = m_drametroObjectData.DrametroObject.DB?.GetObjectMaterialTemplateName(m_drametroObjectData.DrametroObject.ID, materialName);
+			this.m_objectAutoApplyListComboBox.SelectedItem = string.IsNullOrEmpty(objectTemplateName) ? (object)"-" : (object)objectTemplateName;
 
 			if (this.m_drametroObjectData.DrametroObject.DB != null)
 			{
@@ -396,10 +396,10 @@ namespace SanitaryBrowser
 
 		public IDataObject CreateMaterialDataObject()
 		{
-			var str = m_vrmlTextBox.Text;
+			var vrmlText = m_vrmlTextBox.Text;
 			// The VRML text is empty while no part with part data is selected, and then nothing
 			// can be dragged.
-			if (string.IsNullOrEmpty(str))
+			if (string.IsNullOrEmpty(vrmlText))
 			{
 				return null;
 			}
@@ -407,13 +407,12 @@ namespace SanitaryBrowser
 			// Every drag overwrites the one fixed temporary file, so a later drag replaces the
 			// file an earlier drop may still point to.
 			var path = Priteza.Framework.Get.Framework.PritezaSettings.TempPath + "VDrag_.wrl";
-			var text1 = str;
 			if (!Directory.Exists(Path.GetDirectoryName(path)))
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(path));
 			}
 
-			File.WriteAllText(path, text1);
+			File.WriteAllText(path, vrmlText);
 			bool drop = false;
 			DataObject dataObject = new DataObject(DataFormats.FileDrop,new string[] { path });
 
@@ -439,10 +438,10 @@ namespace SanitaryBrowser
 			{
 				return;
 			}
-			string name1 = drametroObjectPartData.MaterialName;
-			string name2 = this.m_templateMaterialsComboBox.SelectedItem?.ToString();
-			string str = m_drametroObjectData?.DrametroObject?.DB.HerstellerName;
-			if (string.IsNullOrEmpty(name1) || string.IsNullOrEmpty(str))
+			string materialName = drametroObjectPartData.MaterialName;
+			string templateName = this.m_templateMaterialsComboBox.SelectedItem?.ToString();
+			string manufacturerName = m_drametroObjectData?.DrametroObject?.DB.HerstellerName;
+			if (string.IsNullOrEmpty(materialName) || string.IsNullOrEmpty(manufacturerName))
 			{
 				return;
 			}
@@ -463,37 +462,37 @@ namespace SanitaryBrowser
 
 			// An existing link is removed before any insert, so a material never has two template
 			// rows. Choosing "-" ends up as removal only.
-			if (!string.IsNullOrEmpty(m_drametroObjectData.DrametroObject.DB.GetMaterialTemplateName(name1)))
+			if (!string.IsNullOrEmpty(m_drametroObjectData.DrametroObject.DB.GetMaterialTemplateName(materialName)))
 			{
-				m_drametroObjectData.DrametroObject.DB.RemoveMaterialTemplate(name1);
+				m_drametroObjectData.DrametroObject.DB.RemoveMaterialTemplate(materialName);
 			}
-			if (!string.IsNullOrEmpty(name2) && name2 != "-")
+			if (!string.IsNullOrEmpty(templateName) && templateName != "-")
 			{
-				m_drametroObjectData.DrametroObject.DB.InsertMaterialTemplate(name1, name2);
+				m_drametroObjectData.DrametroObject.DB.InsertMaterialTemplate(materialName, templateName);
 			}
 
 			// The material is first taken off the auto-apply list it is currently on, then added
 			// to the chosen template's list, creating the template and its maker entry when they
 			// are missing.
-			string elementName = MaterialTemplateManager.FindManufacturerOf(str, name1);
+			string elementName = MaterialTemplateManager.FindManufacturerOf(manufacturerName, materialName);
 			if (!string.IsNullOrEmpty(elementName))
 			{
-				MaterialTemplateManager.RemoveTemplate(elementName, str, name1, false);
+				MaterialTemplateManager.RemoveTemplate(elementName, manufacturerName, materialName, false);
 			}
 
-			if (!string.IsNullOrEmpty(name2) && name2 != "-")
+			if (!string.IsNullOrEmpty(templateName) && templateName != "-")
 			{
-				if (!MaterialTemplateManager.HasManufacturer(name2))
+				if (!MaterialTemplateManager.HasManufacturer(templateName))
 				{
-					MaterialTemplateManager.AddManufacturer(name2);
+					MaterialTemplateManager.AddManufacturer(templateName);
 				}
 
-				if (!MaterialTemplateManager.HasTemplateList(name2, str))
+				if (!MaterialTemplateManager.HasTemplateList(templateName, manufacturerName))
 				{
-					MaterialTemplateManager.AddTemplateList(name2, str);
+					MaterialTemplateManager.AddTemplateList(templateName, manufacturerName);
 				}
 
-				MaterialTemplateManager.AddTemplate(name2, str, name1, false);
+				MaterialTemplateManager.AddTemplate(templateName, manufacturerName, materialName, false);
 			}
 
 			// After the lists change, the auto-apply list, the database templates and both viewers

@@ -874,8 +874,8 @@ namespace SanitaryBrowser
                     {
                         // The room list is copied first because MoveRoomObjectCommand changes the
                         // room's objects while the loop runs.
-                        List<RoomObject> list2 = new List<RoomObject>(Get.CurRoom.RoomObjects);
-                        foreach (RoomObject roomObject in list2)
+                        List<RoomObject> roomObjects = new List<RoomObject>(Get.CurRoom.RoomObjects);
+                        foreach (RoomObject roomObject in roomObjects)
                         {
                             IDMObjectData IDMObjectDataElement = roomObject.SanitaryObject?.GetIDMObjectData();
                             if (IDMObjectDataElement != null)

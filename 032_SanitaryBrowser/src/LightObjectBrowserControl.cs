@@ -103,14 +103,14 @@ namespace SanitaryBrowser
                     ISanitaryDatabase selectedDatabase = this.databaseTreeView.SelectedDatabase;
                     if (selectedDatabase == null)
                         return;
-                    bool flag = selectedDatabase.DatabaseType == SanitaryDatabaseTypes.Kitchen;
+                    bool isKitchen = selectedDatabase.DatabaseType == SanitaryDatabaseTypes.Kitchen;
                     IDBCommonProperties orAddPrefab;
                     if (this.databaseTreeView.SelectedSeries == null)
                     {
-                        orAddPrefab = flag ? (IDBCommonProperties)new KitchenDatabaseBrand(selectedDatabase) : (IDBCommonProperties)new SanitaryDatabaseBrand(selectedDatabase);
+                        orAddPrefab = isKitchen ? (IDBCommonProperties)new KitchenDatabaseBrand(selectedDatabase) : (IDBCommonProperties)new SanitaryDatabaseBrand(selectedDatabase);
                     }
                     else
-                        orAddPrefab = flag ? (IDBCommonProperties)new KitchenDatabaseSeries(this.databaseTreeView.SelectedSeries) : (IDBCommonProperties)new SanitaryDatabaseSeries(this.databaseTreeView.SelectedSeries, false);
+                        orAddPrefab = isKitchen ? (IDBCommonProperties)new KitchenDatabaseSeries(this.databaseTreeView.SelectedSeries) : (IDBCommonProperties)new SanitaryDatabaseSeries(this.databaseTreeView.SelectedSeries, false);
                     this.basketBrowserControl.SetSelectedDatabaseItem(orAddPrefab);
                 }
             }

@@ -84,16 +84,16 @@ namespace SanitaryBrowser {
     private void DrawPunktXY( Punkt point , double dpi ) {
       // Arrow length in model units: 55 pixels, compensated for screen DPI, divided by the current
       // scale; e.g. 55 / 0.5 = 110 units.
-      double num = DpiCompensateHelper.CompensateDpi( 55 ) / dpi;
+      double arrowLength = DpiCompensateHelper.CompensateDpi( 55 ) / dpi;
 
 
       Point2D point1 = new Point2D( point.Location.X , point.Location.Y );
-      Point2D p1 = new Point2D( point1.X + point.OrtZ.X * num , point1.Y + point.OrtZ.Y * num );
-      Point2D p2 = new Point2D( point1.X + point.OrtX.X * num , point1.Y + point.OrtX.Y * num );
+      Point2D p1 = new Point2D( point1.X + point.OrtZ.X * arrowLength , point1.Y + point.OrtZ.Y * arrowLength );
+      Point2D p2 = new Point2D( point1.X + point.OrtX.X * arrowLength , point1.Y + point.OrtX.Y * arrowLength );
       // The third axis is the cross product of OrtZ and OrtX, so it is only unit length when those
       // two are unit and perpendicular.
       Vector3D vector3D = point.OrtZ.VectorProduct( point.OrtX );
-      Point2D p3 = new Point2D( point1.X + vector3D.X * num , point1.Y + vector3D.Y * num );
+      Point2D p3 = new Point2D( point1.X + vector3D.X * arrowLength , point1.Y + vector3D.Y * arrowLength );
       // Colours follow the usual axis convention: X red, third axis green, Z blue.
       DrawArrow( point1 , p2 , Color.Red );
       DrawArrow( point1 , p3 , Color.Green );
@@ -149,14 +149,14 @@ namespace SanitaryBrowser {
       }
     }
     private void DrawPunktXZ( Punkt point , double dpi ) {
-      double num = DpiCompensateHelper.CompensateDpi( 55 ) / dpi;
+      double arrowLength = DpiCompensateHelper.CompensateDpi( 55 ) / dpi;
 
       Point2D point2d1 = new Point2D( point.Location.X , point.Location.Z );
       // The front projection uses Z as the screen y for every point, including the arrow tips.
-      Point2D p1 = new Point2D( point2d1.X + point.OrtZ.X * num , point2d1.Y + point.OrtZ.Z * num );
-      Point2D p0 = new Point2D( point2d1.X + point.OrtX.X * num , point2d1.Y + point.OrtX.Z * num );
+      Point2D p1 = new Point2D( point2d1.X + point.OrtZ.X * arrowLength , point2d1.Y + point.OrtZ.Z * arrowLength );
+      Point2D p0 = new Point2D( point2d1.X + point.OrtX.X * arrowLength , point2d1.Y + point.OrtX.Z * arrowLength );
       Vector3D vector3D = point.OrtZ.VectorProduct( point.OrtX );
-      Point2D p2 = new Point2D( point2d1.X + vector3D.X * num , point2d1.Y + vector3D.Z * num );
+      Point2D p2 = new Point2D( point2d1.X + vector3D.X * arrowLength , point2d1.Y + vector3D.Z * arrowLength );
       DrawArrow( point2d1 , p0 , Color.Red );
       DrawArrow( point2d1 , p2 , Color.Green );
       DrawArrow( point2d1 , p1 , Color.Blue );
