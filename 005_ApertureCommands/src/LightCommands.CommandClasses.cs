@@ -843,7 +843,7 @@ namespace ApertureCommands
                 MountingHeight = oldLights[0].MountingHeight;
             }
 			var res = new UndoCumulativeCommand(this);
-			var list = new List<Light>();
+			var lights = new List<Light>();
 
 			for (int i = 0; i < LightData.Count; i++)
 			{
@@ -863,19 +863,19 @@ namespace ApertureCommands
 				{
 					AddLightOperations(res, i);
 				}
-				list.Add(light);
+				lights.Add(light);
 			}
 
 			foreach (Light light in oldLights)
 			{
 				// Old lights that were kept are not removed; the rest are removed through
 				// RemoveLightCommand so their removal can be undone.
-				if (list.Contains(light)) continue;
+				if (lights.Contains(light)) continue;
 				res.Insert(new RemoveLightCommand(light).InvokeWithUndo());
 			}
 
-			LightContainer.SetLights(list);
-            res.Insert(new SelectLightsCommand(list).InvokeWithUndo());
+			LightContainer.SetLights(lights);
+            res.Insert(new SelectLightsCommand(lights).InvokeWithUndo());
 			// Added rather than inserted so that undo finishes by reselecting the original lights.
 			res.Add(new SelectLightsCommand(oldLights));
 			return res;

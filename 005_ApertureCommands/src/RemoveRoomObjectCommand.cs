@@ -55,46 +55,46 @@ namespace ApertureCommands
 				return Command.DoNothing;
 			}
 			RoomObject roomObject = removedObject;
-			bool flag = false;
+			bool isCurrent = false;
 			// Without an explicit object the room's current object is removed, and the flag tells
 			// the remove step it came from the current selection.
 			if (roomObject == null)
 			{
 				roomObject = base.EffectiveRoom.RoomObjects.Current;
-				flag = true;
+				isCurrent = true;
 			}
 			if (roomObject is Impact)
 			{
 				// Removing an impact requires a full layout rebuild of the sanitary selector.
 				Get.SaniSelector.LayoutManager.NeedFullUpdate = true;
 			}
-			List<ConstructionFace> list = BacksplashCommand.GetBacksplashFaces(roomObject);
+			List<ConstructionFace> backsplashFaces = BacksplashCommand.GetBacksplashFaces(roomObject);
 			CumulativeCommand cumulativeCommand = new CumulativeCommand(base.Description);
-			Command command = CreateRemoveIdmChildCommand(roomObject);
-			if (command != null && command != Command.DoNothing)
+			Command removeChildCommand = CreateRemoveIdmChildCommand(roomObject);
+			if (removeChildCommand != null && removeChildCommand != Command.DoNothing)
 			{
-				cumulativeCommand.Add(command);
+				cumulativeCommand.Add(removeChildCommand);
 			}
 			UndoCumulativeCommand undoCumulativeCommand = CreateRemoveWaterTargetsCommand(roomObject);
 			// The removal itself is built after the dependent commands but inserted last, so it
 			// ends up ahead of them in the cumulative command.
-			Command command2 = this.CreateRemoveRoomObjectCommand(roomObject, flag, layer, layers, true, applyToGroup);
+			Command removeCommand = this.CreateRemoveRoomObjectCommand(roomObject, isCurrent, layer, layers, true, applyToGroup);
 			if (undoCumulativeCommand != null && undoCumulativeCommand != Command.DoNothing)
 			{
 				cumulativeCommand.Insert(undoCumulativeCommand);
 			}
-			if (list != null && list.Count > 0)
+			if (backsplashFaces != null && backsplashFaces.Count > 0)
 			{
-				cumulativeCommand.Insert(new BacksplashCommand(CommandsStrings.CREATE_REGION, list, (RoomObject)null).InvokeWithUndo());
+				cumulativeCommand.Insert(new BacksplashCommand(CommandsStrings.CREATE_REGION, backsplashFaces, (RoomObject)null).InvokeWithUndo());
 			}
 			// The cumulative wrapper is only returned when there is something besides the removal;
 			// otherwise the plain removal is returned.
 			if (cumulativeCommand.Commands.Count > 0)
 			{
-				cumulativeCommand.Insert(command2);
+				cumulativeCommand.Insert(removeCommand);
 				return cumulativeCommand;
 			}
-			return command2;
+			return removeCommand;
 		}
 
 		private UndoCumulativeCommand CreateRemoveWaterTargetsCommand(RoomObject roomObject)
@@ -108,11 +108,11 @@ namespace ApertureCommands
 			UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
 			if (roomObject.SanitaryObject.GetObjectType().SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ArmatureShower)
 			{
-				List<RoomObject> list = CollectWaterTargets(roomObject, base.EffectiveRoom.RoomObjects);
+				List<RoomObject> waterTargets = CollectWaterTargets(roomObject, base.EffectiveRoom.RoomObjects);
 				// Removal commands are added in reverse of collection order.
-				for (int num = list.Count - 1; num >= 0; num--)
+				for (int i = waterTargets.Count - 1; i >= 0; i--)
 				{
-					undoCumulativeCommand.Add(this.CreateRemoveRoomObjectCommand(list[num], false));
+					undoCumulativeCommand.Add(this.CreateRemoveRoomObjectCommand(waterTargets[i], false));
 				}
 			}
 			if (undoCumulativeCommand.Commands.Count <= 0)

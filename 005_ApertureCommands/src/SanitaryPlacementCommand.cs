@@ -446,22 +446,22 @@ namespace ApertureCommands
             {
                 double dist = 50;
 
-                List<ISanitary> list = new List<ISanitary>();
+                List<ISanitary> washObjects = new List<ISanitary>();
                 ISanitary commercialSoftener = GetItemFromDatabase("2971");
 
                 ISanitary washTable = GetWashTable();
                 if (washTable != null)
                 {
-                    list.Add(washTable);
+                    washObjects.Add(washTable);
                 }
 
                 ISanitary laundryWashBasin = GetLaundryBasin();
                 if (laundryWashBasin != null)
                 {
-                    list.Add(laundryWashBasin);
+                    washObjects.Add(laundryWashBasin);
                 }
 
-                if (list.Count == 0 && commercialSoftener == null)
+                if (washObjects.Count == 0 && commercialSoftener == null)
                 {
                     return;
                 }
@@ -488,9 +488,9 @@ namespace ApertureCommands
 
                     res.Insert(new AddRoomObjectCommand(added, con2).InvokeWithUndo(true));
                 }
-                else if (list.Count > 0)
+                else if (washObjects.Count > 0)
                 {
-                    foreach (ISanitary san in list)
+                    foreach (ISanitary san in washObjects)
                     {
                         if (p2.Distance(p1) < san.Width + dist)
                         {
@@ -765,11 +765,11 @@ namespace ApertureCommands
                 // against it from the back edge, and the other two run along the X axis from the
                 // left and right edge midpoints. Item2 is the direction a matching face normal
                 // must have.
-                List<ValueTuple<Segment2D, Vector2D>> list = new List<ValueTuple<Segment2D, Vector2D>>();
-                list.Add(new ValueTuple<Segment2D, Vector2D>(new Segment2D(pl, pl + (z2 * nDVect)), nDVect));
-                list.Add(new ValueTuple<Segment2D, Vector2D>(new Segment2D(pr, pr - (z2 * nDVect)), -nDVect));
-                list.Add(new ValueTuple<Segment2D, Vector2D>(new Segment2D(p1, p1 - (z2 * dVect)), -dVect));
-                list.Add(new ValueTuple<Segment2D, Vector2D>(new Segment2D(p2, p2 + (z2 * dVect)), dVect));
+                List<ValueTuple<Segment2D, Vector2D>> rays = new List<ValueTuple<Segment2D, Vector2D>>();
+                rays.Add(new ValueTuple<Segment2D, Vector2D>(new Segment2D(pl, pl + (z2 * nDVect)), nDVect));
+                rays.Add(new ValueTuple<Segment2D, Vector2D>(new Segment2D(pr, pr - (z2 * nDVect)), -nDVect));
+                rays.Add(new ValueTuple<Segment2D, Vector2D>(new Segment2D(p1, p1 - (z2 * dVect)), -dVect));
+                rays.Add(new ValueTuple<Segment2D, Vector2D>(new Segment2D(p2, p2 + (z2 * dVect)), dVect));
 
                 // Wall faces come first. Because each ray keeps only the first face that matches,
                 // a wall wins over a low wall that matches the same ray.
@@ -810,14 +810,14 @@ namespace ApertureCommands
                     Segment2D seg = new Segment2D(face.GlobalStartPoint, face.GlobalEndPoint);
                     Vector2D vec = seg.Normal;
 
-                    for (int i = 0; i < list.Count; i++)
+                    for (int i = 0; i < rays.Count; i++)
                     {
                         // A face fills a slot only if the slot is still empty and the face normal
                         // equals the ray direction within 0.001, meaning the two are parallel and
                         // point the same way. The face segment must also cross the ray. The break
                         // lets each face fill at most one slot.
-                        if (fList[i] != null || Math.Abs((list[i].Item2 * vec) - 1) >= 0.001 ||
-                            !seg.CrossedWith(list[i].Item1, true))
+                        if (fList[i] != null || Math.Abs((rays[i].Item2 * vec) - 1) >= 0.001 ||
+                            !seg.CrossedWith(rays[i].Item1, true))
                         {
                             continue;
                         }
@@ -844,16 +844,16 @@ namespace ApertureCommands
                         {
                             // Only the floor level 100 out along the ray is sampled. The fixer
                             // object is centred on the ray start, across the ray.
-                            Point2D p3 = list[i].Item1.P1 + 100 * list[i].Item2;
+                            Point2D p3 = rays[i].Item1.P1 + 100 * rays[i].Item2;
 
                             AbstractConnector con = sanitaryObj.Connector.Copy();
                             double z = room.Floor.Surface.GetThickness(p3, false);
 
                             double z3 = Math.Max(sanitaryObj.GlobalMountingHeight + sanitaryObj.Height, z);
 
-                            Vector2D dir = list[i].Item2.Normal();
+                            Vector2D dir = rays[i].Item2.Normal();
                             dir.Normalize();
-                            Point3D lp = new Point3D(list[i].Item1.P1, z3) -
+                            Point3D lp = new Point3D(rays[i].Item1.P1, z3) -
                                          ((urinalFixer.Width / 2) * new Vector3D(dir, 0));
 
                             Point3D lpa = con.Matrix.Transform(lp);
@@ -863,7 +863,7 @@ namespace ApertureCommands
                             added.GlobalConnector.Location = lp;
                             AbstractConnector lc = added.GlobalConnector;
                             Vector2D v1 = Vector2D.OrtY;
-                            lc.RotationZ = v1.GetAngle(-list[i].Item1.Vector) * 180 / Math.PI;
+                            lc.RotationZ = v1.GetAngle(-rays[i].Item1.Vector) * 180 / Math.PI;
                             con.RotationZ = ObtainRotation(added.GlobalConnector, con);
 
                             res.Insert(new AddRoomObjectCommand(added, con).InvokeWithUndo(true));
