@@ -363,16 +363,16 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             var visibilityFlags = new List<bool>();
             int visibilityFlagsPitch = -1;
             var extraReferences = new List<uint>();
-            var rtis = new List<uint>();
+            var renderTargetIndices = new List<uint>();
             var znear = new List<float>();
             var zfar = new List<float>();
             for (int i = 0; i < cubeReflectionMapsTreeNodes.Count; i++)
             {
-                var crmtn = cubeReflectionMapsTreeNodes[i];
-                if (crmtn.Kind == PortalTreeNodeKind.CubeReflectionMap)
+                var cubeNode = cubeReflectionMapsTreeNodes[i];
+                if (cubeNode.Kind == PortalTreeNodeKind.CubeReflectionMap)
                 {
                     // Tag must hold a boxed CubeReflectionMapQuality.
-                    CubeReflectionMapQuality quality = (CubeReflectionMapQuality)crmtn.Tag;
+                    CubeReflectionMapQuality quality = (CubeReflectionMapQuality)cubeNode.Tag;
                     switch (quality)
                     {
                         case CubeReflectionMapQuality.Low:
@@ -394,20 +394,20 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                     // least six children.
                     for (int j = 0; j < 6; j++)
                     {
-                        portals.Add(crmtn.Children[j]);
-                        viewProjMatrices.Add(crmtn.Children[j].TransformViewProjection);
-                        viewMatrices.Add(crmtn.Children[j].TransformView);
-                        projMatrices.Add(crmtn.Children[j].Projection);
-                        visibilityFlags.AddRange(crmtn.Children[j].VisibilityFlags);
+                        portals.Add(cubeNode.Children[j]);
+                        viewProjMatrices.Add(cubeNode.Children[j].TransformViewProjection);
+                        viewMatrices.Add(cubeNode.Children[j].TransformView);
+                        projMatrices.Add(cubeNode.Children[j].Projection);
+                        visibilityFlags.AddRange(cubeNode.Children[j].VisibilityFlags);
                         // The pitch is taken from the last face added, which assumes every face
                         // has the same flag count. It stays -1 if nothing matched.
-                        visibilityFlagsPitch = crmtn.Children[j].VisibilityFlags.Length;
+                        visibilityFlagsPitch = cubeNode.Children[j].VisibilityFlags.Length;
                         // All six faces share the cube's Reference and its ZNear/ZFar.
-                        extraReferences.Add(crmtn.Reference);
+                        extraReferences.Add(cubeNode.Reference);
                         // The render target index equals the view's position in this set.
-                        rtis.Add((uint)(portals.Count - 1));
-                        znear.Add(crmtn.ZNear);
-                        zfar.Add(crmtn.ZFar);
+                        renderTargetIndices.Add((uint)(portals.Count - 1));
+                        znear.Add(cubeNode.ZNear);
+                        zfar.Add(cubeNode.ZFar);
                     }
                 }
             }
@@ -438,7 +438,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                            VisibilityFlags = visibilityFlags.ToArray(),
                            VisibilityFlagsPitch = visibilityFlagsPitch,
                            ExtraReferences = extraReferences.ToArray(),
-                           RenderTargetIndices = rtis.ToArray(),
+                           RenderTargetIndices = renderTargetIndices.ToArray(),
                            ClipPlanes = new Plane[0],
                            ZNear = znear.ToArray(),
                            ZFar = zfar.ToArray(),
@@ -468,7 +468,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             var visibilityFlags = new List<bool>();
             int visibilityFlagsPitch = -1;
             var extraReferences = new List<uint>();
-            var rtis = new List<uint>();
+            var renderTargetIndices = new List<uint>();
             var znear = new List<float>();
             var zfar = new List<float>();
             for (int i = 0; i < lightSourceTreeNodes.Count; i++)
@@ -486,7 +486,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                         // if no light matched.
                         visibilityFlagsPitch = light.VisibilityFlags.Length;
                         extraReferences.Add(light.Reference);
-                        rtis.Add((uint)(portals.Count - 1));
+                        renderTargetIndices.Add((uint)(portals.Count - 1));
                         znear.Add(light.ZNear);
                         zfar.Add(light.ZFar);
                         break;
@@ -501,7 +501,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                             visibilityFlags.AddRange(light.Children[j].VisibilityFlags);
                             visibilityFlagsPitch = light.Children[j].VisibilityFlags.Length;
                             extraReferences.Add(light.Reference);
-                            rtis.Add((uint)(portals.Count - 1));
+                            renderTargetIndices.Add((uint)(portals.Count - 1));
                             znear.Add(light.ZNear);
                             zfar.Add(light.ZFar);
                         }
@@ -522,7 +522,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                            VisibilityFlags = visibilityFlags.ToArray(),
                            VisibilityFlagsPitch = visibilityFlagsPitch,
                            ExtraReferences = extraReferences.ToArray(),
-                           RenderTargetIndices = rtis.ToArray(),
+                           RenderTargetIndices = renderTargetIndices.ToArray(),
                            ClipPlanes = new Plane[0],
                            ZNear = znear.ToArray(),
                            ZFar = zfar.ToArray(),
@@ -550,7 +550,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             var visibilityFlags = new List<bool>();
             int visibilityFlagsPitch = -1;
             var extraReferences = new List<uint>();
-            var rtis = new List<uint>();
+            var renderTargetIndices = new List<uint>();
             var znear = new List<float>();
             var zfar = new List<float>();
             for (int i = 0; i < renderSets.Length; i++)
@@ -566,7 +566,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 extraReferences.Add(renderSets[i].ExtraReferences[0]);
                 // The render target index is the input's position. Example: with three inputs, the
                 // indices are 0, 1, 2.
-                rtis.Add((uint)i);
+                renderTargetIndices.Add((uint)i);
                 znear.Add(renderSets[i].ZNear[0]);
                 zfar.Add(renderSets[i].ZFar[0]);
             }
@@ -581,7 +581,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 VisibilityFlags = visibilityFlags.ToArray(),
                 VisibilityFlagsPitch = visibilityFlagsPitch,
                 ExtraReferences = extraReferences.ToArray(),
-                RenderTargetIndices = rtis.ToArray(),
+                RenderTargetIndices = renderTargetIndices.ToArray(),
                 ClipPlanes = new Plane[0],
                 ZNear = znear.ToArray(),
                 ZFar = zfar.ToArray()
