@@ -241,9 +241,9 @@ namespace Priteza.MiroTo
         // The File menu popup: printing needs a room.
         private void InitFileMenuItem()
         {
-            bool flag = (Get.Document != null) && (Get.CurRoom != null);
-            m_menuItemPrint.Enabled = flag;
-            m_menuItemPrintCurView.Enabled = flag;
+            bool canPrint = (Get.Document != null) && (Get.CurRoom != null);
+            m_menuItemPrint.Enabled = canPrint;
+            m_menuItemPrintCurView.Enabled = canPrint;
         }
 
         // Whether the user keeps the top button shown (UserSettings.MenuButtonsOrder: "id,visible").

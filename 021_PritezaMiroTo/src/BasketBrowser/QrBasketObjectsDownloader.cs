@@ -317,8 +317,8 @@ namespace Priteza.MiroTo.BasketBrowser
                                                         SelectionBasketManager.Instance.AddItem(SelectionBasketManager.Instance.QrBasket, roomObject, previewImage,false, variationId);
                                                     }
 
-                                                    SanitaryBasketItem item1 = GetExistingBasketItem(roomObject.SanitaryObject,variationId);
-                                                    item.Tag = item1;
+                                                    SanitaryBasketItem basketItem = GetExistingBasketItem(roomObject.SanitaryObject,variationId);
+                                                    item.Tag = basketItem;
 
                                                     //Чтобы объекты не скапливались во временныой папке
                                                     try
@@ -600,8 +600,8 @@ namespace Priteza.MiroTo.BasketBrowser
                                                 }
 
                                                 SelectionBasketManager.Instance.AddItem(SelectionBasketManager.Instance.QrBasket,tileForProcessing,false);
-                                                TileBasketItem item1 = GetExistingBasketItem(tileForProcessing);
-                                                item.Tag = item1;
+                                                TileBasketItem basketItem = GetExistingBasketItem(tileForProcessing);
+                                                item.Tag = basketItem;
 
                                                 listView.Refresh();
                                             }));

@@ -235,13 +235,13 @@ namespace Priteza.MiroTo.Configurator
       string[] source = floorTileBoardData.Split('/');
       if (((IEnumerable<string>) source).Count<string>() != 2)
         return (FloorTileBoard) null;
-      int result1;
+      int tileSetID;
       // Both parts must be integers: tile set ID, then the numeric FloorBoardTypes value written
       // by GetFloorTileBoardValue, e.g. "12/3".
-      if (!int.TryParse(source[0], out result1))
+      if (!int.TryParse(source[0], out tileSetID))
         return (FloorTileBoard) null;
-      int result2;
-      return !int.TryParse(source[1], out result2) ? (FloorTileBoard) null : ConfiguratorSettingsManager.GetFloorTileBoard(result1, result2);
+      int floorBoardType;
+      return !int.TryParse(source[1], out floorBoardType) ? (FloorTileBoard) null : ConfiguratorSettingsManager.GetFloorTileBoard(tileSetID, floorBoardType);
     }
 
     public static FloorTileBoard GetFloorTileBoard(int tileSetID, int number)

@@ -416,14 +416,14 @@ namespace Priteza.MiroTo.OnlineServices
                     // read return 0, so only the start and complete calls would be sent.
                     int bufferSize = ModuleProperties.Instance.UploadBufferSize;
                     byte[] list = new byte[bufferSize];
-                    int num = ms.Read(list, 0, list.Length);
-                    while (num != 0)
+                    int bytesRead = ms.Read(list, 0, list.Length);
+                    while (bytesRead != 0)
                     {
                         // Only the bytes filled by the last read are sent. The final chunk is
                         // usually shorter than the buffer and must not carry stale bytes from the
                         // previous pass.
-                        usersService.UploadNextAvatarFileChunk(list.Take(num).ToArray());
-                        num = ms.Read(list, 0, list.Length);
+                        usersService.UploadNextAvatarFileChunk(list.Take(bytesRead).ToArray());
+                        bytesRead = ms.Read(list, 0, list.Length);
                     }
                     usersService.CompleteAvatarUploading();
                 }

@@ -154,12 +154,12 @@ namespace Priteza.MiroTo.QrBasket
 			// string.
 			for (var i = 0; i < pinCode.Length; i++)
 			{
-				var num = pinCode[i];
+				var digit = pinCode[i];
 				var nextIndex = i + 1;
 				var whitespace = " ";
 				result = nextIndex < pinCode.Length && nextIndex % 2 == 0
-					? result + $"{num}{whitespace}"
-					: result + $"{num}";
+					? result + $"{digit}{whitespace}"
+					: result + $"{digit}";
 			}
 			return result;
 		}

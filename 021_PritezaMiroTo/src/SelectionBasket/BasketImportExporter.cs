@@ -483,9 +483,9 @@ namespace Priteza.MiroTo.SelectionBasket
               string orderNumber = objectId;
               // The text before the first '_' is treated as the base order number. For example,
               // "4711_02" gives "4711". A leading '_' (index 0) keeps the whole ID.
-              int num = objectId.IndexOf('_');
-              if (num > 0)
-                orderNumber = objectId.Substring(0, num);
+              int underscoreIndex = objectId.IndexOf('_');
+              if (underscoreIndex > 0)
+                orderNumber = objectId.Substring(0, underscoreIndex);
               foreach (var candidate in SanitaryDatabaseManager.Instance.GetSanitaryObjects(database))
               {
                 // The loop stops as soon as an object is found, including one found by the variant
