@@ -48,14 +48,14 @@ namespace WPFControls.Sanitary.ItemVariations
                         && currentRoomObject.Brand != roomObject.Brand) continue;
                     bool changed = false;
                     var changedPropertyGroup = changedPropertyItem.VariationGroup;
-                    var sg = new SanitaryVariationManager(roomObject.SanitaryObject);
-                    foreach (var group in sg.VariationGroups)
+                    var variationManager = new SanitaryVariationManager(roomObject.SanitaryObject);
+                    foreach (var group in variationManager.VariationGroups)
                     {
                         // Every group equal to the changed one takes the item, and the object is
                         // updated once after the loop.
                         if (changedPropertyGroup.IsEqualTo(group))
                         {
-                            sg.SetSelectedVariationItem(group, changedPropertyItem);
+                            variationManager.SetSelectedVariationItem(group, changedPropertyItem);
                             changed = true;
                         }
                     }
@@ -76,16 +76,16 @@ namespace WPFControls.Sanitary.ItemVariations
                     && roomObject.SanitaryObject != null
                     && roomObject.SanitaryObject.IsInitialized())
                 {
-                    var sg = new SanitaryVariationManager(roomObject.SanitaryObject);
+                    var variationManager = new SanitaryVariationManager(roomObject.SanitaryObject);
                     // If has more than one series then change the current.
-                    if (sg.Series.Count > 1)
+                    if (variationManager.Series.Count > 1)
                     {
                         bool changed = false;
-                        foreach (var seriesItem in sg.Series)
+                        foreach (var seriesItem in variationManager.Series)
                         {
                             if (seriesItem.IsEqualTo(series))
                             {
-                                sg.SetSelectedSeries(series);
+                                variationManager.SetSelectedSeries(series);
                                 changed = true;
                                 break;
                             }
