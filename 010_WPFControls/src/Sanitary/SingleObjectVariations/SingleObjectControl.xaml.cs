@@ -179,14 +179,14 @@ namespace WPFControls.Sanitary.SingleObjectVariations
 
         void StoreLastSceneObjectID()
         {
-            SingleObjectItem soli = m_selector.GetSelectedItem() as SingleObjectItem;
-            LastSceneObjectID = soli == null ? null : soli.SaniObject.ObjectID.ToString();
+            SingleObjectItem selectedItem = m_selector.GetSelectedItem() as SingleObjectItem;
+            LastSceneObjectID = selectedItem == null ? null : selectedItem.SaniObject.ObjectID.ToString();
 
             // With no selected item the reset markers are left as they were; otherwise exactly the
             // selected item is marked.
-            if(soli != null)
+            if(selectedItem != null)
                 foreach (SingleObjectItem item in m_selector.GetItems())
-                    item.IsItemToReset = item == soli;
+                    item.IsItemToReset = item == selectedItem;
         }
 
         /// <summary>
