@@ -581,15 +581,15 @@ namespace ApertureCommands
 
 		public static MenuItem[] BuildMenuItemsWithContext(PritezaView view, Point2D cursorPosition, object context)
 		{
-			List<MenuItem> list = new List<MenuItem>();
+			List<MenuItem> items = new List<MenuItem>();
 			EntryGroup primaryGroups = MenuProviderFactory.CreateMenuProvider().GetPrimaryGroups();
 			if (primaryGroups == null || primaryGroups.Count == 0)
 			{
 				return null;
 			}
 			primaryGroups.OnMouseDown(view, cursorPosition, context);
-			AddGroupItems(primaryGroups, list, false);
-			return list.ToArray();
+			AddGroupItems(primaryGroups, items, false);
+			return items.ToArray();
 		}
 
 		private static MenuItem[] BuildGroupMenuItems(EntryGroup group, PritezaView view, Point2D cursorPosition, object context)
@@ -599,12 +599,12 @@ namespace ApertureCommands
 				return null;
 			}
 			group.OnMouseDown(view, cursorPosition, context);
-			List<MenuItem> list = new List<MenuItem>();
-			AddGroupItems(group, list, false);
+			List<MenuItem> items = new List<MenuItem>();
+			AddGroupItems(group, items, false);
 			// The group is emptied after its items are built, so each provider group yields menu
 			// items once.
 			group.Clear();
-			return list.ToArray();
+			return items.ToArray();
 		}
 
 		public static MenuItem[] BuildBasketMenuItems(PritezaView view, Point2D cursorPosition)
@@ -631,16 +631,16 @@ namespace ApertureCommands
 
 		private static List<MenuItem> CollectGroupItems(EntryGroup group)
 		{
-			List<MenuItem> list = new List<MenuItem>();
-			bool flag = false;
+			List<MenuItem> items = new List<MenuItem>();
+			bool separatorAllowed = false;
 			for (int i = 0; i < group.Count; i++)
 			{
 				if (group[i] is MenuCommand)
 				{
-					list.Add(CreateCommandMenuItem((MenuCommand)group[i]));
-					if (!flag)
+					items.Add(CreateCommandMenuItem((MenuCommand)group[i]));
+					if (!separatorAllowed)
 					{
-						flag = group[i].IsEnabledItem;
+						separatorAllowed = group[i].IsEnabledItem;
 					}
 					continue;
 				}
@@ -650,22 +650,22 @@ namespace ApertureCommands
 					bool hasSeparators = subgroup.HasSeparators;
 					// A separator goes before a subgroup only if the subgroup asks for one, it is
 					// not first, and an earlier item was enabled or had separators.
-					AddGroupItems(subgroup, list, hasSeparators && i > 0 && flag);
-					if (!flag)
+					AddGroupItems(subgroup, items, hasSeparators && i > 0 && separatorAllowed);
+					if (!separatorAllowed)
 					{
-						flag = hasSeparators;
+						separatorAllowed = hasSeparators;
 					}
 				}
 			}
 			group.Clear();
-			return list;
+			return items;
 		}
 
 		public static void DisposeMenuItems(Menu.MenuItemCollection items)
 		{
 			// Always takes item 0 because disposing removes it from the collection; Clear
 			// afterwards drops any item that stayed in place.
-			for (int num = items.Count - 1; num >= 0; num--)
+			for (int i = items.Count - 1; i >= 0; i--)
 			{
 				DisposeMenuItems(items[0].MenuItems);
 				if (items[0].Tag == null)

@@ -37,10 +37,10 @@ internal class MuralSuccessiveTilingCommand : MuralTilingCommand
             return Command.DoNothing;
         }
         UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
-        // num is the total width of the faces already placed, and point2D is the first tiled
-        // face's starting point.
-        double num = 0d;
-        Point2D point2D = Point2D.NaN;
+        // placedWidth is the total width of the faces already placed, and firstStart is the
+        // first tiled face's starting point.
+        double placedWidth = 0d;
+        Point2D firstStart = Point2D.NaN;
         foreach (ConstructionFace face in Mural.Faces)
         {
             if (face.Surface.MainRegion.FillRegion != null)
@@ -53,21 +53,21 @@ internal class MuralSuccessiveTilingCommand : MuralTilingCommand
                 {
                     continue;
                 }
-                if (point2D.IsNaN())
+                if (firstStart.IsNaN())
                 {
-                    point2D = tiledRegion.StartingPoint;
+                    firstStart = tiledRegion.StartingPoint;
                 }
                 Rectangle2D bounds = face.Surface.MainRegion.FillRegion.Area.GetBounds();
                 // Moves the start horizontally to the first start X plus the widths so far. For
                 // example, with a first start X of 10 and widths of 100 then 80, the third face
                 // starts at X 190.
-                Vector2D vector = new Vector2D(0.0 - tiledRegion.StartingPoint.X - num + point2D.X, 0.0);
+                Vector2D vector = new Vector2D(0.0 - tiledRegion.StartingPoint.X - placedWidth + firstStart.X, 0.0);
                 tiledRegion.StartingPoint += vector;
                 tiledRegion.InvalidateTiles();
                 // Tiles are invalidated before the start is snapped to a tile centre, so the snap
                 // uses the moved start.
                 TilingAligner.MoveStartToTileCenter(tiledRegion);
-                num += bounds.Width;
+                placedWidth += bounds.Width;
             }
         }
         return undoCumulativeCommand;

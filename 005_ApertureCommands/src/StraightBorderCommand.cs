@@ -375,8 +375,8 @@ namespace ApertureCommands
             GeneralPath generalPath1 = new GeneralPath(getSplitterShape() ? line : BorderPlace.Line);
             generalPath1.ClosePath();
             int s = line.RelativeCCW(LocalMousePosition);
-            BorderTools.CreatingTypes obj = s == 1 ? BorderTools.CreatingTypes.CreateOnInner : BorderTools.CreatingTypes.CreateOnOuter;
-            BorderTools.CreatingTypes creatingType = BorderPlace.IsCentered ? BorderTools.CreatingTypes.CreateOnCenter : obj;
+            BorderTools.CreatingTypes sideType = s == 1 ? BorderTools.CreatingTypes.CreateOnInner : BorderTools.CreatingTypes.CreateOnOuter;
+            BorderTools.CreatingTypes creatingType = BorderPlace.IsCentered ? BorderTools.CreatingTypes.CreateOnCenter : sideType;
             // Tall tiles are turned a quarter turn so their long side runs along the strip.
             if (schema.MainTile.Height > schema.MainTile.Width) schema.TileAngle += Math.PI / 2;
             return new StraightBorder(new BorderCreationParams(generalPath1, CornerTypes.Round, creatingType, false, false, v1, jointSettings, schema, null));

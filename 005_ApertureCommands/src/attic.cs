@@ -60,18 +60,18 @@ namespace ApertureCommands
 			// Selection and index are read before removal so the undo step can reinsert the
 			// element at the same position and reselect it.
 			bool isSelected = document.DraftElements.IsSelected(element);
-			int num = document.DraftElements.IndexOf(Element);
+			int removedIndex = document.DraftElements.IndexOf(Element);
 			// An element not in the document cannot be removed; this is treated as a broken state,
 			// not a no-op.
-			if (num < 0)
+			if (removedIndex < 0)
 			{
 				throw new InvalidOperationException("index < 0");
 			}
-			document.DraftElements.RemoveAt(num);
+			document.DraftElements.RemoveAt(removedIndex);
 			ChangeManager.Invalidate(Element, ChangeAspect.Associations);
 			// The flag records whether the removed element was the current one so undo can make it
 			// current again.
-			return new DraftElementFlagCommand(this, element, num, element == draftElement, isSelected);
+			return new DraftElementFlagCommand(this, element, removedIndex, element == draftElement, isSelected);
 		}
 	}
 }
