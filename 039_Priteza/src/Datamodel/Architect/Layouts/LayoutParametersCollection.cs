@@ -37,18 +37,18 @@ namespace Priteza.Datamodel.Architect.Layouts
 				    && (value.PointNumber == current.PointNumber)
 				    && (value.ObjectsOrder.Count == current.ObjectsOrder.Count))
 				{
-					bool flag = false;
+					bool orderDiffers = false;
 					for (int i = 0; i < value.ObjectsOrder.Count; i++)
 					{
-						GroupObjects.SaniObjectType type = value.ObjectsOrder[i];
-						GroupObjects.SaniObjectType type2 = current.ObjectsOrder[i];
-						if (type != type2)
+						GroupObjects.SaniObjectType valueType = value.ObjectsOrder[i];
+						GroupObjects.SaniObjectType currentType = current.ObjectsOrder[i];
+						if (valueType != currentType)
 						{
-							flag = true;
+							orderDiffers = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!orderDiffers)
 						return true;
 				}
 			}
