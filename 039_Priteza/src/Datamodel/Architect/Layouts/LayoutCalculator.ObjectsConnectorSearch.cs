@@ -127,7 +127,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                 dirt.Normalize();
                 Vector2D dir = dirt;
                 Point2D placeTemp = current_segment.P1;
-                bool flag = false;
+                bool centered = false;
                 Segment2D segmentTemp = new Segment2D(current_segment.P1, current_segment.P2);
                 // A neighbouring wall shorter than the maximum clearance depth would put the
                 // clearance zone against it, so the start is shifted along this wall by the width
@@ -233,18 +233,18 @@ namespace Priteza.Datamodel.Architect.Layouts
 
                 double lengthTemp = segmentTemp.Length;
                 // When the spare length is under 500, or a single basin is being placed, the run
-                // is centred; flag selects centring.
+                // is centred.
                 if (lengthTemp - length < 500
                         || (data.Count == 1
                             && data[0].Item1.SaniType == SaniObjectType.WashBasin))
                 {
-                    flag = true;
+                    centered = true;
                 }
                 //---------------
                 // составляем список вариантов размещений: центровка и по окнам и по дверям
                 //---------------
                 List<Tuple<Point2D, Vector2D, bool>> cases = new List<Tuple<Point2D, Vector2D, bool>>();
-                if (flag)
+                if (centered)
                 {
                     cases.Add(new Tuple<Point2D, Vector2D, bool>(placeTemp, dirt, true));
                 }
@@ -275,7 +275,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                 }
                 foreach (Tuple<Point2D, Vector2D, bool> c in cases)
                 {
-                    flag = c.Item3;
+                    centered = c.Item3;
                     placeTemp = c.Item1;
                     dirt = c.Item2;
                     // reverse means placement runs against the segment's own direction, so each
@@ -290,7 +290,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                     Point2D start_point = Point2D.GetMiddlePoint(segmentTemp.P1, segmentTemp.P2);
                     // The centring offset is half the spare length along the placement direction,
                     // e.g. (1337.5-1137.5)*0.5 = 100.
-                    Vector2D center_distance = flag ? ((lengthTemp - length) * 0.5) * dirt : Vector2D.Zero;
+                    Vector2D center_distance = centered ? ((lengthTemp - length) * 0.5) * dirt : Vector2D.Zero;
                     List<ObjectCombination> order = new List<ObjectCombination>();
                     Point2D move_pointTemp = placeTemp;
 
@@ -301,7 +301,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                         // A basin switches this case to centred placement for the rest of the set.
                         if (combo.SaniType == SaniObjectType.WashBasin)
                         {
-                            flag = true;
+                            centered = true;
                         }
                         Point2D move_point = placeTemp;
                         Rectangle2D destination = t.Item4;
@@ -312,7 +312,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                         {
                             // A lone centred object is placed about the midpoint of the segment,
                             // shifted back by half its width.
-                            if (flag && data.Count == 1)
+                            if (centered && data.Count == 1)
                             {
                                 move_point = start_point - dir * (source.Width * 0.5);
                                 move_pointTemp = move_pointTemp + Math.Max(ext_source.Width, source.Width) * dirt;
