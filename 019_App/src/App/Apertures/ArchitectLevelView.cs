@@ -156,11 +156,11 @@ namespace App.Apertures
     {
       base.SetToolBarProperties(toolBar);
       toolBar.UseEditButton = false;
-      bool flag = Get.UIManager.WorkMode == WorkModes.ApertureMode;
-      toolBar.UseSetCenteringButton = flag || Get.UIManager.WorkMode == WorkModes.NightlightMode;
-      toolBar.UseSetAlignToCenterButton = flag || Get.UIManager.WorkMode == WorkModes.NightlightMode;
-      toolBar.UseSetDistanceButton = flag;
-      toolBar.UseCollisionMap = flag;
+      bool isApertureMode = Get.UIManager.WorkMode == WorkModes.ApertureMode;
+      toolBar.UseSetCenteringButton = isApertureMode || Get.UIManager.WorkMode == WorkModes.NightlightMode;
+      toolBar.UseSetAlignToCenterButton = isApertureMode || Get.UIManager.WorkMode == WorkModes.NightlightMode;
+      toolBar.UseSetDistanceButton = isApertureMode;
+      toolBar.UseCollisionMap = isApertureMode;
     }
 
     /// <summary>

@@ -116,12 +116,12 @@ namespace App.Apertures
         {
             base.SetToolBarProperties(toolBar);
             toolBar.UseEditButton = false;
-            bool flag = (WorkModes.SET_POINTS == Get.UIManager.WorkMode);
+            bool isSetPointsMode = (WorkModes.SET_POINTS == Get.UIManager.WorkMode);
             // The centering, align and distance buttons are offered only in SET_POINTS mode. The
             // collision map is always off for murals.
-            toolBar.UseSetCenteringButton = flag;
-            toolBar.UseSetAlignToCenterButton = flag;
-            toolBar.UseSetDistanceButton = flag;
+            toolBar.UseSetCenteringButton = isSetPointsMode;
+            toolBar.UseSetAlignToCenterButton = isSetPointsMode;
+            toolBar.UseSetDistanceButton = isSetPointsMode;
             toolBar.UseCollisionMap = false;
         }
 
