@@ -387,8 +387,8 @@ namespace VeltaZa.Scene
         /// </summary>
         public void Render()
         {
-            bool flag = false;
-            Render(ref flag);
+            bool geometryLoaded = false;
+            Render(ref geometryLoaded);
         }
 
         /// <summary>
