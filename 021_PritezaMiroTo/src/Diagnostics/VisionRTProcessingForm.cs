@@ -458,8 +458,8 @@ namespace Priteza.MiroTo.Diagnostics
             // Turns the trailing `",],` into `"],` so the last ID carries no comma. For example,
             // prefix + `"11","12",` + `],` becomes `... "11","12"],`. When no tile matched, the
             // text stays as prefix + `],`.
-            string str0 = stringBuilder.ToString().Replace("\",],", "\"],");
-            this.m_richTextBoxOutput.Text = str0;
+            string json = stringBuilder.ToString().Replace("\",],", "\"],");
+            this.m_richTextBoxOutput.Text = json;
         }
 
         private void AppendOutputData_AllowedTileBrands(string prefix, TileCollection tileCollection)
@@ -491,11 +491,11 @@ namespace Priteza.MiroTo.Diagnostics
             stringBuilder.Append("],");
             // Drops the comma after the last brand ID. An empty collection gives
             // `"AllowedTileBrands": [],`.
-            string str0 = stringBuilder.ToString().Replace(",],", "],");
-            string str = this.m_richTextBoxOutput.Text;
+            string json = stringBuilder.ToString().Replace(",],", "],");
+            string currentOutput = this.m_richTextBoxOutput.Text;
             // Prepends to the current output instead of replacing it, so the tile list written
             // just before is kept below.
-            this.m_richTextBoxOutput.Text = str0 + "\n" + str;
+            this.m_richTextBoxOutput.Text = json + "\n" + currentOutput;
         }
 
         /// <summary>
@@ -549,8 +549,8 @@ namespace Priteza.MiroTo.Diagnostics
 
             // Remove extra comma
             stringBuilder.Append(prefix.EndsWith("[") ? "]," : string.Empty);
-            string str0 = stringBuilder.ToString().Replace("\",],", "\"],");
-            this.m_richTextBoxOutput.Text = str0;
+            string json = stringBuilder.ToString().Replace("\",],", "\"],");
+            this.m_richTextBoxOutput.Text = json;
         }
 
         /// <summary>

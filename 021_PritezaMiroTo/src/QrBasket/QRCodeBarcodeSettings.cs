@@ -192,19 +192,19 @@ namespace Priteza.MiroTo.QrBasket
         {
             List<QrSettingsCheckedListBoxItem> returnQrFieldsOrderList = new List<QrSettingsCheckedListBoxItem>();
 
-            string str1 = ModuleProperties.Instance.QrCodeDescriptionString;
+            string descriptionString = ModuleProperties.Instance.QrCodeDescriptionString;
             // Each '|'-separated entry must split on '*' into exactly two parts, a field name and
             // a checked flag; an entry with a missing or extra '*' is dropped without notice.
             // Example: "Brand*True|Price*False" yields Brand checked, then Price unchecked.
-            string[] str2 = str1.Split('|');
+            string[] entries = descriptionString.Split('|');
 
-            foreach (var s01 in str2)
+            foreach (var entry in entries)
             {
-                string[] str3 = s01.Split('*');
-                if (str3.Length == 2)
+                string[] parts = entry.Split('*');
+                if (parts.Length == 2)
                 {
                     QrSettingsCheckedListBoxItem item = null;
-                    switch (str3[0])
+                    switch (parts[0])
                     {
                         case "Brand":
                             item = new QrSettingsCheckedListBoxItem(() => FrameworkStrings.BRAND, "Brand");
@@ -234,7 +234,7 @@ namespace Priteza.MiroTo.QrBasket
                     // Only the exact text "True" counts as checked, which matches what
                     // bool.ToString() writes in GetFieldOrderString; any other spelling reads as
                     // unchecked.
-                    item.IsChecked = str3[1] == "True";
+                    item.IsChecked = parts[1] == "True";
 
                     returnQrFieldsOrderList.Add(item);
                 }
