@@ -53,29 +53,29 @@ internal class SceneIntersectHit : VeltaZa.Exporter.IntersectHit {
     public override PickInfo CreatePickInfo(object associatedObject) {
         // A negative ObjectID marks a hit with no geometry; the hit then reports the origin for
         // its position and all three triangle corners.
-        DrawingObject dO = ObjectID < 0 ? null : sceneGraph.GetDrawingObjectByID(ObjectID);
+        DrawingObject drawingObject = ObjectID < 0 ? null : sceneGraph.GetDrawingObjectByID(ObjectID);
         Float3 hitPosition;
         Float3 v1;
         Float3 v2;
         Float3 v3;
-        if (dO != null) {
+        if (drawingObject != null) {
             // Indices holds three entries per triangle, so triangle N uses entries 3N, 3N+1 and
             // 3N+2.
-            uint index0 = dO.Indices[PolygonNumber * 3];
-            uint index1 = dO.Indices[PolygonNumber * 3 + 1];
-            uint index2 = dO.Indices[PolygonNumber * 3 + 2];
-            v1 = dO.Points[index0];
-            v2 = dO.Points[index1];
-            v3 = dO.Points[index2];
+            uint index0 = drawingObject.Indices[PolygonNumber * 3];
+            uint index1 = drawingObject.Indices[PolygonNumber * 3 + 1];
+            uint index2 = drawingObject.Indices[PolygonNumber * 3 + 2];
+            v1 = drawingObject.Points[index0];
+            v2 = drawingObject.Points[index1];
+            v3 = drawingObject.Points[index2];
             float t1 = U;
             float t2 = V;
             // U and V are barycentric weights, so the first vertex gets what is left: with U = 0.2
             // and V = 0.3 the weights are 0.5, 0.2 and 0.3.
-            var sp = (1f - t1 - t2) * v1 + t1 * v2 + t2 * v3;
+            var objectSpacePoint = (1f - t1 - t2) * v1 + t1 * v2 + t2 * v3;
             
             // The point is interpolated in object space and only then moved by the object's
             // transform, so PickInfo gets a transformed hit position but untransformed corners.
-            hitPosition = Float3.TransformCoordinate(sp, dO.TransformMatrix);
+            hitPosition = Float3.TransformCoordinate(objectSpacePoint, drawingObject.TransformMatrix);
         }
         else {
             hitPosition = Float3.Zero;
