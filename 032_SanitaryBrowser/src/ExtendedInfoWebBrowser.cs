@@ -171,7 +171,7 @@ namespace SanitaryBrowser
 
     #region публичные функции
 
-    public void ShowUrl2(string url)
+    public void ShowUrl(string url)
     {
       try
       {
@@ -185,7 +185,7 @@ namespace SanitaryBrowser
       }
     }
 
-    public void ShowDatabaseHomePage2(ISanitaryDatabase database)
+    public void ShowDatabaseHomePage(ISanitaryDatabase database)
     {
       m_panelDeepLinkIsNotExist.Visible = false;
 
@@ -252,7 +252,7 @@ namespace SanitaryBrowser
         objectID = obj.ObjectID;
       }
 
-      // Remembers the object's database so that a later ShowDatabaseHomePage2 with the same
+      // Remembers the object's database so that a later ShowDatabaseHomePage with the same
       // database is treated as already shown.
       if (obj.Series != null)
       {
@@ -291,7 +291,7 @@ namespace SanitaryBrowser
         deepLink = properties.DeepLink + objectID;
       }
 
-      ShowUrl2(deepLink);
+      ShowUrl(deepLink);
     }
 
     private void ShowWebSearch(ISanitary obj)
@@ -325,7 +325,7 @@ namespace SanitaryBrowser
       // tbm=isch asks Google for image results.
       string deepLink = "https://www.google.com/search?q=" + brand + "+" + objectID + "&tbm=isch";
 
-      ShowUrl2(deepLink);
+      ShowUrl(deepLink);
     }
 
 

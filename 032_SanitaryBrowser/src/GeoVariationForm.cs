@@ -34,7 +34,7 @@ namespace SanitaryBrowser
         /// setup throws, the error is reported rather than rethrown, and initialized stays false so
         /// the next call retries.
         /// </summary>
-        public void InitControlsIfNecessary2()
+        public void InitControlsIfNecessary()
         {
             if (initialized)
                 return;
@@ -62,7 +62,7 @@ namespace SanitaryBrowser
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            InitControlsIfNecessary2();
+            InitControlsIfNecessary();
         }
 
         public void SetData(Baugruppe assembly, DrametroObject drametroObject, GeoVariation variation)
@@ -70,7 +70,7 @@ namespace SanitaryBrowser
             this.assembly = assembly;
             this.drametroObject = drametroObject;
             geoVariation = variation;
-            InitControlsIfNecessary2();
+            InitControlsIfNecessary();
 
             animationConstructionControl.ShowObject(assembly, drametroObject, variation);
         }

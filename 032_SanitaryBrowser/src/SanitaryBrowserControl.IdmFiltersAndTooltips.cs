@@ -912,7 +912,7 @@ namespace SanitaryBrowser
 			this.filtersPanel.Hide();
 		}
 
-		private void ClearCaches2()
+		private void ClearConnectionCaches()
 		{
 			this.connectionPointNames.Clear();
 			this.connectionPointIds.Clear();

@@ -513,7 +513,7 @@ namespace SanitaryBrowser {
 			this.splitterExtendedInfo.Visible = showInfo;
 			var selected = this.SelectedObjects.FirstOrDefault();
 			if (showInfo && selected != null) {
-				this.extendedInfoBrowser.ShowDatabaseHomePage2(SanitaryDatabaseManager.Instance.GetDatabase(selected.BrandID));
+				this.extendedInfoBrowser.ShowDatabaseHomePage(SanitaryDatabaseManager.Instance.GetDatabase(selected.BrandID));
 			}
 		}
 
