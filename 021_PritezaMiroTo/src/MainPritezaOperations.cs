@@ -1218,10 +1218,10 @@ namespace Priteza.MiroTo
                             }
 
                             var logger = default(Priteza.Datamodel.Document.Logger);
-                            Priteza.Datamodel.Document.Document doc2 = Priteza.Framework.Document.Serializer.LoadDocument(secondVariantTempName, out logger);
+                            Priteza.Datamodel.Document.Document secondVariantDocument = Priteza.Framework.Document.Serializer.LoadDocument(secondVariantTempName, out logger);
 
                             SnapshotInfo camInfo = Get.Document.CurrentProjectVariationInfo;
-                            DeleteLastSnapshot(doc2, camInfo.Thumbnail);
+                            DeleteLastSnapshot(secondVariantDocument, camInfo.Thumbnail);
                             return true;
                         }
                     }

@@ -49,9 +49,9 @@ namespace Priteza.MiroTo.Configurator
                 // The colour swatch is a square as wide as the item is high, drawn at the item's
                 // left edge over the background the base renderer has already painted.
                 Rectangle rect = new Rectangle(0, 0, e.Item.Size.Height, e.Item.Size.Height);
-                using (SolidBrush gg = new SolidBrush(variationItem.DiffuseColor))
+                using (SolidBrush swatchBrush = new SolidBrush(variationItem.DiffuseColor))
                 {
-                    g.FillRectangle(gg, rect);
+                    g.FillRectangle(swatchBrush, rect);
                 }
             }
         }

@@ -418,10 +418,10 @@ namespace Priteza.MiroTo.SelectionBasket
             }
             else
             {
-                AdvancedButton bsb = sender as AdvancedButton;
-                if (bsb != null)
+                AdvancedButton basketButton = sender as AdvancedButton;
+                if (basketButton != null)
                 {
-                    this.SelectBasketButton(bsb);
+                    this.SelectBasketButton(basketButton);
                 }
             }
         }
@@ -579,12 +579,12 @@ namespace Priteza.MiroTo.SelectionBasket
             else if (sender != this.m_buttonExplorer)
             {
 
-                AdvancedButton bsb = sender as AdvancedButton;
-                if (bsb != null && bsb.Tag!=null && bsb.Tag is SelectionBasketItems)
+                AdvancedButton basketButton = sender as AdvancedButton;
+                if (basketButton != null && basketButton.Tag!=null && basketButton.Tag is SelectionBasketItems)
                 {
                     // Right-clicking a basket tab also makes it the active basket, so menu
                     // commands act on the tab that was clicked.
-                    var item = (SelectionBasketItems)bsb.Tag;
+                    var item = (SelectionBasketItems)basketButton.Tag;
                     this.ActivateBasket(item);
 
                     // The project basket and the QR basket keep Delete and Rename disabled, and

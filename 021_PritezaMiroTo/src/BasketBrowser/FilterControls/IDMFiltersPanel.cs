@@ -179,15 +179,15 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             SanitaryObjectSizeRange tmpSizeRange = CurrentIDMFiltersHelper.GetHeightRange(defaultSizeTypeKeySeries);
             curHeightSizeRange = tmpSizeRange;
 
-            SanitaryObjectSizeRange res;
+            SanitaryObjectSizeRange depthRange;
 
-            res = CurrentIDMFiltersHelper.GetDepthRange(defaultSizeTypeKeySeries);
-            curThicknessSizeRange = res;
+            depthRange = CurrentIDMFiltersHelper.GetDepthRange(defaultSizeTypeKeySeries);
+            curThicknessSizeRange = depthRange;
 
-            SanitaryObjectSizeRange res2;
+            SanitaryObjectSizeRange widthRange;
 
-            res2 = CurrentIDMFiltersHelper.GetWidthRange(defaultSizeTypeKeySeries);
-            curWidthSizeRange = res2;
+            widthRange = CurrentIDMFiltersHelper.GetWidthRange(defaultSizeTypeKeySeries);
+            curWidthSizeRange = widthRange;
         }
 
         /// <summary>
