@@ -240,7 +240,7 @@ namespace ApertureCommands
 		/// The horizontal extent of the aperture on the face: the placing point minus half of it is
 		/// the aperture's distance from the face start.
 		/// </summary>
-		public static double GetApertureHorizontalCenter(ConstructionFace face, Aperture aperture)
+		public static double GetApertureHorizontalExtent(ConstructionFace face, Aperture aperture)
 		{
 			return aperture.Width;
 		}

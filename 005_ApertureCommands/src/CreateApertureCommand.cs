@@ -251,10 +251,10 @@ namespace ApertureCommands
             RectangularShape bounds = (RectangularShape)space.GetBounds();
             double           w      = bounds.Width;
             double           h      = bounds.Height;
-            double           center = ApertureUtilities.GetApertureHorizontalCenter(cFace, realAppert);
+            double           extent = ApertureUtilities.GetApertureHorizontalExtent(cFace, realAppert);
 
-            // Only half of the value returned by GetApertureHorizontalCenter is subtracted from X.
-            realAppert.Distance = posWorld.X - center / 2;
+            // Only half of the value returned by GetApertureHorizontalExtent is subtracted from X.
+            realAppert.Distance = posWorld.X - extent / 2;
 
             // The height is left unchanged for doors, so they keep their own mounting height.
             if (realAppert is IDoor == false)
