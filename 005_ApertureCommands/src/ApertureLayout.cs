@@ -71,7 +71,7 @@ namespace ApertureCommands
 			ConstructionFace constructionFace2 = null;
 			if (wall != null)
 			{
-				wall.GetApertureFaces_(out constructionFace2, out constructionFace);
+				wall.GetApertureFaces(out constructionFace2, out constructionFace);
 				// On a roof slope the back face is always used, ignoring a passed face.
 				ConstructionFace aperturableFace = ((roofBevel != null) ? constructionFace : (face ?? constructionFace));
 				maxValue = aperturableFace.Length;

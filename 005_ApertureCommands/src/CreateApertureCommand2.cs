@@ -430,7 +430,7 @@ namespace ApertureCommands
         {   
             if (iaperturable is Wall || iaperturable is RoofBevel || iaperturable is RoomCeil)
             {                
-                iaperturable.GetApertureFaces_(out frontFace, out backFace);
+                iaperturable.GetApertureFaces(out frontFace, out backFace);
             }
             else if (iaperturable.EnabledVerticalAperture && iaperturable is Mural && !(iaperturable is VerticalMural))
             {
@@ -655,7 +655,7 @@ namespace ApertureCommands
             if (wall != null)
             {
 
-                wall.GetApertureFaces_(out _, out side);
+                wall.GetApertureFaces(out _, out side);
 
                 // A caller-given surface is honoured only for plain walls. A roof slope always
                 // uses the wall's back face.

@@ -18,7 +18,7 @@ namespace Priteza.Datamodel.Architect
     /// <summary>
     /// Outputs the front and back faces used for apertures.
     /// </summary>
-    void GetApertureFaces_ (out ConstructionFace frontFace, out ConstructionFace backFace);
+    void GetApertureFaces (out ConstructionFace frontFace, out ConstructionFace backFace);
     Level Level { get; }
     Plane GroundPlane { get; }
     double GetApertureThickness (Aperture aperture);

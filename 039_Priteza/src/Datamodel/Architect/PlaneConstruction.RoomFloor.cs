@@ -20,7 +20,7 @@ namespace Priteza.Datamodel.Architect
 		/// <summary>
 		/// Like the ceiling: the aperture goes from the top face to the bottom face.
 		/// </summary>
-		public void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+		public void GetApertureFaces(out ConstructionFace frontFace, out ConstructionFace backFace)
 		{
 			frontFace = TopFace;
 			backFace = BottomFace;

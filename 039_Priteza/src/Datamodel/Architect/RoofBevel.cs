@@ -866,7 +866,7 @@ namespace Priteza.Datamodel.Architect
 			return -1;
 		}
 
-		public virtual void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+		public virtual void GetApertureFaces(out ConstructionFace frontFace, out ConstructionFace backFace)
 		{
 			frontFace = TopFace;
 			backFace = BottomFace;

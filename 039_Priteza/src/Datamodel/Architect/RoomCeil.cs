@@ -147,7 +147,7 @@ namespace Priteza.Datamodel.Architect
         /// <summary>
         /// The top face is the front of an aperture and the bottom face is its back.
         /// </summary>
-        public void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+        public void GetApertureFaces(out ConstructionFace frontFace, out ConstructionFace backFace)
         {
             frontFace = TopFace;
             backFace = BottomFace;

@@ -1355,7 +1355,7 @@ namespace Priteza.Datamodel.Architect
 				return -1;
 		}
 
-		public void GetApertureFaces_(out ConstructionFace frontFace , out ConstructionFace backFace)
+		public void GetApertureFaces(out ConstructionFace frontFace , out ConstructionFace backFace)
 		{
 			frontFace = FrontFace;
 			backFace = BackFace;

@@ -258,7 +258,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 			{
 				if (!IsOnesided)
 				{
-					SetAperturableFaceIndexes_(owner);
+					SetAperturableFaceIndexes(owner);
 				}
 			}
 
@@ -351,9 +351,9 @@ namespace Priteza.Datamodel.Architect.Apertures
 		}
 
 
-		private void SetAperturableFaceIndexes_(IAperturable owner)
+		private void SetAperturableFaceIndexes(IAperturable owner)
 		{
-			owner.GetApertureFaces_(out ConstructionFace fr, out ConstructionFace bk);
+			owner.GetApertureFaces(out ConstructionFace fr, out ConstructionFace bk);
 
 			m_frontAperturableFaceIndex = fr.Index;
 			m_backAperturableFaceIndex = bk.Index;
@@ -365,7 +365,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 			{
 				// Resolved lazily from the owner on first read.
 				if (m_frontAperturableFaceIndex < 0)
-					SetAperturableFaceIndexes_(Owner);
+					SetAperturableFaceIndexes(Owner);
 
 				return m_frontAperturableFaceIndex;
 			}
@@ -376,7 +376,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 			get
 			{
 				if (m_backAperturableFaceIndex < 0)
-					SetAperturableFaceIndexes_(Owner);
+					SetAperturableFaceIndexes(Owner);
 
 				return m_backAperturableFaceIndex;
 			}

@@ -143,7 +143,7 @@ namespace Priteza.Datamodel.Architect.Murals
         /// </summary>
         /// <param name="frontFace"></param>
         /// <param name="backFace"></param>
-        public void GetApertureFaces_(out  ConstructionFace frontFace, out  ConstructionFace backFace)
+        public void GetApertureFaces(out  ConstructionFace frontFace, out  ConstructionFace backFace)
         {
             throw new NotImplementedException();
         }

@@ -941,7 +941,7 @@ namespace Priteza.Datamodel.Architect.Murals
 		/// The longer pair of faces is used: if face 0 is longer than face 1, faces 2 and 0,
 		/// otherwise 3 and 1.
 		/// </summary>
-		public virtual void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+		public virtual void GetApertureFaces(out ConstructionFace frontFace, out ConstructionFace backFace)
 		{
 			if (Faces[0].Length > Faces[1].Length)
 			{

@@ -421,7 +421,7 @@ namespace Priteza.Datamodel.Architect.Murals
         /// <summary>
         /// Las caras principales paralelas al aperture.
         /// </summary>
-        public void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+        public void GetApertureFaces(out ConstructionFace frontFace, out ConstructionFace backFace)
         {
             frontFace = null;
             backFace = null;

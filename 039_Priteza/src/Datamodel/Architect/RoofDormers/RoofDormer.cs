@@ -376,7 +376,7 @@ namespace Priteza.Datamodel.Architect.RoofDormers
         }
 
         #region IAperturable members
-        public void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+        public void GetApertureFaces(out ConstructionFace frontFace, out ConstructionFace backFace)
 		{
 			frontFace = null;
 			backFace = null;

@@ -263,7 +263,7 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 		/// <summary>
 		/// The first face and the face across the wall from it (null when there is none).
 		/// </summary>
-		public void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+		public void GetApertureFaces(out ConstructionFace frontFace, out ConstructionFace backFace)
 		{
 			frontFace = this.Faces.Count > 0 ? this.Faces[0] : null;
 			int opposite = this.GetOppositeFace(0);
