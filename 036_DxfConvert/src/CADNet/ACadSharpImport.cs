@@ -453,9 +453,9 @@ namespace DxfConvert.CADNet
 
                            if ( !dict.ContainsKey(layerName))
                            {
-                              var param1 = new UnderlayDxfLayer(new GeneralPath(), layerName, true);
+                              var layer = new UnderlayDxfLayer(new GeneralPath(), layerName, true);
 
-                              dict.Add(layerName, param1);
+                              dict.Add(layerName, layer);
                            }
 
                            var shape = GetEntityOutline(entity, minX, minY);
