@@ -223,22 +223,22 @@ namespace WPFControls.UpdatesManager
             // which the code takes to be the closing quote. For example, 'Run as "admin"' becomes
             // 'Run as ' and 'admin'.
             string text = Priteza.Framework.FrameworkStrings.TO_INSTALL_THIS_UPDATE_YOU_NEED_TO_HAVE_AN_ADMINISTRATOR_PRIVILEGES;
-            string temp1 = text;
-            string temp2 = string.Empty;
+            string plainPart = text;
+            string boldPart = string.Empty;
             // Without a quote the whole text stays plain and the bold run gets an empty string.
             // With a quote as the last character, the length works out to -1 and Substring throws.
             if (text.Contains("\""))
             {
                 int index = text.IndexOf('"');
-                temp1 = text.Substring(0, index);
-                temp2 = text.Substring(index + 1, text.Length - index - 2);
+                plainPart = text.Substring(0, index);
+                boldPart = text.Substring(index + 1, text.Length - index - 2);
             }
 
             Resources.Remove("m_adminPrivileges");
-            Resources.Add("m_adminPrivileges", temp1);
+            Resources.Add("m_adminPrivileges", plainPart);
 
             Resources.Remove("m_adminPrivilegesBold");
-            Resources.Add("m_adminPrivilegesBold", temp2);
+            Resources.Add("m_adminPrivilegesBold", boldPart);
         }
 
         /// <summary>
