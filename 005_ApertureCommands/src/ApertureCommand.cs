@@ -127,8 +127,8 @@ namespace ApertureCommands
 			}
 			ConstructionFace backAperturableFace = doorAperture.BackAperturableFace;
 			double distance = doorAperture.Distance;
-			double num = backAperturableFace.Length - doorAperture.Distance - doorAperture.Width;
-			((StandardAperture)doorAperture).HingesDirection = ((distance > num) ? HingesDirections.RightHinges : HingesDirections.LeftHinges);
+			double spaceAfter = backAperturableFace.Length - doorAperture.Distance - doorAperture.Width;
+			((StandardAperture)doorAperture).HingesDirection = ((distance > spaceAfter) ? HingesDirections.RightHinges : HingesDirections.LeftHinges);
 		}
 
 		/// <summary>
