@@ -39,7 +39,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
         {
             var dc = m_stageResources.DeviceContext;
 
-            var vsp = GetScreenBufferViewport();
+            var viewport = GetScreenBufferViewport();
             RasterizerState rasterizerState;
             DepthStencilState depthStencilState;
             RenderTargetView renderTarget;
@@ -77,7 +77,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                         Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources.CubeReflectionMapsExternalResources.CalculateTextureSize(m_commonData.CubeReflectionMapsExternalResources.Quality, out height, out width);
                         // Cube faces are square, so a single edge length sets both viewport
                         // dimensions; the LQ case uses height and the HQ case uses width.
-                        vsp.Width = vsp.Height = height;
+                        viewport.Width = viewport.Height = height;
                         drawOpaqueEntites = true;
                         drawTransparentEntites = false;
                         // Cube-map capture always renders with instancing, one instance per face
@@ -111,7 +111,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                         }
                         int height, width;
                         Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources.CubeReflectionMapsExternalResources.CalculateTextureSize(m_commonData.CubeReflectionMapsExternalResources.Quality, out height, out width);
-                        vsp.Width = vsp.Height = width;
+                        viewport.Width = viewport.Height = width;
                         drawOpaqueEntites = true;
                         drawTransparentEntites = false;
                         additionFeatures = ShaderFeatures.Instancing | ShaderFeatures.SpecRT | ShaderFeatures.OutputReflDofDist | ShaderFeatures.CamPos;
@@ -268,7 +268,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             dc.GeometryShader.SetShaderResources(0, m_stageResources.RTIndexBuffer.SRV);
 
             dc.Rasterizer.State = rasterizerState;
-            dc.Rasterizer.SetViewport(vsp);
+            dc.Rasterizer.SetViewport(viewport);
 
             // Slot 1, the common float4 constants, is left unbound in this pass.
             dc.PixelShader.SetConstantBuffers(0,
@@ -409,7 +409,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 
                     // Returns the instances to draw for this entity; an empty result in cube-map
                     // capture means the entity reaches no face.
-                    int[] renderInstances = SetupGeometryDataForEntity(m_renderSet, entity, entityShadersFeatures, vsp, true);
+                    int[] renderInstances = SetupGeometryDataForEntity(m_renderSet, entity, entityShadersFeatures, viewport, true);
                     SetupFragmentDataForEntity(entity, entityShadersFeatures);
 
                     switch (m_level)
@@ -481,7 +481,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                                         // shader outputs velocity.
                                         Float4x4 prevViewProjMatrix = (entityShadersFeatures & ShaderFeatures.Velocity) != 0 ? GetPrevViewProjMatrix(entity, m_level) : Float4x4.Identity;
                                         Plane clipPlane = m_renderSet.ClipPlanes[renderPortalIndex];
-                                        m_stageResources.SetupPerDrawConstants(entity, viewMatrix, viewProjMatrix, prevViewProjMatrix, clipPlane, vsp, m_commonData.JitterOffset[m_viewportIndex]);
+                                        m_stageResources.SetupPerDrawConstants(entity, viewMatrix, viewProjMatrix, prevViewProjMatrix, clipPlane, viewport, m_commonData.JitterOffset[m_viewportIndex]);
                                         m_stageResources.SetupPerDrawConstants2(entity.GetMaterialShaderStruct(), (uint)renderPortalIndex);
                                         RenderEntity(entity);
                                     }
