@@ -125,18 +125,18 @@ namespace ApertureTools
 			{
 				return false;
 			}
-			int num = 0;
+			int openEndCount = 0;
 			using (IEnumerator<WallKnot> enumerator = level.Knots.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					if (enumerator.Current.Walls.Count == 1)
 					{
-						num++;
+						openEndCount++;
 					}
 				}
 			}
-			return num >= 2;
+			return openEndCount >= 2;
 		}
 		/// <summary>
 		/// A level counts as closed only when every knot joins two or more walls; an empty level or
@@ -258,18 +258,18 @@ namespace ApertureTools
 			// between p1 and p2; for example, p1=(0,0), p2=(4,0), v=(1,0) gives (1,0)·(-3,0) = -3.
 			if (!v.Equals(p, 0.01) && !v.Equals(p2, 0.01))
 			{
-				Vector2D vector2D = new Vector2D(p, v);
-				Vector2D vector2D2 = new Vector2D(p2, v);
-				if (vector2D * vector2D2 <= 0.0 && this.IsPointOnArc(arc, v))
+				Vector2D fromStart = new Vector2D(p, v);
+				Vector2D fromEnd = new Vector2D(p2, v);
+				if (fromStart * fromEnd <= 0.0 && this.IsPointOnArc(arc, v))
 				{
 					return true;
 				}
 			}
 			if (!v2.Equals(p, 0.01) && !v2.Equals(p2, 0.01))
 			{
-				Vector2D vector2D = new Vector2D(p, v2);
-				Vector2D vector2D2 = new Vector2D(p2, v2);
-				if (vector2D * vector2D2 <= 0.0 && this.IsPointOnArc(arc, v2))
+				Vector2D fromStart = new Vector2D(p, v2);
+				Vector2D fromEnd = new Vector2D(p2, v2);
+				if (fromStart * fromEnd <= 0.0 && this.IsPointOnArc(arc, v2))
 				{
 					return true;
 				}
@@ -335,11 +335,11 @@ namespace ApertureTools
 		/// </summary>
 		private bool IsPointOnArc(Arc2D arc, Point2D point)
 		{
-			Vector2D vector2D = new Vector2D(arc.Center, point);
-			Vector2D vector2D2 = new Vector2D(arc.Center, arc.GetStartPoint());
+			Vector2D toPoint = new Vector2D(arc.Center, point);
+			Vector2D toStart = new Vector2D(arc.Center, arc.GetStartPoint());
 			// The order of the operands depends on the sign of the extent, so the measured angle
 			// follows the arc's direction.
-			double angle = ((arc.Extent > 0.0) ? (-vector2D.GetAngle(vector2D2)) : (vector2D2.GetAngle(vector2D))) * 180.0 / 3.1415926535897931;
+			double angle = ((arc.Extent > 0.0) ? (-toPoint.GetAngle(toStart)) : (toStart.GetAngle(toPoint))) * 180.0 / Math.PI;
 			return angle * arc.Extent >= 0.0 && Math.Abs(angle) < Math.Abs(arc.Extent);
 		}
 		private bool IntersectsLines(Line2D first, Line2D second)
