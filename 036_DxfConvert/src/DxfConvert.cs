@@ -98,9 +98,9 @@ namespace DxfConvert
             {
                 return null;
             }
-            List<GeneralPath> vcs = new DxfRegionProjector(model, PROJECT_PLANE).GetDxfRegionProjection();
+            List<GeneralPath> projectedPaths = new DxfRegionProjector(model, PROJECT_PLANE).GetDxfRegionProjection();
             model.Dispose();
-            return vcs;
+            return projectedPaths;
         }
 
         private static DxfModel ReadDxfDwg(string fileName)
