@@ -1221,22 +1221,22 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             float calculationReflectivity = reflectivity;
 
             //Calculate reflectivity of plane marked as mirror
-            string matTmp = string.Empty;
-            sceneEntity.Parameters.TryGetParameter("Template", out matTmp);
-            if (matTmp == null)
+            string materialTemplate = string.Empty;
+            sceneEntity.Parameters.TryGetParameter("Template", out materialTemplate);
+            if (materialTemplate == null)
             {
-                matTmp = string.Empty;
+                materialTemplate = string.Empty;
             }
             // A reflectivity of 1 or more with a reflection map is replaced, for the threshold
             // tests only, by the value looked up for the upper-cased template and variation.
             if (calculationReflectivity >= 1.0f && drawingEntity.ReflectionMap != null)
             {
-                string variationTmp = String.Empty;
-                sceneEntity.Parameters.TryGetParameter("Variation", out variationTmp);
-                float? avgTmp = MaterialUtil.GetReflectionCorrespondingToMaterialTemplate(matTmp.ToUpper(), (variationTmp ?? string.Empty).ToUpper());
-                if(avgTmp != null)
+                string variationName = String.Empty;
+                sceneEntity.Parameters.TryGetParameter("Variation", out variationName);
+                float? templateReflectivity = MaterialUtil.GetReflectionCorrespondingToMaterialTemplate(materialTemplate.ToUpper(), (variationName ?? string.Empty).ToUpper());
+                if(templateReflectivity != null)
                 {
-                    calculationReflectivity = avgTmp.Value;
+                    calculationReflectivity = templateReflectivity.Value;
                 }
             }
 
@@ -1356,7 +1356,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 
             // Transparency above epsilon makes the entity non-opaque. So does a diffuse map with
             // alpha, unless the template contains "TILE".
-            bool drawsWithAlpha = drawingEntity.Transparency > float.Epsilon || (drawingEntity.DiffuseMap != null && drawingEntity.DiffuseMap.HasAlphaChannel && !matTmp.Contains("TILE"));
+            bool drawsWithAlpha = drawingEntity.Transparency > float.Epsilon || (drawingEntity.DiffuseMap != null && drawingEntity.DiffuseMap.HasAlphaChannel && !materialTemplate.Contains("TILE"));
             bool drawsWithAlphaTest = drawingEntity.DiffuseMap != null && drawingEntity.DiffuseMap.IsBh16;
             
             drawingEntity.IsOpaque = !drawsWithAlpha;
