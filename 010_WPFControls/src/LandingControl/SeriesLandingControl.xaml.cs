@@ -228,16 +228,16 @@ namespace WPFControls.LandingControl
 			if(lendingItems.Count != m_lendingItems.Count)
 				return false;
 
-			List<SeriesLandingListItem> itms = new List<SeriesLandingListItem>(m_lendingItems);
-			List<SeriesLandingListItem> itms2 = new List<SeriesLandingListItem>(lendingItems);
+			List<SeriesLandingListItem> currentItems = new List<SeriesLandingListItem>(m_lendingItems);
+			List<SeriesLandingListItem> newItems = new List<SeriesLandingListItem>(lendingItems);
 
-			for(int i = 0; i < itms.Count; i++)
+			for(int i = 0; i < currentItems.Count; i++)
 			{
-				if(itms[i].Name != null && itms2[i].Name != null)
+				if(currentItems[i].Name != null && newItems[i].Name != null)
 				{
-					if(itms[i].Name.Equals(itms2[i].Name))
+					if(currentItems[i].Name.Equals(newItems[i].Name))
 					{
-						if(itms[i].IsSelected.Equals(itms2[i].IsSelected))
+						if(currentItems[i].IsSelected.Equals(newItems[i].IsSelected))
 							continue;
 					}
 					return false;
