@@ -54,15 +54,15 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 				{
 					// Control points sit a third of the chord from each end; for a chord of 30
 					// each lies 10 away, the end one tilted 30 degrees off the chord.
-					double num = clickPoints[0].Distance(clickPoints[1]) / 3.0;
+					double controlDistance = clickPoints[0].Distance(clickPoints[1]) / 3.0;
 					Vector2D vector2 = clickPoints[1] - clickPoints[0];
 					vector2 = vector2.Rotate(-0.5235987755982988);
 					vector2.Normalize();
-					Point2D point2D = clickPoints[0] + vector * num;
-					Point2D point2 = clickPoints[1] - vector2 * num;
-					point2D = vectorLine.Project(point2D);
-					clickPoints.Add(point2D);
-					clickPoints.Add(point2);
+					Point2D firstControl = clickPoints[0] + vector * controlDistance;
+					Point2D secondControl = clickPoints[1] - vector2 * controlDistance;
+					firstControl = vectorLine.Project(firstControl);
+					clickPoints.Add(firstControl);
+					clickPoints.Add(secondControl);
 				}
 				if (clickPoints.Count >= 3)
 				{
@@ -91,18 +91,18 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 				// Two 30 degree turns place a third point off the chord so the curve bows to one
 				// side.
 				vector = vector.Rotate(0.5235987755982988);
-				Point2D point2D2 = clickPoints[0] + vector;
+				Point2D thirdPoint = clickPoints[0] + vector;
 				vector = vector.Rotate(0.5235987755982988);
-				point2D2 += vector;
-				clickPoints.Add(point2D2);
+				thirdPoint += vector;
+				clickPoints.Add(thirdPoint);
 			}
 			if (clickPoints.Count == 3)
 			{
 				Vector2D vector = clickPoints[1] - clickPoints[0];
 				Vector2D vector2 = clickPoints[2] - clickPoints[0];
-				Vector2D vector2D2 = vector + vector2;
-				Point2D point2D3 = clickPoints[0] + vector2D2;
-				clickPoints.Add(point2D3);
+				Vector2D diagonal = vector + vector2;
+				Point2D fourthPoint = clickPoints[0] + diagonal;
+				clickPoints.Add(fourthPoint);
 			}
 			this.m_virtualPoints = clickPoints;
 			// Here the four points are points the curve passes through, and the control points are
