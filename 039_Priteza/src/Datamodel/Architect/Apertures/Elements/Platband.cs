@@ -294,11 +294,11 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
             plane2.Reversed = !plane2.Reversed;
             plane2.BasePoint -= ProfileShape.GetBounds().Width * plane2.Normal;
 
-            IndexedFaceSet obj2 = GeometryBuilder.ConstructFrameExtrusion( ProfileShape, bbox, Width, plane2, false, null, false, createTopStripe );
+            IndexedFaceSet innerPlatband = GeometryBuilder.ConstructFrameExtrusion( ProfileShape, bbox, Width, plane2, false, null, false, createTopStripe );
             // The mirrored plane turns the faces inside out, so the triangles are flipped to face
             // outward again.
-            obj2.FlipTriangles();
-            obj.Add( obj2 );
+            innerPlatband.FlipTriangles();
+            obj.Add( innerPlatband );
 
             if ( TextureMappingInfo != null )
             {
