@@ -298,12 +298,12 @@ namespace Priteza.Datamodel.Architect.Edges
 			diff.Normalize();
 			var normal = diff.Normal();
 			normal *= depth;
-			Area area1;
+			Area overlapArea;
 			// A start offset past the projected length gives an empty area and not a reversed
 			// strip.
 			if (Edge.StartDistance > length)
 			{
-				area1 = new Area();
+				overlapArea = new Area();
 			}
 			else
 			{
@@ -328,7 +328,7 @@ namespace Priteza.Datamodel.Architect.Edges
 				p.LineTo(start - normal);
 				p.ClosePath();
 
-				area1 = new Area(p);
+				overlapArea = new Area(p);
 			}
 
 			// A negative depth becomes a connected EdgeRegion, reused if one already exists. A
@@ -341,7 +341,7 @@ namespace Priteza.Datamodel.Architect.Edges
 					r = new EdgeRegion(Edge);
 					s.MainRegion.Connections.Add(r);
 				}
-				r.FullArea = area1;
+				r.FullArea = overlapArea;
 			}
 			else
 			{
