@@ -221,11 +221,11 @@ namespace SanitaryBrowser {
 
 		}
 
-		private void OnSanitaryObjectSelected(object k, Priteza.Datamodel.Architect.SanitaryObjects.ISanitary l)
+		private void OnSanitaryObjectSelected(object sender, Priteza.Datamodel.Architect.SanitaryObjects.ISanitary sanitaryObject)
 		{
 			// The selected item is forwarded to outside listeners without a null check on the
 			// item.
-			SanitaryItemSelected?.Invoke(k, l);
+			SanitaryItemSelected?.Invoke(sender, sanitaryObject);
 		}
 
 		private void OnAddButtonClicked(object sender, System.EventArgs e)

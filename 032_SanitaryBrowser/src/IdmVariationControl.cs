@@ -305,13 +305,13 @@ namespace SanitaryBrowser
 
      
 
-        private void SetViewVariationItemDetail(ImageListViewItem item, IDMMaterial mat)
+        private void SetViewVariationItemDetail(ImageListViewItem item, IDMMaterial material)
         {
             item.SubItems.Clear();
-            item.Text = mat.TextureFileName;
-            item.Tag = mat;
+            item.Text = material.TextureFileName;
+            item.Tag = material;
             // The stored real size in the database, e.g. 600 and 300 give "600 x 300".
-            string tmpDBSize = mat.REAL_MEASUREMENT_X + " x " + mat.REAL_MEASUREMENT_Y;
+            string tmpDBSize = material.REAL_MEASUREMENT_X + " x " + material.REAL_MEASUREMENT_Y;
             item.SubItems.Add(tmpDBSize);
 
             // Stays "---" when the file is missing or can't be read as an image. Read errors are
@@ -327,9 +327,9 @@ namespace SanitaryBrowser
                 {
                     int imageW;
                     int imageH;
-                    float HR;
-                    float VR;
-                    ReadImageInfo(item.ImageFileName, out imageW, out imageH, out HR, out VR);
+                    float horizontalResolution;
+                    float verticalResolution;
+                    ReadImageInfo(item.ImageFileName, out imageW, out imageH, out horizontalResolution, out verticalResolution);
                     tmpFSize = imageW + " x " + imageH;
                 }
             }
@@ -341,8 +341,8 @@ namespace SanitaryBrowser
             item.SubItems.Add("");
             item.SubItems.Add("");
 
-            item.SubItems.Add((mat.TEXTURE_TILE).ToString());
-            item.SubItems.Add(mat.ID);
+            item.SubItems.Add((material.TEXTURE_TILE).ToString());
+            item.SubItems.Add(material.ID);
             item.SubItems.Add(tmpError);
             // Rows with an error text are tinted pink, as is the last sub-item.
             if (!string.IsNullOrEmpty(tmpError))
@@ -357,17 +357,17 @@ namespace SanitaryBrowser
         /// isn't validated, so only the header needs to be readable to get the size. Throws if the
         /// file is missing or isn't an image.
         /// </summary>
-        public void ReadImageInfo(string FileName, out int W, out int H, out float HR, out float VR)
+        public void ReadImageInfo(string fileName, out int width, out int height, out float horizontalResolution, out float verticalResolution)
         {
-            using (FileStream fileStream = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+            using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 using (Image image = Image.FromStream(fileStream, false, false))
                 {
                     Size imageSize = image.Size;
-                    HR = image.HorizontalResolution;
-                    VR = image.VerticalResolution;
-                    W = imageSize.Width;
-                    H = imageSize.Height;
+                    horizontalResolution = image.HorizontalResolution;
+                    verticalResolution = image.VerticalResolution;
+                    width = imageSize.Width;
+                    height = imageSize.Height;
                 }
             }
         }

@@ -1044,7 +1044,7 @@ namespace SanitaryBrowser
 		/// "New option ..." when empty. Returns null, after showing a message, when the generated
 		/// key already exists.
 		/// </summary>
-		private IDMOption CreateOptpionFromMaterial(IDMMaterial m, string name = null)
+		private IDMOption CreateOptpionFromMaterial(IDMMaterial material, string name = null)
 		{
             var selectedFeature = (m_listViewFeatures.SelectedItems.FirstOrDefault() as ImageListViewItem)?.Tag as IDMFeature;
 			IDMOption option = new IDMOption();
@@ -1066,7 +1066,7 @@ namespace SanitaryBrowser
 			{
 				option.Name = "New option " + GUID.ToString("X").Substring(3, 5);
 			}
-			option.Material = m;
+			option.Material = material;
 			if (IdmObjectsEditor.Instance.GetOptionByKey2(selectedFeature.FeatureID, option.OptionKey, CurrentDB.Database) != null)
 			{
 				PritezaMessageBox.Show("Option with same Key exist in database !!\n", PritezaMessageBoxTypes.Error);
