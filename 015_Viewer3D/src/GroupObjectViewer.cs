@@ -69,19 +69,15 @@ namespace Viewer3D
                     return;
                 if (this.m_EnableObstructingObjectShadow)
                 {
-                    LevelWrapper levelWrapper1 = this.m_LevelWrapper;
                     // Each step reads the current mode again, so the clear and the set combine
                     // rather than overwrite each other.
-                    levelWrapper1.SurfaceProcessor.TileGenerationMode = levelWrapper1.SurfaceProcessor.TileGenerationMode & ~TileGenerationMode.TilesGenerationDisabled;
-                    LevelWrapper levelWrapper2 = this.m_LevelWrapper;
-                    levelWrapper2.SurfaceProcessor.TileGenerationMode = levelWrapper2.SurfaceProcessor.TileGenerationMode | TileGenerationMode.UseTilesGenerationAlgorightm2;
+                    this.m_LevelWrapper.SurfaceProcessor.TileGenerationMode = this.m_LevelWrapper.SurfaceProcessor.TileGenerationMode & ~TileGenerationMode.TilesGenerationDisabled;
+                    this.m_LevelWrapper.SurfaceProcessor.TileGenerationMode = this.m_LevelWrapper.SurfaceProcessor.TileGenerationMode | TileGenerationMode.UseTilesGenerationAlgorightm2;
                 }
                 else
                 {
-                    LevelWrapper levelWrapper1 = this.m_LevelWrapper;
-                    levelWrapper1.SurfaceProcessor.TileGenerationMode = levelWrapper1.SurfaceProcessor.TileGenerationMode & ~TileGenerationMode.UseTilesGenerationAlgorightm2;
-                    LevelWrapper levelWrapper2 = this.m_LevelWrapper;
-                    levelWrapper2.SurfaceProcessor.TileGenerationMode = levelWrapper2.SurfaceProcessor.TileGenerationMode | TileGenerationMode.TilesGenerationDisabled;
+                    this.m_LevelWrapper.SurfaceProcessor.TileGenerationMode = this.m_LevelWrapper.SurfaceProcessor.TileGenerationMode & ~TileGenerationMode.UseTilesGenerationAlgorightm2;
+                    this.m_LevelWrapper.SurfaceProcessor.TileGenerationMode = this.m_LevelWrapper.SurfaceProcessor.TileGenerationMode | TileGenerationMode.TilesGenerationDisabled;
                 }
             }
         }
