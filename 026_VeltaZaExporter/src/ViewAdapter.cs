@@ -1065,13 +1065,13 @@ namespace VeltaZa.Exporter
 
         public void CalculatePickRay(int x, int y, out Point3D rayOrigin, out Vector3D rayDirection)
         {
-            GalmeRel.Float3 result = default(GalmeRel.Float3);
-            GalmeRel.Float3 result2 = default(GalmeRel.Float3);
+            GalmeRel.Float3 origin = default(GalmeRel.Float3);
+            GalmeRel.Float3 direction = default(GalmeRel.Float3);
             // The exporter fills its first out argument with the direction and its second with the
-            // origin, so result2 is the direction.
-            Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, out result2, out result);
-            rayOrigin = result.ToGeom3DPoint3DRightBackwardUp();
-            rayDirection = result2.ToGeom3DVector3DRightBackwardUp();
+            // origin.
+            Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, out direction, out origin);
+            rayOrigin = origin.ToGeom3DPoint3DRightBackwardUp();
+            rayDirection = direction.ToGeom3DVector3DRightBackwardUp();
         }
 
         private void Pick(int x, int y, GalmeRel.Float3 rayOrigin, GalmeRel.Float3 rayDirection, bool skipGuiObjects, ICollection<Type> expectedTypes, ICollection<Type> unxpectedTypes, out object pickedObject, out IntersectHit pickHit)
