@@ -35,12 +35,12 @@ namespace WPFControls.Sanitary.ItemVariations
             if (variationItem.VariationType == SanitaryVariationTypes.Material ||
                 variationItem.VariationType == SanitaryVariationTypes.Sticker)
             {
-                var image = RenderPreviewPicture(variationItem, sanitaryObject);
-                // The bitmap is converted before it is disposed, and image2 keeps the result.
-                ImageSource image2 = image == null ? null : image.ToImageSource();
-                if (image != null)
-                    image.Dispose();
-                return image2;
+                var bitmap = RenderPreviewPicture(variationItem, sanitaryObject);
+                // The bitmap is converted before it is disposed, and imageSource keeps the result.
+                ImageSource imageSource = bitmap == null ? null : bitmap.ToImageSource();
+                if (bitmap != null)
+                    bitmap.Dispose();
+                return imageSource;
             }
             else
             {
