@@ -120,13 +120,13 @@ namespace Priteza.Datamodel.Architect.Lights
             {
                 return;
             }
-            foreach (LightingMode current in this.Document.LightingModes)
+            foreach (LightingMode lightingMode in this.Document.LightingModes)
             {
-                foreach (PhysicalSkySettings current2 in this.m_oldSettings)
+                foreach (PhysicalSkySettings settings in this.m_oldSettings)
                 {
-                    if (current2.LightingMode.Equals(current))
+                    if (settings.LightingMode.Equals(lightingMode))
                     {
-                        current.Sky = new PhysicalSky { Properties = current2.SkyProperties };
+                        lightingMode.Sky = new PhysicalSky { Properties = settings.SkyProperties };
                     }
                 }
             }

@@ -150,16 +150,16 @@ namespace Priteza.Datamodel.Architect.Lights
             {
                 return;
             }
-            foreach(LightingMode current in Document.LightingModes)
+            foreach(LightingMode lightingMode in Document.LightingModes)
             {
-                foreach(WorldSphereSettings current2 in this.m_oldSettings)
+                foreach(WorldSphereSettings settings in this.m_oldSettings)
                 {
-                    if(current2.LightingMode.Equals(current))
+                    if(settings.LightingMode.Equals(lightingMode))
                     {
                         // Each matching mode gets its own new sphere that shares, not copies, the
                         // stored properties object. A later match for the same mode overwrites an
                         // earlier one.
-                        current.Sky = new WorldSphere(Name) { CurrentProperties = current2.Properties };
+                        lightingMode.Sky = new WorldSphere(Name) { CurrentProperties = settings.Properties };
                     }
                 }
             }
