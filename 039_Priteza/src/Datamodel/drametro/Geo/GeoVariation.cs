@@ -220,9 +220,9 @@ namespace Priteza.Datamodel.drametro.Geo
 			// Signed distance of the target along the unit normal. Example: plane at origin,
 			// normal (2,0,0), target (3,0,0) gives 3 > epsilon, so with magnitude 5 the point
 			// moves to (8,0,0).
-			double num = new Vector3DF(point3DF - planePoint) * vector3DF;
+			double signedDistance = new Vector3DF(point3DF - planePoint) * vector3DF;
 			// Points on the plane or behind it, within epsilon, are returned unchanged.
-			if (num > (double)epsilon)
+			if (signedDistance > (double)epsilon)
 			{
 				targetPoint = point3DF + vector3DF * magnitude;
 			}
