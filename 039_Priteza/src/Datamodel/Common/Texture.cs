@@ -94,12 +94,12 @@ namespace Priteza.Datamodel.Common
 
 	    public override bool Equals(object obj)
 	    {
-            var item1 = obj as Texture;
-	        if (item1 == null)
+            var other = obj as Texture;
+	        if (other == null)
 	            return false;
 	        // Two textures are equal when both the color and the file name match, and a null name
 	        // equals only a null name.
-	        return this.Color == item1.Color && FileName == item1.FileName;
+	        return this.Color == other.Color && FileName == other.FileName;
 	    }
 
 	    public override int GetHashCode()
