@@ -1042,7 +1042,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                 SharpDX.DataBox dataBox = context.MapSubresource(initialTexture, 0, SharpDX.Direct3D11.MapMode.ReadWrite, SharpDX.Direct3D11.MapFlags.None);
                 Int32 size = dataBox.SlicePitch;
                 Byte[] fileData = new Byte[size];
-                Byte[] fileData2 = new Byte[size];
+                Byte[] densityData = new Byte[size];
                 Marshal.Copy(dataBox.DataPointer, fileData, 0, size);
 
                 if (!isNormalMapCalculated)
@@ -1056,13 +1056,13 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                         for (Int32 i = 0; i < width; ++i)
                         {
                             var startingIdx = Util.CalculateDataBoxIndex(i, j, dataBox.RowPitch, 4);   // Calculate startingIdx according to 4 bytes per element.
-                            var val = fileData[startingIdx + 0] / 255.0d;
+                            var normalizedHeight = fileData[startingIdx + 0] / 255.0d;
 
-                            if (inverted) val = 1.0d - val;
+                            if (inverted) normalizedHeight = 1.0d - normalizedHeight;
 
                             // The height from byte 0 is written into alpha in a full pass of its
                             // own, before the second pass overwrites bytes 0 to 2 with the normal.
-                            fileData[startingIdx + 3] = (Byte)(val * 255);
+                            fileData[startingIdx + 3] = (Byte)(normalizedHeight * 255);
                         }
 
                     for (Int32 j = 0; j < height; ++j)
@@ -1090,7 +1090,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                             fileData[startingIdx + 2] = (Byte)((normal.Z + 1.0f) * 127);
                             // Density is stored only in the first byte of each texel of the second
                             // array; the other bytes stay zero.
-                            fileData2[startingIdx] = (Byte)(density * 255);
+                            densityData[startingIdx] = (Byte)(density * 255);
                         }
                 }
 
@@ -1100,8 +1100,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 
                 context.UnmapSubresource(initialTexture, 0);
 
-                var dataBox2 = context.MapSubresource(normalMap, 0, SharpDX.Direct3D11.MapMode.Write, SharpDX.Direct3D11.MapFlags.None);
-                Marshal.Copy(fileData2, 0, dataBox2.DataPointer, size);
+                var densityDataBox = context.MapSubresource(normalMap, 0, SharpDX.Direct3D11.MapMode.Write, SharpDX.Direct3D11.MapFlags.None);
+                Marshal.Copy(densityData, 0, densityDataBox.DataPointer, size);
                 context.UnmapSubresource(normalMap, 0);
 
                 texture2DDescription.CpuAccessFlags = SharpDX.Direct3D11.CpuAccessFlags.None;
