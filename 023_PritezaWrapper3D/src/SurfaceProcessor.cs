@@ -1550,17 +1550,17 @@ namespace Priteza.Wrapper3D
             if (tRegion.Surface.Reversed)
                 topIndexedFaceSet.FlipTexCoords(true, false);
 
-            WrapperObject wobj = new WrapperObject(new MaterialObejct3D(tRegion.Material, topIndexedFaceSet)) { AssociatedObject = tRegion };
-            objects.Add(wobj);
+            WrapperObject topFace = new WrapperObject(new MaterialObejct3D(tRegion.Material, topIndexedFaceSet)) { AssociatedObject = tRegion };
+            objects.Add(topFace);
 
             // The second face is the same area shifted by the finish thickness. Together with the
             // extruded sides it closes the solid.
             Plane bottomPlane = plane.Clone();
             bottomPlane.Shift(tRegion.Thickness);
-            WrapperObject wobj2 = WrapperObject.BuildArea(topArea, tRegion.UVTransform, bottomPlane, tRegion.Surface) ;
-            wobj2.Material = tRegion.Material;
-            wobj2.AssociatedObject = tRegion;
-            objects.Add(wobj2);
+            WrapperObject bottomFace = WrapperObject.BuildArea(topArea, tRegion.UVTransform, bottomPlane, tRegion.Surface) ;
+            bottomFace.Material = tRegion.Material;
+            bottomFace.AssociatedObject = tRegion;
+            objects.Add(bottomFace);
         }
 
         private void ProcessRegion(Surface surface, EdgeRegion region, WrapperObjectCollection objects)
