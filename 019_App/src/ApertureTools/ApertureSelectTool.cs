@@ -142,21 +142,21 @@ namespace ApertureTools
 					return current;
 				}
 			}
-			foreach (MuralOnFace current2 in this.CurrentFaceView.MuralsOnFace)
+			foreach (MuralOnFace muralOnFace in this.CurrentFaceView.MuralsOnFace)
 			{
 				// A hit on a sill resolves to the opening that owns it, so clicking a sill selects
 				// its window.
-				WindowSillMural windowSillMural = current2.Mural as WindowSillMural;
-				if (windowSillMural != null && current2.ShapeOnPlane.Contains(p))
+				WindowSillMural windowSillMural = muralOnFace.Mural as WindowSillMural;
+				if (windowSillMural != null && muralOnFace.ShapeOnPlane.Contains(p))
 				{
 					using (IEnumerator<ApertureOnFace> enumerator2 = this.CurrentFaceView.AperturesOnFace.GetEnumerator())
 					{
 						while (enumerator2.MoveNext())
 						{
-							ApertureOnFace current3 = enumerator2.Current;
-							if (ApertureEditor2.IsSillOfAperture(windowSillMural, current3.Aperture))
+							ApertureOnFace apertureOnFace = enumerator2.Current;
+							if (ApertureEditor2.IsSillOfAperture(windowSillMural, apertureOnFace.Aperture))
 							{
-								return current3;
+								return apertureOnFace;
 							}
 						}
 					}
