@@ -203,11 +203,11 @@ namespace ApertureTools
 					return item;
 				}
 			}
-			foreach (Wall item2 in curLevel.Walls)
+			foreach (Wall wall in curLevel.Walls)
 			{
-				if (item2.GetShapeOnGround().Contains(p))
+				if (wall.GetShapeOnGround().Contains(p))
 				{
-					return item2;
+					return wall;
 				}
 			}
 			foreach (Room room in curLevel.Rooms)
