@@ -69,10 +69,10 @@ namespace App.Json
 			zipFile.IsStreamOwner = false;
 			zipFile.Close();
 			memoryStream.Position = 0L;
-			byte[] array2 = new byte[memoryStream.Length];
-			StreamUtils.ReadFully(memoryStream, array2);
+			byte[] zipBytes = new byte[memoryStream.Length];
+			StreamUtils.ReadFully(memoryStream, zipBytes);
 			memoryStream.Dispose();
-			return array2;
+			return zipBytes;
 		}
 
 		public void AddEntry(ZipFile zipFile, string path, byte[] data)
