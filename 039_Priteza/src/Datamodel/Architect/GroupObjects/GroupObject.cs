@@ -127,16 +127,16 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 			// Children here and pointed back at this group.
 			if (serializationInfoEx.ContainsEntry("m_murals"))
 			{
-				foreach (Mural item in serializationInfoEx.GetValue<MuralCollection>("m_murals"))
+				foreach (Mural mural in serializationInfoEx.GetValue<MuralCollection>("m_murals"))
 				{
-					AddOldRoomElement(item);
+					AddOldRoomElement(mural);
 				}
 			}
 			if (serializationInfoEx.ContainsEntry("m_roomObjects"))
 			{
-				foreach (RoomObject item2 in serializationInfoEx.GetValue<RoomObjectCollection>("m_roomObjects"))
+				foreach (RoomObject roomObject in serializationInfoEx.GetValue<RoomObjectCollection>("m_roomObjects"))
 				{
-					AddOldRoomElement(item2);
+					AddOldRoomElement(roomObject);
 				}
 			}
 			// Subscription happens after the old lists are merged. Those additions are not
@@ -410,9 +410,9 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 			{
 				Room.Murals.AddSilent(item);
 			}
-			if (element is RoomObject item2 && !Room.RoomObjects.Contains(item2))
+			if (element is RoomObject roomObject && !Room.RoomObjects.Contains(roomObject))
 			{
-				Room.RoomObjects.AddSilent(item2);
+				Room.RoomObjects.AddSilent(roomObject);
 			}
 		}
 
@@ -427,9 +427,9 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 			{
 				Room.Murals.Remove(item);
 			}
-			if (element is RoomObject item2)
+			if (element is RoomObject roomObject)
 			{
-				Room.RoomObjects.Remove(item2);
+				Room.RoomObjects.Remove(roomObject);
 			}
 		}
 
