@@ -51,14 +51,14 @@ namespace Priteza.JALRILIO.Parameters
         {
             get
             {
-                return m_parameters.TryGetValue(parameterName, out Parameter val) ? val.Value : null;
+                return m_parameters.TryGetValue(parameterName, out Parameter parameter) ? parameter.Value : null;
             }
 
             set
             {
-                if (m_parameters.TryGetValue(parameterName, out Parameter val))
+                if (m_parameters.TryGetValue(parameterName, out Parameter parameter))
                 {
-                    val.Value = value;
+                    parameter.Value = value;
                 }
                 else
                 {
@@ -102,9 +102,9 @@ namespace Priteza.JALRILIO.Parameters
         /// </summary>
         public bool TryGetParameter(string name, out bool value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueBoolean)val.Value).ValueBoolean;
+                value = ((ParameterValueBoolean)parameter.Value).ValueBoolean;
                 return true;
             }
             else
@@ -120,9 +120,9 @@ namespace Priteza.JALRILIO.Parameters
         /// </summary>
         public bool TryGetParameter(string name, bool defaultValue, out bool value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueBoolean)val.Value).ValueBoolean;
+                value = ((ParameterValueBoolean)parameter.Value).ValueBoolean;
                 return true;
             }
             else
@@ -149,9 +149,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, out int value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueInteger)val.Value).ValueInteger;
+                value = ((ParameterValueInteger)parameter.Value).ValueInteger;
                 return true;
             }
             else
@@ -163,9 +163,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, int defaultValue, out int value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueInteger)val.Value).ValueInteger;
+                value = ((ParameterValueInteger)parameter.Value).ValueInteger;
                 return true;
             }
             else
@@ -193,9 +193,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, out float value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat)val.Value).ValueFloat;
+                value = ((ParameterValueFloat)parameter.Value).ValueFloat;
                 return true;
             }
             else
@@ -207,9 +207,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, float defaultValue, out float value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat)val.Value).ValueFloat;
+                value = ((ParameterValueFloat)parameter.Value).ValueFloat;
                 return true;
             }
             else
@@ -239,9 +239,9 @@ namespace Priteza.JALRILIO.Parameters
         /// </summary>
         public bool TryGetParameter(string name, Float2 defaultValue, out Float2 value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat2)val.Value).ValueFloat2;
+                value = ((ParameterValueFloat2)parameter.Value).ValueFloat2;
                 return true;
             }
             else
@@ -268,9 +268,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, out Float3 value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat3)val.Value).ValueFloat3;
+                value = ((ParameterValueFloat3)parameter.Value).ValueFloat3;
                 return true;
             }
             else
@@ -282,9 +282,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, Float3 defaultValue, out Float3 value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat3)val.Value).ValueFloat3;
+                value = ((ParameterValueFloat3)parameter.Value).ValueFloat3;
                 return true;
             }
             else
@@ -310,9 +310,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, out Float4 value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat4)val.Value).ValueFloat4;
+                value = ((ParameterValueFloat4)parameter.Value).ValueFloat4;
                 return true;
             }
             else
@@ -324,9 +324,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, Float4 defaultValue, out Float4 value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat4)val.Value).ValueFloat4;
+                value = ((ParameterValueFloat4)parameter.Value).ValueFloat4;
                 return true;
             }
             else
@@ -352,9 +352,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, out Float4x4 value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat4x4)val.Value).ValueFloat4x4;
+                value = ((ParameterValueFloat4x4)parameter.Value).ValueFloat4x4;
                 return true;
             }
             else
@@ -366,9 +366,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, Float4x4 defaultValue, out Float4x4 value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueFloat4x4)val.Value).ValueFloat4x4;
+                value = ((ParameterValueFloat4x4)parameter.Value).ValueFloat4x4;
                 return true;
             }
             else
@@ -394,9 +394,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, out string value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueString)val.Value).ValueString;
+                value = ((ParameterValueString)parameter.Value).ValueString;
                 return true;
             }
             else
@@ -408,9 +408,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameter(string name, string defaultValue, out string value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueString)val.Value).ValueString;
+                value = ((ParameterValueString)parameter.Value).ValueString;
                 return true;
             }
             else
@@ -439,9 +439,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameterResourceKey(string name, out string value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueResourceKey)val.Value).ValueKey;
+                value = ((ParameterValueResourceKey)parameter.Value).ValueKey;
                 return true;
             }
             else
@@ -453,9 +453,9 @@ namespace Priteza.JALRILIO.Parameters
 
         public bool TryGetParameterResourceKey(string name, string defaultValue, out string value)
         {
-            if (m_parameters.TryGetValue(name, out Parameter val))
+            if (m_parameters.TryGetValue(name, out Parameter parameter))
             {
-                value = ((ParameterValueResourceKey)val.Value).ValueKey;
+                value = ((ParameterValueResourceKey)parameter.Value).ValueKey;
                 return true;
             }
             else
