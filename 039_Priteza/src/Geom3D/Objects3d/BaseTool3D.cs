@@ -176,31 +176,31 @@ namespace Priteza.Geom3D.Objects3d
                 // 10 to 25.
                 Area plgProfileCutted = new Area(bottom, bounds.MinY, top - bottom, bounds.Height);
                 plgProfileCutted.Intersect(profile);
-                Area[] areaArray = AreaSplitter.Process(plgProfileCutted);
-                Area[] areaArray2 = AreaSplitter.Process(plgCutted);
-                foreach (Area area2 in areaArray)
+                Area[] profilePieces = AreaSplitter.Process(plgProfileCutted);
+                Area[] bandPieces = AreaSplitter.Process(plgCutted);
+                foreach (Area profilePiece in profilePieces)
                 {
-                    foreach (Area area3 in areaArray2)
+                    foreach (Area bandPiece in bandPieces)
                     {
                         // Returns null when the band piece cannot be read as a trapezium, and such
                         // pieces add no geometry.
-                        Trapezium trapz2 = Trapezium.FromShape(area3, top, bottom);
-                        if (trapz2 != null)
+                        Trapezium trapezium = Trapezium.FromShape(bandPiece, top, bottom);
+                        if (trapezium != null)
                         {
-                            Plane startCutPlane = BuildCutPlane(plane, trapz2.TopLeftPt, trapz2.BottomLeftPt, false);
-                            Plane endCutPlane = BuildCutPlane(plane, trapz2.TopRightPt, trapz2.BottomRightPt, false);
-                            ExtrudeMaker maker2 = new ExtrudeMaker(plane, startCutPlane, endCutPlane);
+                            Plane startCutPlane = BuildCutPlane(plane, trapezium.TopLeftPt, trapezium.BottomLeftPt, false);
+                            Plane endCutPlane = BuildCutPlane(plane, trapezium.TopRightPt, trapezium.BottomRightPt, false);
+                            ExtrudeMaker extrudeMaker = new ExtrudeMaker(plane, startCutPlane, endCutPlane);
                             // The shared static DefaultFlatness is set to 0.1 only while the
                             // extrusion and caps are built, then restored. An exception here
                             // leaves it at 0.1, and a concurrent caller would see the changed
                             // value.
                             double flatness = DefaultFlatness;
                             DefaultFlatness = 0.1;
-                            set.Add(maker2.Extrude(area2));
-                            CapMaker maker = new CapMaker(plane, startCutPlane);
-                            set.Add(maker.Cap(area2, true));
-                            CapMaker maker3 = new CapMaker(plane, endCutPlane);
-                            set.Add(maker3.Cap(area2, false));
+                            set.Add(extrudeMaker.Extrude(profilePiece));
+                            CapMaker startCapMaker = new CapMaker(plane, startCutPlane);
+                            set.Add(startCapMaker.Cap(profilePiece, true));
+                            CapMaker endCapMaker = new CapMaker(plane, endCutPlane);
+                            set.Add(endCapMaker.Cap(profilePiece, false));
                             DefaultFlatness = flatness;
                         }
                     }
