@@ -309,9 +309,9 @@ namespace Priteza.Datamodel.Document.Variations
 				return EqualMurals(mural1, mural2);
 			}
 
-			var obj1 = element1 as RoomObject;
-			var obj2 = element2 as RoomObject;
-			return obj1 != null && obj2 != null && EqualRoomObjects(obj1, obj2);
+			var roomObject1 = element1 as RoomObject;
+			var roomObject2 = element2 as RoomObject;
+			return roomObject1 != null && roomObject2 != null && EqualRoomObjects(roomObject1, roomObject2);
 		}
 
 		/// <summary>
@@ -361,15 +361,15 @@ namespace Priteza.Datamodel.Document.Variations
 				return false;
 			}
 			//special cases
-			var obj1 = element1 as RoomObject;
-			if (obj1 != null)
+			var roomObject1 = element1 as RoomObject;
+			if (roomObject1 != null)
 			{
-				var obj2 = element2 as RoomObject;
-				if (obj2 == null)
+				var roomObject2 = element2 as RoomObject;
+				if (roomObject2 == null)
 				{
 					return false;
 				}
-				return EqualRoomObjects(obj1, obj2);
+				return EqualRoomObjects(roomObject1, roomObject2);
 			}
 			var mural1 = element1 as Mural;
 			if (mural1 != null)
