@@ -29,9 +29,9 @@ namespace Priteza.JALRILIO.Tools
         /// </summary>
         public static void ForwardHorizontal(BaseCamera camera, float stepValue)
         {
-            Float3 temp = new Float3(camera.Direction.X, 0, camera.Direction.Z);
-            temp = temp.Normalize();
-            Float3 move = new Float3(stepValue*temp.X, 0, stepValue*temp.Z);
+            Float3 flatDirection = new Float3(camera.Direction.X, 0, camera.Direction.Z);
+            flatDirection = flatDirection.Normalize();
+            Float3 move = new Float3(stepValue*flatDirection.X, 0, stepValue*flatDirection.Z);
             camera.Position += move;
         }
 
@@ -53,9 +53,9 @@ namespace Priteza.JALRILIO.Tools
         /// </summary>
         public static void Left(BaseCamera camera, float stepValue)
         {
-            Float3 temp = Float3.Cross(camera.Direction, camera.Up);
+            Float3 sideAxis = Float3.Cross(camera.Direction, camera.Up);
             // Don't need to normalize Direction and Up because they are alwasys normalized.
-            camera.Position -= stepValue * temp;
+            camera.Position -= stepValue * sideAxis;
         }
 
         /// <summary>
@@ -64,8 +64,8 @@ namespace Priteza.JALRILIO.Tools
         /// </summary>
         public static void LeftHorizontal(BaseCamera camera, float stepValue)
         {
-            Float3 temp = Float3.Cross(camera.Direction, camera.Up);
-            Float3 move = new Float3(stepValue *temp.X, 0, stepValue *temp.Z);
+            Float3 sideAxis = Float3.Cross(camera.Direction, camera.Up);
+            Float3 move = new Float3(stepValue *sideAxis.X, 0, stepValue *sideAxis.Z);
             // Don't need to normalize Direction and Up because they are alwasys normalized.
             camera.Position -= move;
         }
@@ -94,8 +94,8 @@ namespace Priteza.JALRILIO.Tools
                 angle -= (resultingTilt - MIN_TILT);
             }
 
-            Float3 temp = Float3.Cross(camera.Direction, camera.Up);
-            Float4x4 matrix = Float4x4.RotationAxis(temp, angle);
+            Float3 sideAxis = Float3.Cross(camera.Direction, camera.Up);
+            Float4x4 matrix = Float4x4.RotationAxis(sideAxis, angle);
             camera.Direction = Float3.TransformNormal(camera.Direction, matrix);
             camera.Up = Float3.TransformNormal(camera.Up, matrix);
         }
@@ -142,17 +142,17 @@ namespace Priteza.JALRILIO.Tools
             Float2 center = rayOrigin + sagNorm * ca;
             around = new Float3(center.X, around.Y, -center.Y);
 
-            double radciu;
+            double orbitRadius;
             Float3 newPosition;
             // The sign of ca tells whether the pivot lies ahead of or behind the camera, and that
             // decides the direction of rotation.
             if (ca < 0)
             {
-                newPosition = RotateAroundPoint(camera, around, 0, angle, out radciu);
+                newPosition = RotateAroundPoint(camera, around, 0, angle, out orbitRadius);
             }
             else
             {
-                newPosition = RotateAroundPoint(camera, around, 0, -angle, out radciu);
+                newPosition = RotateAroundPoint(camera, around, 0, -angle, out orbitRadius);
             }
 
             // A NaN position arises when the radius is zero. In that case the camera is left
@@ -167,21 +167,21 @@ namespace Priteza.JALRILIO.Tools
                 // This reduces the angle by the difference in polar angle between the reached
                 // height and minY, measured on the orbit radius. The second pass then lands at
                 // minY.
-                float myAngle = (float)(Math.Acos((newPosition.Y - around.Y) / radciu) - Math.Acos((minY - around.Y) / radciu));
+                float myAngle = (float)(Math.Acos((newPosition.Y - around.Y) / orbitRadius) - Math.Acos((minY - around.Y) / orbitRadius));
                 angle -= ca < 0 ? myAngle : -myAngle;
             }
 
             if (limited)
             {
-                newPosition = RotateAroundPoint(camera, around, 0, ca < 0 ? angle : -angle, out radciu);
+                newPosition = RotateAroundPoint(camera, around, 0, ca < 0 ? angle : -angle, out orbitRadius);
             }
 
             camera.Position = newPosition;
 
             // Direction and Up are turned by the same angle as the position, so the camera keeps
             // facing the pivot.
-            Float3 temp = Float3.Cross(camera.Direction, camera.Up);
-            Float4x4 matrix = Float4x4.RotationAxis(temp, angle);
+            Float3 sideAxis = Float3.Cross(camera.Direction, camera.Up);
+            Float4x4 matrix = Float4x4.RotationAxis(sideAxis, angle);
             camera.Direction = Float3.TransformNormal(camera.Direction, matrix);
             camera.Up = Float3.TransformNormal(camera.Up, matrix);
         }
@@ -271,9 +271,9 @@ namespace Priteza.JALRILIO.Tools
         public static float GetPan(BaseCamera camera)
         {
             float tilt = GetTilt(camera);
-            Float3 temp = Float3.Cross(camera.Direction, camera.Up);
+            Float3 sideAxis = Float3.Cross(camera.Direction, camera.Up);
             Float4x4 matrix;
-            Float4x4.RotationAxis(ref temp, -tilt, out matrix);
+            Float4x4.RotationAxis(ref sideAxis, -tilt, out matrix);
             Float3 newDir = Float3.TransformNormal(camera.Direction, matrix);
             float pan;
             if (newDir.Z <= -1)
