@@ -1410,13 +1410,13 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                     }
                 }
 
-                Float4 tmpF4 = default(Float4);
-                if (sceneEntity.Parameters.TryGetParameter("Color", out tmpF4))
+                Float4 srgbColor = default(Float4);
+                if (sceneEntity.Parameters.TryGetParameter("Color", out srgbColor))
                 {
                     float multiplier = luminanceMultiplier;
                     // The colour is linearised and then scaled by the technique's luminance
                     // multiplier, 1 or 100.
-                    shaderStruct.color = D3D11Tools.SRgbToLinear(tmpF4.RGB()) * multiplier;
+                    shaderStruct.color = D3D11Tools.SRgbToLinear(srgbColor.RGB()) * multiplier;
                 }
 
                 Float3 position = default(Float3);
