@@ -115,9 +115,9 @@ namespace Priteza.CylaRex.Export
             // The geometry's own transform is combined with the initial transform and stored back.
             // Points and normals are then baked with it in place, which changes the caller's
             // arrays.
-            Matrix4D temp = geometry.Transform.BuildMatrix();
-            temp *= initialTransform.BuildMatrix();
-            geometry.Transform = temp;
+            Matrix4D combinedTransform = geometry.Transform.BuildMatrix();
+            combinedTransform *= initialTransform.BuildMatrix();
+            geometry.Transform = combinedTransform;
 
             foreach (WrapperObject wrObj in geometry)
                 if (wrObj.Points != null && wrObj.PointsCount != 0)
