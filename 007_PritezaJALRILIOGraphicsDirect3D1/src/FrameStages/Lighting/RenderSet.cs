@@ -269,7 +269,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                            renderSet.VisibilityFlagsPitch);
                 // Example: Reference 4 gives 5. Reference 127 gives 0, because the 0x7F mask wraps
                 // it.
-                renderSet.ExtraReferences[i] = ((node.Reference + 1) & 0x7Fu); // num + 1, but no higher than 127
+                renderSet.ExtraReferences[i] = ((node.Reference + 1) & 0x7Fu); // Reference + 1, but no higher than 127
                 // Tag must hold a boxed Plane for MirrorSet nodes, or the cast throws.
                 renderSet.ClipPlanes[i] = (Plane)node.Tag;
                 renderSet.ZNear[i] = node.ZNear;
@@ -322,7 +322,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 // Bits 4-6 hold the node's Reference + 1 and bits 0-3 hold the parent's Reference
                 // + 1. Example: Reference 2 with parent Reference 5 gives (3 << 4) | 6 = 0x36.
                 renderSet.ExtraReferences[i] = (byte)(((node.Reference + 1) << 4) & 0x70u |
-                                                      ((node.Parent.Reference + 1) & 0xFu)); // num + 1, but no higher than 127
+                                                      ((node.Parent.Reference + 1) & 0xFu)); // Reference + 1, but no higher than 127
                 renderSet.ClipPlanes[i] = (Plane)node.Tag;
                 renderSet.ZNear[i] = node.ZNear;
                 renderSet.ZFar[i] = node.ZFar;
