@@ -96,19 +96,19 @@ namespace SanitaryBrowser
 
         void FillMaterialTypes()
         {
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxMaterialTypes).BeginUpdate();
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxMaterialTypes).Items.Clear();
+            m_comboBoxMaterialTypes.BeginUpdate();
+            m_comboBoxMaterialTypes.Items.Clear();
 
-            List<MaterialTypeItem> list = new List<MaterialTypeItem>();
-            list.AddRange(SanitaryHelpers.GetMaterialCatalog());
+            List<MaterialTypeItem> materialTypes = new List<MaterialTypeItem>();
+            materialTypes.AddRange(SanitaryHelpers.GetMaterialCatalog());
 
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxMaterialTypes).Items.Add(" - All Materials -");
-            foreach (MaterialTypeItem materialTypeItem in list)
+            m_comboBoxMaterialTypes.Items.Add(" - All Materials -");
+            foreach (MaterialTypeItem materialTypeItem in materialTypes)
             {
-                ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxMaterialTypes).Items.Add(materialTypeItem);
+                m_comboBoxMaterialTypes.Items.Add(materialTypeItem);
             }
 
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxMaterialTypes).EndUpdate();
+            m_comboBoxMaterialTypes.EndUpdate();
         }
 
         public void InitializeControls()
@@ -131,9 +131,9 @@ namespace SanitaryBrowser
 
                 m_controlsInitialized = true;
             }
-            catch (Exception obj)
+            catch (Exception ex)
             {
-                Priteza.Framework.Diagnostics.ErrorManager.Report("DrametroMaterialListViewControl::InitControls()", obj);
+                Priteza.Framework.Diagnostics.ErrorManager.Report("DrametroMaterialListViewControl::InitControls()", ex);
             }
         }
 
@@ -187,23 +187,23 @@ namespace SanitaryBrowser
             // set here.
             m_isUpdating = true;
 
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxViewMode).BeginUpdate();
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxViewMode).Items.Clear();
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxViewMode).Items.AddRange(new string[]
+            m_comboBoxViewMode.BeginUpdate();
+            m_comboBoxViewMode.Items.Clear();
+            m_comboBoxViewMode.Items.AddRange(new string[]
             {
                 Priteza.ElneNo.DrametroResourceStrings.THUMBNAILS,
                 Priteza.ElneNo.DrametroResourceStrings.DETAILS
             });
 
-            int num = ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxViewMode).Items.IndexOf(Priteza.ElneNo.DrametroResourceStrings.THUMBNAILS);
+            int thumbnailsIndex = m_comboBoxViewMode.Items.IndexOf(Priteza.ElneNo.DrametroResourceStrings.THUMBNAILS);
             // If the thumbnails entry is not found, the first entry is selected.
-            if (num == -1)
+            if (thumbnailsIndex == -1)
             {
-                num = 0;
+                thumbnailsIndex = 0;
             }
 
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxViewMode).SelectedIndex = num;
-            ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxViewMode).EndUpdate();
+            m_comboBoxViewMode.SelectedIndex = thumbnailsIndex;
+            m_comboBoxViewMode.EndUpdate();
 
             m_isUpdating = false;
         }
@@ -311,7 +311,7 @@ namespace SanitaryBrowser
             dataGridViewColumn10.Name = "DiffName";
             dataGridViewColumn10.Tag = "DiffName";
 
-            List<DataGridViewColumn> list = new List<DataGridViewColumn>
+            List<DataGridViewColumn> columns = new List<DataGridViewColumn>
             {
                 dataGridViewColumn,
                 dataGridViewColumn1,
@@ -326,13 +326,13 @@ namespace SanitaryBrowser
                 dataGridViewColumn10
             };
 
-            foreach (DataGridViewColumn dataGridViewColumn11 in list)
+            foreach (DataGridViewColumn column in columns)
             {
-                dataGridViewColumn11.ReadOnly = true;
-                dataGridViewColumn11.SortMode = DataGridViewColumnSortMode.Automatic;
+                column.ReadOnly = true;
+                column.SortMode = DataGridViewColumnSortMode.Automatic;
             }
 
-            m_listViewMaterials.SetDataGridViewColumns(list, false);
+            m_listViewMaterials.SetDataGridViewColumns(columns, false);
         }
 
         private void FillItemDetails(Priteza.Framework.Skin.Controls.ImageListViewItem imageListViewItem, Material material)
@@ -348,23 +348,23 @@ namespace SanitaryBrowser
 
             ((ListViewItem)imageListViewItem).SubItems.Add(System.IO.Path.GetFileName(material.Texture));
 
-            string text = "";
+            string repeatSMark = "";
             // A check mark means the texture repeats in this direction. An empty cell means it
             // does not.
             if (material.RepeatS)
             {
-                text = "✔\uFE0F";
+                repeatSMark = "✔\uFE0F";
             }
 
-            ((ListViewItem)imageListViewItem).SubItems.Add(text);
+            ((ListViewItem)imageListViewItem).SubItems.Add(repeatSMark);
 
-            string text2 = "";
+            string repeatTMark = "";
             if (material.RepeatT)
             {
-                text2 = "✔\uFE0F";
+                repeatTMark = "✔\uFE0F";
             }
 
-            ((ListViewItem)imageListViewItem).SubItems.Add(text2);
+            ((ListViewItem)imageListViewItem).SubItems.Add(repeatTMark);
 
             ((ListViewItem)imageListViewItem).SubItems.Add(material.Definition.Transparency.ToString());
             ((ListViewItem)imageListViewItem).SubItems.Add(material.Definition.AmbientIntensity.ToString());
@@ -375,16 +375,16 @@ namespace SanitaryBrowser
 
         private void LoadMaterials(Material material = null)
         {
-            List<Material> list = null;
+            List<Material> oldMaterials = null;
             if (material != null)
             {
-                list = new List<Material>
+                oldMaterials = new List<Material>
                 {
                     material
                 };
             }
 
-            LoadMaterials(CurrDatabase.DrametroDb.Materials, list);
+            LoadMaterials(CurrDatabase.DrametroDb.Materials, oldMaterials);
         }
 
         private void LoadMaterials(List<Material> oldMaterials)
@@ -406,16 +406,16 @@ namespace SanitaryBrowser
             // The search text is trimmed and lowercased, and a material matches by substring of
             // its name. An empty search shows every material. A type item that is not a
             // MaterialTypeItem, such as the "All Materials" entry, disables type filtering.
-            string text = m_textBoxQuickSearch.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture).Trim();
-            MaterialTypeItem materialTypeItem = ((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxMaterialTypes).SelectedItem as MaterialTypeItem;
+            string searchText = m_textBoxQuickSearch.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture).Trim();
+            MaterialTypeItem materialTypeItem = m_comboBoxMaterialTypes.SelectedItem as MaterialTypeItem;
 
-            foreach (object obj in materials.Values)
+            foreach (object entry in materials.Values)
             {
                 // A null entry in Values is not guarded against. The name test that follows
                 // requires every entry to be a Material with a non-null name.
-                Material material = obj as Material;
+                Material material = entry as Material;
 
-                if (string.IsNullOrEmpty(text) || material.Bezeichnung.ToLower().Contains(text))
+                if (string.IsNullOrEmpty(searchText) || material.Bezeichnung.ToLower().Contains(searchText))
                 {
                     if (materialTypeItem == null || materialTypeItem.MaterialTypeID == material.MaterialTyp_ID)
                     {
@@ -477,12 +477,12 @@ namespace SanitaryBrowser
 
             // The selected item is compared with the resource strings by text, so these must match
             // the strings added in FillViewModes.
-            if (((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxViewMode).SelectedItem.ToString() == Priteza.ElneNo.DrametroResourceStrings.DETAILS)
+            if (m_comboBoxViewMode.SelectedItem.ToString() == Priteza.ElneNo.DrametroResourceStrings.DETAILS)
             {
                 SetViewMode(true);
                 m_listViewMaterials.ZoomOut();
             }
-            else if (((Priteza.Framework.Skin.Controls.AdvancedComboBox)m_comboBoxViewMode).SelectedItem.ToString() == Priteza.ElneNo.DrametroResourceStrings.THUMBNAILS)
+            else if (m_comboBoxViewMode.SelectedItem.ToString() == Priteza.ElneNo.DrametroResourceStrings.THUMBNAILS)
             {
                 SetViewMode(false);
             }
@@ -620,12 +620,12 @@ namespace SanitaryBrowser
 
             // The placeholder name uses the next free material ID. The real IDs are only assigned
             // after the dialog returns OK, so cancelling uses up no IDs.
-            string text = "New Material " + DrametroDbService.Instance.NextMaterialId(CurrDatabase.DrametroDb);
-            Materialdefinition materialdefinition = new Materialdefinition(0U, text, "templ", Color.Gray, Color.Black, Color.Black, 0.0, 0.0, 0.0, 0.0);
+            string placeholderName = "New Material " + DrametroDbService.Instance.NextMaterialId(CurrDatabase.DrametroDb);
+            Materialdefinition materialdefinition = new Materialdefinition(0U, placeholderName, "templ", Color.Gray, Color.Black, Color.Black, 0.0, 0.0, 0.0, 0.0);
 
             // Both IDs start at 0 here and are replaced with real IDs only after the user
             // confirms.
-            Material material = new Material(0U, 0U, materialdefinition, "", text, true, true);
+            Material material = new Material(0U, 0U, materialdefinition, "", placeholderName, true, true);
             MaterialEditDialog dialog = new MaterialEditDialog();
             dialog.LoadMaterial(CurrDatabase, material, false);
             if (dialog.ShowDialog() == DialogResult.OK)
@@ -633,12 +633,12 @@ namespace SanitaryBrowser
                 dialog.SetMaterial(material);
                 // The definition is given its ID and stored before the material, because the
                 // material refers to its definition.
-                uint num = DrametroDbService.Instance.NextMaterialDefinitionId(CurrDatabase.DrametroDb);
-                material.Definition.MaterialDefID = num;
+                uint materialDefinitionId = DrametroDbService.Instance.NextMaterialDefinitionId(CurrDatabase.DrametroDb);
+                material.Definition.MaterialDefID = materialDefinitionId;
                 DrametroDbService.Instance.AddMaterialDefinition2(CurrDatabase.DrametroDb, material.Definition);
 
-                uint num2 = DrametroDbService.Instance.NextMaterialId(CurrDatabase.DrametroDb);
-                material.MaterialID = num2;
+                uint materialId = DrametroDbService.Instance.NextMaterialId(CurrDatabase.DrametroDb);
+                material.MaterialID = materialId;
                 material.BrandID = CurrDatabase.DrametroDb.ShortName;
                 DrametroDbService.Instance.AddMaterial2(CurrDatabase.DrametroDb, material);
 
@@ -689,7 +689,7 @@ namespace SanitaryBrowser
 
             using (new Priteza.Framework.Util.WaitCursor())
             {
-                List<Material> list = new List<Material>();
+                List<Material> deletedMaterials = new List<Material>();
                 try
                 {
                     foreach (Priteza.Framework.Skin.Controls.ImageListViewItem selectedItem in m_listViewMaterials.SelectedItems)
@@ -697,12 +697,12 @@ namespace SanitaryBrowser
                         Material material = (selectedItem as ListViewItem).Tag as Material;
                         if (material != null)
                         {
-                            List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> list2 = SanitaryHelpers.GetObjectsByMaterial(CurrDatabase.DrametroDb, material);
-                            List<VariationPropertyItem> list3 = SanitaryHelpers.GetMaterialVariationItems(CurrDatabase.DrametroDb, material);
+                            List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> usingObjects = SanitaryHelpers.GetObjectsByMaterial(CurrDatabase.DrametroDb, material);
+                            List<VariationPropertyItem> usingVariationItems = SanitaryHelpers.GetMaterialVariationItems(CurrDatabase.DrametroDb, material);
                             // Materials still in use by objects or variations are reported one by
                             // one and left in place. The other selected materials are still
                             // deleted.
-                            if (list2.Count > 0 || list3.Count > 0)
+                            if (usingObjects.Count > 0 || usingVariationItems.Count > 0)
                             {
                                 Priteza.Framework.UI.PritezaMessageBox.Show(string.Concat(new object[]
                                 {
@@ -711,14 +711,14 @@ namespace SanitaryBrowser
                                     "; ",
                                     material.Bezeichnung,
                                     "\nDependend objects - ",
-                                    list2.Count,
+                                    usingObjects.Count,
                                     "; Dependend variations - ",
-                                    list3.Count
+                                    usingVariationItems.Count
                                 }));
                             }
                             else
                             {
-                                list.Add(material);
+                                deletedMaterials.Add(material);
                             }
                         }
                     }
@@ -729,15 +729,15 @@ namespace SanitaryBrowser
                     // later selected item throws while its dependencies are checked. Only
                     // materials with no dependent objects and no dependent variations reach this
                     // list.
-                    if (list.Count > 0)
+                    if (deletedMaterials.Count > 0)
                     {
-                        DrametroDbService.Instance.DeleteMaterials(CurrDatabase.DrametroDb, list);
+                        DrametroDbService.Instance.DeleteMaterials(CurrDatabase.DrametroDb, deletedMaterials);
                     }
                 }
 
                 // The list is reloaded only when something was deleted. The reload clears the
                 // selection and scrolls to the top.
-                if (list.Count > 0)
+                if (deletedMaterials.Count > 0)
                 {
                     LoadMaterials((Material)null);
                 }
@@ -807,20 +807,20 @@ namespace SanitaryBrowser
         /// </summary>
         private void DeleteUnusedTextures()
         {
-            List<string> list = new List<string>();
-            foreach (object obj in CurrDatabase.DrametroDb.Materials.Values)
+            List<string> usedTextures = new List<string>();
+            foreach (object entry in CurrDatabase.DrametroDb.Materials.Values)
             {
-                Material material = obj as Material;
+                Material material = entry as Material;
                 // Materials with an empty or null texture do not add to the used set.
                 if (!string.IsNullOrEmpty(material.Texture))
                 {
-                    list.Add(System.IO.Path.GetFileName(material.Texture));
+                    usedTextures.Add(System.IO.Path.GetFileName(material.Texture));
                 }
             }
 
             try
             {
-                DeleteUnusedTextureFiles(list);
+                DeleteUnusedTextureFiles(usedTextures);
             }
             catch (Exception ex)
             {
@@ -832,43 +832,43 @@ namespace SanitaryBrowser
         {
             // Texture files are looked up in the MAT folder under this database's short name
             // inside the DRAMETRO database path.
-            string text = System.IO.Path.Combine(Priteza.Framework.Get.PritezaSettings.DrametroDatabasePath, CurrDatabase.DrametroDb.ShortName, "MAT");
-            string[] files = System.IO.Directory.GetFiles(text);
-            List<string> list = new List<string>();
-            foreach (string text2 in files)
+            string textureFolder = System.IO.Path.Combine(Priteza.Framework.Get.PritezaSettings.DrametroDatabasePath, CurrDatabase.DrametroDb.ShortName, "MAT");
+            string[] files = System.IO.Directory.GetFiles(textureFolder);
+            List<string> unusedFiles = new List<string>();
+            foreach (string filePath in files)
             {
-                string fileName = System.IO.Path.GetFileName(text2);
-                bool flag = false;
+                string fileName = System.IO.Path.GetFileName(filePath);
+                bool isUsed = false;
                 // File names are compared case-insensitively, by name only. A texture referenced
                 // from any folder protects every file of the same name here.
-                foreach (string text3 in usedTextures)
+                foreach (string usedTexture in usedTextures)
                 {
-                    if (text3.ToUpper() == fileName.ToUpper())
+                    if (usedTexture.ToUpper() == fileName.ToUpper())
                     {
-                        flag = true;
+                        isUsed = true;
                         break;
                     }
                 }
 
-                if (!flag)
+                if (!isUsed)
                 {
-                    list.Add(fileName);
+                    unusedFiles.Add(fileName);
                 }
             }
 
-            string text4 = "Found  (" + list.Count + ") files to delete. \n Do you want to delete these files? \n";
-            foreach (string text5 in list)
+            string question = "Found  (" + unusedFiles.Count + ") files to delete. \n Do you want to delete these files? \n";
+            foreach (string unusedFile in unusedFiles)
             {
-                text4 = text4 + "\n" + System.IO.Path.GetFileName(text5);
+                question = question + "\n" + System.IO.Path.GetFileName(unusedFile);
             }
 
             // Nothing is deleted unless the user answers Yes. The message lists every file that
             // would be deleted, and with zero files it still asks.
-            if (Priteza.Framework.UI.PritezaMessageBox.Show(text4, Priteza.Framework.UI.PritezaMessageBoxTypes.YesNo, false, null) == DialogResult.Yes)
+            if (Priteza.Framework.UI.PritezaMessageBox.Show(question, Priteza.Framework.UI.PritezaMessageBoxTypes.YesNo, false, null) == DialogResult.Yes)
             {
-                foreach (string text6 in list)
+                foreach (string unusedFile in unusedFiles)
                 {
-                    System.IO.File.Delete(text + "\\" + text6);
+                    System.IO.File.Delete(textureFolder + "\\" + unusedFile);
                 }
             }
         }
@@ -924,34 +924,34 @@ namespace SanitaryBrowser
             Material material = (m_listViewMaterials.SelectedItems.FirstOrDefault() as ListViewItem)?.Tag as Material;
 
             Priteza.Datamodel.Drametro.IDrametroDB drametroDb = CurrDatabase.DrametroDb;
-            List<Material> list = new List<Material>();
+            List<Material> candidates = new List<Material>();
             foreach (Priteza.Framework.Skin.Controls.ImageListViewItem selectedItem in m_listViewMaterials.SelectedItems)
             {
                 Material material2 = (selectedItem as ListViewItem).Tag as Material;
                 // A material is a merge candidate only if it is not the primary selection and
                 // IsEqual reports it equal to the primary. The Contains check keeps duplicates out
                 // of the list. Selected items that differ from the primary are left alone.
-                if (material2 != material && material.IsEqual(material2) && !list.Contains(material2))
+                if (material2 != material && material.IsEqual(material2) && !candidates.Contains(material2))
                 {
-                    list.Add(material2);
+                    candidates.Add(material2);
                 }
             }
 
-            // Every candidate is added to list2 before its references are moved. Once replacement
-            // is done, list2 is rechecked, so its count is the number of merge attempts.
-            List<Material> list2 = new List<Material>();
-            foreach (Material material3 in list)
+            // Every candidate is added to attemptedMaterials before its references are moved. Once replacement
+            // is done, attemptedMaterials is rechecked, so its count is the number of merge attempts.
+            List<Material> attemptedMaterials = new List<Material>();
+            foreach (Material material3 in candidates)
             {
-                List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> list3 = SanitaryHelpers.GetObjectsByMaterial(drametroDb, material3);
-                List<VariationPropertyItem> list4 = SanitaryHelpers.GetMaterialVariationItems(drametroDb, material3);
-                list2.Add(material3);
+                List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> usingObjects = SanitaryHelpers.GetObjectsByMaterial(drametroDb, material3);
+                List<VariationPropertyItem> usingVariationItems = SanitaryHelpers.GetMaterialVariationItems(drametroDb, material3);
+                attemptedMaterials.Add(material3);
 
-                foreach (Priteza.Datamodel.Architect.SanitaryObjects.ISanitary sanitary in list3)
+                foreach (Priteza.Datamodel.Architect.SanitaryObjects.ISanitary sanitary in usingObjects)
                 {
                     SanitaryHelpers.ReplaceMaterial(sanitary.GetDrametroObjectData().DrametroObject, material3, material);
                 }
 
-                foreach (VariationPropertyItem variationPropertyItem in list4)
+                foreach (VariationPropertyItem variationPropertyItem in usingVariationItems)
                 {
                     MaterialVariationItem materialVariationItem = variationPropertyItem as MaterialVariationItem;
                     if (materialVariationItem != null)
@@ -961,41 +961,41 @@ namespace SanitaryBrowser
                 }
             }
 
-            List<Material> list5 = new List<Material>();
-            List<Material> list6 = new List<Material>();
-            foreach (Material material4 in list2)
+            List<Material> deletedMaterials = new List<Material>();
+            List<Material> stillUsedMaterials = new List<Material>();
+            foreach (Material material4 in attemptedMaterials)
             {
                 // Dependencies are queried again after replacement. A material that still has
-                // objects or variations pointing at it goes into list6 and is kept. Only materials
+                // objects or variations pointing at it goes into stillUsedMaterials and is kept. Only materials
                 // whose references were all moved are deleted.
-                List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> list7 = SanitaryHelpers.GetObjectsByMaterial(drametroDb, material4);
-                List<VariationPropertyItem> list8 = SanitaryHelpers.GetMaterialVariationItems(drametroDb, material4);
-                if (list7.Count > 0 || list8.Count > 0)
+                List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> remainingObjects = SanitaryHelpers.GetObjectsByMaterial(drametroDb, material4);
+                List<VariationPropertyItem> remainingVariationItems = SanitaryHelpers.GetMaterialVariationItems(drametroDb, material4);
+                if (remainingObjects.Count > 0 || remainingVariationItems.Count > 0)
                 {
-                    list6.Add(material4);
+                    stillUsedMaterials.Add(material4);
                 }
                 else
                 {
-                    list5.Add(material4);
+                    deletedMaterials.Add(material4);
                 }
             }
 
-            DrametroDbService.Instance.DeleteMaterials(drametroDb, list5);
-            string text = "Merged " + list5.Count + " materials.\n";
+            DrametroDbService.Instance.DeleteMaterials(drametroDb, deletedMaterials);
+            string message = "Merged " + deletedMaterials.Count + " materials.\n";
             // This is the number of attempted merges that left the source material in use. For
             // example, 5 attempted and 3 deleted gives 2 problem materials, and each one is listed
             // in the message.
-            int num = list2.Count - list5.Count;
-            if (num > 0)
+            int problemCount = attemptedMaterials.Count - deletedMaterials.Count;
+            if (problemCount > 0)
             {
-                text = text + "Problem merging " + num + " materials.\n";
-                foreach (Material material5 in list6)
+                message = message + "Problem merging " + problemCount + " materials.\n";
+                foreach (Material material5 in stillUsedMaterials)
                 {
-                    text = text + material5.ToString() + "\n";
+                    message = message + material5.ToString() + "\n";
                 }
             }
 
-            Priteza.Framework.UI.PritezaMessageBox.Show(text);
+            Priteza.Framework.UI.PritezaMessageBox.Show(message);
 
             // The view is reloaded with the merge target preselected.
             LoadMaterials(material);
@@ -1022,35 +1022,35 @@ namespace SanitaryBrowser
 
             Priteza.Datamodel.Drametro.IDrametroDB drametroDb = CurrDatabase.DrametroDb;
             MaterialMap materials = CurrDatabase.DrametroDb.Materials;
-            Dictionary<Material, List<Material>> dictionary = new Dictionary<Material, List<Material>>();
+            Dictionary<Material, List<Material>> groups = new Dictionary<Material, List<Material>>();
             HashSet<Material> hashSet = new HashSet<Material>();
             // Grouping pass: the first material met in Values order becomes the key of its group,
             // and every later material IsEqual to it joins that group. hashSet marks materials
             // already placed. A material placed in one group is never tested as a key or member
             // again, so each material ends up in at most one group.
-            foreach (object obj in materials.Values)
+            foreach (object entry in materials.Values)
             {
-                Material material = obj as Material;
+                Material material = entry as Material;
                 if (!hashSet.Contains(material))
                 {
-                    foreach (object obj2 in materials.Values)
+                    foreach (object otherEntry in materials.Values)
                     {
-                        Material material2 = obj2 as Material;
+                        Material material2 = otherEntry as Material;
                         // Skipping materials already in hashSet stops a material from being
                         // claimed by two keys. With A, B and C all equal, A keys the group [B, C],
                         // and B and C are then skipped as keys.
                         if (material != material2 && !hashSet.Contains(material2) && material.IsEqual(material2))
                         {
-                            if (!dictionary.ContainsKey(material))
+                            if (!groups.ContainsKey(material))
                             {
-                                dictionary.Add(material, new List<Material>
+                                groups.Add(material, new List<Material>
                                 {
                                     material2
                                 });
                             }
-                            else if (material != material2 && !dictionary[material].Contains(material2))
+                            else if (material != material2 && !groups[material].Contains(material2))
                             {
-                                dictionary[material].Add(material2);
+                                groups[material].Add(material2);
                             }
 
                             if (!hashSet.Contains(material2))
@@ -1062,7 +1062,7 @@ namespace SanitaryBrowser
 
                     // The key is marked as used only if it found at least one equal partner. A
                     // material with no duplicates stays unmarked, but it never forms a group.
-                    if (dictionary.ContainsKey(material))
+                    if (groups.ContainsKey(material))
                     {
                         hashSet.Add(material);
                     }
@@ -1070,10 +1070,10 @@ namespace SanitaryBrowser
             }
 
             // When no duplicate groups are found, nothing is changed and no message is shown.
-            if (dictionary.Count > 0)
+            if (groups.Count > 0)
             {
-                List<Material> list = new List<Material>();
-                foreach (KeyValuePair<Material, List<Material>> keyValuePair in dictionary)
+                List<Material> mergedMembers = new List<Material>();
+                foreach (KeyValuePair<Material, List<Material>> keyValuePair in groups)
                 {
                     Material material3 = keyValuePair.Key;
                     foreach (Material material4 in keyValuePair.Value)
@@ -1082,15 +1082,15 @@ namespace SanitaryBrowser
                         // never deleted.
                         if (material4 != material3)
                         {
-                            List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> list2 = SanitaryHelpers.GetObjectsByMaterial(drametroDb, material4);
-                            List<VariationPropertyItem> list3 = SanitaryHelpers.GetMaterialVariationItems(drametroDb, material4);
+                            List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> usingObjects = SanitaryHelpers.GetObjectsByMaterial(drametroDb, material4);
+                            List<VariationPropertyItem> usingVariationItems = SanitaryHelpers.GetMaterialVariationItems(drametroDb, material4);
 
-                            foreach (Priteza.Datamodel.Architect.SanitaryObjects.ISanitary sanitary in list2)
+                            foreach (Priteza.Datamodel.Architect.SanitaryObjects.ISanitary sanitary in usingObjects)
                             {
                                 SanitaryHelpers.ReplaceMaterial(sanitary.GetDrametroObjectData().DrametroObject, material4, material3);
                             }
 
-                            foreach (VariationPropertyItem variationPropertyItem in list3)
+                            foreach (VariationPropertyItem variationPropertyItem in usingVariationItems)
                             {
                                 MaterialVariationItem materialVariationItem = variationPropertyItem as MaterialVariationItem;
                                 if (materialVariationItem != null)
@@ -1099,44 +1099,44 @@ namespace SanitaryBrowser
                                 }
                             }
 
-                            list.Add(material4);
+                            mergedMembers.Add(material4);
                         }
                     }
                 }
 
-                List<Material> list4 = new List<Material>();
-                List<Material> list5 = new List<Material>();
+                List<Material> deletedMaterials = new List<Material>();
+                List<Material> stillUsedMaterials = new List<Material>();
                 // Same post-check as in the manual merge: only members left with no dependent
                 // objects or variations are deleted. The rest are reported as problem merges.
-                foreach (Material material5 in list)
+                foreach (Material material5 in mergedMembers)
                 {
-                    List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> list6 = SanitaryHelpers.GetObjectsByMaterial(drametroDb, material5);
-                    List<VariationPropertyItem> list7 = SanitaryHelpers.GetMaterialVariationItems(drametroDb, material5);
-                    if (list6.Count > 0 || list7.Count > 0)
+                    List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> remainingObjects = SanitaryHelpers.GetObjectsByMaterial(drametroDb, material5);
+                    List<VariationPropertyItem> remainingVariationItems = SanitaryHelpers.GetMaterialVariationItems(drametroDb, material5);
+                    if (remainingObjects.Count > 0 || remainingVariationItems.Count > 0)
                     {
-                        list5.Add(material5);
+                        stillUsedMaterials.Add(material5);
                     }
                     else
                     {
-                        list4.Add(material5);
+                        deletedMaterials.Add(material5);
                     }
                 }
 
-                DrametroDbService.Instance.DeleteMaterials(drametroDb, list4);
-                string text = "Merged " + list4.Count + " materials.\n";
+                DrametroDbService.Instance.DeleteMaterials(drametroDb, deletedMaterials);
+                string message = "Merged " + deletedMaterials.Count + " materials.\n";
                 // The difference between members processed and members deleted. For example, 10
                 // processed and 8 deleted reports 2 problems.
-                int num = list.Count - list4.Count;
-                if (num > 0)
+                int problemCount = mergedMembers.Count - deletedMaterials.Count;
+                if (problemCount > 0)
                 {
-                    text = text + "Problem merging " + num + " materials.\n";
-                    foreach (Material material6 in list5)
+                    message = message + "Problem merging " + problemCount + " materials.\n";
+                    foreach (Material material6 in stillUsedMaterials)
                     {
-                        text = text + material6.ToString() + "\n";
+                        message = message + material6.ToString() + "\n";
                     }
                 }
 
-                Priteza.Framework.UI.PritezaMessageBox.Show(text);
+                Priteza.Framework.UI.PritezaMessageBox.Show(message);
 
                 LoadMaterials((Material)null);
             }
