@@ -24,7 +24,7 @@ namespace Program.Tests.Scene3DOpenDocument
             Directory.CreateDirectory(folder);
             SmallLevel.Start(folder);
             // As the viewer's main form at its start: the document manager gets the viewpoint manager
-            // of the ApertureCommands module (ViewpointManager, CbMod.cs), which the export activates each viewpoint with.
+            // of the ApertureCommands module (ViewpointManager.cs), which the export activates each viewpoint with.
             // The designer module hands in its main form under this signature; the viewpoint manager sizes views by it.
             Get.OperationManager.Register(new global::Priteza.Framework.Module.Operations.Operation("Form GetMainFormInstance()", p => mainForm, string.Empty));
             Get.DocumentManager.ViewpointManager = (IViewpointManager)Type.GetType("ApertureCommands.ViewpointManager, ApertureCommands", true).GetProperty("Instance").GetValue(null);
