@@ -383,12 +383,12 @@ namespace Priteza.Framework.UI.Graphics
 		public static Matrix CreateTextureMatrix(Matrix viewMatrix, AffineTransform regInViewMatrix, TiledRegion tiledRegion, TileRegion tileRegion, bool isInverted, int imageWidth, int imageHeight)
 		{
 			Matrix result = new Matrix();
-			double num = tileRegion.Tile.OriginalWidth;
-			double num2 = tileRegion.Tile.OriginalHeight;
+			double tileWidth = tileRegion.Tile.OriginalWidth;
+			double tileHeight = tileRegion.Tile.OriginalHeight;
 			Point2D point2D = regInViewMatrix.Transform(tileRegion.TileCenter);
-			double num3 = tileRegion.Angle - tileRegion.TiledRegion.TileGridAngle;
-			var num4 = 1;
-			var num5 = 1;
+			double angleInGrid = tileRegion.Angle - tileRegion.TiledRegion.TileGridAngle;
+			var flipX = 1;
+			var flipY = 1;
 			// Only the first decoration entry for this tile region counts; any FlipMode other than
 			// X, Y or XAndY leaves the texture unflipped.
 			foreach (DecorationTile item in tiledRegion.DecorationMap)
@@ -397,20 +397,20 @@ namespace Priteza.Framework.UI.Graphics
 				{
 					if (item.FlipMode == 1)
 					{
-						num4 = -1;
+						flipX = -1;
 						break;
 					}
 
 					if (item.FlipMode == 2)
 					{
-						num5 = -1;
+						flipY = -1;
 						break;
 					}
 
 					if (item.FlipMode == 3)
 					{
-						num4 = -1;
-						num5 = -1;
+						flipX = -1;
+						flipY = -1;
 						break;
 					}
 
@@ -422,25 +422,25 @@ namespace Priteza.Framework.UI.Graphics
 			// A cut main tile larger than the original tile stretches the texture to the cut size;
 			// each dimension grows independently, so 300x600 with a cut width of 400 becomes
 			// 400x600.
-			if (simpleSchema != null && simpleSchema.CutTile && tileRegion.Tile == simpleSchema.MainTile && (simpleSchema.CuttedWidth > num || simpleSchema.CuttedHeight > num2))
+			if (simpleSchema != null && simpleSchema.CutTile && tileRegion.Tile == simpleSchema.MainTile && (simpleSchema.CuttedWidth > tileWidth || simpleSchema.CuttedHeight > tileHeight))
 			{
-				double num6 = ((simpleSchema.CuttedWidth > num) ? simpleSchema.CuttedWidth : num);
-				double num7 = ((simpleSchema.CuttedHeight > num2) ? simpleSchema.CuttedHeight : num2);
-				num = num6;
-				num2 = num7;
+				double stretchedWidth = ((simpleSchema.CuttedWidth > tileWidth) ? simpleSchema.CuttedWidth : tileWidth);
+				double stretchedHeight = ((simpleSchema.CuttedHeight > tileHeight) ? simpleSchema.CuttedHeight : tileHeight);
+				tileWidth = stretchedWidth;
+				tileHeight = stretchedHeight;
 			}
 
 			result.Multiply(viewMatrix);
 			// Angles are in radians; the result is degrees for Matrix.RotateAt, with an extra 180
 			// so the texture ends up upright after the view flip. For a zero total angle the
 			// rotation is 180 degrees.
-			double num8 = (regInViewMatrix.Angle - num3 + tileRegion.TiledRegion.TilingSchema.TileAngle + tileRegion.TiledRegion.TileGridAngle) * 180 / System.Math.PI + 180;
-			result.RotateAt((float)num8, new PointF((float)point2D.X, (float)point2D.Y));
-			PointF pointF = new PointF((float)(point2D.X - num / 2.0), (float)(point2D.Y - num2 / 2.0));
+			double rotationDegrees = (regInViewMatrix.Angle - angleInGrid + tileRegion.TiledRegion.TilingSchema.TileAngle + tileRegion.TiledRegion.TileGridAngle) * 180 / System.Math.PI + 180;
+			result.RotateAt((float)rotationDegrees, new PointF((float)point2D.X, (float)point2D.Y));
+			PointF pointF = new PointF((float)(point2D.X - tileWidth / 2.0), (float)(point2D.Y - tileHeight / 2.0));
 			result.Translate(pointF.X, pointF.Y);
 			// Scales image pixels to tile size, with the sign from the decoration flip; for a 300
 			// mm tile and a 600 px image the factor is 0.5, or -0.5 when flipped on X.
-			result.Scale((float)num / (float)imageWidth * num4, (float)num2 / (float)imageHeight * num5);
+			result.Scale((float)tileWidth / (float)imageWidth * flipX, (float)tileHeight / (float)imageHeight * flipY);
 			if (isInverted)
 			{
 				result.Scale(-1f, 1f);
@@ -473,49 +473,49 @@ namespace Priteza.Framework.UI.Graphics
 
 			// Area is in square millimetres; dividing by 1,000,000 gives square metres, and
 			// regions under 0.01 m² get no label.
-			double num = area.CalculateArea() / 1000000.0;
-			if (num < 0.01)
+			double areaSquareMetres = area.CalculateArea() / 1000000.0;
+			if (areaSquareMetres < 0.01)
 			{
 				return;
 			}
 
-			string text = ((Get.CurrentMeasurementSystem != Unit.MeasurementSystem.Imperial) ? (num.ToString("F") + " " + FrameworkStrings.SHORT_SQUARE_METRE) : (System.Math.Round(Unit.ConvertSquareMeterToSquareFoot(num), 2) + " " + FrameworkStrings.SHORT_SQUARE_FOOT));
-			double num2 = DpiCompensateHelper.CompensateDpi(7) / InnerScale;
+			string areaText = ((Get.CurrentMeasurementSystem != Unit.MeasurementSystem.Imperial) ? (areaSquareMetres.ToString("F") + " " + FrameworkStrings.SHORT_SQUARE_METRE) : (System.Math.Round(Unit.ConvertSquareMeterToSquareFoot(areaSquareMetres), 2) + " " + FrameworkStrings.SHORT_SQUARE_FOOT));
+			double fontSize = DpiCompensateHelper.CompensateDpi(7) / InnerScale;
 			if (!PrintPreviewMode)
 			{
 				// On screen the font follows the zoom but is capped at 8 so labels do not grow
 				// without bound when zoomed in.
-				num2 *= Scale / UnitScale;
-				num2 = System.Math.Min(num2, 8.0);
+				fontSize *= Scale / UnitScale;
+				fontSize = System.Math.Min(fontSize, 8.0);
 			}
 
-			using Font font = new Font(Get.SkinManager.Skin.DefaultFontFamily, (float)num2);
-			using StringFormat StringFormat2 = new StringFormat();
-			StringFormat2.Alignment = StringAlignment.Center;
-			StringFormat2.LineAlignment = StringAlignment.Center;
-			SizeF sizeF = Graphics.MeasureString(text, font, new PointF(0f, 0f), StringFormat2);
+			using Font font = new Font(Get.SkinManager.Skin.DefaultFontFamily, (float)fontSize);
+			using StringFormat stringFormat = new StringFormat();
+			stringFormat.Alignment = StringAlignment.Center;
+			stringFormat.LineAlignment = StringAlignment.Center;
+			SizeF sizeF = Graphics.MeasureString(areaText, font, new PointF(0f, 0f), stringFormat);
 			// Converts the measured text size from screen to model units by transforming two
 			// corners, because FindLabelCenter tests containment in model space.
 			Point2D point2D = new Point2D(TransformCursorPosition(0f, 0f));
 			Point2D point2D2 = new Point2D(TransformCursorPosition(sizeF.Width, sizeF.Height));
-			Point2D point2D3 = FindLabelCenter(area, new SizeF((float)System.Math.Abs(point2D2.X - point2D.X), (float)System.Math.Abs(point2D2.Y - point2D.Y)), new List<Rectangle2D> { area.GetBounds() });
-			if (point2D3.IsNaN())
+			Point2D labelCenter = FindLabelCenter(area, new SizeF((float)System.Math.Abs(point2D2.X - point2D.X), (float)System.Math.Abs(point2D2.Y - point2D.Y)), new List<Rectangle2D> { area.GetBounds() });
+			if (labelCenter.IsNaN())
 			{
 				return;
 			}
 
-			point2D3 = Transform(point2D3);
-			RectangleF rectangleF = new RectangleF((float)point2D3.X - sizeF.Width / 2f, (float)point2D3.Y - sizeF.Height / 2f, sizeF.Width, sizeF.Height);
+			labelCenter = Transform(labelCenter);
+			RectangleF rectangleF = new RectangleF((float)labelCenter.X - sizeF.Width / 2f, (float)labelCenter.Y - sizeF.Height / 2f, sizeF.Width, sizeF.Height);
 			Brush backBrush = (OutputMode ? ((Brush)Brushes.White) : ((Brush)new SolidBrush(ColorSchema.BackgroundColor)));
 			Brush fontBrush = (OutputMode ? ((Brush)Brushes.Black) : ((Brush)new SolidBrush(ColorSchema.FontColor)));
 			Graphics.FillRectangle(backBrush, rectangleF.X, rectangleF.Y, rectangleF.Width, rectangleF.Height);
-			Graphics.DrawString(text, font, fontBrush, new PointF(rectangleF.X, rectangleF.Y));
+			Graphics.DrawString(areaText, font, fontBrush, new PointF(rectangleF.X, rectangleF.Y));
 		}
 
 		protected bool IsVolumeInfoVisible()
 		{
-			bool flag = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.VolumeInfo);
-			if (!flag && OutputMode)
+			bool isVisible = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.VolumeInfo);
+			if (!isVisible && OutputMode)
 			{
 				AssociatedMode associatedMode = DraftElementManager.GetAssociatedMode();
 				// In output, volume info is also shown when the associated mode's view mode is
@@ -526,7 +526,7 @@ namespace Priteza.Framework.UI.Graphics
 				}
 			}
 
-			return flag;
+			return isVisible;
 		}
 
 		protected void FillTechnicalRegion(Pen pen, TechnicalRegionTypes regionType, Shape shape)
@@ -543,7 +543,7 @@ namespace Priteza.Framework.UI.Graphics
 		/// </summary>
 		private Point2D FindLabelCenter(Area area, System.Drawing.SizeF size, List<Rectangle2D> candidates)
 		{
-			List<Rectangle2D> list = new List<Rectangle2D>();
+			List<Rectangle2D> quarters = new List<Rectangle2D>();
 			foreach (Rectangle2D item in candidates)
 			{
 				if (!(item.Width < (double)size.Width) && !(item.Height < (double)size.Height))
@@ -554,16 +554,16 @@ namespace Priteza.Framework.UI.Graphics
 						return center;
 					}
 
-					list.Add(new Rectangle2D(item.X, item.Y, item.Width / 2.0, item.Height / 2.0));
-					list.Add(new Rectangle2D(item.X, item.CenterY, item.Width / 2.0, item.Height / 2.0));
-					list.Add(new Rectangle2D(item.CenterX, item.Y, item.Width / 2.0, item.Height / 2.0));
-					list.Add(new Rectangle2D(item.CenterX, item.CenterY, item.Width / 2.0, item.Height / 2.0));
+					quarters.Add(new Rectangle2D(item.X, item.Y, item.Width / 2.0, item.Height / 2.0));
+					quarters.Add(new Rectangle2D(item.X, item.CenterY, item.Width / 2.0, item.Height / 2.0));
+					quarters.Add(new Rectangle2D(item.CenterX, item.Y, item.Width / 2.0, item.Height / 2.0));
+					quarters.Add(new Rectangle2D(item.CenterX, item.CenterY, item.Width / 2.0, item.Height / 2.0));
 				}
 			}
 
-			if (list.Count > 0)
+			if (quarters.Count > 0)
 			{
-				return FindLabelCenter(area, size, list);
+				return FindLabelCenter(area, size, quarters);
 			}
 
 			return Point2D.NaN;
@@ -592,22 +592,22 @@ namespace Priteza.Framework.UI.Graphics
 
 				if (tileBrush.TextureBrush != null)
 				{
-					AffineTransform b2 = transform;
+					AffineTransform textureTransform = transform;
 					if (surface != null)
 					{
-						b2 = new AffineTransform(transform);
+						textureTransform = new AffineTransform(transform);
 						// Surfaces are rendered through a half-turn so textures on projected
 						// surfaces line up with the projected tile outline.
-						b2.Concatenate(AffineTransform.GetRotateInstance(System.Math.PI));
+						textureTransform.Concatenate(AffineTransform.GetRotateInstance(System.Math.PI));
 					}
 
-					using Matrix matrix = CreateTextureMatrix(Matrix, b2, tiledRegion, tileRegion, isInverted, tileBrush.ImageWidth, tileBrush.ImageHeight);
+					using Matrix matrix = CreateTextureMatrix(Matrix, textureTransform, tiledRegion, tileRegion, isInverted, tileBrush.ImageWidth, tileBrush.ImageHeight);
 					tileBrush.TextureBrush.Transform = matrix;
 				}
 
 				Brush brush = (Brush)tileBrush.TextureBrush ?? tileBrush.DiffuseBrush;
-				bool flag = OutputMode && ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.TilesColors);
-				using Pen pen = (drawOutline ? ((!useTilePens && !flag) ? new Pen(TilePenColor) : (Pen)GetTileCutPen(tileRegion).Clone()) : null);
+				bool showTileColors = OutputMode && ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.TilesColors);
+				using Pen pen = (drawOutline ? ((!useTilePens && !showTileColors) ? new Pen(TilePenColor) : (Pen)GetTileCutPen(tileRegion).Clone()) : null);
 				DrawShape(area, pen, brush);
 			}
 
@@ -616,25 +616,25 @@ namespace Priteza.Framework.UI.Graphics
 
 		public void DrawTiledRegion(TiledRegion tiledRegion, Area transformedArea, AffineTransform rivMatrix, bool isInverted, System.Collections.IEnumerable regionsInView, bool isSelected, bool drawStartingPoint = true)
 		{
-			bool flag = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.Textures);
-			bool flag2 = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.Tiles);
+			bool texturesEnabled = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.Textures);
+			bool tilesEnabled = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.Tiles);
 			// Textures are drawn unless output also has the Tiles layer enabled, in which case the
 			// plain tile drawing below is used instead.
-			if (flag && (!flag2 || !OutputMode))
+			if (texturesEnabled && (!tilesEnabled || !OutputMode))
 			{
 				DrawTiledRegionWithTextures(tiledRegion, transformedArea, rivMatrix, isInverted);
 			}
 
 			if (!DoNotDrawUserInfoForTile)
 			{
-				if ((!flag2 || (!isSelected && !OutputMode)) && !flag)
+				if ((!tilesEnabled || (!isSelected && !OutputMode)) && !texturesEnabled)
 				{
 					DrawRegionArea(transformedArea, isSelected, drawShape: true, drawFill: true);
 				}
 
 				if (DrawTilesOutline)
 				{
-					DrawFlooringTileRegionsWithColors(tiledRegion, rivMatrix, flag2);
+					DrawFlooringTileRegionsWithColors(tiledRegion, rivMatrix, tilesEnabled);
 				}
 
 				if (isSelected && !OutputMode)
@@ -685,12 +685,12 @@ namespace Priteza.Framework.UI.Graphics
 					// Enum.GetValues returns an array typed by the enum, so this branch only
 					// guards the cast; on failure reuseColors stays null and GetReuseColor returns
 					// white.
-					if (!(Enum.GetValues(typeof(KnownColor)) is KnownColor[] array))
+					if (!(Enum.GetValues(typeof(KnownColor)) is KnownColor[] knownColors))
 					{
 						return reuseColors;
 					}
 
-					reuseColors = array.ToList();
+					reuseColors = knownColors.ToList();
 					// The first 27 KnownColor values are dropped so reuse numbers are never
 					// painted in those entries; Black is removed as well because the index label
 					// is drawn in black on top of the fill.
@@ -721,11 +721,11 @@ namespace Priteza.Framework.UI.Graphics
 				return null;
 			}
 
-			List<Tuple<TileRegion, int>> list = new List<Tuple<TileRegion, int>>();
+			List<Tuple<TileRegion, int>> reusedRegions = new List<Tuple<TileRegion, int>>();
 			// The index counts every reuse entry that passed HasUsedOffcuts, across all keys, not
 			// only those touching this region, so the same number and colour mark a donor and its
 			// acceptors everywhere in the plan.
-			int num = 0;
+			int reuseIndex = 0;
 			foreach (KeyValuePair<uint, List<TileReuseData>> item in Get.TileSelector.TileReuseData)
 			{
 				for (int i = 0; i < item.Value.Count; i++)
@@ -740,22 +740,22 @@ namespace Priteza.Framework.UI.Graphics
 
 					if (tiledRegion == tileReuseData.TileRegion.TiledRegion)
 					{
-						list.Add(new Tuple<TileRegion, int>(tileReuseData.TileRegion, num));
+						reusedRegions.Add(new Tuple<TileRegion, int>(tileReuseData.TileRegion, reuseIndex));
 					}
 
 					foreach (TileOffcut offcut in tileReuseData.Offcuts)
 					{
 						if (offcut.AcceptorRegion != null && tiledRegion == offcut.AcceptorRegion.TiledRegion)
 						{
-							list.Add(new Tuple<TileRegion, int>(offcut.AcceptorRegion, num));
+							reusedRegions.Add(new Tuple<TileRegion, int>(offcut.AcceptorRegion, reuseIndex));
 						}
 					}
 
-					num++;
+					reuseIndex++;
 				}
 			}
 
-			return list;
+			return reusedRegions;
 		}
 
 		private static bool HasUsedOffcuts(TileReuseData reuseData)
@@ -770,30 +770,30 @@ namespace Priteza.Framework.UI.Graphics
 				return;
 			}
 
-			List<Tuple<TileRegion, int>> list = GetReusedTileRegions(tiledRegion);
-			List<TileReuseData> list2 = new List<TileReuseData>();
+			List<Tuple<TileRegion, int>> reusedRegions = GetReusedTileRegions(tiledRegion);
+			List<TileReuseData> donors = new List<TileReuseData>();
 			foreach (KeyValuePair<uint, List<TileReuseData>> item in Get.TileSelector.TileReuseData)
 			{
-				foreach (TileReuseData item2 in item.Value)
+				foreach (TileReuseData reuseData in item.Value)
 				{
 					// Built with the same filter and order as the index in GetReusedTileRegions,
-					// so list2[index] is the donor entry for that index and the bold font marks
+					// so donors[index] is the donor entry for that index and the bold font marks
 					// the donor tile, italic its acceptors.
-					if (item2.Offcuts.Count != 0 && HasUsedOffcuts(item2))
+					if (reuseData.Offcuts.Count != 0 && HasUsedOffcuts(reuseData))
 					{
-						list2.Add(item2);
+						donors.Add(reuseData);
 					}
 				}
 			}
 
-			if (list != null)
+			if (reusedRegions != null)
 			{
 				Font fonthBold = getHorizontalLabelFont(6.5, FontStyle.Bold);
 				Font fonthItalic = getHorizontalLabelFont(6.5, FontStyle.Italic);
-				foreach (Tuple<TileRegion, int> item3 in list)
+				foreach (Tuple<TileRegion, int> reusedRegion in reusedRegions)
 				{
-					Font font = ((item3.Item1 == list2[item3.Item2].TileRegion) ? fonthBold : fonthItalic);
-					DrawReusedTileRegion(font, item3.Item1, item3.Item2, rivMatrix);
+					Font font = ((reusedRegion.Item1 == donors[reusedRegion.Item2].TileRegion) ? fonthBold : fonthItalic);
+					DrawReusedTileRegion(font, reusedRegion.Item1, reusedRegion.Item2, rivMatrix);
 				}
 
 				fonthBold.Dispose();
@@ -804,19 +804,19 @@ namespace Priteza.Framework.UI.Graphics
 		public void DrawReusedTileRegion(Font font, TileRegion tileRegion, int index, AffineTransform rivMatrix)
 		{
 			Color color = GetReuseColor(index);
-			double num = font.Size / InnerScale;
+			double labelOffset = font.Size / InnerScale;
 			if (!PrintPreviewMode)
 			{
 				// On screen the label offset shrinks as zoom grows; in print preview it is a fixed
 				// DPI-compensated multiple.
-				num *= 3.0 / Scale;
+				labelOffset *= 3.0 / Scale;
 			}
 			else
 			{
-				num *= DpiCompensateHelper.CompensateDpi(2);
+				labelOffset *= DpiCompensateHelper.CompensateDpi(2);
 			}
 
-			Point2D point = GetReuseLabelPosition(tileRegion, num);
+			Point2D point = GetReuseLabelPosition(tileRegion, labelOffset);
 			point = rivMatrix.Transform(point);
 			point = new AffineTransform(Matrix).Transform(point);
 			using SolidBrush brush = new SolidBrush(color);
@@ -824,12 +824,12 @@ namespace Priteza.Framework.UI.Graphics
 			DrawShape(area, brush);
 			// A wide layout box centred on the point lets the centre alignment put the number
 			// exactly on the computed position.
-			float num2 = 100f;
-			StringFormat StringFormat2 = new StringFormat();
-			StringFormat2.Alignment = StringAlignment.Center;
-			StringFormat2.LineAlignment = StringAlignment.Center;
-			using StringFormat format = StringFormat2;
-			Graphics.DrawString(index.ToString(), font, Brushes.Black, new RectangleF((float)point.X - num2, (float)point.Y - num2, 2f * num2, 2f * num2), format);
+			float halfBoxSize = 100f;
+			StringFormat stringFormat = new StringFormat();
+			stringFormat.Alignment = StringAlignment.Center;
+			stringFormat.LineAlignment = StringAlignment.Center;
+			using StringFormat format = stringFormat;
+			Graphics.DrawString(index.ToString(), font, Brushes.Black, new RectangleF((float)point.X - halfBoxSize, (float)point.Y - halfBoxSize, 2f * halfBoxSize, 2f * halfBoxSize), format);
 		}
 
 		private Point2D GetReuseLabelPosition(TileRegion tileRegion, double offset)
