@@ -38,9 +38,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		/// </summary>
 		internal static AffineTransform CreateRegionTransform(Region region, double rotationAngle)
 		{
-			bool flag = region == null;
 			AffineTransform result;
-			if (flag)
+			if (region == null)
 			{
 				result = new AffineTransform();
 			}
@@ -49,8 +48,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				Rectangle2D bounds = region.Area.GetBounds();
 				// An angle under 0.001 rad counts as zero, so the cheaper flip-and-shift path runs
 				// instead of the rotation path.
-				bool flag2 = Math.Abs(rotationAngle) < 0.001;
-				if (flag2)
+				if (Math.Abs(rotationAngle) < 0.001)
 				{
 					// Flips Y and then moves the box back to the origin. For bounds X=10, Y=20,
 					// H=30, the point (10,50) maps to (0,0) and (10,20) maps to (0,30).
@@ -58,8 +56,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					t.PreConcatenate(AffineTransform.GetTranslateInstance(-bounds.X, bounds.Y + bounds.Height));
 					// On vertical faces X is also mirrored and shifted by the width. This keeps
 					// the frame starting at the left edge as seen from inside the room.
-					bool flag3 = region.Surface.Face.Type == ConstructionFaceType.BackSide || region.Surface.Face.Type == ConstructionFaceType.FrontSide;
-					if (flag3)
+					if (region.Surface.Face.Type == ConstructionFaceType.BackSide || region.Surface.Face.Type == ConstructionFaceType.FrontSide)
 					{
 						t.PreConcatenate(AffineTransform.GetScaleInstance(-1.0, 1.0));
 						t.PreConcatenate(AffineTransform.GetTranslateInstance(bounds.Width, 0.0));
@@ -79,11 +76,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					Area area = region.Area.CreateTransformedArea(translate);
 					// The mirror is applied only to vertical faces of a VerticalFreeMural. Other
 					// constructions are only rotated and flipped.
-					bool flag4 = region.Surface.Construction is VerticalFreeMural;
-					if (flag4)
+					if (region.Surface.Construction is VerticalFreeMural)
 					{
-						bool flag5 = region.Surface.Face.Type == ConstructionFaceType.BackSide || region.Surface.Face.Type == ConstructionFaceType.FrontSide;
-						if (flag5)
+						if (region.Surface.Face.Type == ConstructionFaceType.BackSide || region.Surface.Face.Type == ConstructionFaceType.FrontSide)
 						{
 							finalTransform.PreConcatenate(AffineTransform.GetScaleInstance(-1.0, 1.0));
 							finalTransform.PreConcatenate(AffineTransform.GetTranslateInstance(bounds.Width, 0.0));
@@ -124,8 +119,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			Area area2 = area.CreateTransformedArea(translate);
 			// With keepTranslation set, the area is also flipped in Y inside its own height before
 			// rotating. This matches surfaces whose coordinates are reversed.
-			bool flag = keepTranslation;
-			if (flag)
+			if (keepTranslation)
 			{
 				finalTransform.PreConcatenate(AffineTransform.GetScaleInstance(1.0, -1.0));
 				finalTransform.PreConcatenate(AffineTransform.GetTranslateInstance(0.0, bounds.Height));
@@ -161,14 +155,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				{
 					Mural mural = enumerator.Current;
 					// Murals mounted at or above the line height cannot touch it and are skipped.
-					bool flag = mural.GlobalMountingHeight >= lineHeight;
-					if (!flag)
+					if (!(mural.GlobalMountingHeight >= lineHeight))
 					{
-						using (IEnumerator<Surface> enumerator2 = mural.AllSurfaces.GetEnumerator())
+						using (IEnumerator<Surface> surfaceEnumerator = mural.AllSurfaces.GetEnumerator())
 						{
-							while (enumerator2.MoveNext())
+							while (surfaceEnumerator.MoveNext())
 							{
-								Surface surface = enumerator2.Current;
+								Surface surface = surfaceEnumerator.Current;
 								PlaneSurface plane = surface as PlaneSurface;
 								bool plm = plane != null && plane.Type == SurfaceType.Wall && Math.Abs(plane.GlobalPlane.Normal * tmv - 1.0) < 0.001;
 								if (plm)
@@ -217,8 +210,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 																// Swaps the projected ends so they run in the same
 																// direction as the reference line. The containment
 																// tests below rely on that order.
-																bool flag3 = new Vector2D(l2tebot, l2toph) * tile < 0.0;
-																if (flag3)
+																if (new Vector2D(l2tebot, l2toph) * tile < 0.0)
 																{
 																	Point2D tmpPoint = l2tebot;
 																	l2tebot = l2toph;
@@ -227,11 +219,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 
 																// Rejects an edge that ends before the line's start
 																// or begins after the line's end.
-																bool flag2 = tile * new Vector2D(reglinetmp.P1, l2toph) < 0.0;
-																if (!flag2)
+																if (!(tile * new Vector2D(reglinetmp.P1, l2toph) < 0.0))
 																{
-																	bool flag4 = tile * new Vector2D(reglinetmp.P2, l2tebot) > 0.0;
-																	if (!flag4)
+																	if (!(tile * new Vector2D(reglinetmp.P2, l2tebot) > 0.0))
 																	{
 																		Vector2D ortX = Vector2D.OrtX;
 																		// tiledLines and lines share index i because the 3D
@@ -270,12 +260,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		/// </summary>
 		internal static (BaseWorktopRegion, double, double, StreightLine3D) GetConnectedWorktopRegion(StreightLine3D line, PlaneSurface surface, double rotationAngle, List<TiledRegion> usedRegions)
 		{
-			bool flag = line == null;
 			BaseWorktopRegion newRegion;
 			double minHeight;
 			double maxHeight;
 			StreightLine3D resultLine;
-			if (flag)
+			if (line == null)
 			{
 				newRegion = null;
 				minHeight = 0.0;
@@ -297,32 +286,26 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					Mural mural = enumerator.Current;
 					// Only murals whose height span overlaps [lineMinHeight, lineMaxHeight] are
 					// examined.
-					bool flag2 = mural.GlobalMountingHeight >= lineMaxHeight;
-					if (!flag2)
+					if (!(mural.GlobalMountingHeight >= lineMaxHeight))
 					{
-						bool flag3 = mural.GlobalMountingHeight + mural.Height < lineMinHeight;
-						if (!flag3)
+						if (!(mural.GlobalMountingHeight + mural.Height < lineMinHeight))
 						{
-							using (IEnumerator<Surface> enumerator2 = mural.AllSurfaces.GetEnumerator())
+							using (IEnumerator<Surface> surfaceEnumerator = mural.AllSurfaces.GetEnumerator())
 							{
-								while (enumerator2.MoveNext())
+								while (surfaceEnumerator.MoveNext())
 								{
-									Surface plane = enumerator2.Current;
-									bool flag4 = plane == surface;
-									if (!flag4)
+									Surface plane = surfaceEnumerator.Current;
+									if (!(plane == surface))
 									{
 										PlaneSurface item = plane as PlaneSurface;
-										bool flag5 = item != null && item.Type == SurfaceType.Wall && item.MainRegion.IsMaster;
-										if (flag5)
+										if (item != null && item.Type == SurfaceType.Wall && item.MainRegion.IsMaster)
 										{
 											foreach (Region region in ((ContainerRegion)item.MainRegion).RegionsInHiererhy)
 											{
 												TiledRegion tiledRegion = region as TiledRegion;
-												bool flag6 = tiledRegion != null;
-												if (flag6)
+												if (tiledRegion != null)
 												{
-													bool flag7 = usedRegions.Contains(tiledRegion);
-													if (!flag7)
+													if (!(usedRegions.Contains(tiledRegion)))
 													{
 														List<StreightLine3D> lines = ConvertLinesTo3D(ShapeTools.CreateLinesFromShape(AreaTools.RemoveSmallSegments(tiledRegion.Area, 2), new AffineTransform(), 3.0), item);
 														for (int i = 0; i < lines.Count; i++)
@@ -331,11 +314,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 															// Horizontal edges (end heights within 0.1) are
 															// skipped; only vertical joints can connect side by
 															// side.
-															bool flag8 = Math.Abs(line2.P1.Z - line2.P2.Z) < 0.1;
-															if (!flag8)
+															if (!(Math.Abs(line2.P1.Z - line2.P2.Z) < 0.1))
 															{
-																bool flag9 = point2D.Distance(line2.P1.ToPointXY()) <= 1.0;
-																if (flag9)
+																if (point2D.Distance(line2.P1.ToPointXY()) <= 1.0)
 																{
 																	usedRegions.Add(tiledRegion);
 																	AffineTransform finalTransform = TransformHelperCalculator.CreateRegionTransform(tiledRegion, rotationAngle);
@@ -377,8 +358,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			for (int j = 1; j < points.Count; j++)
 			{
 				Line2D baseline = (isBottom ? new Line2D(points[j], points[j - 1]) : new Line2D(points[j - 1], points[j]));
-				bool flag = isBottom;
-				if (flag)
+				if (isBottom)
 				{
 					((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).Insert(0, baseline);
 				}
@@ -389,8 +369,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			}
 
 			Line2D lineFirstLast = (isBottom ? new Line2D(points[0], points[points.Count - 1]) : new Line2D(points[points.Count - 1], points[0]));
-			bool flag2 = isBottom;
-			if (flag2)
+			if (isBottom)
 			{
 				line2DCollection.Insert(0, lineFirstLast);
 				lineFirstLast = line2DCollection[((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).Count - 1];
@@ -428,8 +407,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		/// </summary>
 		public static void FollowTilePictureHorizontally(TiledRegion tiledRegion)
 		{
-			bool flag = tiledRegion == null;
-			if (!flag)
+			if (tiledRegion != null)
 			{
 				List<TiledRegion> usedRegions = new List<TiledRegion>();
 				List<(TiledRegion, double, double, double, AffineTransform)> connectedLeft = new List<(TiledRegion, double, double, double, AffineTransform)>();
@@ -461,8 +439,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				{
 					var conn = TransformHelperCalculator.GetConnectedVerticalRegions(tile, line, cur.Surface, 0.0, usedRegions);
 					cur = conn.Item1;
-					bool flag2 = conn.Item1 == null;
-					if (flag2)
+					if (conn.Item1 == null)
 					{
 						break;
 					}
@@ -488,8 +465,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				{
 					var conn = TransformHelperCalculator.GetConnectedVerticalRegions(tile, line, cur.Surface, 0.0, usedRegions);
 					cur = conn.Item1;
-					bool flag3 = conn.Item1 == null;
-					if (flag3)
+					if (conn.Item1 == null)
 					{
 						break;
 					}
@@ -569,13 +545,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		/// </summary>
 		public static (TiledRegion, double, double, double, AffineTransform) GetConnectedVerticalRegions(Priteza.Datamodel.Tiles.Tile tile, StreightLine3D line3D, Surface surface, double angl, List<TiledRegion> usedRegions)
 		{
-			bool flag = line3D == null;
 			TiledRegion tiledRegion;
 			double minHeight;
 			double maxHeight;
 			double width;
 			AffineTransform transform;
-			if (flag)
+			if (line3D == null)
 			{
 				tiledRegion = null;
 				minHeight = 0.0;
@@ -591,19 +566,15 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			faces.AddRange(Get.CurRoom.WallFaces);
 			foreach (Mural mural in Get.CurRoom.Murals)
 			{
-				bool flag2 = mural.GlobalMountingHeight >= max;
-				if (!flag2)
+				if (!(mural.GlobalMountingHeight >= max))
 				{
-					bool flag3 = mural.GlobalMountingHeight + mural.Height < min;
-					if (!flag3)
+					if (!(mural.GlobalMountingHeight + mural.Height < min))
 					{
 						foreach (Surface surface2 in mural.AllSurfaces)
 						{
-							bool flag4 = surface2 == surface;
-							if (!flag4)
+							if (!(surface2 == surface))
 							{
-								bool flag5 = surface2.Type == SurfaceType.Wall && surface2.MainRegion.IsMaster;
-								if (flag5)
+								if (surface2.Type == SurfaceType.Wall && surface2.MainRegion.IsMaster)
 								{
 									faces.Add(surface2.Face);
 								}
@@ -620,21 +591,18 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				foreach (Region region in ((ContainerRegion)face.Surface.MainRegion).RegionsInHiererhy)
 				{
 					TiledRegion tiledRegion2 = region as TiledRegion;
-					bool flag6 = tiledRegion2 != null && !usedRegions.Contains(tiledRegion2) && tiledRegion2.TilingSchema?.MainTile?.TileID == tile.TileID;
-					if (flag6)
+					if (tiledRegion2 != null && !usedRegions.Contains(tiledRegion2) && tiledRegion2.TilingSchema?.MainTile?.TileID == tile.TileID)
 					{
 						List<StreightLine3D> lines = ConvertLinesTo3D(ShapeTools.CreateLinesFromShape(AreaTools.RemoveSmallSegments(tiledRegion2.Area, 2), new AffineTransform(), 3.0), face.Surface);
 						for (int i = 0; i < lines.Count; i++)
 						{
 							StreightLine3D line = lines[i];
-							bool flag7 = Math.Abs(line.P1.Z - line.P2.Z) < 0.1;
-							if (!flag7)
+							if (!(Math.Abs(line.P1.Z - line.P2.Z) < 0.1))
 							{
 								// The reach is the tile thickness times 1.42 (about √2) plus 1.
 								// This allows for the diagonal gap where two tiled faces meet at a
 								// corner. For a thickness of 10 the reach is 15.2.
-								bool flag8 = point2D.Distance(line.P1.ToPointXY()) <= tile.Thickness * 1.42 + 1.0;
-								if (flag8)
+								if (point2D.Distance(line.P1.ToPointXY()) <= tile.Thickness * 1.42 + 1.0)
 								{
 									usedRegions.Add(tiledRegion2);
 									AffineTransform finalTransform = TransformHelperCalculator.CreateRegionTransform(tiledRegion2, angl);
@@ -664,8 +632,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		/// </summary>
 		public static void FollowTilePictureVertically(TiledRegion tiledRegion)
 		{
-			bool flag = tiledRegion == null;
-			if (!flag)
+			if (tiledRegion != null)
 			{
 				List<VisibleRegion> usedRegions = new List<VisibleRegion>();
 				List<(VisibleRegion region, Line2D line, double minH, double maxH, StreightLine3D line3D, double width, AffineTransform affineT)> connectedTop = new List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>();
@@ -703,16 +670,14 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				{
 					var conn = TransformHelperCalculator.GetConnectedRegionsVertically(tile, xBottom, line, cur.Surface, vterem, usedRegions, true);
 					cur = conn.Item1;
-					bool flag2 = conn.Item1 == null;
-					if (flag2)
+					if (conn.Item1 == null)
 					{
 						break;
 					}
 
 					line = conn.Item5;
 					connectedTop.Add(conn);
-					bool flag3 = line == null;
-					if (flag3)
+					if (line == null)
 					{
 						cur = null;
 					}
@@ -727,16 +692,14 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				{
 					var conn2 = TransformHelperCalculator.GetConnectedRegionsVertically(tile, xBottom, line, cur.Surface, vterem, usedRegions, false);
 					cur = conn2.Item1;
-					bool flag4 = conn2.Item1 == null;
-					if (flag4)
+					if (conn2.Item1 == null)
 					{
 						break;
 					}
 
 					line = conn2.Item5;
 					connectedBottom.Add(conn2);
-					bool flag5 = line == null;
-					if (flag5)
+					if (line == null)
 					{
 						cur = null;
 					}
@@ -829,24 +792,23 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		/// </summary>
 		public static (VisibleRegion region, Line2D line, double minH, double maxH, StreightLine3D line3D, double width, AffineTransform affineT) GetConnectedRegionsVertically(Priteza.Datamodel.Tiles.Tile tile, double dx0, StreightLine3D line3D, Surface surface, Vector2D direction, List<VisibleRegion> usedRegions, bool isBottom)
 		{
-			bool flag = line3D == null;
 			VisibleRegion visibleRegion;
 			Line2D regionLine;
 			double minHeight;
 			double maxHeight;
-			StreightLine3D line3D2;
+			StreightLine3D connectedLine3D;
 			double width;
 			AffineTransform affineTransform;
-			if (flag)
+			if (line3D == null)
 			{
 				visibleRegion = null;
 				regionLine = null;
 				minHeight = 0.0;
 				maxHeight = 0.0;
-				line3D2 = null;
+				connectedLine3D = null;
 				width = 0.0;
 				affineTransform = null;
-				return (visibleRegion, regionLine, minHeight, maxHeight, line3D2, width, affineTransform);
+				return (visibleRegion, regionLine, minHeight, maxHeight, connectedLine3D, width, affineTransform);
 			}
 
 			double range = 3.0;
@@ -856,31 +818,16 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			List<ConstructionFace> faces = new List<ConstructionFace>();
 			faces.AddRange(Get.CurRoom.WallFaces);
 			PlaneSurface basePlane = surface as PlaneSurface;
-			bool flag2 = basePlane == null;
-			VisibleRegion visibleRegion2;
-			Line2D line2;
-			double minHeight2;
-			double maxHeight2;
-			StreightLine3D line3D3;
-			double width2;
-			AffineTransform affineTransform2;
-			if (flag2)
+			if (basePlane == null)
 			{
-				visibleRegion2 = null;
-				line2 = null;
-				minHeight2 = 0.0;
-				maxHeight2 = 0.0;
-				line3D3 = null;
-				width2 = 0.0;
-				affineTransform2 = null;
-				visibleRegion = visibleRegion2;
-				regionLine = line2;
-				minHeight = minHeight2;
-				maxHeight = maxHeight2;
-				line3D2 = line3D3;
-				width = width2;
-				affineTransform = affineTransform2;
-				return (visibleRegion, regionLine, minHeight, maxHeight, line3D2, width, affineTransform);
+				visibleRegion = null;
+				regionLine = null;
+				minHeight = 0.0;
+				maxHeight = 0.0;
+				connectedLine3D = null;
+				width = 0.0;
+				affineTransform = null;
+				return (visibleRegion, regionLine, minHeight, maxHeight, connectedLine3D, width, affineTransform);
 			}
 
 			Vector3D baseNormal = basePlane.GlobalPlane.Normal;
@@ -888,48 +835,40 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			{
 				// Mural height limits are widened by the tile thickness plus range, because a
 				// tile's thickness can bridge the gap at the joint.
-				bool flag3 = mural.GlobalMountingHeight > max + tile.Thickness + range;
-				if (!flag3)
+				if (!(mural.GlobalMountingHeight > max + tile.Thickness + range))
 				{
-					bool flag4 = mural.GlobalMountingHeight + mural.Height + tile.Thickness < min - range;
-					if (!flag4)
+					if (!(mural.GlobalMountingHeight + mural.Height + tile.Thickness < min - range))
 					{
 						foreach (Surface surface2 in mural.AllSurfaces)
 						{
-							bool flag5 = surface2 == surface;
-							if (!flag5)
+							if (!(surface2 == surface))
 							{
 								bool type = surface2.Type == SurfaceType.Wall || surface2.Type == SurfaceType.MuralVertical;
 								if (type)
 								{
-									bool flag6 = mural is AdvancedCounterTopMural;
-									if (flag6)
+									if (mural is AdvancedCounterTopMural)
 									{
 										// Two countertops are never joined to each other, and of a
 										// countertop only its upward-facing (+Z) surface is used.
-										bool flag7 = isCounterTop;
-										if (flag7)
+										if (isCounterTop)
 										{
 											continue;
 										}
 
 										PlaneSurface checkedPlane = surface2 as PlaneSurface;
-										bool flag8 = checkedPlane == null;
-										if (flag8)
+										if (checkedPlane == null)
 										{
 											continue;
 										}
 
 										Vector3D checkedNormal = checkedPlane.GlobalPlane.Normal;
-										bool flag9 = !checkedNormal.Equals(Vector3D.OrtZ, 0.001);
-										if (flag9)
+										if (!checkedNormal.Equals(Vector3D.OrtZ, 0.001))
 										{
 											continue;
 										}
 									}
 
-									bool flag10 = surface2.MainRegion.IsMaster && surface2 is PlaneSurface;
-									if (flag10)
+									if (surface2.MainRegion.IsMaster && surface2 is PlaneSurface)
 									{
 										bool both = Math.Abs(baseNormal * ((PlaneSurface)surface2).GlobalPlane.Normal + 1.0) < 0.001;
 										if (!both)
@@ -947,8 +886,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			Point3D point = line3D.P1;
 			Point2D point2D = point.ToPointXY();
 			point = line3D.P2;
-			Point2D point2D2 = point.ToPointXY();
-			Vector2D vector2D = new Vector2D(point2D, point2D2);
+			Point2D seamEnd = point.ToPointXY();
+			Vector2D vector2D = new Vector2D(point2D, seamEnd);
 			vector2D.Normalize();
 			List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)> allConnected = new List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>();
 			foreach (ConstructionFace face in faces)
@@ -959,20 +898,17 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					Priteza.Geom2D.Shapes.Area regionArea = null;
 					TiledRegion simpleTiled = null;
 					TexturedRegion advancedTextured = null;
-					bool flag11 = countertop != null;
 					List<StreightLine3D> lines;
-					if (flag11)
+					if (countertop != null)
 					{
 						advancedTextured = region as TexturedRegion;
-						bool flag12 = advancedTextured == null || advancedTextured.Area == null || usedRegions.Contains(advancedTextured);
-						if (flag12)
+						if (advancedTextured == null || advancedTextured.Area == null || usedRegions.Contains(advancedTextured))
 						{
 							continue;
 						}
 
 						// Countertop patches with an area under 10 are ignored.
-						bool flag13 = advancedTextured.Area.CalculateArea() < 10.0;
-						if (flag13)
+						if (advancedTextured.Area.CalculateArea() < 10.0)
 						{
 							continue;
 						}
@@ -1003,8 +939,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					else
 					{
 						simpleTiled = region as TiledRegion;
-						bool flag13 = simpleTiled == null || usedRegions.Contains(simpleTiled) || simpleTiled.TilingSchema?.MainTile?.TileID != tile.TileID;
-						if (flag13)
+						if (simpleTiled == null || usedRegions.Contains(simpleTiled) || simpleTiled.TilingSchema?.MainTile?.TileID != tile.TileID)
 						{
 							continue;
 						}
@@ -1019,15 +954,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 						for (int i = 0; i < lines.Count; i++)
 						{
 							StreightLine3D line = lines[i];
-							bool flag14 = Math.Abs(line.P1.Z - line.P2.Z) > range;
-							if (!flag14)
+							if (!(Math.Abs(line.P1.Z - line.P2.Z) > range))
 							{
 								point = line3D.P1;
 								double h1 = point.Z;
 								point = line.P1;
 								double h2_ = point.Z;
-								bool flag15 = Math.Abs(h1 - h2_) > tile.Thickness + range;
-								if (!flag15)
+								if (!(Math.Abs(h1 - h2_) > tile.Thickness + range))
 								{
 									point = line.P1;
 									Point2D pp1 = point.ToPointXY();
@@ -1038,25 +971,20 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 									double sc = vector2D * vector3;
 									// A candidate edge must be parallel or antiparallel to the
 									// seam, with |cos| within 0.01 of 1.
-									bool flag16 = Math.Abs(Math.Abs(sc) - 1.0) > 0.01;
-									if (!flag16)
+									if (!(Math.Abs(Math.Abs(sc) - 1.0) > 0.01))
 									{
-										bool flag17 = sc < 0.0;
+										bool antiparallel = sc < 0.0;
 										// For an antiparallel edge, the edge's far end must not go
 										// past the seam's end and its start must not go before the
 										// seam's start.
-										bool flag18 = !flag17 || !(vector2D * new Vector2D(point2D2, pp2) > 0.0);
-										bool side = flag17;
-										if (flag18)
+										if (!antiparallel || !(vector2D * new Vector2D(seamEnd, pp2) > 0.0))
 										{
-											bool flag19 = side || !(vector2D * new Vector2D(pp2, point2D) > 0.0);
-											if (flag19)
+											if (antiparallel || !(vector2D * new Vector2D(pp2, point2D) > 0.0))
 											{
-												Point2D projected = (new Line2D(point2D, point2D2)).GetProjection(pp1);
+												Point2D projected = (new Line2D(point2D, seamEnd)).GetProjection(pp1);
 												// The edge must lie within the tile thickness plus 1
 												// of the seam line.
-												bool flag20 = projected.Distance(pp1) > tile.Thickness + 1f;
-												if (!flag20)
+												if (!(projected.Distance(pp1) > tile.Thickness + 1f))
 												{
 													if (simpleTiled != null)
 													{
@@ -1070,8 +998,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 
 													Line2D vLine = new Line2D(face.Surface.Project(line.P1), face.Surface.Project(line.P2));
 													AffineTransform finalTransform = new AffineTransform();
-													bool flag21 = face.Surface.Type == SurfaceType.MuralVertical;
-													if (flag21)
+													if (face.Surface.Type == SurfaceType.MuralVertical)
 													{
 														finalTransform = TransformHelperCalculator.CreateLineAlignedTransform(vLine, regionArea, face.Surface.Reversed, !isBottom);
 													}
@@ -1085,19 +1012,18 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 													}
 
 													((Priteza.Geom2D.Shapes.Area)regionArea.Copy()).Transform(finalTransform);
-													Point2D curPoint = (side ? pp2 : pp1);
+													Point2D curPoint = (antiparallel ? pp2 : pp1);
 													// Signed distances along the seam from its start and
 													// its end to the edge's ends. These become the
 													// offset of this region along the joint.
 													double min_topH = Math.Sign(vector2D * new Vector2D(point2D, curPoint)) * point2D.Distance(curPoint);
 													double jwidth = 0.0;
-													Point2D minusPoint = (side ? pp1 : pp2);
-													double max_hihgH = Math.Sign(vector2D * new Vector2D(point2D2, minusPoint)) * point2D2.Distance(minusPoint);
+													Point2D minusPoint = (antiparallel ? pp1 : pp2);
+													double max_hihgH = Math.Sign(vector2D * new Vector2D(seamEnd, minusPoint)) * seamEnd.Distance(minusPoint);
 													// If the seam runs against the walk direction, the
 													// range is reversed and negated so the offsets keep
 													// a single direction.
-													bool flag22 = vector2D * direction < 0.0;
-													if (flag22)
+													if (vector2D * direction < 0.0)
 													{
 														double tmpD = min_topH;
 														min_topH = -max_hihgH;
@@ -1113,21 +1039,18 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 													// step.
 													for (int j = 0; j < lines.Count; j++)
 													{
-														bool flag23 = j == i;
-														if (!flag23)
+														if (j != i)
 														{
 															point = lines[j].P1;
 															double h5_ = point.Z;
 															point = lines[j].P2;
-															bool flag24 = Math.Abs(h5_ - point.Z) <= 0.1;
-															if (flag24)
+															if (Math.Abs(h5_ - point.Z) <= 0.1)
 															{
 																point = lines[j].P1;
 																Point2D pp6 = point.ToPointXY();
 																point = lines[j].P2;
 																Point2D dif_ = pp6;
-																bool flag25 = Math.Abs(new Line2D(dif_, point.ToPointXY()).GetVector(true) * vector3 + 1.0) < 0.01;
-																if (flag25)
+																if (Math.Abs(new Line2D(dif_, point.ToPointXY()).GetVector(true) * vector3 + 1.0) < 0.01)
 																{
 																	opLine = lines[j];
 																	break;
@@ -1174,10 +1097,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				regionLine = null;
 				minHeight = 0.0;
 				maxHeight = 0.0;
-				line3D2 = null;
+				connectedLine3D = null;
 				width = 0.0;
 				affineTransform = null;
-				return (visibleRegion, regionLine, minHeight, maxHeight, line3D2, width, affineTransform);
+				return (visibleRegion, regionLine, minHeight, maxHeight, connectedLine3D, width, affineTransform);
 			}
 
 			bool singleConnected = allConnected.Count == 1;
@@ -1191,14 +1114,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			// find them.
 			VisibleRegion parallelVisibleRegion = null;
 			double maxDiagonaDis = 0.0;
-			using (List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>.Enumerator enumerator5 = allConnected.GetEnumerator())
+			using (List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>.Enumerator connectedEnumerator = allConnected.GetEnumerator())
 			{
-				while (enumerator5.MoveNext())
+				while (connectedEnumerator.MoveNext())
 				{
-					var parallelRegionToKeep = enumerator5.Current;
+					var parallelRegionToKeep = connectedEnumerator.Current;
 					double parallelLineLegth = parallelRegionToKeep.Item2.GetP1().Distance(parallelRegionToKeep.Item2.GetP2());
-					bool flag26 = parallelLineLegth > maxDiagonaDis;
-					if (flag26)
+					if (parallelLineLegth > maxDiagonaDis)
 					{
 						parallelVisibleRegion = parallelRegionToKeep.Item1;
 						maxDiagonaDis = parallelLineLegth;
@@ -1211,8 +1133,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			{
 				for (int tmp = allConnected.Count - 1; tmp >= 0; tmp--)
 				{
-					bool flag27 = allConnected[tmp].Item1 != parallelVisibleRegion;
-					if (flag27)
+					if (allConnected[tmp].Item1 != parallelVisibleRegion)
 					{
 						bool value = usedRegions.Contains(allConnected[tmp].Item1);
 						if (value)
@@ -1237,8 +1158,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		{
 			double width = ((Priteza.Geom2D.Shapes.RectangularShape)area.GetBounds()).Height;
 			double jwidth = 0.0;
-			bool flag = line3D != null;
-			if (flag)
+			if (line3D != null)
 			{
 				// When the seam point is an end of the opposite edge, the depth is the height
 				// difference. Otherwise it is the 3D distance from the point to that edge.
@@ -1261,15 +1181,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				}
 
 				var vector2D = new Line2D(curPoint, minusPoint);
-				bool flag2 = dirVector * new Vector2D(curPoint, minusPoint) < 0.0;
-				if (flag2)
+				if (dirVector * new Vector2D(curPoint, minusPoint) < 0.0)
 				{
 					vector2D = new Line2D(minusPoint, curPoint);
 				}
 
 				var line3DPoint = new Line2D(line3D.P1.ToPointXY(), line3D.P2.ToPointXY());
-				bool flag3 = line3DPoint.GetVector(false) * vector2D.GetVector(false) < 0.0;
-				if (flag3)
+				if (line3DPoint.GetVector(false) * vector2D.GetVector(false) < 0.0)
 				{
 					line3DPoint = new Line2D(line3DPoint.GetP2(), line3DPoint.GetP1());
 				}
@@ -1292,28 +1210,24 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		internal static double CalculateTileAngle(VisibleRegion region, AffineTransform finalT, double angle, bool forBottom)
 		{
 			double final = 0.0;
-			bool flag = region == null;
 			double result;
-			if (flag)
+			if (region == null)
 			{
 				result = angle;
 			}
 			else
 			{
 				PlaneSurface plane = region.Surface as PlaneSurface;
-				bool flag2 = plane == null;
-				if (flag2)
+				if (plane == null)
 				{
 					result = final;
 				}
 				else
 				{
-					bool flag3 = plane.GlobalPlane.Normal.Equals(Vector3D.OrtZ, 0.001);
-					if (flag3)
+					if (plane.GlobalPlane.Normal.Equals(Vector3D.OrtZ, 0.001))
 					{
 						final = TransformHelperCalculator.CalculateHorizontalTileAngle(region, finalT, plane, angle);
-						bool flag4 = forBottom;
-						if (flag4)
+						if (forBottom)
 						{
 							final += Math.PI;
 						}
@@ -1336,21 +1250,18 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 
 		private static double CalculateHorizontalTileAngle(VisibleRegion table, AffineTransform finalTransform, PlaneSurface plane, double toKeepAngle)
 		{
-			bool flag = table == null;
 			double result;
-			if (flag)
+			if (table == null)
 			{
 				result = 0.0;
 			}
 			else
 			{
-				bool flag2 = table.ConstructionShape != null && table != ((FilledRegion)plane.MainRegion).FillRegion;
-				if (flag2)
+				if (table.ConstructionShape != null && table != ((FilledRegion)plane.MainRegion).FillRegion)
 				{
 					Rectangle2D bounds = table.GetConstructionShapeBounds();
 					Rectangle2D bounds2 = (table.FullArea ?? table.Area).GetBounds();
-					bool flag3 = Math.Abs(bounds2.Width - bounds.Width) > 1.0 || Math.Abs(bounds2.Height - bounds.Height) > 1.0;
-					if (flag3)
+					if (Math.Abs(bounds2.Width - bounds.Width) > 1.0 || Math.Abs(bounds2.Height - bounds.Height) > 1.0)
 					{
 						((RoomElement)plane.Construction).GetMatrix2D().Transform(Vector2D.OrtX);
 					}
@@ -1377,19 +1288,16 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		public static void RotateMaterial(AdvancedCounterTopMural countertop, double angle, Priteza.Datamodel.Tiles.Tile mainTile = null)
 		{
 			Priteza.Datamodel.Tiles.Tile tile = null;
-			bool flag = countertop.TextureTileID != null;
-			if (flag)
+			if (countertop.TextureTileID != null)
 			{
 				tile = Get.TileDBManager.GetTileByID(countertop.TextureTileID.Value);
 			}
 
 			bool applyInside = false;
-			bool flag2 = tile == null;
-			if (flag2)
+			if (tile == null)
 			{
 				tile = mainTile;
-				bool flag3 = countertop.TextureTileID == null;
-				if (flag3)
+				if (countertop.TextureTileID == null)
 				{
 					countertop.TextureTileID = ((tile != null) ? new uint?(tile.TileID) : null);
 				}
@@ -1398,20 +1306,17 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			}
 			else
 			{
-				bool flag4 = countertop.TextureTileID != null;
-				if (flag4)
+				if (countertop.TextureTileID != null)
 				{
 					applyInside = true;
 				}
 			}
 
-			bool flag5 = tile == null;
-			if (!flag5)
+			if (tile != null)
 			{
 				angle = angle / Math.PI * 180.0;
 				Priteza.Datamodel.Materials.Material material = null;
-				bool flag6 = tile.AdvancedMaterial == null;
-				if (flag6)
+				if (tile.AdvancedMaterial == null)
 				{
 					material = Get.MaterialsManager.CreateDefaultMaterialForTile(tile);
 				}
@@ -1420,22 +1325,20 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					material = tile.AdvancedMaterial.Copy();
 				}
 
-				bool flag7 = material != null;
-				if (flag7)
+				if (material != null)
 				{
 					countertop.TextureTileAngle = angle;
 					TransformHelperCalculator.RotateDiffuseMap(material, -angle);
 					double mapWidth = material.TextureSize.Width;
 					double mapHeight = material.TextureSize.Height;
-					bool flag8 = applyInside;
-					if (flag8)
+					if (applyInside)
 					{
 						// When applyInside is set, the map size follows the tile size, with width
 						// and height swapped near 90°. Otherwise the rotated texture's own size is
 						// kept.
-						bool flag9 = Math.Abs(Math.Abs(angle % 180.0) - 90.0) < 1.0;
-						mapHeight = (flag9 ? ((double)tile.Width) : ((double)tile.Height));
-						mapWidth = (flag9 ? ((double)tile.Height) : ((double)tile.Width));
+						bool quarterTurn = Math.Abs(Math.Abs(angle % 180.0) - 90.0) < 1.0;
+						mapHeight = (quarterTurn ? ((double)tile.Width) : ((double)tile.Height));
+						mapWidth = (quarterTurn ? ((double)tile.Height) : ((double)tile.Width));
 					}
 
 					countertop.MapHeight = mapHeight;
@@ -1476,99 +1379,97 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		/// </summary>
 		private static Bitmap RotateImage(Image image, double angle_)
 		{
-			bool flag = image == null;
-			if (flag)
+			if (image == null)
 			{
 				throw new ArgumentNullException("image");
 			}
 
-			double owner = image.Width;
-			double width = (double)image.Height;
-			double num = angle_ * Math.PI / 180.0;
+			double imageWidth = image.Width;
+			double imageHeight = (double)image.Height;
+			double radians = angle_ * Math.PI / 180.0;
 			// The angle is brought to a non-negative value, so the quadrant checks below can
-			// assume num ≥ 0.
-			while (num < 0.0)
+			// assume radians ≥ 0.
+			while (radians < 0.0)
 			{
-				num += 6.2831853071795862;
+				radians += 6.2831853071795862;
 			}
 
 			// The quadrant decides which product of image side and cos or sin gives each corner
 			// offset.
-			bool flag2 = (num >= 0.0 && num < 1.5707963267948966) || (num >= Math.PI && num < 4.7123889803846897);
-			double num4;
-			double num5;
-			double num6;
-			double num7;
-			if (flag2)
+			double bottomOffset;
+			double rightOffset;
+			double leftOffset;
+			double topOffset;
+			if ((radians >= 0.0 && radians < 1.5707963267948966) || (radians >= Math.PI && radians < 4.7123889803846897))
 			{
-				num4 = Math.Abs(Math.Cos(num)) * owner;
-				num5 = Math.Abs(Math.Sin(num)) * owner;
-				num6 = Math.Abs(Math.Cos(num)) * width;
-				num7 = 0.0 + Math.Abs(Math.Sin(num)) * width;
+				bottomOffset = Math.Abs(Math.Cos(radians)) * imageWidth;
+				rightOffset = Math.Abs(Math.Sin(radians)) * imageWidth;
+				leftOffset = Math.Abs(Math.Cos(radians)) * imageHeight;
+				topOffset = 0.0 + Math.Abs(Math.Sin(radians)) * imageHeight;
 			}
 			else
 			{
-				num4 = Math.Abs(Math.Sin(num)) * width;
-				num5 = Math.Abs(Math.Cos(num)) * width;
-				num6 = Math.Abs(Math.Sin(num)) * owner;
-				num7 = Math.Abs(Math.Cos(num)) * owner;
+				bottomOffset = Math.Abs(Math.Sin(radians)) * imageHeight;
+				rightOffset = Math.Abs(Math.Cos(radians)) * imageHeight;
+				leftOffset = Math.Abs(Math.Sin(radians)) * imageWidth;
+				topOffset = Math.Abs(Math.Cos(radians)) * imageWidth;
 			}
 
-			double num8 = num4 + num7;
-			double height = num6 + num5;
-			int okna = (int)Math.Ceiling(num8);
-			int win = (int)Math.Ceiling(height);
-			Bitmap result = new Bitmap(okna, win);
+			double canvasWidthExact = bottomOffset + topOffset;
+			double canvasHeightExact = leftOffset + rightOffset;
+			int canvasWidth = (int)Math.Ceiling(canvasWidthExact);
+			int canvasHeight = (int)Math.Ceiling(canvasHeightExact);
+			Bitmap result = new Bitmap(canvasWidth, canvasHeight);
 			using (Graphics graphics = Graphics.FromImage(result))
 			{
 				Point[] dp;
 				// DrawImage maps the image's top-left, top-right and bottom-left corners to these
 				// three points. The quadrant decides which canvas edge each corner sits on.
-				if (num >= 0.0 && num < 1.5707963267948966)
+				if (radians >= 0.0 && radians < 1.5707963267948966)
 				{
 					dp = new Point[]
 					{
-						new Point((int)num7, 0),
-						new Point(okna, (int)num5),
-						new Point(0, (int)num6)
+						new Point((int)topOffset, 0),
+						new Point(canvasWidth, (int)rightOffset),
+						new Point(0, (int)leftOffset)
 					};
 				}
 				else
 				{
-					if (num >= 1.5707963267948966 && num < Math.PI)
+					if (radians >= 1.5707963267948966 && radians < Math.PI)
 					{
 						dp = new Point[]
 						{
-							new Point(okna, (int)num5),
-							new Point((int)num4, win),
-							new Point((int)num7, 0)
+							new Point(canvasWidth, (int)rightOffset),
+							new Point((int)bottomOffset, canvasHeight),
+							new Point((int)topOffset, 0)
 						};
 					}
 					else
 					{
-						if (num >= Math.PI && num < 4.7123889803846897)
+						if (radians >= Math.PI && radians < 4.7123889803846897)
 						{
 							dp = new Point[]
 							{
-								new Point((int)num4, win),
-								new Point(0, (int)num6),
-								new Point(okna, (int)num5)
+								new Point((int)bottomOffset, canvasHeight),
+								new Point(0, (int)leftOffset),
+								new Point(canvasWidth, (int)rightOffset)
 							};
 						}
 						else
 						{
 							dp = new Point[]
 							{
-								new Point(0, (int)num6),
-								new Point((int)num7, 0),
-								new Point((int)num4, win)
+								new Point(0, (int)leftOffset),
+								new Point((int)topOffset, 0),
+								new Point((int)bottomOffset, canvasHeight)
 							};
 						}
 					}
 				}
 
 				Brush brush = new SolidBrush(System.Drawing.Color.White);
-				Rectangle imageBounds = new Rectangle(0, 0, okna, win);
+				Rectangle imageBounds = new Rectangle(0, 0, canvasWidth, canvasHeight);
 				graphics.FillRectangle(brush, imageBounds);
 				graphics.DrawImage(image, dp);
 				brush.Dispose();
