@@ -128,19 +128,19 @@ namespace SanitaryBrowser
 
         private static void CopyObjectPartGroups(Priteza.Framework.DB.Sani.SaniManufacturerDBManager dbManager, SaniSeries series, Priteza.Datamodel.Sani.SaniObject source, bool copyVariationGroups, Priteza.Datamodel.Sani.EditableSaniObject copy)
         {
-            Dictionary<uint, ObjectPartGroup> dictionary = new Dictionary<uint, ObjectPartGroup>();
-            Dictionary<uint, MaterialVariationItem> dictionary2 = new Dictionary<uint, MaterialVariationItem>();
-            Dictionary<uint, MaterialVariationGroup> dictionary3 = new Dictionary<uint, MaterialVariationGroup>();
+            Dictionary<uint, ObjectPartGroup> partGroupsByOldID = new Dictionary<uint, ObjectPartGroup>();
+            Dictionary<uint, MaterialVariationItem> variationItemsByOldID = new Dictionary<uint, MaterialVariationItem>();
+            Dictionary<uint, MaterialVariationGroup> variationGroupsByOldID = new Dictionary<uint, MaterialVariationGroup>();
             // All animation properties are inserted before any group, so a parent can be looked up
             // by its old ID whatever order the groups come in. The map goes from old
             // AnimationPropertiesID to the inserted clone.
-            Dictionary<uint, AnimationProperties> dictionary4 = CopyAnimationProperties(copy.AnimationObjectPartGroups, dbManager);
-            Dictionary<uint, MaterialVariationGroup> dictionary5 = new Dictionary<uint, MaterialVariationGroup>();
+            Dictionary<uint, AnimationProperties> animationPropertiesByOldID = CopyAnimationProperties(copy.AnimationObjectPartGroups, dbManager);
+            Dictionary<uint, MaterialVariationGroup> suffixedGroupsByExistingID = new Dictionary<uint, MaterialVariationGroup>();
             // This is a second manager for the source database. Variation groups, connections,
             // dependent variations and order-number data are read through it, while all writes go
             // through dbManager.
-            Priteza.Framework.DB.Sani.SaniManufacturerDBManager provider2 = Priteza.Framework.DB.Sani.SaniDBManager.Instance.GetManufacturerDBManager(source.DBInfo);
-            string text = provider2.DBInfo.BrandName;
+            Priteza.Framework.DB.Sani.SaniManufacturerDBManager sourceDbManager = Priteza.Framework.DB.Sani.SaniDBManager.Instance.GetManufacturerDBManager(source.DBInfo);
+            string sourceBrandName = sourceDbManager.DBInfo.BrandName;
 
             foreach (ObjectPartGroup objectPartGroup in copy.GetAllObjectPartGroups())
             {
@@ -151,41 +151,41 @@ namespace SanitaryBrowser
                 if (objectPartGroup.Type == ObjectPartGroupTypes.Animation)
                 {
                     // The parent ID is read here because it still refers to the source database
-                    // and must be mapped through dictionary4. Both lookups throw if the group or
+                    // and must be mapped through animationPropertiesByOldID. Both lookups throw if the group or
                     // its parent was not among AnimationObjectPartGroups.
                     uint parentAnimationPropertiesID = objectPartGroup.AnimationProperties.ParetntAnimationPropertiesID;
 
-                    objectPartGroup.AnimationProperties = dictionary4[objectPartGroup.AnimationProperties.AnimationPropertiesID];
+                    objectPartGroup.AnimationProperties = animationPropertiesByOldID[objectPartGroup.AnimationProperties.AnimationPropertiesID];
 
                     if (parentAnimationPropertiesID > 0u)
                     {
-                        objectPartGroup.AnimationProperties.ParetntAnimationPropertiesID = dictionary4[parentAnimationPropertiesID].AnimationPropertiesID;
+                        objectPartGroup.AnimationProperties.ParetntAnimationPropertiesID = animationPropertiesByOldID[parentAnimationPropertiesID].AnimationPropertiesID;
                         // The clone was already inserted with its old parent ID, so the mapped
                         // parent is written back with an update.
                         dbManager.UpdateAnimationProperties(objectPartGroup.AnimationProperties);
                     }
 
                     dbManager.InsertObjectPartGroup(objectPartGroup);
-                    dictionary.Add(objectPartGroupID, objectPartGroup);
+                    partGroupsByOldID.Add(objectPartGroupID, objectPartGroup);
                     continue;
                 }
 
                 // Variation groups are remapped only when brands differ. Within one brand the
-                // group ID stays as it is and no mapping is recorded in dictionary3.
+                // group ID stays as it is and no mapping is recorded in variationGroupsByOldID.
                 if (objectPartGroup.VariationGroupID != 0u && series.DBInfo.BrandID != source.DBInfo.BrandID)
                 {
-                    MaterialVariationGroup materialVariationGroup = provider2.GetMaterialVariationGroup(objectPartGroup.VariationGroupID);
+                    MaterialVariationGroup materialVariationGroup = sourceDbManager.GetMaterialVariationGroup(objectPartGroup.VariationGroupID);
                     uint variationGroupID = materialVariationGroup.VariationGroupID;
 
                     // Both flags are taken before this group is inserted, so they show which
                     // string IDs were already taken in the target.
-                    bool flag = dbManager.GetVariationGroupIDByStringID(materialVariationGroup.StringID) != 0u;
+                    bool plainStringIDTaken = dbManager.GetVariationGroupIDByStringID(materialVariationGroup.StringID) != 0u;
 
-                    string text2 = materialVariationGroup.StringID + "#" + text;
+                    string brandedStringID = materialVariationGroup.StringID + "#" + sourceBrandName;
 
-                    bool flag2 = dbManager.GetVariationGroupIDByStringID(text2) != 0u;
+                    bool brandedStringIDTaken = dbManager.GetVariationGroupIDByStringID(brandedStringID) != 0u;
 
-                    uint? variationGroupIDByStringID = FindExistingVariationGroupID(dbManager, materialVariationGroup, text2);
+                    uint? variationGroupIDByStringID = FindExistingVariationGroupID(dbManager, materialVariationGroup, brandedStringID);
                     // The non-short-circuit | is harmless here because both operands are plain
                     // bools. A new group is created when no matching one exists, or whenever
                     // copyVariationGroups is set.
@@ -199,12 +199,12 @@ namespace SanitaryBrowser
                                 materialVariationItem = materialVariationItem2;
                             }
 
-                            // dictionary2 maps an old variation ID to the item instance that gets
+                            // variationItemsByOldID maps an old variation ID to the item instance that gets
                             // inserted. An item seen in an earlier group reuses that instance's ID
                             // and is not added again.
-                            if (dictionary2.ContainsKey(materialVariationItem2.VariationID))
+                            if (variationItemsByOldID.ContainsKey(materialVariationItem2.VariationID))
                             {
-                                materialVariationItem2.SetVariationID(dictionary2[materialVariationItem2.VariationID].VariationID);
+                                materialVariationItem2.SetVariationID(variationItemsByOldID[materialVariationItem2.VariationID].VariationID);
                                 continue;
                             }
 
@@ -215,19 +215,19 @@ namespace SanitaryBrowser
                             materialVariationItem2.SetVariationID(0u);
                             materialVariationItem2.SaniMaterial.SetMaterialID(0u);
                             materialVariationItem2.SaniMaterial.Material = Priteza.Datamodel.Sani.SaniObject.Builder.CopyMaterialTexturesToDatabaseFolder(series.DBInfo.BrandID, materialVariationItem2.SaniMaterial.Material);
-                            dictionary2.Add(variationID, materialVariationItem2);
+                            variationItemsByOldID.Add(variationID, materialVariationItem2);
                         }
 
                         // This is the naming rule. With a plain ID of "Chrome" from brand "B", the
                         // result is "Chrome#B" when "Chrome" is taken, and "Chrome#B#<guid>" when
                         // "Chrome#B" is taken as well. When only "Chrome#B" is taken, the result
                         // is "Chrome#<guid>".
-                        if (flag)
+                        if (plainStringIDTaken)
                         {
-                            materialVariationGroup.StringID = text2;
+                            materialVariationGroup.StringID = brandedStringID;
                         }
 
-                        if (flag2)
+                        if (brandedStringIDTaken)
                         {
                             materialVariationGroup.StringID = materialVariationGroup.StringID + "#" + Guid.NewGuid();
                         }
@@ -260,18 +260,18 @@ namespace SanitaryBrowser
 						}
 
                         objectPartGroup.VariationGroupID = materialVariationGroup.VariationGroupID;
-                        // dictionary3 maps a source variation group ID to its target group. The
+                        // variationGroupsByOldID maps a source variation group ID to its target group. The
                         // first mapping wins when several part groups use the same source group.
-                        if (!dictionary3.ContainsKey(variationGroupID))
+                        if (!variationGroupsByOldID.ContainsKey(variationGroupID))
                         {
-                            dictionary3.Add(variationGroupID, materialVariationGroup);
+                            variationGroupsByOldID.Add(variationGroupID, materialVariationGroup);
                         }
                     }
                     else
                     {
                         // This reuses an existing target group whose materials match. It is
                         // reached only when a match was found and copyVariationGroups is false.
-                        MaterialVariationGroup materialVariationGroup2 = dbManager.GetMaterialVariationGroup(variationGroupIDByStringID.Value);
+                        MaterialVariationGroup existingGroup = dbManager.GetMaterialVariationGroup(variationGroupIDByStringID.Value);
 
 						//if we should copy Material Variation Groups then
 						//append #ObjectID to material variation string ID
@@ -279,35 +279,35 @@ namespace SanitaryBrowser
 
 						if (copyVariationGroups)
 						{
-							// dictionary5 is keyed by the existing group's ID, so each reused
+							// suffixedGroupsByExistingID is keyed by the existing group's ID, so each reused
 							// group gets at most one "#ObjectID" copy per object, and later part
 							// groups share it.
-							if (!dictionary5.ContainsKey(materialVariationGroup2.VariationGroupID))
+							if (!suffixedGroupsByExistingID.ContainsKey(existingGroup.VariationGroupID))
 							{
-								dictionary5.Add(materialVariationGroup2.VariationGroupID, materialVariationGroup2);
-								materialVariationGroup2.StringID += "#" + copy.ObjectID;
-								materialVariationGroup2.SetVariationGroupID(0u);
-								dbManager.InsertMaterialVariationGroup(materialVariationGroup2);
+								suffixedGroupsByExistingID.Add(existingGroup.VariationGroupID, existingGroup);
+								existingGroup.StringID += "#" + copy.ObjectID;
+								existingGroup.SetVariationGroupID(0u);
+								dbManager.InsertMaterialVariationGroup(existingGroup);
 							}
 							else
 							{
-								materialVariationGroup2 = dictionary5[materialVariationGroup2.VariationGroupID];
+								existingGroup = suffixedGroupsByExistingID[existingGroup.VariationGroupID];
 							}
 						}
 
-                        objectPartGroup.VariationGroupID = materialVariationGroup2.VariationGroupID;
-                        if (!dictionary3.ContainsKey(variationGroupID))
+                        objectPartGroup.VariationGroupID = existingGroup.VariationGroupID;
+                        if (!variationGroupsByOldID.ContainsKey(variationGroupID))
                         {
-                            dictionary3.Add(variationGroupID, materialVariationGroup2);
+                            variationGroupsByOldID.Add(variationGroupID, existingGroup);
                         }
                     }
                 }
 
                 dbManager.InsertObjectPartGroup(objectPartGroup);
-                dictionary.Add(objectPartGroupID, objectPartGroup);
+                partGroupsByOldID.Add(objectPartGroupID, objectPartGroup);
             }
 
-            foreach (InternalObjectConnection internalObjectConnection in provider2.GetInternalObjectConnections(source.ObjectID))
+            foreach (InternalObjectConnection internalObjectConnection in sourceDbManager.GetInternalObjectConnections(source.ObjectID))
             {
                 internalObjectConnection.SetID(0u);
                 if (internalObjectConnection.ConnectionPoint != null)
@@ -317,9 +317,9 @@ namespace SanitaryBrowser
                 internalObjectConnection.SaniObjectID = copy.ObjectID;
                 // This throws if the connection refers to a part group that is not among the
                 // copy's part groups.
-                internalObjectConnection.ObjectPartGroupID = dictionary[internalObjectConnection.ObjectPartGroupID].ObjectPartGroupID;
+                internalObjectConnection.ObjectPartGroupID = partGroupsByOldID[internalObjectConnection.ObjectPartGroupID].ObjectPartGroupID;
 
-                GeometryVariationGroup geometryVariationGroup = provider2.GetGeometryVariationGroup(internalObjectConnection.VariationGroupID);
+                GeometryVariationGroup geometryVariationGroup = sourceDbManager.GetGeometryVariationGroup(internalObjectConnection.VariationGroupID);
                 // The connection's variation group is reset to 0 and stays 0 when the source has
                 // no geometry variation group for that ID.
                 internalObjectConnection.VariationGroupID = 0u;
@@ -339,7 +339,7 @@ namespace SanitaryBrowser
                             geometryObjectPartGroupVariationItem.SetVariationID(0u);
                             // The item's part group is remapped to the copied part group. This
                             // throws if the part group was not copied.
-                            geometryObjectPartGroupVariationItem.ObjectPartGroupID = dictionary[geometryObjectPartGroupVariationItem.ObjectPartGroupID].ObjectPartGroupID;
+                            geometryObjectPartGroupVariationItem.ObjectPartGroupID = partGroupsByOldID[geometryObjectPartGroupVariationItem.ObjectPartGroupID].ObjectPartGroupID;
                             dbManager.InsertGeometryVariationItem(geometryObjectPartGroupVariationItem);
                             if (geometryVariationGroup.DefaultVariationID == variationID2)
                             {
@@ -359,28 +359,28 @@ namespace SanitaryBrowser
 
             if (series.DBInfo.BrandID == source.DBInfo.BrandID)
             {
-                foreach (DependentVariation dependentVariation in provider2.GetDependentVariations(source.ObjectID))
+                foreach (DependentVariation dependentVariation in sourceDbManager.GetDependentVariations(source.ObjectID))
                 {
                     if (series.DBInfo.BrandID != source.DBInfo.BrandID)
                     {
-                        if (dictionary3.ContainsKey(dependentVariation.DependedVariationGroupID))
+                        if (variationGroupsByOldID.ContainsKey(dependentVariation.DependedVariationGroupID))
                         {
-                            dependentVariation.DependedVariationGroupID = dictionary3[dependentVariation.DependedVariationGroupID].VariationGroupID;
+                            dependentVariation.DependedVariationGroupID = variationGroupsByOldID[dependentVariation.DependedVariationGroupID].VariationGroupID;
                         }
 
-                        if (dictionary2.ContainsKey(dependentVariation.DependedVariationItemID))
+                        if (variationItemsByOldID.ContainsKey(dependentVariation.DependedVariationItemID))
                         {
-                            dependentVariation.DependedVariationItemID = dictionary2[dependentVariation.DependedVariationItemID].VariationID;
+                            dependentVariation.DependedVariationItemID = variationItemsByOldID[dependentVariation.DependedVariationItemID].VariationID;
                         }
 
-                        if (dictionary3.ContainsKey(dependentVariation.ParentVariationGroupID))
+                        if (variationGroupsByOldID.ContainsKey(dependentVariation.ParentVariationGroupID))
                         {
-                            dependentVariation.ParentVariationGroupID = dictionary3[dependentVariation.ParentVariationGroupID].VariationGroupID;
+                            dependentVariation.ParentVariationGroupID = variationGroupsByOldID[dependentVariation.ParentVariationGroupID].VariationGroupID;
                         }
 
-                        if (dictionary2.ContainsKey(dependentVariation.ParentVariationItemID))
+                        if (variationItemsByOldID.ContainsKey(dependentVariation.ParentVariationItemID))
                         {
-                            dependentVariation.ParentVariationItemID = dictionary2[dependentVariation.ParentVariationItemID].VariationID;
+                            dependentVariation.ParentVariationItemID = variationItemsByOldID[dependentVariation.ParentVariationItemID].VariationID;
                         }
                     }
 
@@ -391,32 +391,32 @@ namespace SanitaryBrowser
                 }
             }
 
-            // Schemas are copied only for variation groups recorded in dictionary3, which is
+            // Schemas are copied only for variation groups recorded in variationGroupsByOldID, which is
             // filled only for cross-brand copies. Same-brand copies therefore get no order-number
             // schema.
-            foreach (OrderNumberSchema orderNumberSchema in provider2.GetOrderNumberSchema(source.ObjectID))
+            foreach (OrderNumberSchema orderNumberSchema in sourceDbManager.GetOrderNumberSchema(source.ObjectID))
             {
-                if (dictionary3.ContainsKey(orderNumberSchema.VariationGroupID))
+                if (variationGroupsByOldID.ContainsKey(orderNumberSchema.VariationGroupID))
                 {
-                    OrderNumberSchema orderNumberSchema2 = new OrderNumberSchema(0u, copy.ObjectID, dictionary3[orderNumberSchema.VariationGroupID].VariationGroupID, orderNumberSchema.Position, orderNumberSchema.Lenght);
-                    dbManager.InsertOrderNumberSchema(orderNumberSchema2);
+                    OrderNumberSchema schemaCopy = new OrderNumberSchema(0u, copy.ObjectID, variationGroupsByOldID[orderNumberSchema.VariationGroupID].VariationGroupID, orderNumberSchema.Position, orderNumberSchema.Lenght);
+                    dbManager.InsertOrderNumberSchema(schemaCopy);
                 }
             }
 
-            foreach (KeyValuePair<uint, MaterialVariationGroup> keyValuePair in dictionary3)
+            foreach (KeyValuePair<uint, MaterialVariationGroup> keyValuePair in variationGroupsByOldID)
             {
-                foreach (OrderNumberPart orderNumberPart in provider2.GetOrderNumberParts(source.ObjectID, keyValuePair.Key))
+                foreach (OrderNumberPart orderNumberPart in sourceDbManager.GetOrderNumberParts(source.ObjectID, keyValuePair.Key))
                 {
-                    uint variationID3 = 0u;
+                    uint targetVariationID = 0u;
                     // An order-number part whose item was not copied keeps variation 0 in the
                     // target.
-                    if (dictionary2.ContainsKey(orderNumberPart.VariationID))
+                    if (variationItemsByOldID.ContainsKey(orderNumberPart.VariationID))
                     {
-                        variationID3 = dictionary2[orderNumberPart.VariationID].VariationID;
+                        targetVariationID = variationItemsByOldID[orderNumberPart.VariationID].VariationID;
                     }
 
-                    OrderNumberPart orderNumberPart2 = new OrderNumberPart(0u, copy.ObjectID, keyValuePair.Value.VariationGroupID, variationID3, orderNumberPart.PartValue);
-                    dbManager.InsertOrderNumberPart(orderNumberPart2);
+                    OrderNumberPart partCopy = new OrderNumberPart(0u, copy.ObjectID, keyValuePair.Value.VariationGroupID, targetVariationID, orderNumberPart.PartValue);
+                    dbManager.InsertOrderNumberPart(partCopy);
                 }
             }
         }
@@ -439,37 +439,36 @@ namespace SanitaryBrowser
                 return null;
             }
 
-            List<MaterialVariationItem> materialVariations = dbManager.GetMaterialVariationGroup(variationGroupIDByStringID).MaterialVariations;
-            List<MaterialVariationItem> materialVariations2 = group.MaterialVariations;
+            List<MaterialVariationItem> existingVariations = dbManager.GetMaterialVariationGroup(variationGroupIDByStringID).MaterialVariations;
+            List<MaterialVariationItem> sourceVariations = group.MaterialVariations;
 
             // Two groups match when they have the same number of items and every existing item's
             // material equals some item's material in the source group. The pairing is not
             // one-to-one, so duplicated materials can still match.
-            if (materialVariations.Count != materialVariations2.Count)
+            if (existingVariations.Count != sourceVariations.Count)
             {
                 return null;
             }
 
-            foreach (MaterialVariationItem materialVariation in materialVariations)
+            foreach (MaterialVariationItem existingVariation in existingVariations)
             {
-                bool flag = false;
-                SaniMaterial saniMaterial = materialVariation.SaniMaterial;
+                bool hasEqualMaterial = false;
+                SaniMaterial saniMaterial = existingVariation.SaniMaterial;
 
-                foreach (MaterialVariationItem materialVariation2 in materialVariations2)
+                foreach (MaterialVariationItem sourceVariation in sourceVariations)
                 {
-                    if (AreMaterialsEqual(materialVariation2.SaniMaterial, saniMaterial))
+                    if (AreMaterialsEqual(sourceVariation.SaniMaterial, saniMaterial))
                     {
-                        flag = true;
+                        hasEqualMaterial = true;
                         break;
                     }
                 }
 
-                if (!flag)
+                if (!hasEqualMaterial)
                 {
                     // One existing material with no equal in the source group rules the whole
                     // group out.
-                    uint? result = default(uint?);
-                    return result;
+                    return null;
                 }
             }
 
@@ -547,7 +546,7 @@ namespace SanitaryBrowser
 
         private static Dictionary<uint, AnimationProperties> CopyAnimationProperties(List<ObjectPartGroup> groups, Priteza.Framework.DB.Sani.SaniManufacturerDBManager dbManager)
         {
-            Dictionary<uint, AnimationProperties> dictionary = new Dictionary<uint, AnimationProperties>();
+            Dictionary<uint, AnimationProperties> clonesByOldID = new Dictionary<uint, AnimationProperties>();
             foreach (ObjectPartGroup objectPartGroup in groups)
             {
                 if (objectPartGroup.Type == ObjectPartGroupTypes.Animation)
@@ -557,25 +556,25 @@ namespace SanitaryBrowser
                     dbManager.InsertAnimationProperties(animationProperties);
                     // The key is the source properties ID, read from the original object rather
                     // than from the clone whose ID was reset.
-                    dictionary.Add(objectPartGroup.AnimationProperties.AnimationPropertiesID, animationProperties);
+                    clonesByOldID.Add(objectPartGroup.AnimationProperties.AnimationPropertiesID, animationProperties);
                 }
             }
 
-            return dictionary;
+            return clonesByOldID;
         }
 
         private static void CopyPreviewFile(string sourceFileName, Priteza.Datamodel.Sani.EditableSaniObject saniObject)
         {
-            string text = Path.Combine(Get.PritezaSettings.SaniDatabasePath, saniObject.DBInfo.BrandID, "Previews\\");
+            string previewFolder = Path.Combine(Get.PritezaSettings.SaniDatabasePath, saniObject.DBInfo.BrandID, "Previews\\");
             // The preview is named after the new object ID and keeps the source extension. For
             // object 1234 with a ".png" source, this gives Previews\1234.png under the brand
             // folder.
-            string destFileName = text + saniObject.ObjectID + Path.GetExtension(sourceFileName);
+            string destFileName = previewFolder + saniObject.ObjectID + Path.GetExtension(sourceFileName);
             try
             {
-                if (!Directory.Exists(text))
+                if (!Directory.Exists(previewFolder))
                 {
-                    Directory.CreateDirectory(text);
+                    Directory.CreateDirectory(previewFolder);
                 }
 
                 // Any existing file of the same name is removed so the copy does not fail because
