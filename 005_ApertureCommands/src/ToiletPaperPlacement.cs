@@ -39,16 +39,16 @@ namespace ApertureCommands
 			// reaches LowerBoundHeight, e.g. a 120 high holder gets 700 - 120 = 580.
 			double zw = ((sanitary.GetObjectType().Description == FrameworkStrings.RESERVE_PAPER_HOLDER) ? 200 : LowerBoundHeight - sanitary.Height);
 			double hmin = ((sanitary.GetObjectType().Description == FrameworkStrings.RESERVE_PAPER_HOLDER) ? ClampMountingHeight(sanitary, zw, 250) : zw);
-			double num = 150;
+			double maxDistance = 150;
 			// Shifts the minimum height by how far the toilet is mounted above its default, but
 			// never below zw.
-			double num2 = Math.Max(Toilet.GlobalMountingHeight + hmin - Toilet.GetDefaultMountingHeight(), zw);
-			Command command = PlaceOnSideWalls(sanitary, num, num2);
+			double minHeight = Math.Max(Toilet.GlobalMountingHeight + hmin - Toilet.GetDefaultMountingHeight(), zw);
+			Command command = PlaceOnSideWalls(sanitary, maxDistance, minHeight);
 			if (command != Command.DoNothing)
 			{
 				return command;
 			}
-			command = PlaceOnConnectorWall(sanitary, num, num2);
+			command = PlaceOnConnectorWall(sanitary, maxDistance, minHeight);
 			if (command != Command.DoNothing)
 			{
 				return command;
@@ -56,7 +56,7 @@ namespace ApertureCommands
 			return Command.DoNothing;
 		}
 
-		private Command PlaceOnSideWalls(ISanitary a, double b, double c)
+		private Command PlaceOnSideWalls(ISanitary sanitary, double maxDistance, double minHeight)
 		{
 			Vector2D d = AccessoryPlacementBase.GetRotationDirection(Toilet);
 			Vector2D n = -d.Normal();
@@ -64,83 +64,83 @@ namespace ApertureCommands
 			Point2D p2 = p + n * Toilet.Thickness;
 			Point2D p3 = p2 + d * Toilet.Width;
 			Point2D p4 = p + d * Toilet.Width;
-			double num = c + a.Height;
-			// Only faces overlapping the band from c to c plus the holder height are considered
-			// for murals.
-			FindSideFaces(Toilet, c, num, out var left, out var right, out var other, out var other2);
+			double maxHeight = minHeight + sanitary.Height;
+			// Only faces overlapping the band from minHeight to minHeight plus the holder height are
+			// considered for murals.
+			FindSideFaces(Toilet, minHeight, maxHeight, out var left, out var right, out var other, out var other2);
 			// Long probe along the toilet's width direction so crossings are found far from the
 			// toilet edge.
-			Vector2D bnz = d * 100000;
+			Vector2D probe = d * 100000;
 			// The right side is tried before the left.
-			Command command = PlaceOnRightSide(a, other, other2, p3, p4, bnz, b, c);
+			Command command = PlaceOnRightSide(sanitary, other, other2, p3, p4, probe, maxDistance, minHeight);
 			if (command != Command.DoNothing)
 			{
 				return command;
 			}
-			return PlaceOnLeftSide(a, left, right, p, p2, bnz, b, c);
+			return PlaceOnLeftSide(sanitary, left, right, p, p2, probe, maxDistance, minHeight);
 		}
 
-		private Command PlaceOnLeftSide(ISanitary a, ConstructionFace otherface1, ConstructionFace otherface2, Point2D p1, Point2D p2, Vector2D dir, double margin, double hmin)
+		private Command PlaceOnLeftSide(ISanitary sanitary, ConstructionFace otherface1, ConstructionFace otherface2, Point2D p1, Point2D p2, Vector2D dir, double margin, double hmin)
 		{
 			// otherface1 is the face hit from the front corner, otherface2 the one hit from the
 			// back corner; they can be the same face.
-			Segment2D segment2D = ((otherface1 == null) ? null : new Segment2D(otherface1.GlobalStartPoint, otherface1.GlobalEndPoint));
+			Segment2D frontSegment = ((otherface1 == null) ? null : new Segment2D(otherface1.GlobalStartPoint, otherface1.GlobalEndPoint));
 			if (otherface2 != null)
 			{
-				Segment2D segment2D2 = new Segment2D(otherface2.GlobalStartPoint, otherface2.GlobalEndPoint);
-				Vector2D vector2D = new Vector2D(segment2D2.P1, segment2D2.P2);
-				vector2D.Normalize();
+				Segment2D backSegment = new Segment2D(otherface2.GlobalStartPoint, otherface2.GlobalEndPoint);
+				Vector2D backDirection = new Vector2D(backSegment.P1, backSegment.P2);
+				backDirection.Normalize();
 				Point2D cp = default(Point2D);
-				segment2D2.CrossedWith(new Segment2D(p2, -dir), out cp, true);
-				double num = segment2D2.P1.Distance(cp);
+				backSegment.CrossedWith(new Segment2D(p2, -dir), out cp, true);
+				double overhang = backSegment.P1.Distance(cp);
 				// Keeps at most margin plus half the holder width of the face beyond the
 				// back-corner crossing, so the holder stays close to the toilet.
-				num = Math.Min(margin + a.Width / 2.0, num);
-				segment2D2.P1 = cp - vector2D * num;
+				overhang = Math.Min(margin + sanitary.Width / 2.0, overhang);
+				backSegment.P1 = cp - backDirection * overhang;
 				Point2D cp2 = default(Point2D);
-				if (segment2D2.CrossedWith(new Segment2D(p1, -dir), out cp2, true))
+				if (backSegment.CrossedWith(new Segment2D(p1, -dir), out cp2, true))
 				{
-					segment2D2.P2 = cp2;
+					backSegment.P2 = cp2;
 				}
-				if (segment2D != null)
+				if (frontSegment != null)
 				{
 					// One face covers both corners, so the segment is cut to end at the
 					// front-corner crossing.
 					if (otherface1 == otherface2)
 					{
-						segment2D2.CrossedWith(new Segment2D(p1, -dir), out cp, true);
-						segment2D2.P2 = cp;
+						backSegment.CrossedWith(new Segment2D(p1, -dir), out cp, true);
+						backSegment.P2 = cp;
 					}
 					else
 					{
-						Vector2D vector = new Vector2D(segment2D2.P2, segment2D.P1);
+						Vector2D gap = new Vector2D(backSegment.P2, frontSegment.P1);
 						// For two different faces, an overlapping or stepped corner is resolved by
 						// cutting whichever segment runs into the other, by projection.
-						if (vector2D * vector < 0)
+						if (backDirection * gap < 0)
 						{
-							Vector2D other = -vector2D.Normal();
-							double num2 = vector * other;
-							if (num2 > 0)
+							Vector2D inward = -backDirection.Normal();
+							double normalOffset = gap * inward;
+							if (normalOffset > 0)
 							{
-								cp = segment2D2.Project(segment2D.P1);
+								cp = backSegment.Project(frontSegment.P1);
 								if (!cp.IsNaN())
 								{
-									segment2D2.P2 = cp;
+									backSegment.P2 = cp;
 								}
 							}
-							else if (num2 < 0)
+							else if (normalOffset < 0)
 							{
-								cp = segment2D.Project(segment2D2.P2);
-								segment2D.P1 = cp;
+								cp = frontSegment.Project(backSegment.P2);
+								frontSegment.P1 = cp;
 							}
 						}
 					}
 				}
 				// A segment shorter than the holder width cannot take it.
-				if (segment2D2.P1.Distance(segment2D2.P2) >= a.Width)
+				if (backSegment.P1.Distance(backSegment.P2) >= sanitary.Width)
 				{
-					List<Point2D> points = new List<Point2D> { segment2D2.P2, segment2D2.P1, p2, p1 };
-					Command command = PlaceWithinSegment(points, segment2D2, otherface2, a, hmin, HorizontalAlignment.Left, new Line2D(p1, p2), lowerClearance, 200);
+					List<Point2D> points = new List<Point2D> { backSegment.P2, backSegment.P1, p2, p1 };
+					Command command = PlaceWithinSegment(points, backSegment, otherface2, sanitary, hmin, HorizontalAlignment.Left, new Line2D(p1, p2), lowerClearance, 200);
 					if (command != Command.DoNothing)
 					{
 						return command;
@@ -150,10 +150,10 @@ namespace ApertureCommands
 			Point2D cp3 = default(Point2D);
 			if (otherface1 != null && otherface1 != otherface2)
 			{
-				if (segment2D.P1.Distance(segment2D.P2) >= a.Width && new Segment2D(p1, -dir).CrossedWith(segment2D, out cp3, true))
+				if (frontSegment.P1.Distance(frontSegment.P2) >= sanitary.Width && new Segment2D(p1, -dir).CrossedWith(frontSegment, out cp3, true))
 				{
-					segment2D.P2 = cp3;
-					if (segment2D.P1.Distance(segment2D.P2) < a.Width)
+					frontSegment.P2 = cp3;
+					if (frontSegment.P1.Distance(frontSegment.P2) < sanitary.Width)
 					{
 						return Command.DoNothing;
 					}
@@ -162,14 +162,14 @@ namespace ApertureCommands
 					if (otherface2 == null)
 					{
 						Vector2D globalDirection = otherface1.GlobalDirection;
-						segment2D.P1 = segment2D.P2 - globalDirection * Math.Min(a.Width + margin, segment2D.P1.Distance(segment2D.P2));
-						if (segment2D.P1.Distance(segment2D.P2) < a.Width)
+						frontSegment.P1 = frontSegment.P2 - globalDirection * Math.Min(sanitary.Width + margin, frontSegment.P1.Distance(frontSegment.P2));
+						if (frontSegment.P1.Distance(frontSegment.P2) < sanitary.Width)
 						{
 							return Command.DoNothing;
 						}
 					}
-					List<Point2D> points2 = new List<Point2D> { segment2D.P2, segment2D.P1, p2, p1 };
-					Command command2 = PlaceWithinSegment(points2, segment2D, otherface1, a, hmin, HorizontalAlignment.Left, new Line2D(p1, p2), lowerClearance, 200);
+					List<Point2D> points2 = new List<Point2D> { frontSegment.P2, frontSegment.P1, p2, p1 };
+					Command command2 = PlaceWithinSegment(points2, frontSegment, otherface1, sanitary, hmin, HorizontalAlignment.Left, new Line2D(p1, p2), lowerClearance, 200);
 					if (command2 != Command.DoNothing)
 					{
 						return command2;
@@ -183,62 +183,62 @@ namespace ApertureCommands
 		/// Mirror of PlaceOnLeftSide for the right side; here otherface1 is the back-corner face
 		/// and otherface2 the front-corner face, and the probe runs along +dir.
 		/// </summary>
-		private Command PlaceOnRightSide(ISanitary a, ConstructionFace otherface1, ConstructionFace otherface2, Point2D p1, Point2D p2, Vector2D dir, double margin, double hmin)
+		private Command PlaceOnRightSide(ISanitary sanitary, ConstructionFace otherface1, ConstructionFace otherface2, Point2D p1, Point2D p2, Vector2D dir, double margin, double hmin)
 		{
-			Segment2D segment2D = ((otherface2 == null) ? null : new Segment2D(otherface2.GlobalStartPoint, otherface2.GlobalEndPoint));
+			Segment2D frontSegment = ((otherface2 == null) ? null : new Segment2D(otherface2.GlobalStartPoint, otherface2.GlobalEndPoint));
 			if (otherface1 != null)
 			{
-				Segment2D segment2D2 = new Segment2D(otherface1.GlobalStartPoint, otherface1.GlobalEndPoint);
-				Vector2D vector2D = new Vector2D(segment2D2.P1, segment2D2.P2);
-				vector2D.Normalize();
+				Segment2D backSegment = new Segment2D(otherface1.GlobalStartPoint, otherface1.GlobalEndPoint);
+				Vector2D backDirection = new Vector2D(backSegment.P1, backSegment.P2);
+				backDirection.Normalize();
 				Point2D cp = default(Point2D);
-				if (segment2D2.CrossedWith(new Segment2D(p2, dir), out cp, true))
+				if (backSegment.CrossedWith(new Segment2D(p2, dir), out cp, true))
 				{
-					segment2D2.P1 = cp;
+					backSegment.P1 = cp;
 				}
 				Point2D cp2 = default(Point2D);
-				segment2D2.CrossedWith(new Segment2D(p1, dir), out cp2, true);
-				double num = segment2D2.P2.Distance(cp2);
-				num = Math.Min(margin + a.Width / 2.0, num);
+				backSegment.CrossedWith(new Segment2D(p1, dir), out cp2, true);
+				double overhang = backSegment.P2.Distance(cp2);
+				overhang = Math.Min(margin + sanitary.Width / 2.0, overhang);
 				// Keeps at most margin plus half the holder width beyond the front-corner
 				// crossing.
-				segment2D2.P2 = cp2 + vector2D * num;
-				if (segment2D != null)
+				backSegment.P2 = cp2 + backDirection * overhang;
+				if (frontSegment != null)
 				{
 					if (otherface1 == otherface2)
 					{
-						segment2D2.CrossedWith(new Segment2D(p2, dir), out cp2, true);
-						segment2D2.P1 = cp2;
+						backSegment.CrossedWith(new Segment2D(p2, dir), out cp2, true);
+						backSegment.P1 = cp2;
 					}
 					else
 					{
-						Vector2D vector = new Vector2D(segment2D.P2, segment2D2.P1);
-						if (vector2D * vector < 0)
+						Vector2D gap = new Vector2D(frontSegment.P2, backSegment.P1);
+						if (backDirection * gap < 0)
 						{
-							Vector2D other = -vector2D.Normal();
-							double num2 = vector * other;
-							if (num2 > 0)
+							Vector2D inward = -backDirection.Normal();
+							double normalOffset = gap * inward;
+							if (normalOffset > 0)
 							{
-								cp2 = segment2D.Project(segment2D2.P1);
+								cp2 = frontSegment.Project(backSegment.P1);
 								if (!cp2.IsNaN())
 								{
-									segment2D.P2 = cp2;
+									frontSegment.P2 = cp2;
 								}
 							}
-							else if (num2 < 0)
+							else if (normalOffset < 0)
 							{
-								cp2 = segment2D2.Project(segment2D.P2);
+								cp2 = backSegment.Project(frontSegment.P2);
 								if (!cp2.IsNaN())
 								{
-									segment2D2.P1 = cp2;
+									backSegment.P1 = cp2;
 								}
 							}
 						}
 					}
 				}
-				if (segment2D2.P1.Distance(segment2D2.P2) >= a.Width)
+				if (backSegment.P1.Distance(backSegment.P2) >= sanitary.Width)
 				{
-					Command command = PlaceWithinSegment(new List<Point2D> { p2, p1, segment2D2.P2, segment2D2.P1 }, segment2D2, otherface1, a, hmin, HorizontalAlignment.Right, new Line2D(p1, p2), lowerClearance, 200);
+					Command command = PlaceWithinSegment(new List<Point2D> { p2, p1, backSegment.P2, backSegment.P1 }, backSegment, otherface1, sanitary, hmin, HorizontalAlignment.Right, new Line2D(p1, p2), lowerClearance, 200);
 					if (command != Command.DoNothing)
 					{
 						return command;
@@ -248,23 +248,23 @@ namespace ApertureCommands
 			Point2D cp3 = default(Point2D);
 			if (otherface2 != null && otherface2 != otherface1)
 			{
-				if (segment2D.P1.Distance(segment2D.P2) >= a.Width && new Segment2D(p2, dir).CrossedWith(segment2D, out cp3, true))
+				if (frontSegment.P1.Distance(frontSegment.P2) >= sanitary.Width && new Segment2D(p2, dir).CrossedWith(frontSegment, out cp3, true))
 				{
-					segment2D.P1 = cp3;
-					if (segment2D.P1.Distance(segment2D.P2) < a.Width)
+					frontSegment.P1 = cp3;
+					if (frontSegment.P1.Distance(frontSegment.P2) < sanitary.Width)
 					{
 						return Command.DoNothing;
 					}
 					if (otherface1 == null)
 					{
 						Vector2D globalDirection = otherface2.GlobalDirection;
-						segment2D.P2 = segment2D.P1 + globalDirection * Math.Min(segment2D.P1.Distance(segment2D.P2), a.Width + margin);
-						if (segment2D.P1.Distance(segment2D.P2) < a.Width)
+						frontSegment.P2 = frontSegment.P1 + globalDirection * Math.Min(frontSegment.P1.Distance(frontSegment.P2), sanitary.Width + margin);
+						if (frontSegment.P1.Distance(frontSegment.P2) < sanitary.Width)
 						{
 							return Command.DoNothing;
 						}
 					}
-					Command command2 = PlaceWithinSegment(new List<Point2D> { p2, p1, segment2D.P2, segment2D.P1 }, segment2D, otherface2, a, hmin, HorizontalAlignment.Right, new Line2D(p1, p2), lowerClearance, 200);
+					Command command2 = PlaceWithinSegment(new List<Point2D> { p2, p1, frontSegment.P2, frontSegment.P1 }, frontSegment, otherface2, sanitary, hmin, HorizontalAlignment.Right, new Line2D(p1, p2), lowerClearance, 200);
 					if (command2 != Command.DoNothing)
 					{
 						return command2;
@@ -274,43 +274,43 @@ namespace ApertureCommands
 			return Command.DoNothing;
 		}
 
-		private Command PlaceOnConnectorWall(ISanitary a, double b, double c)
+		private Command PlaceOnConnectorWall(ISanitary sanitary, double maxDistance, double minHeight)
 		{
-			GetNeighbourDistances(out var zw, out var zw2);
-			PlacementSettings ad = new PlacementSettings
+			GetNeighbourDistances(out var leftDistance, out var rightDistance);
+			PlacementSettings settings = new PlacementSettings
 			{
 				Face = ConnectorFace,
-				Hmin = c,
-				MaxDist = b,
+				Hmin = minHeight,
+				MaxDist = maxDistance,
 				LowerSpace = lowerClearance,
 				UpperSpace = 200
 			};
-			ad.Margin = 20;
+			settings.Margin = 20;
 			// A side of the connector wall is used only if no other toilet lies within 600 on that
 			// side; right is tried before left.
-			if (double.IsNaN(zw2) || zw2 > 600)
+			if (double.IsNaN(rightDistance) || rightDistance > 600)
 			{
-				Vector2D vector2D = AccessoryPlacementBase.GetRotationDirection(Toilet);
-				Point2D p = Toilet.GlobalConnector.Location.ToPointXY() + Toilet.Width * vector2D;
-				ad.P1 = p;
-				ad.P2 = p - Toilet.Thickness * vector2D.Normal();
-				ad.PlaceLeft = false;
-				ad.Alignment = HorizontalAlignment.Right;
-				Command command = PlaceOnWall(a, 0, ad);
+				Vector2D direction = AccessoryPlacementBase.GetRotationDirection(Toilet);
+				Point2D backRight = Toilet.GlobalConnector.Location.ToPointXY() + Toilet.Width * direction;
+				settings.P1 = backRight;
+				settings.P2 = backRight - Toilet.Thickness * direction.Normal();
+				settings.PlaceLeft = false;
+				settings.Alignment = HorizontalAlignment.Right;
+				Command command = PlaceOnWall(sanitary, 0, settings);
 				if (command != Command.DoNothing)
 				{
 					return command;
 				}
 			}
-			if (double.IsNaN(zw) || zw > 600)
+			if (double.IsNaN(leftDistance) || leftDistance > 600)
 			{
-				Point2D p2 = Toilet.GlobalConnector.Location.ToPointXY();
-				Vector2D vector2D2 = AccessoryPlacementBase.GetRotationDirection(Toilet);
-				ad.P1 = p2;
-				ad.P2 = p2 - Toilet.Thickness * vector2D2.Normal();
-				ad.PlaceLeft = true;
-				ad.Alignment = HorizontalAlignment.Left;
-				Command command2 = PlaceOnWall(a, 0, ad);
+				Point2D backLeft = Toilet.GlobalConnector.Location.ToPointXY();
+				Vector2D direction = AccessoryPlacementBase.GetRotationDirection(Toilet);
+				settings.P1 = backLeft;
+				settings.P2 = backLeft - Toilet.Thickness * direction.Normal();
+				settings.PlaceLeft = true;
+				settings.Alignment = HorizontalAlignment.Left;
+				Command command2 = PlaceOnWall(sanitary, 0, settings);
 				if (command2 != Command.DoNothing)
 				{
 					return command2;
@@ -320,25 +320,25 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
-		/// Measures how far the nearest toilet lies from this toilet's left (zw1) and right (zw2)
-		/// edges along the wall direction; both stay double.MaxValue when nothing is crossed.
+		/// Measures how far the nearest toilet lies from this toilet's left (leftDistance) and right
+		/// (rightDistance) edges along the wall direction; both stay double.MaxValue when nothing is crossed.
 		/// </summary>
-		private void GetNeighbourDistances(out double zw1, out double zw2)
+		private void GetNeighbourDistances(out double leftDistance, out double rightDistance)
 		{
-			Vector2D vector2D = AccessoryPlacementBase.GetRotationDirection(Toilet);
-			Vector2D value = -vector2D.Normal();
-			Point2D p = Toilet.GlobalConnector.Location.ToPointXY();
-			Point2D item = p + value * Toilet.Thickness;
-			Point2D p2 = item + vector2D * Toilet.Width;
-			Point2D p3 = p + vector2D * Toilet.Width;
+			Vector2D direction = AccessoryPlacementBase.GetRotationDirection(Toilet);
+			Vector2D normal = -direction.Normal();
+			Point2D backLeft = Toilet.GlobalConnector.Location.ToPointXY();
+			Point2D frontLeft = backLeft + normal * Toilet.Thickness;
+			Point2D frontRight = frontLeft + direction * Toilet.Width;
+			Point2D backRight = backLeft + direction * Toilet.Width;
 			// Very long probe rays from both corners of each side so any toilet in line is hit.
-			Vector2D zw = 10000000 * vector2D;
-			Segment2D seg = new Segment2D(p, -zw);
-			Segment2D seg2 = new Segment2D(item, -zw);
-			Segment2D seg3 = new Segment2D(p2, zw);
-			Segment2D seg4 = new Segment2D(p3, zw);
-			zw1 = double.MaxValue;
-			zw2 = double.MaxValue;
+			Vector2D probe = 10000000 * direction;
+			Segment2D seg = new Segment2D(backLeft, -probe);
+			Segment2D seg2 = new Segment2D(frontLeft, -probe);
+			Segment2D seg3 = new Segment2D(frontRight, probe);
+			Segment2D seg4 = new Segment2D(backRight, probe);
+			leftDistance = double.MaxValue;
+			rightDistance = double.MaxValue;
 			// The toilet itself is in this list too and is skipped.
 			foreach (RoomObject toilet in GetRoomObjectsOfSubCategory(SanitarySubCategoryTypes.TOILET))
 			{
@@ -346,38 +346,38 @@ namespace ApertureCommands
 				{
 					continue;
 				}
-				Vector2D bny = AccessoryPlacementBase.GetRotationDirection(toilet);
-				Vector2D value2 = -bny.Normal();
-				Point2D p4 = toilet.GlobalConnector.Location.ToPointXY();
-				Point2D item2 = p4 + value2 * toilet.Thickness;
-				Point2D p5 = item2 + bny * toilet.Width;
-				Point2D p6 = p4 + bny * toilet.Width;
-				List<Segment2D> list = new List<Segment2D>();
-				list.Add(new Segment2D(p4, item2));
-				list.Add(new Segment2D(item2, p5));
-				list.Add(new Segment2D(p5, p6));
-				list.Add(new Segment2D(p6, p4));
-				foreach (Segment2D item3 in list)
+				Vector2D otherDirection = AccessoryPlacementBase.GetRotationDirection(toilet);
+				Vector2D otherNormal = -otherDirection.Normal();
+				Point2D otherBackLeft = toilet.GlobalConnector.Location.ToPointXY();
+				Point2D otherFrontLeft = otherBackLeft + otherNormal * toilet.Thickness;
+				Point2D otherFrontRight = otherFrontLeft + otherDirection * toilet.Width;
+				Point2D otherBackRight = otherBackLeft + otherDirection * toilet.Width;
+				List<Segment2D> outline = new List<Segment2D>();
+				outline.Add(new Segment2D(otherBackLeft, otherFrontLeft));
+				outline.Add(new Segment2D(otherFrontLeft, otherFrontRight));
+				outline.Add(new Segment2D(otherFrontRight, otherBackRight));
+				outline.Add(new Segment2D(otherBackRight, otherBackLeft));
+				foreach (Segment2D edge in outline)
 				{
-					double num = AccessoryPlacementBase.GetCrossingDistance(item3, seg, seg.P1);
-					if (num < zw1)
+					double distance = AccessoryPlacementBase.GetCrossingDistance(edge, seg, seg.P1);
+					if (distance < leftDistance)
 					{
-						zw1 = num;
+						leftDistance = distance;
 					}
-					num = AccessoryPlacementBase.GetCrossingDistance(item3, seg2, seg2.P1);
-					if (num < zw1)
+					distance = AccessoryPlacementBase.GetCrossingDistance(edge, seg2, seg2.P1);
+					if (distance < leftDistance)
 					{
-						zw1 = num;
+						leftDistance = distance;
 					}
-					num = AccessoryPlacementBase.GetCrossingDistance(item3, seg3, seg3.P1);
-					if (num < zw2)
+					distance = AccessoryPlacementBase.GetCrossingDistance(edge, seg3, seg3.P1);
+					if (distance < rightDistance)
 					{
-						zw2 = num;
+						rightDistance = distance;
 					}
-					num = AccessoryPlacementBase.GetCrossingDistance(item3, seg4, seg4.P1);
-					if (num < zw2)
+					distance = AccessoryPlacementBase.GetCrossingDistance(edge, seg4, seg4.P1);
+					if (distance < rightDistance)
 					{
-						zw2 = num;
+						rightDistance = distance;
 					}
 				}
 			}
@@ -389,61 +389,61 @@ namespace ApertureCommands
 		/// </summary>
 		private void FindSideFaces(RoomObject toilet, double mumin, double mumax, out ConstructionFace left, out ConstructionFace right, out ConstructionFace other, out ConstructionFace other2)
 		{
-			Vector2D vector2D = Vector2D.OrtX;
+			Vector2D direction = Vector2D.OrtX;
 			// RotationZ is in degrees and is converted to radians here.
-			vector2D = vector2D.Rotate(toilet.GlobalConnector.RotationZ * 3.1415926535897931 / 180);
-			Vector2D value = -vector2D.Normal();
+			direction = direction.Rotate(toilet.GlobalConnector.RotationZ * 3.1415926535897931 / 180);
+			Vector2D normal = -direction.Normal();
 			Point3D location = toilet.GlobalConnector.Location;
-			Point2D p = location.ToPointXY();
-			Point2D item = p + value * toilet.Thickness;
-			Point2D p2 = item + vector2D * toilet.Width;
-			Point2D p3 = p + vector2D * toilet.Width;
-			Segment2D seg = new Segment2D(p, -vector2D * 500.0);
-			Segment2D seg2 = new Segment2D(item, -vector2D * 500.0);
-			Segment2D seg3 = new Segment2D(p2, vector2D * 500.0);
-			Segment2D seg4 = new Segment2D(p3, vector2D * 500.0);
+			Point2D backLeft = location.ToPointXY();
+			Point2D frontLeft = backLeft + normal * toilet.Thickness;
+			Point2D frontRight = frontLeft + direction * toilet.Width;
+			Point2D backRight = backLeft + direction * toilet.Width;
+			Segment2D seg = new Segment2D(backLeft, -direction * 500.0);
+			Segment2D seg2 = new Segment2D(frontLeft, -direction * 500.0);
+			Segment2D seg3 = new Segment2D(frontRight, direction * 500.0);
+			Segment2D seg4 = new Segment2D(backRight, direction * 500.0);
 			left = null;
-			double num = double.MaxValue;
+			double leftDistance = double.MaxValue;
 			right = null;
-			double num2 = double.MaxValue;
+			double rightDistance = double.MaxValue;
 			other = null;
-			double num3 = double.MaxValue;
+			double otherDistance = double.MaxValue;
 			other2 = null;
-			double num4 = double.MaxValue;
+			double other2Distance = double.MaxValue;
 			foreach (ConstructionFace wallFace in EffectiveRoom.WallFaces)
 			{
-				Segment2D segment2D = new Segment2D(wallFace.GlobalStartPoint, wallFace.GlobalEndPoint);
+				Segment2D faceSegment = new Segment2D(wallFace.GlobalStartPoint, wallFace.GlobalEndPoint);
 				Vector2D globalDirection = wallFace.GlobalDirection;
 				globalDirection = -globalDirection.Normal();
 				// Only faces whose inward normal points along the probe direction count as facing
 				// that side.
-				if (globalDirection * vector2D > 0.0)
+				if (globalDirection * direction > 0.0)
 				{
-					double num5 = AccessoryPlacementBase.GetCrossingDistance(segment2D, seg, seg.P1);
-					if (num5 < num)
+					double distance = AccessoryPlacementBase.GetCrossingDistance(faceSegment, seg, seg.P1);
+					if (distance < leftDistance)
 					{
-						num = num5;
+						leftDistance = distance;
 						left = wallFace;
 					}
-					num5 = AccessoryPlacementBase.GetCrossingDistance(segment2D, seg2, seg2.P1);
-					if (num5 < num2)
+					distance = AccessoryPlacementBase.GetCrossingDistance(faceSegment, seg2, seg2.P1);
+					if (distance < rightDistance)
 					{
-						num2 = num5;
+						rightDistance = distance;
 						right = wallFace;
 					}
 				}
-				if (-vector2D * globalDirection > 0.0)
+				if (-direction * globalDirection > 0.0)
 				{
-					double num6 = AccessoryPlacementBase.GetCrossingDistance(segment2D, seg3, seg3.P1);
-					if (num6 < num3)
+					double oppositeDistance = AccessoryPlacementBase.GetCrossingDistance(faceSegment, seg3, seg3.P1);
+					if (oppositeDistance < otherDistance)
 					{
-						num3 = num6;
+						otherDistance = oppositeDistance;
 						other = wallFace;
 					}
-					num6 = AccessoryPlacementBase.GetCrossingDistance(segment2D, seg4, seg4.P1);
-					if (num6 < num4)
+					oppositeDistance = AccessoryPlacementBase.GetCrossingDistance(faceSegment, seg4, seg4.P1);
+					if (oppositeDistance < other2Distance)
 					{
-						num4 = num6;
+						other2Distance = oppositeDistance;
 						other2 = wallFace;
 					}
 				}
@@ -466,49 +466,49 @@ namespace ApertureCommands
 				// hold the holder.
 				if (!(location.Z + mural.Height < mumax + 50.0) && !(mural.Height < 150.0))
 				{
-					List<ConstructionFace> list = GetMuralFaces(mural);
-					if (list == null)
+					List<ConstructionFace> muralFaces = GetMuralFaces(mural);
+					if (muralFaces == null)
 					{
 						continue;
 					}
-					foreach (ConstructionFace item2 in list)
+					foreach (ConstructionFace muralFace in muralFaces)
 					{
-						Segment2D segment2D2 = new Segment2D(item2.GlobalStartPoint, item2.GlobalEndPoint);
-						Vector2D globalDirection2 = item2.GlobalDirection;
+						Segment2D faceSegment = new Segment2D(muralFace.GlobalStartPoint, muralFace.GlobalEndPoint);
+						Vector2D globalDirection2 = muralFace.GlobalDirection;
 						globalDirection2 = -globalDirection2.Normal();
-						if (globalDirection2 * vector2D > 0.0)
+						if (globalDirection2 * direction > 0.0)
 						{
-							double num7 = AccessoryPlacementBase.GetCrossingDistance(segment2D2, seg, seg.P1);
-							if (num7 < num)
+							double distance = AccessoryPlacementBase.GetCrossingDistance(faceSegment, seg, seg.P1);
+							if (distance < leftDistance)
 							{
-								num = num7;
-								left = item2;
+								leftDistance = distance;
+								left = muralFace;
 							}
-							num7 = AccessoryPlacementBase.GetCrossingDistance(segment2D2, seg2, seg2.P1);
-							if (num7 < num2)
+							distance = AccessoryPlacementBase.GetCrossingDistance(faceSegment, seg2, seg2.P1);
+							if (distance < rightDistance)
 							{
-								num2 = num7;
-								right = item2;
+								rightDistance = distance;
+								right = muralFace;
 							}
 							// A face facing one side cannot face the other, so the second test is
 							// skipped.
 							continue;
 						}
-						if (!(-vector2D * globalDirection2 > 0.0))
+						if (!(-direction * globalDirection2 > 0.0))
 						{
 							continue;
 						}
-						double num8 = AccessoryPlacementBase.GetCrossingDistance(segment2D2, seg3, seg3.P1);
-						if (num8 < num3)
+						double oppositeDistance = AccessoryPlacementBase.GetCrossingDistance(faceSegment, seg3, seg3.P1);
+						if (oppositeDistance < otherDistance)
 						{
-							num3 = num8;
-							other = item2;
+							otherDistance = oppositeDistance;
+							other = muralFace;
 						}
-						num8 = AccessoryPlacementBase.GetCrossingDistance(segment2D2, seg4, seg4.P1);
-						if (num8 < num4)
+						oppositeDistance = AccessoryPlacementBase.GetCrossingDistance(faceSegment, seg4, seg4.P1);
+						if (oppositeDistance < other2Distance)
 						{
-							num4 = num8;
-							other2 = item2;
+							other2Distance = oppositeDistance;
+							other2 = muralFace;
 						}
 					}
 				}
