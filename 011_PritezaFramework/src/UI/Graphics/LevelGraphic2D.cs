@@ -345,7 +345,7 @@ namespace Priteza.Framework.UI.Graphics
             DrawSaniIndecies = false;
             DrawWallFaces(room);
             DrawRoomElements(room, false, false, false, false);
-            bool flag2 = EnabledDrawRooms && !DimensionViewMode && (WorkMode == WorkModes.Aperture || ViewMode == ViewModes.ApertureSide);
+            bool highlightApertures = EnabledDrawRooms && !DimensionViewMode && (WorkMode == WorkModes.Aperture || ViewMode == ViewModes.ApertureSide);
             foreach (Wall wall in Get.CurLevel.Walls)
             {
                 DrawRoofBevelProjectionLine(wall);
@@ -361,7 +361,7 @@ namespace Priteza.Framework.UI.Graphics
                 }
             }
 
-            DrawApertures(room, flag2, false, true);
+            DrawApertures(room, highlightApertures, false, true);
             DrawSaniIndecies = drawSaniIndecies;
             if (OutputMode && ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.SanitaryIndexes) && DrawSaniIndecies)
             {
@@ -869,10 +869,10 @@ namespace Priteza.Framework.UI.Graphics
 
         protected void DrawRoomElements(Room room, Boolean hiddenMirrorSurface, Boolean selectedMirrorSurface, Boolean highlightedMirrorSurface, Boolean skipDrawConditions)
         {
-            var flag3 = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.LayerTexture);
-            var flag1 = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.LayerFloor);
-            var flag2 = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.LayerCeiling);
-            var flag4 = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.LayerWallSurface);
+            var textureLayerEnabled = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.LayerTexture);
+            var floorLayerEnabled = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.LayerFloor);
+            var ceilingLayerEnabled = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.LayerCeiling);
+            var wallSurfaceLayerEnabled = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.LayerWallSurface);
             Boolean outputMode = OutputMode;
             if (!outputMode && !NavigationMode)
             {
@@ -882,7 +882,7 @@ namespace Priteza.Framework.UI.Graphics
             if (EnableDrawRegions || ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.WallBackSide))
             {
                 if (!NavigationMode)
-                    DrawSurfaceTechnicalRegions(room.Floor.Surface, outputMode, room, flag2, flag4, flag1, flag3, skipDrawConditions, false);
+                    DrawSurfaceTechnicalRegions(room.Floor.Surface, outputMode, room, ceilingLayerEnabled, wallSurfaceLayerEnabled, floorLayerEnabled, textureLayerEnabled, skipDrawConditions, false);
             }
 
             DrawMurals(room, outputMode, skipDrawConditions);
@@ -1079,9 +1079,9 @@ namespace Priteza.Framework.UI.Graphics
             // rotate together.
             if (angle1 >= (double)90 || Math.Abs(angle1 - (double)90) < 0.001 || angle1 < (double)-90)
                 angle1 -= 180;
-            var point2D = GetWallLengthTextCenter(wall, fontSize);
+            var textCenter = GetWallLengthTextCenter(wall, fontSize);
             using SolidBrush solidBrush = new(roomColor);
-            DrawString(s, font, solidBrush, point2D, angle1, null);
+            DrawString(s, font, solidBrush, textCenter, angle1, null);
             if (drawResizingArrows)
             {
                 if (roomColor != SelectedObjectColor)
@@ -1090,23 +1090,23 @@ namespace Priteza.Framework.UI.Graphics
                 }
                 // The list must hold exactly three shapes (text, primary arrow, other arrow); with
                 // any other count no hit shapes are returned.
-                var list = DrawWidthResizeArrows(s, font, wall.GlobalAngle, point2D);
-                if (list == null || list.Count != 3)
+                var shapes = DrawWidthResizeArrows(s, font, wall.GlobalAngle, textCenter);
+                if (shapes == null || shapes.Count != 3)
                 {
                     return null;
                 }
                 // The arrow for the current resize direction is drawn solid and the other at alpha
                 // 100.
                 var shape = wall.DirectResizing
-                    ? list[1].Shape
-                    : list[2].Shape;
+                    ? shapes[1].Shape
+                    : shapes[2].Shape;
                 DrawShapeSmooth(shape, null, solidBrush);
                 solidBrush.Color = Color.FromArgb(100, roomColor);
-                var first = shape == list[1].Shape
-                    ? list[2].Shape
-                    : list[1].Shape;
+                var first = shape == shapes[1].Shape
+                    ? shapes[2].Shape
+                    : shapes[1].Shape;
                 DrawShapeSmooth(first, null, solidBrush);
-                return list;
+                return shapes;
             }
 
             return null;
@@ -1138,13 +1138,13 @@ namespace Priteza.Framework.UI.Graphics
         {
             // The font size follows the zoom but is clamped to 8–12 pt. For example, Scale 0.1
             // with a 9 pt font gives 7.2, which is raised to 8.
-            var num = (float)(Scale * 8.0 * WallPropertyFont.Size);
-            if (num < 8f)
-                num = 8f;
-            else if (num > 12f)
-                num = 12f;
+            var fontSize = (float)(Scale * 8.0 * WallPropertyFont.Size);
+            if (fontSize < 8f)
+                fontSize = 8f;
+            else if (fontSize > 12f)
+                fontSize = 12f;
 
-            return num;
+            return fontSize;
         }
 
         private string GetWallLenghtTextString(Wall wall)
@@ -1201,55 +1201,55 @@ namespace Priteza.Framework.UI.Graphics
             if (angle >= (double)90 || Math.Abs(angle - (double)90) < 0.001 || angle < (double)-90)
                 angle -= 180;
             m = Vector2D.OrtX;
-            var vector2D2 = m.Rotate((angle * Math.PI) / 180);
-            var vector2D3 = vector2D2.Normal();
+            var textDirection = m.Rotate((angle * Math.PI) / 180);
+            var textNormal = textDirection.Normal();
             // The size is measured in screen pixels; dividing by Scale turns it into world units
             // so the frame matches the text at any zoom.
             var textWidth = sizeForText.Width / Scale;
             var textHeight = sizeForText.Height / Scale;
-            var point2D1 = textCenter - vector2D2 * textWidth / 2 - vector2D3 * textHeight / 2;
+            var frameCorner = textCenter - textDirection * textWidth / 2 - textNormal * textHeight / 2;
             GeneralPath generalPath = new();
-            generalPath.MoveTo(point2D1);
-            generalPath.LineTo(point2D1 + vector2D3 * textHeight);
-            generalPath.LineTo(point2D1 + vector2D3 * textHeight + vector2D2 * textWidth);
-            generalPath.LineTo(point2D1 + vector2D2 * textWidth);
+            generalPath.MoveTo(frameCorner);
+            generalPath.LineTo(frameCorner + textNormal * textHeight);
+            generalPath.LineTo(frameCorner + textNormal * textHeight + textDirection * textWidth);
+            generalPath.LineTo(frameCorner + textDirection * textWidth);
             generalPath.ClosePath();
             // The arrow height follows the font size, and arrow length and tail are fixed pixel
             // sizes, so the arrows keep the same size on screen whatever the zoom.
             var arrowHalfHeight = DpiCompensateHelper.CompensateDpi(font.Size / (double)Scale / 2);
             var arrowLength = DpiCompensateHelper.CompensateDpi(12 / Scale);
             var arrowTail = DpiCompensateHelper.CompensateDpi(2 / Scale);
-            var vector2D4 = vector2D2 * (textWidth / 2 + arrowLength + arrowTail);
-            var vector2D5 = vector2D3 * (textHeight / 2 - arrowHalfHeight - (2 / Scale));
+            var arrowOffset = textDirection * (textWidth / 2 + arrowLength + arrowTail);
+            var arrowLift = textNormal * (textHeight / 2 - arrowHalfHeight - (2 / Scale));
             // The vertical offset is divided by the DPI factor (ScreenDpi / 96), so at 96 DPI it
             // is used as is and at 144 DPI it shrinks by 1.5.
-            var point2D2 = textCenter - vector2D4 + vector2D5 / (Graphic2D.ScreenDpi / 96f);
+            var leftArrowTip = textCenter - arrowOffset + arrowLift / (Graphic2D.ScreenDpi / 96f);
             GeneralPath generalPath1 = new();
-            generalPath1.MoveTo(point2D2 - vector2D2 * arrowLength);
-            generalPath1.LineTo(point2D2 - vector2D3 * arrowHalfHeight);
-            generalPath1.LineTo(point2D2 - vector2D3 * arrowTail);
-            generalPath1.LineTo(point2D2 - vector2D3 * arrowTail + vector2D2 * (arrowTail * 2));
-            generalPath1.LineTo(point2D2 + vector2D3 * arrowTail + vector2D2 * (arrowTail * 2));
-            generalPath1.LineTo(point2D2 + vector2D3 * arrowTail);
-            generalPath1.LineTo(point2D2 + vector2D3 * arrowHalfHeight);
+            generalPath1.MoveTo(leftArrowTip - textDirection * arrowLength);
+            generalPath1.LineTo(leftArrowTip - textNormal * arrowHalfHeight);
+            generalPath1.LineTo(leftArrowTip - textNormal * arrowTail);
+            generalPath1.LineTo(leftArrowTip - textNormal * arrowTail + textDirection * (arrowTail * 2));
+            generalPath1.LineTo(leftArrowTip + textNormal * arrowTail + textDirection * (arrowTail * 2));
+            generalPath1.LineTo(leftArrowTip + textNormal * arrowTail);
+            generalPath1.LineTo(leftArrowTip + textNormal * arrowHalfHeight);
             generalPath1.ClosePath();
             // The right arrow is pulled 2 px toward the text, so the two arrows are not placed
             // symmetrically around the label.
-            vector2D4 -= vector2D2 * 2 / Scale;
-            var point2D3 = textCenter + vector2D4 + vector2D5 / (Graphic2D.ScreenDpi / 96f);
+            arrowOffset -= textDirection * 2 / Scale;
+            var rightArrowTip = textCenter + arrowOffset + arrowLift / (Graphic2D.ScreenDpi / 96f);
             GeneralPath generalPath2 = new();
-            generalPath2.MoveTo(point2D3 + vector2D2 * arrowLength);
-            generalPath2.LineTo(point2D3 - vector2D3 * arrowHalfHeight);
-            generalPath2.LineTo(point2D3 - vector2D3 * arrowTail);
-            generalPath2.LineTo(point2D3 - vector2D3 * arrowTail - vector2D2 * (arrowTail * 2));
-            generalPath2.LineTo(point2D3 + vector2D3 * arrowTail - vector2D2 * (arrowTail * 2));
-            generalPath2.LineTo(point2D3 + vector2D3 * arrowTail);
-            generalPath2.LineTo(point2D3 + vector2D3 * arrowHalfHeight);
+            generalPath2.MoveTo(rightArrowTip + textDirection * arrowLength);
+            generalPath2.LineTo(rightArrowTip - textNormal * arrowHalfHeight);
+            generalPath2.LineTo(rightArrowTip - textNormal * arrowTail);
+            generalPath2.LineTo(rightArrowTip - textNormal * arrowTail - textDirection * (arrowTail * 2));
+            generalPath2.LineTo(rightArrowTip + textNormal * arrowTail - textDirection * (arrowTail * 2));
+            generalPath2.LineTo(rightArrowTip + textNormal * arrowTail);
+            generalPath2.LineTo(rightArrowTip + textNormal * arrowHalfHeight);
             generalPath2.ClosePath();
             // The arrow on the wall's forward side, judged by the dot product with the direction
             // vector, becomes the primary Direction shape. Callers depend on the order text,
             // primary arrow, other arrow.
-            var wallProperty = vectorX * new Vector2D(textCenter, point2D2) > 0
+            var wallProperty = vectorX * new Vector2D(textCenter, leftArrowTip) > 0
                 ? generalPath1
                 : generalPath2;
             WallPropertyShape wallProperty2 = wallProperty == generalPath1 ? new(generalPath2, WallPropertyShapeType.Direction) : new(generalPath1, WallPropertyShapeType.Direction);
@@ -1394,10 +1394,10 @@ namespace Priteza.Framework.UI.Graphics
                      ? OutputShell.GetVisibleMuralsOnFloor(room)
                      : room.Murals)
             {
-                var flag1 = NavigationMode && IsCurrent(mural);
-                var flag2 = EnabledDrawRooms && ToolManager.BackObjects.Contains(mural) && !DimensionViewMode && HighlightMode;
+                var isCurrent = NavigationMode && IsCurrent(mural);
+                var isHighlighted = EnabledDrawRooms && ToolManager.BackObjects.Contains(mural) && !DimensionViewMode && HighlightMode;
                 var hasShadowing = IsShadowingObject(mural);
-                DrawMural(mural, flag1, false, flag2, hasShadowing);
+                DrawMural(mural, isCurrent, false, isHighlighted, hasShadowing);
                 if (outputDrawing && !skipDrawConditions)
                     if (ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.OutputIndexes))
                         DrawMuralIndex(mural);
@@ -1567,7 +1567,7 @@ namespace Priteza.Framework.UI.Graphics
             format.Alignment = StringAlignment.Center;
             format.LineAlignment = StringAlignment.Center;
             var center = ShapeTools.FindCenterOfMass(area);
-            var text = index.ToString();
+            var indexText = index.ToString();
             // In print preview the font is not scaled by zoom; on screen it follows Scale /
             // UnitScale.
             var scale = PrintPreviewMode ? 1 : Scale / UnitScale;
@@ -1575,7 +1575,7 @@ namespace Priteza.Framework.UI.Graphics
             if (drawBackground)
             {
                 var point = new PointF((float)center.X, (float)center.Y);
-                var size = Graphics.MeasureString(text, font, point, format);
+                var size = Graphics.MeasureString(indexText, font, point, format);
                 // The background box is measured in pixels and turned into world units, so it fits
                 // the index text.
                 size.Width /= (float)Scale;
@@ -1585,7 +1585,7 @@ namespace Priteza.Framework.UI.Graphics
             }
 
             using var brush = new SolidBrush(OutputIndexColor);
-            DrawString(text, font, brush, center, format);
+            DrawString(indexText, font, brush, center, format);
         }
 
         protected void DrawMuralIndex(Mural mural)
@@ -1917,7 +1917,7 @@ namespace Priteza.Framework.UI.Graphics
             else
             {
                 var color = current || selected ? SelectedObjectColor : ColorSchema.LevelGraphic.LightColor;
-                var num = current || selected ? 2.0f : 1.0f;
+                var penThickness = current || selected ? 2.0f : 1.0f;
                 var enabled = light.IsEnabled;
                 if (enabled)
                 {
@@ -1933,7 +1933,7 @@ namespace Priteza.Framework.UI.Graphics
                     }
                 }
 
-                DrawLightWithIcon(this, light, light.Location2D, light.Color, enabled, color, num);
+                DrawLightWithIcon(this, light, light.Location2D, light.Color, enabled, color, penThickness);
             }
         }
 
@@ -1979,7 +1979,7 @@ namespace Priteza.Framework.UI.Graphics
 
         void DrawPortalLightArrows(PortalLight light)
         {
-            var point2D = light.BasePoint.ToPointXY();
+            var basePoint = light.BasePoint.ToPointXY();
             var v = new Vector2D(light.BasePlane.OrtX.X, light.BasePlane.OrtX.Y);
             // One arrow per 200 units of width, and at least one. For example, width 650 gives 3
             // arrows, 216.7 apart, each centred in its slot.
@@ -1988,7 +1988,7 @@ namespace Priteza.Framework.UI.Graphics
             var width = wcnt > 0 ? light.Width / wcnt : light.Width;
             for (var index = 0; index < wcnt; ++index)
             {
-                var point2 = point2D + v * width * (index + 0.5);
+                var point2 = basePoint + v * width * (index + 0.5);
                 DrawLightArrow(this, point2 + v.Normal() * 100, point2, light.IsEnabled);
             }
         }
@@ -1998,11 +1998,11 @@ namespace Priteza.Framework.UI.Graphics
             Pen pen = new(isActive ? Color.Gold : Color.LightGray, 2);
             g.DrawLine(pen, p1, p2);
             var middlePoint = Point2D.GetMiddlePoint(p1, p2);
-            var vector2D = new Vector2D(p1, p2).Normal();
-            vector2D.Normalize();
-            var num = p1.Distance(p2) / 4;
-            var point2 = middlePoint + vector2D * num;
-            var point3 = middlePoint - vector2D * num;
+            var normal = new Vector2D(p1, p2).Normal();
+            normal.Normalize();
+            var quarterLength = p1.Distance(p2) / 4;
+            var point2 = middlePoint + normal * quarterLength;
+            var point3 = middlePoint - normal * quarterLength;
             var brush = new SolidBrush(pen.Color);
             var smoothingMode = g.Graphics.SmoothingMode;
             g.Graphics.SmoothingMode = SmoothingMode.HighQuality;
@@ -2040,8 +2040,8 @@ namespace Priteza.Framework.UI.Graphics
             if (!(SunUtils.GetTrajectoryProjection2D(Get.Document.LandArea) is Ellipse2D trajectory2d))
                 return;
             double radius = trajectory2d.Height / 2.0;
-            var num1 = radius / PartialEnvironment.DistanceToCenterPoint;
-            var num2 = environment.GetRealWorldWidth() / 2.0 * num1;
+            var radiusRatio = radius / PartialEnvironment.DistanceToCenterPoint;
+            var halfWidth = environment.GetRealWorldWidth() / 2.0 * radiusRatio;
             // The window is placed on the trajectory at the negated yaw. Its half width is the
             // real-world width scaled by the ratio of the trajectory radius to
             // PartialEnvironment.DistanceToCenterPoint.
@@ -2049,9 +2049,9 @@ namespace Priteza.Framework.UI.Graphics
             double centerY = (float)(radius * Math.Sin(environment.YawAngle * -1f * Math.PI / 180.0)) + trajectory2d.CenterY;
             Vector2D v = new(centerX - trajectory2d.CenterX, centerY - trajectory2d.CenterY);
             v.Normalize();
-            var vector2D1 = v.Normal();
-            var point1 = new Point2D(centerX, centerY) + vector2D1 * num2;
-            var point2 = new Point2D(centerX, centerY) - vector2D1 * num2;
+            var normal = v.Normal();
+            var point1 = new Point2D(centerX, centerY) + normal * halfWidth;
+            var point2 = new Point2D(centerX, centerY) - normal * halfWidth;
             var smoothingMode = Graphics.SmoothingMode;
             using var pen = new Pen(SelectedObjectColor, 2);
             Graphics.SmoothingMode = SmoothingMode.HighQuality;
@@ -2126,10 +2126,10 @@ namespace Priteza.Framework.UI.Graphics
         {
             // Icon and light sizes shrink with zoom, but the divisor is clamped to 1..8, so the
             // size never goes above the nominal size or below one eighth of it.
-            var num1 = width / Math.Min(Math.Max(scale, 1), 8);
-            var num2 = height / Math.Min(Math.Max(scale, 1), 8);
-            return new Ellipse2D(location.X - num1 / 2, location.Y - num2 / 2,
-                num1, num2);
+            var shapeWidth = width / Math.Min(Math.Max(scale, 1), 8);
+            var shapeHeight = height / Math.Min(Math.Max(scale, 1), 8);
+            return new Ellipse2D(location.X - shapeWidth / 2, location.Y - shapeHeight / 2,
+                shapeWidth, shapeHeight);
         }
 
         public static void DrawLightIcon(PritezaGraphic2D g, Light light, Point2D p, double angle)
@@ -2143,10 +2143,10 @@ namespace Priteza.Framework.UI.Graphics
             var scale = g.Scale / g.UnitScale;
             if (image != null)
             {
-                var num1 = image.Width / Math.Min(Math.Max(scale, 1), 8);
-                var num2 = image.Height / Math.Min(Math.Max(scale, 1), 8);
-                var r = new Rectangle2D(0, 0, num1, num2);
-                var areaOnGround = AffineTransform.GetTranslateInstance(p.X - num1 / 2, p.Y - num2 / 2);
+                var iconWidth = image.Width / Math.Min(Math.Max(scale, 1), 8);
+                var iconHeight = image.Height / Math.Min(Math.Max(scale, 1), 8);
+                var r = new Rectangle2D(0, 0, iconWidth, iconHeight);
+                var areaOnGround = AffineTransform.GetTranslateInstance(p.X - iconWidth / 2, p.Y - iconHeight / 2);
                 if (isSpotLight)
                 {
                     // On an inverted view the image is mirrored in Y, so the rotation angle is
@@ -2158,7 +2158,7 @@ namespace Priteza.Framework.UI.Graphics
                         angle = -angle;
                     }
 
-                    areaOnGround.Rotate((angle * Math.PI) / 180, num1 / 2, num2 / 2);
+                    areaOnGround.Rotate((angle * Math.PI) / 180, iconWidth / 2, iconHeight / 2);
                 }
 
                 g.DrawImage(image, r, areaOnGround);
@@ -2314,8 +2314,8 @@ namespace Priteza.Framework.UI.Graphics
                     transform = new AffineTransform();
                     var globalStartPoint = face.GlobalStartPoint;
                     transform.Translate(globalStartPoint.X, globalStartPoint.Y);
-                    var num = face.GlobalDirection.GetAngle(Vector2D.OrtX);
-                    transform.Rotate(num);
+                    var faceAngle = face.GlobalDirection.GetAngle(Vector2D.OrtX);
+                    transform.Rotate(faceAngle);
                 }
                 else
                     transform = owner.GetMatrix2D();
@@ -2399,10 +2399,10 @@ namespace Priteza.Framework.UI.Graphics
                         DrawShape(wheelchairAccessArea, pen, solidBrush);
                     }
 
-                    var flag1 = EnabledDrawRooms && ToolManager.BackObjects.Contains(roomObject1) &&
+                    var isHighlighted = EnabledDrawRooms && ToolManager.BackObjects.Contains(roomObject1) &&
                                 !DimensionViewMode && HighlightMode;
                     var hasShadowing = IsShadowingObject(roomObject1);
-                    DrawRoomObject(roomObject1, false, false, flag1, hasShadowing);
+                    DrawRoomObject(roomObject1, false, false, isHighlighted, hasShadowing);
                 }
             }
         }
@@ -2643,12 +2643,12 @@ namespace Priteza.Framework.UI.Graphics
             if (impactImage == null)
                 return;
             var transform = impact.GetMatrix2D();
-            var num = Dpi / 96f;
-            var num2 = UnitScale * InnerScale;
+            var dpiFactor = Dpi / 96f;
+            var screenScale = UnitScale * InnerScale;
             // In print preview the icon size follows Scale; otherwise it follows UnitScale ×
             // InnerScale. Both are corrected for DPI relative to 96.
-            var imageWidth = impactImage.Width * num / (PrintPreviewMode ? Scale : num2);
-            var imageHeight = impactImage.Height * num / (PrintPreviewMode ? Scale : num2);
+            var imageWidth = impactImage.Width * dpiFactor / (PrintPreviewMode ? Scale : screenScale);
+            var imageHeight = impactImage.Height * dpiFactor / (PrintPreviewMode ? Scale : screenScale);
             // Centres the icon along the impact's width and places its top edge at half the
             // impact's height.
             transform.Translate(impact.Width / 2 - imageWidth / 2, impact.Height / 2);
