@@ -33,15 +33,15 @@ namespace CommonClasses
 			{
 				return null;
 			}
-			List<KitchenTemplateObjectProperties> list = new List<KitchenTemplateObjectProperties>();
-			List<KitchenTemplateObjectProperties> list2 = new List<KitchenTemplateObjectProperties>();
-			List<RoomObject> list3 = new List<RoomObject>();
-			List<KitchenTemplateObjectProperties> list4 = new List<KitchenTemplateObjectProperties>();
-			List<ValueTuple<IDMObject, string>> list5 = new List<ValueTuple<IDMObject, string>>();
-			int num = 1;
-			bool flag = false;
-			bool flag2 = false;
-			Dictionary<string, int> dictionary = new Dictionary<string, int>();
+			List<KitchenTemplateObjectProperties> baseCabinets = new List<KitchenTemplateObjectProperties>();
+			List<KitchenTemplateObjectProperties> wallCabinets = new List<KitchenTemplateObjectProperties>();
+			List<RoomObject> panelObjects = new List<RoomObject>();
+			List<KitchenTemplateObjectProperties> panels = new List<KitchenTemplateObjectProperties>();
+			List<ValueTuple<IDMObject, string>> equipment = new List<ValueTuple<IDMObject, string>>();
+			int nextId = 1;
+			bool hasWallCabinets = false;
+			bool hasBaseCabinets = false;
+			Dictionary<string, int> brandCounts = new Dictionary<string, int>();
 			Point2DCollection point2DCollection = new Point2DCollection();
 			foreach (RoomObject roomObject in room.RoomObjects)
 			{
@@ -53,130 +53,121 @@ namespace CommonClasses
 					{
 						// Tall units go into both the base and wall lists so that each run can end
 						// against them. Their brand is still counted only once.
-						KitchenTemplateObjectProperties kitchenTemplateObjectProperties = KitchenTemplateExporter.CreateCabinetProperties(roomObject, num++);
-						list.Add(kitchenTemplateObjectProperties);
-						list2.Add(kitchenTemplateObjectProperties);
-						point2DCollection.Add(kitchenTemplateObjectProperties.Segment.P1);
-						point2DCollection.Add(kitchenTemplateObjectProperties.Segment.P2);
+						KitchenTemplateObjectProperties tallProps = KitchenTemplateExporter.CreateCabinetProperties(roomObject, nextId++);
+						baseCabinets.Add(tallProps);
+						wallCabinets.Add(tallProps);
+						point2DCollection.Add(tallProps.Segment.P1);
+						point2DCollection.Add(tallProps.Segment.P2);
 						string brandID = roomObject.SanitaryObject.BrandID;
-						if (dictionary.ContainsKey(brandID))
+						if (brandCounts.ContainsKey(brandID))
 						{
-							Dictionary<string, int> dictionary2 = dictionary;
-							string key = brandID;
-							int num2 = dictionary2[key];
-							dictionary2[key] = num2 + 1;
+							brandCounts[brandID] = brandCounts[brandID] + 1;
 						}
 						else
 						{
-							dictionary.Add(brandID, 1);
+							brandCounts.Add(brandID, 1);
 						}
 					}
 					else if (KitchenTemplateExporter.IsBaseCabinet(idmobject))
 					{
-						flag2 = true;
-						KitchenTemplateObjectProperties kitchenTemplateObjectProperties2 = KitchenTemplateExporter.CreateCabinetProperties(roomObject, num++);
-						list.Add(kitchenTemplateObjectProperties2);
-						point2DCollection.Add(kitchenTemplateObjectProperties2.Segment.P1);
-						point2DCollection.Add(kitchenTemplateObjectProperties2.Segment.P2);
-						string brandID2 = roomObject.SanitaryObject.BrandID;
-						if (dictionary.ContainsKey(brandID2))
+						hasBaseCabinets = true;
+						KitchenTemplateObjectProperties baseProps = KitchenTemplateExporter.CreateCabinetProperties(roomObject, nextId++);
+						baseCabinets.Add(baseProps);
+						point2DCollection.Add(baseProps.Segment.P1);
+						point2DCollection.Add(baseProps.Segment.P2);
+						string brandID = roomObject.SanitaryObject.BrandID;
+						if (brandCounts.ContainsKey(brandID))
 						{
-							Dictionary<string, int> dictionary3 = dictionary;
-							string key2 = brandID2;
-							int num2 = dictionary3[key2];
-							dictionary3[key2] = num2 + 1;
+							brandCounts[brandID] = brandCounts[brandID] + 1;
 						}
 						else
 						{
-							dictionary.Add(brandID2, 1);
+							brandCounts.Add(brandID, 1);
 						}
 					}
 					else if (KitchenTemplateExporter.IsWallCabinet(idmobject))
 					{
-						flag = true;
-						KitchenTemplateObjectProperties kitchenTemplateObjectProperties3 = KitchenTemplateExporter.CreateCabinetProperties(roomObject, num++);
-						list2.Add(kitchenTemplateObjectProperties3);
-						point2DCollection.Add(kitchenTemplateObjectProperties3.Segment.P1);
-						point2DCollection.Add(kitchenTemplateObjectProperties3.Segment.P2);
-						string brandID3 = roomObject.SanitaryObject.BrandID;
-						if (dictionary.ContainsKey(brandID3))
+						hasWallCabinets = true;
+						KitchenTemplateObjectProperties wallProps = KitchenTemplateExporter.CreateCabinetProperties(roomObject, nextId++);
+						wallCabinets.Add(wallProps);
+						point2DCollection.Add(wallProps.Segment.P1);
+						point2DCollection.Add(wallProps.Segment.P2);
+						string brandID = roomObject.SanitaryObject.BrandID;
+						if (brandCounts.ContainsKey(brandID))
 						{
-							Dictionary<string, int> dictionary4 = dictionary;
-							string key3 = brandID3;
-							int num2 = dictionary4[key3];
-							dictionary4[key3] = num2 + 1;
+							brandCounts[brandID] = brandCounts[brandID] + 1;
 						}
 						else
 						{
-							dictionary.Add(brandID3, 1);
+							brandCounts.Add(brandID, 1);
 						}
 					}
 					else if (KitchenTemplateExporter.IsEquipment(idmobject))
 					{
-						string text = roomObject.SanitaryObject.BrandID;
+						string brand = roomObject.SanitaryObject.BrandID;
 						// The default brand is matched case-insensitively by name, and its fixed
 						// name replaces the brand ID.
 						if (roomObject.SanitaryObject.BrandName.ToUpperInvariant() == DefaultBrandName)
 						{
-							text = DefaultBrandName;
+							brand = DefaultBrandName;
 						}
-						list5.Add(new ValueTuple<IDMObject, string>(idmobject, text));
+						equipment.Add(new ValueTuple<IDMObject, string>(idmobject, brand));
 					}
 					else if (KitchenTemplateExporter.IsPanel(idmobject))
 					{
-						list3.Add(roomObject);
+						panelObjects.Add(roomObject);
 					}
 				}
 			}
 			// With wall cabinets but no base cabinets, the base list would hold only tall units.
 			// It is emptied so those tall units appear only among the wall runs.
-			if (!flag2 && flag)
+			if (!hasBaseCabinets && hasWallCabinets)
 			{
-				list.Clear();
+				baseCabinets.Clear();
 			}
 			// Without wall cabinets, the wall list can hold only tall units, and they are already
 			// among the base runs.
-			if (!flag)
+			if (!hasWallCabinets)
 			{
-				list2.Clear();
+				wallCabinets.Clear();
 			}
 			// The reference point comes from every collected endpoint, including those of lists
 			// cleared above. The layout therefore keeps the same origin whichever lists survive.
 			double minX = point2DCollection.GetMinX();
 			double minY = point2DCollection.GetMinY();
 			Point2D localReferencePoint = new Point2D(minX, minY);
-			List<List<KitchenTemplateObjectProperties>> list6 = KitchenTemplateExporter.GroupCabinets(list);
-			List<List<KitchenTemplateObjectProperties>> list7 = KitchenTemplateExporter.GroupCabinets(list2);
-			KitchenTemplateExporter.MoveToReferencePoint(list6, localReferencePoint, true);
+			List<List<KitchenTemplateObjectProperties>> baseGroups = KitchenTemplateExporter.GroupCabinets(baseCabinets);
+			List<List<KitchenTemplateObjectProperties>> wallGroups = KitchenTemplateExporter.GroupCabinets(wallCabinets);
+			KitchenTemplateExporter.MoveToReferencePoint(baseGroups, localReferencePoint, true);
 			// Wall groups shift tall units only when there are no base groups. Otherwise the
 			// shared tall units were already moved with the base groups.
-			KitchenTemplateExporter.MoveToReferencePoint(list7, localReferencePoint, list6.Count == 0);
+			KitchenTemplateExporter.MoveToReferencePoint(wallGroups, localReferencePoint, baseGroups.Count == 0);
 			// Panels are built after the cabinets have been moved. Each panel segment is shifted
 			// by the same reference point, while matching still uses the cabinets' global
 			// connector locations.
-			foreach (RoomObject roomObject2 in list3)
+			foreach (RoomObject panelObject in panelObjects)
 			{
-				list4.Add(KitchenTemplateExporter.CreatePanelProperties(roomObject2, list, list2, localReferencePoint));
+				panels.Add(KitchenTemplateExporter.CreatePanelProperties(panelObject, baseCabinets, wallCabinets, localReferencePoint));
 			}
 			// The most counted brand wins. Because the comparison is strict, on a tie the first
 			// brand reached while enumerating keeps it. With no cabinets the brand stays an empty
 			// string.
-			int num3 = 0;
-			string text2 = string.Empty;
-			foreach (KeyValuePair<string, int> keyValuePair in dictionary)
+			int bestCount = 0;
+			string mainBrand = string.Empty;
+			foreach (KeyValuePair<string, int> brandCount in brandCounts)
 			{
-				if (keyValuePair.Value > num3)
+				if (brandCount.Value > bestCount)
 				{
-					text2 = keyValuePair.Key;
-					num3 = keyValuePair.Value;
+					mainBrand = brandCount.Key;
+					bestCount = brandCount.Value;
 				}
 			}
-			return new KitchenTemplateXMLData(text2)
+			return new KitchenTemplateXMLData(mainBrand)
 			{
-				BaseCabinets = list6,
-				WallCabinets = list7,
-				EquipmentIDM = list5,
-				Panels = list4
+				BaseCabinets = baseGroups,
+				WallCabinets = wallGroups,
+				EquipmentIDM = equipment,
+				Panels = panels
 			};
 		}
 
@@ -184,21 +175,21 @@ namespace CommonClasses
 		{
 			// Tall units sit in both the base and wall lists as the same object, so they are
 			// shifted only when includeBorders is true. This keeps them from being moved twice.
-			Vector2D vector2D = -new Vector2D(refPoint.X, refPoint.Y);
-			foreach (List<KitchenTemplateObjectProperties> list in _WallCabinetsStructureList)
+			Vector2D shift = -new Vector2D(refPoint.X, refPoint.Y);
+			foreach (List<KitchenTemplateObjectProperties> group in _WallCabinetsStructureList)
 			{
-				foreach (KitchenTemplateObjectProperties kitchenTemplateObjectProperties in list)
+				foreach (KitchenTemplateObjectProperties cabProps in group)
 				{
 					// Every other cabinet is always shifted. For example, with reference point
 					// (1200, 300), a start of (1500, 300) becomes (300, 0).
-					if (kitchenTemplateObjectProperties.IdmObject.BaseType != IDMTypeKeys.TallCabinet || includeBorders)
+					if (cabProps.IdmObject.BaseType != IDMTypeKeys.TallCabinet || includeBorders)
 					{
-						kitchenTemplateObjectProperties.Segment.P1 += vector2D;
-						kitchenTemplateObjectProperties.Segment.P2 += vector2D;
-						if (kitchenTemplateObjectProperties.Line != null)
+						cabProps.Segment.P1 += shift;
+						cabProps.Segment.P2 += shift;
+						if (cabProps.Line != null)
 						{
-							kitchenTemplateObjectProperties.Line.P1 += vector2D;
-							kitchenTemplateObjectProperties.Line.P2 += vector2D;
+							cabProps.Line.P1 += shift;
+							cabProps.Line.P2 += shift;
 						}
 					}
 				}
@@ -259,52 +250,52 @@ namespace CommonClasses
 		/// </summary>
 		private static KitchenTemplateObjectProperties CreateCabinetProperties(RoomObject ro, int id)
 		{
-			double num = 400.0;
+			double wallSnapDistance = 400.0;
 			Point2D ptStart = ro.GlobalConnector.Location.ToPointXY();
 			Point2D ptEnd = ro.GetMatrix2D().Transform(new Point2D(ro.Width, 0.0));
 			FaceConnector faceConnector = ro.Connector as FaceConnector;
-			Segment2D segment2D = null;
+			Segment2D cabinetLine = null;
 			if (faceConnector != null && faceConnector.Face != null && !double.IsNaN(faceConnector.Face.Length))
 			{
 				Segment2D wallPoints = new Segment2D(faceConnector.Face.GlobalStartPoint, faceConnector.Face.GlobalEndPoint);
-				Point2D point2D = wallPoints.Project(ptStart);
+				Point2D startOnFace = wallPoints.Project(ptStart);
 				// A cabinet turned less than 1 degree, if that is the unit, on its face is snapped
 				// to that face. A turned cabinet looks for a wall running its way instead.
 				if (Math.Abs(faceConnector.RotationZ) < 1.0)
 				{
-					if (point2D.Distance(ptStart) < num)
+					if (startOnFace.Distance(ptStart) < wallSnapDistance)
 					{
-						ptStart = point2D;
+						ptStart = startOnFace;
 						ptEnd = wallPoints.Project(ptEnd);
-						segment2D = wallPoints;
+						cabinetLine = wallPoints;
 					}
 				}
 				else
 				{
-					Vector2D vector2D = new Vector2D(ptStart, ptEnd);
-					vector2D.Normalize();
+					Vector2D cabinetDirection = new Vector2D(ptStart, ptEnd);
+					cabinetDirection.Normalize();
 					foreach (ConstructionFace constructionFace in ro.Room.WallFaces)
 					{
 						Vector2D globalDirection = constructionFace.GlobalDirection;
 						// Only walls pointing the same way are accepted (unit dot product within
 						// 0.01 of 1). Opposite-facing walls give about -1 and are skipped. The
 						// first wall within range wins.
-						if (Math.Abs(vector2D * globalDirection - 1.0) < 0.01)
+						if (Math.Abs(cabinetDirection * globalDirection - 1.0) < 0.01)
 						{
-							Segment2D segment2D2 = new Segment2D(constructionFace.GlobalStartPoint, constructionFace.GlobalEndPoint);
-							Point2D point2D2 = segment2D2.Project(ptStart);
-							if (point2D2.Distance(ptStart) < num)
+							Segment2D wallSegment = new Segment2D(constructionFace.GlobalStartPoint, constructionFace.GlobalEndPoint);
+							Point2D startOnWall = wallSegment.Project(ptStart);
+							if (startOnWall.Distance(ptStart) < wallSnapDistance)
 							{
-								ptStart = point2D2;
-								ptEnd = segment2D2.Project(ptEnd);
-								segment2D = segment2D2;
+								ptStart = startOnWall;
+								ptEnd = wallSegment.Project(ptEnd);
+								cabinetLine = wallSegment;
 								break;
 							}
 						}
 					}
 				}
 			}
-			return new KitchenTemplateObjectProperties(ro, id, new Segment2D(ptStart, ptEnd), segment2D, null);
+			return new KitchenTemplateObjectProperties(ro, id, new Segment2D(ptStart, ptEnd), cabinetLine, null);
 		}
 
 		/// <summary>
@@ -312,40 +303,40 @@ namespace CommonClasses
 		/// </summary>
 		private static KitchenTemplateObjectProperties CreatePanelProperties(RoomObject ro, List<KitchenTemplateObjectProperties> _BaseCabsProps, List<KitchenTemplateObjectProperties> _WallCabsProps, Point2D refPoint)
 		{
-			Vector2D vector2D = -new Vector2D(refPoint.X, refPoint.Y);
+			Vector2D shift = -new Vector2D(refPoint.X, refPoint.Y);
 			AffineTransform matrix2D = ro.GetMatrix2D();
-			Point2D point2D = ro.GlobalConnector.Location.ToPointXY();
-			Point2D point2D2 = matrix2D.Transform(new Point2D(0.0, ro.Thickness));
-			Point2D point2D3 = matrix2D.Transform(new Point2D(ro.Width, 0.0));
-			Point2D point2D4 = matrix2D.Transform(new Point2D(ro.Width, ro.Thickness));
+			Point2D frontLeft = ro.GlobalConnector.Location.ToPointXY();
+			Point2D backLeft = matrix2D.Transform(new Point2D(0.0, ro.Thickness));
+			Point2D frontRight = matrix2D.Transform(new Point2D(ro.Width, 0.0));
+			Point2D backRight = matrix2D.Transform(new Point2D(ro.Width, ro.Thickness));
 			double z = ro.GlobalConnector.Location.Z;
 			int id = 0;
-			Segment2D segment2D = new Segment2D(point2D + vector2D, point2D3 + vector2D);
-			foreach (KitchenTemplateObjectProperties kitchenTemplateObjectProperties in _BaseCabsProps)
+			Segment2D panelSegment = new Segment2D(frontLeft + shift, frontRight + shift);
+			foreach (KitchenTemplateObjectProperties cabProps in _BaseCabsProps)
 			{
 				// First try: the panel's back-left corner (0, Thickness) lies within 3 units of a
 				// cabinet's connector, with heights no more than 200 apart.
-				if (point2D2.Equals(kitchenTemplateObjectProperties.RoomObject.GlobalConnector.Location.ToPointXY(), 3.0) && !(Math.Abs(z - kitchenTemplateObjectProperties.RoomObject.GlobalConnector.Location.Z) > 200.0))
+				if (backLeft.Equals(cabProps.RoomObject.GlobalConnector.Location.ToPointXY(), 3.0) && !(Math.Abs(z - cabProps.RoomObject.GlobalConnector.Location.Z) > 200.0))
 				{
-					id = kitchenTemplateObjectProperties.ID;
+					id = cabProps.ID;
 					break;
 				}
 			}
 			if (id == 0)
 			{
-				foreach (KitchenTemplateObjectProperties kitchenTemplateObjectProperties2 in _BaseCabsProps)
+				foreach (KitchenTemplateObjectProperties cabProps in _BaseCabsProps)
 				{
 					// Second try: the back-right corner matches instead, and the panel must stand
 					// at right angles to the cabinet (|dot| < 0.001). Both segments are already
 					// translated, which leaves their directions unchanged.
-					if (point2D4.Equals(kitchenTemplateObjectProperties2.RoomObject.GlobalConnector.Location.ToPointXY(), 3.0) && !(Math.Abs(z - kitchenTemplateObjectProperties2.RoomObject.GlobalConnector.Location.Z) > 200.0) && Math.Abs(segment2D.Vector * kitchenTemplateObjectProperties2.Segment.Vector) < 0.001)
+					if (backRight.Equals(cabProps.RoomObject.GlobalConnector.Location.ToPointXY(), 3.0) && !(Math.Abs(z - cabProps.RoomObject.GlobalConnector.Location.Z) > 200.0) && Math.Abs(panelSegment.Vector * cabProps.Segment.Vector) < 0.001)
 					{
-						id = kitchenTemplateObjectProperties2.ID;
+						id = cabProps.ID;
 						break;
 					}
 				}
 			}
-			return new KitchenTemplateObjectProperties(ro, id, segment2D, null, null)
+			return new KitchenTemplateObjectProperties(ro, id, panelSegment, null, null)
 			{
 				Height = ro.Height
 			};
@@ -359,53 +350,50 @@ namespace CommonClasses
 		/// </summary>
 		private static List<List<KitchenTemplateObjectProperties>> GroupCabinets(List<KitchenTemplateObjectProperties> _CabsProps)
 		{
-			List<RoomObject> list = new List<RoomObject>();
-			List<List<KitchenTemplateObjectProperties>> list2 = new List<List<KitchenTemplateObjectProperties>>();
-			foreach (KitchenTemplateObjectProperties kitchenTemplateObjectProperties in _CabsProps)
+			List<RoomObject> usedObjects = new List<RoomObject>();
+			List<List<KitchenTemplateObjectProperties>> groups = new List<List<KitchenTemplateObjectProperties>>();
+			foreach (KitchenTemplateObjectProperties startProps in _CabsProps)
 			{
-				bool flag = !list.Contains(kitchenTemplateObjectProperties.RoomObject);
-				if (flag)
+				if (!usedObjects.Contains(startProps.RoomObject))
 				{
-					List<KitchenTemplateObjectProperties> list3 = new List<KitchenTemplateObjectProperties>();
-					list3.Add(kitchenTemplateObjectProperties);
-					KitchenTemplateObjectProperties kitchenTemplateObjectProperties2 = kitchenTemplateObjectProperties;
+					List<KitchenTemplateObjectProperties> group = new List<KitchenTemplateObjectProperties>();
+					group.Add(startProps);
+					KitchenTemplateObjectProperties currentProps = startProps;
 					do
 					{
-						KitchenTemplateObjectProperties cabProps = KitchenTemplateExporter.FindNeighbour(kitchenTemplateObjectProperties2, _CabsProps, list, true);
-						bool flag2 = cabProps != null && !list.Contains(cabProps.RoomObject);
-						if (flag2)
+						KitchenTemplateObjectProperties cabProps = KitchenTemplateExporter.FindNeighbour(currentProps, _CabsProps, usedObjects, true);
+						if (cabProps != null && !usedObjects.Contains(cabProps.RoomObject))
 						{
-							list3.Insert(0, cabProps);
-							list.Add(cabProps.RoomObject);
-							kitchenTemplateObjectProperties2 = cabProps;
+							group.Insert(0, cabProps);
+							usedObjects.Add(cabProps.RoomObject);
+							currentProps = cabProps;
 						}
 						else
 						{
-							kitchenTemplateObjectProperties2 = null;
+							currentProps = null;
 						}
 					}
-					while (kitchenTemplateObjectProperties2 != null && kitchenTemplateObjectProperties2 != kitchenTemplateObjectProperties);
-					kitchenTemplateObjectProperties2 = kitchenTemplateObjectProperties;
+					while (currentProps != null && currentProps != startProps);
+					currentProps = startProps;
 					do
 					{
-						KitchenTemplateObjectProperties cabProps2 = KitchenTemplateExporter.FindNeighbour(kitchenTemplateObjectProperties2, _CabsProps, list, false);
-						bool flag3 = cabProps2 != null && !list.Contains(cabProps2.RoomObject);
-						if (flag3)
+						KitchenTemplateObjectProperties cabProps = KitchenTemplateExporter.FindNeighbour(currentProps, _CabsProps, usedObjects, false);
+						if (cabProps != null && !usedObjects.Contains(cabProps.RoomObject))
 						{
-							list3.Add(cabProps2);
-							list.Add(cabProps2.RoomObject);
-							kitchenTemplateObjectProperties2 = cabProps2;
+							group.Add(cabProps);
+							usedObjects.Add(cabProps.RoomObject);
+							currentProps = cabProps;
 						}
 						else
 						{
-							kitchenTemplateObjectProperties2 = null;
+							currentProps = null;
 						}
 					}
-					while (kitchenTemplateObjectProperties2 != null && kitchenTemplateObjectProperties2 != kitchenTemplateObjectProperties);
-					list2.Add(list3);
+					while (currentProps != null && currentProps != startProps);
+					groups.Add(group);
 				}
 			}
-			return KitchenTemplateExporter.SortGroupsByWall(list2);
+			return KitchenTemplateExporter.SortGroupsByWall(groups);
 		}
 
 		/// <summary>
@@ -414,110 +402,102 @@ namespace CommonClasses
 		/// </summary>
 		private static List<List<KitchenTemplateObjectProperties>> SortGroupsByWall(List<List<KitchenTemplateObjectProperties>> cabsProps)
 		{
-			Dictionary<Segment2D, List<List<KitchenTemplateObjectProperties>>> dictionary = new Dictionary<Segment2D, List<List<KitchenTemplateObjectProperties>>>();
-			List<List<KitchenTemplateObjectProperties>> list = new List<List<KitchenTemplateObjectProperties>>();
-			foreach (List<KitchenTemplateObjectProperties> list2 in cabsProps)
+			Dictionary<Segment2D, List<List<KitchenTemplateObjectProperties>>> groupsByWall = new Dictionary<Segment2D, List<List<KitchenTemplateObjectProperties>>>();
+			List<List<KitchenTemplateObjectProperties>> groupsWithoutLine = new List<List<KitchenTemplateObjectProperties>>();
+			foreach (List<KitchenTemplateObjectProperties> group in cabsProps)
 			{
-				Segment2D segment2D = KitchenTemplateExporter.GetGroupLine(list2);
-				bool flag = segment2D == null;
-				if (flag)
+				Segment2D groupLine = KitchenTemplateExporter.GetGroupLine(group);
+				if (groupLine == null)
 				{
-					list.Add(list2);
+					groupsWithoutLine.Add(group);
 				}
 				else
 				{
-					bool flag2 = true;
-					foreach (KeyValuePair<Segment2D, List<List<KitchenTemplateObjectProperties>>> keyValuePair in dictionary)
+					bool newWall = true;
+					foreach (KeyValuePair<Segment2D, List<List<KitchenTemplateObjectProperties>>> wallGroups in groupsByWall)
 					{
-						bool flag3 = !segment2D.P1.Equals(keyValuePair.Key.P1, 1.0);
-						if (!flag3)
+						if (groupLine.P1.Equals(wallGroups.Key.P1, 1.0))
 						{
-							bool flag4 = !segment2D.P2.Equals(keyValuePair.Key.P2, 1.0);
-							if (!flag4)
+							if (groupLine.P2.Equals(wallGroups.Key.P2, 1.0))
 							{
-								flag2 = false;
-								keyValuePair.Value.Add(list2);
+								newWall = false;
+								wallGroups.Value.Add(group);
 								break;
 							}
 						}
 					}
-					bool flag5 = flag2;
-					if (flag5)
+					if (newWall)
 					{
-						dictionary.Add(segment2D, new List<List<KitchenTemplateObjectProperties>>
+						groupsByWall.Add(groupLine, new List<List<KitchenTemplateObjectProperties>>
 						{
-							list2
+							group
 						});
 					}
 				}
 			}
-			foreach (KeyValuePair<Segment2D, List<List<KitchenTemplateObjectProperties>>> keyValuePair2 in dictionary)
+			foreach (KeyValuePair<Segment2D, List<List<KitchenTemplateObjectProperties>>> wallGroups in groupsByWall)
 			{
-				KitchenTemplateExporter.SortGroupsByX(keyValuePair2.Value);
+				KitchenTemplateExporter.SortGroupsByX(wallGroups.Value);
 			}
-			List<List<KitchenTemplateObjectProperties>> list3 = new List<List<KitchenTemplateObjectProperties>>();
-			List<Segment2D> list4 = new List<Segment2D>();
-			list4.AddRange(dictionary.Keys);
-			List<Segment2D> list5 = new List<Segment2D>();
+			List<List<KitchenTemplateObjectProperties>> sortedGroups = new List<List<KitchenTemplateObjectProperties>>();
+			List<Segment2D> wallLines = new List<Segment2D>();
+			wallLines.AddRange(groupsByWall.Keys);
+			List<Segment2D> chainedLines = new List<Segment2D>();
 			// Wall lines are chained into one sequence. Earlier walls are those whose end meets
 			// this wall's start, or that lie on its line before its start. Later walls are found
 			// the same way past its end. The counter stops the walk after as many steps as there
 			// are walls, so a closed loop of walls cannot run forever.
-			foreach (Segment2D segment2D2 in list4)
+			foreach (Segment2D wallLine in wallLines)
 			{
-				bool flag6 = list5.Contains(segment2D2);
-				if (!flag6)
+				if (!chainedLines.Contains(wallLine))
 				{
-					list5.Add(segment2D2);
-					List<List<KitchenTemplateObjectProperties>> list6 = new List<List<KitchenTemplateObjectProperties>>();
-					list6.AddRange(dictionary[segment2D2]);
-					Segment2D segment2D3 = segment2D2;
-					int num = 0;
+					chainedLines.Add(wallLine);
+					List<List<KitchenTemplateObjectProperties>> chainGroups = new List<List<KitchenTemplateObjectProperties>>();
+					chainGroups.AddRange(groupsByWall[wallLine]);
+					Segment2D currentLine = wallLine;
+					int steps = 0;
 					do
 					{
-						Segment2D segment2D4 = KitchenTemplateExporter.FindPreviousLine(segment2D3, list4);
+						Segment2D previousLine = KitchenTemplateExporter.FindPreviousLine(currentLine, wallLines);
 						// Returning to the starting wall means the loop is closed, so that wall is
 						// not added twice.
-						bool flag7 = segment2D4 != null && !ReferenceEquals(segment2D4, segment2D2);
-						if (flag7)
+						if (previousLine != null && !ReferenceEquals(previousLine, wallLine))
 						{
-							list6.InsertRange(0, dictionary[segment2D4]);
-							list5.Add(segment2D4);
+							chainGroups.InsertRange(0, groupsByWall[previousLine]);
+							chainedLines.Add(previousLine);
 						}
-						segment2D3 = segment2D4;
-						num++;
+						currentLine = previousLine;
+						steps++;
 					}
-					while (segment2D3 != null && !ReferenceEquals(segment2D3, segment2D2) && num < dictionary.Count);
-					segment2D3 = segment2D2;
-					num = 0;
+					while (currentLine != null && !ReferenceEquals(currentLine, wallLine) && steps < groupsByWall.Count);
+					currentLine = wallLine;
+					steps = 0;
 					do
 					{
-						Segment2D segment2D5 = KitchenTemplateExporter.FindNextLine(segment2D3, list4);
-						bool flag8 = segment2D5 != null && !ReferenceEquals(segment2D5, segment2D2);
-						if (flag8)
+						Segment2D nextLine = KitchenTemplateExporter.FindNextLine(currentLine, wallLines);
+						if (nextLine != null && !ReferenceEquals(nextLine, wallLine))
 						{
-							list6.AddRange(dictionary[segment2D5]);
-							list5.Add(segment2D5);
+							chainGroups.AddRange(groupsByWall[nextLine]);
+							chainedLines.Add(nextLine);
 						}
-						segment2D3 = segment2D5;
-						num++;
+						currentLine = nextLine;
+						steps++;
 					}
-					while (segment2D3 != null && !ReferenceEquals(segment2D3, segment2D2) && num < dictionary.Count);
-					list3.AddRange(list6);
+					while (currentLine != null && !ReferenceEquals(currentLine, wallLine) && steps < groupsByWall.Count);
+					sortedGroups.AddRange(chainGroups);
 				}
 			}
-			list3.AddRange(list);
-			return list3;
+			sortedGroups.AddRange(groupsWithoutLine);
+			return sortedGroups;
 		}
 
 		private static Segment2D GetGroupLine(List<KitchenTemplateObjectProperties> cabsProps)
 		{
-			foreach (KitchenTemplateObjectProperties kitchenTemplateObjectProperties in cabsProps)
+			foreach (KitchenTemplateObjectProperties cabProps in cabsProps)
 			{
-				bool flag = kitchenTemplateObjectProperties.Line != null;
-				if (flag)
+				if (cabProps.Line != null)
 				{
-					return kitchenTemplateObjectProperties.Line;
+					return cabProps.Line;
 				}
 			}
 			return null;
@@ -530,34 +510,29 @@ namespace CommonClasses
 		/// </summary>
 		private static void BuildLines(List<KitchenTemplateObjectProperties> cabsProps)
 		{
-			bool flag = cabsProps == null || cabsProps.Count == 0;
-			if (!flag)
+			if (!(cabsProps == null || cabsProps.Count == 0))
 			{
-				int num = -1;
-				bool flag2 = cabsProps[0].Line == null;
-				if (flag2)
+				int chainStart = -1;
+				if (cabsProps[0].Line == null)
 				{
 					cabsProps[0].Line = new Segment2D(cabsProps[0].Segment);
-					num = 0;
+					chainStart = 0;
 				}
 				for (int i = 1; i < cabsProps.Count; i++)
 				{
-					bool flag3 = cabsProps[i].Line != null;
-					if (flag3)
+					if (cabsProps[i].Line != null)
 					{
-						num = -1;
+						chainStart = -1;
 					}
 					else
 					{
-						bool flag4 = Math.Abs(cabsProps[i].Direction * cabsProps[i - 1].Direction - 1.0) < 0.01;
-						if (flag4)
+						if (Math.Abs(cabsProps[i].Direction * cabsProps[i - 1].Direction - 1.0) < 0.01)
 						{
-							Point2D p = (num < 0) ? cabsProps[i].Segment.P1 : cabsProps[num].Segment.P1;
+							Point2D p = (chainStart < 0) ? cabsProps[i].Segment.P1 : cabsProps[chainStart].Segment.P1;
 							cabsProps[i].Line = new Segment2D(p, cabsProps[i].Segment.P2);
-							bool flag5 = num >= 0;
-							if (flag5)
+							if (chainStart >= 0)
 							{
-								for (int j = num; j < i; j++)
+								for (int j = chainStart; j < i; j++)
 								{
 									// Extends every earlier line in the current chain so they all
 									// end at this cabinet's end.
@@ -566,12 +541,12 @@ namespace CommonClasses
 							}
 							else
 							{
-								num = i;
+								chainStart = i;
 							}
 						}
 						else
 						{
-							num = i;
+							chainStart = i;
 							cabsProps[i].Line = new Segment2D(cabsProps[i].Segment);
 						}
 					}
@@ -588,64 +563,54 @@ namespace CommonClasses
 		{
 			double dist_ = 25.0;
 			bool corner = KitchenTemplateExporter.IsCornerCabinet(cabProps.IdmObject);
-			Point2D point2D = prev ? cabProps.Segment.P1 : cabProps.Segment.P2;
-			bool flag = corner;
-			if (flag)
+			Point2D searchPoint = prev ? cabProps.Segment.P1 : cabProps.Segment.P2;
+			if (corner)
 			{
-				bool flag2 = KitchenTemplateExporter.IsRightHanded(cabProps.IdmObject);
+				bool rightHanded = KitchenTemplateExporter.IsRightHanded(cabProps.IdmObject);
 				// On the blind side of a corner cabinet the joint lies one cabinet depth behind
 				// the front line. The search point is therefore moved back by Thickness against
 				// the normal.
-				bool flag3 = prev && !flag2 || (!prev && flag2);
-				if (flag3)
+				if (prev && !rightHanded || (!prev && rightHanded))
 				{
-					Vector2D vector2D = -cabProps.Segment.Normal;
-					point2D += cabProps.RoomObject.Thickness * vector2D;
+					Vector2D back = -cabProps.Segment.Normal;
+					searchPoint += cabProps.RoomObject.Thickness * back;
 				}
 			}
-			foreach (KitchenTemplateObjectProperties kitchenTemplateObjectProperties in cabsPropList)
+			foreach (KitchenTemplateObjectProperties candidate in cabsPropList)
 			{
-				bool flag4 = kitchenTemplateObjectProperties == cabProps || skipROList.Contains(kitchenTemplateObjectProperties.RoomObject);
-				if (!flag4)
+				if (!(candidate == cabProps || skipROList.Contains(candidate.RoomObject)))
 				{
 					if (prev)
 					{
-						bool flag5 = kitchenTemplateObjectProperties.Segment.P2.Equals(point2D, dist_);
-						if (flag5)
+						if (candidate.Segment.P2.Equals(searchPoint, dist_))
 						{
-							return kitchenTemplateObjectProperties;
+							return candidate;
 						}
 						// For a candidate that is a right-handed corner, its end point is also
 						// tried one depth back. The forward search does the same for left-handed
 						// corners.
-						bool flag6 = !KitchenTemplateExporter.IsCornerCabinet(kitchenTemplateObjectProperties.IdmObject);
-						if (!flag6)
+						if (KitchenTemplateExporter.IsCornerCabinet(candidate.IdmObject))
 						{
-							bool flag7 = !KitchenTemplateExporter.IsRightHanded(kitchenTemplateObjectProperties.IdmObject);
-							if (!flag7)
+							if (KitchenTemplateExporter.IsRightHanded(candidate.IdmObject))
 							{
-								bool flag8 = (kitchenTemplateObjectProperties.Segment.P2 - kitchenTemplateObjectProperties.RoomObject.Thickness * kitchenTemplateObjectProperties.Segment.Normal).Equals(point2D, dist_);
-								if (flag8)
+								if ((candidate.Segment.P2 - candidate.RoomObject.Thickness * candidate.Segment.Normal).Equals(searchPoint, dist_))
 								{
-									return kitchenTemplateObjectProperties;
+									return candidate;
 								}
 							}
 						}
 					}
 					else
 					{
-						bool flag9 = !kitchenTemplateObjectProperties.Segment.P1.Equals(point2D, dist_);
-						if (!flag9)
+						if (candidate.Segment.P1.Equals(searchPoint, dist_))
 						{
-							return kitchenTemplateObjectProperties;
+							return candidate;
 						}
-						bool flag10 = !KitchenTemplateExporter.IsCornerCabinet(kitchenTemplateObjectProperties.IdmObject) || KitchenTemplateExporter.IsRightHanded(kitchenTemplateObjectProperties.IdmObject);
-						if (!flag10)
+						if (KitchenTemplateExporter.IsCornerCabinet(candidate.IdmObject) && !KitchenTemplateExporter.IsRightHanded(candidate.IdmObject))
 						{
-							bool flag11 = !(kitchenTemplateObjectProperties.Segment.P1 - kitchenTemplateObjectProperties.RoomObject.Thickness * kitchenTemplateObjectProperties.Segment.Normal).Equals(point2D, dist_);
-							if (!flag11)
+							if ((candidate.Segment.P1 - candidate.RoomObject.Thickness * candidate.Segment.Normal).Equals(searchPoint, dist_))
 							{
-								return kitchenTemplateObjectProperties;
+								return candidate;
 							}
 						}
 					}
@@ -665,21 +630,18 @@ namespace CommonClasses
 		{
 			Point2D p = seg.P1;
 			Segment2D wallLine = new Segment2D(seg.P1, seg.P2);
-			foreach (Segment2D segment2D in cupboardPoints)
+			foreach (Segment2D candidate in cupboardPoints)
 			{
-				bool flag = ReferenceEquals(segment2D, seg);
-				if (!flag)
+				if (!ReferenceEquals(candidate, seg))
 				{
-					bool flag2 = segment2D.P2.Equals(p, 1.0);
-					if (flag2)
+					if (candidate.P2.Equals(p, 1.0))
 					{
-						return segment2D;
+						return candidate;
 					}
-					Point2D x = wallLine.Project(segment2D.P2);
-					bool flag3 = x.Distance(segment2D.P2) < 1.0 && new Vector2D(p, x) * new Vector2D(p, seg.P2) < 0.0;
-					if (flag3)
+					Point2D x = wallLine.Project(candidate.P2);
+					if (x.Distance(candidate.P2) < 1.0 && new Vector2D(p, x) * new Vector2D(p, seg.P2) < 0.0)
 					{
-						return segment2D;
+						return candidate;
 					}
 				}
 			}
@@ -690,21 +652,18 @@ namespace CommonClasses
 		{
 			Point2D p = seg.P2;
 			Segment2D wallLine = new Segment2D(seg.P1, seg.P2);
-			foreach (Segment2D segment2D in cupboardPoints)
+			foreach (Segment2D candidate in cupboardPoints)
 			{
-				bool flag = ReferenceEquals(segment2D, seg);
-				if (!flag)
+				if (!ReferenceEquals(candidate, seg))
 				{
-					bool flag2 = segment2D.P1.Equals(p, 1.0);
-					if (flag2)
+					if (candidate.P1.Equals(p, 1.0))
 					{
-						return segment2D;
+						return candidate;
 					}
-					Point2D x = wallLine.Project(segment2D.P1);
-					bool flag3 = x.Distance(segment2D.P1) < 1.0 && new Vector2D(p, x) * new Vector2D(seg.P1, seg.P2) > 0.0;
-					if (flag3)
+					Point2D x = wallLine.Project(candidate.P1);
+					if (x.Distance(candidate.P1) < 1.0 && new Vector2D(p, x) * new Vector2D(seg.P1, seg.P2) > 0.0)
 					{
-						return segment2D;
+						return candidate;
 					}
 				}
 			}
