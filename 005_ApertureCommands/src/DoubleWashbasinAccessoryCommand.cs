@@ -35,10 +35,10 @@ namespace ApertureCommands
 		private CumulativeCommand PlaceAccessoriesForWashbasins()
 		{
 			CumulativeCommand commands = new UndoCumulativeCommand(this);
-			RoomObject roomObject = Washbasin;
+			RoomObject firstWashbasin = Washbasin;
 			// With a single washbasin, the same object serves as both the left and the right end
 			// of the run.
-			RoomObject roomObject2 = ((Washbasins.Count == 1) ? roomObject : Washbasins[1]);
+			RoomObject lastWashbasin = ((Washbasins.Count == 1) ? firstWashbasin : Washbasins[1]);
 			List<SanitarySubCategoryTypes> placedTypes;
 			Command command = base.PlaceAccessories(Washbasins, out placedTypes, null);
 			if (command != null && command != Command.DoNothing)
@@ -47,178 +47,178 @@ namespace ApertureCommands
 			}
 			// Reach from a basin edge toward its centre. It is half the basin width when there is
 			// only one basin, and the full width of the first basin otherwise.
-			double num = ((roomObject == roomObject2) ? (roomObject.Width / 2.0) : roomObject.Width);
+			double edgeReach = ((firstWashbasin == lastWashbasin) ? (firstWashbasin.Width / 2.0) : firstWashbasin.Width);
 			if (!placedTypes.Contains(SanitarySubCategoryTypes.TowelRingWithDispenserAndShelf))
 			{
-				PlaceTowelHolders(roomObject, roomObject2, commands);
+				PlaceTowelHolders(firstWashbasin, lastWashbasin, commands);
 			}
-			// From here on, flag3 and flag4 mean "still missing" after the accessory-set
-			// placement. If both are already placed, there is nothing left to do.
-			bool flag3 = !placedTypes.Contains(SanitarySubCategoryTypes.SoapDispenser) && !placedTypes.Contains(SanitarySubCategoryTypes.SoapHolder);
-			bool flag4 = !placedTypes.Contains(SanitarySubCategoryTypes.SoapDish);
-			if (!flag4 && !flag3)
+			// From here on, needSoapHolder and needSoapDish mean "still missing" after the
+			// accessory-set placement. If both are already placed, there is nothing left to do.
+			bool needSoapHolder = !placedTypes.Contains(SanitarySubCategoryTypes.SoapDispenser) && !placedTypes.Contains(SanitarySubCategoryTypes.SoapHolder);
+			bool needSoapDish = !placedTypes.Contains(SanitarySubCategoryTypes.SoapDish);
+			if (!needSoapDish && !needSoapHolder)
 			{
 				return commands;
 			}
 			double globalMountingHeight = this.WashbasinFace.Construction.GlobalMountingHeight;
-			double num2 = globalMountingHeight + this.WashbasinFace.Construction.Height;
-			double globalMountingHeight2 = this.Washbasin.GlobalMountingHeight;
-			double height = globalMountingHeight2 + this.Washbasin.Height;
+			double constructionTop = globalMountingHeight + this.WashbasinFace.Construction.Height;
+			double washbasinBottom = this.Washbasin.GlobalMountingHeight;
+			double height = washbasinBottom + this.Washbasin.Height;
 			// The wall band searched runs from the basin's mounting height up to 400 above the
 			// basin top. It never goes above the top of the construction.
-			this.GetFaceExtent(this.WashbasinFace, globalMountingHeight2, Math.Min(height + 400.0, num2), out Point2D p, out Point2D q);
-			Segment2D segment2D = new Segment2D(p, q);
-			Point2D washbasinStart = roomObject.GlobalConnector.Location.ToPointXY();
-			Vector2D vector2D = AccessoryPlacementBase.GetRotationDirection(roomObject2);
+			this.GetFaceExtent(this.WashbasinFace, washbasinBottom, Math.Min(height + 400.0, constructionTop), out Point2D p, out Point2D q);
+			Segment2D faceSegment = new Segment2D(p, q);
+			Point2D washbasinStart = firstWashbasin.GlobalConnector.Location.ToPointXY();
+			Vector2D lastDirection = AccessoryPlacementBase.GetRotationDirection(lastWashbasin);
 			// The end point is the far edge of the second basin, measured from its connector along
 			// its rotation direction.
-			Point2D washbasinEnd = roomObject2.GlobalConnector.Location.ToPointXY() + roomObject2.Width * vector2D;
-			Point2D point2D = segment2D.Project(washbasinStart);
-			Point2D point2D2 = segment2D.Project(washbasinEnd);
-			ISanitary sanitary = flag3 ? FindSoapHolder() : null;
-			ISanitary sanitary2 = (flag4 ? AccessorySet.GetObjectOfType(SanitarySubCategoryTypes.SoapDish) : null);
+			Point2D washbasinEnd = lastWashbasin.GlobalConnector.Location.ToPointXY() + lastWashbasin.Width * lastDirection;
+			Point2D startOnFace = faceSegment.Project(washbasinStart);
+			Point2D endOnFace = faceSegment.Project(washbasinEnd);
+			ISanitary soapHolder = needSoapHolder ? FindSoapHolder() : null;
+			ISanitary soapDish = (needSoapDish ? AccessorySet.GetObjectOfType(SanitarySubCategoryTypes.SoapDish) : null);
 			
-			if (sanitary == null && sanitary2 == null)
+			if (soapHolder == null && soapDish == null)
 			{
 				return commands;
 			}
 			// Past this point the flags mean "available and still needed". A type that is needed
 			// but absent from the set is dropped.
-			flag3 = sanitary != null;
-			flag4 = sanitary2 != null;
+			needSoapHolder = soapHolder != null;
+			needSoapDish = soapDish != null;
 			double yFull = 0.0;
-			if (flag3)
+			if (needSoapHolder)
 			{
 				// Keeps at least three quarters of the object's height below the construction top.
 				// For example, with the top at 2400 and an object 200 high, the height is capped
 				// at 2250.
-				yFull = this.ClampMountingHeight(sanitary, height - sanitary.Height, 1050.0) + (double)ExtraHeight();
-				if (yFull + sanitary.Height * 0.75 > num2)
+				yFull = this.ClampMountingHeight(soapHolder, height - soapHolder.Height, 1050.0) + (double)ExtraHeight();
+				if (yFull + soapHolder.Height * 0.75 > constructionTop)
 				{
-					yFull = num2 - sanitary.Height * 0.75;
+					yFull = constructionTop - soapHolder.Height * 0.75;
 				}
 			}
 			double yFull2 = 0.0;
-			if (flag4)
+			if (needSoapDish)
 			{
-				yFull2 = this.ClampMountingHeight(sanitary2, height - sanitary2.Height, 1250.0) + (double)ExtraHeight();
-				if (yFull2 + sanitary2.Height * 0.75 > num2)
+				yFull2 = this.ClampMountingHeight(soapDish, height - soapDish.Height, 1250.0) + (double)ExtraHeight();
+				if (yFull2 + soapDish.Height * 0.75 > constructionTop)
 				{
-					yFull2 = num2 - sanitary2.Height * 0.75;
+					yFull2 = constructionTop - soapDish.Height * 0.75;
 				}
 			}
 			Vector2D globalDirection = this.WashbasinFace.GlobalDirection;
 			// Signed free distance from each face end to the projected basin edge. It is negative
 			// when the basin reaches past that end of the face.
-			double val = Math.Sign(new Vector2D(segment2D.P1, point2D) * globalDirection) * segment2D.P1.Distance(point2D);
-			double val2 = Math.Sign(new Vector2D(point2D2, segment2D.P2) * globalDirection) * segment2D.P2.Distance(point2D2);
-			double val3 = Math.Min(val, val2);
+			double startFreeDistance = Math.Sign(new Vector2D(faceSegment.P1, startOnFace) * globalDirection) * faceSegment.P1.Distance(startOnFace);
+			double endFreeDistance = Math.Sign(new Vector2D(endOnFace, faceSegment.P2) * globalDirection) * faceSegment.P2.Distance(endOnFace);
+			double outwardReach = Math.Min(startFreeDistance, endFreeDistance);
 			// Inward reach under the basin edge, keeping 150 clear of the centre. For example, a
 			// reach of 600 gives 150. The value never drops below zero.
-			double num3 = Math.Max(num / 2.0 - 150.0, 0.0);
-			if (flag4)
+			double inwardReach = Math.Max(edgeReach / 2.0 - 150.0, 0.0);
+			if (needSoapDish)
 			{
 				// Limits the outward reach so that the dish centre stays within 500 of the basin
 				// edge zone. For example, a reach of 600 and a dish width of 100 give 500 - 350 =
 				// 150.
-				val3 = Math.Min(val3, 500.0 - (num + sanitary2.Width) / 2.0);
-				bool flag5 = false;
+				outwardReach = Math.Min(outwardReach, 500.0 - (edgeReach + soapDish.Width) / 2.0);
+				bool dishFailed = false;
 				// A side is usable only if the combined inward and outward window is wider than
 				// the dish.
-				if (num3 + val3 > sanitary2.Width)
+				if (inwardReach + outwardReach > soapDish.Width)
 				{
-					GetSideSegments(point2D, point2D2, val3, num3, yFull2, sanitary2.Height, sanitary2.Width, out List<Segment2D> source, out List<Segment2D> source2);
-					if (source.Count > 0 && source2.Count > 0)
+					GetSideSegments(startOnFace, endOnFace, outwardReach, inwardReach, yFull2, soapDish.Height, soapDish.Width, out List<Segment2D> leftSegments, out List<Segment2D> rightSegments);
+					if (leftSegments.Count > 0 && rightSegments.Count > 0)
 					{
 						// Leaves only the positions that are free on both sides as mirror images,
 						// so the two dishes end up symmetric around the basins.
-						IntersectMirroredSegments(source, point2D, source2, point2D2, sanitary2.Width);
-						Point2D point2D3 = PlaceSymmetricPair(sanitary2, source, source2, yFull2, commands);
-						if (point2D3.IsNaN())
+						IntersectMirroredSegments(leftSegments, startOnFace, rightSegments, endOnFace, soapDish.Width);
+						Point2D dishPosition = PlaceSymmetricPair(soapDish, leftSegments, rightSegments, yFull2, commands);
+						if (dishPosition.IsNaN())
 						{
 							// Fallback height of 150 above the basin top. It is tried only when it
 							// is lower than the first height.
-							double num4 = this.Washbasin.GlobalMountingHeight + this.Washbasin.Height + 150.0;
-							if (yFull2 > num4)
+							double fallbackHeight = this.Washbasin.GlobalMountingHeight + this.Washbasin.Height + 150.0;
+							if (yFull2 > fallbackHeight)
 							{
-								point2D3 = PlaceSymmetricPair(sanitary2, source, source2, num4, commands);
+								dishPosition = PlaceSymmetricPair(soapDish, leftSegments, rightSegments, fallbackHeight, commands);
 							}
-							if (point2D3.IsNaN())
+							if (dishPosition.IsNaN())
 							{
-								flag5 = true;
+								dishFailed = true;
 							}
 						}
-						if (!flag5 && !flag3)
+						if (!dishFailed && !needSoapHolder)
 						{
 							return commands;
 						}
-						if (flag3 && !flag5)
+						if (needSoapHolder && !dishFailed)
 						{
 							// When more than 200 is left between the top of the dispenser and the
 							// bottom of the dish, the dispenser can share the dish's horizontal
 							// slots below it.
-							if (yFull2 - yFull - sanitary.Height > 200.0)
+							if (yFull2 - yFull - soapHolder.Height > 200.0)
 							{
-								PlaceSymmetricPair(sanitary, source, source2, yFull, commands);
+								PlaceSymmetricPair(soapHolder, leftSegments, rightSegments, yFull, commands);
 								return commands;
 							}
 							// Otherwise the dispenser has to sit beside the dish: past its width
 							// plus a 20 gap.
-							Vector2D vector2D2 = globalDirection * (sanitary2.Width + 20.0);
-							point2D3 = segment2D.Project(point2D3);
-							ShiftSegmentsPast(source, source2, point2D3, vector2D2, sanitary.Width);
-							if (PlaceSymmetricPair(sanitary, source, source2, yFull, commands).IsNaN())
+							Vector2D dishOffset = globalDirection * (soapDish.Width + 20.0);
+							dishPosition = faceSegment.Project(dishPosition);
+							ShiftSegmentsPast(leftSegments, rightSegments, dishPosition, dishOffset, soapHolder.Width);
+							if (PlaceSymmetricPair(soapHolder, leftSegments, rightSegments, yFull, commands).IsNaN())
 							{
-								PlaceBetweenWashbasins(sanitary, point2D, point2D2, yFull, commands);
+								PlaceBetweenWashbasins(soapHolder, startOnFace, endOnFace, yFull, commands);
 							}
 							return commands;
 						}
 					}
-					if (flag3)
+					if (needSoapHolder)
 					{
 						// The middle zone starts 150 beyond the reach from each basin edge. Both
 						// objects are placed at the average of their two heights.
-						double val4 = num / 2.0 + 150.0;
-						Segment2D sg = new Segment2D(point2D + globalDirection * val4, point2D2 - globalDirection * val4);
-						double yFull3 = (yFull + yFull2) / 2.0;
-						PlacePairAroundMiddle(sanitary2, sanitary, sg, yFull3, commands);
+						double middleOffset = edgeReach / 2.0 + 150.0;
+						Segment2D sg = new Segment2D(startOnFace + globalDirection * middleOffset, endOnFace - globalDirection * middleOffset);
+						double averageHeight = (yFull + yFull2) / 2.0;
+						PlacePairAroundMiddle(soapDish, soapHolder, sg, averageHeight, commands);
 						return commands;
 					}
 				}
 				// Reached when the side windows are too narrow or the mirrored placement failed.
 				// The dish then goes between the basins.
-				PlaceBetweenWashbasins(sanitary2, point2D, point2D2, yFull2, commands);
+				PlaceBetweenWashbasins(soapDish, startOnFace, endOnFace, yFull2, commands);
 			}
-			else if (flag3)
+			else if (needSoapHolder)
 			{
-				val3 = Math.Min(val3, 500.0 - (num + sanitary.Width) / 2.0);
-				if (num3 + val3 <= sanitary.Width)
+				outwardReach = Math.Min(outwardReach, 500.0 - (edgeReach + soapHolder.Width) / 2.0);
+				if (inwardReach + outwardReach <= soapHolder.Width)
 				{
 					return commands;
 				}
-				PlaceBesideWashbasins(sanitary, point2D, point2D2, val3, num3, yFull, commands);
+				PlaceBesideWashbasins(soapHolder, startOnFace, endOnFace, outwardReach, inwardReach, yFull, commands);
 			}
 			return commands;
 		}
 		
 		private void PlaceBesideWashbasins(ISanitary oObject, Point2D p1, Point2D p2, double dTol, double dExtTol, double yFull, CumulativeCommand commands)
 		{
-			double val = Washbasin.Width;
+			double edgeReach = Washbasin.Width;
 			if (Washbasins.Count == 1)
 			{
-				val /= 2.0;
+				edgeReach /= 2.0;
 			}
 			// Same outward limit as in the caller, recomputed here from this object's width.
-			dTol = Math.Min(dTol, 500.0 - (val + oObject.Width) / 2.0);
+			dTol = Math.Min(dTol, 500.0 - (edgeReach + oObject.Width) / 2.0);
 			if (dExtTol + dTol <= oObject.Width)
 			{
 				return;
 			}
-			GetSideSegments(p1, p2, dTol, dExtTol, yFull, oObject.Height, oObject.Width, out List<Segment2D> list, out List<Segment2D> list2);
-			if (list.Count > 0 && list2.Count > 0)
+			GetSideSegments(p1, p2, dTol, dExtTol, yFull, oObject.Height, oObject.Width, out List<Segment2D> leftSegments, out List<Segment2D> rightSegments);
+			if (leftSegments.Count > 0 && rightSegments.Count > 0)
 			{
-				IntersectMirroredSegments(list, p1, list2, p2, oObject.Width);
-				if (!PlaceSymmetricPair(oObject, list, list2, yFull, commands).IsNaN())
+				IntersectMirroredSegments(leftSegments, p1, rightSegments, p2, oObject.Width);
+				if (!PlaceSymmetricPair(oObject, leftSegments, rightSegments, yFull, commands).IsNaN())
 				{
 					return;
 				}
@@ -402,47 +402,47 @@ namespace ApertureCommands
 			{
 				return;
 			}
-			double num = oObject.Width;
-			if (segment.P1.Distance(segment.P2) < num)
+			double width = oObject.Width;
+			if (segment.P1.Distance(segment.P2) < width)
 			{
 				return;
 			}
 			Point2D middlePoint = Point2D.GetMiddlePoint(segment.P1, segment.P2);
-			double val = yFull + oObject.Height - 1.0;
-			val += 200.0;
-			double val2 = yFull - 50.0;
-			List<Segment2D> list = GetFreeSegments(segment, WashbasinFace, num, val2, val, area);
-			Vector2D vector2D = new Vector2D(segment.P1, segment.P2);
-			vector2D.Normalize();
+			double maxHeight = yFull + oObject.Height - 1.0;
+			maxHeight += 200.0;
+			double minHeight = yFull - 50.0;
+			List<Segment2D> freeSegments = GetFreeSegments(segment, WashbasinFace, width, minHeight, maxHeight, area);
+			Vector2D direction = new Vector2D(segment.P1, segment.P2);
+			direction.Normalize();
 			
-			List<Segment2D> source;
-			List<Segment2D> list2;
-			for (int i = 0; i < list.Count; i++)
+			List<Segment2D> leftSegments;
+			List<Segment2D> rightSegments;
+			for (int i = 0; i < freeSegments.Count; i++)
 			{
-				Segment2D segment2D = list[i];
+				Segment2D freeSegment = freeSegments[i];
 				// The free segment contains the middle point. The shorter distance to its ends
 				// gives the widest span centred on the middle.
-				if (new Vector2D(segment2D.P1, middlePoint) * new Vector2D(segment2D.P2, middlePoint) <= 0.0)
+				if (new Vector2D(freeSegment.P1, middlePoint) * new Vector2D(freeSegment.P2, middlePoint) <= 0.0)
 				{
-					double val3 = Math.Min(segment2D.P1.Distance(middlePoint), segment2D.P2.Distance(middlePoint));
-					if (val3 >= num / 2.0)
+					double halfSpan = Math.Min(freeSegment.P1.Distance(middlePoint), freeSegment.P2.Distance(middlePoint));
+					if (halfSpan >= width / 2.0)
 					{
 						commands.Insert(base.PlaceOnFaceSegments(oObject, WashbasinFace, new List<Segment2D>
 						{
-							new Segment2D(middlePoint - vector2D * val3, middlePoint + vector2D * val3)
+							new Segment2D(middlePoint - direction * halfSpan, middlePoint + direction * halfSpan)
 						}, null, HorizontalAlignment.Center, yFull));
 						return;
 					}
 				}
 			}
-			source = new List<Segment2D>();
-			list2 = new List<Segment2D>();
-			SplitSegmentsAt(list, middlePoint, source, list2);
-			if (source.Count > 0 && list2.Count > 0)
+			leftSegments = new List<Segment2D>();
+			rightSegments = new List<Segment2D>();
+			SplitSegmentsAt(freeSegments, middlePoint, leftSegments, rightSegments);
+			if (leftSegments.Count > 0 && rightSegments.Count > 0)
 			{
 				// Without a centred slot, two copies are tried mirrored around the middle.
-				IntersectMirroredSegments(source, middlePoint, list2, middlePoint, num);
-				PlaceSymmetricPair(oObject, list2, source, yFull, commands);
+				IntersectMirroredSegments(leftSegments, middlePoint, rightSegments, middlePoint, width);
+				PlaceSymmetricPair(oObject, rightSegments, leftSegments, yFull, commands);
 			}
 		}
 
@@ -581,84 +581,84 @@ namespace ApertureCommands
 			}
 			else
 			{
-				for (int num = leftSegments.Count - 1; num >= 0; num--)
+				for (int leftIndex = leftSegments.Count - 1; leftIndex >= 0; leftIndex--)
 				{
-					Segment2D segment2D = leftSegments[num];
-					bool flag = false;
+					Segment2D leftSegment = leftSegments[leftIndex];
+					bool overlaps = false;
 					
-					for (int num2 = rightSegments.Count - 1; num2 >= 0; num2--)
+					for (int rightIndex = rightSegments.Count - 1; rightIndex >= 0; rightIndex--)
 					{
-						Segment2D seg = rightSegments[num2];
+						Segment2D seg = rightSegments[rightIndex];
 						// The right segment lies wholly beyond this left segment, so it cannot
 						// overlap this segment or any earlier one.
-						if (new Vector2D(segment2D.P2, seg.P1) * globalDirection >= 0.0)
+						if (new Vector2D(leftSegment.P2, seg.P1) * globalDirection >= 0.0)
 						{
-							rightSegments.RemoveAt(num2);
+							rightSegments.RemoveAt(rightIndex);
 							continue;
 						}
-						if (new Vector2D(segment2D.P1, seg.P2) * globalDirection < 0.0)
+						if (new Vector2D(leftSegment.P1, seg.P2) * globalDirection < 0.0)
 						{
 							break;
 						}
-						if (new Vector2D(segment2D.P2, seg.P2) * globalDirection >= 0.0)
+						if (new Vector2D(leftSegment.P2, seg.P2) * globalDirection >= 0.0)
 						{
-							if (new Vector2D(segment2D.P1, seg.P1) * globalDirection > 0.0)
+							if (new Vector2D(leftSegment.P1, seg.P1) * globalDirection > 0.0)
 							{
-								if (seg.P1.Distance(segment2D.P2) > 1.0)
+								if (seg.P1.Distance(leftSegment.P2) > 1.0)
 								{
 									// The uncovered part of the left segment is kept as a separate
 									// entry, and the index is bumped so it is revisited against
 									// the remaining right segments.
-									leftSegments.Insert(num + 1, new Segment2D(seg.P1, segment2D.P2));
-									num++;
+									leftSegments.Insert(leftIndex + 1, new Segment2D(seg.P1, leftSegment.P2));
+									leftIndex++;
 								}
-								segment2D.P2 = seg.P1;
+								leftSegment.P2 = seg.P1;
 							}
 							else
 							{
-								seg.P2 = segment2D.P1;
+								seg.P2 = leftSegment.P1;
 							}
-							flag = true;
+							overlaps = true;
 							break;
 						}
-						if (new Vector2D(segment2D.P2, seg.P2) * globalDirection < 0.0)
+						if (new Vector2D(leftSegment.P2, seg.P2) * globalDirection < 0.0)
 						{
-							segment2D.P2 = seg.P2;
-							if (new Vector2D(segment2D.P1, seg.P1) * globalDirection > 0.0)
+							leftSegment.P2 = seg.P2;
+							if (new Vector2D(leftSegment.P1, seg.P1) * globalDirection > 0.0)
 							{
-								if (segment2D.P1.Distance(seg.P1) > 1.0)
+								if (leftSegment.P1.Distance(seg.P1) > 1.0)
 								{
-									leftSegments.Insert(num + 1, new Segment2D(segment2D.P1, seg.P1));
-									num++;
+									leftSegments.Insert(leftIndex + 1, new Segment2D(leftSegment.P1, seg.P1));
+									leftIndex++;
 								}
-								segment2D.P1 = seg.P1;
+								leftSegment.P1 = seg.P1;
 							}
 							else
 							{
-								seg.P2 = segment2D.P1;
+								seg.P2 = leftSegment.P1;
 							}
-							flag = true;
+							overlaps = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!overlaps)
 					{
-						leftSegments.RemoveAt(num);
+						leftSegments.RemoveAt(leftIndex);
 					}
 				}
 			}
 			rightSegments.Clear();
-			for (int num3 = leftSegments.Count - 1; num3 >= 0; num3--)
+			for (int index = leftSegments.Count - 1; index >= 0; index--)
 			{
-				if (leftSegments[num3].P1.Distance(leftSegments[num3].P2) < dMinLength)
+				if (leftSegments[index].P1.Distance(leftSegments[index].P2) < dMinLength)
 				{
-					leftSegments.RemoveAt(num3);
+					leftSegments.RemoveAt(index);
 				}
 				else
 				{
-					rightSegments.Insert(0, new Segment2D(rightOrigin - new Vector2D(leftSegments[num3].P2.X, leftSegments[num3].P2.Y), rightOrigin - new Vector2D(leftSegments[num3].P1.X, leftSegments[num3].P1.Y)));
-					leftSegments[num3].P1 += vector2D;
-					leftSegments[num3].P2 += vector2D;
+					rightSegments.Insert(0, new Segment2D(rightOrigin - new Vector2D(leftSegments[index].P2.X, leftSegments[index].P2.Y), rightOrigin - new Vector2D(leftSegments[index].P1.X, leftSegments[index].P1.Y)));
+					leftSegments[index].P1 += vector2D;
+					leftSegments[index].P2 += vector2D;
 				}
 			}
 		}
