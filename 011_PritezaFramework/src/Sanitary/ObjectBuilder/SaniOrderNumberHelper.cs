@@ -17,20 +17,20 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		public static void BuildOrderNumber(SaniObject saniObject, SaniManufacturerDBManager dbManager)
 		{
 			List<OrderNumberSchema> orderNumberSchema = dbManager.GetOrderNumberSchema(saniObject.ObjectID);
-			string text = dbManager.GetSaniObject(saniObject.ObjectID).OrderNumber;
+			string orderNumber = dbManager.GetSaniObject(saniObject.ObjectID).OrderNumber;
 			foreach (OrderNumberSchema item in orderNumberSchema)
 			{
 				if (saniObject.SelectedVariationIDs.ContainsKey(item.VariationGroupID))
 				{
 					uint variationID = saniObject.SelectedVariationIDs[item.VariationGroupID];
-					string text2 = ApplyOrderNumberPart(saniObject.ObjectID, text, variationID, dbManager, item);
-					if (string.IsNullOrEmpty(text2))
+					string newOrderNumber = ApplyOrderNumberPart(saniObject.ObjectID, orderNumber, variationID, dbManager, item);
+					if (string.IsNullOrEmpty(newOrderNumber))
 					{
-						saniObject.OrderNumber = text;
+						saniObject.OrderNumber = orderNumber;
 						continue;
 					}
-					saniObject.OrderNumber = text2;
-					text = text2;
+					saniObject.OrderNumber = newOrderNumber;
+					orderNumber = newOrderNumber;
 				}
 			}
 		}
@@ -61,8 +61,8 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			{
 				return null;
 			}
-			Dictionary<OrderNumberSchema, List<OrderNumberPart>> dictionary = new Dictionary<OrderNumberSchema, List<OrderNumberPart>>();
-			int num = 1;
+			Dictionary<OrderNumberSchema, List<OrderNumberPart>> partsBySchema = new Dictionary<OrderNumberSchema, List<OrderNumberPart>>();
+			int combinationCount = 1;
 			foreach (OrderNumberSchema item in orderNumberSchema)
 			{
 				MaterialVariationGroup materialVariationGroup = manufacturerDBManager.GetMaterialVariationGroup(item.VariationGroupID);
@@ -76,61 +76,61 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 						if (!ContainsVariation(orderNumberParts, variation))
 						{
 							string defaultOrderNumberPart = manufacturerDBManager.GetDefaultOrderNumberPart(item.VariationGroupID, variation.VariationID);
-							OrderNumberPart item2 = new OrderNumberPart(0, item.SaniObjectID, materialVariationGroup.VariationGroupID, variation.VariationID, defaultOrderNumberPart);
-							orderNumberParts.Add(item2);
+							OrderNumberPart defaultPart = new OrderNumberPart(0, item.SaniObjectID, materialVariationGroup.VariationGroupID, variation.VariationID, defaultOrderNumberPart);
+							orderNumberParts.Add(defaultPart);
 						}
 					}
 				}
-				dictionary.Add(item, orderNumberParts);
+				partsBySchema.Add(item, orderNumberParts);
 				// The combination count is the product of the non-empty part counts. For example,
 				// 3 colours and 2 finishes give 6 numbers; an empty list neither multiplies nor
 				// contributes a slot.
 				if (orderNumberParts.Count != 0)
 				{
-					num *= orderNumberParts.Count;
+					combinationCount *= orderNumberParts.Count;
 				}
 			}
-			List<KeyValuePair<OrderNumberSchema, int>> list = new List<KeyValuePair<OrderNumberSchema, int>>();
-			foreach (OrderNumberSchema item3 in orderNumberSchema)
+			List<KeyValuePair<OrderNumberSchema, int>> indices = new List<KeyValuePair<OrderNumberSchema, int>>();
+			foreach (OrderNumberSchema schemaEntry in orderNumberSchema)
 			{
-				list.Add(new KeyValuePair<OrderNumberSchema, int>(item3, 0));
+				indices.Add(new KeyValuePair<OrderNumberSchema, int>(schemaEntry, 0));
 			}
-			List<Dictionary<OrderNumberSchema, OrderNumberPart>> list2 = new List<Dictionary<OrderNumberSchema, OrderNumberPart>>();
-			for (uint num2 = 0u; num2 < num; num2++)
+			List<Dictionary<OrderNumberSchema, OrderNumberPart>> combinations = new List<Dictionary<OrderNumberSchema, OrderNumberPart>>();
+			for (uint combinationIndex = 0u; combinationIndex < combinationCount; combinationIndex++)
 			{
-				Dictionary<OrderNumberSchema, OrderNumberPart> dictionary2 = new Dictionary<OrderNumberSchema, OrderNumberPart>();
-				foreach (KeyValuePair<OrderNumberSchema, int> item4 in list)
+				Dictionary<OrderNumberSchema, OrderNumberPart> combination = new Dictionary<OrderNumberSchema, OrderNumberPart>();
+				foreach (KeyValuePair<OrderNumberSchema, int> schemaIndex in indices)
 				{
-					if (dictionary.ContainsKey(item4.Key) && dictionary[item4.Key].Count > item4.Value)
+					if (partsBySchema.ContainsKey(schemaIndex.Key) && partsBySchema[schemaIndex.Key].Count > schemaIndex.Value)
 					{
-						OrderNumberPart value = dictionary[item4.Key][item4.Value];
-						dictionary2.Add(item4.Key, value);
+						OrderNumberPart value = partsBySchema[schemaIndex.Key][schemaIndex.Value];
+						combination.Add(schemaIndex.Key, value);
 					}
 				}
-				list2.Add(dictionary2);
+				combinations.Add(combination);
 				// Indices advance like an odometer, with the first entry changing fastest.
-				IncrementCombination(0, list, dictionary);
+				IncrementCombination(0, indices, partsBySchema);
 			}
-			Dictionary<string, string> dictionary3 = new Dictionary<string, string>();
-			foreach (Dictionary<OrderNumberSchema, OrderNumberPart> item5 in list2)
+			Dictionary<string, string> orderNumbersToPartIDs = new Dictionary<string, string>();
+			foreach (Dictionary<OrderNumberSchema, OrderNumberPart> partCombination in combinations)
 			{
-				string text = saniObject.OrderNumber;
-				string text2 = string.Empty;
-				foreach (KeyValuePair<OrderNumberSchema, OrderNumberPart> item6 in item5)
+				string orderNumber = saniObject.OrderNumber;
+				string partIDs = string.Empty;
+				foreach (KeyValuePair<OrderNumberSchema, OrderNumberPart> schemaPart in partCombination)
 				{
-					string text3 = ApplyOrderNumberPart(saniObject.ObjectID, text, item6.Value.VariationID, manufacturerDBManager, item6.Key);
-					if (!string.IsNullOrEmpty(text3))
+					string newOrderNumber = ApplyOrderNumberPart(saniObject.ObjectID, orderNumber, schemaPart.Value.VariationID, manufacturerDBManager, schemaPart.Key);
+					if (!string.IsNullOrEmpty(newOrderNumber))
 					{
-						text = text3;
-						text2 = ((!string.IsNullOrEmpty(text2)) ? (text2 + ", " + item6.Value.OrderNumberPartID) : item6.Value.OrderNumberPartID.ToString());
+						orderNumber = newOrderNumber;
+						partIDs = ((!string.IsNullOrEmpty(partIDs)) ? (partIDs + ", " + schemaPart.Value.OrderNumberPartID) : schemaPart.Value.OrderNumberPartID.ToString());
 					}
 				}
-				if (!dictionary3.ContainsKey(text))
+				if (!orderNumbersToPartIDs.ContainsKey(orderNumber))
 				{
-					dictionary3.Add(text, text2);
+					orderNumbersToPartIDs.Add(orderNumber, partIDs);
 				}
 			}
-			return dictionary3;
+			return orderNumbersToPartIDs;
 		}
 
 		/// <summary>
@@ -146,8 +146,8 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			{
 				return;
 			}
-			Dictionary<OrderNumberSchema, List<OrderNumberPart>> dictionary = new Dictionary<OrderNumberSchema, List<OrderNumberPart>>();
-			int num = 1;
+			Dictionary<OrderNumberSchema, List<OrderNumberPart>> partsBySchema = new Dictionary<OrderNumberSchema, List<OrderNumberPart>>();
+			int combinationCount = 1;
 			foreach (OrderNumberSchema item in orderNumberSchema)
 			{
 				MaterialVariationGroup materialVariationGroup = manufacturerDBManager.GetMaterialVariationGroup(item.VariationGroupID);
@@ -159,57 +159,57 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 						if (!ContainsVariation(orderNumberParts, variation))
 						{
 							string defaultOrderNumberPart = manufacturerDBManager.GetDefaultOrderNumberPart(item.VariationGroupID, variation.VariationID);
-							OrderNumberPart item2 = new OrderNumberPart(0, item.SaniObjectID, materialVariationGroup.VariationGroupID, variation.VariationID, defaultOrderNumberPart);
-							orderNumberParts.Add(item2);
+							OrderNumberPart defaultPart = new OrderNumberPart(0, item.SaniObjectID, materialVariationGroup.VariationGroupID, variation.VariationID, defaultOrderNumberPart);
+							orderNumberParts.Add(defaultPart);
 						}
 					}
 				}
-				dictionary.Add(item, orderNumberParts);
+				partsBySchema.Add(item, orderNumberParts);
 				if (orderNumberParts.Count != 0)
 				{
-					num *= orderNumberParts.Count;
+					combinationCount *= orderNumberParts.Count;
 				}
 			}
-			List<KeyValuePair<OrderNumberSchema, int>> list = new List<KeyValuePair<OrderNumberSchema, int>>();
-			foreach (OrderNumberSchema item3 in orderNumberSchema)
+			List<KeyValuePair<OrderNumberSchema, int>> indices = new List<KeyValuePair<OrderNumberSchema, int>>();
+			foreach (OrderNumberSchema schemaEntry in orderNumberSchema)
 			{
-				list.Add(new KeyValuePair<OrderNumberSchema, int>(item3, 0));
+				indices.Add(new KeyValuePair<OrderNumberSchema, int>(schemaEntry, 0));
 			}
-			List<Dictionary<OrderNumberSchema, OrderNumberPart>> list2 = new List<Dictionary<OrderNumberSchema, OrderNumberPart>>();
-			for (uint num2 = 0u; num2 < num; num2++)
+			List<Dictionary<OrderNumberSchema, OrderNumberPart>> combinations = new List<Dictionary<OrderNumberSchema, OrderNumberPart>>();
+			for (uint combinationIndex = 0u; combinationIndex < combinationCount; combinationIndex++)
 			{
-				Dictionary<OrderNumberSchema, OrderNumberPart> dictionary2 = new Dictionary<OrderNumberSchema, OrderNumberPart>();
-				foreach (KeyValuePair<OrderNumberSchema, int> item4 in list)
+				Dictionary<OrderNumberSchema, OrderNumberPart> combination = new Dictionary<OrderNumberSchema, OrderNumberPart>();
+				foreach (KeyValuePair<OrderNumberSchema, int> schemaIndex in indices)
 				{
-					if (dictionary.ContainsKey(item4.Key) && dictionary[item4.Key].Count > item4.Value)
+					if (partsBySchema.ContainsKey(schemaIndex.Key) && partsBySchema[schemaIndex.Key].Count > schemaIndex.Value)
 					{
-						OrderNumberPart value = dictionary[item4.Key][item4.Value];
-						dictionary2.Add(item4.Key, value);
+						OrderNumberPart value = partsBySchema[schemaIndex.Key][schemaIndex.Value];
+						combination.Add(schemaIndex.Key, value);
 					}
 				}
-				list2.Add(dictionary2);
-				IncrementCombination(0, list, dictionary);
+				combinations.Add(combination);
+				IncrementCombination(0, indices, partsBySchema);
 			}
-			foreach (Dictionary<OrderNumberSchema, OrderNumberPart> item5 in list2)
+			foreach (Dictionary<OrderNumberSchema, OrderNumberPart> partCombination in combinations)
 			{
-				string text = saniObject.OrderNumber;
-				foreach (KeyValuePair<OrderNumberSchema, OrderNumberPart> item6 in item5)
+				string orderNumber = saniObject.OrderNumber;
+				foreach (KeyValuePair<OrderNumberSchema, OrderNumberPart> schemaPart in partCombination)
 				{
-					string text2 = ApplyOrderNumberPart(saniObject.ObjectID, text, item6.Value.VariationID, manufacturerDBManager, item6.Key);
-					if (!string.IsNullOrEmpty(text2))
+					string newOrderNumber = ApplyOrderNumberPart(saniObject.ObjectID, orderNumber, schemaPart.Value.VariationID, manufacturerDBManager, schemaPart.Key);
+					if (!string.IsNullOrEmpty(newOrderNumber))
 					{
-						text = text2;
-						if (text == sourceOrderNumber)
+						orderNumber = newOrderNumber;
+						if (orderNumber == sourceOrderNumber)
 						{
-							if (saniObject.SelectedVariationIDs.ContainsKey(item6.Value.VariationGroupID))
+							if (saniObject.SelectedVariationIDs.ContainsKey(schemaPart.Value.VariationGroupID))
 							{
-								saniObject.SelectedVariationIDs[item6.Value.VariationGroupID] = item6.Value.VariationID;
+								saniObject.SelectedVariationIDs[schemaPart.Value.VariationGroupID] = schemaPart.Value.VariationID;
 							}
 							else
 							{
-								saniObject.SelectedVariationIDs.Add(item6.Value.VariationGroupID, item6.Value.VariationID);
+								saniObject.SelectedVariationIDs.Add(schemaPart.Value.VariationGroupID, schemaPart.Value.VariationID);
 							}
-							saniObject.OrderNumber = text;
+							saniObject.OrderNumber = orderNumber;
 						}
 					}
 				}
@@ -231,9 +231,9 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 				if (IncrementCombination(position + 1, indices, partsBySchema))
 				{
 					// Resets this entry and all earlier ones to 0 after a later entry advanced.
-					for (int num = position; num > -1; num--)
+					for (int index = position; index > -1; index--)
 					{
-						indices[num] = new KeyValuePair<OrderNumberSchema, int>(indices[num].Key, 0);
+						indices[index] = new KeyValuePair<OrderNumberSchema, int>(indices[index].Key, 0);
 					}
 				}
 				return false;
@@ -261,22 +261,22 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// </summary>
 		private static string ApplyOrderNumberPart(uint objectID, string orderNumber, uint variationID, SaniManufacturerDBManager dbManager, OrderNumberSchema schema)
 		{
-			string text = dbManager.GetOrderNumberPart(objectID, schema.VariationGroupID, variationID);
-			if (string.IsNullOrEmpty(text))
+			string part = dbManager.GetOrderNumberPart(objectID, schema.VariationGroupID, variationID);
+			if (string.IsNullOrEmpty(part))
 			{
-				text = dbManager.GetDefaultOrderNumberPart(schema.VariationGroupID, variationID);
+				part = dbManager.GetDefaultOrderNumberPart(schema.VariationGroupID, variationID);
 			}
-			if (string.IsNullOrEmpty(text))
+			if (string.IsNullOrEmpty(part))
 			{
 				return string.Empty;
 			}
 			StringBuilder stringBuilder = new StringBuilder(orderNumber);
 			for (int i = 0; i < schema.Lenght; i++)
 			{
-				int num = schema.Position - 1 + i;
-				if (num < stringBuilder.Length && text.Length > i)
+				int charIndex = schema.Position - 1 + i;
+				if (charIndex < stringBuilder.Length && part.Length > i)
 				{
-					stringBuilder[num] = text[i];
+					stringBuilder[charIndex] = part[i];
 				}
 			}
 			return stringBuilder.ToString();
