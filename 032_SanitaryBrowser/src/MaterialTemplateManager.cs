@@ -124,50 +124,49 @@ namespace SanitaryBrowser
 
 		private static Dictionary<string, Dictionary<string, List<string>>> ReadTemplates()
 		{
-			Dictionary<string, Dictionary<string, List<string>>> result = new Dictionary<string, Dictionary<string, List<string>>>();
-			string text = System.IO.Path.Combine(Get.PritezaSettings.PathToMaterialFolder, "AutoApplyLists");
-			if (Directory.Exists(text))
+			Dictionary<string, Dictionary<string, List<string>>> templatesByManufacturer = new Dictionary<string, Dictionary<string, List<string>>>();
+			string folder = System.IO.Path.Combine(Get.PritezaSettings.PathToMaterialFolder, "AutoApplyLists");
+			if (Directory.Exists(folder))
 			{
 				try
 				{
-					string[] files = Directory.GetFiles(text, "*.aal");
-					foreach (string text2 in files)
+					string[] files = Directory.GetFiles(folder, "*.aal");
+					foreach (string filePath in files)
 					{
-						string key = System.IO.Path.GetFileNameWithoutExtension(text2);
-						Dictionary<string, List<string>> dictionary = new Dictionary<string, List<string>>();
+						string manufacturer = System.IO.Path.GetFileNameWithoutExtension(filePath);
+						Dictionary<string, List<string>> templateLists = new Dictionary<string, List<string>>();
 						// The entry is added before its file is read, so a file that fails still
 						// appears with the pairs read so far.
-						result.Add(key, dictionary);
-						byte[] array = File.ReadAllBytes(text2);
-						byte[] array2 = new byte[array.Length];
+						templatesByManufacturer.Add(manufacturer, templateLists);
+						byte[] encoded = File.ReadAllBytes(filePath);
+						byte[] decoded = new byte[encoded.Length];
 						// Swaps the high and low four bits of each byte, so 0x4A becomes 0xA4.
 						// Applying it twice gives the original, so EncodeTemplates uses the same
 						// step.
-						for (int j = 0; j < array2.Length; j++)
+						for (int j = 0; j < decoded.Length; j++)
 						{
-							byte b = (byte)((array[j] << 4) | (array[j] >> 4));
-							array2[j] = b;
+							decoded[j] = (byte)((encoded[j] << 4) | (encoded[j] >> 4));
 						}
 						string content;
 						// StreamReader defaults to UTF-8, matching the bytes EncodeTemplates
 						// writes.
-						using (StreamReader streamReader = new StreamReader(new MemoryStream(array2)))
+						using (StreamReader streamReader = new StreamReader(new MemoryStream(decoded)))
 						{
 							content = streamReader.ReadToEnd();
 						}
 						// Lines come in pairs: list name, then template name. Empty lines are
 						// dropped before pairing. A list name repeated in several pairs collects
 						// all their templates.
-						string[] array3 = content.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-						for (int l = 0; l < array3.Length; l += 2)
+						string[] lines = content.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+						for (int l = 0; l < lines.Length; l += 2)
 						{
-							string key2 = array3[l];
-							string item = array3[l + 1];
-							if (!dictionary.ContainsKey(key2))
+							string listName = lines[l];
+							string templateName = lines[l + 1];
+							if (!templateLists.ContainsKey(listName))
 							{
-								dictionary.Add(key2, new List<string>());
+								templateLists.Add(listName, new List<string>());
 							}
-							dictionary[key2].Add(item);
+							templateLists[listName].Add(templateName);
 						}
 					}
 				}
@@ -178,7 +177,7 @@ namespace SanitaryBrowser
 					PritezaMessageBox.Show("Can not read material templates", PritezaMessageBoxTypes.Error, false, null);
 				}
 			}
-			return result;
+			return templatesByManufacturer;
 		}
 
 		public static void SaveChanges(bool applyChanges = true)
@@ -201,61 +200,61 @@ namespace SanitaryBrowser
 		{
 			// Databases without template support get the whole auto-apply lists again. The queued
 			// removals and insertions below only touch databases with support.
-			foreach (IDrametroDB item in changedDatabases)
+			foreach (IDrametroDB database in changedDatabases)
 			{
-				if (!item.InfoDB_SupportMaterialTemplate)
+				if (!database.InfoDB_SupportMaterialTemplate)
 				{
-					ApplyAutoApplyListsToDb(item);
+					ApplyAutoApplyListsToDb(database);
 				}
 			}
 			// Removals run before insertions.
-			foreach (KeyValuePair<IDrametroDB, List<string>> item2 in templatesToRemove)
+			foreach (KeyValuePair<IDrametroDB, List<string>> removal in templatesToRemove)
 			{
-				if (!item2.Key.InfoDB_SupportMaterialTemplate)
+				if (!removal.Key.InfoDB_SupportMaterialTemplate)
 				{
 					continue;
 				}
-				foreach (string item3 in item2.Value)
+				foreach (string templateName in removal.Value)
 				{
-					item2.Key.RemoveMaterialTemplate(item3);
+					removal.Key.RemoveMaterialTemplate(templateName);
 				}
 			}
-			foreach (KeyValuePair<IDrametroDB, Dictionary<string, string>> item4 in templatesToInsert)
+			foreach (KeyValuePair<IDrametroDB, Dictionary<string, string>> insertion in templatesToInsert)
 			{
-				if (!item4.Key.InfoDB_SupportMaterialTemplate)
+				if (!insertion.Key.InfoDB_SupportMaterialTemplate)
 				{
 					continue;
 				}
-				foreach (KeyValuePair<string, string> item5 in item4.Value)
+				foreach (KeyValuePair<string, string> template in insertion.Value)
 				{
-					item4.Key.InsertMaterialTemplate(item5.Key, item5.Value);
+					insertion.Key.InsertMaterialTemplate(template.Key, template.Value);
 				}
 			}
 			// Object removals run before insertions. Templates are reread once, from the inserting
 			// object's database, or from the removing object's database when no insert object is
 			// set.
-			DrametroObject key = objectTemplatesToRemove.Key;
-			bool flag = false;
-			if (key != null)
+			DrametroObject templateObject = objectTemplatesToRemove.Key;
+			bool objectTemplatesChanged = false;
+			if (templateObject != null)
 			{
-				foreach (string item6 in objectTemplatesToRemove.Value)
+				foreach (string templateName in objectTemplatesToRemove.Value)
 				{
-					key.DB.RemoveObjectMaterialTemplate(key.ID, item6);
-					flag = true;
+					templateObject.DB.RemoveObjectMaterialTemplate(templateObject.ID, templateName);
+					objectTemplatesChanged = true;
 				}
 			}
-			key = objectTemplatesToInsert.Key;
-			if (key != null)
+			templateObject = objectTemplatesToInsert.Key;
+			if (templateObject != null)
 			{
-				foreach (KeyValuePair<string, string> item7 in objectTemplatesToInsert.Value)
+				foreach (KeyValuePair<string, string> template in objectTemplatesToInsert.Value)
 				{
-					key.DB.InsertObjectMaterialTemplate(key.ID, item7.Key, item7.Value);
-					flag = true;
+					templateObject.DB.InsertObjectMaterialTemplate(templateObject.ID, template.Key, template.Value);
+					objectTemplatesChanged = true;
 				}
 			}
-			if (flag)
+			if (objectTemplatesChanged)
 			{
-				(key ?? objectTemplatesToRemove.Key).DB.ReadMaterialTemplates();
+				(templateObject ?? objectTemplatesToRemove.Key).DB.ReadMaterialTemplates();
 			}
 		}
 
@@ -270,28 +269,28 @@ namespace SanitaryBrowser
 			string path = System.IO.Path.Combine(Get.PritezaSettings.PathToMaterialFolder, "AutoApplyLists");
 			try
 			{
-				foreach (string item in removedManufacturers)
+				foreach (string manufacturer in removedManufacturers)
 				{
 					// Files of removed producers are deleted first. The list is not emptied here,
 					// so later saves delete these files again if present.
-					string text = path + "\\" + item + ".aal";
-					if (File.Exists(text))
+					string filePath = path + "\\" + manufacturer + ".aal";
+					if (File.Exists(filePath))
 					{
-						File.Delete(text);
+						File.Delete(filePath);
 					}
 				}
 				// Every file is rewritten in full, not only the changed ones.
-				foreach (KeyValuePair<string, Dictionary<string, List<string>>> item2 in Templates)
+				foreach (KeyValuePair<string, Dictionary<string, List<string>>> manufacturerTemplates in Templates)
 				{
-					byte[] array = EncodeTemplates(item2.Value);
-					string text = path + "\\" + item2.Key + ".aal";
-					if (File.Exists(text))
+					byte[] encoded = EncodeTemplates(manufacturerTemplates.Value);
+					string filePath = path + "\\" + manufacturerTemplates.Key + ".aal";
+					if (File.Exists(filePath))
 					{
-						File.Delete(text);
+						File.Delete(filePath);
 					}
-					using (FileStream fileStream = new FileStream(text, FileMode.Create, FileAccess.Write))
+					using (FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write))
 					{
-						fileStream.Write(array, 0, array.Length);
+						fileStream.Write(encoded, 0, encoded.Length);
 					}
 				}
 			}
@@ -319,21 +318,20 @@ namespace SanitaryBrowser
 			// gone after the reload. A file entry with no lists still yields an empty file.
 			foreach (KeyValuePair<string, List<string>> drametroExtendedMaterial in drametroExtendedMaterials)
 			{
-				foreach (string item in drametroExtendedMaterial.Value)
+				foreach (string templateName in drametroExtendedMaterial.Value)
 				{
 					stringBuilder.AppendLine(drametroExtendedMaterial.Key);
-					stringBuilder.AppendLine(item);
+					stringBuilder.AppendLine(templateName);
 				}
 			}
 			// Encoding.UTF8.GetBytes adds no byte order mark.
 			byte[] bytes = System.Text.Encoding.UTF8.GetBytes(stringBuilder.ToString());
-			byte[] array = new byte[bytes.Length];
+			byte[] encoded = new byte[bytes.Length];
 			for (int j = 0; j < bytes.Length; j++)
 			{
-				byte b = (byte)((bytes[j] << 4) | (bytes[j] >> 4));
-				array[j] = b;
+				encoded[j] = (byte)((bytes[j] << 4) | (bytes[j] >> 4));
 			}
-			return array;
+			return encoded;
 		}
 
 		/// <summary>
@@ -343,14 +341,14 @@ namespace SanitaryBrowser
 		/// <param name="materialAdditionalName">MaterialAditionalName</param>
 		public static List<string> GetTemplateNames(string drametroDatabaseName, string materialAdditionalName)
 		{
-			List<string> list = new List<string>();
+			List<string> emptyList = new List<string>();
 			if (!Templates.ContainsKey(drametroDatabaseName))
 			{
-				return list;
+				return emptyList;
 			}
 			if (!Templates[drametroDatabaseName].ContainsKey(materialAdditionalName))
 			{
-				return list;
+				return emptyList;
 			}
 			// Returns the stored list itself, so changing it changes Templates without setting
 			// hasChanges. The empty list returned otherwise is a new one.
@@ -443,10 +441,10 @@ namespace SanitaryBrowser
 			{
 				return;
 			}
-			List<string> list = Templates[drametroDatabaseName][materialName];
-			if (!list.Contains(materialAdditionalName))
+			List<string> templateNames = Templates[drametroDatabaseName][materialName];
+			if (!templateNames.Contains(materialAdditionalName))
 			{
-				list.Add(materialAdditionalName);
+				templateNames.Add(materialAdditionalName);
 				hasChanges = true;
 				if (applyToDrametroDBs)
 				{
@@ -534,11 +532,11 @@ namespace SanitaryBrowser
 		/// <param name="materialAdditionalName">Дополнительное имя материала.</param>
 		public static string FindManufacturerOf(string materialName, string materialAdditionalName)
 		{
-			foreach (KeyValuePair<string, Dictionary<string, List<string>>> item in Templates)
+			foreach (KeyValuePair<string, Dictionary<string, List<string>>> manufacturerTemplates in Templates)
 			{
-				if (item.Value.ContainsKey(materialName) && item.Value[materialName].Contains(materialAdditionalName))
+				if (manufacturerTemplates.Value.ContainsKey(materialName) && manufacturerTemplates.Value[materialName].Contains(materialAdditionalName))
 				{
-					return item.Key;
+					return manufacturerTemplates.Key;
 				}
 			}
 			// Empty when no file entry holds that template in that list.
@@ -608,12 +606,12 @@ namespace SanitaryBrowser
 		{
 			// Here drametroDatabaseName is matched against list names, not file names. The template is
 			// dropped from that list in every file.
-			foreach (KeyValuePair<string, Dictionary<string, List<string>>> item in Templates)
+			foreach (KeyValuePair<string, Dictionary<string, List<string>>> manufacturerTemplates in Templates)
 			{
-				if (item.Value.ContainsKey(drametroDatabaseName) && item.Value[drametroDatabaseName].Contains(materialAdditionalName))
+				if (manufacturerTemplates.Value.ContainsKey(drametroDatabaseName) && manufacturerTemplates.Value[drametroDatabaseName].Contains(materialAdditionalName))
 				{
 					hasChanges = true;
-					item.Value[drametroDatabaseName].Remove(materialAdditionalName);
+					manufacturerTemplates.Value[drametroDatabaseName].Remove(materialAdditionalName);
 				}
 			}
 			// Removal is queued even when no list held the template.
@@ -672,11 +670,11 @@ namespace SanitaryBrowser
 		{
 			// Returns the first database whose producer name matches by ordinal, case-sensitive
 			// comparison, or null if none does.
-			foreach (IDrametroDB item in DrametroDBManager.Instance)
+			foreach (IDrametroDB database in DrametroDBManager.Instance)
 			{
-				if (item.HerstellerName == herstellerName)
+				if (database.HerstellerName == herstellerName)
 				{
-					return item;
+					return database;
 				}
 			}
 			return null;
