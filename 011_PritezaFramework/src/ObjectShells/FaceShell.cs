@@ -201,81 +201,80 @@ public class FaceShell : ObjectShell
     /// </summary>
     public static Point2D GetCenterRegionPoint(double lenght, Area area, double height, Point2D startLocation, bool centerX)
     {
-        double num = (centerX ? startLocation.X : startLocation.Y);
-        double num2 = startLocation.Y;
-        double num3 = num2 + height;
-        Line2DCollection line2DCollection = ShapeTools.CreateLinesFromShape(area);
-        double num4 = lenght;
-        double num5 = 50.0;
-        double num6 = 1.0;
+        double center = (centerX ? startLocation.X : startLocation.Y);
+        double bandStart = startLocation.Y;
+        double bandEnd = bandStart + height;
+        Line2DCollection outline = ShapeTools.CreateLinesFromShape(area);
+        double step = 50.0;
+        double margin = 1.0;
         // The row band is shrunk 1 unit at each end, so rows do not run along the outline edges.
-        num2 += num6;
-        num3 -= num6;
-        double num7 = num3 - num2;
+        bandStart += margin;
+        bandEnd -= margin;
+        double bandHeight = bandEnd - bandStart;
         // A band under 1 unit is treated as 10. Bands under 50 use a quarter-band step, e.g. a
         // band of 20 steps by 5, giving 5 rows.
-        if (num7 < 1.0)
+        if (bandHeight < 1.0)
         {
-            num7 = 10.0;
+            bandHeight = 10.0;
         }
-        if (num7 < num5)
+        if (bandHeight < step)
         {
-            num5 = num7 / 4.0;
+            step = bandHeight / 4.0;
         }
-        double num8 = double.MaxValue;
-        double num9 = double.MaxValue;
-        Point2D point2D = Point2D.NaN;
-        Point2D point2D2 = Point2D.NaN;
-        for (double num10 = num2; num10 <= num3; num10 += num5)
+        double nearestBeforeDistance = double.MaxValue;
+        double nearestAfterDistance = double.MaxValue;
+        Point2D nearestBefore = Point2D.NaN;
+        Point2D nearestAfter = Point2D.NaN;
+        for (double row = bandStart; row <= bandEnd; row += step)
         {
-            Point2D p = new Point2D(centerX ? (num - num4) : num10, centerX ? num10 : (num - num4));
-            Point2D p2 = new Point2D(centerX ? (num + num4) : num10, centerX ? num10 : (num + num4));
-            Point2D p3 = new Point2D(centerX ? num : num10, centerX ? num10 : num);
-            Line2D line2D = new Line2D(p, p3);
-            Line2D line2D2 = new Line2D(p3, p2);
-            foreach (Line2D item in line2DCollection)
+            Point2D rowStart = new Point2D(centerX ? (center - lenght) : row, centerX ? row : (center - lenght));
+            Point2D rowEnd = new Point2D(centerX ? (center + lenght) : row, centerX ? row : (center + lenght));
+            Point2D rowCenter = new Point2D(centerX ? center : row, centerX ? row : center);
+            Line2D beforeLine = new Line2D(rowStart, rowCenter);
+            Line2D afterLine = new Line2D(rowCenter, rowEnd);
+            foreach (Line2D edge in outline)
             {
-                if (line2D.IntersectsLine(item))
+                if (beforeLine.IntersectsLine(edge))
                 {
-                    Point2D point2D3 = line2D.CalculateCrossPoint(item);
-                    if (!point2D3.IsNaN())
+                    Point2D cross = beforeLine.CalculateCrossPoint(edge);
+                    if (!cross.IsNaN())
                     {
-                        double num11 = Math.Abs(centerX ? (startLocation.X - point2D3.X) : (startLocation.Y - point2D3.Y));
-                        if (num11 < num8)
+                        double distance = Math.Abs(centerX ? (startLocation.X - cross.X) : (startLocation.Y - cross.Y));
+                        if (distance < nearestBeforeDistance)
                         {
-                            num8 = num11;
-                            point2D = point2D3;
+                            nearestBeforeDistance = distance;
+                            nearestBefore = cross;
                         }
                     }
                 }
-                if (line2D2.IntersectsLine(item))
+                if (afterLine.IntersectsLine(edge))
                 {
-                    Point2D point2D4 = line2D2.CalculateCrossPoint(item);
-                    if (!point2D4.IsNaN())
+                    Point2D cross = afterLine.CalculateCrossPoint(edge);
+                    if (!cross.IsNaN())
                     {
-                        double num12 = Math.Abs(centerX ? (startLocation.X - point2D4.X) : (startLocation.Y - point2D4.Y));
-                        if (num12 < num9)
+                        double distance = Math.Abs(centerX ? (startLocation.X - cross.X) : (startLocation.Y - cross.Y));
+                        if (distance < nearestAfterDistance)
                         {
-                            num9 = num12;
-                            point2D2 = point2D4;
+                            nearestAfterDistance = distance;
+                            nearestAfter = cross;
                         }
                     }
                 }
             }
         }
-        if (point2D.IsNaN() || point2D2.IsNaN())
+        if (nearestBefore.IsNaN() || nearestAfter.IsNaN())
         {
             return startLocation;
         }
-        double num13 = (centerX ? point2D.X : point2D.Y);
-        double num14 = (centerX ? point2D2.X : point2D2.Y);
+        double before = (centerX ? nearestBefore.X : nearestBefore.Y);
+        double after = (centerX ? nearestAfter.X : nearestAfter.Y);
         // This is the midpoint of the two nearest crossings. For example, crossings at 100 and 500
         // give 300.
-        double num15 = num13 + (num14 - num13) / 2.0;
+        double middle = before + (after - before) / 2.0;
         if (!centerX)
         {
-            return new Point2D(num2, num15);
+            return new Point2D(bandStart, middle);
         }
-        return new Point2D(num15, num2);
+        return new Point2D(middle, bandStart);
     }
 }
