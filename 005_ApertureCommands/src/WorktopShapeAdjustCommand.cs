@@ -56,9 +56,9 @@ namespace ApertureCommands
                 return Priteza.Framework.Command.Command.DoNothing;
             if (!idmobject.BasicProfile.ShapeParameters.ContainsKey(_propName))
                 return Priteza.Framework.Command.Command.DoNothing;
-            // The old value is read before the setter runs, so num1 below is the signed change
+            // The old value is read before the setter runs, so decrease below is the signed change
             // (old minus new).
-            double num = idmobject.BasicProfile.ShapeParameters[_propName].Value;
+            double oldValue = idmobject.BasicProfile.ShapeParameters[_propName].Value;
             // Runs the setter directly instead of queuing it. If it reports DoNothing, the whole
             // command is abandoned before any move or sibling change is built.
             Priteza.Framework.Command.Command command1 = new ShapeParameterSetter(this.Description, _sinkObject, _propName, _dimension, true).InvokeWithUndo(false);
@@ -67,33 +67,32 @@ namespace ApertureCommands
             UndoCumulativeCommand command2 = new UndoCumulativeCommand((Priteza.Framework.Command.Command) this);
             command2.Add(command1);
             // Positive when the worktop shrinks and negative when it grows. For example, old 60
-            // and new 65 give num1 = -5.
-            double num1 = num - _dimension;
+            // and new 65 give decrease = -5.
+            double decrease = oldValue - _dimension;
             // Carcase shape "2" also carries "t1", which follows the change in the opposite sign
-            // so both stay in step. From t1 = 40 and num1 = -5 the new t1 is 45. Changes of 0.1 or
+            // so both stay in step. From t1 = 40 and decrease = -5 the new t1 is 45. Changes of 0.1 or
             // less are ignored.
-            if (idmobject.CarcaseShapeNumber == "2" && Math.Abs(num1) > 0.1)
+            if (idmobject.CarcaseShapeNumber == "2" && Math.Abs(decrease) > 0.1)
             {
                 double t1 = idmobject.BasicProfile.ShapeParameters["t1"].Value;
-                double BR = -num1;
-                command2.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "t1", t1 + BR, true).InvokeWithUndo(false));
+                command2.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "t1", t1 - decrease, true).InvokeWithUndo(false));
             }
-            // A depth change moves the worktop along its own depth axis by num1, so the fixed edge
+            // A depth change moves the worktop along its own depth axis by decrease, so the fixed edge
             // stays in place.
             if (_propName == "t")
             {
                 // Rear worktops keep the +Y axis. Left and Right worktops rotate it by -90 and +90
                 // degrees, so their depth runs along X.
-                double num2 = 0.0;
+                double depthAngle = 0.0;
                 if (idmworktopObject.WorktopType == IDMWorktopObject.WorktopTypes.Left)
-                    num2 = -1.5707963267948966;
+                    depthAngle = -1.5707963267948966;
                 else if (idmworktopObject.WorktopType == IDMWorktopObject.WorktopTypes.Right)
-                    num2 = Math.PI / 2;
-                Vector3D distanceVector = new Vector3D(Vector2D.OrtY.Rotate(num2), 0.0) * num1;
+                    depthAngle = Math.PI / 2;
+                Vector3D distanceVector = new Vector3D(Vector2D.OrtY.Rotate(depthAngle), 0.0) * decrease;
                 command2.Add(new RoomElementMoveCommand("SetDastance", _sinkObject, ((IDMEquipmentProxy) idmworktopObject).Location + distanceVector).InvokeWithUndo(true));
                 // Neighbours are only refit when the old depth was positive and the parent joins
                 // its worktops as InnerAttached.
-                if (num > 0.0 && idmobject.Parent != null && idmobject.Parent.WorktopConnectionType == IDMWorktopConnectionTypes.InnerAttached)
+                if (oldValue > 0.0 && idmobject.Parent != null && idmobject.Parent.WorktopConnectionType == IDMWorktopConnectionTypes.InnerAttached)
                 {
                     IDMWorktopObject worktopObject = (IDMWorktopObject) null;
                     // Only the first sibling worktop that has a room object is handled. The breaks
@@ -143,7 +142,7 @@ namespace ApertureCommands
             }
             else if (_propName == "b" && idmworktopObject.WorktopType == IDMWorktopObject.WorktopTypes.Left)
             {
-                Vector3D vector3D = num1 * Vector3D.OrtY;
+                Vector3D vector3D = decrease * Vector3D.OrtY;
                 command2.Add(new RoomElementMoveCommand("SetDistance", _sinkObject, ((IDMEquipmentProxy) idmworktopObject).Location - vector3D).InvokeWithUndo(true));
                 command2.Add(new BacksplashCommand("createRegion", _sinkObject).InvokeWithUndo(true));
             }
@@ -166,33 +165,33 @@ namespace ApertureCommands
         private void AdjustForRearSibling(UndoCumulativeCommand cumulative, IDMWorktopObject lWorktopObject, IDMWorktopObject rearWorktop, RoomObject rearObject)
         {
             // A tolerance of 0.1 keeps tiny rounding differences from creating extra undo steps.
-            double num1 = 0.1;
+            double tolerance = 0.1;
             if (rearWorktop.WorktopType != IDMWorktopObject.WorktopTypes.Rear) 
                 return;
             if (lWorktopObject.WorktopType == IDMWorktopObject.WorktopTypes.Left)
             {
-                if (((IDMEquipmentProxy) rearWorktop).Location.Y >= 0.0 || ((IDMEquipmentProxy) rearWorktop).Location.X > num1) 
+                if (((IDMEquipmentProxy) rearWorktop).Location.Y >= 0.0 || ((IDMEquipmentProxy) rearWorktop).Location.X > tolerance) 
                     return;
                 double shapeParameter1 = IDMCarcaseBasicShape.GetShapeParameter((IDMObject) rearWorktop, "b", -1.0);
                 // Only negative X positions count. For example, rear at X = -20 and left at X =
-                // -25 give num2 = 5, so the rear grows by 5 and moves 5 toward -X.
-                double num2 = Math.Min(((IDMEquipmentProxy) rearWorktop).Location.X, 0.0) - Math.Min(((IDMEquipmentProxy) lWorktopObject).Location.X, 0.0);
-                if (Math.Abs(num2) > 0.0)
+                // -25 give growth = 5, so the rear grows by 5 and moves 5 toward -X.
+                double growth = Math.Min(((IDMEquipmentProxy) rearWorktop).Location.X, 0.0) - Math.Min(((IDMEquipmentProxy) lWorktopObject).Location.X, 0.0);
+                if (Math.Abs(growth) > 0.0)
                 {
-                    double num3 = shapeParameter1 + num2;
-                    cumulative.Insert(new ShapeParameterSetter(this.Description, rearObject, "b", num3, true).InvokeWithUndo(false));
-                    cumulative.Insert(new RoomElementMoveCommand("SetDastance", rearObject, ((IDMEquipmentProxy) rearWorktop).Location - Vector3D.OrtX * num2).InvokeWithUndo(true));
+                    double newWidth = shapeParameter1 + growth;
+                    cumulative.Insert(new ShapeParameterSetter(this.Description, rearObject, "b", newWidth, true).InvokeWithUndo(false));
+                    cumulative.Insert(new RoomElementMoveCommand("SetDastance", rearObject, ((IDMEquipmentProxy) rearWorktop).Location - Vector3D.OrtX * growth).InvokeWithUndo(true));
                     cumulative.Add(new CabinetPlacementBase.InvalidateObjectCommand(rearObject).InvokeWithUndo(true));
                     ChangeManager.Invalidate((object) rearObject, ChangeAspect.Sanitaryconnections);
                     // The left worktop's width becomes its Y distance to the rear edge. When the
                     // rear starts at X >= 0 its own Y position is used as is.
-                    num3 = ((IDMEquipmentProxy) lWorktopObject).Location.Y - Math.Min(((IDMEquipmentProxy) rearWorktop).Location.Y, 0.0);
+                    newWidth = ((IDMEquipmentProxy) lWorktopObject).Location.Y - Math.Min(((IDMEquipmentProxy) rearWorktop).Location.Y, 0.0);
                     double shapeParameter2 = IDMCarcaseBasicShape.GetShapeParameter((IDMObject) lWorktopObject, "b", -1.0);
                     if (((IDMEquipmentProxy) rearWorktop).Location.X >= 0.0)
-                        num3 = ((IDMEquipmentProxy) lWorktopObject).Location.Y;
-                    if (Math.Abs(shapeParameter2 - num3) > num1)
+                        newWidth = ((IDMEquipmentProxy) lWorktopObject).Location.Y;
+                    if (Math.Abs(shapeParameter2 - newWidth) > tolerance)
                     {
-                        cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", num3, true).InvokeWithUndo(false));
+                        cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", newWidth, true).InvokeWithUndo(false));
                         cumulative.Add(new CabinetPlacementBase.InvalidateObjectCommand(_sinkObject).InvokeWithUndo(true));
                     }
                 }
@@ -205,28 +204,28 @@ namespace ApertureCommands
                 double shapeParameter2 = IDMCarcaseBasicShape.GetShapeParameter(((IDMObject) lWorktopObject).Parent, "b", -1.0);
                 // With a right worktop, the rear width becomes the X gap between them. For
                 // example, right at X = 180 and rear at X = 20 give a width of 160.
-                double num2 = ((IDMEquipmentProxy) lWorktopObject).Location.X - ((IDMEquipmentProxy) rearWorktop).Location.X;
-                if (Math.Abs(shapeParameter1 - num2) > 0.0)
+                double rearWidth = ((IDMEquipmentProxy) lWorktopObject).Location.X - ((IDMEquipmentProxy) rearWorktop).Location.X;
+                if (Math.Abs(shapeParameter1 - rearWidth) > 0.0)
                 {
-                    cumulative.Insert(new ShapeParameterSetter(this.Description, rearObject, "b", num2, true).InvokeWithUndo(false));
+                    cumulative.Insert(new ShapeParameterSetter(this.Description, rearObject, "b", rearWidth, true).InvokeWithUndo(false));
                     cumulative.Add(new CabinetPlacementBase.InvalidateObjectCommand(rearObject).InvokeWithUndo(true));
                     ChangeManager.Invalidate((object) rearObject, ChangeAspect.Sanitaryconnections);
-                    double num3 = 0.0;
+                    double growth = 0.0;
                     // Compares the rear's new far end with the parent's width. Within 1 unit it
                     // counts as flush, and beyond 1 the right worktop is shortened by the rear's
-                    // negative Y offset. Below -1, num3 stays 0 and nothing is changed.
-                    double num4 = ((IDMEquipmentProxy) rearWorktop).Location.X + num2 - shapeParameter2;
-                    if (Math.Abs(num4) < 1.0)
-                        num3 = ((IDMEquipmentProxy) lWorktopObject).Location.Y;
-                    else if (num4 > 1.0)
-                        num3 = ((IDMEquipmentProxy) lWorktopObject).Location.Y - Math.Min(((IDMEquipmentProxy) rearWorktop).Location.Y, 0.0);
-                    if (Math.Abs(num3) > num1)
+                    // negative Y offset. Below -1, growth stays 0 and nothing is changed.
+                    double overhang = ((IDMEquipmentProxy) rearWorktop).Location.X + rearWidth - shapeParameter2;
+                    if (Math.Abs(overhang) < 1.0)
+                        growth = ((IDMEquipmentProxy) lWorktopObject).Location.Y;
+                    else if (overhang > 1.0)
+                        growth = ((IDMEquipmentProxy) lWorktopObject).Location.Y - Math.Min(((IDMEquipmentProxy) rearWorktop).Location.Y, 0.0);
+                    if (Math.Abs(growth) > tolerance)
                     {
-                        double num5 = IDMCarcaseBasicShape.GetShapeParameter((IDMObject) lWorktopObject, "b", -1.0);
-                        cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", num5 + num3, true).InvokeWithUndo(false));
+                        double rightWidth = IDMCarcaseBasicShape.GetShapeParameter((IDMObject) lWorktopObject, "b", -1.0);
+                        cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", rightWidth + growth, true).InvokeWithUndo(false));
                         // The right worktop is moved toward -Y by the same amount it grows, so its
                         // far end stays fixed.
-                        cumulative.Insert(new RoomElementMoveCommand("SetDastance", _sinkObject, ((IDMEquipmentProxy) lWorktopObject).Location - Vector3D.OrtY * num3).InvokeWithUndo(true));
+                        cumulative.Insert(new RoomElementMoveCommand("SetDastance", _sinkObject, ((IDMEquipmentProxy) lWorktopObject).Location - Vector3D.OrtY * growth).InvokeWithUndo(true));
                         cumulative.Add(new CabinetPlacementBase.InvalidateObjectCommand(_sinkObject).InvokeWithUndo(true));
                     }
                 }
@@ -239,34 +238,34 @@ namespace ApertureCommands
         /// </summary>
         private void AdjustForLeftSibling(UndoCumulativeCommand cumulative, IDMWorktopObject changedWorktop, IDMWorktopObject leftWorktop, RoomObject leftObject)
         {
-            double num1 = 0.1;
+            double tolerance = 0.1;
             if (leftWorktop.WorktopType != IDMWorktopObject.WorktopTypes.Left || ((IDMEquipmentProxy) leftWorktop).Location.X >= 0.0) 
                 return;
             Priteza.Geom3D.Point3D location = ((IDMEquipmentProxy) changedWorktop).Location;
             double shapeParameter = IDMCarcaseBasicShape.GetShapeParameter((IDMObject) leftWorktop, "b", -1.0);
             // The target width of the left sibling is its Y distance down to the changed worktop.
             // Only negative Y on the changed worktop counts, for example 30 - min(-10, 0) = 40.
-            double num2 = ((IDMEquipmentProxy) leftWorktop).Location.Y - Math.Min(location.Y, 0.0);
-            if (Math.Abs(num2 - shapeParameter) > num1)
+            double leftWidth = ((IDMEquipmentProxy) leftWorktop).Location.Y - Math.Min(location.Y, 0.0);
+            if (Math.Abs(leftWidth - shapeParameter) > tolerance)
             {
-                cumulative.Insert(new ShapeParameterSetter(this.Description, leftObject, "b", num2, true).InvokeWithUndo(false));
+                cumulative.Insert(new ShapeParameterSetter(this.Description, leftObject, "b", leftWidth, true).InvokeWithUndo(false));
                 cumulative.Add(new CabinetPlacementBase.InvalidateObjectCommand(leftObject).InvokeWithUndo(true));
                 ChangeManager.Invalidate((object) leftObject, ChangeAspect.Sanitaryconnections);
             }
             double shapeParameter1 = IDMCarcaseBasicShape.GetShapeParameter((IDMObject) changedWorktop, "b", -1.0);
-            double num3 = 0.0;
+            double extension = 0.0;
             // With the changed worktop below Y = 0 it reaches to the left sibling's X. Otherwise
             // it is extended only if it starts at negative X.
             if (((IDMEquipmentProxy) changedWorktop).Location.Y < 0.0)
-                num3 = ((IDMEquipmentProxy) changedWorktop).Location.X - ((IDMEquipmentProxy) leftWorktop).Location.X;
+                extension = ((IDMEquipmentProxy) changedWorktop).Location.X - ((IDMEquipmentProxy) leftWorktop).Location.X;
             else if (((IDMEquipmentProxy) changedWorktop).Location.X < 0.0)
-                num3 = ((IDMEquipmentProxy) changedWorktop).Location.X;
-            if (Math.Abs(num3) <= num1)
+                extension = ((IDMEquipmentProxy) changedWorktop).Location.X;
+            if (Math.Abs(extension) <= tolerance)
                 return;
-            cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", shapeParameter1 + num3, true).InvokeWithUndo(false));
-            // The changed worktop is moved by -num3 along X while its width grows by num3, so its
+            cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", shapeParameter1 + extension, true).InvokeWithUndo(false));
+            // The changed worktop is moved by -extension along X while its width grows by extension, so its
             // right end stays fixed.
-            cumulative.Insert(new RoomElementMoveCommand("SetDastance", _sinkObject, location - Vector3D.OrtX * num3).InvokeWithUndo(true));
+            cumulative.Insert(new RoomElementMoveCommand("SetDastance", _sinkObject, location - Vector3D.OrtX * extension).InvokeWithUndo(true));
         }
         
         /// <summary>
@@ -280,27 +279,27 @@ namespace ApertureCommands
             double shapeParameter1 = IDMCarcaseBasicShape.GetShapeParameter(((IDMObject) rightWorktop).Parent, "b", -1.0);
             if (((IDMEquipmentProxy) rightWorktop).Location.X <= shapeParameter1)
                 return;
-            double num1 = 0.1;
+            double tolerance = 0.1;
             // Only negative Y on the changed worktop is subtracted. The check for zero is exact,
             // so any nonzero offset causes a resize.
-            double num2 = ((IDMEquipmentProxy) rightWorktop).Location.Y - Math.Min(((IDMEquipmentProxy) lWorktopObject).Location.Y, 0.0);
-            if (Math.Abs(num2) <= 0.0)
+            double growth = ((IDMEquipmentProxy) rightWorktop).Location.Y - Math.Min(((IDMEquipmentProxy) lWorktopObject).Location.Y, 0.0);
+            if (Math.Abs(growth) <= 0.0)
                 return;
             double shapeParameter2 = IDMCarcaseBasicShape.GetShapeParameter((IDMObject) rightWorktop, "b", -1.0);
-            double num3 = shapeParameter2 + num2;
-            cumulative.Insert(new ShapeParameterSetter(this.Description, rightObject, "b", num3, true).InvokeWithUndo(false));
-            cumulative.Insert(new RoomElementMoveCommand("SetDastance", rightObject, ((IDMEquipmentProxy) rightWorktop).Location - Vector3D.OrtY * num2).InvokeWithUndo(true));
+            double newWidth = shapeParameter2 + growth;
+            cumulative.Insert(new ShapeParameterSetter(this.Description, rightObject, "b", newWidth, true).InvokeWithUndo(false));
+            cumulative.Insert(new RoomElementMoveCommand("SetDastance", rightObject, ((IDMEquipmentProxy) rightWorktop).Location - Vector3D.OrtY * growth).InvokeWithUndo(true));
             cumulative.Add(new CabinetPlacementBase.InvalidateObjectCommand(rightObject).InvokeWithUndo(true));
             ChangeManager.Invalidate((object) rightObject, ChangeAspect.Sanitaryconnections);
             double shapeParameter3 = IDMCarcaseBasicShape.GetShapeParameter((IDMObject) lWorktopObject, "b", -1.0);
-            double num4 = ((IDMEquipmentProxy) rightWorktop).Location.X - ((IDMEquipmentProxy) lWorktopObject).Location.X;
+            double changedWidth = ((IDMEquipmentProxy) rightWorktop).Location.X - ((IDMEquipmentProxy) lWorktopObject).Location.X;
             // When the changed worktop lies at Y >= 0 it reaches the parent's width instead of the
             // right worktop's X.
             if (((IDMEquipmentProxy) lWorktopObject).Location.Y >= 0.0)
-                num4 = shapeParameter1 - ((IDMEquipmentProxy) lWorktopObject).Location.X;
-            if (Math.Abs(shapeParameter3 - num4) <= num1)
+                changedWidth = shapeParameter1 - ((IDMEquipmentProxy) lWorktopObject).Location.X;
+            if (Math.Abs(shapeParameter3 - changedWidth) <= tolerance)
                 return;
-            cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", num4, true).InvokeWithUndo(false));
+            cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", changedWidth, true).InvokeWithUndo(false));
             cumulative.Add(new CabinetPlacementBase.InvalidateObjectCommand(_sinkObject).InvokeWithUndo(true));
         }
     }
