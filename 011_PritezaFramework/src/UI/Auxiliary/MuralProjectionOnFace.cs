@@ -151,16 +151,16 @@ namespace Priteza.Framework.UI.Auxiliary
             Area area = new Area();
             if (mural is RoofCornerMural)
             {
-                List<FaceProjectionData> list = new List<FaceProjectionData>();
+                List<FaceProjectionData> projections = new List<FaceProjectionData>();
                 foreach (ConstructionFace face in mural.Faces)
                 {
                     area = plane.Project2(face.Surface.MainRegion.Area, face.Surface);
                     Rectangle2D bounds = area.GetBounds();
                     if (!(bounds.Width < 0.1) && !(bounds.Height < 0.1))
-                        list.AddRange(FullProjection(face, mural.GlobalConnector.Location, plane, line, area));
+                        projections.AddRange(FullProjection(face, mural.GlobalConnector.Location, plane, line, area));
                 }
 
-                return list;
+                return projections;
             }
 
             foreach (ConstructionFace face in mural.Faces)
@@ -184,9 +184,9 @@ namespace Priteza.Framework.UI.Auxiliary
         private static List<FaceProjectionData> FullProjection(ConstructionFace face, Point3D location, Plane plane,
             StreightLine2D line, Area area)
         {
-            Point2D point2D1 = plane.Project(new Point3D(line.P1, 0.0));
-            Point2D point2D2 = plane.Project(new Point3D(line.P2, 0.0));
-            FullCut(area, Math.Min(point2D1.X, point2D2.X), point2D1.Distance(point2D2));
+            Point2D lineStart = plane.Project(new Point3D(line.P1, 0.0));
+            Point2D lineEnd = plane.Project(new Point3D(line.P2, 0.0));
+            FullCut(area, Math.Min(lineStart.X, lineEnd.X), lineStart.Distance(lineEnd));
             Rectangle2D bounds = area.GetBounds();
             Point3D p2 = location + plane.OrtX * bounds.Width;
             return new List<FaceProjectionData>()
@@ -206,11 +206,11 @@ namespace Priteza.Framework.UI.Auxiliary
             if (mural is VerticalMural || mural is ColumnMural || mural is RoofCornerMural)
                 return BuildFullProjection(mural, plane, line);
             Segment2D segment2D = new Segment2D(line);
-            Vector2D vector2D1 = new Vector2D(segment2D.P1, segment2D.P2);
-            vector2D1.Normalize();
+            Vector2D lineDirection = new Vector2D(segment2D.P1, segment2D.P2);
+            lineDirection.Normalize();
             // Normal direction scaled to a very large length so the segments built from it reach
             // any face in view.
-            Vector2D vector2D2 = vector2D1.Normal() * 1000000.0;
+            Vector2D normalVector = lineDirection.Normal() * 1000000.0;
             List<Tuple<Point2D, List<Tuple<ConstructionFace, Segment2D>>>>
                 tupleList = new List<Tuple<Point2D, List<Tuple<ConstructionFace, Segment2D>>>>();
             foreach (ConstructionFace face in mural.Faces)
@@ -219,20 +219,20 @@ namespace Priteza.Framework.UI.Auxiliary
                 {
                     Point2D globalStartPoint = face.GlobalStartPoint;
                     Point2D globalEndPoint = face.GlobalEndPoint;
-                    SideElevationShell._processFaceShape(face, globalStartPoint, globalEndPoint, new Segment2D(line), vector2D1,
-                        vector2D2, tupleList);
+                    SideElevationShell._processFaceShape(face, globalStartPoint, globalEndPoint, new Segment2D(line), lineDirection,
+                        normalVector, tupleList);
                 }
                 else
                     foreach (Line2D ln in ShapeTools.CreateLinesFromShape(face.Shape, face.Construction.GetMatrix2D(), 10.0))
                     {
                         Point2D p1 = ln.GetP1();
                         Point2D p2 = ln.GetP2();
-                        SideElevationShell._processFaceShape(face, p1, p2, new Segment2D(line), vector2D1, vector2D2, tupleList);
+                        SideElevationShell._processFaceShape(face, p1, p2, new Segment2D(line), lineDirection, normalVector, tupleList);
                     }
             }
 
             SideElevationShell._sortIntersects(tupleList, segment2D.P1);
-            return CreateProjectedData(plane, tupleList, vector2D2);
+            return CreateProjectedData(plane, tupleList, normalVector);
         }
 
         /// <summary>
@@ -245,60 +245,60 @@ namespace Priteza.Framework.UI.Auxiliary
             Vector2D normalVector)
         {
             Point2D f = default(Point2D);
-            List<FaceProjectionData> list1 = new List<FaceProjectionData>();
+            List<FaceProjectionData> projections = new List<FaceProjectionData>();
             // A null list gives an empty result.
-            if (list == null) return list1;
-            List<Tuple<ConstructionFace, Segment2D>> tupleList1
+            if (list == null) return projections;
+            List<Tuple<ConstructionFace, Segment2D>> activeSegments
                 = new List<Tuple<ConstructionFace, Segment2D>>();
-            Tuple<ConstructionFace, Segment2D> tuple1 = null;
-            Point2D point2D1 = Point2D.NaN;
+            Tuple<ConstructionFace, Segment2D> nearest = null;
+            Point2D spanStart = Point2D.NaN;
             for (int index1 = 0; index1 < list.Count; ++index1)
             {
                 if (list[index1] != null &&
                     !list[index1].Item1.IsNaN() && list[index1].Item2 != null &&
                     list[index1].Item2.Count != 0)
                 {
-                    Point2D point2D2 = list[index1].Item1;
+                    Point2D eventPoint = list[index1].Item1;
                     if (index1 == 0)
                     {
                         Tuple<Tuple<ConstructionFace, Segment2D>, Point2D>
-                            tuple2 = MinimumDistance(point2D2, normalVector, list[index1].Item2);
-                        tuple1 = tuple2.Item1;
-                        point2D1 = tuple2.Item2;
-                        tupleList1.AddRange(list[index1].Item2);
+                            tuple2 = MinimumDistance(eventPoint, normalVector, list[index1].Item2);
+                        nearest = tuple2.Item1;
+                        spanStart = tuple2.Item2;
+                        activeSegments.AddRange(list[index1].Item2);
                     }
                     else
                     {
                         foreach (Tuple<ConstructionFace, Segment2D> tuple2
                             in list[index1].Item2)
                         {
-                            int index2 = SideElevationShell._getIndexOfIntersect(tupleList1, tuple2);
+                            int index2 = SideElevationShell._getIndexOfIntersect(activeSegments, tuple2);
                             if (index2 != -1)
-                                tupleList1.RemoveAt(index2);
+                                activeSegments.RemoveAt(index2);
                             else
-                                tupleList1.Add(tuple2);
+                                activeSegments.Add(tuple2);
                         }
 
-                        if (tuple1 != null)
+                        if (nearest != null)
                         {
                             // f is where the normal at this point meets the current nearest
                             // segment; it ends the span being emitted.
-                            new Segment2D(point2D2, normalVector).CrossedWith(tuple1.Item2, out f, true);
-                            int index2 = SideElevationShell._getIndexOfIntersect(list[index1].Item2, tuple1);
+                            new Segment2D(eventPoint, normalVector).CrossedWith(nearest.Item2, out f, true);
+                            int index2 = SideElevationShell._getIndexOfIntersect(list[index1].Item2, nearest);
                             if (index2 != -1)
                             {
                                 list[index1].Item2.RemoveAt(index2);
                             }
                             else
                             {
-                                double num2 = point2D2.Distance(f);
+                                double nearestDistance = eventPoint.Distance(f);
                                 Tuple<Tuple<ConstructionFace, Segment2D>, Point2D>
-                                    tuple2 = MinimumDistance(point2D2, normalVector, list[index1].Item2);
+                                    tuple2 = MinimumDistance(eventPoint, normalVector, list[index1].Item2);
                                 if (tuple2 != null)
                                 {
                                     // Another face is closer at this point, so no span is emitted
                                     // and the current nearest face is kept.
-                                    if (num2 < point2D2.Distance(tuple2.Item2))
+                                    if (nearestDistance < eventPoint.Distance(tuple2.Item2))
                                         continue;
                                 }
                                 else if (list[index1].Item2.Count != 0)
@@ -306,43 +306,43 @@ namespace Priteza.Framework.UI.Auxiliary
                             }
 
                             if (plane != null)
-                                list1.Add(FullProjection(plane, tuple1.Item1, point2D1, f));
+                                projections.Add(FullProjection(plane, nearest.Item1, spanStart, f));
                         }
                         else
                         {
                             // No face was nearest on this stretch, so a gap with no face and no
                             // area is recorded.
-                            list1.Add(new FaceProjectionData(null,
-                                new StreightLine2D(point2D1, point2D2), null));
+                            projections.Add(new FaceProjectionData(null,
+                                new StreightLine2D(spanStart, eventPoint), null));
                         }
 
                         for (int index2 = list[index1].Item2.Count - 1; index2 >= 0; --index2)
                         {
-                            if (SideElevationShell._getIndexOfIntersect(tupleList1, list[index1].Item2[index2]) == -1)
+                            if (SideElevationShell._getIndexOfIntersect(activeSegments, list[index1].Item2[index2]) == -1)
                             {
                                 list[index1].Item2.RemoveAt(index2);
                             }
                         }
 
                         List<Tuple<ConstructionFace, Segment2D>>
-                            tupleList2 = list[index1].Item2.Count > 0 ? list[index1].Item2 : tupleList1;
+                            candidates = list[index1].Item2.Count > 0 ? list[index1].Item2 : activeSegments;
                         // After the last point no face can follow, so the current face is cleared.
-                        if (index1 != list.Count - 1 && tupleList2.Count > 0)
+                        if (index1 != list.Count - 1 && candidates.Count > 0)
                         {
                             Tuple<Tuple<ConstructionFace, Segment2D>, Point2D>
-                                tuple2 = MinimumDistance(point2D2, normalVector, tupleList2);
-                            tuple1 = tuple2.Item1;
-                            point2D1 = tuple2.Item2;
+                                tuple2 = MinimumDistance(eventPoint, normalVector, candidates);
+                            nearest = tuple2.Item1;
+                            spanStart = tuple2.Item2;
                         }
                         else
                         {
-                            tuple1 = null;
-                            point2D1 = point2D2;
+                            nearest = null;
+                            spanStart = eventPoint;
                         }
                     }
                 }
             }
-            return list1;
+            return projections;
         }
 
         private static FaceProjectionData FullProjection(Plane plane, ConstructionFace face, Point2D pntbeg,
@@ -351,11 +351,11 @@ namespace Priteza.Framework.UI.Auxiliary
             Area area = new Area();
             Area anArea = plane.Project2(face.CalculateFaceArea(false), face.Surface);
             area.Add(anArea);
-            Point2D aVector = plane.Project(new Point3D(pntbeg, 0.0));
-            Point2D point2D2 = plane.Project(new Point3D(pntend, 0.0));
-            double distance1 = Math.Min(aVector.X, point2D2.X);
-            double nextOffset = aVector.Distance(point2D2);
-            FullCut(area, distance1, nextOffset);
+            Point2D startOnPlane = plane.Project(new Point3D(pntbeg, 0.0));
+            Point2D endOnPlane = plane.Project(new Point3D(pntend, 0.0));
+            double offset = Math.Min(startOnPlane.X, endOnPlane.X);
+            double nextOffset = startOnPlane.Distance(endOnPlane);
+            FullCut(area, offset, nextOffset);
             return new FaceProjectionData(face, new StreightLine2D(pntbeg, pntend), area);
         }
 
@@ -387,46 +387,46 @@ namespace Priteza.Framework.UI.Auxiliary
             Vector2D normalVector,
             IEnumerable<Tuple<ConstructionFace, Segment2D>> list)
         {
-            double num1 = double.MaxValue;
-            Segment2D segment2D1 = new Segment2D(point, normalVector);
-            Tuple<Tuple<ConstructionFace, Segment2D>, Point2D> tuple1 = null;
-            Point2D point2 = default(Point2D);
-            Point2D point3 = default(Point2D);
+            double minDistance = double.MaxValue;
+            Segment2D normalSegment = new Segment2D(point, normalVector);
+            Tuple<Tuple<ConstructionFace, Segment2D>, Point2D> nearest = null;
+            Point2D crossing = default(Point2D);
+            Point2D sideCrossing = default(Point2D);
             foreach (Tuple<ConstructionFace, Segment2D> tuple2 in list)
             {
-                Segment2D segment2D2 = tuple2.Item2;
-                segment2D1.CrossedWith(segment2D2, out point2, true);
-                double num2 = point.Distance(point2);
-                if (Math.Abs(num1 - num2) < 0.001 && tuple1 != null)
+                Segment2D segment = tuple2.Item2;
+                normalSegment.CrossedWith(segment, out crossing, true);
+                double distance = point.Distance(crossing);
+                if (Math.Abs(minDistance - distance) < 0.001 && nearest != null)
                 {
-                    Vector2D vector2D = -normalVector.Normal();
-                    vector2D.Normalize();
-                    Segment2D segment2D3 = new Segment2D(point + vector2D, normalVector);
-                    segment2D3.CrossedWith(segment2D2, out point3, true);
-                    if (!point3.IsNaN())
+                    Vector2D sideStep = -normalVector.Normal();
+                    sideStep.Normalize();
+                    Segment2D sideSegment = new Segment2D(point + sideStep, normalVector);
+                    sideSegment.CrossedWith(segment, out sideCrossing, true);
+                    if (!sideCrossing.IsNaN())
                     {
-                        double num3 = (point + vector2D).Distance(point3);
-                        segment2D3.CrossedWith(tuple1.Item1.Item2, out point3, true);
-                        double num4;
-                        if (!point3.IsNaN())
+                        double sideDistance = (point + sideStep).Distance(sideCrossing);
+                        sideSegment.CrossedWith(nearest.Item1.Item2, out sideCrossing, true);
+                        double nearestSideDistance;
+                        if (!sideCrossing.IsNaN())
                         {
-                            num4 = (point + vector2D).Distance(point3);
-                            if (num3 < num4)
+                            nearestSideDistance = (point + sideStep).Distance(sideCrossing);
+                            if (sideDistance < nearestSideDistance)
                             {
-                                tuple1 = new Tuple<Tuple<ConstructionFace, Segment2D>, Point2D>(tuple2, point2);
-                                num1 = num3;
+                                nearest = new Tuple<Tuple<ConstructionFace, Segment2D>, Point2D>(tuple2, crossing);
+                                minDistance = sideDistance;
                             }
                         }
                     }
                 }
-                else if (num1 > num2)
+                else if (minDistance > distance)
                 {
-                    tuple1 = new Tuple<Tuple<ConstructionFace, Segment2D>, Point2D>(tuple2, point2);
-                    num1 = num2;
+                    nearest = new Tuple<Tuple<ConstructionFace, Segment2D>, Point2D>(tuple2, crossing);
+                    minDistance = distance;
                 }
             }
 
-            return tuple1;
+            return nearest;
         }
 
         /// <summary>
