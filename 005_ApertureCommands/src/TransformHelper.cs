@@ -329,21 +329,21 @@ public class TransformHelper
 		AbstractConnector originalConnector = transformObjectTool.GetOriginalConnector();
 		// Half extents, for example 100 by 60 gives (50, 30), rotated by the angle converted from
 		// degrees to radians.
-		Vector2D vector2D = new Vector2D(transformObjectTool.ModifiedObjectWidth / 2.0, transformObjectTool.ModifiedObjectThickness / 2.0);
-		vector2D = vector2D.Rotate(transformObjectTool.ModifiedObjectAngle * System.Math.PI / 180.0);
+		Vector2D halfExtents = new Vector2D(transformObjectTool.ModifiedObjectWidth / 2.0, transformObjectTool.ModifiedObjectThickness / 2.0);
+		halfExtents = halfExtents.Rotate(transformObjectTool.ModifiedObjectAngle * System.Math.PI / 180.0);
 		if (originalConnector is TopFaceConnector)
 		{
 			// On a top face the location is set so the rotated centre sits at the origin.
-			SetModifiedLocationX(view, -vector2D.X);
-			SetModifiedLocationY(view, -vector2D.Y);
+			SetModifiedLocationX(view, -halfExtents.X);
+			SetModifiedLocationY(view, -halfExtents.Y);
 		}
 		else if (originalConnector is SideFaceConnector sideFaceConnector)
 		{
-			double num = transformObjectTool.ModifiedObjectMountingHeight;
+			double mountingHeight = transformObjectTool.ModifiedObjectMountingHeight;
 			// On a side face only X is adjusted, using the face centre at the current mounting
 			// height.
-			double x = Priteza.Framework.ObjectShells.FaceShell.GetCenterPoint(sideFaceConnector.Face, null, transformObjectTool.ModifiedObjectHeight, new Point2D(transformObjectTool.ModifiedObjectLocationX + vector2D.X, num)).X;
-			SetModifiedLocationX(view, x - vector2D.X);
+			double x = Priteza.Framework.ObjectShells.FaceShell.GetCenterPoint(sideFaceConnector.Face, null, transformObjectTool.ModifiedObjectHeight, new Point2D(transformObjectTool.ModifiedObjectLocationX + halfExtents.X, mountingHeight)).X;
+			SetModifiedLocationX(view, x - halfExtents.X);
 		}
 		transformObjectTool.PerformUpdate();
 		view.Invalidate();
@@ -361,11 +361,11 @@ public class TransformHelper
 			return;
 		}
 		TransformObjectTool transformObjectTool = GetTransformTool(view);
-		double num = transformObjectTool.ModifiedObjectWidth;
-		double num2 = (value - num) / num + 1.0;
-		transformObjectTool.ModifiedObjectWidth *= num2;
-		transformObjectTool.ModifiedObjectThickness *= num2;
-		transformObjectTool.ModifiedObjectHeight *= num2;
+		double currentWidth = transformObjectTool.ModifiedObjectWidth;
+		double scale = (value - currentWidth) / currentWidth + 1.0;
+		transformObjectTool.ModifiedObjectWidth *= scale;
+		transformObjectTool.ModifiedObjectThickness *= scale;
+		transformObjectTool.ModifiedObjectHeight *= scale;
 		transformObjectTool.PerformUpdate();
 		view.Invalidate();
 	}
@@ -418,11 +418,11 @@ public class TransformHelper
 			return;
 		}
 		TransformObjectTool transformObjectTool = GetTransformTool(view);
-		double num = transformObjectTool.ModifiedObjectThickness;
-		double num2 = (value - num) / num + 1.0;
-		transformObjectTool.ModifiedObjectWidth *= num2;
-		transformObjectTool.ModifiedObjectThickness *= num2;
-		transformObjectTool.ModifiedObjectHeight *= num2;
+		double currentThickness = transformObjectTool.ModifiedObjectThickness;
+		double scale = (value - currentThickness) / currentThickness + 1.0;
+		transformObjectTool.ModifiedObjectWidth *= scale;
+		transformObjectTool.ModifiedObjectThickness *= scale;
+		transformObjectTool.ModifiedObjectHeight *= scale;
 		transformObjectTool.PerformUpdate();
 		view.Invalidate();
 	}
@@ -438,11 +438,11 @@ public class TransformHelper
 			return;
 		}
 		TransformObjectTool transformObjectTool = GetTransformTool(view);
-		double num = transformObjectTool.ModifiedObjectHeight;
-		double num2 = (value - num) / num + 1.0;
-		transformObjectTool.ModifiedObjectWidth *= num2;
-		transformObjectTool.ModifiedObjectThickness *= num2;
-		transformObjectTool.ModifiedObjectHeight *= num2;
+		double currentHeight = transformObjectTool.ModifiedObjectHeight;
+		double scale = (value - currentHeight) / currentHeight + 1.0;
+		transformObjectTool.ModifiedObjectWidth *= scale;
+		transformObjectTool.ModifiedObjectThickness *= scale;
+		transformObjectTool.ModifiedObjectHeight *= scale;
 		transformObjectTool.PerformUpdate();
 		view.Invalidate();
 	}
