@@ -109,12 +109,12 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                int num = 10;
+                int margin = 10;
                 if (!base.status)
                 {
-                    return DpiCompensateHelper.CompensateDpi(num);
+                    return DpiCompensateHelper.CompensateDpi(margin);
                 }
-                return num;
+                return margin;
             }
         }
 
@@ -122,12 +122,12 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                int num = 10;
+                int margin = 10;
                 if (!base.status)
                 {
-                    return DpiCompensateHelper.CompensateDpi(num);
+                    return DpiCompensateHelper.CompensateDpi(margin);
                 }
-                return num;
+                return margin;
             }
         }
 
@@ -135,12 +135,12 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                int num = 30;
+                int offset = 30;
                 if (!base.status)
                 {
-                    return DpiCompensateHelper.CompensateDpi(num);
+                    return DpiCompensateHelper.CompensateDpi(offset);
                 }
-                return num;
+                return offset;
             }
         }
 
@@ -148,12 +148,12 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                int num = 12;
+                int offset = 12;
                 if (!base.status)
                 {
-                    return DpiCompensateHelper.CompensateDpi(num);
+                    return DpiCompensateHelper.CompensateDpi(offset);
                 }
-                return num;
+                return offset;
             }
         }
 
@@ -161,12 +161,12 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                int num = 20;
+                int margin = 20;
                 if (!base.status)
                 {
-                    return DpiCompensateHelper.CompensateDpi(num);
+                    return DpiCompensateHelper.CompensateDpi(margin);
                 }
-                return num;
+                return margin;
             }
         }
 
@@ -174,12 +174,12 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                int num = 15;
+                int height = 15;
                 if (!base.status)
                 {
-                    return DpiCompensateHelper.CompensateDpi(num);
+                    return DpiCompensateHelper.CompensateDpi(height);
                 }
-                return num;
+                return height;
             }
         }
 
@@ -187,12 +187,12 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                int num = 20;
+                int margin = 20;
                 if (!base.status)
                 {
-                    return DpiCompensateHelper.CompensateDpi(num);
+                    return DpiCompensateHelper.CompensateDpi(margin);
                 }
-                return num;
+                return margin;
             }
         }
 
@@ -234,12 +234,12 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                int num = TileSizeGuaranteed();
+                int size = TileSizeGuaranteed();
                 if (!base.status)
                 {
-                    return DpiCompensateHelper.CompensateDpi(num);
+                    return DpiCompensateHelper.CompensateDpi(size);
                 }
-                return num;
+                return size;
             }
         }
 
@@ -470,9 +470,9 @@ namespace Priteza.Framework.UI
         protected double GetTilesFactor()
         {
             Size size = new Size((int)Tile.Width, (int)Tile.Height);
-            double val = (double)TileSize / (double)size.Width;
-            double val2 = (double)TileSize / (double)size.Height;
-            return Math.Min(val, val2);
+            double widthFactor = (double)TileSize / (double)size.Width;
+            double heightFactor = (double)TileSize / (double)size.Height;
+            return Math.Min(widthFactor, heightFactor);
         }
 
         public double GetItemWidth()
@@ -526,20 +526,20 @@ namespace Priteza.Framework.UI
                     // height, so the page is filled whatever the tile count.
                     CurrentPrintRowsCount = clientRectangle.Height / (tileItemHeight + TilesMargin);
                 }
-                double val = Math.Max(TileSize, LeftRightMargin + PrintColumnsCount * (tileItemWidth + TilesMargin));
-                double val2 = Math.Max(TileSize, TopBottomMargin + CurrentPrintRowsCount * (tileItemHeight + TilesMargin));
-                if (val < (double)clientRectangle.Width)
+                double width = Math.Max(TileSize, LeftRightMargin + PrintColumnsCount * (tileItemWidth + TilesMargin));
+                double height = Math.Max(TileSize, TopBottomMargin + CurrentPrintRowsCount * (tileItemHeight + TilesMargin));
+                if (width < (double)clientRectangle.Width)
                 {
-                    val = clientRectangle.Width;
+                    width = clientRectangle.Width;
                 }
-                if (val2 < (double)clientRectangle.Height)
+                if (height < (double)clientRectangle.Height)
                 {
-                    val2 = clientRectangle.Height;
+                    height = clientRectangle.Height;
                 }
                 // Rounds an odd extent up to even, e.g. 601 becomes 602.
-                val += val % 2.0;
-                val2 += val2 % 2.0;
-                return new Rectangle2D(0.0, 0.0, val, val2);
+                width += width % 2.0;
+                height += height % 2.0;
+                return new Rectangle2D(0.0, 0.0, width, height);
             }
         }
 
@@ -627,41 +627,41 @@ namespace Priteza.Framework.UI
         /// </summary>
         protected void DrawHeightText(Font font, Rectangle2D rectangularShape, double factor, Segment2D line)
         {
-            double num = 0.001;
-            double val = ((!(line.P1.Y <= line.P2.Y)) ? line.P2.Y : line.P1.Y);
-            double val2 = ((!(line.P1.Y <= line.P2.Y)) ? line.P1.Y : line.P2.Y);
+            double tolerance = 0.001;
+            double minY = ((!(line.P1.Y <= line.P2.Y)) ? line.P2.Y : line.P1.Y);
+            double maxY = ((!(line.P1.Y <= line.P2.Y)) ? line.P1.Y : line.P2.Y);
             StringFormat stringFormat = new StringFormat();
             stringFormat.LineAlignment = StringAlignment.Center;
             using (stringFormat)
             {
-                double num2 = ((line.P1.X < num) ? rectangularShape.MinX : (rectangularShape.MaxX - (double)InnerOffsetRounded));
-                double num3 = (double)rectangularShape.Y + (double)InnerOffsetRoundedBottom + val * factor;
+                double textX = ((line.P1.X < tolerance) ? rectangularShape.MinX : (rectangularShape.MaxX - (double)InnerOffsetRounded));
+                double textY = rectangularShape.Y + (double)InnerOffsetRoundedBottom + minY * factor;
                 stringFormat.Alignment = StringAlignment.Far;
-                if (line.P1.X > num)
+                if (line.P1.X > tolerance)
                 {
                     stringFormat.Alignment = StringAlignment.Near;
-                    num2 += 1.0;
+                    textX += 1.0;
                 }
-                double num4 = val2 - val;
-                double num5 = num4 * factor;
-                if (num5 < 26.0)
+                double cutLength = maxY - minY;
+                double textHeight = cutLength * factor;
+                if (textHeight < 26.0)
                 {
-                    num5 += (double)InnerOffsetRoundedBottom;
-                    if (val < num)
+                    textHeight += (double)InnerOffsetRoundedBottom;
+                    if (minY < tolerance)
                     {
                         stringFormat.LineAlignment = StringAlignment.Near;
                     }
                     else
                     {
-                        num3 -= (double)InnerOffsetRoundedBottom;
+                        textY -= (double)InnerOffsetRoundedBottom;
                         stringFormat.LineAlignment = StringAlignment.Far;
                     }
                 }
                 // The value is rounded to one decimal and written with the invariant culture so
                 // the decimal separator is always a dot.
-                double num6 = Math.Round(num4, 1);
-                string text = num6.ToString(CultureInfo.InvariantCulture);
-                m_graphic2D.DrawString(text, font, (num6 < (double)topBottomMargin) ? BrushToQuantitiyTextFailure : BrushToCutSize, new Rectangle2D(num2, num3, InnerOffsetRounded, num5), stringFormat);
+                double roundedLength = Math.Round(cutLength, 1);
+                string label = roundedLength.ToString(CultureInfo.InvariantCulture);
+                m_graphic2D.DrawString(label, font, (roundedLength < (double)topBottomMargin) ? BrushToQuantitiyTextFailure : BrushToCutSize, new Rectangle2D(textX, textY, InnerOffsetRounded, textHeight), stringFormat);
             }
         }
 
@@ -671,22 +671,22 @@ namespace Priteza.Framework.UI
         /// </summary>
         protected void DrawWidthText(Font font, Rectangle2D rectangularShape, double factor, Segment2D line)
         {
-            double num = 0.001;
-            double val = ((!(line.P1.X <= line.P2.X)) ? line.P2.X : line.P1.X);
-            double val2 = ((!(line.P1.X <= line.P2.X)) ? line.P1.X : line.P2.X);
+            double tolerance = 0.001;
+            double minX = ((!(line.P1.X <= line.P2.X)) ? line.P2.X : line.P1.X);
+            double maxX = ((!(line.P1.X <= line.P2.X)) ? line.P1.X : line.P2.X);
             StringFormat stringFormat = new StringFormat();
             stringFormat.Alignment = StringAlignment.Center;
             using (stringFormat)
             {
-                double num2 = val2 - val;
-                double num3 = num2 * factor;
-                double num4 = (double)rectangularShape.X + (double)InnerOffsetRounded + val * factor;
-                if (num3 < 25.0)
+                double cutLength = maxX - minX;
+                double textWidth = cutLength * factor;
+                double textX = rectangularShape.X + (double)InnerOffsetRounded + minX * factor;
+                if (textWidth < 25.0)
                 {
-                    num3 += (double)InnerOffsetRounded;
-                    if (val < num)
+                    textWidth += (double)InnerOffsetRounded;
+                    if (minX < tolerance)
                     {
-                        num4 -= (double)InnerOffsetRounded;
+                        textX -= (double)InnerOffsetRounded;
                         stringFormat.Alignment = StringAlignment.Far;
                     }
                     else
@@ -694,12 +694,11 @@ namespace Priteza.Framework.UI
                         stringFormat.Alignment = StringAlignment.Near;
                     }
                 }
-                double num5 = line.P1.Y;
-                double num6 = ((!(num5 < num)) ? (rectangularShape.MaxY - (double)InnerOffsetRoundedBottom - (double)QuantityTextHeight - (double)TilesVerticalMargin) : rectangularShape.MinY);
-                stringFormat.LineAlignment = ((num5 < num) ? StringAlignment.Far : StringAlignment.Near);
-                double num7 = Math.Round(num2, 1);
-                string text = num7.ToString(CultureInfo.InvariantCulture);
-                m_graphic2D.DrawString(text, font, (num7 < (double)topBottomMargin) ? BrushToQuantitiyTextFailure : BrushToCutSize, new Rectangle2D(num4, num6, num3, InnerOffsetRoundedBottom), stringFormat);
+                double textY = ((!(line.P1.Y < tolerance)) ? (rectangularShape.MaxY - (double)InnerOffsetRoundedBottom - (double)QuantityTextHeight - (double)TilesVerticalMargin) : rectangularShape.MinY);
+                stringFormat.LineAlignment = ((line.P1.Y < tolerance) ? StringAlignment.Far : StringAlignment.Near);
+                double roundedLength = Math.Round(cutLength, 1);
+                string label = roundedLength.ToString(CultureInfo.InvariantCulture);
+                m_graphic2D.DrawString(label, font, (roundedLength < (double)topBottomMargin) ? BrushToQuantitiyTextFailure : BrushToCutSize, new Rectangle2D(textX, textY, textWidth, InnerOffsetRoundedBottom), stringFormat);
             }
         }
 
@@ -721,9 +720,9 @@ namespace Priteza.Framework.UI
             int defaultTileSize = GetDefaultTileSize();
             // Caps the enlarged size relative to the top-level window width, so a tile does not
             // grow far beyond the window.
-            int val = TopLevelControl.Width / 2 - 100;
-            int num = ((defaultTileSize - val > -50) ? (TopLevelControl.Width - 150) : val);
-            m_tileSize = Math.Min(TileSizeGuaranteed() + TileSizeStep, num);
+            int halfWindowLimit = TopLevelControl.Width / 2 - 100;
+            int maxTileSize = ((defaultTileSize - halfWindowLimit > -50) ? (TopLevelControl.Width - 150) : halfWindowLimit);
+            m_tileSize = Math.Min(TileSizeGuaranteed() + TileSizeStep, maxTileSize);
             RefreshZoom();
         }
 
