@@ -19,69 +19,69 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// </summary>
 		public static Datamodel.Materials.Material CopyTexturesToDatabaseFolder(string brandID, Datamodel.Materials.Material material)
 		{
-			Datamodel.Materials.Material material2 = (Datamodel.Materials.Material)material.Clone();
+			Datamodel.Materials.Material materialCopy = (Datamodel.Materials.Material)material.Clone();
 			// HasTexture is read from the original, but each map is read and replaced on the
 			// clone.
 			if (material.HasTexture)
 			{
-				if (material2.DiffuseMap != null)
+				if (materialCopy.DiffuseMap != null)
 				{
-					string text = CopyTextureToDatabaseFolder(brandID, material2.DiffuseMap);
-					if (!string.IsNullOrEmpty(text))
+					string texturePath = CopyTextureToDatabaseFolder(brandID, materialCopy.DiffuseMap);
+					if (!string.IsNullOrEmpty(texturePath))
 					{
-						material2.DiffuseMap = new SaniTextureSource(text);
+						materialCopy.DiffuseMap = new SaniTextureSource(texturePath);
 					}
 				}
-				if (material2.BumpMap != null)
+				if (materialCopy.BumpMap != null)
 				{
-					string text2 = CopyTextureToDatabaseFolder(brandID, material2.BumpMap);
-					if (!string.IsNullOrEmpty(text2))
+					string texturePath = CopyTextureToDatabaseFolder(brandID, materialCopy.BumpMap);
+					if (!string.IsNullOrEmpty(texturePath))
 					{
-						material2.BumpMap = new SaniTextureSource(text2);
+						materialCopy.BumpMap = new SaniTextureSource(texturePath);
 					}
 				}
-				if (material2.ReflectionMap != null)
+				if (materialCopy.ReflectionMap != null)
 				{
-					string text3 = CopyTextureToDatabaseFolder(brandID, material2.ReflectionMap);
-					if (!string.IsNullOrEmpty(text3))
+					string texturePath = CopyTextureToDatabaseFolder(brandID, materialCopy.ReflectionMap);
+					if (!string.IsNullOrEmpty(texturePath))
 					{
-						material2.ReflectionMap = new SaniTextureSource(text3);
+						materialCopy.ReflectionMap = new SaniTextureSource(texturePath);
 					}
 				}
-				if (material2.GlossinessMap != null)
+				if (materialCopy.GlossinessMap != null)
 				{
-					string text4 = CopyTextureToDatabaseFolder(brandID, material2.GlossinessMap);
-					if (!string.IsNullOrEmpty(text4))
+					string texturePath = CopyTextureToDatabaseFolder(brandID, materialCopy.GlossinessMap);
+					if (!string.IsNullOrEmpty(texturePath))
 					{
-						material2.GlossinessMap = new SaniTextureSource(text4);
+						materialCopy.GlossinessMap = new SaniTextureSource(texturePath);
 					}
 				}
-				if (material2.DisplacementMap != null)
+				if (materialCopy.DisplacementMap != null)
 				{
-					string text5 = CopyTextureToDatabaseFolder(brandID, material2.DisplacementMap);
-					if (!string.IsNullOrEmpty(text5))
+					string texturePath = CopyTextureToDatabaseFolder(brandID, materialCopy.DisplacementMap);
+					if (!string.IsNullOrEmpty(texturePath))
 					{
-						material2.DisplacementMap = new SaniTextureSource(text5);
+						materialCopy.DisplacementMap = new SaniTextureSource(texturePath);
 					}
 				}
-				if (material2.NormalMap != null)
+				if (materialCopy.NormalMap != null)
 				{
-					string text6 = CopyTextureToDatabaseFolder(brandID, material2.NormalMap);
-					if (!string.IsNullOrEmpty(text6))
+					string texturePath = CopyTextureToDatabaseFolder(brandID, materialCopy.NormalMap);
+					if (!string.IsNullOrEmpty(texturePath))
 					{
-						material2.NormalMap = new SaniTextureSource(text6);
+						materialCopy.NormalMap = new SaniTextureSource(texturePath);
 					}
 				}
-				if (material2.AmbientOcclusionMap != null)
+				if (materialCopy.AmbientOcclusionMap != null)
 				{
-					string text7 = CopyTextureToDatabaseFolder(brandID, material2.AmbientOcclusionMap);
-					if (!string.IsNullOrEmpty(text7))
+					string texturePath = CopyTextureToDatabaseFolder(brandID, materialCopy.AmbientOcclusionMap);
+					if (!string.IsNullOrEmpty(texturePath))
 					{
-						material2.AmbientOcclusionMap = new SaniTextureSource(text7);
+						materialCopy.AmbientOcclusionMap = new SaniTextureSource(texturePath);
 					}
 				}
 			}
-			return material2;
+			return materialCopy;
 		}
 
 		/// <summary>
@@ -91,7 +91,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		private static string CopyTextureToDatabaseFolder(string brandID, ITextureSource texture)
 		{
 			string fileName = Path.GetFileName(texture.GetPreferredExportFilename());
-			string text = Path.Combine(Get.PritezaSettings.SaniDatabasePath, brandID, "Textures", fileName);
+			string targetPath = Path.Combine(Get.PritezaSettings.SaniDatabasePath, brandID, "Textures", fileName);
 			System.IO.Stream stream = texture.GetStream();
 			if (stream == null)
 			{
@@ -100,22 +100,22 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			// A file of the same name and byte length is treated as the same texture and reused
 			// without copying. A different length makes GenerateNextFileName choose a new name, so
 			// the existing file is never overwritten.
-			if (File.Exists(text))
+			if (File.Exists(targetPath))
 			{
-				if (stream.Length == new FileInfo(text).Length)
+				if (stream.Length == new FileInfo(targetPath).Length)
 				{
-					return Path.Combine(brandID, "Textures", Path.GetFileName(text));
+					return Path.Combine(brandID, "Textures", Path.GetFileName(targetPath));
 				}
-				text = FileNameGenerator.GenerateNextFileName(text);
+				targetPath = FileNameGenerator.GenerateNextFileName(targetPath);
 			}
 			try
 			{
-				string directoryName = Path.GetDirectoryName(text);
+				string directoryName = Path.GetDirectoryName(targetPath);
 				if (!Directory.Exists(directoryName))
 				{
 					Directory.CreateDirectory(directoryName);
 				}
-				using (FileStream fileStream = new FileStream(text, FileMode.Create))
+				using (FileStream fileStream = new FileStream(targetPath, FileMode.Create))
 				{
 					stream.CopyTo(fileStream);
 				}
@@ -124,7 +124,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			{
 				return string.Empty;
 			}
-			return Path.Combine(brandID, "Textures", Path.GetFileName(text));
+			return Path.Combine(brandID, "Textures", Path.GetFileName(targetPath));
 		}
 
 		/// <summary>
@@ -136,25 +136,25 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		{
 			SaniManufacturerDBManager manufacturerDBManager = SaniDBManager.Instance.GetManufacturerDBManager(editableSaniObject.DBInfo);
 			ObjectPartGroup materialObjectPartGroup = editableSaniObject.GetMaterialObjectPartGroup(objectPart);
-			string text = objectPart.SaniMaterial.Material.Name;
+			string oldName = objectPart.SaniMaterial.Material.Name;
 			if (materialObjectPartGroup == null || materialObjectPartGroup.ObjectParts.Count == 1)
 			{
 				objectPart.SaniMaterial.Material = CopyTexturesToDatabaseFolder(editableSaniObject.DBInfo.BrandID, newMaterial);
-				string text2 = objectPart.SaniMaterial.Material.Name;
+				string newName = objectPart.SaniMaterial.Material.Name;
 				// The name chosen here is reassigned to the same material, so a non-empty new name
 				// wins; otherwise the old name is kept, and a generated name is used only when
 				// both are empty.
-				if (!string.IsNullOrEmpty(text2) && text2 != text)
+				if (!string.IsNullOrEmpty(newName) && newName != oldName)
 				{
-					objectPart.SaniMaterial.Material.Name = text2;
+					objectPart.SaniMaterial.Material.Name = newName;
 				}
-				else if (string.IsNullOrEmpty(text2) && string.IsNullOrEmpty(text))
+				else if (string.IsNullOrEmpty(newName) && string.IsNullOrEmpty(oldName))
 				{
 					objectPart.SaniMaterial.Material.Name = BuildMaterialName(objectPart.SaniMaterial);
 				}
 				else
 				{
-					objectPart.SaniMaterial.Material.Name = text;
+					objectPart.SaniMaterial.Material.Name = oldName;
 				}
 				// A MaterialID of 0 marks a material not yet stored; the part is updated after the
 				// insert so it refers to the new material row.
@@ -179,8 +179,8 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			ObjectPartGroup materialObjectPartGroupWithEqualsMaterial = editableSaniObject.GetMaterialObjectPartGroupWithEqualsMaterial(newMaterial, objectPart);
 			if (materialObjectPartGroupWithEqualsMaterial != null)
 			{
-				bool flag = materialObjectPartGroupWithEqualsMaterial.ObjectPartGroupID == materialObjectPartGroup.ObjectPartGroupID;
-				if (!flag)
+				bool isSameGroup = materialObjectPartGroupWithEqualsMaterial.ObjectPartGroupID == materialObjectPartGroup.ObjectPartGroupID;
+				if (!isSameGroup)
 				{
 					materialObjectPartGroup.ObjectParts.Remove(objectPart);
 					manufacturerDBManager.UpdateObjectPartGroup(materialObjectPartGroup);
@@ -189,7 +189,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 				// group, so the material is shared, not copied.
 				objectPart.SaniMaterial = materialObjectPartGroupWithEqualsMaterial.ObjectParts[0].SaniMaterial;
 				manufacturerDBManager.UpdateObjectPart(objectPart);
-				if (!flag)
+				if (!isSameGroup)
 				{
 					materialObjectPartGroupWithEqualsMaterial.ObjectParts.Add(objectPart);
 					manufacturerDBManager.UpdateObjectPartGroup(materialObjectPartGroupWithEqualsMaterial);
@@ -223,17 +223,17 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// </summary>
 		private static string BuildMaterialName(SaniMaterial mat)
 		{
-			string text = mat.Material.Description;
+			string name = mat.Material.Description;
 			if (!string.IsNullOrEmpty(mat.Material.TemplateName) && mat.Material.Description != mat.Material.TemplateName)
 			{
-				text = text + "_" + mat.Material.TemplateName;
+				name = name + "_" + mat.Material.TemplateName;
 			}
 			if (!string.IsNullOrEmpty(mat.Material.TemplateVariationName))
 			{
-				text = mat.Material.TemplateVariationName;
+				name = mat.Material.TemplateVariationName;
 			}
-			text = text + "_" + mat.MaterialID;
-			return text;
+			name = name + "_" + mat.MaterialID;
+			return name;
 		}
 	}
 }
