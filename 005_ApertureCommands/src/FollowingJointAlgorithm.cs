@@ -52,8 +52,8 @@ namespace ApertureCommands
         Area area = tiledRegion.CalculateTilesArea();
         if (area != null && tiledRegion.JointSettings != null && tiledRegion.TilingSchema != null)
         {
-          bool flag = true;
-          List<TilingStartPoint> list = null;
+          bool alignWithOppositeWall = true;
+          List<TilingStartPoint> startPoints = null;
           // Under the ceiling-points setting, only points hidden under tiles count. If any are
           // found they are used as they are, and the opposite-wall alignment is skipped.
           if (Get.PritezaSettings.CurrentUserSettings.TileStartingPointsSortingCriteria == Priteza.Framework.Settings.TileStartingPointsSortingCriterion.USE_CEIL_POINTS)
@@ -61,26 +61,26 @@ namespace ApertureCommands
             List<Tuple<Point2D, TiledRegion.StartingPointPosition>> startingPoints = TiledRegionSnapper.GetStartingPointsOfRoom(room, tiledRegion);
             if (startingPoints.Count > 0)
             {
-              List<TilingStartPoint> list2 = new List<TilingStartPoint>();
+              List<TilingStartPoint> hiddenPoints = new List<TilingStartPoint>();
               foreach (Tuple<Point2D, TiledRegion.StartingPointPosition> tuple in startingPoints)
               {
                 if (tuple.Item2 == TiledRegion.StartingPointPosition.HiddenUnderTiles)
-                  list2.Add(new TilingStartPoint(tiledRegion, tuple.Item1, 0, 0, 0, 0.0, false));
+                  hiddenPoints.Add(new TilingStartPoint(tiledRegion, tuple.Item1, 0, 0, 0, 0.0, false));
               }
-              if (list2.Count > 0)
+              if (hiddenPoints.Count > 0)
               {
-                list = list2;
-                flag = false;
+                startPoints = hiddenPoints;
+                alignWithOppositeWall = false;
               }
             }
           }
-          if (list == null)
-            list = FloorOptimizationAlgorithm.GetStartingPointRatings(room.Floor.Surface, tiledRegion, tiledRegion.TilingSchema, jointSettings, 0.0, area, true);
-          if (list != null && list.Count > 0)
+          if (startPoints == null)
+            startPoints = FloorOptimizationAlgorithm.GetStartingPointRatings(room.Floor.Surface, tiledRegion, tiledRegion.TilingSchema, jointSettings, 0.0, area, true);
+          if (startPoints != null && startPoints.Count > 0)
           {
             roomRegion = tiledRegion;
-            roomRegion.StartingPoint = list[0].StartingPoint;
-            if (flag)
+            roomRegion.StartingPoint = startPoints[0].StartingPoint;
+            if (alignWithOppositeWall)
               AlignStartingPointWithOppositeWall(roomRegion, room);
           }
         }
@@ -271,62 +271,62 @@ namespace ApertureCommands
     /// <returns>Is ok?</returns>
     private bool AlignWallFacesTouchingFace(Room room, ConstructionFace cf)
     {
-      bool flag = false;
+      bool aligned = false;
       Area area = cf.Surface.MainRegion.Area;
-      foreach (WallFace item in room.WallFaces)
+      foreach (WallFace wallFace in room.WallFaces)
       {
-        if (item.Surface is PlaneSurface)
+        if (wallFace.Surface is PlaneSurface)
         {
           // This counts the path points of cf lying within 10 of this wall's plane. Two or more
           // mean cf shares an edge with the wall, which is then aligned. The byte count would wrap
           // past 255 points.
-          byte b = 0;
+          byte touchingPointCount = 0;
           PathIterator pathIterator = area.GetPathIterator(null);
-          double[] array = new double[6];
+          double[] coords = new double[6];
           Point2D point = Point2D.NaN;
           while (!pathIterator.IsDone())
           {
-            bool flag2 = true;
-            switch (pathIterator.CurrentSegment(array))
+            bool hasPoint = true;
+            switch (pathIterator.CurrentSegment(coords))
             {
               case PathIteratorSeg.LineTo:
               case PathIteratorSeg.MoveTo:
-                point.X = array[0];
-                point.Y = array[1];
+                point.X = coords[0];
+                point.Y = coords[1];
                 break;
               case PathIteratorSeg.QuadTo:
-                point.X = array[2];
-                point.Y = array[3];
+                point.X = coords[2];
+                point.Y = coords[3];
                 break;
               case PathIteratorSeg.CubicTo:
-                point.X = array[4];
-                point.Y = array[5];
+                point.X = coords[4];
+                point.Y = coords[5];
                 break;
               default:
-                flag2 = false;
+                hasPoint = false;
                 break;
             }
-            if (flag2)
+            if (hasPoint)
             {
               Point3D point3D = cf.Surface.TransformTo3D(point);
-              Point2D point2D = item.Surface.Project(point3D);
+              Point2D projected = wallFace.Surface.Project(point3D);
               // The distance from a point to its projection on the plane is how far the point lies
               // off that wall.
-              if (item.Surface.TransformTo3D(point2D).Distance(point3D) < 10.0)
-                b += 1;
+              if (wallFace.Surface.TransformTo3D(projected).Distance(point3D) < 10.0)
+                touchingPointCount += 1;
             }
             pathIterator.Next();
           }
           // A single touching point means only a corner meets the wall, which is not enough to
           // align against it.
-          if (b > 1)
+          if (touchingPointCount > 1)
           {
-            AlignAdjacentFace(item, cf);
-            flag = true;
+            AlignAdjacentFace(wallFace, cf);
+            aligned = true;
           }
         }
       }
-      return flag;
+      return aligned;
     }
 
     /// <summary>
