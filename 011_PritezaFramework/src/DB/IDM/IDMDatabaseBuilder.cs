@@ -528,35 +528,35 @@ namespace Priteza.Framework.DB.IDM
         /// </summary>
         public double GetMountingHeight(IDMObject idmObject)
         {
-            double num = 0.0;
+            double mountingHeight = 0.0;
             if (idmObject.BaseType == IDMTypeKeys.BaseCabinet)
-                num = this.DefaultBaseCabinetMounting;
+                mountingHeight = this.DefaultBaseCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.TallCabinet)
-                num = this.DefaultBaseCabinetMounting;
+                mountingHeight = this.DefaultBaseCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.WorkingTable)
-                num = this.DefaultBaseCabinetMounting;
+                mountingHeight = this.DefaultBaseCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.WallCabinet)
-                num = this.DefaultWallCabinetMounting;
+                mountingHeight = this.DefaultWallCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.WorktopTopCabinet)
-                num = this.GetDefaultAppliancesMounting();
+                mountingHeight = this.GetDefaultAppliancesMounting();
             else if (idmObject.BaseType == IDMTypeKeys.FrontElement)
-                num = idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.VeneerList ? 0.0 : this.DefaultBaseCabinetMounting;
+                mountingHeight = idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.VeneerList ? 0.0 : this.DefaultBaseCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.CeilingFiller)
-                num = this.DefaultWallCabinetMounting + this.GetWallCabinetHeightInRoom();
+                mountingHeight = this.DefaultWallCabinetMounting + this.GetWallCabinetHeightInRoom();
             else if (idmObject.BaseType == IDMTypeKeys.Chimney)
-                num = this.DefaultWallCabinetMounting;
+                mountingHeight = this.DefaultWallCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.Worktop)
-                num = 800.0;
+                mountingHeight = 800.0;
             else if (idmObject.BaseType == IDMTypeKeys.RecessElements)
-                num = this.GetDefaultAppliancesMounting();
+                mountingHeight = this.GetDefaultAppliancesMounting();
             else if (idmObject.BaseType == IDMTypeKeys.WorktopUpstandProfile)
-                num = this.GetDefaultAppliancesMounting();
+                mountingHeight = this.GetDefaultAppliancesMounting();
             else if (idmObject.BaseType == IDMTypeKeys.LightPelmet)
-                num = this.DefaultWallCabinetMounting;
+                mountingHeight = this.DefaultWallCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.WallPanel)
-                num = this.DefaultWallCabinetMounting - 279.5;
+                mountingHeight = this.DefaultWallCabinetMounting - 279.5;
             else if (idmObject.BaseType == IDMTypeKeys.CorniceProfile)
-                num = this.DefaultWallCabinetMounting + 559.0;
+                mountingHeight = this.DefaultWallCabinetMounting + 559.0;
             else if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance)
             {
                 if (idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
@@ -564,28 +564,28 @@ namespace Priteza.Framework.DB.IDM
           IDMEquipmentTypes.Extractor_hood,
           IDMEquipmentTypes.Extractor
         }))
-                    num = this.DefaultWallCabinetMounting;
+                    mountingHeight = this.DefaultWallCabinetMounting;
                 else if (idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
         {
           IDMEquipmentTypes.Hob,
           IDMEquipmentTypes.Ceramic_hob
         }))
-                    num = this.DefaultWallCabinetMounting - 559.0 - idmObject.Height / 4.0;
+                    mountingHeight = this.DefaultWallCabinetMounting - 559.0 - idmObject.Height / 4.0;
             }
             else if (idmObject.BaseType == IDMTypeKeys.Sink)
             {
                 // A sink hangs below the worktop level by its own height, then is raised by its
                 // armature correction. Non-sink objects use 15. For example, 896 - 200 + 15 gives
                 // 711.
-                num = this.GetDefaultAppliancesMounting() - idmObject.Height;
+                mountingHeight = this.GetDefaultAppliancesMounting() - idmObject.Height;
                 if (idmObject is IDMSinkObject)
-                    num += (idmObject as IDMSinkObject).PositionCorectionForArmature;
+                    mountingHeight += (idmObject as IDMSinkObject).PositionCorectionForArmature;
                 else
-                    num += 15.0;
+                    mountingHeight += 15.0;
             }
             else if (idmObject.BaseType == IDMTypeKeys.Fitting)
-                num = this.GetDefaultAppliancesMounting() - 2.0;
-            return num;
+                mountingHeight = this.GetDefaultAppliancesMounting() - 2.0;
+            return mountingHeight;
         }
 
         /// <summary>
@@ -648,8 +648,8 @@ namespace Priteza.Framework.DB.IDM
         {
             if (!IDMWorktopObject.EnabledWorktopConnection(parent))
                 return IDMDatabaseBuilder.GetWorktop(parent);
-            bool flag = IDMCarcaseBasicShape.IsRightShape(parent.CONSTRUCTION_ID);
-            return left ? (flag ? IDMDatabaseBuilder.GetWorktop(parent) : IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.SideLeft)) : (flag ? IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.SideRight) : IDMDatabaseBuilder.GetWorktop(parent));
+            bool rightShape = IDMCarcaseBasicShape.IsRightShape(parent.CONSTRUCTION_ID);
+            return left ? (rightShape ? IDMDatabaseBuilder.GetWorktop(parent) : IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.SideLeft)) : (rightShape ? IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.SideRight) : IDMDatabaseBuilder.GetWorktop(parent));
         }
 
         public Priteza.Datamodel.Architect.Connectors.AbstractConnector GetConnector(IDMObject idmObject)
@@ -727,48 +727,48 @@ namespace Priteza.Framework.DB.IDM
         /// </summary>
         public (double Width, double Height) GetFridgeMountingInfo(IDMObject idmObject)
         {
-            double num1 = 0.0;
-            double num2 = 0.0;
-            IDMFrontDivision idmFrontCell = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
-            if (idmFrontCell != null)
+            double offset = 0.0;
+            double chosenLength = 0.0;
+            IDMFrontDivision frontDivision = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
+            if (frontDivision != null)
             {
-                Dictionary<string, IDMFrontCell> dictionary = idmFrontCell.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
-                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(idmFrontCell.FRONT_DIVISION_DEF, 'Z');
+                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(frontDivision.FRONT_DIVISION_DEF, 'Z');
                 // Unlike the oven and microwave path, divisions are not filtered for a null cell
                 // number here.
                 Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
-                string Key1 = string.Empty;
-                if (list.Count > 0)
+                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
+                string chosenKey = string.Empty;
+                if (insideCells.Count > 0)
                 {
-                    Key1 = list[0].FRONT_CELL_NO.ToString();
-                    double length = lookUpCellDivision[Key1].Length;
-                    foreach (IDMFrontCell idmFrontCell1 in list)
+                    chosenKey = insideCells[0].FRONT_CELL_NO.ToString();
+                    double length = lookUpCellDivision[chosenKey].Length;
+                    foreach (IDMFrontCell insideCell in insideCells)
                     {
-                        string Key2 = idmFrontCell1.FRONT_CELL_NO.ToString();
-                        double num3 = lookUpCellDivision[idmFrontCell1.FRONT_CELL_NO.ToString()].Length;
-                        if (num3 > length)
+                        string cellKey = insideCell.FRONT_CELL_NO.ToString();
+                        double cellLength = lookUpCellDivision[insideCell.FRONT_CELL_NO.ToString()].Length;
+                        if (cellLength > length)
                         {
-                            Key1 = Key2;
-                            length = num3;
+                            chosenKey = cellKey;
+                            length = cellLength;
                         }
                     }
-                    num2 = length;
+                    chosenLength = length;
                 }
-                if (!string.IsNullOrEmpty(Key1))
+                if (!string.IsNullOrEmpty(chosenKey))
                 {
                     foreach (IdmDivision idmDivision in source)
                     {
-                        if (idmDivision.CellNumber == Key1)
+                        if (idmDivision.CellNumber == chosenKey)
                             break;
-                        num1 += idmDivision.Length;
+                        offset += idmDivision.Length;
                     }
                 }
                 // The 16 is added whenever a front division exists, even when no inside cell was
                 // found. In that case the result is (16, 0).
-                num1 += 16.0;
+                offset += 16.0;
             }
-            return (num1, num2);
+            return (offset, chosenLength);
         }
 
         /// <summary>
@@ -780,84 +780,84 @@ namespace Priteza.Framework.DB.IDM
           IDMObject idmObject,
           string type)
         {
-            double num1 = 0.0;
-            double num2 = 0.0;
-            IDMFrontDivision idmFrontCell = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
-            if (idmFrontCell != null)
+            double offset = 0.0;
+            double chosenLength = 0.0;
+            IDMFrontDivision frontDivision = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
+            if (frontDivision != null)
             {
-                Dictionary<string, IDMFrontCell> dictionary = idmFrontCell.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
-                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(idmFrontCell.FRONT_DIVISION_DEF, 'Z');
+                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(frontDivision.FRONT_DIVISION_DEF, 'Z');
                 // Divisions without a cell number are left out of the lookup, since a null key
                 // would make ToDictionary throw. They still count toward the offset in the loop
                 // below.
                 Dictionary<string, IdmDivision> lookUpCellDivision = source.Where<IdmDivision>((Func<IdmDivision, bool>)(a => a.CellNumber != null)).ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
-                string Key1 = string.Empty;
+                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
+                string chosenKey = string.Empty;
                 // A single inside cell is used whatever the type. With several, an oven takes the
                 // longest cell and a microwave the shortest. On a tie the earlier cell in
                 // FRONT_CELL order is kept, because only a strictly longer or shorter length
                 // replaces it.
-                if (list.Count == 1)
+                if (insideCells.Count == 1)
                 {
-                    Key1 = list[0].FRONT_CELL_NO.ToString();
+                    chosenKey = insideCells[0].FRONT_CELL_NO.ToString();
                     // Every inside cell must have a matching division, or the indexer throws
                     // KeyNotFoundException.
-                    num2 = lookUpCellDivision[Key1].Length;
+                    chosenLength = lookUpCellDivision[chosenKey].Length;
                 }
-                else if (list.Count > 1)
+                else if (insideCells.Count > 1)
                 {
-                    Key1 = list[0].FRONT_CELL_NO.ToString();
-                    double num3 = lookUpCellDivision[Key1].Length;
-                    foreach (IDMFrontCell idmFrontCell1 in list)
+                    chosenKey = insideCells[0].FRONT_CELL_NO.ToString();
+                    double bestLength = lookUpCellDivision[chosenKey].Length;
+                    foreach (IDMFrontCell insideCell in insideCells)
                     {
-                        string Key2 = idmFrontCell1.FRONT_CELL_NO.ToString();
-                        double length = lookUpCellDivision[idmFrontCell1.FRONT_CELL_NO.ToString()].Length;
-                        if (type == "Oven" && length > num3)
+                        string cellKey = insideCell.FRONT_CELL_NO.ToString();
+                        double length = lookUpCellDivision[insideCell.FRONT_CELL_NO.ToString()].Length;
+                        if (type == "Oven" && length > bestLength)
                         {
-                            Key1 = Key2;
-                            num3 = length;
+                            chosenKey = cellKey;
+                            bestLength = length;
                         }
-                        else if (type == "Microwave" && length < num3)
+                        else if (type == "Microwave" && length < bestLength)
                         {
-                            Key1 = Key2;
-                            num3 = length;
+                            chosenKey = cellKey;
+                            bestLength = length;
                         }
                     }
-                    num2 = num3;
+                    chosenLength = bestLength;
                 }
-                if (!string.IsNullOrEmpty(Key1))
+                if (!string.IsNullOrEmpty(chosenKey))
                 {
                     // The offset is the sum of the lengths of all divisions listed before the
                     // chosen cell, in parsed order. For example, divisions of 150, 300 and 600
                     // with the chosen cell third give 450.
                     foreach (IdmDivision idmDivision in source)
                     {
-                        if (idmDivision.CellNumber == Key1)
+                        if (idmDivision.CellNumber == chosenKey)
                             break;
-                        num1 += idmDivision.Length;
+                        offset += idmDivision.Length;
                         // For the manufacturer database this check matches, each preceding cell
                         // also adds its type's top and bottom margins. Cell "1" adds only its
                         // bottom margin. This lookup needs every preceding division's cell number
                         // to be a FRONT_CELL key.
                         if (idmObject.ProductGroup.Series.DatabaseInfo.Is_BURGER_ManufacturerDB())
                         {
-                            IDMFrontCell cell = dictionary[idmDivision.CellNumber];
+                            IDMFrontCell cell = cellsByNumber[idmDivision.CellNumber];
                             (double Top, double Bottom) cellMarginsTopBottomByType = IDMCarcaseBasicShape.GetCellMarginsTopBottomByType(1.0, 1.0, cell.FrontCellType);
-                            num1 = !(idmDivision.CellNumber == "1") ? num1 + cellMarginsTopBottomByType.Bottom + cellMarginsTopBottomByType.Top : num1 + cellMarginsTopBottomByType.Bottom;
+                            offset = !(idmDivision.CellNumber == "1") ? offset + cellMarginsTopBottomByType.Bottom + cellMarginsTopBottomByType.Top : offset + cellMarginsTopBottomByType.Bottom;
                         }
                     }
                 }
                 // When the chosen cell is not cell "1", an oven is raised by a further 4 and a
                 // microwave by 6. For example, the 450 above becomes 454 for an oven.
-                if (Key1 != "1")
+                if (chosenKey != "1")
                 {
                     if (type == "Oven")
-                        num1 += 4.0;
+                        offset += 4.0;
                     else if (type == "Microwave")
-                        num1 += 6.0;
+                        offset += 6.0;
                 }
             }
-            return (num1, num2);
+            return (offset, chosenLength);
         }
 
         /// <summary>
