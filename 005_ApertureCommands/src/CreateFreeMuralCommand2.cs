@@ -49,49 +49,49 @@ namespace ApertureCommands
             // untouched input area.
             var area = muralArea.Clone();
             var currentMural = EffectiveRoom.CurrentMural;
-            Area area2 = null;
+            Area floorArea = null;
             if (CutFloorShape)
             {
                 // The floor surface region is only tried for murals mounted below 1.0; otherwise
                 // the plain floor area is used.
                 if (localMountingHeight < 1.0)
                 {
-                    area2 = Get.CurRoom.Floor.Surface?.MainRegion?.FillRegion?.Area?.Clone();
-                    if (area2 != null)
+                    floorArea = Get.CurRoom.Floor.Surface?.MainRegion?.FillRegion?.Area?.Clone();
+                    if (floorArea != null)
                     {
                         var areaOnGround = Get.CurRoomObject.GetShapeOnGround();
                         var originalArea = areaOnGround.CalculateArea();
-                        areaOnGround.Intersect(area2);
+                        areaOnGround.Intersect(floorArea);
                         var cutArea = areaOnGround.CalculateArea();
                         // The surface region is rejected if it changes the object's ground shape
                         // by more than 2%, e.g. a ground area of 10.0 whose intersection with it
                         // is below 9.8.
                         if (Math.Abs(originalArea - cutArea) > originalArea * 0.02)
                         {
-                            area2 = null;
+                            floorArea = null;
                         }
                     }
                 }
-                if (area2 == null)
+                if (floorArea == null)
                 {
-                    area2 = Get.CurRoom.Floor.Area.Clone();
+                    floorArea = Get.CurRoom.Floor.Area.Clone();
                 }
             }
             // The intersection must run in room space: the area is moved into room space,
             // intersected with the floor, then moved back to local space.
             var xyTransformable = new XYTransformable(Get.CurRoomObject, area);
             area.Transform(xyTransformable.Matrix);
-            if (area2 != null)
+            if (floorArea != null)
             {
-                area.Intersect(area2);
+                area.Intersect(floorArea);
             }
             area.Transform(xyTransformable.Matrix.Inverse);
             var rectangularShape = (RectangularShape)area.GetBounds();
-            var num = rectangularShape.MinX;
-            var num2 = rectangularShape.MinY;
+            var minX = rectangularShape.MinX;
+            var minY = rectangularShape.MinY;
             // Shifts the area so that its bounding box starts at (0, 0); the removed offset is
             // restored through DistanceX and DistanceY below.
-            area.Transform(AffineTransform.GetTranslateInstance(-num, -num2));
+            area.Transform(AffineTransform.GetTranslateInstance(-minX, -minY));
             // On redo the same mural instance is reused, so any references that undo and redo hold
             // stay valid.
             var freeMural = createdMural ?? (IsSanitaryMural ? new SanitaryMural(area) : new FreeMural(area));
@@ -104,23 +104,23 @@ namespace ApertureCommands
             if (isFirstExecution)
             {
                 isFirstExecution = false;
-                var num3 = -num2;
-                var num4 = -num;
+                var shiftY = -minY;
+                var shiftX = -minX;
                 // Turns the offset into a vector rotated by the object's angle in degrees. Both
-                // base axes are first flipped by pi, so a shift of (num, num2) at angle 0 gives
-                // (num, num2) in the rotated frame.
-                var num5 = Get.CurRoomObject.Angle * 3.1415926535897931 / 180.0;
-                var vector2D = Vector2D.OrtY.Rotate(3.1415926535897931);
-                vector2D.Normalize();
-                var vector2D2 = vector2D.Rotate(num5);
-                vector2D2 *= num3;
-                var vector2D3 = Vector2D.OrtX.Rotate(3.1415926535897931);
-                vector2D3.Normalize();
-                var vector2D4 = vector2D3.Rotate(num5);
-                vector2D4 *= num4;
-                var vector2D5 = vector2D4 + vector2D2;
-                freeMural.DistanceX += vector2D5.X;
-                freeMural.DistanceY += vector2D5.Y;
+                // base axes are first flipped by pi, so a shift of (minX, minY) at angle 0 gives
+                // (minX, minY) in the rotated frame.
+                var angle = Get.CurRoomObject.Angle * 3.1415926535897931 / 180.0;
+                var axisY = Vector2D.OrtY.Rotate(3.1415926535897931);
+                axisY.Normalize();
+                var shiftAlongY = axisY.Rotate(angle);
+                shiftAlongY *= shiftY;
+                var axisX = Vector2D.OrtX.Rotate(3.1415926535897931);
+                axisX.Normalize();
+                var shiftAlongX = axisX.Rotate(angle);
+                shiftAlongX *= shiftX;
+                var shift = shiftAlongX + shiftAlongY;
+                freeMural.DistanceX += shift.X;
+                freeMural.DistanceY += shift.Y;
                 distanceX = freeMural.DistanceX;
                 distanceY = freeMural.DistanceY;
             }
