@@ -62,21 +62,21 @@ namespace Priteza.Framework.DB.Tile.Tools
 			{
 				throw new ArgumentNullException("pathToFile == null");
 			}
-			Dictionary<uint, PriceEntry> dictionary = LoadDataFromCsvFile(pathToFile);
+			Dictionary<uint, PriceEntry> priceEntries = LoadDataFromCsvFile(pathToFile);
 			TileCollection tileCollection = new TileCollection();
-			Dictionary<Tile, Tile> dictionary2 = new Dictionary<Tile, Tile>();
-			int num = 0;
+			Dictionary<Tile, Tile> addedTiles = new Dictionary<Tile, Tile>();
+			int entryCount = 0;
 			Hashtable tileBarcodes = Get.TileDBManager.GetTileBarcodes();
-			foreach (KeyValuePair<uint, PriceEntry> item3 in dictionary)
+			foreach (KeyValuePair<uint, PriceEntry> item in priceEntries)
 			{
-				num++;
-				uint key = item3.Key;
+				entryCount++;
+				uint key = item.Key;
 				Tile tileByID = Get.TileDBManager.GetTileByID(key);
 				if (tileByID == null)
 				{
 					continue;
 				}
-				PriceEntry entry = item3.Value;
+				PriceEntry entry = item.Value;
 				if (entry == null)
 				{
 					continue;
@@ -87,21 +87,21 @@ namespace Priteza.Framework.DB.Tile.Tools
 				{
 					tileByID.OrderNumber = entry.OrderNumber;
 				}
-				if (!dictionary2.ContainsKey(tileByID))
+				if (!addedTiles.ContainsKey(tileByID))
 				{
-					dictionary2.Add(tileByID, tileByID);
+					addedTiles.Add(tileByID, tileByID);
 					tileCollection.Add(tileByID);
 				}
 				if (string.IsNullOrEmpty(entry.Barcode))
 				{
 					continue;
 				}
-				string text = "";
+				string currentBarcode = "";
 				if (tileBarcodes.ContainsKey(tileByID.TileID))
 				{
-					text = tileBarcodes[tileByID.TileID].ToString();
+					currentBarcode = tileBarcodes[tileByID.TileID].ToString();
 				}
-				if (text != entry.Barcode)
+				if (currentBarcode != entry.Barcode)
 				{
 					Get.TileDBManager.UpdateTileBarcode(tileByID.TileID, entry.Barcode, 0);
 					tileByID.EANCode = entry.Barcode;
@@ -132,14 +132,14 @@ namespace Priteza.Framework.DB.Tile.Tools
 			csvWriter.WriteLine();
 			foreach (Tile item in tiles)
 			{
-				string text = "";
+				string priceUnitName = "";
 				if (item.PriceUnit != null)
 				{
-					text = item.PriceUnit.Name;
+					priceUnitName = item.PriceUnit.Name;
 				}
 				csvWriter.Write(item.TileID.ToString());
 				csvWriter.WriteNumeric(item.OrderNumber);
-				csvWriter.Write(text);
+				csvWriter.Write(priceUnitName);
 				csvWriter.Write(item.Price.ToString());
 				csvWriter.Write(item.EANCode);
 				csvWriter.Write(item.Brand?.ShortName);
@@ -158,62 +158,61 @@ namespace Priteza.Framework.DB.Tile.Tools
 		{
 			FileStream fileStream = null;
 			StreamReader streamReader = null;
-			Dictionary<uint, PriceEntry> dictionary = new Dictionary<uint, PriceEntry>();
+			Dictionary<uint, PriceEntry> priceEntries = new Dictionary<uint, PriceEntry>();
 			try
 			{
 				streamReader = new StreamReader(pathToFile);
 				streamReader.ReadLine();
-				string text = streamReader.ReadLine();
-				while (text != null)
+				string line = streamReader.ReadLine();
+				while (line != null)
 				{
-					string[] array = null;
-					array = text.Split('\t');
+					string[] fields = line.Split('\t');
 					try
 					{
-						uint key = uint.Parse(array[0]);
-						string text2 = array[1];
+						uint key = uint.Parse(fields[0]);
+						string orderNumber = fields[1];
 						// The export writes the order number as the formula ="..." (WriteNumeric); its text is the number.
-						if (text2.StartsWith("=\"") && text2.EndsWith("\"") && text2.Length > 2)
+						if (orderNumber.StartsWith("=\"") && orderNumber.EndsWith("\"") && orderNumber.Length > 2)
 						{
-							text2 = text2.Substring(2, text2.Length - 3);
+							orderNumber = orderNumber.Substring(2, orderNumber.Length - 3);
 						}
-						string text3 = array[2];
-						string text4 = array[3];
-						string text5 = "";
-						if (array.Length >= 5)
+						string priceUnitName = fields[2];
+						string priceText = fields[3];
+						string barcode = "";
+						if (fields.Length >= 5)
 						{
-							text5 = array[4];
+							barcode = fields[4];
 						}
-						if (text4 == "")
+						if (priceText == "")
 						{
-							text4 = "0";
+							priceText = "0";
 						}
-						string text6 = text4;
-						if (text4.IndexOf('.') > 0 && text4.IndexOf(',') > 0)
+						string normalizedPrice = priceText;
+						if (priceText.IndexOf('.') > 0 && priceText.IndexOf(',') > 0)
 						{
-							text6 = text4.LastIndexOf('.') > text4.LastIndexOf(',') ? text4.Replace(",", "") : text4.Replace(".", "");
+							normalizedPrice = priceText.LastIndexOf('.') > priceText.LastIndexOf(',') ? priceText.Replace(",", "") : priceText.Replace(".", "");
 						}
-						text6 = text6.Replace(",", ".");
-						float price = float.Parse(text6, NumberFormatInfo.InvariantInfo);
+						normalizedPrice = normalizedPrice.Replace(",", ".");
+						float price = float.Parse(normalizedPrice, NumberFormatInfo.InvariantInfo);
 						PriceUnit priceUnit = null;
-						foreach (PriceUnit priceUnit2 in Get.TileDBManager.PriceUnits)
+						foreach (PriceUnit unit in Get.TileDBManager.PriceUnits)
 						{
-							if (priceUnit2.Name == text3)
+							if (unit.Name == priceUnitName)
 							{
-								priceUnit = priceUnit2;
+								priceUnit = unit;
 								break;
 							}
 						}
-						PriceEntry value = new PriceEntry(priceUnit, price, text5, text2);
-						if (!dictionary.ContainsKey(key))
+						PriceEntry value = new PriceEntry(priceUnit, price, barcode, orderNumber);
+						if (!priceEntries.ContainsKey(key))
 						{
-							dictionary.Add(key, value);
+							priceEntries.Add(key, value);
 						}
 					}
 					catch
 					{
 					}
-					text = streamReader.ReadLine();
+					line = streamReader.ReadLine();
 				}
 			}
 			catch (Exception e)
@@ -225,7 +224,7 @@ namespace Priteza.Framework.DB.Tile.Tools
 				streamReader.Close();
 			}
 			fileStream?.Close();
-			return dictionary;
+			return priceEntries;
 		}
 	}
 }
