@@ -867,34 +867,34 @@ namespace Priteza.Framework.DB.IDM
         public (double LocationZ, double Height) GetDishwasherMountingInfo(
           IDMObject idmObject)
         {
-            double num1 = 0.0;
-            double num2 = 0.0;
-            IDMFrontDivision idmFrontCell = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
-            if (idmFrontCell != null)
+            double offset = 0.0;
+            double chosenLength = 0.0;
+            IDMFrontDivision frontDivision = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
+            if (frontDivision != null)
             {
-                Dictionary<string, IDMFrontCell> dictionary = idmFrontCell.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
-                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(idmFrontCell.FRONT_DIVISION_DEF, 'Z');
+                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(frontDivision.FRONT_DIVISION_DEF, 'Z');
                 Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
-                string Key = string.Empty;
-                if (list.Count > 0)
+                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
+                string chosenKey = string.Empty;
+                if (insideCells.Count > 0)
                 {
-                    Key = list[0].FRONT_CELL_NO.ToString();
-                    num2 = lookUpCellDivision[Key].Length;
+                    chosenKey = insideCells[0].FRONT_CELL_NO.ToString();
+                    chosenLength = lookUpCellDivision[chosenKey].Length;
                 }
-                if (!string.IsNullOrEmpty(Key))
+                if (!string.IsNullOrEmpty(chosenKey))
                 {
                     foreach (IdmDivision idmDivision in source)
                     {
-                        if (idmDivision.CellNumber == Key)
+                        if (idmDivision.CellNumber == chosenKey)
                             break;
-                        num1 += idmDivision.Length;
+                        offset += idmDivision.Length;
                     }
                 }
                 // The 16 is added even with no inside cell, giving (16, 0).
-                num1 += 16.0;
+                offset += 16.0;
             }
-            return (num1, num2);
+            return (offset, chosenLength);
         }
 
         public Priteza.Geom3D.Objects3d.BoundingBox GetBoundingBoxOfLeftOrRightSide(
