@@ -78,40 +78,40 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             AssociatedMode mode, 
             int order = 0)
         {
-            Dictionary<ConstructionFace, DimensionCollection> dictionary = new Dictionary<ConstructionFace, DimensionCollection>();
-            foreach (ConstructionFace item in dimensionsData.Keys)
+            Dictionary<ConstructionFace, DimensionCollection> collectionsByFace = new Dictionary<ConstructionFace, DimensionCollection>();
+            foreach (ConstructionFace face in dimensionsData.Keys)
             {
-                StreightLine2D lWall = new StreightLine2D(item.GlobalStartPoint, item.GlobalEndPoint);
-                Point2DCollection points = new Point2DCollection() { { item.GlobalStartPoint } };
-                foreach (Point2D p in dimensionsData[item].Points)
+                StreightLine2D lWall = new StreightLine2D(face.GlobalStartPoint, face.GlobalEndPoint);
+                Point2DCollection points = new Point2DCollection() { { face.GlobalStartPoint } };
+                foreach (Point2D p in dimensionsData[face].Points)
                 {
                     points.Add(lWall.Project(p));
                 }
-                List<Tuple<Point2D, Point2D, string>> text2 = new List<Tuple<Point2D, Point2D, string>>();
-                foreach (var line in dimensionsData[item].Segments)
+                List<Tuple<Point2D, Point2D, string>> secondLineTexts = new List<Tuple<Point2D, Point2D, string>>();
+                foreach (var line in dimensionsData[face].Segments)
                 {
                     Point2D point1 = lWall.Project(line.Item1.P1);
                     Point2D point2 = lWall.Project(line.Item1.P2);
                     points.Add(point1);
                     points.Add(point2);
-                    text2.Add(new Tuple<Point2D, Point2D, string>(point1, point2, line.Item2));
+                    secondLineTexts.Add(new Tuple<Point2D, Point2D, string>(point1, point2, line.Item2));
                 }
-                points.Add(item.GlobalEndPoint);
+                points.Add(face.GlobalEndPoint);
 
                 // Sorting by distance from the far end of the wall puts the points in order along
                 // it. SetBasePoint can move that base point or remove a near-duplicate point from
                 // the list before sorting.
-                points.Sort(new DistanceComparer(SetBasePoint(points, lWall.Vector, item.GlobalStartPoint)));
+                points.Sort(new DistanceComparer(SetBasePoint(points, lWall.Vector, face.GlobalStartPoint)));
                 if (points.Count >= 2)
                 {
-                    double dist = item.GlobalEndPoint.Distance(points[points.Count - 1]);
+                    double dist = face.GlobalEndPoint.Distance(points[points.Count - 1]);
                     // Walks back from the tail and drops points that lie closer to the wall end
                     // than the category minimum. The end point itself is never dropped, and at
                     // least two points always stay.
-                    while (points.Count > 2 && !item.GlobalEndPoint.Equals(points[points.Count - 1], 0.001) && dist < GetMinDistanceBetween(dimensionsData[item].DimensionCategory))
+                    while (points.Count > 2 && !face.GlobalEndPoint.Equals(points[points.Count - 1], 0.001) && dist < GetMinDistanceBetween(dimensionsData[face].DimensionCategory))
                     {
                         points.RemoveAt(points.Count - 1);
-                        dist = item.GlobalEndPoint.Distance(points[points.Count - 1]);
+                        dist = face.GlobalEndPoint.Distance(points[points.Count - 1]);
                     }
 
                     // The loop walks backwards so that RemoveAt does not shift indices still to be
@@ -119,7 +119,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                     // survives.
                     for (int i = points.Count - 2; i >= 0 && points.Count > 2; i--)
                     {
-                        if (points[i].Distance(points[i + 1]) < GetMinDistanceBetween(dimensionsData[item].DimensionCategory))
+                        if (points[i].Distance(points[i + 1]) < GetMinDistanceBetween(dimensionsData[face].DimensionCategory))
                         {
                             // Example: start 0, 3, 500, end 1000 with a minimum of 5. When i
                             // reaches 0, the gap 0–3 is too small, so 3 is removed and 0 is kept.
@@ -129,36 +129,36 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
                     Vector2D control = Vector2D.NaN;
 
-                    if (dimensionsData[item].Shift > 0)
+                    if (dimensionsData[face].Shift > 0)
                     {
                         // An offset control vector is set only for floor views in side or top work
                         // modes, and only when a shift was requested. Otherwise it stays NaN and
                         // no ControlPoint is set.
                         if ((mode.WorkModeCategory == (int)UI.WorkModeCategory.Room || mode.WorkModeCategory == (int)UI.WorkModeCategory.Level) && (mode.ViewMode == (int)UI.ViewModes.Floor || mode.ViewMode == (int)UI.ViewModes.Technical))
                         {
-                            if (!dimensionsData[item].ControlPoint.IsNaN())
+                            if (!dimensionsData[face].ControlPoint.IsNaN())
                             {
-                                control = new Vector2D(item.GlobalStartPoint, dimensionsData[item].ControlPoint);
+                                control = new Vector2D(face.GlobalStartPoint, dimensionsData[face].ControlPoint);
                             }
                             else
                             {
-                                Wall wall = item.Construction as Wall;
+                                Wall wall = face.Construction as Wall;
                                 if (wall != null)
                                 {
                                     // With no explicit control point, the wall normal scaled by
                                     // the wall thickness places the dimension on the far side of
                                     // the wall.
-                                    control = item.Normal * wall.Thickness;
+                                    control = face.Normal * wall.Thickness;
                                 }
                             }
                         }
                     }
 
-                    DimensionCollection collection = BuildDimensions(points, mode, dimensionsData[item].Shift, control, order, dimensionsData[item].DimensionCategory, text2);
-                    dictionary.Add(item, collection);
+                    DimensionCollection collection = BuildDimensions(points, mode, dimensionsData[face].Shift, control, order, dimensionsData[face].DimensionCategory, secondLineTexts);
+                    collectionsByFace.Add(face, collection);
                 }
             }
-            return dictionary;
+            return collectionsByFace;
         }
 
         /// <summary>
@@ -1453,10 +1453,10 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         /// <returns>Список измерений.</returns>
         public static List<SimpleDimension> GetDistanceDimensionsOnFloor(AbstractTransformable obj, double shift, bool reverse, bool enabledChangeWidth)
         {
-            List<SimpleDimension> array = new List<SimpleDimension>();
+            List<SimpleDimension> dimensions = new List<SimpleDimension>();
             if (obj == null)
             {
-                return array;
+                return dimensions;
             }
 
             RoomElement.UserLocationTypes locationType = obj.UserLocationType;
@@ -1489,7 +1489,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             if (obj.UserLocation.IsNaN())
             {
-                return array;
+                return dimensions;
             }
 
             // Location.X is the distance along the parent axis. The width is projected by
@@ -1526,14 +1526,14 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 p2 = userOrigin + ortY * userOrigin2.Y;
             }
 
-            array.Add(CreateObjectDistanceDimension(global + ort2D, p2 + ort2D));
-            array.Add(CreateObjectDistanceDimension(global, p));
+            dimensions.Add(CreateObjectDistanceDimension(global + ort2D, p2 + ort2D));
+            dimensions.Add(CreateObjectDistanceDimension(global, p));
 
             // If the user location lies beyond the axis length, there is no far-end dimension. NaN
             // compares false, so the code continues.
             if (obj.OrtXLength <= Math.Abs(obj.UserLocation.X))
             {
-                return array;
+                return dimensions;
             }
 
             if (!double.IsNaN(obj.OrtXLength))
@@ -1566,7 +1566,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 // width minus Location.X.
                 Point2D measureEnd = global2 + ortX * (obj.OrtXLength - width2 - obj.Location.X);
 
-                array.Add(CreateObjectDistanceDimension(global2 + ort2D, measureEnd + ort2D));
+                dimensions.Add(CreateObjectDistanceDimension(global2 + ort2D, measureEnd + ort2D));
 
                 if (global2 != global)
                 {
@@ -1576,11 +1576,11 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                     {
                         dimension.AutoCreated = true;
                     }
-                    array.Add(dimension);
+                    dimensions.Add(dimension);
                 }
             }
 
-            return array;
+            return dimensions;
         }
 
         /// <summary>
