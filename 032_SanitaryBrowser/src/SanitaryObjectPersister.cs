@@ -72,12 +72,12 @@ namespace SanitaryBrowser
 			// before any image is written.
 			if (img != null)
 			{
-				string text = GetPreviewPath(obj);
-				if (!Directory.Exists(Path.GetDirectoryName(text)))
+				string previewPath = GetPreviewPath(obj);
+				if (!Directory.Exists(Path.GetDirectoryName(previewPath)))
 				{
-					Directory.CreateDirectory(Path.GetDirectoryName(text));
+					Directory.CreateDirectory(Path.GetDirectoryName(previewPath));
 				}
-				ImageUtil.SaveEncodedVsPng(img, text);
+				ImageUtil.SaveEncodedVsPng(img, previewPath);
 				img.Dispose();
 				img = null;
 			}
@@ -95,28 +95,28 @@ namespace SanitaryBrowser
 			existingGroups.Clear();
 			existingGroupMaterials.Clear();
 			existingParts.Clear();
-			bool flag = editableSaniObject.HasDoubleSide();
-			BoundingBox boundingBox = editableSaniObject.CalculateBoundingBox();
-			BoundingBox boundingBox2 = aObject3D.CalculateBoundingBox();
+			bool hasDoubleSide = editableSaniObject.HasDoubleSide();
+			BoundingBox oldBounds = editableSaniObject.CalculateBoundingBox();
+			BoundingBox newBounds = aObject3D.CalculateBoundingBox();
 			// Moves the new model so that its minimum corner lands on the old object's minimum
 			// corner, keeping the placement. For example, an old MinX of 10 and a new MinX of 2
 			// gives a shift of 8.
-			aObject3D.Transform = Matrix4D.BuildTranslation(boundingBox.MinX - boundingBox2.MinX, boundingBox.MinY - boundingBox2.MinY, boundingBox.MinZ - boundingBox2.MinZ);
+			aObject3D.Transform = Matrix4D.BuildTranslation(oldBounds.MinX - newBounds.MinX, oldBounds.MinY - newBounds.MinY, oldBounds.MinZ - newBounds.MinZ);
 			aObject3D.CompileTransform();
 			SaniManufacturerDBManager protectedDBManager = SaniDBManager.Instance.GetManufacturerDBManager(editableSaniObject.DBInfo);
 			protectedDBManager.OpenConnection();
 			try
 			{
-				List<ObjectPartGroup> list = new List<ObjectPartGroup>();
+				List<ObjectPartGroup> emptyGroups = new List<ObjectPartGroup>();
 				foreach (ObjectPartGroup materialObjectPartGroup in editableSaniObject.MaterialObjectPartGroups)
 				{
 					// A group with parts is remembered by its first part's material key and then
 					// emptied so it can be refilled. Empty groups are deleted further down.
 					if (materialObjectPartGroup.ObjectParts.Count > 0)
 					{
-						foreach (ObjectPart objectPart2 in materialObjectPartGroup.ObjectParts)
+						foreach (ObjectPart groupPart in materialObjectPartGroup.ObjectParts)
 						{
-							SaniMaterial saniMaterial = objectPart2.SaniMaterial;
+							SaniMaterial saniMaterial = groupPart.SaniMaterial;
 							// Seeds the material caches with the existing materials so that
 							// GetOrCreateMaterial reuses them instead of inserting duplicates.
 							if (!materialsById.ContainsKey(saniMaterial.MaterialID))
@@ -128,93 +128,93 @@ namespace SanitaryBrowser
 								}
 							}
 						}
-						SaniMaterial saniMaterial2 = materialObjectPartGroup.ObjectParts[0].SaniMaterial;
-						string key = $"{saniMaterial2.MaterialID}{saniMaterial2.Material.Name}";
+						SaniMaterial firstPartMaterial = materialObjectPartGroup.ObjectParts[0].SaniMaterial;
+						string key = $"{firstPartMaterial.MaterialID}{firstPartMaterial.Material.Name}";
 						// When two groups share a key, only the first one is kept and refilled.
 						// The other stays empty without being deleted.
 						if (!existingGroups.ContainsKey(key))
 						{
 							existingGroups.Add(key, materialObjectPartGroup);
-							existingGroupMaterials.Add(key, saniMaterial2);
+							existingGroupMaterials.Add(key, firstPartMaterial);
 						}
 						materialObjectPartGroup.ObjectParts.Clear();
 					}
 					else
 					{
-						list.Add(materialObjectPartGroup);
+						emptyGroups.Add(materialObjectPartGroup);
 					}
 				}
-				List<uint> list2 = new List<uint>();
-				CollectPartIds(aObject3D, list2);
-				foreach (ObjectPart objectPart3 in editableSaniObject.ObjectParts)
+				List<uint> modelPartIds = new List<uint>();
+				CollectPartIds(aObject3D, modelPartIds);
+				foreach (ObjectPart existingPart in editableSaniObject.ObjectParts)
 				{
-					if (!list2.Contains(objectPart3.ObjectPartID))
+					if (!modelPartIds.Contains(existingPart.ObjectPartID))
 					{
-						protectedDBManager.DeleteObjectPart(objectPart3);
+						protectedDBManager.DeleteObjectPart(existingPart);
 					}
 					else
 					{
-						existingParts.Add(objectPart3.ObjectPartID, objectPart3);
+						existingParts.Add(existingPart.ObjectPartID, existingPart);
 					}
 				}
 				// Passing true makes material matching by name, the chapter mode, apply to
 				// updates.
 				SaveObjectGroup(protectedDBManager, editableSaniObject.ObjectID, aObject3D as Object3DGroup, true);
-				List<string> list3 = new List<string>();
-				foreach (KeyValuePair<string, List<ObjectPart>> item in partsByMaterialKey)
+				List<string> newGroupKeys = new List<string>();
+				foreach (KeyValuePair<string, List<ObjectPart>> materialParts in partsByMaterialKey)
 				{
-					if (existingGroups.ContainsKey(item.Key))
+					if (existingGroups.ContainsKey(materialParts.Key))
 					{
-						existingGroups[item.Key].ObjectParts.AddRange(item.Value);
+						existingGroups[materialParts.Key].ObjectParts.AddRange(materialParts.Value);
 					}
 					else
 					{
-						list3.Add(item.Key);
+						newGroupKeys.Add(materialParts.Key);
 					}
 				}
 				// A kept group that received no parts is deleted. One without a variation group
 				// gets its ID looked up by its first part's material name.
-				foreach (KeyValuePair<string, ObjectPartGroup> item2 in existingGroups)
+				foreach (KeyValuePair<string, ObjectPartGroup> existingGroup in existingGroups)
 				{
-					if (item2.Value.ObjectParts.Count > 0)
+					if (existingGroup.Value.ObjectParts.Count > 0)
 					{
-						if (item2.Value.VariationGroupID == 0)
+						if (existingGroup.Value.VariationGroupID == 0)
 						{
-							item2.Value.VariationGroupID = protectedDBManager.GetVariationGroupIDByStringID(item2.Value.ObjectParts[0].SaniMaterial.Material.Name);
+							existingGroup.Value.VariationGroupID = protectedDBManager.GetVariationGroupIDByStringID(existingGroup.Value.ObjectParts[0].SaniMaterial.Material.Name);
 						}
-						protectedDBManager.UpdateObjectPartGroup(item2.Value);
+						protectedDBManager.UpdateObjectPartGroup(existingGroup.Value);
 						continue;
 					}
-					protectedDBManager.DeleteObjectPartGroup(item2.Value);
+					protectedDBManager.DeleteObjectPartGroup(existingGroup.Value);
 				}
-				foreach (ObjectPartGroup item3 in list)
+				foreach (ObjectPartGroup emptyGroup in emptyGroups)
 				{
-					protectedDBManager.DeleteObjectPartGroup(item3);
+					protectedDBManager.DeleteObjectPartGroup(emptyGroup);
 				}
 				// Material keys with no existing group get a new variation group.
-				foreach (string item4 in list3)
+				foreach (string newGroupKey in newGroupKeys)
 				{
 					ObjectPartGroup objectPartGroup = new ObjectPartGroup(0u, ObjectPartGroupTypes.Variation, editableSaniObject.ObjectID);
-					objectPartGroup.ObjectParts.AddRange(partsByMaterialKey[item4]);
+					objectPartGroup.ObjectParts.AddRange(partsByMaterialKey[newGroupKey]);
 					string stringID = objectPartGroup.ObjectParts[0].SaniMaterial.Material.Name;
 					objectPartGroup.VariationGroupID = GetVariationGroupId(protectedDBManager, stringID);
 					protectedDBManager.InsertObjectPartGroup(objectPartGroup);
 				}
 				// The double-side flag is only ever written as true here, never cleared.
-				if (flag)
+				if (hasDoubleSide)
 				{
-					protectedDBManager.UpdateDoubleSide(editableSaniObject.ObjectID, flag);
+					protectedDBManager.UpdateDoubleSide(editableSaniObject.ObjectID, hasDoubleSide);
 				}
 				// Width uses X, height uses Z and thickness uses Y of the new model's bounds,
 				// measured before translation. Sizes do not change under translation.
-				editableSaniObject.Width = boundingBox2.SizeX;
-				editableSaniObject.Height = boundingBox2.SizeZ;
-				editableSaniObject.Thickness = boundingBox2.SizeY;
+				editableSaniObject.Width = newBounds.SizeX;
+				editableSaniObject.Height = newBounds.SizeZ;
+				editableSaniObject.Thickness = newBounds.SizeY;
 				protectedDBManager.UpdateSaniObject(editableSaniObject);
-				string text = GetPreviewPath(editableSaniObject);
+				string previewPath = GetPreviewPath(editableSaniObject);
 				if (img != null)
 				{
-					ImageUtil.SaveEncodedVsPng(img, text);
+					ImageUtil.SaveEncodedVsPng(img, previewPath);
 					img.Dispose();
 					img = null;
 				}
@@ -229,32 +229,32 @@ namespace SanitaryBrowser
 		/// Gathers the distinct nonzero part IDs parsed from the tags of material objects anywhere
 		/// in the tree. Anything that is not a material object is treated as a group.
 		/// </summary>
-		private static void CollectPartIds(Object3D obj, List<uint> partIds)
+		private static void CollectPartIds(Object3D model, List<uint> partIds)
 		{
-			if (obj is MaterialObejct3D)
+			if (model is MaterialObejct3D)
 			{
-				if (obj is MaterialObejct3D materialObejct3D && materialObejct3D.Tag != null)
+				if (model is MaterialObejct3D materialObject && materialObject.Tag != null)
 				{
-					uint num = ObjectPart.ParseID(materialObejct3D.Tag.ToString());
-					if (num != 0 && !partIds.Contains(num))
+					uint partId = ObjectPart.ParseID(materialObject.Tag.ToString());
+					if (partId != 0 && !partIds.Contains(partId))
 					{
-						partIds.Add(num);
+						partIds.Add(partId);
 					}
 				}
 				return;
 			}
-			foreach (Object3D child in (obj as Object3DGroup).Children)
+			foreach (Object3D child in (model as Object3DGroup).Children)
 			{
 				if (child is Object3DGroup)
 				{
 					CollectPartIds(child, partIds);
 				}
-				if (child is MaterialObejct3D materialObejct3D2 && materialObejct3D2.Tag != null)
+				if (child is MaterialObejct3D childMaterialObject && childMaterialObject.Tag != null)
 				{
-					uint num2 = ObjectPart.ParseID(materialObejct3D2.Tag.ToString());
-					if (num2 != 0 && !partIds.Contains(num2))
+					uint childPartId = ObjectPart.ParseID(childMaterialObject.Tag.ToString());
+					if (childPartId != 0 && !partIds.Contains(childPartId))
 					{
-						partIds.Add(num2);
+						partIds.Add(childPartId);
 					}
 				}
 			}
@@ -280,9 +280,9 @@ namespace SanitaryBrowser
 			existingParts.Clear();
 		}
 
-		private static string GetPreviewPath(SaniObject obj)
+		private static string GetPreviewPath(SaniObject saniObject)
 		{
-			return $"{Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, obj.DBInfo.BrandID, "Previews\\")}{obj.ObjectID}.png";
+			return $"{Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, saniObject.DBInfo.BrandID, "Previews\\")}{saniObject.ObjectID}.png";
 		}
 
 		/// <summary>
@@ -293,20 +293,20 @@ namespace SanitaryBrowser
 		/// </summary>
 		private static SaniMaterial GetOrCreateMaterial(SaniManufacturerDBManager DBManager, Material material, bool isChapter = false)
 		{
-			foreach (KeyValuePair<Material, uint> item in materialIds)
+			foreach (KeyValuePair<Material, uint> knownMaterial in materialIds)
 			{
-				if (isChapter && !string.IsNullOrEmpty(item.Key.Name))
+				if (isChapter && !string.IsNullOrEmpty(knownMaterial.Key.Name))
 				{
-					if (item.Key.Name.ToLower() == material.Name.ToLower())
+					if (knownMaterial.Key.Name.ToLower() == material.Name.ToLower())
 					{
-						uint key = materialIds[item.Key];
-						return materialsById[key];
+						uint materialID = materialIds[knownMaterial.Key];
+						return materialsById[materialID];
 					}
 				}
-				else if (item.Key.Equals(material))
+				else if (knownMaterial.Key.Equals(material))
 				{
-					uint key2 = materialIds[item.Key];
-					return materialsById[key2];
+					uint materialID = materialIds[knownMaterial.Key];
+					return materialsById[materialID];
 				}
 			}
 			if (isChapter && !string.IsNullOrEmpty(material.Name) && material.Name.ToUpper().IndexOf("SL_", StringComparison.Ordinal) == 0)
@@ -384,27 +384,27 @@ namespace SanitaryBrowser
 		/// </summary>
 		private static ObjectPart CreateOrUpdateObjectPart(SaniManufacturerDBManager DBManager, uint objectID, SaniMaterial saniMaterial, MaterialObejct3D materialObject)
 		{
-			string text = string.Empty;
+			string partName = string.Empty;
 			if (materialObject.Tag != null)
 			{
-				text = (materialObject.Tag as string);
+				partName = (materialObject.Tag as string);
 			}
-			uint num = 0u;
-			if (string.IsNullOrEmpty(text))
+			uint partId = 0u;
+			if (string.IsNullOrEmpty(partName))
 			{
-				text = $"Part{partCounter++}";
+				partName = $"Part{partCounter++}";
 			}
 			else
 			{
-				num = ObjectPart.ParseID(text);
+				partId = ObjectPart.ParseID(partName);
 			}
 			ObjectPart objectPart = null;
-			if (num != 0 && existingParts.ContainsKey(num))
+			if (partId != 0 && existingParts.ContainsKey(partId))
 			{
-				objectPart = existingParts[num];
+				objectPart = existingParts[partId];
 				objectPart.SaniGeometry.Geometry = (materialObject.Geometry as IndexedFaceSet);
 				objectPart.SaniMaterial = saniMaterial;
-				objectPart.Name = text;
+				objectPart.Name = partName;
 				DBManager.UpdateGeometryOfObjectPart(objectPart);
 				DBManager.UpdateObjectPart(objectPart);
 			}
@@ -413,7 +413,7 @@ namespace SanitaryBrowser
 				SaniGeometry geometry = new SaniGeometry(0u, materialObject.Geometry as IndexedFaceSet);
 				geometry.GeometryLocationTypeID = SaniDBInfo.GetDefaultGeometryLocationTypeID(DBManager.DBInfo);
 				DBManager.InsertGeometry(geometry);
-				objectPart = new ObjectPart(0u, text, objectID, geometry, saniMaterial);
+				objectPart = new ObjectPart(0u, partName, objectID, geometry, saniMaterial);
 				DBManager.InsertObjectPart(objectPart);
 				// The name gets the ID prefix only after insert, once the ID is known, and the
 				// following UpdateObjectPart stores it.
@@ -438,16 +438,16 @@ namespace SanitaryBrowser
 
 		private static void InsertVariationGroups(SaniManufacturerDBManager DBManager, uint objectID)
 		{
-			foreach (KeyValuePair<string, List<ObjectPart>> item in partsByMaterialKey)
+			foreach (KeyValuePair<string, List<ObjectPart>> materialParts in partsByMaterialKey)
 			{
 				ObjectPartGroup objectPartGroup = new ObjectPartGroup(0u, ObjectPartGroupTypes.Variation, objectID);
 				objectPartGroup.Type = ObjectPartGroupTypes.Variation;
-				objectPartGroup.ObjectParts.AddRange(item.Value);
+				objectPartGroup.ObjectParts.AddRange(materialParts.Value);
 				SaniMaterial saniMaterial = objectPartGroup.ObjectParts[0].SaniMaterial;
 				// Removes the material ID digits from the key to get the material name back.
 				// Because Replace acts on every occurrence, the same digits inside the name are
 				// removed as well.
-				string stringID = item.Key.Replace(saniMaterial.MaterialID.ToString(), "");
+				string stringID = materialParts.Key.Replace(saniMaterial.MaterialID.ToString(), "");
 				objectPartGroup.VariationGroupID = GetVariationGroupId(DBManager, stringID);
 				DBManager.InsertObjectPartGroup(objectPartGroup);
 			}
@@ -466,9 +466,9 @@ namespace SanitaryBrowser
 				partsByMaterialKey[key].Add(objectPart);
 				return;
 			}
-			List<ObjectPart> list = new List<ObjectPart>();
-			list.Add(objectPart);
-			partsByMaterialKey.Add(key, list);
+			List<ObjectPart> parts = new List<ObjectPart>();
+			parts.Add(objectPart);
+			partsByMaterialKey.Add(key, parts);
 		}
 	}
 }
