@@ -52,16 +52,16 @@ namespace ApertureCommands
       {
         // The pan is turned into a horizontal view direction; the camera is then backed off along
         // it, away from what it faces.
-        Vector2D vector2D = -Vector2D.OrtY.Rotate(camera.Pan);
+        Vector2D viewDirection = -Vector2D.OrtY.Rotate(camera.Pan);
         Point2D p2D = camera.Location.ToPointXY();
         // The distance to the nearest wall behind the camera plus 100 is the backing distance;
         // with a wall 250 behind, the camera moves 350 back.
-        double length = GetDistanceToWalls(curRoom, p2D, -vector2D) + 100.0;
-        Point2D point2D = p2D - length * vector2D;
+        double length = GetDistanceToWalls(curRoom, p2D, -viewDirection) + 100.0;
+        Point2D newLocation = p2D - length * viewDirection;
         autoViewpoint = new AutoViewpoint("")
         {
           FitToMax = true,
-          Location = new Point3D(point2D, camera.Location.Z),
+          Location = new Point3D(newLocation, camera.Location.Z),
           Offset = 0.0,
           AngleOfView = camera.AngleOfView,
           Tilt = 0.0,
@@ -90,30 +90,30 @@ namespace ApertureCommands
     /// </summary>
     private double GetDistanceToWalls(Room room, Point2D p2D, Vector2D v2D)
     {
-      double num1 = -1.0;
+      double nearestDistance = -1.0;
       // A long segment stands in for a ray; walls farther than 1000000 units away are not found.
-      Segment2D segment2D1 = new Segment2D(p2D, 1000000.0 * v2D);
+      Segment2D ray = new Segment2D(p2D, 1000000.0 * v2D);
       foreach (ConstructionFace wallFace in room.WallFaces)
       {
         Point2D hintCross = Point2D.NaN;
         Point2D globalStartPoint = wallFace.GlobalStartPoint;
         Point2D globalEndPoint = wallFace.GlobalEndPoint;
-        if (segment2D1.CrossedWith(new Segment2D(globalStartPoint, globalEndPoint), out hintCross, true))
+        if (ray.CrossedWith(new Segment2D(globalStartPoint, globalEndPoint), out hintCross, true))
         {
-          Point2D point2D1 = ((StreightLine2D) segment2D1).Project(globalStartPoint);
-          Point2D point2D2 = ((StreightLine2D) segment2D1).Project(globalEndPoint);
+          Point2D startProjection = ((StreightLine2D) ray).Project(globalStartPoint);
+          Point2D endProjection = ((StreightLine2D) ray).Project(globalEndPoint);
           // Only wall ends projecting in front of the point count; the farther end is used, so a
           // crossed wall counts by its far end.
-          double num2 = !point2D1.IsNaN() && new Vector2D(p2D, point2D1) * v2D > 0.0 ? p2D.Distance(point2D1) : -1.0;
-          double num3 = !point2D2.IsNaN() && new Vector2D(p2D, point2D2) * v2D > 0.0 ? p2D.Distance(point2D2) : -1.0;
-          double num4 = Math.Max(num2, num3);
-          if (num1 < 0.0)
-            num1 = num4;
-          else if (num1 > num4)
-            num1 = num4;
+          double startDistance = !startProjection.IsNaN() && new Vector2D(p2D, startProjection) * v2D > 0.0 ? p2D.Distance(startProjection) : -1.0;
+          double endDistance = !endProjection.IsNaN() && new Vector2D(p2D, endProjection) * v2D > 0.0 ? p2D.Distance(endProjection) : -1.0;
+          double farEndDistance = Math.Max(startDistance, endDistance);
+          if (nearestDistance < 0.0)
+            nearestDistance = farEndDistance;
+          else if (nearestDistance > farEndDistance)
+            nearestDistance = farEndDistance;
         }
       }
-      return num1 < 0.0 ? 0.0 : num1;
+      return nearestDistance < 0.0 ? 0.0 : nearestDistance;
     }
   }
 }
