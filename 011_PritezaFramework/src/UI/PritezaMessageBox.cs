@@ -376,26 +376,26 @@ namespace Priteza.Framework.UI
 
 		private static void SetButtonCounter( Button button, string counter )
 		{
-			string text = button.Text;
+			string caption = button.Text;
 
-			int num = text.LastIndexOf( '(' );
+			int suffixStart = caption.LastIndexOf( '(' );
 			// LastIndexOf returns -1 when the text has no '(', so count is then Length + 1; it is
-			// only used inside the num >= 0 branch. Everything from the last '(' onward is
+			// only used inside the suffixStart >= 0 branch. Everything from the last '(' onward is
 			// dropped, e.g. "Yes (3)" becomes "Yes", so a caption with its own parenthesis also
 			// loses that part.
-			int count = text.Length - num;
+			int count = caption.Length - suffixStart;
 
-			if(num >= 0)
+			if(suffixStart >= 0)
 			{
-				text = text.Remove( num, count );
+				caption = caption.Remove( suffixStart, count );
 			}
 
-			text = text.Trim();
+			caption = caption.Trim();
 
 			// An empty counter clears the suffix, any other value appends it, e.g. "Yes" with "5"
 			// gives "Yes (5)". Calling it again replaces the old counter rather than stacking a
 			// second one.
-			button.Text = counter == string.Empty ? text : text + " (" + counter + ")";
+			button.Text = counter == string.Empty ? caption : caption + " (" + counter + ")";
 		}
 
 		public static DialogResult Show( string message )
@@ -462,26 +462,26 @@ namespace Priteza.Framework.UI
 			SizeF measureString = MessageBox.CreateGraphics().MeasureString( message, MessageBox.m_labelText.Font );
 			// These are growth amounts between the measured text and the label's current size;
 			// they go negative when the text is smaller, so the form can shrink as well.
-			int size = (int)measureString.Width - MessageBox.m_labelText.Size.Width;
-			int num2 = (int)measureString.Height - MessageBox.m_labelText.Size.Height;
+			int widthGrowth = (int)measureString.Width - MessageBox.m_labelText.Size.Width;
+			int heightGrowth = (int)measureString.Height - MessageBox.m_labelText.Size.Height;
 			Size messageSize = MessageBox.Size;
 			// Growth is added to the current size, not a fixed base, so each call starts from
 			// whatever size the last message left; 64 px are kept as horizontal padding.
-			MessageBox.Size = messageSize + new Size( size + 64, num2 + Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi( 80 ) );
+			MessageBox.Size = messageSize + new Size( widthGrowth + 64, heightGrowth + Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi( 80 ) );
 
 			// The box is capped at the screen size of the main form minus 80 px each way; longer
 			// text is then clipped by the label.
-			int num3 = UIManager.GetMainFormScreen().Bounds.Width - 80;
-			int num4 = UIManager.GetMainFormScreen().Bounds.Height - 80;
+			int maxWidth = UIManager.GetMainFormScreen().Bounds.Width - 80;
+			int maxHeight = UIManager.GetMainFormScreen().Bounds.Height - 80;
 
-			if(MessageBox.Width > num3)
+			if(MessageBox.Width > maxWidth)
 			{
-				MessageBox.Width = num3;
+				MessageBox.Width = maxWidth;
 			}
 
-			if(MessageBox.Height > num4)
+			if(MessageBox.Height > maxHeight)
 			{
-				MessageBox.Height = num4;
+				MessageBox.Height = maxHeight;
 			}
 
 			MessageBox.m_labelText.Text = message;
@@ -598,15 +598,15 @@ namespace Priteza.Framework.UI
 
 		private static string GetTitle( PritezaMessageBoxTypes type )
 		{
-			string text = Title;
+			string title = Title;
 
 			// Only the three error types add the error suffix to the title.
 			if(type == PritezaMessageBoxTypes.Error || type == PritezaMessageBoxTypes.ErrorEx || type == PritezaMessageBoxTypes.ErrorEx2)
 			{
-				text = text + " - " + FrameworkStrings.ERROR;
+				title = title + " - " + FrameworkStrings.ERROR;
 			}
 
-			return text;
+			return title;
 		}
 
 		public static string Title { get; set; } = "PriteZa";
@@ -726,12 +726,12 @@ namespace Priteza.Framework.UI
 
 			// The buttons are right-aligned as one row with no gap between them, 16 px
 			// (DPI-scaled) from the right edge of the form.
-			int num3 = Width - buttonLeft - Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi( 16 );
+			int buttonX = Width - buttonLeft - Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi( 16 );
 
 			foreach(Button button in buttonList)
 			{
-				button.Location = new Point( num3, button.Location.Y );
-				num3 += button.Width;
+				button.Location = new Point( buttonX, button.Location.Y );
+				buttonX += button.Width;
 			}
 		}
 
