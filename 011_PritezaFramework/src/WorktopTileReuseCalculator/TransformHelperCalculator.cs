@@ -277,13 +277,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 			var tile = new Vector3D(-reglinetmp.GetNormalizedVector().Normal(), 0);
 			double lineMinHeight = Math.Min(line.P1.Z, line.P2.Z);
 			double lineMaxHeight = Math.Max(line.P1.Z, line.P2.Z);
-			Point3D point = line.P1;
-			Point2D point2D = point.ToPointXY();
-			using (List<Mural>.Enumerator enumerator = Get.CurRoom.Murals.GetEnumerator())
+			Point2D lineStart = line.P1.ToPointXY();
+			using (List<Mural>.Enumerator muralEnumerator = Get.CurRoom.Murals.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (muralEnumerator.MoveNext())
 				{
-					Mural mural = enumerator.Current;
+					Mural mural = muralEnumerator.Current;
 					// Only murals whose height span overlaps [lineMinHeight, lineMaxHeight] are
 					// examined.
 					if (!(mural.GlobalMountingHeight >= lineMaxHeight))
@@ -316,7 +315,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 															// side.
 															if (!(Math.Abs(line2.P1.Z - line2.P2.Z) < 0.1))
 															{
-																if (point2D.Distance(line2.P1.ToPointXY()) <= 1.0)
+																if (lineStart.Distance(line2.P1.ToPointXY()) <= 1.0)
 																{
 																	usedRegions.Add(tiledRegion);
 																	AffineTransform finalTransform = TransformHelperCalculator.CreateRegionTransform(tiledRegion, rotationAngle);
@@ -584,16 +583,15 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				}
 			}
 
-			Point3D point = line3D.P1;
-			Point2D point2D = point.ToPointXY();
+			Point2D lineStart = line3D.P1.ToPointXY();
 			foreach (ConstructionFace face in faces)
 			{
 				foreach (Region region in ((ContainerRegion)face.Surface.MainRegion).RegionsInHiererhy)
 				{
-					TiledRegion tiledRegion2 = region as TiledRegion;
-					if (tiledRegion2 != null && !usedRegions.Contains(tiledRegion2) && tiledRegion2.TilingSchema?.MainTile?.TileID == tile.TileID)
+					TiledRegion sameTileRegion = region as TiledRegion;
+					if (sameTileRegion != null && !usedRegions.Contains(sameTileRegion) && sameTileRegion.TilingSchema?.MainTile?.TileID == tile.TileID)
 					{
-						List<StreightLine3D> lines = ConvertLinesTo3D(ShapeTools.CreateLinesFromShape(AreaTools.RemoveSmallSegments(tiledRegion2.Area, 2), new AffineTransform(), 3.0), face.Surface);
+						List<StreightLine3D> lines = ConvertLinesTo3D(ShapeTools.CreateLinesFromShape(AreaTools.RemoveSmallSegments(sameTileRegion.Area, 2), new AffineTransform(), 3.0), face.Surface);
 						for (int i = 0; i < lines.Count; i++)
 						{
 							StreightLine3D line = lines[i];
@@ -602,14 +600,14 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 								// The reach is the tile thickness times 1.42 (about √2) plus 1.
 								// This allows for the diagonal gap where two tiled faces meet at a
 								// corner. For a thickness of 10 the reach is 15.2.
-								if (point2D.Distance(line.P1.ToPointXY()) <= tile.Thickness * 1.42 + 1.0)
+								if (lineStart.Distance(line.P1.ToPointXY()) <= tile.Thickness * 1.42 + 1.0)
 								{
-									usedRegions.Add(tiledRegion2);
-									AffineTransform finalTransform = TransformHelperCalculator.CreateRegionTransform(tiledRegion2, angl);
-									((Priteza.Geom2D.Shapes.Area)tiledRegion2.Area.Copy()).Transform(finalTransform);
+									usedRegions.Add(sameTileRegion);
+									AffineTransform finalTransform = TransformHelperCalculator.CreateRegionTransform(sameTileRegion, angl);
+									((Priteza.Geom2D.Shapes.Area)sameTileRegion.Area.Copy()).Transform(finalTransform);
 									double lineMinHeight = Math.Min(line.P1.Z, line.P2.Z);
 									double lineMaxHeight = Math.Max(line.P1.Z, line.P2.Z);
-									return (tiledRegion2, lineMinHeight, lineMaxHeight, tiledRegion2.Area.GetBounds().Width, finalTransform);
+									return (sameTileRegion, lineMinHeight, lineMaxHeight, sameTileRegion.Area.GetBounds().Width, finalTransform);
 								}
 							}
 						}
@@ -883,11 +881,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				}
 			}
 
-			Point3D point = line3D.P1;
-			Point2D point2D = point.ToPointXY();
-			point = line3D.P2;
-			Point2D seamEnd = point.ToPointXY();
-			Vector2D vector2D = new Vector2D(point2D, seamEnd);
+			Point2D seamStart = line3D.P1.ToPointXY();
+			Point2D seamEnd = line3D.P2.ToPointXY();
+			Vector2D vector2D = new Vector2D(seamStart, seamEnd);
 			vector2D.Normalize();
 			List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)> allConnected = new List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>();
 			foreach (ConstructionFace face in faces)
@@ -956,19 +952,15 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 							StreightLine3D line = lines[i];
 							if (!(Math.Abs(line.P1.Z - line.P2.Z) > range))
 							{
-								point = line3D.P1;
-								double h1 = point.Z;
-								point = line.P1;
-								double h2_ = point.Z;
-								if (!(Math.Abs(h1 - h2_) > tile.Thickness + range))
+								double seamHeight = line3D.P1.Z;
+								double edgeHeight = line.P1.Z;
+								if (!(Math.Abs(seamHeight - edgeHeight) > tile.Thickness + range))
 								{
-									point = line.P1;
-									Point2D pp1 = point.ToPointXY();
-									point = line.P2;
-									Point2D pp2 = point.ToPointXY();
-									Vector2D vector3 = new Vector2D(pp1, pp2);
-									vector3.Normalize();
-									double sc = vector2D * vector3;
+									Point2D edgeStart = line.P1.ToPointXY();
+									Point2D edgeEnd = line.P2.ToPointXY();
+									Vector2D edgeDirection = new Vector2D(edgeStart, edgeEnd);
+									edgeDirection.Normalize();
+									double sc = vector2D * edgeDirection;
 									// A candidate edge must be parallel or antiparallel to the
 									// seam, with |cos| within 0.01 of 1.
 									if (!(Math.Abs(Math.Abs(sc) - 1.0) > 0.01))
@@ -977,14 +969,14 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 										// For an antiparallel edge, the edge's far end must not go
 										// past the seam's end and its start must not go before the
 										// seam's start.
-										if (!antiparallel || !(vector2D * new Vector2D(seamEnd, pp2) > 0.0))
+										if (!antiparallel || !(vector2D * new Vector2D(seamEnd, edgeEnd) > 0.0))
 										{
-											if (antiparallel || !(vector2D * new Vector2D(pp2, point2D) > 0.0))
+											if (antiparallel || !(vector2D * new Vector2D(edgeEnd, seamStart) > 0.0))
 											{
-												Point2D projected = (new Line2D(point2D, seamEnd)).GetProjection(pp1);
+												Point2D projected = (new Line2D(seamStart, seamEnd)).GetProjection(edgeStart);
 												// The edge must lie within the tile thickness plus 1
 												// of the seam line.
-												if (!(projected.Distance(pp1) > tile.Thickness + 1f))
+												if (!(projected.Distance(edgeStart) > tile.Thickness + 1f))
 												{
 													if (simpleTiled != null)
 													{
@@ -1012,13 +1004,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 													}
 
 													((Priteza.Geom2D.Shapes.Area)regionArea.Copy()).Transform(finalTransform);
-													Point2D curPoint = (antiparallel ? pp2 : pp1);
+													Point2D curPoint = (antiparallel ? edgeEnd : edgeStart);
 													// Signed distances along the seam from its start and
 													// its end to the edge's ends. These become the
 													// offset of this region along the joint.
-													double min_topH = Math.Sign(vector2D * new Vector2D(point2D, curPoint)) * point2D.Distance(curPoint);
+													double min_topH = Math.Sign(vector2D * new Vector2D(seamStart, curPoint)) * seamStart.Distance(curPoint);
 													double jwidth = 0.0;
-													Point2D minusPoint = (antiparallel ? pp1 : pp2);
+													Point2D minusPoint = (antiparallel ? edgeStart : edgeEnd);
 													double max_hihgH = Math.Sign(vector2D * new Vector2D(seamEnd, minusPoint)) * seamEnd.Distance(minusPoint);
 													// If the seam runs against the walk direction, the
 													// range is reversed and negated so the offsets keep
@@ -1041,16 +1033,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 													{
 														if (j != i)
 														{
-															point = lines[j].P1;
-															double h5_ = point.Z;
-															point = lines[j].P2;
-															if (Math.Abs(h5_ - point.Z) <= 0.1)
+															double otherHeight = lines[j].P1.Z;
+															if (Math.Abs(otherHeight - lines[j].P2.Z) <= 0.1)
 															{
-																point = lines[j].P1;
-																Point2D pp6 = point.ToPointXY();
-																point = lines[j].P2;
-																Point2D dif_ = pp6;
-																if (Math.Abs(new Line2D(dif_, point.ToPointXY()).GetVector(true) * vector3 + 1.0) < 0.01)
+																Point2D otherStart = lines[j].P1.ToPointXY();
+																if (Math.Abs(new Line2D(otherStart, lines[j].P2.ToPointXY()).GetVector(true) * edgeDirection + 1.0) < 0.01)
 																{
 																	opLine = lines[j];
 																	break;
