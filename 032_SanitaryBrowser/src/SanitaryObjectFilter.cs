@@ -49,9 +49,9 @@ namespace SanitaryBrowser
                 {
                     // Passes if the similarity helper accepts the text or if it is a
                     // case-insensitive substring. The item is dropped only when both tests fail.
-                    bool flag = !SanitaryUtil.ObjectHasEqualOrSimilarOrderNumber(sanitary, this.OrderNumber);
-                    bool flag2 = sanitary.OrderNumber.ToLowerInvariant().IndexOf(this.OrderNumber.ToLowerInvariant()) < 0;
-                    if (flag && flag2)
+                    bool orderNumberNotSimilar = !SanitaryUtil.ObjectHasEqualOrSimilarOrderNumber(sanitary, this.OrderNumber);
+                    bool orderNumberNotContained = sanitary.OrderNumber.ToLowerInvariant().IndexOf(this.OrderNumber.ToLowerInvariant()) < 0;
+                    if (orderNumberNotSimilar && orderNumberNotContained)
                     {
                         return false;
                     }
@@ -68,16 +68,16 @@ namespace SanitaryBrowser
                     // equal ObjectTypeID.
                     if (this.ObjectTypes.Count > 0)
                     {
-                        bool flag3 = false;
+                        bool typeMatches = false;
                         foreach (SanitaryObjectType sanitaryObjectType in this.ObjectTypes)
                         {
                             if (sanitary.GetObjectType().ObjectTypeID == sanitaryObjectType.ObjectTypeID)
                             {
-                                flag3 = true;
+                                typeMatches = true;
                                 break;
                             }
                         }
-                        if (!flag3)
+                        if (!typeMatches)
                         {
                             return false;
                         }
@@ -96,27 +96,27 @@ namespace SanitaryBrowser
                             {
                                 if (sizeConditionID == 2)
                                 {
-                                    bool flag4;
+                                    bool fitsUnrotated;
                                     // Condition 2 (maximum): the item passes if either orientation
                                     // fits inside SizeX by SizeY.
                                     if (width > this.SizeX || thickness > this.SizeY)
                                     {
-                                        flag4 = false;
+                                        fitsUnrotated = false;
                                     }
                                     else
                                     {
-                                        flag4 = true;
+                                        fitsUnrotated = true;
                                     }
-                                    bool flag5;
+                                    bool fitsRotated;
                                     if (thickness > this.SizeX || width > this.SizeY)
                                     {
-                                        flag5 = false;
+                                        fitsRotated = false;
                                     }
                                     else
                                     {
-                                        flag5 = true;
+                                        fitsRotated = true;
                                     }
-                                    if (!flag4 && !flag5)
+                                    if (!fitsUnrotated && !fitsRotated)
                                     {
                                         return false;
                                     }
@@ -124,27 +124,27 @@ namespace SanitaryBrowser
                             }
                             else
                             {
-                                bool flag6;
+                                bool fitsUnrotated;
                                 // Condition 1 (minimum): the item passes if either orientation is
                                 // at least SizeX by SizeY.
                                 if (width < this.SizeX || thickness < this.SizeY)
                                 {
-                                    flag6 = false;
+                                    fitsUnrotated = false;
                                 }
                                 else
                                 {
-                                    flag6 = true;
+                                    fitsUnrotated = true;
                                 }
-                                bool flag7;
+                                bool fitsRotated;
                                 if (thickness < this.SizeX || width < this.SizeY)
                                 {
-                                    flag7 = false;
+                                    fitsRotated = false;
                                 }
                                 else
                                 {
-                                    flag7 = true;
+                                    fitsRotated = true;
                                 }
-                                if (!flag6 && !flag7)
+                                if (!fitsUnrotated && !fitsRotated)
                                 {
                                     return false;
                                 }
@@ -152,41 +152,41 @@ namespace SanitaryBrowser
                         }
                         else
                         {
-                            double num = this.SizeConditionValue;
+                            double tolerance = this.SizeConditionValue;
                             // A zero tolerance becomes 1.0, so an exact size still allows a
                             // difference of 1 in each direction. Example: SizeX 60 with value 0
                             // accepts widths 59 to 61.
-                            if (num == 0.0)
+                            if (tolerance == 0.0)
                             {
-                                num = 1.0;
+                                tolerance = 1.0;
                             }
-                            double value = this.SizeX + num;
-                            double value2 = this.SizeX - num;
-                            double value3 = this.SizeY + num;
-                            double value4 = this.SizeY - num;
-                            bool flag8;
+                            double maxX = this.SizeX + tolerance;
+                            double minX = this.SizeX - tolerance;
+                            double maxY = this.SizeY + tolerance;
+                            double minY = this.SizeY - tolerance;
+                            bool fitsUnrotated;
                             // Unrotated case: width is checked against SizeX and thickness against
-                            // SizeY, each within plus or minus num.
-                            if (width > value || width < value2 || thickness > value3 || thickness < value4)
+                            // SizeY, each within plus or minus tolerance.
+                            if (width > maxX || width < minX || thickness > maxY || thickness < minY)
                             {
-                                flag8 = false;
+                                fitsUnrotated = false;
                             }
                             else
                             {
-                                flag8 = true;
+                                fitsUnrotated = true;
                             }
-                            bool flag9;
+                            bool fitsRotated;
                             // Rotated case: thickness is checked against SizeX and width against
                             // SizeY.
-                            if (thickness > value || thickness < value2 || width > value3 || width < value4)
+                            if (thickness > maxX || thickness < minX || width > maxY || width < minY)
                             {
-                                flag9 = false;
+                                fitsRotated = false;
                             }
                             else
                             {
-                                flag9 = true;
+                                fitsRotated = true;
                             }
-                            if (!flag8 && !flag9)
+                            if (!fitsUnrotated && !fitsRotated)
                             {
                                 return false;
                             }
@@ -220,9 +220,9 @@ namespace SanitaryBrowser
                             // A fixed 0.2 is added to the height tolerance, and no zero default
                             // applies here. Example: SizeZ 85 with value 1 accepts heights 83.8 to
                             // 86.2.
-                            double value5 = this.SizeZ + this.HeightConditionValue + 0.2;
-                            double value6 = this.SizeZ - this.HeightConditionValue - 0.2;
-                            if (height > value5 || height < value6)
+                            double maxHeight = this.SizeZ + this.HeightConditionValue + 0.2;
+                            double minHeight = this.SizeZ - this.HeightConditionValue - 0.2;
+                            if (height > maxHeight || height < minHeight)
                             {
                                 return false;
                             }
