@@ -44,10 +44,10 @@ public class AddSanitarySeriesCommand : MenuCommand
     /// </summary>
     private List<RoomElement> GetTargetElements()
     {
-	    var list = Get.CurRoom.GetSelectedElements();
-	    if (list.Any())
+	    var selectedElements = Get.CurRoom.GetSelectedElements();
+	    if (selectedElements.Any())
 	    {
-		    return list;
+		    return selectedElements;
 	    }
 	    if (Get.UIManager.WorkMode == WorkModes.FormWorkAddElements || Get.UIManager.WorkMode == WorkModes.FormWorkEdit)
 	    {
@@ -77,18 +77,18 @@ public class AddSanitarySeriesCommand : MenuCommand
 	    }
 	    if (Get.UIManager.WorkMode == WorkModes.SimpleWall)
 	    {
-		    RoomElement roomElement2 = Get.CurRoom.CurrentMural;
+		    RoomElement wall = Get.CurRoom.CurrentMural;
 		    // Walls on corner connectors are never offered.
-		    if (roomElement2 == null || roomElement2.Connector is Priteza.Datamodel.Architect.Connectors.CornerConnector)
+		    if (wall == null || wall.Connector is Priteza.Datamodel.Architect.Connectors.CornerConnector)
 		    {
 			    return null;
 		    }
-		    Priteza.Datamodel.Architect.GroupObjects.GroupObject rootParentGroup = roomElement2.GetRootParentGroup();
+		    Priteza.Datamodel.Architect.GroupObjects.GroupObject rootParentGroup = wall.GetRootParentGroup();
 		    if (rootParentGroup != null)
 		    {
-			    roomElement2 = rootParentGroup;
+			    wall = rootParentGroup;
 		    }
-		    return new List<RoomElement> { roomElement2 };
+		    return new List<RoomElement> { wall };
 	    }
 	    return null;
     }
@@ -103,37 +103,37 @@ public class AddSanitarySeriesCommand : MenuCommand
 
     protected override void OnInitialize()
     {
-		List<RoomElement> list = GetTargetElements();
-		bool? flag = null;
+		List<RoomElement> targetElements = GetTargetElements();
+		bool? added = null;
 		if (series != null)
 		{
-			object obj;
+			object result;
 			// Any result other than a bool, including null, counts as failure.
-			if (Get.OperationManager.Execute("bool ElneNo::AddRoomElementToSeries(List<RoomElement> roomElements, ISanitarySeries series)", list, series) is bool value)
+			if (Get.OperationManager.Execute("bool ElneNo::AddRoomElementToSeries(List<RoomElement> roomElements, ISanitarySeries series)", targetElements, series) is bool returned)
 			{
-				obj = value;
+				result = returned;
 			}
 			else
 			{
-				obj = null;
+				result = null;
 			}
-			flag = (bool?)obj;
+			added = (bool?)result;
 		}
 		else
 		{
-			object obj2;
-			if (Get.OperationManager.Execute("bool ElneNo::AddObjectToDatabase(List<RoomElement> roomElements)", list) is bool value2)
+			object result;
+			if (Get.OperationManager.Execute("bool ElneNo::AddObjectToDatabase(List<RoomElement> roomElements)", targetElements) is bool returned)
 			{
-				obj2 = value2;
+				result = returned;
 			}
 			else
 			{
-				obj2 = null;
+				result = null;
 			}
-			flag = (bool?)obj2;
+			added = (bool?)result;
 		}
 		// A null result is reported as failure, the same as false.
-		bool flag2 = flag.HasValue && flag.GetValueOrDefault();
-		PritezaMessageBox.Show(flag2 ? CommandsStrings.ITEM_WAS_SUCCESSFULLY_ADDED : CommandsStrings.ITEM_WAS_NOT_SUCCESSFULLY_ADDED, flag2 ? PritezaMessageBoxTypes.Message : PritezaMessageBoxTypes.Warning, false, null);
+		bool succeeded = added.HasValue && added.GetValueOrDefault();
+		PritezaMessageBox.Show(succeeded ? CommandsStrings.ITEM_WAS_SUCCESSFULLY_ADDED : CommandsStrings.ITEM_WAS_NOT_SUCCESSFULLY_ADDED, succeeded ? PritezaMessageBoxTypes.Message : PritezaMessageBoxTypes.Warning, false, null);
     }
 }
