@@ -16,7 +16,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			// checked for other groups afterwards.
 			List<MaterialVariationItem> materialVariations = materialVariationGroup.MaterialVariations;
 			dbManager.DeleteVariationGroup(materialVariationGroup);
-			List<uint> list = new List<uint>();
+			List<uint> sharingGroupIDs = new List<uint>();
 			foreach (MaterialVariationItem item in materialVariations)
 			{
 				if (item == null)
@@ -30,11 +30,11 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 				{
 					continue;
 				}
-				foreach (uint item2 in variationGroupIDs)
+				foreach (uint groupID in variationGroupIDs)
 				{
-					if (!list.Contains(item2))
+					if (!sharingGroupIDs.Contains(groupID))
 					{
-						list.Add(item2);
+						sharingGroupIDs.Add(groupID);
 					}
 				}
 				// An empty ID list means no group uses the item any more, so its textures are
@@ -45,39 +45,39 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 					dbManager.DeleteVariationItem(item.VariationID);
 				}
 			}
-			foreach (uint item3 in list)
+			foreach (uint groupID in sharingGroupIDs)
 			{
 				// Groups still referenced elsewhere are kept.
-				if (dbManager.HaveReferencesToVariationGroup(item3))
+				if (dbManager.HaveReferencesToVariationGroup(groupID))
 				{
 					continue;
 				}
-				MaterialVariationGroup materialVariationGroup2 = dbManager.GetMaterialVariationGroup(item3);
-				if (materialVariationGroup2 == null)
+				MaterialVariationGroup sharingGroup = dbManager.GetMaterialVariationGroup(groupID);
+				if (sharingGroup == null)
 				{
 					continue;
 				}
 				// Only the first item of the group is checked; a group whose first item sits in
 				// more than two groups is kept.
-				List<uint> variationGroupIDs2 = dbManager.GetVariationGroupIDs(materialVariationGroup2.MaterialVariations[0].VariationID);
-				if (variationGroupIDs2 != null && variationGroupIDs2.Count > 2)
+				List<uint> firstItemGroupIDs = dbManager.GetVariationGroupIDs(sharingGroup.MaterialVariations[0].VariationID);
+				if (firstItemGroupIDs != null && firstItemGroupIDs.Count > 2)
 				{
 					continue;
 				}
-				if (variationGroupIDs2 != null && variationGroupIDs2.Count > 0)
+				if (firstItemGroupIDs != null && firstItemGroupIDs.Count > 0)
 				{
-					foreach (uint item4 in variationGroupIDs2)
+					foreach (uint otherGroupID in firstItemGroupIDs)
 					{
-						dbManager.HaveReferencesToVariationGroup(item4);
+						dbManager.HaveReferencesToVariationGroup(otherGroupID);
 					}
 				}
-				dbManager.DeleteVariationGroup(item3);
-				foreach (MaterialVariationItem materialVariation in materialVariationGroup2.MaterialVariations)
+				dbManager.DeleteVariationGroup(groupID);
+				foreach (MaterialVariationItem materialVariation in sharingGroup.MaterialVariations)
 				{
 					// Items of the deleted group that now belong to no group are removed, and
 					// their texture names are queued.
-					List<uint> variationGroupIDs3 = dbManager.GetVariationGroupIDs(materialVariation.VariationID);
-					if (variationGroupIDs3 == null || variationGroupIDs3.Count <= 0)
+					List<uint> itemGroupIDs = dbManager.GetVariationGroupIDs(materialVariation.VariationID);
+					if (itemGroupIDs == null || itemGroupIDs.Count <= 0)
 					{
 						textureFileNames.AddRange(GetTexturesToDeleteFromMaterial(materialVariation.SaniMaterial.Material));
 						dbManager.DeleteVariationItem(materialVariation.VariationID);
@@ -110,10 +110,10 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 				// and files still referenced by another material stay on disk.
 				if (!string.IsNullOrEmpty(textureFileName) && !dbManager.HaveReferencesToTexture(textureFileName))
 				{
-					string text = Path.Combine(Get.PritezaSettings.SaniDatabasePath, dbManager.DBInfo.BrandID, "Textures", textureFileName);
-					if (File.Exists(text))
+					string texturePath = Path.Combine(Get.PritezaSettings.SaniDatabasePath, dbManager.DBInfo.BrandID, "Textures", textureFileName);
+					if (File.Exists(texturePath))
 					{
-						File.Delete(text);
+						File.Delete(texturePath);
 					}
 				}
 			}
@@ -125,44 +125,44 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// </summary>
 		private static List<string> GetTexturesToDeleteFromMaterial(Datamodel.Materials.Material material)
 		{
-			List<string> list = new List<string>();
-			string text = string.Empty;
-			string text2 = string.Empty;
-			string text3 = string.Empty;
-			string text4 = string.Empty;
+			List<string> fileNames = new List<string>();
+			string diffuseFileName = string.Empty;
+			string reflectionFileName = string.Empty;
+			string glossinessFileName = string.Empty;
+			string bumpFileName = string.Empty;
 			if (material.DiffuseMap != null)
 			{
-				text = Path.GetFileName(material.DiffuseMap.GetPreferredExportFilename());
+				diffuseFileName = Path.GetFileName(material.DiffuseMap.GetPreferredExportFilename());
 			}
 			if (material.BumpMap != null)
 			{
-				text4 = Path.GetFileName(material.BumpMap.GetPreferredExportFilename());
+				bumpFileName = Path.GetFileName(material.BumpMap.GetPreferredExportFilename());
 			}
 			if (material.ReflectionMap != null)
 			{
-				text2 = Path.GetFileName(material.ReflectionMap.GetPreferredExportFilename());
+				reflectionFileName = Path.GetFileName(material.ReflectionMap.GetPreferredExportFilename());
 			}
 			if (material.GlossinessMap != null)
 			{
-				text3 = Path.GetFileName(material.GlossinessMap.GetPreferredExportFilename());
+				glossinessFileName = Path.GetFileName(material.GlossinessMap.GetPreferredExportFilename());
 			}
-			if (!list.Contains(text))
+			if (!fileNames.Contains(diffuseFileName))
 			{
-				list.Add(text);
+				fileNames.Add(diffuseFileName);
 			}
-			if (!list.Contains(text2))
+			if (!fileNames.Contains(reflectionFileName))
 			{
-				list.Add(text2);
+				fileNames.Add(reflectionFileName);
 			}
-			if (!list.Contains(text3))
+			if (!fileNames.Contains(glossinessFileName))
 			{
-				list.Add(text3);
+				fileNames.Add(glossinessFileName);
 			}
-			if (!list.Contains(text4))
+			if (!fileNames.Contains(bumpFileName))
 			{
-				list.Add(text4);
+				fileNames.Add(bumpFileName);
 			}
-			return list;
+			return fileNames;
 		}
 
 		/// <summary>
@@ -173,7 +173,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		{
 			List<GeometryVariationItem> geometryVariations = geometryVariationGroup.GeometryVariations;
 			dbManager.DeleteVariationGroup(geometryVariationGroup);
-			List<uint> list = new List<uint>();
+			List<uint> sharingGroupIDs = new List<uint>();
 			foreach (GeometryVariationItem item in geometryVariations)
 			{
 				List<uint> variationGroupIDs = dbManager.GetVariationGroupIDs(item.VariationID);
@@ -181,11 +181,11 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 				{
 					continue;
 				}
-				foreach (uint item2 in variationGroupIDs)
+				foreach (uint groupID in variationGroupIDs)
 				{
-					if (!list.Contains(item2))
+					if (!sharingGroupIDs.Contains(groupID))
 					{
-						list.Add(item2);
+						sharingGroupIDs.Add(groupID);
 					}
 				}
 				if (variationGroupIDs.Count <= 0)
