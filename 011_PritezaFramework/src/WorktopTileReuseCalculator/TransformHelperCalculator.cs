@@ -386,13 +386,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 		internal static List<StreightLine3D> ConvertLinesTo3D(Line2DCollection resultLines, Surface plane)
 		{
 			List<StreightLine3D> lines = new List<StreightLine3D>();
-			foreach (Priteza.Geom2D.Shapes.Line2D line2 in resultLines)
+			foreach (Priteza.Geom2D.Shapes.Line2D line2D in resultLines)
 			{
-				Point2D point = line2.GetP1();
-				Point2D point2 = line2.GetP2();
-				Point3D t = plane.TransformTo3D(point);
-				Point3D t2 = plane.TransformTo3D(point2);
-				StreightLine3D line = new StreightLine3D(t, t2);
+				Point2D start = line2D.GetP1();
+				Point2D end = line2D.GetP2();
+				Point3D start3D = plane.TransformTo3D(start);
+				Point3D end3D = plane.TransformTo3D(end);
+				StreightLine3D line = new StreightLine3D(start3D, end3D);
 				lines.Add(line);
 			}
 
@@ -492,43 +492,43 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				// offset by the combined width of everything between it and the source. The
 				// vertical offset lines up its top with the first entry in allMaxH, which is the
 				// source's maximum height.
-				foreach ((TiledRegion, double, double, double, AffineTransform) item in connectedLeft)
+				foreach ((TiledRegion, double, double, double, AffineTransform) neighbour in connectedLeft)
 				{
-					TiledRegion fc = item.Item1;
-					var transl = AffineTransform.GetTranslateInstance(width, allMaxH[0] - item.Item3);
-					item.Item5.PreConcatenate(transl);
-					width += item.Item4;
+					TiledRegion neighbourRegion = neighbour.Item1;
+					var transl = AffineTransform.GetTranslateInstance(width, allMaxH[0] - neighbour.Item3);
+					neighbour.Item5.PreConcatenate(transl);
+					width += neighbour.Item4;
 					// The inverse carries the shared pattern origin back into the neighbour's own
 					// surface coordinates.
-					var concatenate = item.Item5.Inverse;
-					var pres = concatenate.Transform(third) + concatenate.Transform(positionVector);
-					var angle1 = item.Item5.Transform(Vector2D.OrtX);
-					var baseAngle = Vector2D.OrtX.GetAngle(angle1);
+					var toRegion = neighbour.Item5.Inverse;
+					var startingPoint = toRegion.Transform(third) + toRegion.Transform(positionVector);
+					var regionOrtX = neighbour.Item5.Transform(Vector2D.OrtX);
+					var baseAngle = Vector2D.OrtX.GetAngle(regionOrtX);
 					// The neighbour's frame rotation is subtracted from the source grid angle, so
 					// that after its own transform the grid shows at the source's angle.
 					baseAngle = -baseAngle;
-					fc.TileGridAngle = baseAngle + angle;
-					fc.StartingPoint = pres;
-					ChangeManager.Invalidate(fc.Surface, ChangeAspect.Refresh);
+					neighbourRegion.TileGridAngle = baseAngle + angle;
+					neighbourRegion.StartingPoint = startingPoint;
+					ChangeManager.Invalidate(neighbourRegion.Surface, ChangeAspect.Refresh);
 				}
 
 				width = 0.0;
 				// On the right side the neighbour's width is subtracted before it is placed,
 				// because these regions lie at negative X from the source's left edge.
-				foreach ((TiledRegion, double, double, double, AffineTransform) item2 in connectedRigth)
+				foreach ((TiledRegion, double, double, double, AffineTransform) neighbour in connectedRigth)
 				{
-					width -= item2.Item4;
-					TiledRegion fc2 = item2.Item1;
-					var translate = AffineTransform.GetTranslateInstance(width, allMaxH[0] - item2.Item3);
-					item2.Item5.PreConcatenate(translate);
-					var concatenate2 = item2.Item5.Inverse;
-					var pres2 = concatenate2.Transform(third) + concatenate2.Transform(positionVector);
-					var angle2 = item2.Item5.Transform(Vector2D.OrtX);
-					var baseAngle2 = Vector2D.OrtX.GetAngle(angle2);
-					baseAngle2 = -baseAngle2;
-					fc2.TileGridAngle = baseAngle2 + angle;
-					fc2.StartingPoint = pres2;
-					ChangeManager.Invalidate(fc2.Surface, ChangeAspect.Refresh);
+					width -= neighbour.Item4;
+					TiledRegion neighbourRegion = neighbour.Item1;
+					var translate = AffineTransform.GetTranslateInstance(width, allMaxH[0] - neighbour.Item3);
+					neighbour.Item5.PreConcatenate(translate);
+					var toRegion = neighbour.Item5.Inverse;
+					var startingPoint = toRegion.Transform(third) + toRegion.Transform(positionVector);
+					var regionOrtX = neighbour.Item5.Transform(Vector2D.OrtX);
+					var baseAngle = Vector2D.OrtX.GetAngle(regionOrtX);
+					baseAngle = -baseAngle;
+					neighbourRegion.TileGridAngle = baseAngle + angle;
+					neighbourRegion.StartingPoint = startingPoint;
+					ChangeManager.Invalidate(neighbourRegion.Surface, ChangeAspect.Refresh);
 				}
 
 				// All invalidations are collected first and applied together in one update.
