@@ -22,8 +22,8 @@ namespace SanitaryBrowser
         /// </summary>
         public static List<Priteza.Datamodel.Sani.InternalObjectConnection> BuildVariationConnections(SaniManufacturerDBManager dbManager, SaniSeries series, DrametroObject drametroObject, Priteza.Datamodel.Sani.SaniObject saniObject, ImportContext context)
         {
-            Dictionary<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection> dictionary = VariationConnector.CreatePartConnections(dbManager, saniObject.ObjectID, drametroObject, context);
-            return VariationConnector.CreateVariationConnections(dbManager, drametroObject, saniObject, dictionary, context);
+            Dictionary<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection> partConnections = VariationConnector.CreatePartConnections(dbManager, saniObject.ObjectID, drametroObject, context);
+            return VariationConnector.CreateVariationConnections(dbManager, drametroObject, saniObject, partConnections, context);
         }
 
         private static List<Priteza.Datamodel.Sani.InternalObjectConnection> CreateVariationConnections(SaniManufacturerDBManager dbManager, DrametroObject drametroObject, Priteza.Datamodel.Sani.SaniObject saniObject, Dictionary<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection> partConnections, ImportContext context)
@@ -31,9 +31,9 @@ namespace SanitaryBrowser
             // The map is cleared only after CreatePartConnections has read it. Clearing it earlier
             // would leave no connections to build.
             context.PartsByConnection.Clear();
-            List<Priteza.Datamodel.Sani.InternalObjectConnection> list = new List<Priteza.Datamodel.Sani.InternalObjectConnection>();
-            Dictionary<VariationProperty, List<ObjectPartGroup>> dictionary = new Dictionary<VariationProperty, List<ObjectPartGroup>>();
-            Dictionary<VariationProperty, ObjectPartGroup> dictionary2 = new Dictionary<VariationProperty, ObjectPartGroup>();
+            List<Priteza.Datamodel.Sani.InternalObjectConnection> connections = new List<Priteza.Datamodel.Sani.InternalObjectConnection>();
+            Dictionary<VariationProperty, List<ObjectPartGroup>> groupsByProperty = new Dictionary<VariationProperty, List<ObjectPartGroup>>();
+            Dictionary<VariationProperty, ObjectPartGroup> defaultGroupByProperty = new Dictionary<VariationProperty, ObjectPartGroup>();
             // Each optional assembly item is visited once. An item that is already selected or is
             // the default keeps the current build. Any other item is selected and the variations
             // are recalculated before rebuilding.
@@ -48,7 +48,7 @@ namespace SanitaryBrowser
                     }
 
                     VariationProperty variationProperty = vp.VariationProperty;
-                    bool flag = false;
+                    bool isDefaultItem = false;
                     // The flag is set only when the item is not already selected and is the
                     // default. In that case the parts saved by the first import are reused instead
                     // of being extracted again.
@@ -56,7 +56,7 @@ namespace SanitaryBrowser
                     {
                         if (variationProperty.Values.Default == vp)
                         {
-                            flag = true;
+                            isDefaultItem = true;
                         }
                         else
                         {
@@ -68,16 +68,16 @@ namespace SanitaryBrowser
                     // Collects the existing connections that belong to this property, or to a
                     // property reachable through its Secondary chain. If there are none, this item
                     // creates no group.
-                    List<Priteza.Datamodel.drametro.Geo.ConnectedPartData> list2 = new List<Priteza.Datamodel.drametro.Geo.ConnectedPartData>();
-                    foreach (KeyValuePair<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection> keyValuePair2 in partConnections)
+                    List<Priteza.Datamodel.drametro.Geo.ConnectedPartData> propertyConnections = new List<Priteza.Datamodel.drametro.Geo.ConnectedPartData>();
+                    foreach (KeyValuePair<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection> partConnection in partConnections)
                     {
-                        if (keyValuePair2.Key.VariationPropertyItem != null && VariationConnector.IsSameProperty(keyValuePair2.Key.VariationPropertyItem.VariationProperty, variationProperty))
+                        if (partConnection.Key.VariationPropertyItem != null && VariationConnector.IsSameProperty(partConnection.Key.VariationPropertyItem.VariationProperty, variationProperty))
                         {
-                            list2.Add(keyValuePair2.Key);
+                            propertyConnections.Add(partConnection.Key);
                         }
                     }
 
-                    if (list2.Count != 0)
+                    if (propertyConnections.Count != 0)
                     {
                         // The connected parts are cleared before the rebuild, so the list
                         // afterwards reflects only the current selection.
@@ -85,8 +85,8 @@ namespace SanitaryBrowser
                         drametroObject.Build(true);
                         if (drametroObject.ConnectedParts.Count != 0)
                         {
-                            List<Priteza.Datamodel.Sani.ObjectPart> list3 = new List<Priteza.Datamodel.Sani.ObjectPart>();
-                            if (!flag)
+                            List<Priteza.Datamodel.Sani.ObjectPart> groupParts = new List<Priteza.Datamodel.Sani.ObjectPart>();
+                            if (!isDefaultItem)
                             {
                                 foreach (Priteza.Datamodel.drametro.Geo.ConnectedPartData connectedPartData in drametroObject.ConnectedParts)
                                 {
@@ -95,8 +95,8 @@ namespace SanitaryBrowser
                                         // Each variant's geometry is saved as new parts. Those
                                         // parts are added to any matching SimilarParts group, so
                                         // the group also covers the variant parts.
-                                        List<Priteza.Datamodel.Sani.ObjectPart> list4 = PartExtractor.ExtractParts(dbManager, saniObject.ObjectID, connectedPartData.Variationobject3D as Object3DGroup, context);
-                                        foreach (Priteza.Datamodel.drametro.Geo.ConnectedPartData connectedPartData2 in list2)
+                                        List<Priteza.Datamodel.Sani.ObjectPart> variantParts = PartExtractor.ExtractParts(dbManager, saniObject.ObjectID, connectedPartData.Variationobject3D as Object3DGroup, context);
+                                        foreach (Priteza.Datamodel.drametro.Geo.ConnectedPartData propertyConnection in propertyConnections)
                                         {
                                             // This test repeats the one on the enclosing if, so it
                                             // is always true here.
@@ -106,42 +106,42 @@ namespace SanitaryBrowser
                                                 // only where the sockets lie within 50 units on
                                                 // every axis. When either socket is missing, the
                                                 // group gets the parts without the position check.
-                                                if (connectedPartData2.Socket != null && connectedPartData.Socket != null)
+                                                if (propertyConnection.Socket != null && connectedPartData.Socket != null)
                                                 {
-                                                    if (VariationConnector.IsNearSocket(connectedPartData2.Socket, connectedPartData.Socket) && connectedPartData2.ObjectPartGroupForConnect != null && connectedPartData2.ObjectPartGroupForConnect.Type == ObjectPartGroupTypes.Material)
+                                                    if (VariationConnector.IsNearSocket(propertyConnection.Socket, connectedPartData.Socket) && propertyConnection.ObjectPartGroupForConnect != null && propertyConnection.ObjectPartGroupForConnect.Type == ObjectPartGroupTypes.Material)
                                                     {
-                                                        connectedPartData2.ObjectPartGroupForConnect.ObjectParts.AddRange(list4);
-                                                        dbManager.UpdateObjectPartGroup(connectedPartData2.ObjectPartGroupForConnect);
+                                                        propertyConnection.ObjectPartGroupForConnect.ObjectParts.AddRange(variantParts);
+                                                        dbManager.UpdateObjectPartGroup(propertyConnection.ObjectPartGroupForConnect);
                                                     }
                                                 }
-                                                else if (connectedPartData2.ObjectPartGroupForConnect != null && connectedPartData2.ObjectPartGroupForConnect.Type == ObjectPartGroupTypes.Material)
+                                                else if (propertyConnection.ObjectPartGroupForConnect != null && propertyConnection.ObjectPartGroupForConnect.Type == ObjectPartGroupTypes.Material)
                                                 {
-                                                    connectedPartData2.ObjectPartGroupForConnect.ObjectParts.AddRange(list4);
-                                                    dbManager.UpdateObjectPartGroup(connectedPartData2.ObjectPartGroupForConnect);
+                                                    propertyConnection.ObjectPartGroupForConnect.ObjectParts.AddRange(variantParts);
+                                                    dbManager.UpdateObjectPartGroup(propertyConnection.ObjectPartGroupForConnect);
                                                 }
                                             }
                                         }
 
-                                        list3.AddRange(list4);
+                                        groupParts.AddRange(variantParts);
                                     }
                                 }
                             }
                             else
                             {
-                                foreach (Priteza.Datamodel.drametro.Geo.ConnectedPartData connectedPartData3 in list2)
+                                foreach (Priteza.Datamodel.drametro.Geo.ConnectedPartData propertyConnection in propertyConnections)
                                 {
-                                    if (VariationConnector.IsSameProperty(connectedPartData3.VariationPropertyItem.VariationProperty, variationProperty))
+                                    if (VariationConnector.IsSameProperty(propertyConnection.VariationPropertyItem.VariationProperty, variationProperty))
                                     {
                                         // For the default item, the parts saved by the first
                                         // import become the content of the group.
-                                        list3.AddRange(connectedPartData3.DefaultObjectParts);
+                                        groupParts.AddRange(propertyConnection.DefaultObjectParts);
                                     }
                                 }
                             }
 
                             ObjectPartGroup objectPartGroup = new ObjectPartGroup(0U, ObjectPartGroupTypes.Variation, saniObject.ObjectID);
                             objectPartGroup.Name = vp.Description;
-                            objectPartGroup.ObjectParts.AddRange(list3);
+                            objectPartGroup.ObjectParts.AddRange(groupParts);
                             // More than one connected part after the build marks the group as
                             // holding similar parts.
                             if (drametroObject.ConnectedParts.Count > 1)
@@ -152,22 +152,22 @@ namespace SanitaryBrowser
                             // The group must be inserted first, because the default check below
                             // compares ObjectPartGroupIDs that the insert assigns.
                             dbManager.InsertObjectPartGroup(objectPartGroup);
-                            if (dictionary.ContainsKey(variationProperty))
+                            if (groupsByProperty.ContainsKey(variationProperty))
                             {
-                                dictionary[variationProperty].Add(objectPartGroup);
+                                groupsByProperty[variationProperty].Add(objectPartGroup);
                             }
                             else
                             {
-                                List<ObjectPartGroup> list5 = new List<ObjectPartGroup>();
-                                list5.Add(objectPartGroup);
-                                dictionary.Add(variationProperty, list5);
+                                List<ObjectPartGroup> groups = new List<ObjectPartGroup>();
+                                groups.Add(objectPartGroup);
+                                groupsByProperty.Add(variationProperty, groups);
                             }
 
                             // Only the first default group for each property is kept as its
                             // default.
-                            if (flag && !dictionary2.ContainsKey(variationProperty))
+                            if (isDefaultItem && !defaultGroupByProperty.ContainsKey(variationProperty))
                             {
-                                dictionary2.Add(variationProperty, objectPartGroup);
+                                defaultGroupByProperty.Add(variationProperty, objectPartGroup);
                             }
                         }
                     }
@@ -176,17 +176,17 @@ namespace SanitaryBrowser
 
             // Each property becomes one variation group with one item for each part group, and
             // then one VariationObject connection to the object.
-            foreach (KeyValuePair<VariationProperty, List<ObjectPartGroup>> keyValuePair3 in dictionary)
+            foreach (KeyValuePair<VariationProperty, List<ObjectPartGroup>> propertyGroups in groupsByProperty)
             {
-                GeometryObjectPartGroupVariationGroup geometryObjectPartGroupVariationGroup = new GeometryObjectPartGroupVariationGroup(0U, keyValuePair3.Key.Description);
-                foreach (ObjectPartGroup objectPartGroup2 in keyValuePair3.Value)
+                GeometryObjectPartGroupVariationGroup geometryObjectPartGroupVariationGroup = new GeometryObjectPartGroupVariationGroup(0U, propertyGroups.Key.Description);
+                foreach (ObjectPartGroup partGroup in propertyGroups.Value)
                 {
-                    GeometryObjectPartGroupVariationItem geometryObjectPartGroupVariationItem = new GeometryObjectPartGroupVariationItem(0U, objectPartGroup2.Name, objectPartGroup2.ObjectPartGroupID);
+                    GeometryObjectPartGroupVariationItem geometryObjectPartGroupVariationItem = new GeometryObjectPartGroupVariationItem(0U, partGroup.Name, partGroup.ObjectPartGroupID);
                     geometryObjectPartGroupVariationGroup.GeometryVariations.Add(geometryObjectPartGroupVariationItem);
                     dbManager.InsertGeometryVariationItem(geometryObjectPartGroupVariationItem);
                     // A property with no default group keeps the group's initial
                     // DefaultVariationID.
-                    if (dictionary2.ContainsKey(keyValuePair3.Key) && dictionary2[keyValuePair3.Key].ObjectPartGroupID == objectPartGroup2.ObjectPartGroupID)
+                    if (defaultGroupByProperty.ContainsKey(propertyGroups.Key) && defaultGroupByProperty[propertyGroups.Key].ObjectPartGroupID == partGroup.ObjectPartGroupID)
                     {
                         geometryObjectPartGroupVariationGroup.DefaultVariationID = geometryObjectPartGroupVariationItem.VariationID;
                     }
@@ -197,10 +197,10 @@ namespace SanitaryBrowser
                 dbManager.InsertGeometryVariationGroup(geometryObjectPartGroupVariationGroup);
                 Priteza.Datamodel.Sani.InternalObjectConnection internalObjectConnection = new Priteza.Datamodel.Sani.InternalObjectConnection(0U, InternalObjectConnectionTypes.GeometryVariationGroup, null, 0U, geometryObjectPartGroupVariationGroup.VariationGroupID, saniObject.ObjectID);
                 dbManager.InsertInternalObjectConnection(internalObjectConnection);
-                list.Add(internalObjectConnection);
+                connections.Add(internalObjectConnection);
             }
 
-            return list;
+            return connections;
         }
 
         /// <summary>
@@ -228,11 +228,11 @@ namespace SanitaryBrowser
                 return true;
             }
 
-            double num = Math.Abs(point.Location.X - other.Location.X);
-            double num2 = Math.Abs(point.Location.Y - other.Location.Y);
-            double num3 = Math.Abs(point.Location.Z - other.Location.Z);
-            double num4 = 50.0;
-            return num < num4 && num2 < num4 && num3 < num4;
+            double distanceX = Math.Abs(point.Location.X - other.Location.X);
+            double distanceY = Math.Abs(point.Location.Y - other.Location.Y);
+            double distanceZ = Math.Abs(point.Location.Z - other.Location.Z);
+            double maxDistance = 50.0;
+            return distanceX < maxDistance && distanceY < maxDistance && distanceZ < maxDistance;
         }
 
         /// <summary>
@@ -242,28 +242,28 @@ namespace SanitaryBrowser
         /// </summary>
         private static Dictionary<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection> CreatePartConnections(SaniManufacturerDBManager dbManager, uint objectId, DrametroObject drametroObject, ImportContext context)
         {
-            Dictionary<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection> dictionary = new Dictionary<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection>();
+            Dictionary<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection> connections = new Dictionary<Priteza.Datamodel.drametro.Geo.ConnectedPartData, Priteza.Datamodel.Sani.InternalObjectConnection>();
             foreach (KeyValuePair<Priteza.Datamodel.drametro.Geo.ConnectedPartData, List<Priteza.Datamodel.Sani.ObjectPart>> keyValuePair in context.PartsByConnection)
             {
                 Priteza.Datamodel.drametro.Geo.ConnectedPartData key = keyValuePair.Key;
                 ConnectionPoint connectionPoint = null;
                 ObjectPartGroup objectPartGroup = VariationConnector.FindPartGroup(dbManager, objectId, keyValuePair.Value);
                 // Zero is used as the group ID when none of the parts belong to a stored group.
-                uint num = 0U;
+                uint objectPartGroupID = 0U;
                 if (objectPartGroup != null)
                 {
-                    num = objectPartGroup.ObjectPartGroupID;
+                    objectPartGroupID = objectPartGroup.ObjectPartGroupID;
                 }
 
                 key.ObjectPartGroupForConnect = objectPartGroup;
                 key.DefaultObjectParts = keyValuePair.Value;
-                Priteza.Datamodel.Sani.InternalObjectConnection internalObjectConnection = new Priteza.Datamodel.Sani.InternalObjectConnection(0U, InternalObjectConnectionTypes.ObjectPartGroup, connectionPoint, num, 0U, objectId);
+                Priteza.Datamodel.Sani.InternalObjectConnection internalObjectConnection = new Priteza.Datamodel.Sani.InternalObjectConnection(0U, InternalObjectConnectionTypes.ObjectPartGroup, connectionPoint, objectPartGroupID, 0U, objectId);
                 // Add throws if the same ConnectedPartData appears twice, but the source is a
                 // dictionary, so each key appears once.
-                dictionary.Add(key, internalObjectConnection);
+                connections.Add(key, internalObjectConnection);
             }
 
-            return dictionary;
+            return connections;
         }
 
         /// <summary>
