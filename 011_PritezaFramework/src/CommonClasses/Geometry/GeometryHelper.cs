@@ -20,60 +20,60 @@ namespace CommonClasses.Geometry
 		public static GeneralPath BuildGeneralPath(Line2D line, double thickness)
 		{
 			Line2DCollection line2DCollection = new Line2DCollection();
-			Line2D line2D = line.GetEnlargedLine(0.0);
+			Line2D offsetLine = line.GetEnlargedLine(0.0);
 			// Shifts the copy by a quarter turn (pi/2) from the line direction, one thickness
 			// away.
-			line2D.Shift(line.GetVector(true).Rotate(1.5707963267948966), thickness);
+			offsetLine.Shift(line.GetVector(true).Rotate(1.5707963267948966), thickness);
 			// Reversing the offset line lets the four edges chain end to start into one closed
 			// loop.
-			line2D.Inverse();
-			Line2D line2D3 = new Line2D(line.GetP2(), line2D.GetP1());
-			Line2D line3 = new Line2D(line2D.GetP2(), line.GetP1());
+			offsetLine.Inverse();
+			Line2D endEdge = new Line2D(line.GetP2(), offsetLine.GetP1());
+			Line2D startEdge = new Line2D(offsetLine.GetP2(), line.GetP1());
 			line2DCollection.AddRange(new Line2D[]
 			{
 				line,
-				line2D3,
-				line2D,
-				line3
+				endEdge,
+				offsetLine,
+				startEdge
 			});
 			return line2DCollection.ToGeneralPath(true);
 		}
 		public static ValueTuple<Point2D, double> FindCircle(double x1, double y1, double x2, double y2, double x3, double y3)
 		{
-			double num = x1 - x2;
-			double num2 = x1 - x3;
-			double num3 = y1 - y2;
-			double num4 = y1 - y3;
-			double num5 = y3 - y1;
-			double num6 = y2 - y1;
-			double num7 = x3 - x1;
-			double num8 = x2 - x1;
-			double num9 = Math.Pow(x1, 2.0) - Math.Pow(x3, 2.0);
-			double num10 = Math.Pow(y1, 2.0) - Math.Pow(y3, 2.0);
-			double num11 = Math.Pow(x2, 2.0) - Math.Pow(x1, 2.0);
-			double num12 = Math.Pow(y2, 2.0) - Math.Pow(y1, 2.0);
+			double x12 = x1 - x2;
+			double x13 = x1 - x3;
+			double y12 = y1 - y2;
+			double y13 = y1 - y3;
+			double y31 = y3 - y1;
+			double y21 = y2 - y1;
+			double x31 = x3 - x1;
+			double x21 = x2 - x1;
+			double x13Squares = Math.Pow(x1, 2.0) - Math.Pow(x3, 2.0);
+			double y13Squares = Math.Pow(y1, 2.0) - Math.Pow(y3, 2.0);
+			double x21Squares = Math.Pow(x2, 2.0) - Math.Pow(x1, 2.0);
+			double y21Squares = Math.Pow(y2, 2.0) - Math.Pow(y1, 2.0);
 			// Closed-form circumcircle. Collinear or repeated points make the denominator zero, so
 			// the center and radius come out infinite or NaN.
-			double num13 = (num9 * num + num10 * num + num11 * num2 + num12 * num2) / (2.0 * (num5 * num - num6 * num2));
-			double num14 = (num9 * num3 + num10 * num3 + num11 * num4 + num12 * num4) / (2.0 * (num7 * num3 - num8 * num4));
+			double f = (x13Squares * x12 + y13Squares * x12 + x21Squares * x13 + y21Squares * x13) / (2.0 * (y31 * x12 - y21 * x13));
+			double g = (x13Squares * y12 + y13Squares * y12 + x21Squares * y13 + y21Squares * y13) / (2.0 * (x31 * y12 - x21 * y13));
 			// Constant term c of x^2 + y^2 + 2gx + 2fy + c = 0; the center is (-g, -f).
-			double num15 = -Math.Pow(x1, 2.0) - Math.Pow(y1, 2.0) - 2.0 * num14 * x1 - 2.0 * num13 * y1;
-			double num16 = -num14;
-			double num17 = -num13;
+			double c = -Math.Pow(x1, 2.0) - Math.Pow(y1, 2.0) - 2.0 * g * x1 - 2.0 * f * y1;
+			double centerX = -g;
+			double centerY = -f;
 			// Radius is sqrt(g^2 + f^2 - c), rounded to 5 decimals.
-			double num18 = Math.Round(Math.Sqrt(num16 * num16 + num17 * num17 - num15), 5);
-			return new ValueTuple<Point2D, double>(new Point2D(num16, num17), num18);
+			double radius = Math.Round(Math.Sqrt(centerX * centerX + centerY * centerY - c), 5);
+			return new ValueTuple<Point2D, double>(new Point2D(centerX, centerY), radius);
 		}
 		public static Point2D PointOnArc(Point2D cp, Point2D p1, Point2D p2)
 		{
-			Vector2D vector2D = p1 - cp;
-			Vector2D vector2D2 = p2 - cp;
+			Vector2D toP1 = p1 - cp;
+			Vector2D toP2 = p2 - cp;
 			// Bisects the angle p1-cp-p2, so the point lies on the shorter arc at the distance of
 			// p1. If p1 and p2 are diametrically opposite, the sum is zero and normalizing it is
 			// undefined.
-			Vector2D vector2D3 = vector2D + vector2D2;
-			vector2D3.Normalize();
-			return cp + vector2D3 * vector2D.Length();
+			Vector2D bisector = toP1 + toP2;
+			bisector.Normalize();
+			return cp + bisector * toP1.Length();
 		}
 		public static Point3D GetHandlePosition(Line2D openingLine, double height, int handlePositionType, double handleWidth = 0.0, double handleThickness = 0.0, double handleHeight = 0.0)
 		{
@@ -81,7 +81,7 @@ namespace CommonClasses.Geometry
 			// opening; for types 20 to 25 it keeps the Z already set.
 			Point3D result = default(Point3D);
 			// 30 is the fixed margin from the opening ends and from the top and bottom edges.
-			double num = 30.0;
+			double margin = 30.0;
 			switch (handlePositionType)
 			{
 				case 1:
@@ -89,7 +89,7 @@ namespace CommonClasses.Geometry
 				case 3:
 				case 20:
 				case 21:
-					result.Z = height * 1.0 - num - handleHeight;
+					result.Z = height * 1.0 - margin - handleHeight;
 					break;
 				case 6:
 				case 7:
@@ -103,7 +103,7 @@ namespace CommonClasses.Geometry
 				case 13:
 				case 24:
 				case 25:
-					result.Z = num;
+					result.Z = margin;
 					break;
 				case 4:
 				case 5:
@@ -122,17 +122,17 @@ namespace CommonClasses.Geometry
 				case 9:
 				case 11:
 					{
-						Point2D p = openingLine.GetP1();
-						Vector2D vector = openingLine.GetVector(true);
+						Point2D lineStart = openingLine.GetP1();
+						Vector2D direction = openingLine.GetVector(true);
 						double length = openingLine.Length;
 						// If the margin on both sides plus the handle does not fit, the handle is
 						// centered instead.
-						if (length < 2.0 * num + handleWidth)
+						if (length < 2.0 * margin + handleWidth)
 						{
-							result = new Point3D(p + (length / 2.0 - handleWidth / 2.0) * vector, result.Z);
+							result = new Point3D(lineStart + (length / 2.0 - handleWidth / 2.0) * direction, result.Z);
 							break;
 						}
-						result = new Point3D(p + num * vector, result.Z);
+						result = new Point3D(lineStart + margin * direction, result.Z);
 						break;
 					}
 				case 3:
@@ -141,14 +141,14 @@ namespace CommonClasses.Geometry
 				case 10:
 				case 13:
 					{
-						Vector2D vector2 = openingLine.GetVector(true);
-						double length2 = openingLine.Length;
-						if (length2 < 2.0 * num + handleWidth)
+						Vector2D direction = openingLine.GetVector(true);
+						double length = openingLine.Length;
+						if (length < 2.0 * margin + handleWidth)
 						{
-							result = new Point3D(openingLine.GetP1() + (length2 / 2.0 - handleWidth / 2.0) * vector2, result.Z);
+							result = new Point3D(openingLine.GetP1() + (length / 2.0 - handleWidth / 2.0) * direction, result.Z);
 							break;
 						}
-						result = new Point3D(openingLine.GetP2() - (handleWidth + num) * vector2, result.Z);
+						result = new Point3D(openingLine.GetP2() - (handleWidth + margin) * direction, result.Z);
 						break;
 					}
 				case 20:
@@ -157,42 +157,42 @@ namespace CommonClasses.Geometry
 					{
 						// Shrinking the line by 20% of its length gives its start point at 10% of
 						// the length from P1.
-						Point2D p2 = openingLine.GetEnlargedLine(-openingLine.Length * 0.2).GetP1();
-						Vector2D vector3 = openingLine.GetVector(true);
-						Point2D p3 = openingLine.GetP1();
-						if (p3.Distance(p2) < handleThickness)
+						Point2D handleStart = openingLine.GetEnlargedLine(-openingLine.Length * 0.2).GetP1();
+						Vector2D direction = openingLine.GetVector(true);
+						Point2D lineStart = openingLine.GetP1();
+						if (lineStart.Distance(handleStart) < handleThickness)
 						{
-							p2 = p3 + handleThickness * vector3;
+							handleStart = lineStart + handleThickness * direction;
 						}
 						// If the handle would pass beyond P2, it is centered.
-						if (new Vector2D(p2 + handleWidth * vector3, openingLine.GetP2()) * vector3 < 0.0)
+						if (new Vector2D(handleStart + handleWidth * direction, openingLine.GetP2()) * direction < 0.0)
 						{
-							p2 = p3 + (openingLine.Length - handleWidth) / 2.0 * vector3;
+							handleStart = lineStart + (openingLine.Length - handleWidth) / 2.0 * direction;
 						}
 						else
 						{
-							double num2 = p3.Distance(p2);
-							double num3 = (p2 + handleWidth * vector3).Distance(openingLine.GetP2());
+							double startGap = lineStart.Distance(handleStart);
+							double endGap = (handleStart + handleWidth * direction).Distance(openingLine.GetP2());
 							// Centers the handle when the gap at P1 is larger than the gap left
 							// before P2.
-							if (num2 > num3)
+							if (startGap > endGap)
 							{
-								p2 = p3 + (openingLine.Length - handleWidth) / 2.0 * vector3;
+								handleStart = lineStart + (openingLine.Length - handleWidth) / 2.0 * direction;
 							}
 						}
-						result.X = p2.X;
-						result.Y = p2.Y;
+						result.X = handleStart.X;
+						result.Y = handleStart.Y;
 						break;
 					}
 				case 2:
 				case 7:
 				case 12:
 					{
-						Point2D p4 = openingLine.GetCenterPoint();
-						Vector2D vector4 = openingLine.GetVector(true);
-						Point2D point2D = p4 - handleWidth / 2.0 * vector4;
-						result.X = point2D.X;
-						result.Y = point2D.Y;
+						Point2D center = openingLine.GetCenterPoint();
+						Vector2D direction = openingLine.GetVector(true);
+						Point2D handleStart = center - handleWidth / 2.0 * direction;
+						result.X = handleStart.X;
+						result.Y = handleStart.Y;
 						break;
 					}
 				case 21:
@@ -200,30 +200,30 @@ namespace CommonClasses.Geometry
 				case 25:
 					{
 						// The point at 10% of the length back from P2; the handle ends there.
-						Point2D p5 = openingLine.GetEnlargedLine(-openingLine.Length * 0.2).GetP2();
-						Vector2D vector5 = openingLine.GetVector(true);
-						Point2D point2D2 = p5 - handleWidth * vector5;
-						Point2D p6 = openingLine.GetP1();
-						double pp = p5.Distance(openingLine.GetP2());
-						if (pp < handleThickness)
+						Point2D handleEnd = openingLine.GetEnlargedLine(-openingLine.Length * 0.2).GetP2();
+						Vector2D direction = openingLine.GetVector(true);
+						Point2D handleStart = handleEnd - handleWidth * direction;
+						Point2D lineStart = openingLine.GetP1();
+						double endGap = handleEnd.Distance(openingLine.GetP2());
+						if (endGap < handleThickness)
 						{
-							point2D2 = openingLine.GetP2() - (handleWidth + handleThickness) * vector5;
+							handleStart = openingLine.GetP2() - (handleWidth + handleThickness) * direction;
 						}
-						if (new Vector2D(p6, point2D2) * vector5 < 0.0)
+						if (new Vector2D(lineStart, handleStart) * direction < 0.0)
 						{
-							point2D2 = p6 + (openingLine.Length - handleWidth) / 2.0 * vector5;
+							handleStart = lineStart + (openingLine.Length - handleWidth) / 2.0 * direction;
 						}
 						else
 						{
-							double pp2 = p6.Distance(point2D2);
-							pp = p5.Distance(openingLine.GetP2());
-							if (pp2 < pp)
+							double startGap = lineStart.Distance(handleStart);
+							endGap = handleEnd.Distance(openingLine.GetP2());
+							if (startGap < endGap)
 							{
-								point2D2 = p6 + (openingLine.Length - handleWidth) / 2.0 * vector5;
+								handleStart = lineStart + (openingLine.Length - handleWidth) / 2.0 * direction;
 							}
 						}
-						result.X = point2D2.X;
-						result.Y = point2D2.Y;
+						result.X = handleStart.X;
+						result.Y = handleStart.Y;
 						break;
 					}
 			}
