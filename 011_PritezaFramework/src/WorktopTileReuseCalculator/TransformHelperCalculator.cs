@@ -709,20 +709,20 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				// Regions above stack upward from the source's top, each one raised by the width
 				// of the one before it.
 				double topHeight = bounds.Height + y2;
-				foreach (var item in connectedTop)
+				foreach (var neighbour in connectedTop)
 				{
-					VisibleRegion curRegion = item.region;
-					var transl = AffineTransform.GetTranslateInstance(item.minH + x2, topHeight);
-					item.affineT.PreConcatenate(transl);
-					topHeight += item.width;
-					var concateT = item.affineT.Inverse;
-					var pres = concateT.Transform(third2);
-					double baseAngle = TransformHelperCalculator.CalculateTileAngle(item.region, concateT, angle, false);
+					VisibleRegion curRegion = neighbour.region;
+					var transl = AffineTransform.GetTranslateInstance(neighbour.minH + x2, topHeight);
+					neighbour.affineT.PreConcatenate(transl);
+					topHeight += neighbour.width;
+					var toRegion = neighbour.affineT.Inverse;
+					var startingPoint = toRegion.Transform(third2);
+					double baseAngle = TransformHelperCalculator.CalculateTileAngle(neighbour.region, toRegion, angle, false);
 					if (curRegion is TiledRegion)
 					{
-						TiledRegion fc = (TiledRegion)curRegion;
-						fc.TileGridAngle = baseAngle;
-						fc.StartingPoint = pres;
+						TiledRegion tiledNeighbour = (TiledRegion)curRegion;
+						tiledNeighbour.TileGridAngle = baseAngle;
+						tiledNeighbour.StartingPoint = startingPoint;
 					}
 					else
 					{
@@ -730,13 +730,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 						{
 							// A countertop texture is positioned by the map offset of the pattern
 							// origin. It does not use a grid starting point.
-							Point2D p = concateT.Transform(Point2D.Zero);
+							Point2D mapOffset = toRegion.Transform(Point2D.Zero);
 							AdvancedCounterTopMural countertop = curRegion.Surface.Construction as AdvancedCounterTopMural;
 							// Countertops are turned the opposite way because their texture
 							// rotates against the grid angle.
 							TransformHelperCalculator.RotateMaterial(countertop, -baseAngle, tile);
-							countertop.MapTranslationX = p.X;
-							countertop.MapTranslationY = p.Y;
+							countertop.MapTranslationX = mapOffset.X;
+							countertop.MapTranslationY = mapOffset.Y;
 							ChangeManager.Invalidate(countertop, ChangeAspect.Resize);
 						}
 					}
@@ -745,36 +745,36 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				}
 
 				topHeight = y2;
-				foreach (var item2 in connectedBottom)
+				foreach (var neighbour in connectedBottom)
 				{
 					// Regions below are moved down by their own width before they are placed.
-					topHeight -= item2.width;
-					VisibleRegion curRegion2 = item2.region;
-					var translate = AffineTransform.GetTranslateInstance(item2.minH + x2, topHeight);
-					item2.affineT.PreConcatenate(translate);
-					var concateT2 = item2.affineT.Inverse;
-					var pres2 = concateT2.Transform(third2);
-					double baseAngle2 = TransformHelperCalculator.CalculateTileAngle(item2.region, concateT2, angle, false);
-					if (curRegion2 is TiledRegion)
+					topHeight -= neighbour.width;
+					VisibleRegion curRegion = neighbour.region;
+					var translate = AffineTransform.GetTranslateInstance(neighbour.minH + x2, topHeight);
+					neighbour.affineT.PreConcatenate(translate);
+					var toRegion = neighbour.affineT.Inverse;
+					var startingPoint = toRegion.Transform(third2);
+					double baseAngle = TransformHelperCalculator.CalculateTileAngle(neighbour.region, toRegion, angle, false);
+					if (curRegion is TiledRegion)
 					{
-						TiledRegion fc2 = (TiledRegion)curRegion2;
-						fc2.TileGridAngle = baseAngle2;
-						fc2.StartingPoint = pres2;
+						TiledRegion tiledNeighbour = (TiledRegion)curRegion;
+						tiledNeighbour.TileGridAngle = baseAngle;
+						tiledNeighbour.StartingPoint = startingPoint;
 					}
 					else
 					{
-						if (curRegion2 is TexturedRegion)
+						if (curRegion is TexturedRegion)
 						{
-							Point2D p2 = concateT2.Transform(Point2D.Zero);
-							AdvancedCounterTopMural countertop2 = curRegion2.Surface.Construction as AdvancedCounterTopMural;
-							TransformHelperCalculator.RotateMaterial(countertop2, -baseAngle2, tile);
-							countertop2.MapTranslationX = p2.X;
-							countertop2.MapTranslationY = p2.Y;
-							ChangeManager.Invalidate(countertop2, ChangeAspect.Resize);
+							Point2D mapOffset = toRegion.Transform(Point2D.Zero);
+							AdvancedCounterTopMural countertop = curRegion.Surface.Construction as AdvancedCounterTopMural;
+							TransformHelperCalculator.RotateMaterial(countertop, -baseAngle, tile);
+							countertop.MapTranslationX = mapOffset.X;
+							countertop.MapTranslationY = mapOffset.Y;
+							ChangeManager.Invalidate(countertop, ChangeAspect.Resize);
 						}
 					}
 
-					ChangeManager.Invalidate(curRegion2.Surface, ChangeAspect.Refresh);
+					ChangeManager.Invalidate(curRegion.Surface, ChangeAspect.Refresh);
 				}
 
 				ChangeManager.PerformUpdate();
