@@ -91,12 +91,12 @@ namespace SanitaryBrowser
         /// </summary>
         private static string GetVariantKey(IDMTypeKeys type, string carcaseShapeNumber)
         {
-            string text = "0";
+            string shapeSlot = "0";
             if (carcaseShapeNumber == "18")
             {
-                text = "18";
+                shapeSlot = "18";
             }
-            return type.ToString() + "_" + text;
+            return type.ToString() + "_" + shapeSlot;
         }
 
         /// <summary>
@@ -135,10 +135,10 @@ namespace SanitaryBrowser
         {
             if (type == IDMTypeKeys.EquipmentWorktop)
             {
-                string text = SanitaryRegistry.GetVariantKey(type, carcaseShapeNumber);
-                if (this.worktopSanitaries.ContainsKey(text))
+                string variantKey = SanitaryRegistry.GetVariantKey(type, carcaseShapeNumber);
+                if (this.worktopSanitaries.ContainsKey(variantKey))
                 {
-                    return this.worktopSanitaries[text];
+                    return this.worktopSanitaries[variantKey];
                 }
             }
             else if (type == IDMTypeKeys.EquipmentPlinth || type == IDMTypeKeys.EquipmentPlinthBlind || type == IDMTypeKeys.EquipmentPlinthGap)
@@ -230,18 +230,18 @@ namespace SanitaryBrowser
                     if (tkEquipment != null)
                     {
                         IDMEquipmentTypes equipmentType = (IDMEquipmentTypes)tkEquipment.TK_EQUIPMENT_NO;
-                        ISanitary value;
+                        ISanitary equipmentSanitary;
                         if (this.equipmentSanitaries.ContainsKey(equipmentType))
                         {
-                            value = this.equipmentSanitaries[equipmentType];
+                            equipmentSanitary = this.equipmentSanitaries[equipmentType];
                         }
                         else
                         {
-                            value = objectData;
+                            equipmentSanitary = objectData;
                         }
                         if (!equipments.ContainsKey(equipmentType))
                         {
-                            equipments.Add(equipmentType, value);
+                            equipments.Add(equipmentType, equipmentSanitary);
                         }
                     }
                 }
@@ -364,10 +364,10 @@ namespace SanitaryBrowser
                     // Worktop connection pieces are not offered as worktop choices.
                     if (objectData.IDMObject.BaseType == IDMTypeKeys.EquipmentWorktop && !IDMWorktopObject.IsWorktopConnection(objectData.IDMObject))
                     {
-                        string text = SanitaryRegistry.GetVariantKey(objectData.IDMObject.BaseType, objectData.IDMObject.CarcaseShapeNumber);
-                        if (this.worktopSanitaries.ContainsKey(text))
+                        string variantKey = SanitaryRegistry.GetVariantKey(objectData.IDMObject.BaseType, objectData.IDMObject.CarcaseShapeNumber);
+                        if (this.worktopSanitaries.ContainsKey(variantKey))
                         {
-                            selected = this.worktopSanitaries[text] as IDMObjectData;
+                            selected = this.worktopSanitaries[variantKey] as IDMObjectData;
                         }
                         else
                         {
@@ -463,13 +463,13 @@ namespace SanitaryBrowser
 
         public static IDMEquipmentListViewItem CreateItem(IDMTypeKeys equipmentKey, ISanitary sanitary, IDMEquipmentTypes? equipmentType = null, string carcaseShapeNumber = "")
         {
-            List<IDMEquipmentTypes> list = null;
+            List<IDMEquipmentTypes> equipments = null;
             if (equipmentType != null)
             {
-                list = new List<IDMEquipmentTypes>();
-                list.Add(equipmentType.Value);
+                equipments = new List<IDMEquipmentTypes>();
+                equipments.Add(equipmentType.Value);
             }
-            return SanitaryRegistry.BuildItem(equipmentKey, sanitary, list, carcaseShapeNumber);
+            return SanitaryRegistry.BuildItem(equipmentKey, sanitary, equipments, carcaseShapeNumber);
         }
 
         public static IDMEquipmentListViewItem BuildItem(IDMTypeKeys typeKey, ISanitary sanitary, List<IDMEquipmentTypes> equipments, string carcaseShapeNumber = "")
@@ -531,32 +531,32 @@ namespace SanitaryBrowser
             {
                 // Hob, oven and hood are matched together with their "2" variants, in both
                 // directions.
-                List<IDMEquipmentTypes> list = new List<IDMEquipmentTypes>(equipments);
+                List<IDMEquipmentTypes> equipmentsWithVariants = new List<IDMEquipmentTypes>(equipments);
                 if (equipments.Contains(IDMEquipmentTypes.EqHob))
                 {
-                    list.Add(IDMEquipmentTypes.EqHob2);
+                    equipmentsWithVariants.Add(IDMEquipmentTypes.EqHob2);
                 }
                 else if (equipments.Contains(IDMEquipmentTypes.EqHob2))
                 {
-                    list.Add(IDMEquipmentTypes.EqHob);
+                    equipmentsWithVariants.Add(IDMEquipmentTypes.EqHob);
                 }
                 if (equipments.Contains(IDMEquipmentTypes.EqOven))
                 {
-                    list.Add(IDMEquipmentTypes.EqOven2);
+                    equipmentsWithVariants.Add(IDMEquipmentTypes.EqOven2);
                 }
                 else if (equipments.Contains(IDMEquipmentTypes.EqOven2))
                 {
-                    list.Add(IDMEquipmentTypes.EqOven);
+                    equipmentsWithVariants.Add(IDMEquipmentTypes.EqOven);
                 }
                 if (equipments.Contains(IDMEquipmentTypes.EqHood))
                 {
-                    list.Add(IDMEquipmentTypes.EqHood2);
+                    equipmentsWithVariants.Add(IDMEquipmentTypes.EqHood2);
                 }
                 else if (equipments.Contains(IDMEquipmentTypes.EqHood2))
                 {
-                    list.Add(IDMEquipmentTypes.EqHood);
+                    equipmentsWithVariants.Add(IDMEquipmentTypes.EqHood);
                 }
-                equipmentMatches = objectData.IDMObject.HasEquipmentsAny(list);
+                equipmentMatches = objectData.IDMObject.HasEquipmentsAny(equipmentsWithVariants);
             }
             else
             {
@@ -635,8 +635,8 @@ namespace SanitaryBrowser
                             }
                             if (proxy.BaseType == IDMTypeKeys.EquipmentFreeStandingSink || proxy.BaseType == IDMTypeKeys.EquipmentSanitaryFitting)
                             {
-                                ISanitary sanitary2 = SanitaryRegistry.Instance.GetTypeKeySanitary(proxy.BaseType);
-                                if (sanitary2 != null)
+                                ISanitary typeKeySanitary = SanitaryRegistry.Instance.GetTypeKeySanitary(proxy.BaseType);
+                                if (typeKeySanitary != null)
                                 {
                                     if (proxy.BaseType == IDMTypeKeys.EquipmentFreeStandingSink)
                                     {
@@ -659,7 +659,7 @@ namespace SanitaryBrowser
                                             // Sink and fitting changes run immediately, one by
                                             // one, so they are not part of the single undoable
                                             // step built in cumulativeCommand.
-                                            new PlaceSanitaryObjectCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, parentObject, sanitary2, (IDMSinkObject)null).Invoke(true);
+                                            new PlaceSanitaryObjectCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, parentObject, typeKeySanitary, (IDMSinkObject)null).Invoke(true);
                                         }
                                     }
                                     else if (proxy.BaseType == IDMTypeKeys.EquipmentSanitaryFitting)
@@ -667,7 +667,7 @@ namespace SanitaryBrowser
                                         RoomObject mainRoomObjectOfGroup = IDMUtils.GetMainRoomObjectOfGroup(roomObject.Group);
                                         if (mainRoomObjectOfGroup != null)
                                         {
-                                            new CreateArmatureCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, mainRoomObjectOfGroup, sanitary2).Invoke(true);
+                                            new CreateArmatureCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, mainRoomObjectOfGroup, typeKeySanitary).Invoke(true);
                                         }
                                     }
                                     roomObject.RefreshOrederNumber();
@@ -679,10 +679,10 @@ namespace SanitaryBrowser
                             // kinds are swapped.
                             if ((proxy.BaseType == IDMTypeKeys.EquipmentWorktop && !IDMWorktopObject.IsWorktopConnection(proxy)) || proxy.BaseType == IDMTypeKeys.EquipmentPlinth || proxy.BaseType == IDMTypeKeys.EquipmentPlinthBlind || proxy.BaseType == IDMTypeKeys.EquipmentPlinthGap)
                             {
-                                ISanitary sanitary4 = SanitaryRegistry.Instance.GetVariantSanitary(proxy.BaseType, proxy.CarcaseShapeNumber);
-                                if (sanitary4 != null)
+                                ISanitary variantSanitary = SanitaryRegistry.Instance.GetVariantSanitary(proxy.BaseType, proxy.CarcaseShapeNumber);
+                                if (variantSanitary != null)
                                 {
-                                    IDMObjectData sanitaryData4 = sanitary4 as IDMObjectData;
+                                    IDMObjectData variantData = variantSanitary as IDMObjectData;
                                     IDMWorktopObject worktopObject = objectData.IDMObject as IDMWorktopObject;
                                     if (worktopObject != null && proxy.Parent != null && roomObject.Group != null)
                                     {
@@ -694,7 +694,7 @@ namespace SanitaryBrowser
                                             // 1, so it counts as a change. Differences up to 1 are
                                             // treated as equal.
                                             double oldHeight = (proxy.OriginalIDMObject == null) ? 0.0 : proxy.OriginalIDMObject.GetCarcaseHeight();
-                                            double newHeight = (sanitaryData4.IDMObject == null) ? 0.0 : sanitaryData4.IDMObject.GetCarcaseHeight();
+                                            double newHeight = (variantData.IDMObject == null) ? 0.0 : variantData.IDMObject.GetCarcaseHeight();
                                             heightChanged = (Math.Abs(oldHeight - newHeight) > 1.0);
                                         }
                                         bool hasConnection = worktopObject.EnabledWorktopConnection();
@@ -708,9 +708,9 @@ namespace SanitaryBrowser
                                         // only when their height really changes.
                                         if (hasConnection || hasHob)
                                         {
-                                            double num3 = (proxy.OriginalIDMObject == null) ? 0.0 : proxy.OriginalIDMObject.GetCarcaseHeight();
-                                            double num4 = (sanitaryData4.IDMObject == null) ? 0.0 : sanitaryData4.IDMObject.GetCarcaseHeight();
-                                            if (Math.Abs(num3 - num4) > 1.0)
+                                            double originalHeight = (proxy.OriginalIDMObject == null) ? 0.0 : proxy.OriginalIDMObject.GetCarcaseHeight();
+                                            double replacementHeight = (variantData.IDMObject == null) ? 0.0 : variantData.IDMObject.GetCarcaseHeight();
+                                            if (Math.Abs(originalHeight - replacementHeight) > 1.0)
                                             {
                                                 if (hasConnection)
                                                 {
@@ -725,7 +725,7 @@ namespace SanitaryBrowser
                                     }
                                     // Every matching worktop or plinth is swapped, whether or not
                                     // its height changed.
-                                    cumulativeCommand.Add(new SetProxyOriginalCommand(roomObject, sanitaryData4.IDMObject, false));
+                                    cumulativeCommand.Add(new SetProxyOriginalCommand(roomObject, variantData.IDMObject, false));
                                     result = true;
                                 }
                             }
