@@ -35,31 +35,31 @@ namespace ApertureCommands
 				return Command.DoNothing;
 			}
 			ApertureTypes type = curAperture.Type;
-			double num = curAperture.Shape.CalculateArea();
-			double num2 = newAperture.Shape.CalculateArea();
+			double oldArea = curAperture.Shape.CalculateArea();
+			double newArea = newAperture.Shape.CalculateArea();
 			// Areas that differ by more than 1 unit count as a shape change, which forces the
 			// remove and re-create path.
-			bool flag = System.Math.Abs(System.Math.Abs(num) - System.Math.Abs(num2)) > 1.0;
-			System.ICloneable obj = curAperture as System.ICloneable;
-			bool flag2 = type == newAperture.Type && !flag && obj != null;
-			ConstructiveAperture constructiveAperture = curAperture as ConstructiveAperture;
-			ConstructiveAperture constructiveAperture2 = newAperture as ConstructiveAperture;
+			bool shapeChanged = System.Math.Abs(System.Math.Abs(oldArea) - System.Math.Abs(newArea)) > 1.0;
+			System.ICloneable cloneable = curAperture as System.ICloneable;
+			bool replaceInPlace = type == newAperture.Type && !shapeChanged && cloneable != null;
+			ConstructiveAperture oldConstructive = curAperture as ConstructiveAperture;
+			ConstructiveAperture newConstructive = newAperture as ConstructiveAperture;
 			// Two constructive openings with different names are always re-created, even if the
 			// type matches.
-			if (constructiveAperture != null && constructiveAperture2 != null && constructiveAperture.Name != constructiveAperture2.Name)
+			if (oldConstructive != null && newConstructive != null && oldConstructive.Name != newConstructive.Name)
 			{
-				flag2 = false;
+				replaceInPlace = false;
 			}
 			IAperturable owner = curAperture.Owner;
-			bool flag3 = curAperture.Parent is Priteza.Datamodel.Architect.RoofDormers.RoofDormer;
+			bool onDormer = curAperture.Parent is Priteza.Datamodel.Architect.RoofDormers.RoofDormer;
 			Command result;
-			if (flag2)
+			if (replaceInPlace)
 			{
 				// The clone keeps the old state, so the returned command can restore it by
 				// replacing again.
-				Aperture aperture = (Aperture)obj.Clone();
-				aperture.EnabledLeftCorner = curAperture.EnabledLeftCorner;
-				aperture.EnabledRightCorner = curAperture.EnabledRightCorner;
+				Aperture clone = (Aperture)cloneable.Clone();
+				clone.EnabledLeftCorner = curAperture.EnabledLeftCorner;
+				clone.EnabledRightCorner = curAperture.EnabledRightCorner;
 				// newAperture is fitted to the current plane and shape before parameters are
 				// copied, so both sides share the same geometry.
 				newAperture.SetForcedParams(curAperture.BasePlane, curAperture.Shape);
@@ -73,17 +73,17 @@ namespace ApertureCommands
 				{
 					((StandardAperture)(object)curAperture).OpeningDirection = standardAperture.OpeningDirection;
 				}
-				ConstructiveAperture constructiveAperture3 = newAperture as ConstructiveAperture;
-				if (constructiveAperture3 != null)
+				ConstructiveAperture constructive = newAperture as ConstructiveAperture;
+				if (constructive != null)
 				{
-					((ConstructiveAperture)(object)curAperture).OpeningDirection = constructiveAperture3.OpeningDirection;
+					((ConstructiveAperture)(object)curAperture).OpeningDirection = constructive.OpeningDirection;
 				}
 				ChangeManager.Invalidate((object)curAperture, ChangeAspect.All);
 				ChangeManager.Invalidate((object)curAperture, ChangeAspect.Geometry);
 				ChangeManager.Invalidate((object)curAperture.Owner, ChangeAspect.All);
-				// flag2 is always true inside this branch, so the returned command always holds
-				// the clone.
-				result = new ApertureReplaceCommand(base.Description, flag2 ? aperture : curAperture);
+				// replaceInPlace is always true inside this branch, so the returned command always
+				// holds the clone.
+				result = new ApertureReplaceCommand(base.Description, replaceInPlace ? clone : curAperture);
 			}
 			else
 			{
@@ -91,14 +91,14 @@ namespace ApertureCommands
 				Priteza.Geom2D.Shapes.Rectangle2D bounds = curAperture.ShapeOnGround.GetBounds();
 				// Ceiling, roof bevel and unplaced openings use the bounds centre; wall openings
 				// use the midpoint along the base plane.
-				Priteza.Geom2D.Point2D point2D = ((curAperture.BasePlane == null || curAperture.Owner is RoomCeil || curAperture.Owner is RoofBevel) ? bounds.Center : (curAperture.BasePlane.BasePoint + (curAperture.Distance + curAperture.Width / 2.0) * curAperture.BasePlane.OrtX).ToPointXY());
-				IAperturable aperturable = curAperture.Parent as IAperturable ?? CreateApertureCommand2.FindAperturableAtPoint(CurrentLevel, point2D);
+				Priteza.Geom2D.Point2D placementPoint = ((curAperture.BasePlane == null || curAperture.Owner is RoomCeil || curAperture.Owner is RoofBevel) ? bounds.Center : (curAperture.BasePlane.BasePoint + (curAperture.Distance + curAperture.Width / 2.0) * curAperture.BasePlane.OrtX).ToPointXY());
+				IAperturable aperturable = curAperture.Parent as IAperturable ?? CreateApertureCommand2.FindAperturableAtPoint(CurrentLevel, placementPoint);
 				// The point has to land on the same parent; if it does not, the bounds centre is
 				// tried, and if that fails nothing happens.
 				if (aperturable == null || (object)aperturable != (object)curAperture.Parent)
 				{
-					point2D = bounds.Center;
-					aperturable = CreateApertureCommand2.FindAperturableAtPoint(CurrentLevel, point2D);
+					placementPoint = bounds.Center;
+					aperturable = CreateApertureCommand2.FindAperturableAtPoint(CurrentLevel, placementPoint);
 					if (aperturable == null || (object)aperturable != (object)curAperture.Parent)
 					{
 						return Command.DoNothing;
@@ -106,25 +106,25 @@ namespace ApertureCommands
 				}
 				// The old opening is removed before the new one is created, so both are never on
 				// the host at once.
-				Command cmd = new RemoveApertureCommand(curAperture).Execute();
-				cumulativeCommand.Insert(cmd);
+				Command removeCommand = new RemoveApertureCommand(curAperture).Execute();
+				cumulativeCommand.Insert(removeCommand);
 				Priteza.Geom2D.Shapes.Area shape = newAperture.Shape;
 				newAperture.SetForcedParams(null, null);
 				newAperture.SetShape(shape);
 				newAperture._SetDistance(curAperture.Distance);
-				if (flag3)
+				if (onDormer)
 				{
 					newAperture.Width = curAperture.Width;
 					newAperture.Height = curAperture.Height;
 					newAperture.MountingHeight = curAperture.MountingHeight;
 					newAperture.Depth = curAperture.Depth;
-					Priteza.Geom2D.Shapes.Rectangle2D bounds2 = newAperture.Shape.GetBounds();
-					Priteza.Geom2D.Shapes.Rectangle2D bounds3 = curAperture.Shape.GetBounds();
+					Priteza.Geom2D.Shapes.Rectangle2D newBounds = newAperture.Shape.GetBounds();
+					Priteza.Geom2D.Shapes.Rectangle2D oldBounds = curAperture.Shape.GetBounds();
 					// On a dormer, the new shape is scaled to the old bounds and moved to the old
 					// position. Constructive openings are also shifted by their distance.
-					newAperture.Shape.Scale(bounds3.Width / bounds2.Width, bounds3.Height / bounds2.Height);
+					newAperture.Shape.Scale(oldBounds.Width / newBounds.Width, oldBounds.Height / newBounds.Height);
 					newAperture.Shape.Normalize();
-					newAperture.Shape.Translate(bounds3.MinX, bounds3.MinY);
+					newAperture.Shape.Translate(oldBounds.MinX, oldBounds.MinY);
 					if (newAperture is ConstructiveAperture)
 					{
 						newAperture.Shape.Translate(newAperture.Distance, 0.0);
@@ -133,8 +133,8 @@ namespace ApertureCommands
 				}
 				else
 				{
-					Command cmd2 = new CreateApertureCommand2(newAperture, owner, point2D, true, true).Execute();
-					cumulativeCommand.Insert(cmd2);
+					Command createCommand = new CreateApertureCommand2(newAperture, owner, placementPoint, true, true).Execute();
+					cumulativeCommand.Insert(createCommand);
 				}
 				ChangeManager.Invalidate((object)curAperture, ChangeAspect.Geometry | ChangeAspect.Hierarchy);
 				ChangeManager.Invalidate((object)curAperture, ChangeAspect.Geometry);
