@@ -732,12 +732,12 @@ namespace Priteza.Framework.DB.IDM
             IDMFrontDivision frontDivision = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
             if (frontDivision != null)
             {
-                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>(a => a.FRONT_CELL_NO.ToString());
                 List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(frontDivision.FRONT_DIVISION_DEF, 'Z');
                 // Unlike the oven and microwave path, divisions are not filtered for a null cell
                 // number here.
-                Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
+                Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>(a => a.CellNumber);
+                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind).ToList<IDMFrontCell>();
                 string chosenKey = string.Empty;
                 if (insideCells.Count > 0)
                 {
@@ -785,13 +785,13 @@ namespace Priteza.Framework.DB.IDM
             IDMFrontDivision frontDivision = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
             if (frontDivision != null)
             {
-                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>(a => a.FRONT_CELL_NO.ToString());
                 List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(frontDivision.FRONT_DIVISION_DEF, 'Z');
                 // Divisions without a cell number are left out of the lookup, since a null key
                 // would make ToDictionary throw. They still count toward the offset in the loop
                 // below.
-                Dictionary<string, IdmDivision> lookUpCellDivision = source.Where<IdmDivision>((Func<IdmDivision, bool>)(a => a.CellNumber != null)).ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
+                Dictionary<string, IdmDivision> lookUpCellDivision = source.Where<IdmDivision>(a => a.CellNumber != null).ToDictionary<IdmDivision, string>(a => a.CellNumber);
+                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind).ToList<IDMFrontCell>();
                 string chosenKey = string.Empty;
                 // A single inside cell is used whatever the type. With several, an oven takes the
                 // longest cell and a microwave the shortest. On a tie the earlier cell in
@@ -872,10 +872,10 @@ namespace Priteza.Framework.DB.IDM
             IDMFrontDivision frontDivision = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
             if (frontDivision != null)
             {
-                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                Dictionary<string, IDMFrontCell> cellsByNumber = frontDivision.FRONT_CELL.ToDictionary<IDMFrontCell, string>(a => a.FRONT_CELL_NO.ToString());
                 List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(frontDivision.FRONT_DIVISION_DEF, 'Z');
-                Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
+                Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>(a => a.CellNumber);
+                List<IDMFrontCell> insideCells = frontDivision.FRONT_CELL.Where<IDMFrontCell>(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind).ToList<IDMFrontCell>();
                 string chosenKey = string.Empty;
                 if (insideCells.Count > 0)
                 {
