@@ -496,9 +496,9 @@ namespace Priteza.Framework.UI.Graphics
 			SizeF sizeF = Graphics.MeasureString(areaText, font, new PointF(0f, 0f), stringFormat);
 			// Converts the measured text size from screen to model units by transforming two
 			// corners, because FindLabelCenter tests containment in model space.
-			Point2D point2D = new Point2D(TransformCursorPosition(0f, 0f));
-			Point2D point2D2 = new Point2D(TransformCursorPosition(sizeF.Width, sizeF.Height));
-			Point2D labelCenter = FindLabelCenter(area, new SizeF((float)System.Math.Abs(point2D2.X - point2D.X), (float)System.Math.Abs(point2D2.Y - point2D.Y)), new List<Rectangle2D> { area.GetBounds() });
+			Point2D textOriginInModel = new Point2D(TransformCursorPosition(0f, 0f));
+			Point2D textCornerInModel = new Point2D(TransformCursorPosition(sizeF.Width, sizeF.Height));
+			Point2D labelCenter = FindLabelCenter(area, new SizeF((float)System.Math.Abs(textCornerInModel.X - textOriginInModel.X), (float)System.Math.Abs(textCornerInModel.Y - textOriginInModel.Y)), new List<Rectangle2D> { area.GetBounds() });
 			if (labelCenter.IsNaN())
 			{
 				return;
@@ -835,23 +835,23 @@ namespace Priteza.Framework.UI.Graphics
 		private Point2D GetReuseLabelPosition(TileRegion tileRegion, double offset)
 		{
 			Area area = tileRegion.TiledRegion.Area;
-			Vector2D vector2D = Vector2D.OrtX.Rotate(tileRegion.Angle);
-			Vector2D vector2D2 = Vector2D.OrtY.Rotate(tileRegion.Angle);
-			Vector2D vector2D3 = (double)(tileRegion.Tile.Width / 2f - 1f) * vector2D;
-			Vector2D vector2D4 = (double)(tileRegion.Tile.Height / 2f - 1f) * vector2D2;
+			Vector2D axisX = Vector2D.OrtX.Rotate(tileRegion.Angle);
+			Vector2D axisY = Vector2D.OrtY.Rotate(tileRegion.Angle);
+			Vector2D halfWidth = (double)(tileRegion.Tile.Width / 2f - 1f) * axisX;
+			Vector2D halfHeight = (double)(tileRegion.Tile.Height / 2f - 1f) * axisY;
 			if (tileRegion.Surface.Type == SurfaceType.Horizontal)
 			{
-				vector2D4 *= -1.0;
+				halfHeight *= -1.0;
 			}
 			else if (!tileRegion.Surface.Reversed)
 			{
-				vector2D3 *= -1.0;
+				halfWidth *= -1.0;
 			}
 
-			Point2D point2D = tileRegion.TileCenter - vector2D3 + vector2D4;
-			Point2D point2D2 = tileRegion.TileCenter + vector2D3 + vector2D4;
-			Point2D point2D3 = tileRegion.TileCenter + vector2D3 - vector2D4;
-			Point2D point2D4 = tileRegion.TileCenter - vector2D3 - vector2D4;
+			Point2D point2D = tileRegion.TileCenter - halfWidth + halfHeight;
+			Point2D point2D2 = tileRegion.TileCenter + halfWidth + halfHeight;
+			Point2D point2D3 = tileRegion.TileCenter + halfWidth - halfHeight;
+			Point2D point2D4 = tileRegion.TileCenter - halfWidth - halfHeight;
 			Vector2D other = new Vector2D(tileRegion.Tile.Width / 2f, tileRegion.Tile.Height / 2f);
 			if (area.Contains(point2D) && tileRegion.Area.Contains(point2D))
 			{
@@ -878,10 +878,10 @@ namespace Priteza.Framework.UI.Graphics
 				other.Y *= -1.0;
 			}
 
-			Vector2D vector2D5 = new Vector2D(-1 * System.Math.Sign(other.X), -1 * System.Math.Sign(other.Y));
+			Vector2D inwardStep = new Vector2D(-1 * System.Math.Sign(other.X), -1 * System.Math.Sign(other.Y));
 			Vector2D vector = other.Rotate(tileRegion.Angle);
-			vector2D5 = vector2D5.Rotate(tileRegion.Angle);
-			vector += vector2D5 * offset;
+			inwardStep = inwardStep.Rotate(tileRegion.Angle);
+			vector += inwardStep * offset;
 			return tileRegion.TileCenter + vector;
 		}
 
