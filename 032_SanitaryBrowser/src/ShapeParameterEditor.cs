@@ -80,29 +80,29 @@ namespace SanitaryBrowser
 		{
 			m_parameterId = parameterId;
 			m_value = parameter.Value;
-			bool flag = parameter.Name.StartsWith("a");
+			bool isAngle = parameter.Name.StartsWith("a");
 			// Names starting with "a" are angles and are capped at 179. Only "be" and "te" may go
 			// down to 0.
-			m_maximum = (flag ? 179 : 3000);
+			m_maximum = (isAngle ? 179 : 3000);
 			m_minimum = ((parameter.Name == "be" || parameter.Name == "te") ? 0 : 10);
-			string text = string.Empty;
+			string label = string.Empty;
 			if (parameter.Name.StartsWith("b"))
 			{
-				text = FrameworkStrings.WIDTH;
+				label = FrameworkStrings.WIDTH;
 			}
 			if (parameter.Name.StartsWith("h"))
 			{
-				text = FrameworkStrings.HEIGHT;
+				label = FrameworkStrings.HEIGHT;
 			}
 			if (parameter.Name.StartsWith("t"))
 			{
-				text = FrameworkStrings.MATERIAL_PARAMETER_REFL_DEPTH;
+				label = FrameworkStrings.MATERIAL_PARAMETER_REFL_DEPTH;
 			}
-			if (flag)
+			if (isAngle)
 			{
-				text = FrameworkStrings.ANGLE;
+				label = FrameworkStrings.ANGLE;
 			}
-			m_labelName.Text = text + " (" + parameter.Name + ")";
+			m_labelName.Text = label + " (" + parameter.Name + ")";
 			if (parameter.Name == "b1" & useSideLabels)
 			{
 				m_labelName.Text = FrameworkStrings.WIDTH_LEFT;
@@ -119,40 +119,40 @@ namespace SanitaryBrowser
 			{
 				m_labelName.Text = FrameworkStrings.DEPTH_LEFT;
 			}
-			bool flag2 = true;
+			bool isFixed = true;
 			// The field stays fixed unless From, To and StepSize are all given and differ. For
 			// example, From = To = 200 means read-only.
 			if (parameter.From.HasValue && parameter.To.HasValue && parameter.StepSize.HasValue)
 			{
-				flag2 = parameter.From == parameter.To;
+				isFixed = parameter.From == parameter.To;
 			}
-			double num4 = parameter.From.HasValue ? parameter.From.Value : m_minimum;
-			double num6 = parameter.To.HasValue ? parameter.To.Value : m_maximum;
+			double rangeFrom = parameter.From.HasValue ? parameter.From.Value : m_minimum;
+			double rangeTo = parameter.To.HasValue ? parameter.To.Value : m_maximum;
 			// A custom-modified value ignores the catalogue range and uses the fixed limits, such
 			// as 10..3000.
 			if (parameter.IsCustomModified)
 			{
-				flag2 = false;
-				num4 = m_minimum;
-				num6 = m_maximum;
+				isFixed = false;
+				rangeFrom = m_minimum;
+				rangeTo = m_maximum;
 			}
 			// Suppresses the slider and lock handlers while loading, so setting the lock's Checked
 			// state below does not reset the value or mark it custom.
 			m_raiseEvents = false;
-			m_numericValue.SetValue(parameter.Value, flag2);
+			m_numericValue.SetValue(parameter.Value, isFixed);
 			m_lockButton.Visible = showLockButton;
-			m_customTrackBar.Enabled = !flag2;
-			m_customTrackBar.Minimum = (int)num4;
+			m_customTrackBar.Enabled = !isFixed;
+			m_customTrackBar.Minimum = (int)rangeFrom;
 			// The range is widened to include the default and the current value. For example, To =
 			// 500, default 600, value 550 gives a maximum of 600.
-			m_customTrackBar.Maximum = (int)Math.Max(Math.Max(num6, parameter.DefaultValue), parameter.Value);
-			int num7 = m_customTrackBar.Maximum - m_customTrackBar.Minimum;
-			if (num7 == 0)
+			m_customTrackBar.Maximum = (int)Math.Max(Math.Max(rangeTo, parameter.DefaultValue), parameter.Value);
+			int tickFrequency = m_customTrackBar.Maximum - m_customTrackBar.Minimum;
+			if (tickFrequency == 0)
 			{
 				// With a zero-width range, Maximum is used so the tick frequency is never zero.
-				num7 = m_customTrackBar.Maximum;
+				tickFrequency = m_customTrackBar.Maximum;
 			}
-			m_customTrackBar.TickFrequency = num7;
+			m_customTrackBar.TickFrequency = tickFrequency;
 			// This keeps the slider's Value assignment below within its range.
 			if (parameter.Value < (double)m_customTrackBar.Minimum)
 			{
@@ -245,29 +245,29 @@ namespace SanitaryBrowser
 			{
 				return;
 			}
-			bool flag2 = true;
+			bool isFixed = true;
 			if (m_parameter.From.HasValue && m_parameter.To.HasValue && m_parameter.StepSize.HasValue)
 			{
-				flag2 = m_parameter.From == m_parameter.To;
+				isFixed = m_parameter.From == m_parameter.To;
 			}
-			m_customTrackBar.Enabled = !flag2;
-			m_numericValue.ReadOnly = flag2;
+			m_customTrackBar.Enabled = !isFixed;
+			m_numericValue.ReadOnly = isFixed;
 			m_parameter.IsCustomModified = false;
 			// A default of zero is treated as no default, so the current value is kept.
 			if (m_parameter.DefaultValue != 0.0)
 			{
 				m_parameter.Value = m_parameter.DefaultValue;
 			}
-			double num2 = m_parameter.From.HasValue ? m_parameter.From.Value : m_minimum;
-			double num4 = m_parameter.To.HasValue ? m_parameter.To.Value : m_maximum;
-			m_customTrackBar.Minimum = (int)num2;
-			m_customTrackBar.Maximum = (int)Math.Max(Math.Max(num4, m_parameter.DefaultValue), m_parameter.Value);
-			int num5 = m_customTrackBar.Maximum - m_customTrackBar.Minimum;
-			if (num5 == 0)
+			double rangeFrom = m_parameter.From.HasValue ? m_parameter.From.Value : m_minimum;
+			double rangeTo = m_parameter.To.HasValue ? m_parameter.To.Value : m_maximum;
+			m_customTrackBar.Minimum = (int)rangeFrom;
+			m_customTrackBar.Maximum = (int)Math.Max(Math.Max(rangeTo, m_parameter.DefaultValue), m_parameter.Value);
+			int tickFrequency = m_customTrackBar.Maximum - m_customTrackBar.Minimum;
+			if (tickFrequency == 0)
 			{
-				num5 = m_customTrackBar.Maximum;
+				tickFrequency = m_customTrackBar.Maximum;
 			}
-			m_customTrackBar.TickFrequency = num5;
+			m_customTrackBar.TickFrequency = tickFrequency;
 			if (m_parameter.DefaultValue != 0.0)
 			{
 				// This setter does nothing while the field is read-only, so the next line applies
