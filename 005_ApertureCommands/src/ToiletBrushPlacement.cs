@@ -39,7 +39,7 @@ namespace ApertureCommands
 			}
 			// Upper end of the height band the brush occupies, used to pick side faces that
 			// overlap it.
-			double num = defaultMountingHeight + sanitary.Height;
+			double bandTop = defaultMountingHeight + sanitary.Height;
 			Vector2D d = AccessoryPlacementBase.GetRotationDirection(Toilet);
 			Vector2D n = -d.Normal();
 			Point2D p = Toilet.GlobalConnector.Location.ToPointXY();
@@ -48,13 +48,13 @@ namespace ApertureCommands
 			double zw1;
 			ConstructionFace y;
 			double zw2;
-			FindAdjacentFaces(Toilet, ConnectorFace, defaultMountingHeight, num, out x, out zw1, out y, out zw2);
-			double num2 = 150;
+			FindAdjacentFaces(Toilet, ConnectorFace, defaultMountingHeight, bandTop, out x, out zw1, out y, out zw2);
+			double maxDistance = 150;
 			PlacementSettings findSpaceCriterium = new PlacementSettings
 			{
 				Face = ConnectorFace,
 				Hmin = defaultMountingHeight,
-				MaxDist = num2,
+				MaxDist = maxDistance,
 				UpperSpace = Math.Max(sanitary.Height * 3.0 / 4.0, 400)
 			};
 			findSpaceCriterium.Margin = 20;
