@@ -1208,12 +1208,12 @@ namespace Priteza.Framework.UI.Graphics
             var textWidth = sizeForText.Width / Scale;
             var textHeight = sizeForText.Height / Scale;
             var frameCorner = textCenter - textDirection * textWidth / 2 - textNormal * textHeight / 2;
-            GeneralPath generalPath = new();
-            generalPath.MoveTo(frameCorner);
-            generalPath.LineTo(frameCorner + textNormal * textHeight);
-            generalPath.LineTo(frameCorner + textNormal * textHeight + textDirection * textWidth);
-            generalPath.LineTo(frameCorner + textDirection * textWidth);
-            generalPath.ClosePath();
+            GeneralPath textFrame = new();
+            textFrame.MoveTo(frameCorner);
+            textFrame.LineTo(frameCorner + textNormal * textHeight);
+            textFrame.LineTo(frameCorner + textNormal * textHeight + textDirection * textWidth);
+            textFrame.LineTo(frameCorner + textDirection * textWidth);
+            textFrame.ClosePath();
             // The arrow height follows the font size, and arrow length and tail are fixed pixel
             // sizes, so the arrows keep the same size on screen whatever the zoom.
             var arrowHalfHeight = DpiCompensateHelper.CompensateDpi(font.Size / (double)Scale / 2);
@@ -1224,40 +1224,40 @@ namespace Priteza.Framework.UI.Graphics
             // The vertical offset is divided by the DPI factor (ScreenDpi / 96), so at 96 DPI it
             // is used as is and at 144 DPI it shrinks by 1.5.
             var leftArrowTip = textCenter - arrowOffset + arrowLift / (Graphic2D.ScreenDpi / 96f);
-            GeneralPath generalPath1 = new();
-            generalPath1.MoveTo(leftArrowTip - textDirection * arrowLength);
-            generalPath1.LineTo(leftArrowTip - textNormal * arrowHalfHeight);
-            generalPath1.LineTo(leftArrowTip - textNormal * arrowTail);
-            generalPath1.LineTo(leftArrowTip - textNormal * arrowTail + textDirection * (arrowTail * 2));
-            generalPath1.LineTo(leftArrowTip + textNormal * arrowTail + textDirection * (arrowTail * 2));
-            generalPath1.LineTo(leftArrowTip + textNormal * arrowTail);
-            generalPath1.LineTo(leftArrowTip + textNormal * arrowHalfHeight);
-            generalPath1.ClosePath();
+            GeneralPath leftArrow = new();
+            leftArrow.MoveTo(leftArrowTip - textDirection * arrowLength);
+            leftArrow.LineTo(leftArrowTip - textNormal * arrowHalfHeight);
+            leftArrow.LineTo(leftArrowTip - textNormal * arrowTail);
+            leftArrow.LineTo(leftArrowTip - textNormal * arrowTail + textDirection * (arrowTail * 2));
+            leftArrow.LineTo(leftArrowTip + textNormal * arrowTail + textDirection * (arrowTail * 2));
+            leftArrow.LineTo(leftArrowTip + textNormal * arrowTail);
+            leftArrow.LineTo(leftArrowTip + textNormal * arrowHalfHeight);
+            leftArrow.ClosePath();
             // The right arrow is pulled 2 px toward the text, so the two arrows are not placed
             // symmetrically around the label.
             arrowOffset -= textDirection * 2 / Scale;
             var rightArrowTip = textCenter + arrowOffset + arrowLift / (Graphic2D.ScreenDpi / 96f);
-            GeneralPath generalPath2 = new();
-            generalPath2.MoveTo(rightArrowTip + textDirection * arrowLength);
-            generalPath2.LineTo(rightArrowTip - textNormal * arrowHalfHeight);
-            generalPath2.LineTo(rightArrowTip - textNormal * arrowTail);
-            generalPath2.LineTo(rightArrowTip - textNormal * arrowTail - textDirection * (arrowTail * 2));
-            generalPath2.LineTo(rightArrowTip + textNormal * arrowTail - textDirection * (arrowTail * 2));
-            generalPath2.LineTo(rightArrowTip + textNormal * arrowTail);
-            generalPath2.LineTo(rightArrowTip + textNormal * arrowHalfHeight);
-            generalPath2.ClosePath();
+            GeneralPath rightArrow = new();
+            rightArrow.MoveTo(rightArrowTip + textDirection * arrowLength);
+            rightArrow.LineTo(rightArrowTip - textNormal * arrowHalfHeight);
+            rightArrow.LineTo(rightArrowTip - textNormal * arrowTail);
+            rightArrow.LineTo(rightArrowTip - textNormal * arrowTail - textDirection * (arrowTail * 2));
+            rightArrow.LineTo(rightArrowTip + textNormal * arrowTail - textDirection * (arrowTail * 2));
+            rightArrow.LineTo(rightArrowTip + textNormal * arrowTail);
+            rightArrow.LineTo(rightArrowTip + textNormal * arrowHalfHeight);
+            rightArrow.ClosePath();
             // The arrow on the wall's forward side, judged by the dot product with the direction
             // vector, becomes the primary Direction shape. Callers depend on the order text,
             // primary arrow, other arrow.
-            var wallProperty = vectorX * new Vector2D(textCenter, leftArrowTip) > 0
-                ? generalPath1
-                : generalPath2;
-            WallPropertyShape wallProperty2 = wallProperty == generalPath1 ? new(generalPath2, WallPropertyShapeType.Direction) : new(generalPath1, WallPropertyShapeType.Direction);
+            var primaryArrow = vectorX * new Vector2D(textCenter, leftArrowTip) > 0
+                ? leftArrow
+                : rightArrow;
+            WallPropertyShape otherArrowShape = primaryArrow == leftArrow ? new(rightArrow, WallPropertyShapeType.Direction) : new(leftArrow, WallPropertyShapeType.Direction);
             return new()
             {
-                new(generalPath, WallPropertyShapeType.Text),
-                new(wallProperty, WallPropertyShapeType.Direction),
-                wallProperty2
+                new(textFrame, WallPropertyShapeType.Text),
+                new(primaryArrow, WallPropertyShapeType.Direction),
+                otherArrowShape
             };
         }
 
