@@ -140,70 +140,70 @@ namespace SanitaryBrowser
                 }
                 // X position of the next symbol. Symbols run left to right along the bottom edge
                 // in a fixed order, and each shown symbol moves it by symbolSize.
-                int num3 = 0;
+                int symbolX = 0;
                 if (HasPinConnection)
                 {
-                    graphics.DrawImage(pinIcon, num3, newBmp.Height - symbolSize, symbolSize, symbolSize);
-                    num3 += symbolSize;
+                    graphics.DrawImage(pinIcon, symbolX, newBmp.Height - symbolSize, symbolSize, symbolSize);
+                    symbolX += symbolSize;
                 }
                 if (HasSocketConnection)
                 {
-                    graphics.DrawImage(socketIcon, num3, newBmp.Height - symbolSize, symbolSize, symbolSize);
-                    num3 += symbolSize;
+                    graphics.DrawImage(socketIcon, symbolX, newBmp.Height - symbolSize, symbolSize, symbolSize);
+                    symbolX += symbolSize;
                 }
                 if (HasWaterColdInConnection)
                 {
-                    graphics.DrawImage(waterColdInIcon, num3, newBmp.Height - symbolSize, symbolSize, symbolSize);
-                    num3 += symbolSize;
+                    graphics.DrawImage(waterColdInIcon, symbolX, newBmp.Height - symbolSize, symbolSize, symbolSize);
+                    symbolX += symbolSize;
                 }
                 if (HasWaterHotInConnection)
                 {
-                    graphics.DrawImage(waterHotInIcon, num3, newBmp.Height - symbolSize, symbolSize, symbolSize);
-                    num3 += symbolSize;
+                    graphics.DrawImage(waterHotInIcon, symbolX, newBmp.Height - symbolSize, symbolSize, symbolSize);
+                    symbolX += symbolSize;
                 }
                 if (HasWaterOutConnection)
                 {
-                    graphics.DrawImage(waterOutIcon, num3, newBmp.Height - symbolSize, symbolSize, symbolSize);
-                    num3 += symbolSize;
+                    graphics.DrawImage(waterOutIcon, symbolX, newBmp.Height - symbolSize, symbolSize, symbolSize);
+                    symbolX += symbolSize;
                 }
                 if (HasSnappingPoint)
                 {
-                    graphics.DrawImage(snappingPointIcon, num3, newBmp.Height - symbolSize, symbolSize, symbolSize);
-                    num3 += symbolSize;
+                    graphics.DrawImage(snappingPointIcon, symbolX, newBmp.Height - symbolSize, symbolSize, symbolSize);
+                    symbolX += symbolSize;
                 }
                 if (CountSizeVariations > 0)
                 {
-                    graphics.DrawImage(ModifyIcon, num3, newBmp.Height - symbolSize, symbolSize, symbolSize);
-                    num3 += symbolSize;
+                    graphics.DrawImage(ModifyIcon, symbolX, newBmp.Height - symbolSize, symbolSize, symbolSize);
+                    symbolX += symbolSize;
                 }
                 if (CountVariations > 0)
                 {
-                    graphics.DrawImage(ImageListViewItemTileResources.MT_Image, num3, newBmp.Height - symbolSize, symbolSize, symbolSize);
-                    num3 += symbolSize;
+                    graphics.DrawImage(ImageListViewItemTileResources.MT_Image, symbolX, newBmp.Height - symbolSize, symbolSize, symbolSize);
+                    symbolX += symbolSize;
                     // The variation count is drawn just to the right of its icon.
                     SolidBrush solidBrush = new SolidBrush(ColorSchema.FontColor);
-                    graphics.DrawString(CountVariations.ToString(), new Font("Arial", (float)(int)(9.0* zoomfactor)), solidBrush, (float)num3, (float)(newBmp.Height - symbolSize));
+                    graphics.DrawString(CountVariations.ToString(), new Font("Arial", (float)(int)(9.0* zoomfactor)), solidBrush, (float)symbolX, (float)(newBmp.Height - symbolSize));
                 }
                 // Diagnostic letters and heights are drawn along the top edge, starting again from
                 // the left.
                 if (IntegrationToolMode || PritezaSettings.CurrentUserSettings.DevelopersMode )
                 {
-                    num3 = 0;
+                    symbolX = 0;
                     if (IsNormalsRebuildObject)
                     {
-                        graphics.DrawString("R", new Font("Arial", (float)(int)(9.0 * zoomfactor)), new SolidBrush(Color.Black), (float)num3, 0f);
-                        num3 += symbolSize;
+                        graphics.DrawString("R", new Font("Arial", (float)(int)(9.0 * zoomfactor)), new SolidBrush(Color.Black), (float)symbolX, 0f);
+                        symbolX += symbolSize;
                     }
                     if (IsFlipNormalsAndFaces)
                     {
-                        graphics.DrawString("F", new Font("Arial", (float)(int)(9.0 * zoomfactor)), new SolidBrush(Color.Black), (float)num3, 0f);
-                        num3 += symbolSize;
+                        graphics.DrawString("F", new Font("Arial", (float)(int)(9.0 * zoomfactor)), new SolidBrush(Color.Black), (float)symbolX, 0f);
+                        symbolX += symbolSize;
                     }
                     if (AllowDoubleSideObject)
                     {
                         // Unlike R and F, this letter is placed at twice the running offset.
-                        graphics.DrawString("D", new Font("Arial", (float)(int)(9.0 * zoomfactor)), new SolidBrush(Color.Black), (float)(num3 * 2), 0f);
-                        num3 += symbolSize;
+                        graphics.DrawString("D", new Font("Arial", (float)(int)(9.0 * zoomfactor)), new SolidBrush(Color.Black), (float)(symbolX * 2), 0f);
+                        symbolX += symbolSize;
                     }
                     ISanitary sanitary = base.Tag as ISanitary;
                     if (sanitary != null && sanitary.DatabaseType != SanitaryDatabaseTypes.VIWIN)
@@ -211,12 +211,12 @@ namespace SanitaryBrowser
                         // T is the top height (mounting height plus object height) and B is the
                         // bottom mounting height, both divided by 10. For example, 800 and 600
                         // give T:140 B:80.
-                        int num4 = (int)sanitary.GetDefaultMountingHeight(sanitary.Height);
-                        string s = "T:" + Math.Round((double)(num4 + sanitary.Height) / 10.0, 1);
-                        s = s + " B:" + Math.Round((double)num4 / 10.0, 1);
-                        if (!string.IsNullOrEmpty(s))
+                        int mountingHeight = (int)sanitary.GetDefaultMountingHeight(sanitary.Height);
+                        string heightLabel = "T:" + Math.Round((double)(mountingHeight + sanitary.Height) / 10.0, 1);
+                        heightLabel = heightLabel + " B:" + Math.Round((double)mountingHeight / 10.0, 1);
+                        if (!string.IsNullOrEmpty(heightLabel))
                         {
-                            graphics.DrawString(s, new Font("Arial", (float)(int)(9.0*zoomfactor)), new SolidBrush(Color.Black), (float)num3, 0f);
+                            graphics.DrawString(heightLabel, new Font("Arial", (float)(int)(9.0*zoomfactor)), new SolidBrush(Color.Black), (float)symbolX, 0f);
                         }
                     }
                 }
