@@ -263,8 +263,8 @@ namespace ApertureCommands
             if (Math.Abs(extension) <= tolerance)
                 return;
             cumulative.Insert(new ShapeParameterSetter(this.Description, _sinkObject, "b", shapeParameter1 + extension, true).InvokeWithUndo(false));
-            // The changed worktop is moved by -extension along X while its width grows by extension, so its
-            // right end stays fixed.
+            // The changed worktop is moved by -extension along X while its width grows by
+            // extension, so its right end stays fixed.
             cumulative.Insert(new RoomElementMoveCommand("SetDastance", _sinkObject, location - Vector3D.OrtX * extension).InvokeWithUndo(true));
         }
         
