@@ -176,18 +176,18 @@ namespace Priteza.Framework.DB.IDM
         /// </summary>
         public string GetPathToGeometry(IDMObject idmObject)
         {
-            string path1 = string.Empty;
-            string str = ".VeltaZa";
-            string path2 = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.ProductGroup.Series.DatabaseInfo.ID);
+            string geometryPath = string.Empty;
+            string extension = ".VeltaZa";
+            string databasePath = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.ProductGroup.Series.DatabaseInfo.ID);
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
         IDMEquipmentTypes.Extractor_hood,
         IDMEquipmentTypes.Extractor
       }))
             {
-                path1 = idmObject.OrderNumber + str;
-                path1 = Path.Combine(path2, "Objects", "ExtractorHood", path1);
-                return path1;
+                geometryPath = idmObject.OrderNumber + extension;
+                geometryPath = Path.Combine(databasePath, "Objects", "ExtractorHood", geometryPath);
+                return geometryPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
@@ -195,41 +195,41 @@ namespace Priteza.Framework.DB.IDM
         IDMEquipmentTypes.Ceramic_hob
       }))
             {
-                path1 = idmObject.OrderNumber + str;
-                path1 = Path.Combine(path2, "Objects", "Hob", path1);
-                return path1;
+                geometryPath = idmObject.OrderNumber + extension;
+                geometryPath = Path.Combine(databasePath, "Objects", "Hob", geometryPath);
+                return geometryPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Oven) || idmObject.HasEquipment(IDMEquipmentTypes.Steam_cooker)))
             {
-                path1 = idmObject.OrderNumber + str;
-                path1 = Path.Combine(path2, "Objects", "Oven", path1);
-                return path1;
+                geometryPath = idmObject.OrderNumber + extension;
+                geometryPath = Path.Combine(databasePath, "Objects", "Oven", geometryPath);
+                return geometryPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Microwave) || idmObject.HasEquipment(IDMEquipmentTypes.Oven_Microwave_combination)))
             {
-                path1 = idmObject.OrderNumber + str;
-                path1 = Path.Combine(path2, "Objects", "Microwave", path1);
-                return path1;
+                geometryPath = idmObject.OrderNumber + extension;
+                geometryPath = Path.Combine(databasePath, "Objects", "Microwave", geometryPath);
+                return geometryPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Fridge) || idmObject.HasEquipment(IDMEquipmentTypes.Fridge__freezer_combination)))
             {
-                path1 = idmObject.OrderNumber + str;
-                path1 = Path.Combine(path2, "Objects", "Fridges", path1);
-                return path1;
+                geometryPath = idmObject.OrderNumber + extension;
+                geometryPath = Path.Combine(databasePath, "Objects", "Fridges", geometryPath);
+                return geometryPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.Sink || idmObject.BaseType == IDMTypeKeys.Fitting)
             {
-                path1 = idmObject.OrderNumber + str;
+                geometryPath = idmObject.OrderNumber + extension;
                 // A proxy uses its original object's order number. When there is no original, the
                 // name is just the extension.
                 if (idmObject is IDMEquipmentProxy)
-                    path1 = (idmObject as IDMEquipmentProxy).OriginalIDMObject?.OrderNumber + str;
+                    geometryPath = (idmObject as IDMEquipmentProxy).OriginalIDMObject?.OrderNumber + extension;
                 if (idmObject.BaseType == IDMTypeKeys.Fitting)
-                    path1 = Path.Combine(path2, "Objects", "Armature", path1);
+                    geometryPath = Path.Combine(databasePath, "Objects", "Armature", geometryPath);
                 else if (idmObject.BaseType == IDMTypeKeys.Sink)
-                    path1 = Path.Combine(path2, "Objects", "Sink", path1);
+                    geometryPath = Path.Combine(databasePath, "Objects", "Sink", geometryPath);
             }
-            return path1;
+            return geometryPath;
         }
 
         /// <summary>
@@ -359,44 +359,44 @@ namespace Priteza.Framework.DB.IDM
         public string GetIntegratedIDMObjectPreview(IDMObject idmObject)
         {
             if (idmObject == null)
-                return (string)null;
-            string path1 = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.DatabaseInfo.ID);
-            string path2 = (string)null;
+                return null;
+            string databasePath = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.DatabaseInfo.ID);
+            string previewPath = null;
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
         IDMEquipmentTypes.Extractor_hood,
         IDMEquipmentTypes.Extractor
       }))
             {
-                path2 = idmObject.OrderNumber + ".png";
-                path2 = Path.Combine(path1, "Objects", "ExtractorHood", path2);
-                if (!File.Exists(path2))
-                    return (string)null;
-                return path2;
+                previewPath = idmObject.OrderNumber + ".png";
+                previewPath = Path.Combine(databasePath, "Objects", "ExtractorHood", previewPath);
+                if (!File.Exists(previewPath))
+                    return null;
+                return previewPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Hob) || idmObject.HasEquipment(IDMEquipmentTypes.Ceramic_hob)))
             {
-                path2 = idmObject.OrderNumber + ".png";
-                path2 = Path.Combine(path1, "Objects", "Hob", path2);
-                if (!File.Exists(path2))
-                    return (string)null;
-                return path2;
+                previewPath = idmObject.OrderNumber + ".png";
+                previewPath = Path.Combine(databasePath, "Objects", "Hob", previewPath);
+                if (!File.Exists(previewPath))
+                    return null;
+                return previewPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Oven) || idmObject.HasEquipment(IDMEquipmentTypes.Steam_cooker)))
             {
-                path2 = idmObject.OrderNumber + ".png";
-                path2 = Path.Combine(path1, "Objects", "Oven", path2);
-                if (!File.Exists(path2))
-                    return (string)null;
-                return path2;
+                previewPath = idmObject.OrderNumber + ".png";
+                previewPath = Path.Combine(databasePath, "Objects", "Oven", previewPath);
+                if (!File.Exists(previewPath))
+                    return null;
+                return previewPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Microwave) || idmObject.HasEquipment(IDMEquipmentTypes.Oven_Microwave_combination)))
             {
-                path2 = idmObject.OrderNumber + ".png";
-                path2 = Path.Combine(path1, "Objects", "Microwave", path2);
-                if (!File.Exists(path2))
-                    return (string)null;
-                return path2;
+                previewPath = idmObject.OrderNumber + ".png";
+                previewPath = Path.Combine(databasePath, "Objects", "Microwave", previewPath);
+                if (!File.Exists(previewPath))
+                    return null;
+                return previewPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
@@ -404,27 +404,27 @@ namespace Priteza.Framework.DB.IDM
         IDMEquipmentTypes.Fridge__freezer_combination
       }))
             {
-                path2 = idmObject.OrderNumber + ".png";
-                path2 = Path.Combine(path1, "Objects", "Fridges", path2);
-                if (!File.Exists(path2))
-                    return (string)null;
-                return path2;
+                previewPath = idmObject.OrderNumber + ".png";
+                previewPath = Path.Combine(databasePath, "Objects", "Fridges", previewPath);
+                if (!File.Exists(previewPath))
+                    return null;
+                return previewPath;
             }
             if (idmObject.BaseType == IDMTypeKeys.Sink)
             {
-                path2 = idmObject.OrderNumber + ".png";
-                path2 = Path.Combine(path1, "Objects", "Sink", path2);
-                if (!File.Exists(path2))
-                    return (string)null;
+                previewPath = idmObject.OrderNumber + ".png";
+                previewPath = Path.Combine(databasePath, "Objects", "Sink", previewPath);
+                if (!File.Exists(previewPath))
+                    return null;
             }
             else if (idmObject.BaseType == IDMTypeKeys.Fitting)
             {
-                path2 = idmObject.OrderNumber + ".png";
-                path2 = Path.Combine(path1, "Objects", "Armature", path2);
-                if (!File.Exists(path2))
-                    return (string)null;
+                previewPath = idmObject.OrderNumber + ".png";
+                previewPath = Path.Combine(databasePath, "Objects", "Armature", previewPath);
+                if (!File.Exists(previewPath))
+                    return null;
             }
-            return path2;
+            return previewPath;
         }
 
         /// <summary>
@@ -615,7 +615,7 @@ namespace Priteza.Framework.DB.IDM
         /// </summary>
         public double GetHeightOfWorktop(IDMObject idmObject)
         {
-            IDMWorktopObject source = (IDMWorktopObject)null;
+            IDMWorktopObject source = null;
             if (idmObject.Children.Count > 0 && (idmObject.BaseType == IDMTypeKeys.BaseCabinet || idmObject.BaseType == IDMTypeKeys.FrontElement))
                 source = IDMDatabaseBuilder.GetWorktop(idmObject, IDMWorktopObject.WorktopTypes.Main);
             else if (idmObject is IDMWorktopObject)
@@ -630,13 +630,13 @@ namespace Priteza.Framework.DB.IDM
         public static IDMWorktopObject GetWorktop(IDMObject parent, IDMWorktopObject.WorktopTypes worktopType = IDMWorktopObject.WorktopTypes.Main)
         {
             if (parent == null)
-                return (IDMWorktopObject)null;
+                return null;
             foreach (IDMObject child in parent.Children)
             {
                 if (child is IDMWorktopObject && ((IDMWorktopObject)child).WorktopType == worktopType)
                     return (IDMWorktopObject)child;
             }
-            return (IDMWorktopObject)null;
+            return null;
         }
 
         /// <summary>
@@ -656,7 +656,7 @@ namespace Priteza.Framework.DB.IDM
         {
             if (idmObject is IDMPlinthObject)
                 return (Priteza.Datamodel.Architect.Connectors.AbstractConnector)IDMGeometryBuilder.Instance.GetPlinthConnector(idmObject as IDMPlinthObject);
-            return (Priteza.Datamodel.Architect.Connectors.AbstractConnector)null;
+            return null;
         }
 
         /// <summary>
@@ -681,17 +681,17 @@ namespace Priteza.Framework.DB.IDM
         private IDMObjectData getValidWallCabinetForAlgorithms()
         {
             if (Get.CurRoom == null || Get.CurRoom.RoomObjects == null)
-                return (IDMObjectData)null;
-            foreach (RoomObject roomObject1 in Get.CurRoom.RoomObjects)
+                return null;
+            foreach (RoomObject roomObject in Get.CurRoom.RoomObjects)
             {
-                if (roomObject1.SanitaryObject != null && roomObject1.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
+                if (roomObject.SanitaryObject != null && roomObject.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
                 {
-                    IDMObjectData idmObjectData = roomObject1.SanitaryObject?.GetIDMObjectData();
+                    IDMObjectData idmObjectData = roomObject.SanitaryObject?.GetIDMObjectData();
                     if (idmObjectData != null && idmObjectData.IDMObject.BaseType == IDMTypeKeys.BaseCabinet)
                         return idmObjectData;
                 }
             }
-            return (IDMObjectData)null;
+            return null;
         }
 
         /// <summary>
