@@ -133,8 +133,7 @@ namespace SanitaryBrowser
 			minimumValue = geometryTransformationVariationItem.Wert_UG;
 			maximumValue = geometryTransformationVariationItem.Wert_OG;
 			interval = geometryTransformationVariationItem.Intervall;
-			string text = ((VariationProperty)item).Description;
-			labelName.Text = text;
+			labelName.Text = ((VariationProperty)item).Description;
 			// Blocks OnTrackBarScroll while loading. The SetValue calls below can reach it through
 			// OnNumericValueChanged, and without this they would write a custom value to the
 			// object. The finally restores the flag.
@@ -145,19 +144,19 @@ namespace SanitaryBrowser
 				trackBar.Enabled = true;
 				trackBar.Maximum = (int)maximumValue;
 				trackBar.Minimum = (int)minimumValue;
-				int num = trackBar.Maximum - trackBar.Minimum;
-				if (num == 0)
+				int tickFrequency = trackBar.Maximum - trackBar.Minimum;
+				if (tickFrequency == 0)
 				{
-					num = trackBar.Maximum;
+					tickFrequency = trackBar.Maximum;
 				}
 				// Ticks appear only at both ends: a range of 400 to 1200 gives a frequency of 800.
 				// A zero range falls back to Maximum.
-				trackBar.TickFrequency = num;
+				trackBar.TickFrequency = tickFrequency;
 				// A custom value stored on the object wins over the default.
-				uint num2 = currentObject.GetGeometryTransformationCustomWert(((VariationPropertyItem)geometryTransformationVariationItem).VariationProperty?.GetGeometryTransformationVariation()) ?? geometryTransformationVariationItem.Standardwert;
-				if (num2 >= trackBar.Minimum && num2 <= trackBar.Maximum)
+				uint startValue = currentObject.GetGeometryTransformationCustomWert(((VariationPropertyItem)geometryTransformationVariationItem).VariationProperty?.GetGeometryTransformationVariation()) ?? geometryTransformationVariationItem.Standardwert;
+				if (startValue >= trackBar.Minimum && startValue <= trackBar.Maximum)
 				{
-					trackBar.Value = (int)num2;
+					trackBar.Value = (int)startValue;
 				}
 				else
 				{
@@ -179,15 +178,15 @@ namespace SanitaryBrowser
 			{
 				return;
 			}
-			int num = (int)interval;
-			int num2 = trackBar.Value;
+			int step = (int)interval;
+			int snappedValue = trackBar.Value;
 			previousValue = trackBar.Value;
 			// Snaps to a multiple of interval counted from zero, then clamps to the range.
 			// Math.Round rounds halves to even: with interval 50, a value of 425 gives 8.5, which
 			// rounds to 8, so 400. A value of 437 gives 450.
-			num2 = (int)System.Math.Round((double)num2 / (double)num) * num;
-			num2 = System.Math.Max(trackBar.Minimum, System.Math.Min(trackBar.Maximum, num2));
-			trackBar.Value = num2;
+			snappedValue = (int)System.Math.Round((double)snappedValue / (double)step) * step;
+			snappedValue = System.Math.Max(trackBar.Minimum, System.Math.Min(trackBar.Maximum, snappedValue));
+			trackBar.Value = snappedValue;
 			if (trackBar.Value != (int)numericValue.Value)
 			{
 				numericValue.SetValue(trackBar.Value);
