@@ -133,14 +133,13 @@ namespace SanitaryBrowser
             IdmObject = idmObject.Clone();
             IdmObject.ProductGroup.Series.DatabaseInfo.Readonly = IdmObjectOriginal.ProductGroup.Series.DatabaseInfo.Readonly;
             m_animationOpen = false;
-            string text = idmObject.Description;
-            bool flag = !string.IsNullOrEmpty(text);
-            if (flag)
+            string description = idmObject.Description;
+            if (!string.IsNullOrEmpty(description))
             {
-                text = text.Replace("<br>", "\n");
+                description = description.Replace("<br>", "\n");
             }
 
-            m_textBoxDescription.Text = text;
+            m_textBoxDescription.Text = description;
             IDMStringHelper.GetInstallationInformationKeyName(idmObject.InstallationInformationKeys.FirstOrDefault());
             Text = "Front Division -  " + idmObject.OrderNumber + ";   " + idmObject.Width + " x " + idmObject.Thickness + " x " + idmObject.Height;
             Text += ";   " + IDMStringHelper.GetTypeKeyName(idmObject.BaseType);
@@ -159,8 +158,8 @@ namespace SanitaryBrowser
             IdmObject.FrontDivisions = m_frontDivisionControl.GetFrontDivisions();
             IDMObjectData idmobjectData = new IDMObjectData(IdmObject);
             Priteza.Geom3D.Objects3d.Object3D object3D = idmobjectData.IDMObject.BuildGeometry(false);
-            Object3DGroup obj = new Object3DGroup();
-            obj.Children.Add(object3D);
+            Object3DGroup previewGroup = new Object3DGroup();
+            previewGroup.Children.Add(object3D);
             foreach(var transformableObject3DPart in idmobjectData.IDMObject.CachedTransformableParts)
             {
                 if(transformableObject3DPart.Object3D.Tag != null && (uint)transformableObject3DPart.Object3D.Tag == divisionId)
@@ -174,20 +173,19 @@ namespace SanitaryBrowser
                     else if(transformableObject3DPart.TransformationType == TransformationTypes.Rotation)
                     {
                         transformableObject3DPart.Angle = transformableObject3DPart.MaxAngle / 2.0;
-                        Priteza.Geom3D.Matrix4D matrix4D = Priteza.Geom3D.Matrix4D.BuildRotation(transformableObject3DPart.RotVector, transformableObject3DPart.Angle);
+                        Priteza.Geom3D.Matrix4D rotation = Priteza.Geom3D.Matrix4D.BuildRotation(transformableObject3DPart.RotVector, transformableObject3DPart.Angle);
                         Priteza.Geom3D.Matrix4D pivotTranslation = Priteza.Geom3D.Matrix4D.BuildTranslation(-transformableObject3DPart.MaxX, -transformableObject3DPart.MaxY, -transformableObject3DPart.MaxZ);
-                        Priteza.Geom3D.Matrix4D matrix4D2 = new Priteza.Geom3D.Matrix4D();
-                        matrix4D2 = matrix4D2 * pivotTranslation.Inverse;
-                        matrix4D2 = matrix4D2 * matrix4D;
-                        matrix4D2 = matrix4D2 * pivotTranslation;
-                        transformableObject3DPart.CompileTransform(matrix4D2); // adds to the part's existing transform
+                        Priteza.Geom3D.Matrix4D pivotRotation = new Priteza.Geom3D.Matrix4D();
+                        pivotRotation = pivotRotation * pivotTranslation.Inverse;
+                        pivotRotation = pivotRotation * rotation;
+                        pivotRotation = pivotRotation * pivotTranslation;
+                        transformableObject3DPart.CompileTransform(pivotRotation); // adds to the part's existing transform
                     }
                 }
-                obj.Children.Add(transformableObject3DPart.Object3D);
+                previewGroup.Children.Add(transformableObject3DPart.Object3D);
             }
             idmobjectData.IDMObject.ClearGeometryCache();
-            Object3DGroup obj2 = obj;
-            m_object3DViewer.ShowObject(obj2);
+            m_object3DViewer.ShowObject(previewGroup);
             m_object3DViewer.Refresh();
         }
 
@@ -205,8 +203,8 @@ namespace SanitaryBrowser
             using (new WaitCursor())
             {
                 m_animationOpen = !m_animationOpen;
-                var obj = SanitaryGeometryBuilder.BuildObject3DGroup(new IDMObjectData(IdmObject.Clone()), !m_animationOpen);
-                m_object3DViewer.ShowObject(obj);
+                var previewGroup = SanitaryGeometryBuilder.BuildObject3DGroup(new IDMObjectData(IdmObject.Clone()), !m_animationOpen);
+                m_object3DViewer.ShowObject(previewGroup);
             }
         }
 
