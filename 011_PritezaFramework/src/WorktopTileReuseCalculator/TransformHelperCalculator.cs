@@ -294,7 +294,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 								while (surfaceEnumerator.MoveNext())
 								{
 									Surface plane = surfaceEnumerator.Current;
-									if (!(plane == surface))
+									if (plane != surface)
 									{
 										PlaneSurface item = plane as PlaneSurface;
 										if (item != null && item.Type == SurfaceType.Wall && item.MainRegion.IsMaster)
@@ -569,13 +569,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				{
 					if (!(mural.GlobalMountingHeight + mural.Height < min))
 					{
-						foreach (Surface surface2 in mural.AllSurfaces)
+						foreach (Surface muralSurface in mural.AllSurfaces)
 						{
-							if (!(surface2 == surface))
+							if (muralSurface != surface)
 							{
-								if (surface2.Type == SurfaceType.Wall && surface2.MainRegion.IsMaster)
+								if (muralSurface.Type == SurfaceType.Wall && muralSurface.MainRegion.IsMaster)
 								{
-									faces.Add(surface2.Face);
+									faces.Add(muralSurface.Face);
 								}
 							}
 						}
@@ -837,11 +837,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				{
 					if (!(mural.GlobalMountingHeight + mural.Height + tile.Thickness < min - range))
 					{
-						foreach (Surface surface2 in mural.AllSurfaces)
+						foreach (Surface muralSurface in mural.AllSurfaces)
 						{
-							if (!(surface2 == surface))
+							if (muralSurface != surface)
 							{
-								bool type = surface2.Type == SurfaceType.Wall || surface2.Type == SurfaceType.MuralVertical;
+								bool type = muralSurface.Type == SurfaceType.Wall || muralSurface.Type == SurfaceType.MuralVertical;
 								if (type)
 								{
 									if (mural is AdvancedCounterTopMural)
@@ -853,7 +853,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 											continue;
 										}
 
-										PlaneSurface checkedPlane = surface2 as PlaneSurface;
+										PlaneSurface checkedPlane = muralSurface as PlaneSurface;
 										if (checkedPlane == null)
 										{
 											continue;
@@ -866,12 +866,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 										}
 									}
 
-									if (surface2.MainRegion.IsMaster && surface2 is PlaneSurface)
+									if (muralSurface.MainRegion.IsMaster && muralSurface is PlaneSurface)
 									{
-										bool both = Math.Abs(baseNormal * ((PlaneSurface)surface2).GlobalPlane.Normal + 1.0) < 0.001;
+										bool both = Math.Abs(baseNormal * ((PlaneSurface)muralSurface).GlobalPlane.Normal + 1.0) < 0.001;
 										if (!both)
 										{
-											faces.Add(surface2.Face);
+											faces.Add(muralSurface.Face);
 										}
 									}
 								}
