@@ -406,9 +406,9 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 			{
 				return;
 			}
-			if (element is Mural item && !Room.Murals.Contains(item))
+			if (element is Mural mural && !Room.Murals.Contains(mural))
 			{
-				Room.Murals.AddSilent(item);
+				Room.Murals.AddSilent(mural);
 			}
 			if (element is RoomObject roomObject && !Room.RoomObjects.Contains(roomObject))
 			{
@@ -423,9 +423,9 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 		public void Remove(RoomElement element)
 		{
 			Children.Remove(element);
-			if (element is Mural item)
+			if (element is Mural mural)
 			{
-				Room.Murals.Remove(item);
+				Room.Murals.Remove(mural);
 			}
 			if (element is RoomObject roomObject)
 			{
@@ -458,17 +458,17 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 				{
 					child.PerformOnAdd();
 				}
-				if (child is Mural item && !Room.Murals.Contains(item))
+				if (child is Mural mural && !Room.Murals.Contains(mural))
 				{
-					Room.Murals.AddSilent(item);
+					Room.Murals.AddSilent(mural);
 				}
-				if (child is RoomObject item2 && !Room.RoomObjects.Contains(item2))
+				if (child is RoomObject roomObject && !Room.RoomObjects.Contains(roomObject))
 				{
-					Room.RoomObjects.AddSilent(item2);
+					Room.RoomObjects.AddSilent(roomObject);
 				}
-				if (child is GroupObject item3 && !Room.GroupObjects.Contains(item3))
+				if (child is GroupObject groupObject && !Room.GroupObjects.Contains(groupObject))
 				{
-					Room.GroupObjects.AddSilent(item3);
+					Room.GroupObjects.AddSilent(groupObject);
 				}
 				if (!addedBeforeRegistration)
 				{
