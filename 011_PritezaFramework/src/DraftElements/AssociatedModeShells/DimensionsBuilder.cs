@@ -225,7 +225,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             Vector2D controlPoint, 
             int order = 0, 
             DimensionCategories category = DimensionCategories.Line, 
-            List<Tuple<Point2D, Point2D, string>> text2 = null)
+            List<Tuple<Point2D, Point2D, string>> secondLineTexts = null)
         {
             DimensionCollection collection = new DimensionCollection();
             // Fewer than two points cannot form a dimension, so an empty collection is returned.
@@ -300,9 +300,9 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
                     sd.Shift = shift;
 
-                    if (text2 != null)
+                    if (secondLineTexts != null)
                     {
-                        foreach (var item in text2)
+                        foreach (var item in secondLineTexts)
                         {
                             // Segment texts are matched in either direction with a tolerance of
                             // 0.1. If several texts match, the last one wins.
@@ -378,18 +378,18 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 {
                     cd.AddKnot(collection[i].EndPoint);
 
-                    if (text2 != null)
+                    if (secondLineTexts != null)
                     {
                         Point2D end2Point = collection[i].EndPoint;
-                        for (int j = 0; j < text2.Count; j++)
+                        for (int j = 0; j < secondLineTexts.Count; j++)
                         {
-                            if (text2[j].Item1.Equals(start2Point, 0.1) && text2[j].Item2.Equals(end2Point, 0.1) ||
-                                text2[j].Item1.Equals(end2Point, 0.1) && text2[j].Item2.Equals(start2Point, 0.1))
+                            if (secondLineTexts[j].Item1.Equals(start2Point, 0.1) && secondLineTexts[j].Item2.Equals(end2Point, 0.1) ||
+                                secondLineTexts[j].Item1.Equals(end2Point, 0.1) && secondLineTexts[j].Item2.Equals(start2Point, 0.1))
                             {
-                                cd.GetChainElement(i).SecondLineText = text2[j].Item3;
+                                cd.GetChainElement(i).SecondLineText = secondLineTexts[j].Item3;
                                 // A matched text is removed so it cannot be given to a later
                                 // segment as well.
-                                text2.RemoveAt(j);
+                                secondLineTexts.RemoveAt(j);
                                 break;
                             }
                         }
@@ -399,14 +399,14 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
                 // The loop above covers all segments except the last one. The last one, from the
                 // final knot to the chain end, is matched here.
-                if (text2 != null)
+                if (secondLineTexts != null)
                 {
-                    for (int j = 0; j < text2.Count; j++)
+                    for (int j = 0; j < secondLineTexts.Count; j++)
                     {
-                        if (text2[j].Item1.Equals(start2Point, 0.1) && text2[j].Item2.Equals(cd.EndPoint, 0.1) ||
-                            text2[j].Item1.Equals(cd.EndPoint, 0.1) && text2[j].Item2.Equals(start2Point, 0.1))
+                        if (secondLineTexts[j].Item1.Equals(start2Point, 0.1) && secondLineTexts[j].Item2.Equals(cd.EndPoint, 0.1) ||
+                            secondLineTexts[j].Item1.Equals(cd.EndPoint, 0.1) && secondLineTexts[j].Item2.Equals(start2Point, 0.1))
                         {
-                            cd.GetChainElement(cd.SegmentsCount - 1).SecondLineText = text2[j].Item3;
+                            cd.GetChainElement(cd.SegmentsCount - 1).SecondLineText = secondLineTexts[j].Item3;
                             break;
                         }
                     }
