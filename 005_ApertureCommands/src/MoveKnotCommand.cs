@@ -70,14 +70,14 @@ public class MoveKnotCommand : LevelEditCommand
     /// </summary>
     protected Command MoveKnot(Level cur, WallKnot knot, Vector2D move)
     {
-        Point2D point = knot.Point;
-        Point2D point2 = point + move;
-        foreach (WallKnot knot2 in cur.Knots)
+        Point2D oldPoint = knot.Point;
+        Point2D newPoint = oldPoint + move;
+        foreach (WallKnot otherKnot in cur.Knots)
         {
-            if (knot != knot2)
+            if (knot != otherKnot)
             {
-                double num = point2.Distance(knot2.Point);
-                if (double.IsNaN(num) || num < 0.1)
+                double distance = newPoint.Distance(otherKnot.Point);
+                if (double.IsNaN(distance) || distance < 0.1)
                 {
                     SnapConflict = true;
                     return Command.DoNothing;
@@ -87,11 +87,11 @@ public class MoveKnotCommand : LevelEditCommand
         knot.Point += move;
 
         // Elements now at the knot's new spot are put behind it so they do not hide it.
-        foreach (object item in CollectElementsAt(cur, knot.Point))
+        foreach (object element in CollectElementsAt(cur, knot.Point))
         {
-            if (item != knot)
+            if (element != knot)
             {
-                ToolManager.BackObjects.Add(item);
+                ToolManager.BackObjects.Add(element);
             }
         }
         if (cur == Get.CurLevel)
@@ -99,7 +99,7 @@ public class MoveKnotCommand : LevelEditCommand
             ChangeManager.Invalidate(knot, ChangeAspect.Connexion);
         }
         // The returned command holds the old point so the move can be undone.
-        return new MoveWallKnotCommand(null, knot, point);
+        return new MoveWallKnotCommand(null, knot, oldPoint);
     }
 
     /// <summary>
@@ -111,61 +111,61 @@ public class MoveKnotCommand : LevelEditCommand
         UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
         Vector2D normal = wall.Normal;
         ICollection knots = wall.Knots;
-        ArrayList arrayList = new ArrayList();
-        List<Wall> list = new List<Wall>();
-        List<Tuple<Region, Rectangle2D, double>> list2 = new List<Tuple<Region, Rectangle2D, double>>();
-        List<Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>> list3 = new List<Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>>();
-        Dictionary<Wall, List<(RoomElement, Point3D, double, double, double)>> dictionary = new Dictionary<Wall, List<(RoomElement, Point3D, double, double, double)>>();
+        ArrayList knotMoves = new ArrayList();
+        List<Wall> movedWalls = new List<Wall>();
+        List<Tuple<Region, Rectangle2D, double>> cosmeticRegions = new List<Tuple<Region, Rectangle2D, double>>();
+        List<Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>> elementShifts = new List<Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>>();
+        Dictionary<Wall, List<(RoomElement, Point3D, double, double, double)>> wallElements = new Dictionary<Wall, List<(RoomElement, Point3D, double, double, double)>>();
         List<Tuple<RoomElement, HalfAperture, Point3D>> alreadyStoredObjs = new List<Tuple<RoomElement, HalfAperture, Point3D>>();
         foreach (object item in (IEnumerable)knots)
         {
             WallKnot wallKnot = item as WallKnot;
-            Wall wall2 = null;
-            foreach (Wall wall3 in (List<Wall>)wallKnot.Walls)
+            Wall otherWall = null;
+            foreach (Wall knotWall in (List<Wall>)wallKnot.Walls)
             {
-                if (wall3 != wall)
+                if (knotWall != wall)
                 {
-                    wall2 = wall3;
+                    otherWall = knotWall;
                     break;
                 }
             }
-            Vector2D vector2D = normal;
-            if (wall2 != null)
+            Vector2D slideDirection = normal;
+            if (otherWall != null)
             {
-                vector2D = wall2.Direction;
+                slideDirection = otherWall.Direction;
             }
             // Projects the move onto that direction, e.g. move (3,4) on direction (1,0) gives
             // (3,0).
-            Vector2D vector2D2 = move * vector2D * vector2D;
-            arrayList.Add(vector2D2);
+            Vector2D knotMove = move * slideDirection * slideDirection;
+            knotMoves.Add(knotMove);
             if (isTranslate)
             {
-                dictionary.Clear();
-                foreach (Wall wall4 in (List<Wall>)wallKnot.Walls)
+                wallElements.Clear();
+                foreach (Wall knotWall in (List<Wall>)wallKnot.Walls)
                 {
                     // A wall shared by both knots is collected once, so its openings and regions
                     // are not shifted twice.
-                    if (!list.Contains(wall4))
+                    if (!movedWalls.Contains(knotWall))
                     {
-                        dictionary.Add(wall4, new List<(RoomElement, Point3D, double, double, double)>());
-                        CollectMovedElements(Get.CurRoom, wall4, vector2D2, dictionary[wall4]);
-                        list.Add(wall4);
-                        list2.AddRange(CollectCosmeticRegions(new List<Wall> { wall4 }, Get.CurRoom));
-                        alreadyStoredObjs.AddRange(ConnectorUtil.GetApertureConnectedObjects(Get.CurRoom, wall4));
+                        wallElements.Add(knotWall, new List<(RoomElement, Point3D, double, double, double)>());
+                        CollectMovedElements(Get.CurRoom, knotWall, knotMove, wallElements[knotWall]);
+                        movedWalls.Add(knotWall);
+                        cosmeticRegions.AddRange(CollectCosmeticRegions(new List<Wall> { knotWall }, Get.CurRoom));
+                        alreadyStoredObjs.AddRange(ConnectorUtil.GetApertureConnectedObjects(Get.CurRoom, knotWall));
                     }
                 }
             }
             // The knot's old point is kept so the actual shift, after any refused move, is used
             // for its room elements.
-            Point2D item2 = wallKnot.Point;
-            undoCumulativeCommand.Insert(MoveKnot(cur, wallKnot, vector2D2));
+            Point2D oldPoint = wallKnot.Point;
+            undoCumulativeCommand.Insert(MoveKnot(cur, wallKnot, knotMove));
             if (!isTranslate)
             {
                 continue;
             }
-            foreach (var item3 in dictionary)
+            foreach (var entry in wallElements)
             {
-                list3.Add(new Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>(new Vector2D(item2, wallKnot.Point), item3.Value));
+                elementShifts.Add(new Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>(new Vector2D(oldPoint, wallKnot.Point), entry.Value));
             }
             ShiftConnectedApertures((List<Wall>)wallKnot.Walls, undoCumulativeCommand);
         }
@@ -173,11 +173,11 @@ public class MoveKnotCommand : LevelEditCommand
         // moved, so they follow the final wall positions.
         if (isTranslate)
         {
-            foreach (Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>> item4 in list3)
+            foreach (Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>> shift in elementShifts)
             {
-                ShiftRoomElements(item4.Item2, undoCumulativeCommand, item4.Item1);
+                ShiftRoomElements(shift.Item2, undoCumulativeCommand, shift.Item1);
             }
-            RevertRegionSizes(list2, undoCumulativeCommand);
+            RevertRegionSizes(cosmeticRegions, undoCumulativeCommand);
             RevertApertureLocations(alreadyStoredObjs, undoCumulativeCommand);
         }
         return undoCumulativeCommand;
