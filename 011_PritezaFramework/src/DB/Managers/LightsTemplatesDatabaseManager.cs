@@ -86,24 +86,24 @@ namespace Priteza.Framework.DB.Managers
             {
                 // A missing template folder means a first run: defaults are created and saved as
                 // XML. An existing folder is loaded as-is, even if it is empty.
-                bool flag = !Directory.Exists(GetLightTemplatePath());
-                int num = 0;
-                if (flag)
+                bool isFirstRun = !Directory.Exists(GetLightTemplatePath());
+                int expectedCount = 0;
+                if (isFirstRun)
                 {
-                    num = DefaultTemplatesCount;
+                    expectedCount = DefaultTemplatesCount;
                     lightTemplates = CreateDefaultTemplates(DefaultTemplatesCount);
                 }
                 else
                 {
                     string[] files = GetTemplateFiles();
-                    num = files.Length;
+                    expectedCount = files.Length;
                     lightTemplates = LoadTemplates(files);
                 }
 
                 // Fewer templates than expected means some default or stored template could not be
                 // completed, usually because its light object is missing from the lights database,
                 // so the user is offered an update.
-                if (lightTemplates.Count < num)
+                if (lightTemplates.Count < expectedCount)
                 {
                     if (PritezaMessageBox.Show(FrameworkStrings.UPDATE_LIGHTS_DATABASE_TO_SEE_TEMPLATES) == DialogResult.OK)
                     {
@@ -112,7 +112,7 @@ namespace Priteza.Framework.DB.Managers
 
                     // Returns early only when defaults were being created and none succeeded; a
                     // folder that exists but is empty still gets past this block.
-                    if (flag && lightTemplates.Count == 0)
+                    if (isFirstRun && lightTemplates.Count == 0)
                     {
                         return list;
                     }
@@ -242,12 +242,12 @@ namespace Priteza.Framework.DB.Managers
             List<Mural> list = new List<Mural>();
             // A mural whose top lies above the level height minus 501 counts as near the ceiling.
             // For example, with a level height of 2600 the limit is 2099.
-            double num = level.Height - 501.0;
+            double ceilingLimit = level.Height - 501.0;
             foreach (Room room in level.Rooms)
             {
                 foreach (Mural mural in room.Murals)
                 {
-                    if (IsNearCeiling(mural, num))
+                    if (IsNearCeiling(mural, ceilingLimit))
                     {
                         list.Add(mural);
                     }
@@ -276,8 +276,8 @@ namespace Priteza.Framework.DB.Managers
         /// </summary>
         private static bool IsNearCeiling(Mural mural)
         {
-            double num = Get.CurLevel.Height - 501.0;
-            return IsNearCeiling(mural, num);
+            double ceilingLimit = Get.CurLevel.Height - 501.0;
+            return IsNearCeiling(mural, ceilingLimit);
         }
 
         private static bool IsNearCeiling(Mural mural, double globalMaxMuralHeight)
@@ -350,9 +350,9 @@ namespace Priteza.Framework.DB.Managers
                             double offsetY = bounds.Y + bounds.Height / 2.0;
                             foreach (Tuple<List<Point2D>, double> item in fillLightsPoints)
                             {
-                                foreach (Point2D item2 in item.Item1)
+                                foreach (Point2D point in item.Item1)
                                 {
-                                    AffineTransform transform = AffineTransform.GetTranslateInstance(item2.X - offsetX, item2.Y - offsetY);
+                                    AffineTransform transform = AffineTransform.GetTranslateInstance(point.X - offsetX, point.Y - offsetY);
                                     g.DrawShape(fillLightShape, transform, pen);
                                 }
                             }
@@ -373,9 +373,9 @@ namespace Priteza.Framework.DB.Managers
                         {
                             foreach (Tuple<List<Point2D>, double> focusWallPoint in template.FocusWallPoints)
                             {
-                                foreach (Point2D item3 in focusWallPoint.Item1)
+                                foreach (Point2D point in focusWallPoint.Item1)
                                 {
-                                    AffineTransform transform2 = AffineTransform.GetTranslateInstance(item3.X - offsetX2, item3.Y - offsetY2);
+                                    AffineTransform transform2 = AffineTransform.GetTranslateInstance(point.X - offsetX2, point.Y - offsetY2);
                                     g.DrawShape(focusLightShape, transform2, pen);
                                 }
                             }
@@ -387,9 +387,9 @@ namespace Priteza.Framework.DB.Managers
                             {
                                 foreach (Tuple<List<Point2D>, double> locationsDatum in focusHollowPoint.LocationsData)
                                 {
-                                    foreach (Point2D item4 in locationsDatum.Item1)
+                                    foreach (Point2D point in locationsDatum.Item1)
                                     {
-                                        AffineTransform transform3 = AffineTransform.GetTranslateInstance(item4.X - offsetX2, item4.Y - offsetY2);
+                                        AffineTransform transform3 = AffineTransform.GetTranslateInstance(point.X - offsetX2, point.Y - offsetY2);
                                         g.DrawShape(focusLightShape, transform3, pen);
                                     }
                                 }
@@ -434,10 +434,10 @@ namespace Priteza.Framework.DB.Managers
 
         private static Image CreateLevelImage(LevelGraphic2D g)
         {
-            int num = 4;
+            int margin = 4;
             // The thumbnail's longer side is 256 px after DPI scaling, with a 4 px margin on each
             // side. For a 1000x500 plan, scale = 248/1000 = 0.248, giving a 256x128 bitmap.
-            int num2 = DpiCompensateHelper.CompensateDpi(256);
+            int thumbnailSize = DpiCompensateHelper.CompensateDpi(256);
             Level curLevel = Get.CurLevel;
             Rectangle2D rectangle2D = curLevel?.BoundingRectangle;
             if (rectangle2D == null)
@@ -447,16 +447,16 @@ namespace Priteza.Framework.DB.Managers
                 return new Bitmap(10, 10);
             }
 
-            double val = num2 - num * 2;
-            double num3 = ((!(rectangle2D.Width >= rectangle2D.Height)) ? (val / rectangle2D.Height) : (val / rectangle2D.Width));
-            Rectangle2D area = new Rectangle2D(0.0, 0.0, rectangle2D.Width * num3 + (double)(num * 2), rectangle2D.Height * num3 + (double)(num * 2));
+            double innerSize = thumbnailSize - margin * 2;
+            double scale = ((!(rectangle2D.Width >= rectangle2D.Height)) ? (innerSize / rectangle2D.Height) : (innerSize / rectangle2D.Width));
+            Rectangle2D area = new Rectangle2D(0.0, 0.0, rectangle2D.Width * scale + (double)(margin * 2), rectangle2D.Height * scale + (double)(margin * 2));
             Bitmap bitmap = new Bitmap((int)area.Width, (int)area.Height);
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 g.Graphics = graphics;
-                g.Scale = num3;
+                g.Scale = scale;
                 g.Area = rectangle2D;
-                g.Offset = new Point2D(num, num);
+                g.Offset = new Point2D(margin, margin);
                 // Uses the cached relevantMurals, which may be null if GetDatabaseObjects has not
                 // run since the last invalidation.
                 g.OutputModeDrawWalls(curLevel, relevantMurals);
@@ -482,21 +482,21 @@ namespace Priteza.Framework.DB.Managers
         private List<LightTemplateProperties> CreateDefaultTemplates(int numberOfDefaultTemplates)
         {
             List<LightTemplateProperties> list = new List<LightTemplateProperties>();
-            string text = string.Empty;
+            string templatePath = string.Empty;
             for (int i = 0; i < numberOfDefaultTemplates; i++)
             {
                 // A path is reused when a default fails to complete, and only consumed once a
                 // template is saved, so there are no gaps in the numbering.
-                if (string.IsNullOrEmpty(text))
+                if (string.IsNullOrEmpty(templatePath))
                 {
-                    text = GetNewTemplatePath();
+                    templatePath = GetNewTemplatePath();
                 }
 
-                LightTemplateProperties lightTemplateProperties = CreateDefaultTemplate(i, text);
+                LightTemplateProperties lightTemplateProperties = CreateDefaultTemplate(i, templatePath);
                 lightTemplateProperties = CompleteTemplate(lightTemplateProperties);
                 if (lightTemplateProperties != null)
                 {
-                    text = string.Empty;
+                    templatePath = string.Empty;
                     // Each default is written to disk at once, so the next run finds the folder
                     // and loads these files.
                     SaveTemplate(lightTemplateProperties);
@@ -537,13 +537,13 @@ namespace Priteza.Framework.DB.Managers
                 return;
             }
 
-            int num = IndexOfTemplate(path);
-            if (num < 0)
+            int index = IndexOfTemplate(path);
+            if (index < 0)
             {
                 return;
             }
 
-            LightTemplateProperties lightTemplateProperties = lightTemplates[num];
+            LightTemplateProperties lightTemplateProperties = lightTemplates[index];
             // Changes the cached instance in place so existing database objects that point to it
             // see the update; then saves and redraws the preview.
             lightTemplateProperties.SetProperties(p);
@@ -558,13 +558,13 @@ namespace Priteza.Framework.DB.Managers
                 return;
             }
 
-            int num = IndexOfTemplate(path);
-            if (num >= 0)
+            int index = IndexOfTemplate(path);
+            if (index >= 0)
             {
                 // Cached points are cleared before the template is removed from the list. A failed
                 // file delete is only reported, so the template still disappears from memory.
-                lightTemplates[num].CleanLightPoints();
-                lightTemplates.RemoveAt(num);
+                lightTemplates[index].CleanLightPoints();
+                lightTemplates.RemoveAt(index);
                 try
                 {
                     System.IO.File.Delete(path);
@@ -724,14 +724,14 @@ namespace Priteza.Framework.DB.Managers
                 return null;
             }
 
-            string text = template.FocusLightId;
+            string focusLightId = template.FocusLightId;
             // Without a focus light ID, focus lights are turned off and a fallback object is
             // loaded as the focus light so that FocusLight and its shape stay available.
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(focusLightId))
             {
                 template.ApplyFocusLightsForWalls = false;
                 template.ApplyFocusLightsForHollows = false;
-                text = "17";
+                focusLightId = "17";
                 template.FocusLightIesMapId = string.Empty;
             }
 
@@ -761,7 +761,7 @@ namespace Priteza.Framework.DB.Managers
 
             if (template.FocusLight == null)
             {
-                ISanitary sanitaryObject2 = SanitaryDatabaseManager.Instance.GetSanitaryObject(LightsDatabaseManager.PRITEZA_LIGHTS_DATABASE_ID, text);
+                ISanitary sanitaryObject2 = SanitaryDatabaseManager.Instance.GetSanitaryObject(LightsDatabaseManager.PRITEZA_LIGHTS_DATABASE_ID, focusLightId);
                 if (sanitaryObject2 != null)
                 {
                     template.SetFocusLight(sanitaryObject2);
@@ -779,12 +779,12 @@ namespace Priteza.Framework.DB.Managers
 
         private string FormatTemplateName(string templateNameUnformatted, double width, double height)
         {
-            double num = Math.Round(width / 10.0, 1);
-            double num2 = Math.Round(height / 10.0, 1);
+            double widthCm = Math.Round(width / 10.0, 1);
+            double heightCm = Math.Round(height / 10.0, 1);
             // The name is upper-cased before formatting, so only the template text is changed, not
             // the inserted size.
             templateNameUnformatted = templateNameUnformatted.ToUpperInvariant();
-            string arg = num.ToString(System.Globalization.CultureInfo.InvariantCulture) + "x" + num2.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            string arg = widthCm.ToString(System.Globalization.CultureInfo.InvariantCulture) + "x" + heightCm.ToString(System.Globalization.CultureInfo.InvariantCulture);
             return string.Format(templateNameUnformatted, arg);
         }
 
