@@ -215,15 +215,15 @@ namespace ApertureCommands {
 			Priteza.Geom2D.Shapes.Area area = new Priteza.Geom2D.Shapes.Area();
 			// Sentinel high value for the running minimum of mounting heights. groupElements is
 			// non-empty here, so it is always replaced.
-			double num = 1E+08;
-			foreach (Priteza.Datamodel.Architect.RoomElement current2 in this.groupElements)
+			double lowestMountingHeight = 1E+08;
+			foreach (Priteza.Datamodel.Architect.RoomElement element in this.groupElements)
 			{
-				double globalMountingHeight = current2.GlobalMountingHeight;
-				if (globalMountingHeight < num)
+				double globalMountingHeight = element.GlobalMountingHeight;
+				if (globalMountingHeight < lowestMountingHeight)
 				{
-					num = globalMountingHeight;
+					lowestMountingHeight = globalMountingHeight;
 				}
-				area.Add(current2.GetShapeOnGround());
+				area.Add(element.GetShapeOnGround());
 			}
 			area = new Priteza.Geom2D.XYTransformable(gr, null).Matrix.Inverse.CreateTransformedArea(area);
 			Priteza.Geom2D.Point2D min = area.GetBounds().Min;
@@ -232,47 +232,47 @@ namespace ApertureCommands {
 			// in the group's own axes, and to the lowest mounting height. For example, a footprint
 			// minimum at (2, 3) in local axes with lowest height 0.8 shifts the connector by (2,
 			// 3, 0.8 - Z).
-			connector.Location += new Priteza.Geom3D.Vector3D(min.X, min.Y, num - gr.Connector.Location.Z);
-			gr.SetDefaultMountingHeight(num);
-			gr.GlobalMountingHeight = num;
+			connector.Location += new Priteza.Geom3D.Vector3D(min.X, min.Y, lowestMountingHeight - gr.Connector.Location.Z);
+			gr.SetDefaultMountingHeight(lowestMountingHeight);
+			gr.GlobalMountingHeight = lowestMountingHeight;
 			List<Priteza.Datamodel.Architect.Connectors.AbstractConnector> paToReturn = (from obj in this.groupElements.Cast<Priteza.Datamodel.Architect.RoomElement>()
 			select obj.Connector).ToList<Priteza.Datamodel.Architect.Connectors.AbstractConnector>();
-			foreach (Priteza.Datamodel.Architect.RoomElement current3 in this.groupElements)
+			foreach (Priteza.Datamodel.Architect.RoomElement element in this.groupElements)
 			{
-				if (current3.Room == curRoom)
+				if (element.Room == curRoom)
 				{
 					// Only elements in the current room are re-parented to a DefaultConnector and
 					// added to the group. Elements from other rooms keep their connectors but
 					// still go through the copy loop below.
-					current3.Connector = new Priteza.Datamodel.Architect.Connectors.DefaultConnector();
-					if (current3 is Priteza.Datamodel.Architect.Murals.Mural)
+					element.Connector = new Priteza.Datamodel.Architect.Connectors.DefaultConnector();
+					if (element is Priteza.Datamodel.Architect.Murals.Mural)
 					{
-						gr.Add(current3 as Priteza.Datamodel.Architect.Murals.Mural);
+						gr.Add(element as Priteza.Datamodel.Architect.Murals.Mural);
 					}
 					else
 					{
-						if (current3 is Priteza.Datamodel.Architect.RoomObject)
+						if (element is Priteza.Datamodel.Architect.RoomObject)
 						{
-							gr.Add(current3 as Priteza.Datamodel.Architect.RoomObject);
+							gr.Add(element as Priteza.Datamodel.Architect.RoomObject);
 						}
 					}
 				}
 			}
-			System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> list = new System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement>(this.groupElements);
-			for (int i = 0; i < list.Count; i++)
+			System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> groupedElements = new System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement>(this.groupElements);
+			for (int i = 0; i < groupedElements.Count; i++)
 			{
 				// paToReturn holds each element's connector from before it was grouped. SetTo
 				// copies the grouped state into those old instances, and each element then gets a
 				// fresh copy. The restore command keeps the original connector objects and can put
-				// them back on undo. Indexes match because list and paToReturn are built in the
+				// them back on undo. Indexes match because groupedElements and paToReturn are built in the
 				// same order from groupElements.
-				Priteza.Datamodel.Architect.Connectors.AbstractConnector abstractConnector = list[i].Connector.Copy();
+				Priteza.Datamodel.Architect.Connectors.AbstractConnector abstractConnector = groupedElements[i].Connector.Copy();
 				paToReturn[i].SetTo(abstractConnector);
 				connectorCopies.Add(abstractConnector);
 			}
 			for (int j = 0; j < connectorCopies.Count; j++)
 			{
-				list[j].Connector = connectorCopies[j];
+				groupedElements[j].Connector = connectorCopies[j];
 			}
 			curRoom.GroupObjects.Add(gr);
 			Priteza.Datamodel.Architect.Enumerator.RegisterNewInstance(gr);
@@ -285,11 +285,11 @@ namespace ApertureCommands {
 			{
 				Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(Priteza.Framework.Get.CurRoomObject, Priteza.Framework.ModuleCommunications.ChangeAspect.STRUCTURE);
 			}
-			foreach (Priteza.Datamodel.Architect.Murals.Mural current4 in gr.Murals)
+			foreach (Priteza.Datamodel.Architect.Murals.Mural mural in gr.Murals)
 			{
-				if (current4 is Priteza.Datamodel.Architect.Murals.VerticalMural)
+				if (mural is Priteza.Datamodel.Architect.Murals.VerticalMural)
 				{
-					Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(current4, Priteza.Framework.ModuleCommunications.ChangeAspect.RENDER);
+					Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(mural, Priteza.Framework.ModuleCommunications.ChangeAspect.RENDER);
 				}
 			}
 			return new GroupRestoreConnectorsCommand(this, gr, paToReturn);
@@ -297,28 +297,28 @@ namespace ApertureCommands {
 
 		private static System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> OrderElements(System.Collections.ICollection elements)
 		{
-			System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> list = new System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement>();
-			System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> list2 = new System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement>();
+			System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> roomObjects = new System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement>();
+			System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> murals = new System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement>();
 			foreach (Priteza.Datamodel.Architect.RoomElement current in elements)
 			{
 				if (current is Priteza.Datamodel.Architect.Murals.Mural)
 				{
-					list2.Add(current);
+					murals.Add(current);
 				}
 				else
 				{
 					if (current is Priteza.Datamodel.Architect.RoomObject)
 					{
-						list.Add(current);
+						roomObjects.Add(current);
 					}
 				}
 			}
 			// Murals come first, then room objects, each sorted parents first. Other element types
 			// are dropped, so the grouped list can be shorter than the input.
-			GroupingObjectsCommand.SortParentsFirst(list2);
-			GroupingObjectsCommand.SortParentsFirst(list);
-			list2.AddRange(list);
-			return list2;
+			GroupingObjectsCommand.SortParentsFirst(murals);
+			GroupingObjectsCommand.SortParentsFirst(roomObjects);
+			murals.AddRange(roomObjects);
+			return murals;
 		}
 
 		private static void SortParentsFirst(System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> elements)
@@ -326,14 +326,14 @@ namespace ApertureCommands {
 			for (int i = 0; i < elements.Count; i++)
 			{
 				Priteza.Datamodel.Architect.RoomElement roomElement = elements[i];
-				int num = elements.IndexOf(roomElement.Connector.Parent);
+				int parentIndex = elements.IndexOf(roomElement.Connector.Parent);
 				// Swaps only when the parent sits later in the list. A parent that is absent gives
 				// -1 and is skipped, so elements whose parent is outside the selection keep their
 				// order.
-				if (num >= 0 && num > i)
+				if (parentIndex >= 0 && parentIndex > i)
 				{
 					elements[i] = roomElement.Connector.Parent;
-					elements[num] = roomElement;
+					elements[parentIndex] = roomElement;
 					// Restarts the scan after every swap, so a parent that moved earlier is
 					// checked again against its own parent. This can be quadratic on long chains,
 					// but it ends once every parent found in the list comes before its child.
