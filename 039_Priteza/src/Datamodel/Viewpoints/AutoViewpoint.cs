@@ -637,11 +637,11 @@ namespace Priteza.Datamodel.Viewpoints
         {
             double min = -1;
             Segment2D baseSegment = new Segment2D(loc, 1e6 * v);
-            foreach (var item3 in room.WallFaces)
+            foreach (var wallFace in room.WallFaces)
             {
                 Point2D inter = Point2D.NaN;
-                Point2D p1 = item3.GlobalStartPoint;
-                Point2D p2 = item3.GlobalEndPoint;
+                Point2D p1 = wallFace.GlobalStartPoint;
+                Point2D p2 = wallFace.GlobalEndPoint;
                 Segment2D current = new Segment2D(p1, p2);
                 if (!baseSegment.CrossedWith(current, out inter, true))
                 {
