@@ -200,10 +200,10 @@ namespace Priteza.Geom2D.Shapes
             {
                 return new Order1(x0, ystart, x1, yend, dir);
             }
-            double num = x0 - x1;
+            double numer = x0 - x1;
             double denom = y0 - y1;
-            double xstart = x0 + (ystart - y0) * num / denom;
-            double xend = x0 + (yend - y0) * num / denom;
+            double xstart = x0 + (ystart - y0) * numer / denom;
+            double xend = x0 + (yend - y0) * numer / denom;
             return new Order1(xstart, ystart, xend, yend, dir);
         }
 
@@ -249,8 +249,8 @@ namespace Priteza.Geom2D.Shapes
             double y;
             if (denom != 0)
             {
-                double num = (x0 - c1.x0) * dya * dyb - y0 * dxa * dyb + c1.y0 * dxb * dya;
-                y = num / denom;
+                double numer = (x0 - c1.x0) * dya * dyb - y0 * dxa * dyb + c1.y0 * dxb * dya;
+                y = numer / denom;
                 if (y <= yrange[0])
                 {
                     // The crossing lies above: compare at the lowest common row.
