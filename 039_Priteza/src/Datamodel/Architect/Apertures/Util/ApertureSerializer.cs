@@ -101,18 +101,17 @@ namespace Priteza.Datamodel.Architect.Apertures.Util
             {
                 if (!file.Name.ToUpperInvariant().Contains("APERTURE"))
                     continue;
-                int num;
+                int apertureNumber;
                 string[] delim = file.Name.Split('.');
                 if (delim.Length != 2 || delim[0].Length < 8)
                     continue;
-                if (!int.TryParse(delim[0].Substring(8), out num))
+                if (!int.TryParse(delim[0].Substring(8), out apertureNumber))
                     continue;
-                if (num > maxNumberValue)
-                    maxNumberValue = num;
+                if (apertureNumber > maxNumberValue)
+                    maxNumberValue = apertureNumber;
             }
             maxNumberValue++;
-            string result = fileName + "Aperture" + maxNumberValue;
-            return result;
+            return fileName + "Aperture" + maxNumberValue;
         }
 
         private static void SaveCustomAperture(string fileNameAperture, ApertureWrapper apWrapper)
@@ -148,8 +147,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Util
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Context = new StreamingContext(StreamingContextStates.File);
                 formatter.Binder = new DocumentSerializationBinder();
-                object obj = formatter.Deserialize(stream);
-                ApertureWrapper result = obj as ApertureWrapper;
+                ApertureWrapper result = formatter.Deserialize(stream) as ApertureWrapper;
                 result.FullPath = fileName;
                 FixAperture(result);
                 stream.Flush();
