@@ -39,7 +39,7 @@ namespace Priteza.Framework.Util
             if (str1 == null || str2 == null || str1 == "" || str2 == "")
                 return 0;
 
-            uint num = 0;
+            uint count = 0;
 
             for (int i = 0; i < str1.Length; i++)
             {
@@ -47,10 +47,10 @@ namespace Priteza.Framework.Util
                     break;
 
                 if (str1[i] == str2[i])
-                    ++num;
+                    ++count;
             }
 
-            return num;
+            return count;
         }
 
         /// <summary>
@@ -65,20 +65,20 @@ namespace Priteza.Framework.Util
             if (str1 == null || str2 == null || str1 == "" || str2 == "")
                 return 0;
 
-            uint capacity = 1;
-            for (; capacity <= (uint)str1.Length; ++capacity)
+            uint prefixLength = 1;
+            for (; prefixLength <= (uint)str1.Length; ++prefixLength)
             {
-                if (str2.Length < capacity)
+                if (str2.Length < prefixLength)
                 {
-                    return capacity - 1;
+                    return prefixLength - 1;
                 }
 
-                if (!str1.StartsWith(str2.Substring(0, (int)capacity)))
+                if (!str1.StartsWith(str2.Substring(0, (int)prefixLength)))
                 {
-                    return capacity - 1;
+                    return prefixLength - 1;
                 }
             }
-            return capacity - 1;
+            return prefixLength - 1;
         }
 
         /// <summary>
