@@ -20,71 +20,71 @@ public class JoinKnotsCommand : LevelEditCommand
     /// Closes an open wall chain by linking free end knots; needs at least two knots with a single
     /// wall each.
     /// </summary>
-    public override Command BuildCommand(Level levell)
+    public override Command BuildCommand(Level level)
     {
-        if (levell == null)
+        if (level == null)
         {
             return Command.DoNothing;
         }
-        if (levell.Knots.Count == 0)
+        if (level.Knots.Count == 0)
         {
             return Command.DoNothing;
         }
-        int num = 0;
-        foreach (WallKnot knot in levell.Knots)
+        int freeEndCount = 0;
+        foreach (WallKnot knot in level.Knots)
         {
             if (knot.Walls.Count == 1)
             {
-                num++;
+                freeEndCount++;
             }
         }
-        WallKnot wallKnot = levell.Knots[levell.Knots.Count - 1];
-        if (num < 2)
+        WallKnot wallKnot = level.Knots[level.Knots.Count - 1];
+        if (freeEndCount < 2)
         {
             return Command.DoNothing;
         }
         // Ortho mode is switched off so the closing walls can run at any angle, and restored
         // afterwards.
-        bool flag = OrthoMode;
+        bool savedOrthoMode = OrthoMode;
         OrthoMode = false;
         UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
-        int num2 = levell.Knots.Count;
-        foreach (WallKnot knot2 in levell.Knots)
+        int cornerCount = level.Knots.Count;
+        foreach (WallKnot knot in level.Knots)
         {
             // A knot between two walls with the same direction (dot product 1) is not a real
             // corner and is not counted.
-            if (knot2.Walls.Count == 2 && Math.Abs((knot2.Walls[0].Direction * knot2.Walls[1].Direction) - 1.0) < 1E-06)
+            if (knot.Walls.Count == 2 && Math.Abs((knot.Walls[0].Direction * knot.Walls[1].Direction) - 1.0) < 1E-06)
             {
-                num2--;
+                cornerCount--;
             }
         }
         // Fewer than four corners means extra dimension walls are added first, e.g. two corners
         // give two additions.
-        for (int num3 = 4 - num2; num3 > 0; num3--)
+        for (int missingCorners = 4 - cornerCount; missingCorners > 0; missingCorners--)
         {
-            undoCumulativeCommand.Insert(new AddWallDimensionsCommand("").BuildCommand(levell));
+            undoCumulativeCommand.Insert(new AddWallDimensionsCommand("").BuildCommand(level));
         }
         wallKnot = null;
         WallKnot other = null;
-        for (int i = 0; i < levell.Knots.Count; i++)
+        for (int i = 0; i < level.Knots.Count; i++)
         {
-            if (levell.Knots[i].Walls.Count <= 1)
+            if (level.Knots[i].Walls.Count <= 1)
             {
                 if (other == null)
                 {
-                    other = levell.Knots[i];
+                    other = level.Knots[i];
                 }
                 else
                 {
-                    wallKnot = levell.Knots[i];
+                    wallKnot = level.Knots[i];
                 }
                 // When the first free knot starts its wall, the partner is searched from the end
                 // of the list so the chain's two ends pair up.
                 if (i == 0 && other == other.Walls[0].StartKnot)
                 {
-                    for (int num4 = levell.Knots.Count - 1; num4 > 0; num4--)
+                    for (int j = level.Knots.Count - 1; j > 0; j--)
                     {
-                        wallKnot = ((levell.Knots[num4].Walls.Count <= 1) ? levell.Knots[num4] : null);
+                        wallKnot = ((level.Knots[j].Walls.Count <= 1) ? level.Knots[j] : null);
                         if (wallKnot != null)
                         {
                             break;
@@ -103,35 +103,35 @@ public class JoinKnotsCommand : LevelEditCommand
                     if (other.Walls.Count > 1)
                     {
                         other = wallKnot;
-                        foreach (WallKnot knot3 in levell.Knots)
+                        foreach (WallKnot knot in level.Knots)
                         {
-                            if (knot3 != other && knot3.Walls.Count == 1)
+                            if (knot != other && knot.Walls.Count == 1)
                             {
-                                wallKnot = knot3;
+                                wallKnot = knot;
                                 break;
                             }
                         }
                     }
                     if (other.Walls.Count <= 1 || wallKnot.Walls.Count <= 1)
                     {
-                        WallKnot wallKnot2 = ((wallKnot.Walls[0].StartKnot == wallKnot) ? wallKnot.Walls[0].EndKnot : wallKnot.Walls[0].StartKnot);
+                        WallKnot farKnot = ((wallKnot.Walls[0].StartKnot == wallKnot) ? wallKnot.Walls[0].EndKnot : wallKnot.Walls[0].StartKnot);
                         ChangeManager.PerformUpdate();
                         if (other.Walls[0].StartKnot.Walls.Count > 1)
                         {
-                            undoCumulativeCommand.Insert(new WallCreateCommand("", other.Point, wallKnot.Point).BuildCommand(levell));
-                            undoCumulativeCommand.Insert(new SelectionCommand("", wallKnot.Point, false).BuildCommand(levell));
+                            undoCumulativeCommand.Insert(new WallCreateCommand("", other.Point, wallKnot.Point).BuildCommand(level));
+                            undoCumulativeCommand.Insert(new SelectionCommand("", wallKnot.Point, false).BuildCommand(level));
                         }
-                        else if (Math.Abs(Point2D.PointsOnOneLineCheck(other.Point, wallKnot.Point, wallKnot2.Point)) < 1E-09)
+                        else if (Math.Abs(Point2D.PointsOnOneLineCheck(other.Point, wallKnot.Point, farKnot.Point)) < 1E-09)
                         {
-                            undoCumulativeCommand.Insert(new SnapKnotCommand(other.Point, false, false).BuildCommand(levell));
-                            undoCumulativeCommand.Insert(new SelectionCommand("", other.Point, false).BuildCommand(levell));
+                            undoCumulativeCommand.Insert(new SnapKnotCommand(other.Point, false, false).BuildCommand(level));
+                            undoCumulativeCommand.Insert(new SelectionCommand("", other.Point, false).BuildCommand(level));
                         }
                         else
                         {
-                            undoCumulativeCommand.Insert(new WallCreateCommand("", other.Point, wallKnot.Point).BuildCommand(levell));
-                            undoCumulativeCommand.Insert(new SelectionCommand("", wallKnot.Point, false).BuildCommand(levell));
+                            undoCumulativeCommand.Insert(new WallCreateCommand("", other.Point, wallKnot.Point).BuildCommand(level));
+                            undoCumulativeCommand.Insert(new SelectionCommand("", wallKnot.Point, false).BuildCommand(level));
                         }
-                        undoCumulativeCommand.Insert(new ConnectKnotsCommand("Connect wallKnot").BuildCommand(levell));
+                        undoCumulativeCommand.Insert(new ConnectKnotsCommand("Connect wallKnot").BuildCommand(level));
                     }
                     // Reset so the next pair of free knots is collected from scratch.
                     other = null;
@@ -139,11 +139,11 @@ public class JoinKnotsCommand : LevelEditCommand
                 }
             }
         }
-        OrthoMode = flag;
-        undoCumulativeCommand.Insert(new NextWallCommand("").BuildCommand(levell));
+        OrthoMode = savedOrthoMode;
+        undoCumulativeCommand.Insert(new NextWallCommand("").BuildCommand(level));
 
         ChangeManager.PerformUpdate();
-        if (levell == Get.CurLevel)
+        if (level == Get.CurLevel)
         {
             ChangeManager.Invalidate(Get.Document, ChangeAspect.RoomSetOfPoints);
         }
