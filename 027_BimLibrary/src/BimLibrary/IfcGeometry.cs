@@ -160,20 +160,20 @@ namespace BimLibrary
 
             for (int i = 0; i < orderedLines.Count; i++)
             {
-                var item1 = linesDictionary.FirstOrDefault(x => x.Value.GetP1().Distance(orderedLines.ElementAt(i).Value.GetP2()) < TOLERANCE && x.Key != orderedLines.ElementAt(i).Key);
-                if (item1.Value != null)
+                var nextLine = linesDictionary.FirstOrDefault(x => x.Value.GetP1().Distance(orderedLines.ElementAt(i).Value.GetP2()) < TOLERANCE && x.Key != orderedLines.ElementAt(i).Key);
+                if (nextLine.Value != null)
                 {
-                    if (orderedLines.ContainsKey(item1.Key)) continue;
-                    orderedLines.Add(item1.Key, item1.Value);
-                    linesDictionary.Remove(item1.Key);
+                    if (orderedLines.ContainsKey(nextLine.Key)) continue;
+                    orderedLines.Add(nextLine.Key, nextLine.Value);
+                    linesDictionary.Remove(nextLine.Key);
                 }
-                item1 = linesDictionary.FirstOrDefault(x => x.Value.GetP2().Distance(orderedLines.ElementAt(i).Value.GetP2()) < TOLERANCE && x.Key != orderedLines.ElementAt(i).Key);
-                if (item1.Value != null && !orderedLines.ContainsKey(item1.Key))
+                nextLine = linesDictionary.FirstOrDefault(x => x.Value.GetP2().Distance(orderedLines.ElementAt(i).Value.GetP2()) < TOLERANCE && x.Key != orderedLines.ElementAt(i).Key);
+                if (nextLine.Value != null && !orderedLines.ContainsKey(nextLine.Key))
                 {
-                    var line2D = item1.Value;
+                    var line2D = nextLine.Value;
                     line2D.Inverse();
-                    orderedLines.Add(item1.Key, line2D);
-                    linesDictionary.Remove(item1.Key);
+                    orderedLines.Add(nextLine.Key, line2D);
+                    linesDictionary.Remove(nextLine.Key);
                 }
             }
 
