@@ -370,25 +370,25 @@ namespace ApertureCommands {
 
 		protected void ApplyGroupSettings(Priteza.Datamodel.Architect.GroupObjects.GroupObject group)
 		{
-			List<Priteza.Datamodel.Architect.Murals.Mural> list = group.Murals;
-			List<Priteza.Datamodel.Architect.RoomObject> list2 = group.RoomObjects;
-			List<Priteza.Datamodel.Architect.GroupObjects.GroupObject> list3 = new List<Priteza.Datamodel.Architect.GroupObjects.GroupObject>();
-			list3.AddRange(from obj in @group.Children.OfType<Priteza.Datamodel.Architect.GroupObjects.GroupObject>()
+			List<Priteza.Datamodel.Architect.Murals.Mural> murals = group.Murals;
+			List<Priteza.Datamodel.Architect.RoomObject> roomObjects = group.RoomObjects;
+			List<Priteza.Datamodel.Architect.GroupObjects.GroupObject> subgroups = new List<Priteza.Datamodel.Architect.GroupObjects.GroupObject>();
+			subgroups.AddRange(from obj in @group.Children.OfType<Priteza.Datamodel.Architect.GroupObjects.GroupObject>()
 			select obj);
-			if (list.Any<Priteza.Datamodel.Architect.Murals.Mural>())
+			if (murals.Any<Priteza.Datamodel.Architect.Murals.Mural>())
 			{
-				PlacementCommand.SetCurrentMural(list.First<Priteza.Datamodel.Architect.Murals.Mural>());
+				PlacementCommand.SetCurrentMural(murals.First<Priteza.Datamodel.Architect.Murals.Mural>());
 			}
-			if (list2.Any<Priteza.Datamodel.Architect.RoomObject>())
+			if (roomObjects.Any<Priteza.Datamodel.Architect.RoomObject>())
 			{
-				PlacementCommand.SetCurrentRoomObject(list2.First<Priteza.Datamodel.Architect.RoomObject>());
+				PlacementCommand.SetCurrentRoomObject(roomObjects.First<Priteza.Datamodel.Architect.RoomObject>());
 				this.EnsureRoomObjectLights(group);
 			}
 			// Only when the group has no murals or room objects does it descend into its first
 			// subgroup, so that something becomes current.
-			if (!list.Any<Priteza.Datamodel.Architect.Murals.Mural>() && !list2.Any<Priteza.Datamodel.Architect.RoomObject>() && list3.Any<Priteza.Datamodel.Architect.GroupObjects.GroupObject>())
+			if (!murals.Any<Priteza.Datamodel.Architect.Murals.Mural>() && !roomObjects.Any<Priteza.Datamodel.Architect.RoomObject>() && subgroups.Any<Priteza.Datamodel.Architect.GroupObjects.GroupObject>())
 			{
-				this.ApplyGroupSettings(list3.FirstOrDefault<Priteza.Datamodel.Architect.GroupObjects.GroupObject>());
+				this.ApplyGroupSettings(subgroups.FirstOrDefault<Priteza.Datamodel.Architect.GroupObjects.GroupObject>());
 			}
 		}
 
