@@ -70,12 +70,12 @@ namespace Priteza.Framework.Sanitary.IDM
             double actualDepth = depth;
             double actualHeight = height;
             IDMMaterialData carcaseMaterialData = IDMMaterialBuilder.Instance.GetCarcaseMaterialData(idmObject);
-            Object3DGroup object3DGroup1 = new Object3DGroup();
+            Object3DGroup geometryGroup = new Object3DGroup();
             IDMFrontAppearanceTypes frontAppearanceType = idmObject.FrontAppearanceType;
             List<IDMTkEquipment> tkEquipments = idmObject.TypeKey?.TK_EQUIPMENTS;
             // Thickness of the appliance picture slab; it is taken off the height or depth so the
             // carcase body does not overlap the slab.
-            double num = 0.1;
+            double slabThickness = 0.1;
             // Front appearance types 42 to 46 put the picture on a horizontal panel at the top;
             // other appliance kinds put it on the front face.
             if ((int)frontAppearanceType >= 42 && (int)frontAppearanceType <= 46)
@@ -89,17 +89,17 @@ namespace Priteza.Framework.Sanitary.IDM
                 {
                     // Texture scale uses the longer side as X and the area divided by it as Y,
                     // which equals the shorter side; for 600 by 560 that gives 600 and 560.
-                    double num2 = Math.Max(actualWidth, actualDepth);
-                    double textureScaleY = actualWidth * actualDepth / num2;
+                    double textureScaleX = Math.Max(actualWidth, actualDepth);
+                    double textureScaleY = actualWidth * actualDepth / textureScaleX;
                     // Only OVEN_COVER_BOTTOM turns the texture by a quarter turn (pi/2).
                     double textureAllignment = frontAppearanceType != IDMFrontAppearanceTypes.OVEN_COVER_BOTTOM ? 0.0 : 1.5707963267948966;
-                    Object3D geometry = IDMCarcaseBasicShape.GetGeometry(carcaseMaterialForLargeDevice, new Area((Shape)new Rectangle2D(0.0, 0.0, actualWidth, actualDepth)), num, textureAllignment, num2, textureScaleY, 0.0, 0.0, 0.0, new Vector3D());
+                    Object3D geometry = IDMCarcaseBasicShape.GetGeometry(carcaseMaterialForLargeDevice, new Area((Shape)new Rectangle2D(0.0, 0.0, actualWidth, actualDepth)), slabThickness, textureAllignment, textureScaleX, textureScaleY, 0.0, 0.0, 0.0, new Vector3D());
                     // Lifts the slab so its top sits at the full height; the carcase body below is
                     // then shortened by the same thickness.
-                    geometry.Transform = (ITransform3D)Matrix4D.BuildTranslation(0.0, 0.0, actualHeight - num);
+                    geometry.Transform = (ITransform3D)Matrix4D.BuildTranslation(0.0, 0.0, actualHeight - slabThickness);
                     geometry.CompileTransform();
-                    object3DGroup1.Children.Add(geometry);
-                    actualHeight -= num;
+                    geometryGroup.Children.Add(geometry);
+                    actualHeight -= slabThickness;
                 }
             }
             else if (tkEquipments != null)
@@ -113,14 +113,14 @@ namespace Priteza.Framework.Sanitary.IDM
                     }
                     if (carcaseMaterialForLargeDevice != (Material)null)
                     {
-                        double num2 = Math.Max(actualWidth, actualHeight);
-                        double textureScaleY = actualWidth * actualHeight / num2;
+                        double textureScaleX = Math.Max(actualWidth, actualHeight);
+                        double textureScaleY = actualWidth * actualHeight / textureScaleX;
                         // Front slab lies along the back edge at depth minus thickness and is
                         // extruded over the full height; depth is reduced afterwards so the body
                         // ends where the slab starts.
-                        Object3D geometry = IDMCarcaseBasicShape.GetGeometry(carcaseMaterialForLargeDevice, new Area((Shape)new Rectangle2D(0.0, actualDepth - num, actualWidth, num)), height, 0.0, num2, textureScaleY, 0.0, 0.0, 0.0, new Vector3D());
-                        object3DGroup1.Children.Add(geometry);
-                        actualDepth -= num;
+                        Object3D geometry = IDMCarcaseBasicShape.GetGeometry(carcaseMaterialForLargeDevice, new Area((Shape)new Rectangle2D(0.0, actualDepth - slabThickness, actualWidth, slabThickness)), height, 0.0, textureScaleX, textureScaleY, 0.0, 0.0, 0.0, new Vector3D());
+                        geometryGroup.Children.Add(geometry);
+                        actualDepth -= slabThickness;
                     }
                 }
             }
@@ -166,8 +166,8 @@ namespace Priteza.Framework.Sanitary.IDM
                 basicObject = this.BuildBasicShape(actualWidth, actualDepth, actualHeight, carcaseMaterialData);
             }
 
-            object3DGroup1.Children.Add((Object3D)basicObject);
-            idmObject.SetGeometry((Object3D)object3DGroup1);
+            geometryGroup.Children.Add((Object3D)basicObject);
+            idmObject.SetGeometry((Object3D)geometryGroup);
             // Returns only the body while the stored geometry is the whole group, slab included.
             return basicObject;
         }
@@ -184,23 +184,23 @@ namespace Priteza.Framework.Sanitary.IDM
         /// </summary>
         private Material GetCarcaseMaterialForLargeDevice(string seriesKey, string articleNumber)
         {
-            Material material = (Material)null;
-            string str1 = System.IO.Path.Combine(Get.PritezaSettings.DrametroDatabasePath, seriesKey, "images", "Electrical", articleNumber);
-            string str2 = str1 + ".png";
-            if (!System.IO.File.Exists(str2))
+            Material material = null;
+            string imagePathWithoutExtension = System.IO.Path.Combine(Get.PritezaSettings.DrametroDatabasePath, seriesKey, "images", "Electrical", articleNumber);
+            string imagePath = imagePathWithoutExtension + ".png";
+            if (!System.IO.File.Exists(imagePath))
             {
-                str2 = str1 + ".jpg";
+                imagePath = imagePathWithoutExtension + ".jpg";
             }
 
-            if (!System.IO.File.Exists(str2))
+            if (!System.IO.File.Exists(imagePath))
             {
-                str2 = str1 + ".jpeg";
+                imagePath = imagePathWithoutExtension + ".jpeg";
             }
 
-            if (System.IO.File.Exists(str2))
+            if (System.IO.File.Exists(imagePath))
             {
                 material = new Material();
-                material.DiffuseMap = (ITextureSource)new UserImageTextureSource(str2);
+                material.DiffuseMap = (ITextureSource)new UserImageTextureSource(imagePath);
                 material.Glossiness = 0.7f;
             }
 
@@ -422,15 +422,15 @@ namespace Priteza.Framework.Sanitary.IDM
             double width = device.Item2;
             double y = device.Item1;
             double shapeParameter = IDMCarcaseBasicShape.GetShapeParameter(idmObject, "h", -1.0);
-            double num = BoardThickness;
+            double boardThickness = BoardThickness;
             Point2D point2D1 = new Point2D(0.0, 0.0);
             Point2D point2D2 = new Point2D(width, 0.0);
             Point2D point2D3 = new Point2D(width, y);
             Point2D point2D4 = new Point2D(0.0, y);
-            Point2D point2D5 = new Point2D(num, num);
-            Point2D point2D6 = new Point2D(width - num, num);
-            Point2D point2D7 = new Point2D(width - num, y);
-            Point2D point2D8 = new Point2D(num, y);
+            Point2D point2D5 = new Point2D(boardThickness, boardThickness);
+            Point2D point2D6 = new Point2D(width - boardThickness, boardThickness);
+            Point2D point2D7 = new Point2D(width - boardThickness, y);
+            Point2D point2D8 = new Point2D(boardThickness, y);
             IDMMaterialData leftRightSidesMaterialData = IDMMaterialBuilder.Instance.GetLeftRightSidesMaterialData();
             Object3D geometryByParallelLines = (Object3D)null;
             if (right)
