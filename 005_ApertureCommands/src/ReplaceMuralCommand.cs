@@ -48,8 +48,8 @@ namespace ApertureCommands
         /// </summary>
         protected override Command DoCommand()
         {
-            List<RoomObject> list = CutOutRoomObjectFillings(originalMural);
-            List<RoomObjectHole> list2 = DetachRoomObjectHoles(originalMural);
+            List<RoomObject> cutOutObjects = CutOutRoomObjectFillings(originalMural);
+            List<RoomObjectHole> detachedHoles = DetachRoomObjectHoles(originalMural);
             LightFaceCollection lightFaceCollection = new LightFaceCollection();
             foreach (ConstructionFace face in originalMural.Faces)
             {
@@ -70,13 +70,13 @@ namespace ApertureCommands
             {
                 originalMural.Group.Add(advancedCounterTopMural);
             }
-            foreach (RoomObject item in list)
+            foreach (RoomObject roomObject in cutOutObjects)
             {
                 // Fillings are cut out again against the new block, with the opening treated as a
                 // blank hole.
-                new CutOutFillingCommand("!", item, true).Invoke(withUndo: true);
+                new CutOutFillingCommand("!", roomObject, true).Invoke(withUndo: true);
             }
-            AttachRoomObjectHoles(advancedCounterTopMural, list2);
+            AttachRoomObjectHoles(advancedCounterTopMural, detachedHoles);
             ChangeManager.Invalidate(advancedCounterTopMural, ChangeAspect.Graphic);
             // The original is removed without undo of its own. The returned command carries both
             // blocks so the swap can be reversed.
@@ -88,38 +88,38 @@ namespace ApertureCommands
         {
             // The holes are collected first and removed afterwards, because removing from the
             // apertures collection while iterating over it would break the loop.
-            List<RoomObjectHole> list = new List<RoomObjectHole>();
-            List<RoomObjectHole> list2 = new List<RoomObjectHole>();
+            List<RoomObjectHole> holesToRemove = new List<RoomObjectHole>();
+            List<RoomObjectHole> detachedHoles = new List<RoomObjectHole>();
             foreach (Aperture aperture in mural.Apertures)
             {
-                if (!(aperture is RoomObjectHole item))
+                if (!(aperture is RoomObjectHole hole))
                 {
                     continue;
                 }
-                list.Add(item);
-                list2.Add(item);
+                holesToRemove.Add(hole);
+                detachedHoles.Add(hole);
             }
-            foreach (RoomObjectHole item2 in list)
+            foreach (RoomObjectHole hole in holesToRemove)
             {
                 // The holes are removed from the field originalMural and not from the parameter,
                 // which is the same object only in the call made here.
-                originalMural.Apertures.Remove(item2);
+                originalMural.Apertures.Remove(hole);
             }
-            return list2;
+            return detachedHoles;
         }
 
         private void AttachRoomObjectHoles(AdvancedCounterTopMural target, List<RoomObjectHole> holes)
         {
-            foreach (RoomObjectHole item in holes)
+            foreach (RoomObjectHole hole in holes)
             {
-                item.Owner = target;
-                target.Apertures.Add(item);
+                hole.Owner = target;
+                target.Apertures.Add(hole);
             }
         }
 
         private List<RoomObject> CutOutRoomObjectFillings(Mural mural)
         {
-            List<RoomObject> list = new List<RoomObject>();
+            List<RoomObject> cutOutObjects = new List<RoomObject>();
             for (int i = 0; i < mural.TopFace.Surface.MainRegion.Connections.Count; i++)
             {
                 if (!(mural.TopFace.Surface.MainRegion.Connections[i] is RoomObjectConnectionRegion roomObjectConnectionRegion))
@@ -130,10 +130,10 @@ namespace ApertureCommands
                 if (roomObject.CutOutFillingInMurals)
                 {
                     new CutOutFillingCommand("!", roomObject, false).Invoke(withUndo: true);
-                    list.Add(roomObject);
+                    cutOutObjects.Add(roomObject);
                 }
             }
-            return list;
+            return cutOutObjects;
         }
 
         private void CopyTopApertures(Mural source, AdvancedCounterTopMural target)
@@ -144,12 +144,12 @@ namespace ApertureCommands
                 // because they are moved over by AttachRoomObjectHoles.
                 if (aperture.GetBasePlaneOrientationType() == SurfaceOrientationType.Top && !(aperture is RoomObjectHole))
                 {
-                    Aperture aperture2 = Copier.Copy(aperture);
+                    Aperture copy = Copier.Copy(aperture);
                     // Mounting height and distance are set again after creation, since creating
                     // the aperture on the target face may reposition it.
-                    new CreateApertureCommand(aperture2, target.TopFace, new Point2D(aperture.Distance + aperture.Width / 2.0, aperture.MountingHeight + aperture.Height / 2.0)).BlankInvoke();
-                    aperture2.MountingHeight = aperture.MountingHeight;
-                    aperture2.Distance = aperture.Distance;
+                    new CreateApertureCommand(copy, target.TopFace, new Point2D(aperture.Distance + aperture.Width / 2.0, aperture.MountingHeight + aperture.Height / 2.0)).BlankInvoke();
+                    copy.MountingHeight = aperture.MountingHeight;
+                    copy.Distance = aperture.Distance;
                 }
             }
         }
