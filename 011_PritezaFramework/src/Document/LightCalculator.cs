@@ -538,50 +538,50 @@ namespace Priteza.Framework.Document
         }
 
         /// <summary>
-        /// a is the outline, and it shrinks as parts are cut off. b holds its reflex corners. A
-        /// diagonal is tried between the first reflex corner and its neighbours in b, then between
-        /// the nearest pair that can be cut, and finally along a bisector. Whatever is left of a is
+        /// The outline shrinks as parts are cut off. reflexKnots holds its reflex corners. A
+        /// diagonal is tried between the first reflex corner and its neighbours in reflexKnots, then between
+        /// the nearest pair that can be cut, and finally along a bisector. Whatever is left of the outline is
         /// added as the last part.
         /// </summary>
-        private static List<List<Knot>> SplitToConvexRooms(List<Knot> a, List<Knot> b)
+        private static List<List<Knot>> SplitToConvexRooms(List<Knot> outline, List<Knot> reflexKnots)
         {
             List<List<Knot>> result = new List<List<Knot>>();
 
-            while (b.Count > 0)
+            while (reflexKnots.Count > 0)
             {
                 // A single reflex corner can only be resolved by cutting along its bisector.
-                if (b.Count == 1)
+                if (reflexKnots.Count == 1)
                 {
-                    result.AddRange(SplitByBisector(b[0], a));
-                    b.Remove(b[0]);
+                    result.AddRange(SplitByBisector(reflexKnots[0], outline));
+                    reflexKnots.Remove(reflexKnots[0]);
                     continue;
                 }
 
-                Knot start = b[0];
+                Knot start = reflexKnots[0];
 
-                if (CanCutWith(start, b[b.Count - 1], a))
+                if (CanCutWith(start, reflexKnots[reflexKnots.Count - 1], outline))
                 {
-                    result.Add(CutOffPart(b[b.Count - 1], start, a));
-                    b.Remove(b[b.Count - 1]);
-                    b.Remove(start);
+                    result.Add(CutOffPart(reflexKnots[reflexKnots.Count - 1], start, outline));
+                    reflexKnots.Remove(reflexKnots[reflexKnots.Count - 1]);
+                    reflexKnots.Remove(start);
                     continue;
                 }
 
-                if (CanCutWith(start, b[1], a))
+                if (CanCutWith(start, reflexKnots[1], outline))
                 {
-                    result.Add(CutOffPart(start, b[1], a));
-                    b.Remove(b[1]);
-                    b.Remove(start);
+                    result.Add(CutOffPart(start, reflexKnots[1], outline));
+                    reflexKnots.Remove(reflexKnots[1]);
+                    reflexKnots.Remove(start);
                     continue;
                 }
 
-                List<List<Knot>> splited = SplitKnots(b, a);
+                List<List<Knot>> splited = SplitKnots(reflexKnots, outline);
 
                 if (splited.Count != 0)
                 {
                     // After a pair split the pieces are cut again recursively, so the reflex list
                     // for this outline is dropped.
-                    b.Clear();
+                    reflexKnots.Clear();
 
                     foreach (List<Knot> knots in splited)
                     {
@@ -590,8 +590,8 @@ namespace Priteza.Framework.Document
                 }
                 else
                 {
-                    var bisectorParts = SplitByBisector(start, a);
-                    b.Clear();
+                    var bisectorParts = SplitByBisector(start, outline);
+                    reflexKnots.Clear();
 
                     foreach (List<Knot> knots in bisectorParts)
                     {
@@ -600,9 +600,9 @@ namespace Priteza.Framework.Document
                 }
             }
 
-            if (a.Count != 0)
+            if (outline.Count != 0)
             {
-                result.Add(a);
+                result.Add(outline);
             }
 
             return result;
@@ -780,23 +780,23 @@ namespace Priteza.Framework.Document
         /// Picks the closest pair of reflex corners that can be joined. Despite the variable name,
         /// the search keeps the minimum squared distance.
         /// </summary>
-        private static List<List<Knot>> SplitKnots(IList<Knot> list, List<Knot> list2)
+        private static List<List<Knot>> SplitKnots(IList<Knot> reflexKnots, List<Knot> outline)
         {
             double farestKnotsDistance = double.MaxValue;
             Knot key1 = null;
             Knot key2 = null;
 
-            for (int i = 0; i < list.Count - 1; i++)
+            for (int i = 0; i < reflexKnots.Count - 1; i++)
             {
-                for (int j = i + 1; j < list.Count; j++)
+                for (int j = i + 1; j < reflexKnots.Count; j++)
                 {
-                    if (CanCutWith(list[i], list[j], list2))
+                    if (CanCutWith(reflexKnots[i], reflexKnots[j], outline))
                     {
-                        var dist = list[i].Point.DistanceSqr(list[j].Point);
+                        var dist = reflexKnots[i].Point.DistanceSqr(reflexKnots[j].Point);
                         if (dist < farestKnotsDistance)
                         {
-                            key1 = list[i];
-                            key2 = list[j];
+                            key1 = reflexKnots[i];
+                            key2 = reflexKnots[j];
                             farestKnotsDistance = dist;
                         }
                     }
@@ -809,11 +809,11 @@ namespace Priteza.Framework.Document
             }
 
 
-            list.Clear();
+            reflexKnots.Clear();
 
-            List<Knot> result1 = CutOffPart(key1, key2, list2);
-            List<Knot> result2 = new List<Knot>(list2);
-            list2.Clear();
+            List<Knot> result1 = CutOffPart(key1, key2, outline);
+            List<Knot> result2 = new List<Knot>(outline);
+            outline.Clear();
             return new List<List<Knot>>() {result1, result2};
         }
 
