@@ -36,11 +36,11 @@ namespace SanitaryBrowser
 
         DivisionCellControl found = null;
 
-        foreach (var item2 in cells)
+        foreach (var cellControl in cells)
         {
-          if (item2 == cell)
+          if (cellControl == cell)
           {
-            found = item2;
+            found = cellControl;
           }
         }
 
@@ -67,9 +67,9 @@ namespace SanitaryBrowser
       {
         hasRows = true;
         
-        foreach (var item2 in item.Key.GetCells())
+        foreach (var cellControl in item.Key.GetCells())
         {
-          var cell = item2.GetFrontCell();
+          var cell = cellControl.GetFrontCell();
           if (cell.FRONT_CELL_NO > cellCount)
           {
             cellCount = cell.FRONT_CELL_NO;
@@ -92,7 +92,7 @@ namespace SanitaryBrowser
     /// </summary>
     public static IDMFrontDivisions BuildDivisions()
     {
-      var divisoions = new IDMFrontDivisions();
+      var divisions = new IDMFrontDivisions();
 
       var group = new IDMFrontGroup();
       group.FRONT_GROUP_NO = 0;
@@ -101,32 +101,32 @@ namespace SanitaryBrowser
 
       foreach (var item in RowCells)
       {
-        var items = item.Key.GetCells();
+        var cells = item.Key.GetCells();
 
-        if (items.Count == 1)
+        if (cells.Count == 1)
         {
-          var itm = items.FirstOrDefault();
-          var z = itm.GetCellHeight();
-          var frontCell = itm.GetFrontCell();
+          var cellControl = cells.FirstOrDefault();
+          var z = cellControl.GetCellHeight();
+          var frontCell = cellControl.GetFrontCell();
           division.FRONT_DIVISION_DEF += "Z" + z + "[" + frontCell.FRONT_CELL_NO + "]";
           division.FRONT_CELL.Add(frontCell);
         }
         
-        else if (items.Count > 1)
+        else if (cells.Count > 1)
         {
-          int z = items.FirstOrDefault().GetCellHeight();
+          int z = cells.FirstOrDefault().GetCellHeight();
 
           division.FRONT_DIVISION_DEF += "Z" + z + "(";
 
           // GetCells returns a fresh list, so this flips only the emitted order and leaves the
           // panel alone. PrependCell keeps newer cells first on the panel.
-          items.Reverse();
+          cells.Reverse();
 
-          foreach (var item2 in items)
+          foreach (var cellControl in cells)
           {
-            var frontCell = item2.GetFrontCell();
+            var frontCell = cellControl.GetFrontCell();
             division.FRONT_CELL.Add(frontCell);
-            uint height = (uint)item2.GetCellWidth();
+            uint height = cellControl.GetCellWidth();
             division.FRONT_DIVISION_DEF += "S" + height + "[" + frontCell.FRONT_CELL_NO + "]";
           }
 
@@ -136,9 +136,9 @@ namespace SanitaryBrowser
 
       group.FRONT_DIVISION.Add(division);
 
-      divisoions.FRONT_GROUP.Add(group);
+      divisions.FRONT_GROUP.Add(group);
 
-      return divisoions;
+      return divisions;
     }
   }
 }
