@@ -596,15 +596,15 @@ namespace ApertureCommands {
 			{
 				return current;
 			}
-			int num = halfsApertures.IndexOf(current);
-			num++;
+			int nextIndex = halfsApertures.IndexOf(current);
+			nextIndex++;
 			// Wraps from the last half-aperture to the first. If current is not in the list,
 			// IndexOf gives -1 and the first entry is chosen.
-			if (num >= halfsApertures.Count)
+			if (nextIndex >= halfsApertures.Count)
 			{
-				num -= halfsApertures.Count;
+				nextIndex -= halfsApertures.Count;
 			}
-			return halfsApertures[num];
+			return halfsApertures[nextIndex];
 		}
 
 		protected override Priteza.Framework.Command.Command DoCommand()
