@@ -16,9 +16,9 @@ namespace App.Json
 
 		public Dictionary<string, JToken> FlattenTokens(JToken jtoken)
 		{
-			Dictionary<string, JToken> dictionary = new Dictionary<string, JToken>();
-			PackageFormatBase<T>.FlattenTokens(dictionary, jtoken, "");
-			return dictionary;
+			Dictionary<string, JToken> tokensByPath = new Dictionary<string, JToken>();
+			PackageFormatBase<T>.FlattenTokens(tokensByPath, jtoken, "");
+			return tokensByPath;
 		}
 
 		/// <summary>
@@ -29,8 +29,7 @@ namespace App.Json
 		/// </summary>
 		private static void FlattenTokens(Dictionary<string, JToken> root, JToken jtoken, string parent)
 		{
-			JTokenType type = jtoken.Type;
-			switch (type)
+			switch (jtoken.Type)
 			{
 			case JTokenType.Object:
 				root.Add(parent, jtoken);
@@ -41,12 +40,12 @@ namespace App.Json
 				break;
 			case JTokenType.Array:
 			{
-				int num = 0;
+				int index = 0;
 				root.Add(parent, jtoken);
-				foreach (var jtoken2 in jtoken.Children())
+				foreach (var child in jtoken.Children())
 				{
-					PackageFormatBase<T>.FlattenTokens(root, jtoken2, PackageFormatBase<T>.JoinPath(parent, num.ToString()));
-					num++;
+					PackageFormatBase<T>.FlattenTokens(root, child, PackageFormatBase<T>.JoinPath(parent, index.ToString()));
+					index++;
 				}
 				break;
 			}
