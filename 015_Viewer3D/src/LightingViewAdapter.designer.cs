@@ -122,9 +122,9 @@ namespace Viewer3D
                 this.InitializeRealLights();
             this.RemoveAllLights();
             this.InvalidateState();
-            int num = 12000;
+            int distance = 12000;
             this.m_SpotLight.Direction = new Vector3D(-plane.Normal.X, -plane.Normal.Y, -plane.Normal.Z);
-            this.m_SpotLight.Connector.Location = new Point3D((double) num * plane.Normal.X, (double) num * plane.Normal.Y, (double) num * plane.Normal.Z);
+            this.m_SpotLight.Connector.Location = new Point3D((double) distance * plane.Normal.X, (double) distance * plane.Normal.Y, (double) distance * plane.Normal.Z);
             this.m_SpotLight.Radius = 100000.0;
             ExportedLightElement lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_SpotLight);
             this.LightElements.Add((ICommonLightPropertiesProvider) this.m_SpotLight, lightElement);
