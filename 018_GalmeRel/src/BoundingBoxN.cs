@@ -285,10 +285,10 @@ namespace GalmeRel
                 float aMax = Maximum[i];
                 float bMin = box.Minimum[i];
                 float bMax = box.Maximum[i];
-                float num = Overlap(aMin, aMax, bMin, bMax);
-                if (num > dst)
+                float overlap = Overlap(aMin, aMax, bMin, bMax);
+                if (overlap > dst)
                 {
-                    dst = num;
+                    dst = overlap;
                 }
             }
             return dst;
