@@ -284,10 +284,10 @@ namespace GalmeRel
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static bool WithinEpsilon(float a, float b, float epsilon)
         {
-            float num = a - b;
+            float difference = a - b;
             // This is the same test as EpsilonEquals, but the bounds are compared in double. The
             // difference itself was already rounded to float on the line above.
-            return (-(double)epsilon <= num && (double)num <= epsilon);
+            return (-(double)epsilon <= difference && (double)difference <= epsilon);
         }
 
         /// <summary>
