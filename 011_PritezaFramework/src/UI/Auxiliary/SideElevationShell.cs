@@ -957,7 +957,7 @@ namespace Priteza.Framework.UI.Auxiliary
         private static IEnumerable<ElevationViewFloorDataItem> _removeDuplicate(List<ElevationViewFloorDataItem> list)
         {
             if (list.Count < 2) return list;
-            List<ElevationViewFloorDataItem> list2 = new List<ElevationViewFloorDataItem>();
+            List<ElevationViewFloorDataItem> mergedItems = new List<ElevationViewFloorDataItem>();
             GeneralPath gp = null;
             Point2D lastPt = Point2D.NaN;
             ElevationViewFloorDataItem lastItem = null;
@@ -980,15 +980,15 @@ namespace Priteza.Framework.UI.Auxiliary
                 {
                     if (lastItem.ViewSegment.P1.Distance(lastPt) > 0.001)
                     {
-                        list2.Add(new ElevationViewFloorDataItem(new Segment2D(lastItem.ViewSegment.P1, lastPt), lastItem.Face, gp));
+                        mergedItems.Add(new ElevationViewFloorDataItem(new Segment2D(lastItem.ViewSegment.P1, lastPt), lastItem.Face, gp));
                     }
                     lastItem = item;
                     gp = item.Area == null ? null : item.Area.Clone();
                     lastPt = item.ViewSegment.P2;
                 }
             }
-            list2.Add(new ElevationViewFloorDataItem(new Segment2D(lastItem.ViewSegment.P1, lastPt), lastItem.Face, gp));
-            return list2;
+            mergedItems.Add(new ElevationViewFloorDataItem(new Segment2D(lastItem.ViewSegment.P1, lastPt), lastItem.Face, gp));
+            return mergedItems;
         }
 
         /// <summary>
