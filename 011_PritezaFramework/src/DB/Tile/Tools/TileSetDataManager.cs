@@ -83,13 +83,13 @@ namespace Priteza.Framework.DB.Tile.Tools
 
 		private static void SaveTileSets(TileSetCollection tileSets)
 		{
-			foreach (TileSet item in tileSets)
+			foreach (TileSet tileSet in tileSets)
 			{
-				item.FileName = "";
+				tileSet.FileName = "";
 			}
-			foreach (TileSet item2 in tileSets)
+			foreach (TileSet tileSet in tileSets)
 			{
-				TilesetManager.Instance.SaveTileset(item2, "");
+				TilesetManager.Instance.SaveTileset(tileSet, "");
 			}
 		}
 
@@ -97,15 +97,15 @@ namespace Priteza.Framework.DB.Tile.Tools
 		{
 			TileSetCollection tileSetCollection = new TileSetCollection();
 			tileSetCollection.AddRange(tileSets);
-			foreach (TileSet item in tileSetCollection)
+			foreach (TileSet tileSet in tileSetCollection)
 			{
-				foreach (Tile tile in item.Tiles.Tiles)
+				foreach (Tile tile in tileSet.Tiles.Tiles)
 				{
 					if (Get.TileDBManager.GetTileByID(tile.TileID) == null)
 					{
-						string text = FrameworkStrings.TILE_DATABASE_HAS_NO_TILE + tile.OrderNumber + ". " + FrameworkStrings.TILESET + " " + item.Name + " " + FrameworkStrings.CANNOT_BE_IMPORTED;
-						Errors.Add(text);
-						tileSets.Remove(item);
+						string error = FrameworkStrings.TILE_DATABASE_HAS_NO_TILE + tile.OrderNumber + ". " + FrameworkStrings.TILESET + " " + tileSet.Name + " " + FrameworkStrings.CANNOT_BE_IMPORTED;
+						Errors.Add(error);
+						tileSets.Remove(tileSet);
 						break;
 					}
 				}
@@ -118,29 +118,29 @@ namespace Priteza.Framework.DB.Tile.Tools
 			TileSetCollection existingTileSets = TilesetManager.Instance.GetTileSets(brand, true);
 			tileSetCollection.Clear();
 			tileSetCollection.AddRange(tileSets);
-			foreach (TileSet item2 in tileSetCollection)
+			foreach (TileSet tileSet in tileSetCollection)
 			{
-				foreach (TileSet item3 in existingTileSets)
+				foreach (TileSet existingTileSet in existingTileSets)
 				{
-					if (item2.MainSeries.SeriesID != item3.MainSeries.SeriesID || item2.Tiles.Count != item3.Tiles.Count)
+					if (tileSet.MainSeries.SeriesID != existingTileSet.MainSeries.SeriesID || tileSet.Tiles.Count != existingTileSet.Tiles.Count)
 					{
 						continue;
 					}
-					bool flag = false;
-					foreach (Tile item4 in item2.Tiles.Tiles)
+					bool isDuplicate = false;
+					foreach (Tile tile in tileSet.Tiles.Tiles)
 					{
-						if (!item3.Tiles.Contains(item4))
+						if (!existingTileSet.Tiles.Contains(tile))
 						{
-							flag = false;
+							isDuplicate = false;
 							break;
 						}
-						flag = true;
+						isDuplicate = true;
 					}
-					if (flag)
+					if (isDuplicate)
 					{
-						string text2 = FrameworkStrings.TILESET + " " + item2.Name + " " + FrameworkStrings.ALREADY_EXIST;
-						Errors.Add(text2);
-						tileSets.Remove(item2);
+						string error = FrameworkStrings.TILESET + " " + tileSet.Name + " " + FrameworkStrings.ALREADY_EXIST;
+						Errors.Add(error);
+						tileSets.Remove(tileSet);
 						break;
 					}
 				}
