@@ -32,13 +32,13 @@ namespace CommonClasses
                     {
                         // The old profile is kept so its shape parameters can be carried over into
                         // the new one.
-                        IDMBasicProfile idmBasicProfile = idmObject.BasicProfile;
+                        IDMBasicProfile oldProfile = idmObject.BasicProfile;
 
                         idmObject.BasicProfile = new IDMBasicProfile(20u);
 
-                        foreach (KeyValuePair<string, IDMProfileShapeParameter> item in idmBasicProfile.ShapeParameters)
+                        foreach (KeyValuePair<string, IDMProfileShapeParameter> parameter in oldProfile.ShapeParameters)
                         {
-                            idmObject.BasicProfile.ShapeParameters.Add(item.Key, item.Value);
+                            idmObject.BasicProfile.ShapeParameters.Add(parameter.Key, parameter.Value);
                         }
 
                         // Defaults are added only after copying, so any value the old profile
@@ -50,44 +50,44 @@ namespace CommonClasses
                     }
                     else if (orderNumber == "UP10K" || orderNumber == "UP20K" || orderNumber == "MUP10K" || orderNumber == "MUP20K")
                     {
-                        IDMBasicProfile idmBasicProfile2 = idmObject.BasicProfile;
+                        IDMBasicProfile oldProfile = idmObject.BasicProfile;
 
                         idmObject.BasicProfile = new IDMBasicProfile(1u);
 
-                        foreach (KeyValuePair<string, IDMProfileShapeParameter> item2 in idmBasicProfile2.ShapeParameters)
+                        foreach (KeyValuePair<string, IDMProfileShapeParameter> parameter in oldProfile.ShapeParameters)
                         {
-                            idmObject.BasicProfile.ShapeParameters.Add(item2.Key, item2.Value);
+                            idmObject.BasicProfile.ShapeParameters.Add(parameter.Key, parameter.Value);
                         }
                     }
                     else if (orderNumber == "MURV20HT" || orderNumber == "URV20HT" ||
                         orderNumber == "PF72" || orderNumber == "PF80"
                         )
                     {
-                        IDMBasicProfile idmBasicProfile3 = idmObject.BasicProfile;
+                        IDMBasicProfile oldProfile = idmObject.BasicProfile;
 
                         idmObject.BasicProfile = new IDMBasicProfile(1u);
 
-                        foreach (KeyValuePair<string, IDMProfileShapeParameter> item3 in idmBasicProfile3.ShapeParameters)
+                        foreach (KeyValuePair<string, IDMProfileShapeParameter> parameter in oldProfile.ShapeParameters)
                         {
-                            idmObject.BasicProfile.ShapeParameters.Add(item3.Key, item3.Value);
+                            idmObject.BasicProfile.ShapeParameters.Add(parameter.Key, parameter.Value);
                         }
                     }
                     else if (orderNumber == "URV30" || orderNumber == "URV60" || orderNumber == "MURV30" || orderNumber == "MURV60")
                     {
-                        IDMBasicProfile idmBasicProfile4 = idmObject.BasicProfile;
+                        IDMBasicProfile oldProfile = idmObject.BasicProfile;
 
                         idmObject.BasicProfile = new IDMBasicProfile(1u);
 
                         // Order numbers starting with "M" get a height of 796, all others 724.
-                        double val = (orderNumber.StartsWith("M")) ? 796 : 724;
+                        double height = (orderNumber.StartsWith("M")) ? 796 : 724;
 
-                        foreach (KeyValuePair<string, IDMProfileShapeParameter> item4 in idmBasicProfile4.ShapeParameters)
+                        foreach (KeyValuePair<string, IDMProfileShapeParameter> parameter in oldProfile.ShapeParameters)
                         {
-                            idmObject.BasicProfile.ShapeParameters.Add(item4.Key, item4.Value);
+                            idmObject.BasicProfile.ShapeParameters.Add(parameter.Key, parameter.Value);
                         }
 
                         // Sets "h" only if the copied parameters lack it.
-                        AddShapeParameterIfMissing(idmObject, "h", val);
+                        AddShapeParameterIfMissing(idmObject, "h", height);
                     }
                 }
             }
