@@ -101,25 +101,25 @@ namespace ApertureCommands
 		private Ellipse2D EndPointShape(Point2D endPoint)
 		{
 			// Hit radius is 6 screen pixels whatever the zoom.
-			double num = 6 / (double)View.GetScale();
-			return new Ellipse2D(endPoint, num);
+			double radius = 6 / View.GetScale();
+			return new Ellipse2D(endPoint, radius);
 		}
 
 		private GeneralPath SegmentShape(Segment2D seg)
 		{
-			Point2D point = ((StreightLine2D)seg).P1;
-			Point2D point2 = ((StreightLine2D)seg).P2;
-			Vector2D vector2D = new Vector2D(point, point2);
-			vector2D.Normalize();
-			Vector2D v = vector2D.Normal();
+			Point2D start = seg.P1;
+			Point2D end = seg.P2;
+			Vector2D direction = new Vector2D(start, end);
+			direction.Normalize();
+			Vector2D v = direction.Normal();
 			// Hit band reaches 5 screen pixels to each side of the segment, built along its unit
 			// normal.
-			double num = 5 / (double)View.GetScale();
+			double halfWidth = 5 / View.GetScale();
 			GeneralPath generalPath = new GeneralPath();
-			generalPath.MoveTo(point + (v * num));
-			generalPath.LineTo(point - (v * num));
-			generalPath.LineTo(point2 - (v * num));
-			generalPath.LineTo(point2 + (v * num));
+			generalPath.MoveTo(start + (v * halfWidth));
+			generalPath.LineTo(start - (v * halfWidth));
+			generalPath.LineTo(end - (v * halfWidth));
+			generalPath.LineTo(end + (v * halfWidth));
 			generalPath.ClosePath();
 			return generalPath;
 		}
@@ -252,20 +252,20 @@ namespace ApertureCommands
 				{
 					// The hit segment is replaced by two halves meeting at its centre; all other
 					// segments are copied in order.
-					Segment2D item = new Segment2D(((StreightLine2D)seg).P1, seg.Center);
-					Segment2D item2 = new Segment2D(seg.Center, ((StreightLine2D)seg).P2);
-					List<Segment2D> list = new List<Segment2D>();
+					Segment2D firstHalf = new Segment2D(seg.P1, seg.Center);
+					Segment2D secondHalf = new Segment2D(seg.Center, seg.P2);
+					List<Segment2D> segments = new List<Segment2D>();
 					for (int j = 0; j < i; j++)
 					{
-						list.Add(new Segment2D(currentOutputElevationData.Segments[j]));
+						segments.Add(new Segment2D(currentOutputElevationData.Segments[j]));
 					}
-					list.Add(item);
-					list.Add(item2);
+					segments.Add(firstHalf);
+					segments.Add(secondHalf);
 					for (int k = i + 1; k < currentOutputElevationData.Segments.Count; k++)
 					{
-						list.Add(new Segment2D(currentOutputElevationData.Segments[k]));
+						segments.Add(new Segment2D(currentOutputElevationData.Segments[k]));
 					}
-					new SetElevationSegmentsCommand(currentOutputElevationData, list).Invoke(true);
+					new SetElevationSegmentsCommand(currentOutputElevationData, segments).Invoke(true);
 					((Control)View).Invalidate();
 					return;
 				}
@@ -279,7 +279,7 @@ namespace ApertureCommands
 			{
 				return;
 			}
-			List<Segment2D> list = new List<Segment2D>();
+			List<Segment2D> segments = new List<Segment2D>();
 			for (int i = 0; i < currentOutputElevationData.Segments.Count; i++)
 			{
 				Segment2D seg = currentOutputElevationData.Segments[i];
@@ -292,31 +292,31 @@ namespace ApertureCommands
 					{
 						for (int j = 1; j < currentOutputElevationData.Segments.Count; j++)
 						{
-							list.Add(new Segment2D(currentOutputElevationData.Segments[j]));
+							segments.Add(new Segment2D(currentOutputElevationData.Segments[j]));
 						}
 					}
 					else if (i == currentOutputElevationData.Segments.Count - 1)
 					{
 						for (int k = 0; k < currentOutputElevationData.Segments.Count - 1; k++)
 						{
-							list.Add(new Segment2D(currentOutputElevationData.Segments[k]));
+							segments.Add(new Segment2D(currentOutputElevationData.Segments[k]));
 						}
 					}
 					else
 					{
 						for (int l = 0; l < i - 1; l++)
 						{
-							list.Add(new Segment2D(currentOutputElevationData.Segments[l]));
+							segments.Add(new Segment2D(currentOutputElevationData.Segments[l]));
 						}
-						Segment2D segment2D = new Segment2D(currentOutputElevationData.Segments[i - 1]);
-						((StreightLine2D)segment2D).P2 = new StreightLine2D(((StreightLine2D)segment2D).P1, ((StreightLine2D)segment2D).P2).Project(((StreightLine2D)currentOutputElevationData.Segments[i + 1]).P1);
-						list.Add(segment2D);
+						Segment2D previous = new Segment2D(currentOutputElevationData.Segments[i - 1]);
+						previous.P2 = new StreightLine2D(previous.P1, previous.P2).Project(currentOutputElevationData.Segments[i + 1].P1);
+						segments.Add(previous);
 						for (int m = i + 1; m < currentOutputElevationData.Segments.Count; m++)
 						{
-							list.Add(new Segment2D(currentOutputElevationData.Segments[m]));
+							segments.Add(new Segment2D(currentOutputElevationData.Segments[m]));
 						}
 					}
-					new SetElevationSegmentsCommand(currentOutputElevationData, list).Invoke(true);
+					new SetElevationSegmentsCommand(currentOutputElevationData, segments).Invoke(true);
 					View.HardInvalidate();
 					return;
 				}
