@@ -46,15 +46,15 @@ namespace GalmeRel
         /// <summary>
         /// Returns false instead of throwing when the points are too close to define a direction.
         /// </summary>
-        public static bool TryMakeFromPoints<T>(T item1, T item2, out LineN<T> line, float epsilon = ParallelLinesTestEpsilon)
+        public static bool TryMakeFromPoints<T>(T point1, T point2, out LineN<T> line, float epsilon = ParallelLinesTestEpsilon)
             where T : IVector<T>, IEpsilonEquatable<T, float>
         {
             line = default;
 
-            if (item1.EpsilonEquals(item2, epsilon))
+            if (point1.EpsilonEquals(point2, epsilon))
                 return false;
 
-            line = FromPoints(item1, item2);
+            line = FromPoints(point1, point2);
             return true;
         }
     }
