@@ -243,31 +243,31 @@ namespace Priteza.Framework.UI.Auxiliary {
          this.menuItemTransparency.Image = GetToolStripIcon(@"Menu\Transparency.ico");
 
          // Decrease.
-         var item = new AdvancedToolStripMenuItem(" 0%", null, this.OnMenuItemTransparencyClick);
-         item.Name = "menuItemTransparency0";
-         item.AccessibleDescription = "UnderlayImageMenuBuilder";
+         var zeroItem = new AdvancedToolStripMenuItem(" 0%", null, this.OnMenuItemTransparencyClick);
+         zeroItem.Name = "menuItemTransparency0";
+         zeroItem.AccessibleDescription = "UnderlayImageMenuBuilder";
 
-         var item1 = new AdvancedToolStripMenuItem("-" + PercentageConst + "%", null, this.OnMenuItemTransparencyClick);
-         item1.Name = "menuItemTransparencyDecrease";
-         item1.AccessibleDescription = "UnderlayImageMenuBuilder";
+         var decreaseItem = new AdvancedToolStripMenuItem("-" + PercentageConst + "%", null, this.OnMenuItemTransparencyClick);
+         decreaseItem.Name = "menuItemTransparencyDecrease";
+         decreaseItem.AccessibleDescription = "UnderlayImageMenuBuilder";
 
          // Default.
-         var item2 = new AdvancedToolStripMenuItem(FrameworkStrings.DEFAULT, null, this.OnMenuItemTransparencyClick);
-         item2.Name = "menuItemTransparencyDefault";
-         item2.AccessibleDescription = "UnderlayImageMenuBuilder";
+         var defaultItem = new AdvancedToolStripMenuItem(FrameworkStrings.DEFAULT, null, this.OnMenuItemTransparencyClick);
+         defaultItem.Name = "menuItemTransparencyDefault";
+         defaultItem.AccessibleDescription = "UnderlayImageMenuBuilder";
 
          // Increase.
-         var item3 = new AdvancedToolStripMenuItem("+" + PercentageConst + "%", null, this.OnMenuItemTransparencyClick);
-         item3.Name = "menuItemTransparencyIncrease";
-         item3.AccessibleDescription = "UnderlayImageMenuBuilder";
+         var increaseItem = new AdvancedToolStripMenuItem("+" + PercentageConst + "%", null, this.OnMenuItemTransparencyClick);
+         increaseItem.Name = "menuItemTransparencyIncrease";
+         increaseItem.AccessibleDescription = "UnderlayImageMenuBuilder";
 
          // Max.
-         var item4 = new AdvancedToolStripMenuItem(" 100%", null, this.OnMenuItemTransparencyClick);
-         item4.Name = "menuItemTransparencyMax";
-         item4.AccessibleDescription = "UnderlayImageMenuBuilder";
+         var maxItem = new AdvancedToolStripMenuItem(" 100%", null, this.OnMenuItemTransparencyClick);
+         maxItem.Name = "menuItemTransparencyMax";
+         maxItem.AccessibleDescription = "UnderlayImageMenuBuilder";
 
          this.menuItemTransparency.DropDownItems.AddRange(new ToolStripItem[] {
-            item, item1, item2, item3, item4 });
+            zeroItem, decreaseItem, defaultItem, increaseItem, maxItem });
       }
 
       private ToolStripMenuItem ConstructUnderlayMenuItem(Underlay underlay) {
