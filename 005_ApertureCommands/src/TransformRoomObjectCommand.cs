@@ -142,23 +142,23 @@ namespace ApertureCommands
         {
             // Backsplash faces are read before the move so they can be rebuilt for the object
             // after it.
-            List<ConstructionFace> list = BacksplashCommand.GetBacksplashFaces(this.RoomObject);
+            List<ConstructionFace> backsplashFaces = BacksplashCommand.GetBacksplashFaces(this.RoomObject);
             // The old connector, location and angle are captured before anything changes, because
             // the undo command restores them.
-            AbstractConnector abstractConnector = this.RoomObject.Connector.Copy();
+            AbstractConnector oldConnector = this.RoomObject.Connector.Copy();
             Point3D location = this.RoomObject.GlobalConnector.Location;
             bool canModifyRotationZ = this.Connector.CanModifyRotationZ;
             // For connectors that cannot change Z rotation the old angle is recorded as zero, so
             // undo does not restore a rotation.
             double oldAngle = canModifyRotationZ ? this.RoomObject.Angle : 0.0;
             RoomObjectLight roomObjectLight = this.RoomObject.GetRoomObjectLight();
-            Segment2D segment2D = null;
+            Segment2D lightLine = null;
             // Only containers with more than two lights get a line; the line runs from the first
             // light to the last one, taken before the move.
             if (this.targetLightContainer == null && roomObjectLight?.Container != null && roomObjectLight.Container.LightsCount > 2)
             {
                 List<Light> lights = roomObjectLight.Container.GetLights();
-                segment2D = new Segment2D(lights[0].Location2D, lights[lights.Count - 1].Location2D);
+                lightLine = new Segment2D(lights[0].Location2D, lights[lights.Count - 1].Location2D);
             }
 
             // Global properties are set before the connector is assigned; the angle handling below
@@ -216,14 +216,14 @@ namespace ApertureCommands
                     this.targetLightContainer.AddLight(roomObjectLight);
                 }
             }
-            else if (segment2D != null)
+            else if (lightLine != null)
             {
                 // The light stays in its container only if it ends within 0.1 of the line through
                 // the old first and last lights; otherwise it is taken out.
-                double num = segment2D.Distance(roomObjectLight.Location2D);
+                double distance = lightLine.Distance(roomObjectLight.Location2D);
                 lightContainer = roomObjectLight.Container;
                 lightContainer.RemoveLight(roomObjectLight);
-                if (num < 0.1)
+                if (distance < 0.1)
                 {
                     lightContainer.AddLight(roomObjectLight);
                 }
@@ -234,25 +234,25 @@ namespace ApertureCommands
             // which cancels each step in turn.
             if (this.rotateFlipSteps != null)
             {
-                List<RotateFlipStep> list2 = new List<RotateFlipStep>(this.rotateFlipSteps);
-                list2.Reverse();
-                List<RotateFlipStep> list3 = new List<RotateFlipStep>();
-                foreach (RotateFlipStep item in list2)
+                List<RotateFlipStep> reversedSteps = new List<RotateFlipStep>(this.rotateFlipSteps);
+                reversedSteps.Reverse();
+                List<RotateFlipStep> undoSteps = new List<RotateFlipStep>();
+                foreach (RotateFlipStep step in reversedSteps)
                 {
-                    list3.Add(new RotateFlipStep(item.StepType, item.Vector, item.Angle * (-1.0)));
+                    undoSteps.Add(new RotateFlipStep(step.StepType, step.Vector, step.Angle * (-1.0)));
                 }
 
                 // The undo commands pass saveUndo false, so undo does not make a second mural
                 // adjustment.
-                undoCommand = new TransformRoomObjectCommand(this.RoomObject, abstractConnector, list3, false, this.angle.HasValue ? oldAngle : (double?)null);
+                undoCommand = new TransformRoomObjectCommand(this.RoomObject, oldConnector, undoSteps, false, this.angle.HasValue ? oldAngle : (double?)null);
             }
             else if (this.angle.HasValue)
             {
-                undoCommand = new TransformRoomObjectCommand(this.RoomObject, abstractConnector, oldAngle, location, false);
+                undoCommand = new TransformRoomObjectCommand(this.RoomObject, oldConnector, oldAngle, location, false);
             }
             else
             {
-                undoCommand = new TransformRoomObjectCommand(this.RoomObject, abstractConnector, false);
+                undoCommand = new TransformRoomObjectCommand(this.RoomObject, oldConnector, false);
             }
 
             // Null unless the light was removed above; undo then adds it back to the same
@@ -261,7 +261,7 @@ namespace ApertureCommands
             undoCumulativeCommand.Insert(undoCommand);
             // The backsplash regions are rebuilt for the object in its new place without adding a
             // separate undo step.
-            new BacksplashCommand(CommandsStrings.CREATE_REGION, list, this.RoomObject).BlankInvoke();
+            new BacksplashCommand(CommandsStrings.CREATE_REGION, backsplashFaces, this.RoomObject).BlankInvoke();
             return undoCumulativeCommand;
         }
 
