@@ -97,9 +97,9 @@ namespace Priteza.Framework.Document
                                 // IsEqualTo instead.
                                 if (sources.ContainsKey(group))
                                 {
-                                    int num = sources[group];
-                                    num++;
-                                    sources[group] = num;
+                                    int count = sources[group];
+                                    count++;
+                                    sources[group] = count;
                                 }
                                 else
                                 {
@@ -111,7 +111,7 @@ namespace Priteza.Framework.Document
                 }
             }
 
-            ISanitaryVariationGroup val = null;
+            ISanitaryVariationGroup mostFoundGroup = null;
             int maxFound = 0;
 
             foreach (KeyValuePair<ISanitaryVariationGroup, int> entry in sources)
@@ -119,20 +119,20 @@ namespace Priteza.Framework.Document
                 int found = entry.Value;
                 if (found > maxFound)
                 {
-                    val = entry.Key;
+                    mostFoundGroup = entry.Key;
                     maxFound = found;
                 }
                 else if (found == maxFound)
                 {
                     ISanitaryVariationGroup group = entry.Key;
-                    if (group.VariationItems.Count > val.VariationItems.Count)
+                    if (group.VariationItems.Count > mostFoundGroup.VariationItems.Count)
                     {
-                        val = group;
+                        mostFoundGroup = group;
                     }
                 }
             }
 
-            return val;
+            return mostFoundGroup;
         }
 
         /// <summary>
@@ -158,39 +158,39 @@ namespace Priteza.Framework.Document
 
                 if (containsGroup)
                 {
-                    ISanitaryVariationItem val = sanitaryObject.GetSelectedVariationItem(group);
-                    if (val == null)
+                    ISanitaryVariationItem item = sanitaryObject.GetSelectedVariationItem(group);
+                    if (item == null)
                     {
-                        val = group.DefaultVariationItem;
+                        item = group.DefaultVariationItem;
                     }
-                    if (val != null)
+                    if (item != null)
                     {
-                        if (colorUsage.ContainsKey(val))
+                        if (colorUsage.ContainsKey(item))
                         {
-                            int num = colorUsage[val];
-                            num++;
-                            colorUsage[val] = num;
+                            int count = colorUsage[item];
+                            count++;
+                            colorUsage[item] = count;
                         }
                         else
                         {
-                            colorUsage.Add(val, 1);
+                            colorUsage.Add(item, 1);
                         }
                     }
                 }
             }
 
-            ISanitaryVariationItem val2 = null;
+            ISanitaryVariationItem mostUsedItem = null;
             int mostUsage = 0;
             foreach (KeyValuePair<ISanitaryVariationItem, int> entry in colorUsage)
             {
-                int num2 = entry.Value;
-                if (num2 > mostUsage)
+                int usage = entry.Value;
+                if (usage > mostUsage)
                 {
-                    val2 = entry.Key;
-                    mostUsage = num2;
+                    mostUsedItem = entry.Key;
+                    mostUsage = usage;
                 }
             }
-            return val2;
+            return mostUsedItem;
         }
 
         #endregion
