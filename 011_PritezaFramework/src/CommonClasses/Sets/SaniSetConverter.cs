@@ -47,8 +47,8 @@ namespace CommonClasses.Sets
                     // in the group unchanged.
                     foreach (TypeGroup typeGroup in objectSet.TypeGroups)
                     {
-                        List<ISanitary> list = new List<ISanitary>();
-                        List<ISanitary> list2 = new List<ISanitary>();
+                        List<ISanitary> replacements = new List<ISanitary>();
+                        List<ISanitary> replacedItems = new List<ISanitary>();
                         // Matches are collected first and the group is changed only after the
                         // loop, because removing or adding while enumerating the group would break
                         // the enumeration.
@@ -57,19 +57,19 @@ namespace CommonClasses.Sets
                             SaniObject saniObject = manufacturerDBManager.GetSaniObject(sanitary.OrderNumber);
                             if (saniObject != null)
                             {
-                                list2.Add(sanitary);
-                                list.Add(new SaniObjectData(saniObject));
+                                replacedItems.Add(sanitary);
+                                replacements.Add(new SaniObjectData(saniObject));
                             }
                         }
-                        foreach (ISanitary item in list2)
+                        foreach (ISanitary replacedItem in replacedItems)
                         {
-                            typeGroup.Remove(item);
+                            typeGroup.Remove(replacedItem);
                         }
                         // Replacements are appended after the items that remained, so converted
                         // items move to the end of the group in their original relative order.
-                        foreach (ISanitary item2 in list)
+                        foreach (ISanitary replacement in replacements)
                         {
-                            typeGroup.Add(item2);
+                            typeGroup.Add(replacement);
                         }
                     }
                 }
