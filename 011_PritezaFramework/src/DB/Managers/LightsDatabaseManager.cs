@@ -111,72 +111,72 @@ namespace Priteza.Framework.DB.Managers
                 return null;
             }
 
-            List<ISanitary> list;
+            List<ISanitary> lights;
             // A series filter narrows the search; without one, the whole database is searched.
             if (lightsFilters.Series == null)
             {
-                list = SanitaryDatabaseManager.Instance.GetSanitaryObjects(lightsFilters.Database);
+                lights = SanitaryDatabaseManager.Instance.GetSanitaryObjects(lightsFilters.Database);
             }
             else
             {
-                list = SanitaryDatabaseManager.Instance.GetSanitaryObjects(lightsFilters.Series);
+                lights = SanitaryDatabaseManager.Instance.GetSanitaryObjects(lightsFilters.Series);
             }
 
-            List<ISanitary> list2 = new List<ISanitary>();
+            List<ISanitary> matches = new List<ISanitary>();
 
             // A null ObjectType or SubCategory matches everything, so the loop runs only when at
             // least one of them is set.
             if (lightsFilters.ObjectType != null || lightsFilters.SubCategory != null)
             {
-                foreach (ISanitary sanitary in list)
+                foreach (ISanitary sanitary in lights)
                 {
                     if (lightsFilters.ObjectType == null || (lightsFilters.ObjectType != null && lightsFilters.ObjectType.ObjectTypeID == sanitary.GetObjectTypeID()))
                     {
                         if (lightsFilters.SubCategory == null || (lightsFilters.SubCategory != null && lightsFilters.SubCategory.Type == sanitary.GetObjectSubcategory()))
                         {
-                            list2.Add(sanitary);
+                            matches.Add(sanitary);
                         }
                     }
                 }
-                list = list2;
+                lights = matches;
             }
 
             // Each size range that is set narrows the previous result in turn, giving an AND of
             // width, thickness and height.
             if (lightsFilters.WidthRange != null)
             {
-                list = SanitaryObjectSizeRange.FilterBySize(list, lightsFilters.WidthRange, SanitarySizeTypes.Width);
+                lights = SanitaryObjectSizeRange.FilterBySize(lights, lightsFilters.WidthRange, SanitarySizeTypes.Width);
             }
             if (lightsFilters.ThicknessRange != null)
             {
-                list = SanitaryObjectSizeRange.FilterBySize(list, lightsFilters.ThicknessRange, SanitarySizeTypes.Thickness);
+                lights = SanitaryObjectSizeRange.FilterBySize(lights, lightsFilters.ThicknessRange, SanitarySizeTypes.Thickness);
             }
             if (lightsFilters.HeightRange != null)
             {
-                list = SanitaryObjectSizeRange.FilterBySize(list, lightsFilters.HeightRange, SanitarySizeTypes.Height);
+                lights = SanitaryObjectSizeRange.FilterBySize(lights, lightsFilters.HeightRange, SanitarySizeTypes.Height);
             }
 
             if (string.IsNullOrEmpty(lightsFilters.SearchText))
             {
                 // With no search text, DatabaseInfo is replaced with the sanitary name instead of
-                // the lights name, and the list is left unfiltered.
+                // the lights name, and the lights is left unfiltered.
                 DatabaseInfo = new DatabaseInfo(DatabaseTypes.Lights, FrameworkStrings.SANITARY);
             }
             else
             {
-                list2 = new List<ISanitary>();
-                foreach (ISanitary sanitary in list)
+                matches = new List<ISanitary>();
+                foreach (ISanitary sanitary in lights)
                 {
                     // A case-insensitive substring match on the extended description, using
                     // culture-sensitive lowercasing.
                     if (sanitary.DescriptionExtended.ToLower().Contains(lightsFilters.SearchText.ToLower()))
                     {
-                        list2.Add(sanitary);
+                        matches.Add(sanitary);
                     }
                 }
-                list = list2;
+                lights = matches;
             }
-            return list.OrderBy(x => x.Name).Select(x => new LightsDatabaseObject(x))
+            return lights.OrderBy(x => x.Name).Select(x => new LightsDatabaseObject(x))
                     .Cast<IDatabaseObject>() // Cast for interfaces (covariance) / Casting σε Interface 
                     .ToList();
         }
