@@ -311,10 +311,10 @@ namespace Priteza.Framework.DB.Managers
 
             Priteza.Datamodel.Tiles.TileCollection tileCollection = Priteza.Framework.Get.TileDBManager.GetTiles(tileDatabaseSeries.Series.Brand, tileDatabaseSeries.Series, null, null, null, null, null, null, null, TileRange.Actual, System.DateTime.Now.AddYears(-20), null, usableOnly: false, null, default(TileFilterQualityTypes), default(Priteza.Datamodel.Tiles.Tile.MaterialTemplateTypes), null, 20000);
             tileCollection.SortBySeriesAndOrderNumber();
-            List<IDatabaseObject> list2 = (from a in tileCollection
+            List<IDatabaseObject> seriesObjects = (from a in tileCollection
                                            select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, showToolTip: false)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
-            this.cachedObjects = new System.Collections.Generic.KeyValuePair<object, System.Collections.Generic.List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>>(databaseSeries, list2);
-            return list2;
+            this.cachedObjects = new System.Collections.Generic.KeyValuePair<object, System.Collections.Generic.List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>>(databaseSeries, seriesObjects);
+            return seriesObjects;
         }
 
         public override List<IDatabaseObject> GetDatabaseObjects(IDatabaseFilters databaseFilters)
@@ -363,22 +363,22 @@ namespace Priteza.Framework.DB.Managers
 
             if (databaseFilters.DatabaseSeries != null && tdbFilters.IsFavorite)
             {
-                Priteza.Datamodel.Tiles.TileCollection favorites2 = Priteza.Framework.Get.TileSelector.Favorites.Tiles;
-                Priteza.Datamodel.Tiles.TileCollection tileCollection2 = new Priteza.Datamodel.Tiles.TileCollection();
-                foreach (Priteza.Datamodel.Tiles.Tile tile in favorites2)
+                Priteza.Datamodel.Tiles.TileCollection favorites = Priteza.Framework.Get.TileSelector.Favorites.Tiles;
+                Priteza.Datamodel.Tiles.TileCollection seriesFavorites = new Priteza.Datamodel.Tiles.TileCollection();
+                foreach (Priteza.Datamodel.Tiles.Tile tile in favorites)
                 {
                     if (tile.Series == tdbFilters.Series)
                     {
-                        tileCollection2.Add(tile);
+                        seriesFavorites.Add(tile);
                     }
                 }
 
-                List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject> list2 = this.FilterTiles(tileCollection2, tdbFilters);
+                List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject> filteredObjects = this.FilterTiles(seriesFavorites, tdbFilters);
                 // The filter path for all brands and for real brands is the only one here that
                 // also merges tiles stored with width and height swapped, so a non-square format
                 // such as 30x60 also yields the 60x30 tiles.
-                this.cachedObjects = new System.Collections.Generic.KeyValuePair<object, System.Collections.Generic.List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>>(databaseFilters, list2);
-                return list2;
+                this.cachedObjects = new System.Collections.Generic.KeyValuePair<object, System.Collections.Generic.List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>>(databaseFilters, filteredObjects);
+                return filteredObjects;
             }
 
             Priteza.Datamodel.Tiles.TileCollection tileCollection3 = new Priteza.Datamodel.Tiles.TileCollection();
