@@ -761,37 +761,37 @@ namespace SanitaryBrowser
         /// </summary>
         public static SceneObject ExportModelSceneObject(Object3D geometry, string objectName, DrametroDatabase targetDatabase, DrametroSanitarySeries series)
         {
-            var tmp3 = new List<MaterialObejct3D>();
+            var allMaterialObjects = new List<MaterialObejct3D>();
             geometry.ForeachMaterialObject<object>((fe, b) =>
             {
-                tmp3.Add(fe);
+                allMaterialObjects.Add(fe);
             }, null);
 
-            var tmp2 = new Dictionary<Priteza.Datamodel.Materials.Material, List<MaterialObejct3D>>();
+            var objectsByMaterial = new Dictionary<Priteza.Datamodel.Materials.Material, List<MaterialObejct3D>>();
 
-            foreach (var item in tmp3)
+            foreach (var item in allMaterialObjects)
             {
-                if (!tmp2.ContainsKey(item.Material))
+                if (!objectsByMaterial.ContainsKey(item.Material))
                 {
-                    var ka = new List<MaterialObejct3D>();
-                    ka.Add(item);
-                    tmp2.Add(item.Material, ka);
+                    var materialGroup = new List<MaterialObejct3D>();
+                    materialGroup.Add(item);
+                    objectsByMaterial.Add(item.Material, materialGroup);
                 }
                 else
                 {
-                    tmp2[item.Material].Add(item);
+                    objectsByMaterial[item.Material].Add(item);
                 }
             }
 
 
-            return CreateMaterialSceneObject(targetDatabase, series, objectName, tmp2);
+            return CreateMaterialSceneObject(targetDatabase, series, objectName, objectsByMaterial);
         }
 
         /// <summary>
         /// Creates one material and one Baugruppe for each material key. The article number is
         /// "MFB-" plus seven hex digits from a new Guid.
         /// </summary>
-        public static SceneObject CreateMaterialSceneObject(DrametroDatabase targetDatabase, DrametroSanitarySeries series, string objectName, Dictionary<Priteza.Datamodel.Materials.Material, List<MaterialObejct3D>> tmp2)
+        public static SceneObject CreateMaterialSceneObject(DrametroDatabase targetDatabase, DrametroSanitarySeries series, string objectName, Dictionary<Priteza.Datamodel.Materials.Material, List<MaterialObejct3D>> objectsByMaterial)
         {
             var dbase = targetDatabase;
             Guid gd = Guid.NewGuid();
@@ -815,17 +815,17 @@ namespace SanitaryBrowser
 
             var baugruppes = new List<HatBaugruppe>();
 
-            foreach (var item3 in tmp2)
+            foreach (var materialEntry in objectsByMaterial)
             {
                 //materials
-                Priteza.Datamodel.Materials.Material mat = item3.Key;
+                Priteza.Datamodel.Materials.Material mat = materialEntry.Key;
 
                 uint matmatdefid = DrametroDbService.Instance.NextMaterialDefinitionId(dbase.DrametroDb);
-                Priteza.Datamodel.Drametro.Geo.Materialdefinition mat1 = ExportHelpers.CreateMaterialDefinition(mat, matmatdefid);
-                DrametroDbService.Instance.AddMaterialDefinition2(dbase.DrametroDb, mat1);
+                Priteza.Datamodel.Drametro.Geo.Materialdefinition materialDefinition = ExportHelpers.CreateMaterialDefinition(mat, matmatdefid);
+                DrametroDbService.Instance.AddMaterialDefinition2(dbase.DrametroDb, materialDefinition);
 
                 uint matid = DrametroDbService.Instance.NextMaterialId(dbase.DrametroDb);
-                Priteza.Datamodel.Drametro.Geo.Material drametroMat = ExportHelpers.CreateMaterial(mat, mat1, matid);
+                Priteza.Datamodel.Drametro.Geo.Material drametroMat = ExportHelpers.CreateMaterial(mat, materialDefinition, matid);
 
                 //copy texture
                 if (mat.DiffuseMap != null)
@@ -847,15 +847,13 @@ namespace SanitaryBrowser
                     drametroMat.Texture = targetDatabase.DrametroDb.ShortName + @"\MAT\" + drametroMat.Texture;
                 }
 
-                var item2 = item3.Value;
-
                 var hatGeometries = new List<HatGeometrie>();
 
-                foreach (var item4 in item2)
+                foreach (var materialObject in materialEntry.Value)
                 {                    
                     // Empty meshes are skipped. The material and its Baugruppe are still created,
                     // even when every mesh is empty.
-                    if (item4.Geometry.Coords.Count == 0)
+                    if (materialObject.Geometry.Coords.Count == 0)
                     {
                         continue;
                     }
@@ -871,9 +869,9 @@ namespace SanitaryBrowser
                     string filename = string.Format("{0}_{1}.vprt", dbase.DrametroDb.ShortName, geoID);
                     string filepath = fileLocation + filename;
 
-                    string outputString = ExportHelpers.ToIndexedFaceSet(item4.Geometry);
+                    string outputString = ExportHelpers.ToIndexedFaceSet(materialObject.Geometry);
 
-                    string tag = item4.Tag as string;
+                    string tag = materialObject.Tag as string;
                     if (string.IsNullOrEmpty(tag))
                     {
                         tag = Path.GetFileNameWithoutExtension(filename);
@@ -895,7 +893,7 @@ namespace SanitaryBrowser
                 Baugruppe gruppe = new Baugruppe(DrametroDbService.Instance.NextBaugruppeId(dbase.DrametroDb));
                 // InfoText is the object ID, then the material-definition name, then a trailing
                 // separator.
-                gruppe.InfoText = drametroVarObject.ObjektID + " - " + mat1.Name + " - ";
+                gruppe.InfoText = drametroVarObject.ObjektID + " - " + materialDefinition.Name + " - ";
                 gruppe.Geometries.AddRange(hatGeometries);
 
                 DrametroDbService.Instance.AddBaugruppe2(dbase.DrametroDb, gruppe);
