@@ -77,8 +77,7 @@ namespace GalmeRel
         [Pure]
         public T GetDimensions()
         {
-            var result = Maximum.Subtract(Minimum);
-            return result;
+            return Maximum.Subtract(Minimum);
         }
 
         [Pure]
