@@ -231,14 +231,14 @@ namespace ApertureCommands
 			rightSegments = new List<Segment2D>();
 			Vector2D globalDirection = WashbasinFace.GlobalDirection;
 			Vector2D v = -globalDirection.Normal();
-			double val = yFull + height - 1.0;
-			val += upperClearance;
-			double val2 = yFull - 50.0;
+			double upperZ = yFull + height - 1.0;
+			upperZ += upperClearance;
+			double leftLowerZ = yFull - 50.0;
 			Segment2D line = new Segment2D(p1 - globalDirection * dTol, p1 + globalDirection * dExtTol);
 			// Strip as deep as the basin in front of the face. It is used to exclude overlap with
 			// the basin itself.
 			Area overlapArea = CreateStripArea(line, v * Washbasin.Thickness);
-			leftSegments = GetFreeSegments(line, WashbasinFace, width, val2, val, overlapArea);
+			leftSegments = GetFreeSegments(line, WashbasinFace, width, leftLowerZ, upperZ, overlapArea);
 			
 			// With no free left side there is no point searching the right. The right list then
 			// stays empty, which callers check.
@@ -248,20 +248,20 @@ namespace ApertureCommands
 			}
 			line = new Segment2D(p2 - globalDirection * dExtTol, p2 + globalDirection * dTol);
 			overlapArea = CreateStripArea(line, v * Washbasin.Thickness);
-			rightSegments = GetFreeSegments(line, WashbasinFace, width, yFull, val, overlapArea);
+			rightSegments = GetFreeSegments(line, WashbasinFace, width, yFull, upperZ, overlapArea);
 		}
 		
 		private void PlaceBetweenWashbasins(ISanitary co, Point2D p1, Point2D p2, double yFull, CumulativeCommand cmds)
 		{
 			Vector2D globalDirection = WashbasinFace.GlobalDirection;
 			Vector2D v = -globalDirection.Normal();
-			double val = Washbasin.Width;
+			double basinWidth = Washbasin.Width;
 			if (Washbasins.Count == 1)
 			{
-				val /= 2.0;
+				basinWidth /= 2.0;
 			}
-			double val2 = val / 2.0 + 150.0;
-			Segment2D segment2D = new Segment2D(p1 + globalDirection * val2, p2 - globalDirection * val2);
+			double inset = basinWidth / 2.0 + 150.0;
+			Segment2D segment2D = new Segment2D(p1 + globalDirection * inset, p2 - globalDirection * inset);
 			PlaceInSegment(co, segment2D, CreateStripArea(segment2D, v * Washbasin.Thickness), yFull, cmds);
 		}
 
@@ -488,15 +488,15 @@ namespace ApertureCommands
 		
 		private void PlaceTowelHolders(RoomObject firstWashbasin, RoomObject secondWashbasin, CumulativeCommand commands)
 		{
-			Command val = new TowelHolderPlacement(AccessorySet, firstWashbasin, WashbasinFace, AccessorySide.Front).PerformInRoom(EffectiveRoom);
-			if (val != Command.DoNothing)
+			Command placement = new TowelHolderPlacement(AccessorySet, firstWashbasin, WashbasinFace, AccessorySide.Front).PerformInRoom(EffectiveRoom);
+			if (placement != Command.DoNothing)
 			{
-				commands.Insert(val);
+				commands.Insert(placement);
 			}
-			val = new TowelHolderPlacement(AccessorySet, secondWashbasin, WashbasinFace, AccessorySide.Back).PerformInRoom(EffectiveRoom);
-			if (val != Command.DoNothing)
+			placement = new TowelHolderPlacement(AccessorySet, secondWashbasin, WashbasinFace, AccessorySide.Back).PerformInRoom(EffectiveRoom);
+			if (placement != Command.DoNothing)
 			{
-				commands.Insert(val);
+				commands.Insert(placement);
 			}
 		}
 		
@@ -510,12 +510,12 @@ namespace ApertureCommands
 			{
 				return Point2D.NaN;
 			}
-			Command val = base.PlaceOnFaceSegments(oObject, WashbasinFace, leftSegments, null, HorizontalAlignment.Left, yFull);
-			if (val == Command.DoNothing)
+			Command leftPlacement = base.PlaceOnFaceSegments(oObject, WashbasinFace, leftSegments, null, HorizontalAlignment.Left, yFull);
+			if (leftPlacement == Command.DoNothing)
 			{
 				return Point2D.NaN;
 			}
-			commands.Insert(val);
+			commands.Insert(leftPlacement);
 			// Read right after the left placement, while the room's current object is the one just
 			// placed.
 			Point2D point2D = EffectiveRoom.CurrentRoomObject.GlobalConnector.Location.ToPointXY();
@@ -569,11 +569,11 @@ namespace ApertureCommands
 				item.P1 -= vector2D;
 				item.P2 -= vector2D;
 			}
-			foreach (Segment2D item2 in rightSegments)
+			foreach (Segment2D segment in rightSegments)
 			{
-				Point2D p = rightOrigin - new Vector2D(item2.P1.X, item2.P1.Y);
-				item2.P1 = rightOrigin - new Vector2D(item2.P2.X, item2.P2.Y);
-				item2.P2 = p;
+				Point2D p = rightOrigin - new Vector2D(segment.P1.X, segment.P1.Y);
+				segment.P1 = rightOrigin - new Vector2D(segment.P2.X, segment.P2.Y);
+				segment.P2 = p;
 			}
 			if (leftSegments.Count == 1 && rightSegments.Count == 1)
 			{
