@@ -767,11 +767,11 @@ namespace Priteza.Framework.UI
         private void UpdateButtonsLayout()
         {
             SuspendLayout();
-            int num = Width - m_buttonZoomIn.Width - 20;
-            int num2 = m_buttonZoomIn.Height;
-            m_buttonZoomIn.Location = new Point(num, 0);
-            m_buttonZoomOut.Location = new Point(num, m_buttonZoomIn.Location.Y + num2);
-            m_buttonReset.Location = new Point(num, m_buttonZoomIn.Location.Y + 2 * num2);
+            int buttonsLeft = Width - m_buttonZoomIn.Width - 20;
+            int buttonHeight = m_buttonZoomIn.Height;
+            m_buttonZoomIn.Location = new Point(buttonsLeft, 0);
+            m_buttonZoomOut.Location = new Point(buttonsLeft, m_buttonZoomIn.Location.Y + buttonHeight);
+            m_buttonReset.Location = new Point(buttonsLeft, m_buttonZoomIn.Location.Y + 2 * buttonHeight);
             ResumeLayout();
             Invalidate();
         }
@@ -824,9 +824,9 @@ namespace Priteza.Framework.UI
         /// </summary>
         protected override void DrawObject(object obj)
         {
-            if (obj is TileReuseData obj2)
+            if (obj is TileReuseData tileReuseData)
             {
-                DrawTileReuseData(obj2);
+                DrawTileReuseData(tileReuseData);
                 return;
             }
             if (obj is int value)
@@ -834,16 +834,16 @@ namespace Priteza.Framework.UI
                 DrawTileDxfOffcut(value);
                 return;
             }
-            if (obj is Tuple<int, int> tuple)
+            if (obj is Tuple<int, int> indexPair)
             {
-                DrawTileDxfOffcutPart(tuple.Item1, tuple.Item2);
+                DrawTileDxfOffcutPart(indexPair.Item1, indexPair.Item2);
                 return;
             }
-            if (!(obj is Tuple<TileReuseData, int> tuple2))
+            if (!(obj is Tuple<TileReuseData, int> dataAndIndex))
             {
                 return;
             }
-            DrawTileDxfOffcutPart(tuple2.Item1, tuple2.Item2);
+            DrawTileDxfOffcutPart(dataAndIndex.Item1, dataAndIndex.Item2);
         }
 
         protected virtual void DrawTileDxfOffcutPart(int dataIndex, int index)
