@@ -633,12 +633,12 @@ namespace Priteza.Framework.Skin.Controls.AdvancedMenu
             int height = s.Bounds.Height;
             if (this.MenuForm.Bottom > height)
             {
-                int num5 = this.MenuForm.Top - this.MenuForm.Height;
-                if (num5 < 0)
+                int top = this.MenuForm.Top - this.MenuForm.Height;
+                if (top < 0)
                 {
-                    num5 = 0;
+                    top = 0;
                 }
-                this.MenuForm.Top = num5;
+                this.MenuForm.Top = top;
             }
         }
 
