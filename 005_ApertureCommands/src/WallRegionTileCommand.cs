@@ -123,7 +123,7 @@ internal sealed class WallRegionTileCommand : WallTileBoardCommand
 		{
 			regionAllocationTypes = visibleRegion.AllocationType;
 		}
-		WallTileBoardRegion region2 = new WallTileBoardRegion(JointSelector.CreateJointSettings())
+		WallTileBoardRegion boardRegion = new WallTileBoardRegion(JointSelector.CreateJointSettings())
 		{
 			WallTileBoard = WallTileBoard.Clone(),
 			JointSettings = 
@@ -136,13 +136,13 @@ internal sealed class WallRegionTileCommand : WallTileBoardCommand
 		// region keeps its full area and its list position.
 		if ((object)region == filledRegion.FillRegion)
 		{
-			filledRegion.FillRegion = region2;
+			filledRegion.FillRegion = boardRegion;
 			if (undoCumulativeCommand == null)
 			{
 				undoCumulativeCommand = new UndoCumulativeCommand(this);
 			}
 			PlaneSurface planeSurface = surface as PlaneSurface;
-			AddEdgeSections(undoCumulativeCommand, region2, planeSurface);
+			AddEdgeSections(undoCumulativeCommand, boardRegion, planeSurface);
 		}
 		else
 		{
@@ -152,19 +152,19 @@ internal sealed class WallRegionTileCommand : WallTileBoardCommand
 				return Command.DoNothing;
 			}
 			filledRegion.CosmeticRegions.Remove(region);
-			region2.FullArea = region.FullArea.Clone();
-			filledRegion.CosmeticRegions.Insert(now, region2);
+			boardRegion.FullArea = region.FullArea.Clone();
+			filledRegion.CosmeticRegions.Insert(now, boardRegion);
 		}
-		TilingAligner.AlignRegionTiles(region2);
+		TilingAligner.AlignRegionTiles(boardRegion);
 		ChangeManager.Invalidate(surface, ChangeAspect.Tiling);
 		// When edits were collected, the fill command goes first in the cumulative command.
 		// Otherwise the fill command itself is returned.
 		if (undoCumulativeCommand != null && undoCumulativeCommand.Commands.Count > 0)
 		{
-			undoCumulativeCommand.Insert(new RegionFillCommand(null, region, region2, filledRegion, null));
+			undoCumulativeCommand.Insert(new RegionFillCommand(null, region, boardRegion, filledRegion, null));
 			return undoCumulativeCommand;
 		}
-		return new RegionFillCommand(this, region, region2, filledRegion, null);
+		return new RegionFillCommand(this, region, boardRegion, filledRegion, null);
 	}
 
 	/// <summary>
@@ -177,24 +177,24 @@ internal sealed class WallRegionTileCommand : WallTileBoardCommand
 		{
 			return;
 		}
-		IEnumerator<Priteza.Datamodel.Tiling.Boards.WallTileBoardSection> enumerator = boardRegion.WallTileBoard.AllSections.GetEnumerator();
-		while (enumerator.MoveNext())
+		IEnumerator<Priteza.Datamodel.Tiling.Boards.WallTileBoardSection> sectionEnumerator = boardRegion.WallTileBoard.AllSections.GetEnumerator();
+		while (sectionEnumerator.MoveNext())
 		{
-			if (enumerator.Current is EdgeSection { } edgeSection)
+			if (sectionEnumerator.Current is EdgeSection { } edgeSection)
 			{
-				IEnumerator<Region> enumerator2 = edgeSection.SectionRegions.GetEnumerator();
-				while (enumerator2.MoveNext())
+				IEnumerator<Region> regionEnumerator = edgeSection.SectionRegions.GetEnumerator();
+				while (regionEnumerator.MoveNext())
 				{
-					Rectangle2D bounds = enumerator2.Current.Area.GetBounds();
+					Rectangle2D bounds = regionEnumerator.Current.Area.GetBounds();
 					if (boardRegion.WallTileBoard.Orientation == WallBoardOrientation.Tiling)
 					{
-						PlaneCornerEdge pceo = null;
-						PlaneCornerEdge pceo2 = null;
+						PlaneCornerEdge endCorner = null;
+						PlaneCornerEdge firstCorner = null;
 						// In tiling orientation the bounds rectangle is split into its segments.
 						// The loop runs count - 1 times, and the last edge closes back onto the
 						// first corner.
 						List<Shape> separatedShapes = ShapeTools.GetSeparatedShapes(new GeneralPath(bounds));
-						EdgeBorder edgeBorder = enumerator2.Current as EdgeBorder;
+						EdgeBorder edgeBorder = regionEnumerator.Current as EdgeBorder;
 						// Only the first existing profile of the border is removed before the new
 						// one is set.
 						if (edgeBorder != null && edgeBorder.ProfilesCount != 0)
@@ -204,49 +204,49 @@ internal sealed class WallRegionTileCommand : WallTileBoardCommand
 						int count = separatedShapes.Count;
 						for (int i = 0; i < count - 1; i++)
 						{
-							Line2D obj = separatedShapes[i] as Line2D;
-							Point2D p = obj.GetP1();
-							Point2D p2 = obj.GetP2();
-							PlaneCornerEdge edgeA = pceo ?? new PlaneCornerEdge(surface, p);
-							if (pceo == null)
+							Line2D line = separatedShapes[i] as Line2D;
+							Point2D startPoint = line.GetP1();
+							Point2D endPoint = line.GetP2();
+							PlaneCornerEdge startCorner = endCorner ?? new PlaneCornerEdge(surface, startPoint);
+							if (endCorner == null)
 							{
-								pceo2 = edgeA;
+								firstCorner = startCorner;
 							}
 							// Corners are shared between neighbouring edges. On the final pass the
 							// end corner is reused as the start corner, so the outline stays
 							// closed. For example, with 5 segments the passes are i = 0..3, and on
 							// i = 3 the end is the first corner.
-							pceo = ((i != count - 2) ? new PlaneCornerEdge(surface, p2) : pceo2);
-							Priteza.Datamodel.Architect.Edges.Edge edge = new Priteza.Datamodel.Architect.Edges.Edge(edgeA, pceo, new PlaneEdgeProfile(edgeSection.EdgeObject), null);
+							endCorner = ((i != count - 2) ? new PlaneCornerEdge(surface, endPoint) : firstCorner);
+							Priteza.Datamodel.Architect.Edges.Edge edge = new Priteza.Datamodel.Architect.Edges.Edge(startCorner, endCorner, new PlaneEdgeProfile(edgeSection.EdgeObject), null);
 							command.Insert(new CreateEdgeCommand3(edge).InvokeWithUndo(true));
 							command.Insert(new SetFreeBorderProfileCommand((PlaneEdgeProfile)edge.Profile, edgeBorder).InvokeWithUndo(true));
 						}
 					}
 					else
 					{
-						double num = bounds.MinY;
+						double minY = bounds.MinY;
 						// Flooring orientation uses the right vertical side of the bounds. Any
 						// other orientation uses the bottom horizontal side.
-						Line2D line2D = ((boardRegion.WallTileBoard.Orientation == WallBoardOrientation.Flooring) ? new Line2D(new Point2D(bounds.MaxX, bounds.MinY), new Point2D(bounds.MaxX, bounds.MaxY)) : new Line2D(new Point2D(bounds.MinX, num), new Point2D(bounds.MaxX, num)));
-						PlaneCornerEdge edgeA2 = new PlaneCornerEdge(surface, line2D.GetP1())
+						Line2D side = ((boardRegion.WallTileBoard.Orientation == WallBoardOrientation.Flooring) ? new Line2D(new Point2D(bounds.MaxX, bounds.MinY), new Point2D(bounds.MaxX, bounds.MaxY)) : new Line2D(new Point2D(bounds.MinX, minY), new Point2D(bounds.MaxX, minY)));
+						PlaneCornerEdge startCorner = new PlaneCornerEdge(surface, side.GetP1())
 						{
 							MaxEdgesCount = 1u
 						};
-						PlaneCornerEdge pceo3 = new PlaneCornerEdge(surface, line2D.GetP2())
+						PlaneCornerEdge endCorner = new PlaneCornerEdge(surface, side.GetP2())
 						{
 							MaxEdgesCount = 1u
 						};
-						Priteza.Datamodel.Architect.Edges.Edge edge2 = new Priteza.Datamodel.Architect.Edges.Edge(edgeA2, pceo3, new PlaneEdgeProfile(edgeSection.EdgeObject), null);
-						command.Insert(new CreateEdgeCommand3(edge2).InvokeWithUndo(true));
+						Priteza.Datamodel.Architect.Edges.Edge edge = new Priteza.Datamodel.Architect.Edges.Edge(startCorner, endCorner, new PlaneEdgeProfile(edgeSection.EdgeObject), null);
+						command.Insert(new CreateEdgeCommand3(edge).InvokeWithUndo(true));
 						// The profile is set only while it has no edge border attached yet.
-						if (edge2?.Profile is PlaneEdgeProfile { EdgeBorder: null } planeEdgeProfile)
+						if (edge?.Profile is PlaneEdgeProfile { EdgeBorder: null } planeEdgeProfile)
 						{
-							EdgeBorder edgeBorder2 = enumerator2.Current as EdgeBorder;
-							if (edgeBorder2 != null && edgeBorder2.ProfilesCount != 0)
+							EdgeBorder edgeBorder = regionEnumerator.Current as EdgeBorder;
+							if (edgeBorder != null && edgeBorder.ProfilesCount != 0)
 							{
-								command.Insert(new RemoveEdgeBorderProfileCommand(edgeBorder2, edgeBorder2.GetProfiles()[0]).InvokeWithUndo(true));
+								command.Insert(new RemoveEdgeBorderProfileCommand(edgeBorder, edgeBorder.GetProfiles()[0]).InvokeWithUndo(true));
 							}
-							command.Insert(new SetFreeBorderProfileCommand(planeEdgeProfile, edgeBorder2).InvokeWithUndo(true));
+							command.Insert(new SetFreeBorderProfileCommand(planeEdgeProfile, edgeBorder).InvokeWithUndo(true));
 						}
 					}
 				}
