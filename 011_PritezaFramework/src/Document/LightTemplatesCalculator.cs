@@ -1950,15 +1950,15 @@ namespace Priteza.Framework.Document
         private static List<Tuple<Point2D, Point2D>> GetDivisions(List<Point2D> points, int rootIndex)
         {
             double maxDistance = 10000000;
-            var res2 = GetConcaveIndexes(points);
+            var concaveIndexes = GetConcaveIndexes(points);
             var segments = ToSegments(points);
             var segment = segments[rootIndex];
             var point = segment.P2;
             var norm = segment.GetNormalizedVector();
             var norm2 = -norm.Normal();
             int i2 = NextIndex(rootIndex, points.Count);
-            var list1 = new List<Tuple<Point2D, Point2D>>();
-            foreach (int ind in res2)
+            var divisions = new List<Tuple<Point2D, Point2D>>();
+            foreach (int ind in concaveIndexes)
             {
                 if (ind == rootIndex || ind == i2)
                 {
@@ -2018,14 +2018,14 @@ namespace Priteza.Framework.Document
                 }
 
                 bool add = true;
-                for (int i = 0; i < list1.Count; i++)
+                for (int i = 0; i < divisions.Count; i++)
                 {
-                    var p6 = list1[i];
-                    if (p6.Item1.Equals(proj, 0.01))
+                    var division = divisions[i];
+                    if (division.Item1.Equals(proj, 0.01))
                     {
-                        if (p6.Item1.Distance(p6.Item2) > proj.Distance(intersection))
+                        if (division.Item1.Distance(division.Item2) > proj.Distance(intersection))
                         {
-                            list1.RemoveAt(i);
+                            divisions.RemoveAt(i);
                         }
                         else
                         {
@@ -2038,18 +2038,18 @@ namespace Priteza.Framework.Document
 
                 if (add)
                 {
-                    list1.Add(new Tuple<Point2D, Point2D>(proj, intersection));
+                    divisions.Add(new Tuple<Point2D, Point2D>(proj, intersection));
                 }
             }
 
-            list1.Sort(new Comparison<Tuple<Point2D, Point2D>>((e, d) =>
+            divisions.Sort(new Comparison<Tuple<Point2D, Point2D>>((e, d) =>
             {
                 var start = segment.P1;
                 double ed = start.Distance(e.Item1);
                 return ed.CompareTo(segment.P1.Distance(d.Item1));
             }));
 
-            return list1;
+            return divisions;
         }
         /// <summary>
         /// Each pair of division lines at least 500 apart defines a strip. Its height is trimmed by
@@ -2151,7 +2151,7 @@ namespace Priteza.Framework.Document
         {
             var resultPoint = Point2D.NaN;
             double maxDistance = 0;
-            Point2D res1 = Point2D.NaN;
+            Point2D farthestEndPoint = Point2D.NaN;
             double minDistance = double.MaxValue;
             var vector = ray.GetNormalizedVector();
             var point = default(Point2D);
@@ -2184,7 +2184,7 @@ namespace Priteza.Framework.Document
                     if (maxDistance < dist)
                     {
                         maxDistance = dist;
-                        res1 = point;
+                        farthestEndPoint = point;
                     }
 
                     continue;
@@ -2205,7 +2205,7 @@ namespace Priteza.Framework.Document
                 return resultPoint;
             }
 
-            return res1;
+            return farthestEndPoint;
         }
         private static List<List<Point2D>> FillConcaveArea(List<Point2D> outline, List<Point2D> baseRect, double brightness, double brightnessPerSqm)
         {
@@ -3008,10 +3008,10 @@ namespace Priteza.Framework.Document
                 }
 
                 double area2 = 0;
-                var list2 = GetTopSegments(faces[1].Item1);
-                if (list2 != null)
+                var points2 = GetTopSegments(faces[1].Item1);
+                if (points2 != null)
                 {
-                    foreach (var p2 in list2)
+                    foreach (var p2 in points2)
                     {
                         area2 += p2.Item2 - p2.Item1;
                     }
@@ -3020,7 +3020,7 @@ namespace Priteza.Framework.Document
                 if (area1 > 0 || area2 > 0)
                 {
                     int index = area1 > area2 ? 0 : 1;
-                    return new Tuple<WallFace, List<Tuple<double, double, double>>>(faces[index].Item1, index == 0 ? points1 : list2);
+                    return new Tuple<WallFace, List<Tuple<double, double, double>>>(faces[index].Item1, index == 0 ? points1 : points2);
                 }
             }
 
