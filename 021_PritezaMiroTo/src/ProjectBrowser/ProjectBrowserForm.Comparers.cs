@@ -146,11 +146,11 @@ namespace Priteza.MiroTo.ProjectBrowser
     /// <seealso cref="System.Collections.Generic.IComparer{System.IO.FileInfo}" />
     class MediaByNameComparer : IComparer<FileInfo>
     {
-        public int Compare(FileInfo obj1, FileInfo obj2)
+        public int Compare(FileInfo file1, FileInfo file2)
         {
             // A null entry compares equal to every file instead of throwing, so the sort does not
             // fail on it, but it does not get a fixed position.
-            if (obj1 == null || obj2 == null)
+            if (file1 == null || file2 == null)
             {
                 return 0;
             }
@@ -158,7 +158,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             // This is a culture-sensitive, case-sensitive comparison by file name only. Files with
             // the same name in different folders tie, and their relative order is not kept by
             // List.Sort.
-            return string.Compare(obj1.Name, obj2.Name);
+            return string.Compare(file1.Name, file2.Name);
         }
     }
 
@@ -169,16 +169,16 @@ namespace Priteza.MiroTo.ProjectBrowser
     /// <seealso cref="System.Collections.Generic.IComparer{System.IO.FileInfo}" />
     class MediaByDateComparer : IComparer<FileInfo>
     {
-        public int Compare(FileInfo obj1, FileInfo obj2)
+        public int Compare(FileInfo file1, FileInfo file2)
         {
-            if (obj1 == null || obj2 == null)
+            if (file1 == null || file2 == null)
             {
                 return 0;
             }
 
             // Arguments are swapped so a later LastWriteTime sorts first, giving newest-first
             // order to match ProjectsByDateComparer.
-            return DateTime.Compare(obj2.LastWriteTime, obj1.LastWriteTime);
+            return DateTime.Compare(file2.LastWriteTime, file1.LastWriteTime);
         }
     }
 }
