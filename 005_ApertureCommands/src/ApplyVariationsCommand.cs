@@ -24,9 +24,9 @@ namespace ApertureCommands {
 
             // Removes candidates without a sanitary object from the caller's list itself, so
             // FindMatchingVariation can treat SanitaryObject as present.
-            for (var num = variations.Count - 1; num >= 0; num--) {
-                if (variations[num].SanitaryObject == null) {
-                    variations.RemoveAt(num);
+            for (var i = variations.Count - 1; i >= 0; i--) {
+                if (variations[i].SanitaryObject == null) {
+                    variations.RemoveAt(i);
                 }
             }
 
@@ -34,23 +34,23 @@ namespace ApertureCommands {
                 return Command.DoNothing;
             }
 
-            var list = new List<RoomObject>();
+            var sanitaryObjects = new List<RoomObject>();
             var roomObjects = EffectiveRoom.RoomObjects;
-            for (var num2 = roomObjects.Count - 1; num2 >= 0; num2--) {
-                if (roomObjects[num2].SanitaryObject != null) {
-                    list.Add(roomObjects[num2]);
+            for (var i = roomObjects.Count - 1; i >= 0; i--) {
+                if (roomObjects[i].SanitaryObject != null) {
+                    sanitaryObjects.Add(roomObjects[i]);
                 }
             }
 
             // Sorting puts pipes, walls, supports, clamps and installations after the main
             // fixtures, so those are replaced later.
-            list.Sort(new SanitaryObjectComparer());
-            if (list.Count == 0) {
+            sanitaryObjects.Sort(new SanitaryObjectComparer());
+            if (sanitaryObjects.Count == 0) {
                 return Command.DoNothing;
             }
 
             var cumulativeCommand = new UndoCumulativeCommand(this);
-            foreach (var item in list) {
+            foreach (var item in sanitaryObjects) {
                 var roomObject = FindMatchingVariation(variations, item);
                 if (roomObject != null) {
                     // A new RoomObject is built from the candidate's sanitary object for each
@@ -76,15 +76,15 @@ namespace ApertureCommands {
             }
 
             var objectType = target.SanitaryObject.GetObjectType();
-            for (var num = candidates.Count - 1; num >= 0; num--) {
-                if (candidates[num].SanitaryObject.GetObjectType() == objectType) {
-                    return candidates[num];
+            for (var i = candidates.Count - 1; i >= 0; i--) {
+                if (candidates[i].SanitaryObject.GetObjectType() == objectType) {
+                    return candidates[i];
                 }
             }
 
-            for (var num2 = candidates.Count - 1; num2 >= 0; num2--) {
-                if (candidates[num2].SanitaryObject.GetObjectType().SubCategory == objectType.SubCategory) {
-                    return candidates[num2];
+            for (var i = candidates.Count - 1; i >= 0; i--) {
+                if (candidates[i].SanitaryObject.GetObjectType().SubCategory == objectType.SubCategory) {
+                    return candidates[i];
                 }
             }
 
