@@ -163,9 +163,9 @@ namespace Priteza.Framework.UI.Graphics.HatchStructure
             // The value is the diagonal times the square root of 2, doubled. For a 30 by 40 box:
             // sqrt(450 + 800) is about 35.36, times 2 is about 70.7. This is passed to Enlarge so
             // the line spans the whole box at any angle.
-            double num = Math.Sqrt(bounds.Width * bounds.Width / 2.0 + bounds.Height * bounds.Height / 2.0);
-            num *= 2.0;
-            line2D.Enlarge(num);
+            double enlargement = Math.Sqrt(bounds.Width * bounds.Width / 2.0 + bounds.Height * bounds.Height / 2.0);
+            enlargement *= 2.0;
+            line2D.Enlarge(enlargement);
             return line2D;
         }
 
@@ -189,13 +189,13 @@ namespace Priteza.Framework.UI.Graphics.HatchStructure
                 vector2D2 = new Vector2D(bounds.Min, projection);
             }
 
-            double num = vector2D2.Length();
+            double distance = vector2D2.Length();
             vector2D2.Normalize();
             // The distance is rounded up to the next multiple of HatchStep, which keeps the start
             // on the origin grid. For example, a distance of 7.2 with a step of 3 gives (2 + 1) *
             // 3 = 9.
-            double num2 = (Math.Floor(num / HatchStep) + 1.0) * HatchStep;
-            return projection + vector2D2 * num2;
+            double roundedDistance = (Math.Floor(distance / HatchStep) + 1.0) * HatchStep;
+            return projection + vector2D2 * roundedDistance;
         }
 
         protected double HatchStep
