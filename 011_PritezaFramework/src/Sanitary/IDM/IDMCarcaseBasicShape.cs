@@ -579,13 +579,13 @@ namespace Priteza.Framework.Sanitary.IDM
 							GeneralPath generalPath = new GeneralPath();
 							generalPath.MoveTo(Point2D.Zero);
 							generalPath.LineTo(new Point2D(size2D_depth + size2D_t_v.X, 0.0));
-							double num3 = size2D_t_v.Y + (give_t_Right ? material_t_for_side : 0.0);
-							generalPath.LineTo(new Point2D(size2D_depth + size2D_t_v.X, num3));
+							double y = size2D_t_v.Y + (give_t_Right ? material_t_for_side : 0.0);
+							generalPath.LineTo(new Point2D(size2D_depth + size2D_t_v.X, y));
 							double x = give_t_Right ? size2D_depth : size2D_t_v.X;
-							generalPath.LineTo(new Point2D(x, num3));
-							num3 = ((!give_t_Right) ? (size2D_t_v.Y + material_t_for_side) : size2D_t_v.Y);
-							generalPath.LineTo(x, num3);
-							generalPath.LineTo(0.0, num3);
+							generalPath.LineTo(new Point2D(x, y));
+							y = ((!give_t_Right) ? (size2D_t_v.Y + material_t_for_side) : size2D_t_v.Y);
+							generalPath.LineTo(x, y);
+							generalPath.LineTo(0.0, y);
 							generalPath.ClosePath();
 							area = new Area(generalPath);
 						}
