@@ -658,9 +658,9 @@ namespace Priteza.Framework.XmlSerializers
 
         private static KitchenTemplateObjectProperties FindKitchenTemplateObjectProperties(List<List<KitchenTemplateObjectProperties>> list, int id)
         {
-            foreach (var list1 in list)
+            foreach (var propertiesList in list)
             {
-                foreach (KitchenTemplateObjectProperties kitchenTemplateProperties in list1)
+                foreach (KitchenTemplateObjectProperties kitchenTemplateProperties in propertiesList)
                 {
                     if (kitchenTemplateProperties.ID == id)
                         return kitchenTemplateProperties;
