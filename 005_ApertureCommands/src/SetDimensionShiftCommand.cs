@@ -52,8 +52,8 @@ namespace ApertureCommands
         /// </summary>
         public static void UpdateShiftFromControlPoint(Dimension dimension, Point2D oldControlPoint, Point2D startLinePoint, bool isInvertedView, double scale)
         {
-            Priteza.Geom2D.Vector2D line2D = new Priteza.Geom2D.Vector2D(dimension.StartPoint, startLinePoint);
-            Point2D dimensionControlPoint = DraftElementManager.GetDimensionControlPoint(dimension, line2D);
+            Priteza.Geom2D.Vector2D toStartLine = new Priteza.Geom2D.Vector2D(dimension.StartPoint, startLinePoint);
+            Point2D dimensionControlPoint = DraftElementManager.GetDimensionControlPoint(dimension, toStartLine);
             // Returns early when nothing moved within 0.001, or when both points are NaN.
             if (dimensionControlPoint.Equals(oldControlPoint, 0.001))
             {
@@ -64,17 +64,17 @@ namespace ApertureCommands
                 return;
             }
             dimension.ControlPoint = dimensionControlPoint;
-            Priteza.Geom2D.Vector2D line2D2 = new Priteza.Geom2D.Vector2D(dimension.StartPoint, dimension.ControlPoint);
-            double num = dimension.ControlPoint.IsNaN() ? line2D.Length() : (line2D - line2D2).Length();
+            Priteza.Geom2D.Vector2D toControlPoint = new Priteza.Geom2D.Vector2D(dimension.StartPoint, dimension.ControlPoint);
+            double length = dimension.ControlPoint.IsNaN() ? toStartLine.Length() : (toStartLine - toControlPoint).Length();
             // The side is the sign of the dot product with the dimension's normal, flipped for
             // inverted views. Zero counts as positive.
-            int num2 = Math.Sign(new Priteza.Geom2D.Vector2D(dimension.StartPoint, dimension.EndPoint).Normal() * line2D) * ((!isInvertedView) ? 1 : -1);
-            if (num2 == 0)
+            int side = Math.Sign(new Priteza.Geom2D.Vector2D(dimension.StartPoint, dimension.EndPoint).Normal() * toStartLine) * ((!isInvertedView) ? 1 : -1);
+            if (side == 0)
             {
-                num2 = 1;
+                side = 1;
             }
             // For example, a length of 2, sign -1 and scale 0.5 give a shift of -10.
-            dimension.Shift = (double)num2 * ((!dimension.ControlPoint.IsNaN()) ? num : line2D.Length()) * 10.0 * scale;
+            dimension.Shift = (double)side * ((!dimension.ControlPoint.IsNaN()) ? length : toStartLine.Length()) * 10.0 * scale;
         }
     }
 }
