@@ -27,15 +27,15 @@ namespace ApertureCommands
     {
       Camera camera = Get.Camera;
       Point3D location = camera.Location;
-      double num1 = camera.Offset;
-      double num2 = camera.Tilt;
+      double oldOffset = camera.Offset;
+      double oldTilt = camera.Tilt;
       camera.Location = this.position;
       camera.Tilt = this.tilt;
       camera.Offset = this.offset;
       Priteza.Datamodel.Document.Updator.Invalidate(camera);
       // The update is fired at once so the view shows the new pose before the next command.
       Priteza.Datamodel.Document.Updator.FireUpdate();
-      return (Command) new RestoreCameraCommand(this.Description, location, num1, num2);
+      return new RestoreCameraCommand(this.Description, location, oldOffset, oldTilt);
     }
   }
 }
