@@ -22,13 +22,13 @@ namespace ContourHelpers
         {
             // Squared distance to the floor line segment, which orders the same as the true
             // distance. Elements without a side face connector are measured against Line2D.Empty.
-            double num = x.GetFloorLine().PtSegDistSq(this.referencePoint);
-            double num2 = y.GetFloorLine().PtSegDistSq(this.referencePoint);
-            if (num > num2)
+            double distanceX = x.GetFloorLine().PtSegDistSq(this.referencePoint);
+            double distanceY = y.GetFloorLine().PtSegDistSq(this.referencePoint);
+            if (distanceX > distanceY)
             {
                 return 1;
             }
-            if (num2 > num)
+            if (distanceY > distanceX)
             {
                 return -1;
             }
