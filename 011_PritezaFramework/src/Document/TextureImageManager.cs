@@ -51,11 +51,11 @@ namespace Priteza.Framework.Document
             // A path that already resolves from the working directory wins over every library
             // lookup.
             if (File.Exists(relativeTexturePath)) return Path.GetFullPath(relativeTexturePath);
-            var num = relativeTexturePath.IndexOf("\\mat\\");
+            var matIndex = relativeTexturePath.IndexOf("\\mat\\");
             // Keeps the three characters before "\mat\" and drops the rest of the prefix. For
             // example, "C:\lib\abc\mat\wood.jpg" has "\mat\" at index 10, so 7 characters go and
             // "abc\mat\wood.jpg" remains. If "\mat\" starts before index 3, Remove throws.
-            if (num != -1) relativeTexturePath = relativeTexturePath.Remove(0, num - 3);
+            if (matIndex != -1) relativeTexturePath = relativeTexturePath.Remove(0, matIndex - 3);
             // An absolute path that was not trimmed above is cut down to its bare file name before
             // the library folders are searched.
             if (relativeTexturePath.IndexOf(":\\") != -1) relativeTexturePath = Path.GetFileName(relativeTexturePath);
@@ -69,13 +69,13 @@ namespace Priteza.Framework.Document
                 if (File.Exists(path2)) return path2;
             }
             var textureInDrametroLibrary = Get.PritezaSettings.TexturesPath + "\\";
-            var text2 = Get.PritezaSettings.PritezaPath + "\\";
+            var pritezaPath = Get.PritezaSettings.PritezaPath + "\\";
             var matLibraryPath = Get.PritezaSettings.MaterialLibraryPath + "\\";
             var path = Path.GetFullPath(textureInDrametroLibrary) + "\\" + relativeTexturePath;
             if (File.Exists(path)) return path;
-            var text = matLibraryPath + "\\" + relativeTexturePath;
-            if (File.Exists(text)) return text;
-            path = text2 + "\\" + relativeTexturePath;
+            var matLibraryTexturePath = matLibraryPath + "\\" + relativeTexturePath;
+            if (File.Exists(matLibraryTexturePath)) return matLibraryTexturePath;
+            path = pritezaPath + "\\" + relativeTexturePath;
             // When no candidate exists, this returns an empty string, not null.
             return File.Exists(path) ? path : "";
         }
