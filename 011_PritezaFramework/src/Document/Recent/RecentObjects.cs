@@ -163,7 +163,7 @@ namespace Priteza.Framework.Document.Recent
         
         private void Load(string fileLocation)
         {
-            List<T> list = new List<T>();
+            List<T> records = new List<T>();
 
             try
             {
@@ -173,12 +173,12 @@ namespace Priteza.Framework.Document.Recent
                     serializer.Binder = new DocumentSerializationBinder();
                     Object deserializedObject = serializer.Deserialize(fileStream);
                     if (deserializedObject is List<T>)
-                        list = deserializedObject as List<T>;
+                        records = deserializedObject as List<T>;
                     else
                         if (deserializedObject is ArrayList)
                     {
                         foreach (T record in (deserializedObject as ArrayList))
-                            list.Add(record);
+                            records.Add(record);
                     }
                 }
                 
@@ -200,7 +200,7 @@ namespace Priteza.Framework.Document.Recent
                 return;
             }
 
-            m_records = list;
+            m_records = records;
             IsLoaded = true;
         }
     }
