@@ -491,17 +491,17 @@ namespace Priteza.Framework.DB.Tile
                 Profiles3D.Clear();
                 // Profiles and shapes come from their own methods rather than this command, so
                 // they are read after the shared reader loop.
-                foreach (Priteza.Datamodel.Tiles.Profile3D item in GetTileProfile3D())
+                foreach (Priteza.Datamodel.Tiles.Profile3D profile in GetTileProfile3D())
                 {
-                    Profiles3D.Add(item);
+                    Profiles3D.Add(profile);
                 }
                 // Shapes are fetched before TileShapes is cleared. If GetTileShapes throws, the
                 // old shapes stay in place.
                 System.Collections.Generic.List<Priteza.Datamodel.Tiles.TileShape> tileShapes = GetTileShapes();
                 TileShapes.Clear();
-                foreach (Priteza.Datamodel.Tiles.TileShape item2 in tileShapes)
+                foreach (Priteza.Datamodel.Tiles.TileShape shape in tileShapes)
                 {
-                    TileShapes.Add(item2);
+                    TileShapes.Add(shape);
                 }
             }
             catch (System.Data.OleDb.OleDbException inner)
@@ -518,7 +518,7 @@ namespace Priteza.Framework.DB.Tile
         {
             // Unlike ReadStaticTables, this replaces the collection objects through their fields.
             // Callers that hold the old Brands or TileShapes instance will not see the refresh.
-            Priteza.Datamodel.Tiles.BrandCollection brandCollection = (brands = GetBrands(false));
+            brands = GetBrands(false);
             // Brands are reloaded before series, so series read next can bind to the new brand
             // objects.
             LoadSeriesGroups();
@@ -529,15 +529,15 @@ namespace Priteza.Framework.DB.Tile
             ReadAllTileColors();
             System.Collections.Generic.List<Priteza.Datamodel.Tiles.TileShape> tileShapes = GetTileShapes();
             Priteza.Datamodel.Tiles.TileShapeCollection tileShapeCollection = new Priteza.Datamodel.Tiles.TileShapeCollection();
-            foreach (Priteza.Datamodel.Tiles.TileShape item in tileShapes)
+            foreach (Priteza.Datamodel.Tiles.TileShape shape in tileShapes)
             {
-                tileShapeCollection.Add(item);
+                tileShapeCollection.Add(shape);
             }
             this.tileShapes = tileShapeCollection;
             Profiles3D.Clear();
-            foreach (Priteza.Datamodel.Tiles.Profile3D item2 in GetTileProfile3D())
+            foreach (Priteza.Datamodel.Tiles.Profile3D profile in GetTileProfile3D())
             {
-                Profiles3D.Add(item2);
+                Profiles3D.Add(profile);
             }
         }
 
