@@ -27,10 +27,10 @@ namespace HatchPatterns
         {
             bool isDashedSolidLine1 = false;
             bool isDashedSolidLine2 = true;
-            // Each side keeps its own dash phase, j and num. Each phase cycles 2h, 0, h, where h
-            // is halfDashLength.
-            int j = halfDashLength;
-            int num = halfDashLength;
+            // Each side keeps its own dash phase, line1DashPhase and line2DashPhase. Each phase
+            // cycles 2h, 0, h, where h is halfDashLength.
+            int line1DashPhase = halfDashLength;
+            int line2DashPhase = halfDashLength;
 
             using (var pen = LineDrawingHelper.Instance.GetPen(LineThickness.Normal, graphic, LineColor, false))
             {
@@ -50,18 +50,18 @@ namespace HatchPatterns
                     {
                         // The phase and the dashed/solid toggle advance only when a line is
                         // actually drawn. Lines outside the bounds do not shift the pattern.
-                        if (j <= halfDashLength)
+                        if (line1DashPhase <= halfDashLength)
                         {
-                            j += halfDashLength;
+                            line1DashPhase += halfDashLength;
                         }
-                        else if (j > halfDashLength)
+                        else if (line1DashPhase > halfDashLength)
                         {
-                            j -= halfDashLength * 2;
+                            line1DashPhase -= halfDashLength * 2;
                         }
 
                         if (isDashedSolidLine1)
                         {
-                            graphic.DrawDashedLine(pen, line1, hatchLineStep, j);
+                            graphic.DrawDashedLine(pen, line1, hatchLineStep, line1DashPhase);
                             isDashedSolidLine1 = false;
                         }
                         else
@@ -75,18 +75,18 @@ namespace HatchPatterns
                     // always drawn from this side.
                     if (line2Visible)
                     {
-                        if (num <= halfDashLength)
+                        if (line2DashPhase <= halfDashLength)
                         {
-                            num += halfDashLength;
+                            line2DashPhase += halfDashLength;
                         }
-                        else if (num > halfDashLength)
+                        else if (line2DashPhase > halfDashLength)
                         {
-                            num -= halfDashLength * 2;
+                            line2DashPhase -= halfDashLength * 2;
                         }
 
                         if (isDashedSolidLine2)
                         {
-                            graphic.DrawDashedLine(pen, line2, hatchLineStep, num);
+                            graphic.DrawDashedLine(pen, line2, hatchLineStep, line2DashPhase);
                             isDashedSolidLine2 = false;
                         }
                         else
