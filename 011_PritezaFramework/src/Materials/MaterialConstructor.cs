@@ -87,12 +87,12 @@ namespace Priteza.Framework.Materials
             {
                 // An empty resolved name yields a bare RegionMaterial with no texture rather than
                 // an exception.
-                string str = TextureImageManager.GetTextureFileName(textureName);
-                if (string.IsNullOrEmpty(str))
+                string textureFileName = TextureImageManager.GetTextureFileName(textureName);
+                if (string.IsNullOrEmpty(textureFileName))
                 {
                     return new RegionMaterial();
                 }
-                var fileStream = File.OpenRead(str);
+                var fileStream = File.OpenRead(textureFileName);
                 long byteCount = fileStream.Length;
                 var buffer = new byte[byteCount];
                 // A single Read call is trusted to fill the whole buffer, and the cast limits
@@ -171,10 +171,10 @@ namespace Priteza.Framework.Materials
         /// </summary>
         private static RegionMaterial Create(Stream stream, MaterialDetails details)
         {
-            var num = stream.Length;
-            var t = new byte[num];
+            var length = stream.Length;
+            var t = new byte[length];
             stream.Seek(0L, SeekOrigin.Begin);
-            stream.Read(t, 0, (int)num);
+            stream.Read(t, 0, (int)length);
             // Closes the caller's stream, so it cannot be used after this call.
             stream.Close();
             return Create(t, details);
