@@ -687,9 +687,9 @@ namespace Priteza.Framework.Skin.Controls
 		{
 			// IndexOf returns the first equal entry, so a line that appears twice in the palette
 			// gets the position of its first copy.
-			int num = Palette.MaterialLines.IndexOf(materialLine);
+			int lineIndex = Palette.MaterialLines.IndexOf(materialLine);
 			int linesPerColumn = GetLinesPerColumn();
-			int column = num / linesPerColumn;
+			int column = lineIndex / linesPerColumn;
 			int columnWidth = GetColumnWidth();
 
 			// VerticalSpacing is the gap between columns, the reverse of what the names suggest.
@@ -697,7 +697,7 @@ namespace Priteza.Framework.Skin.Controls
 			int x = column * (columnWidth + VerticalSpacing);
 			// Row offset inside the column. Lines stack downward by LineHeight plus
 			// HorizonalSpacing, so the horizontal spacing is the gap between rows.
-			int y = (num - column * linesPerColumn) * (LineHeight + HorizonalSpacing);
+			int y = (lineIndex - column * linesPerColumn) * (LineHeight + HorizonalSpacing);
 
 			return new System.Drawing.Rectangle(x, y, columnWidth, LineHeight);
 		}
