@@ -153,8 +153,8 @@ namespace Priteza.Framework.Util
                 // Normalised to '.' and parsed with the invariant culture, so the result does not
                 // depend on the user's locale. A lone "." passes the loop, but double.Parse then
                 // throws FormatException.
-                string num = s.Substring(start, pos - start).Replace(',', '.');
-                return double.Parse(num, CultureInfo.InvariantCulture);
+                string numberText = s.Substring(start, pos - start).Replace(',', '.');
+                return double.Parse(numberText, CultureInfo.InvariantCulture);
             }
 
             private bool Match(char c)
