@@ -73,30 +73,30 @@ public class LightShell : ObjectShell
     {
         // -999 marks a light with no document. A light missing from the document's list gets 0,
         // since IndexOf returns -1.
-        int num = -999;
+        int lightNumber = -999;
         if (Document != null)
         {
             // The number is the one-based position in the document's light list, so it changes
             // when earlier lights are removed.
-            num = Document.Lights.IndexOf(Light) + 1;
+            lightNumber = Document.Lights.IndexOf(Light) + 1;
         }
         if (Light is SpotLight)
         {
-            return FrameworkStrings.SPOT_LIGHT + " " + num;
+            return FrameworkStrings.SPOT_LIGHT + " " + lightNumber;
         }
         if (Light is PortalLight)
         {
-            return FrameworkStrings.PORTAL_LIGHT + " " + num;
+            return FrameworkStrings.PORTAL_LIGHT + " " + lightNumber;
         }
         if (Light is RoomObjectLight)
         {
-            return FrameworkStrings.OBJECT_LIGHT + " " + num;
+            return FrameworkStrings.OBJECT_LIGHT + " " + lightNumber;
         }
         if (Light is EdgeProfileLightContainer)
         {
-            return FrameworkStrings.EDGE_PROFILE_LIGHT + " " + num;
+            return FrameworkStrings.EDGE_PROFILE_LIGHT + " " + lightNumber;
         }
-        return FrameworkStrings.POINT_LIGHT + " " + num;
+        return FrameworkStrings.POINT_LIGHT + " " + lightNumber;
     }
 
     public override EdgeCollection GetDependEdges(ChangeAspect aspect)
