@@ -97,8 +97,8 @@ namespace ApertureCommands {
                 // Works on a clone, so the original model keeps its children for the removal
                 // command added at the end.
                 var @object = ((Object3DGroup)RoomObject.Object3D).Clone();
-                var boundingBox = @object.CalculateBoundingBox();
-                var object3DCollection = GetLeafChildren((Object3DGroup)@object);
+                var sourceBox = @object.CalculateBoundingBox();
+                var parts = GetLeafChildren((Object3DGroup)@object);
                 // Sockets are moved before any component exists, so the nearest connectors come
                 // from the original object and its connected elements.
                 ReconnectSocketElements(directCommand, RoomObject);
@@ -106,12 +106,12 @@ namespace ApertureCommands {
                 // The first run builds the components; a redo reuses the ones it built, so the
                 // same instances stay registered and the undo commands still point at them.
                 if (RoomObjectComponents.Count == 0) {
-                    foreach (var item in object3DCollection) {
-                        var object3D = item.Clone();
-                        var boundingBox2 = object3D.CalculateBoundingBox();
+                    foreach (var part in parts) {
+                        var object3D = part.Clone();
+                        var componentBox = object3D.CalculateBoundingBox();
                         // Parts with an empty bounding box would give an object with no extent, so
                         // they are left out of the group.
-                        if (boundingBox2.IsEmpty) {
+                        if (componentBox.IsEmpty) {
                             continue;
                         }
 
@@ -125,7 +125,7 @@ namespace ApertureCommands {
                         roomObject.ScaleWidth = RoomObject.ScaleWidth;
                         roomObject.ScaleHeight = RoomObject.ScaleHeight;
                         roomObject.ScaleThickness = RoomObject.ScaleThickness;
-                        PositionComponent(RoomObject, roomObject, boundingBox2, boundingBox);
+                        PositionComponent(RoomObject, roomObject, componentBox, sourceBox);
                         RoomObjectComponents.Add(roomObject);
                         AddComponent(roomObject);
                         directCommand.Add(new RemoveRoomObjectCommand(roomObject));
@@ -134,8 +134,8 @@ namespace ApertureCommands {
                     for (var i = 0; i < RoomObjectComponents.Count; i++) {
                         // The redo path pairs components with leaf parts by index, which only
                         // holds while the skipped empty parts keep the two lists aligned.
-                        var boundingBox3 = object3DCollection[i].CalculateBoundingBox();
-                        PositionComponent(RoomObject, RoomObjectComponents[i], boundingBox3, boundingBox);
+                        var componentBox = parts[i].CalculateBoundingBox();
+                        PositionComponent(RoomObject, RoomObjectComponents[i], componentBox, sourceBox);
                         AddComponent(RoomObjectComponents[i]);
                         directCommand.Add(new RemoveRoomObjectCommand(RoomObjectComponents[i]));
                     }
@@ -165,21 +165,21 @@ namespace ApertureCommands {
                 return;
             }
 
-            var list = new List<RoomElement> { (RoomElement)roomObject };
-            list.AddRange(connectedElements);
+            var elements = new List<RoomElement> { roomObject };
+            elements.AddRange(connectedElements);
             for (var i = 0; i < connectedElements.Count; i++) {
-                list.AddRange(RoomShell.GetAllChildren(connectedElements[i]));
+                elements.AddRange(RoomShell.GetAllChildren(connectedElements[i]));
             }
 
-            var allConnectors = ConnectorUtil.GetAllConnectors(roomObject.Room, list, true);
+            var allConnectors = ConnectorUtil.GetAllConnectors(roomObject.Room, elements, true);
             // Walks backwards and handles only elements whose connector is a SocketConnector; the
             // others stay where they are.
-            for (var num = connectedElements.Count - 1; num >= 0; num--) {
-                if (!(connectedElements[num].Connector is SocketConnector)) {
+            for (var i = connectedElements.Count - 1; i >= 0; i--) {
+                if (!(connectedElements[i].Connector is SocketConnector)) {
                     continue;
                 }
 
-                var roomElement = connectedElements[num];
+                var roomElement = connectedElements[i];
                 var nearestConnector =
                     ConnectorUtil.GetNearestConnector(allConnectors, roomElement.GlobalConnector.Location.ToPointXY());
                 if (nearestConnector != null) {
@@ -206,11 +206,11 @@ namespace ApertureCommands {
             BoundingBox sourceBox) {
             source.GlobalConnector.SetParametersTo(component.GlobalConnector);
             component.Connector = source.Connector.Copy();
-            var num = componentBox.MinX - sourceBox.MinX;
-            var num2 = componentBox.MinY - sourceBox.MinY;
-            var num3 = componentBox.MinZ - sourceBox.MinZ;
-            var vector2D = new Vector2D(num, num2).Rotate(component.Angle * 3.1415926535897931 / 180.0);
-            component.Location += new Vector3D(vector2D.X, vector2D.Y, num3);
+            var dx = componentBox.MinX - sourceBox.MinX;
+            var dy = componentBox.MinY - sourceBox.MinY;
+            var dz = componentBox.MinZ - sourceBox.MinZ;
+            var offset = new Vector2D(dx, dy).Rotate(component.Angle * 3.1415926535897931 / 180.0);
+            component.Location += new Vector3D(offset.X, offset.Y, dz);
         }
 
         /// <summary>
@@ -218,23 +218,23 @@ namespace ApertureCommands {
         /// changing the room; the caller must make sure the model is an Object3DGroup.
         /// </summary>
         public static IEnumerable<RoomObject> EnumerateComponents(RoomObject roomObject) {
-            var @object = (Object3DGroup)roomObject.Object3D;
-            var boundingBox = @object.CalculateBoundingBox();
-            var object3DCollection = GetLeafChildren((Object3DGroup)@object);
-            foreach (var item in object3DCollection) {
-                var @object2 = item.Clone();
-                var boundingBox2 = @object2.CalculateBoundingBox();
-                if (boundingBox2.IsEmpty) {
+            var model = (Object3DGroup)roomObject.Object3D;
+            var sourceBox = model.CalculateBoundingBox();
+            var parts = GetLeafChildren(model);
+            foreach (var part in parts) {
+                var partModel = part.Clone();
+                var componentBox = partModel.CalculateBoundingBox();
+                if (componentBox.IsEmpty) {
                     continue;
                 }
 
-                @object2.Scale(1.0 / roomObject.ScaleWidth, 1.0 / roomObject.ScaleThickness,
+                partModel.Scale(1.0 / roomObject.ScaleWidth, 1.0 / roomObject.ScaleThickness,
                     1.0 / roomObject.ScaleHeight);
-                var component = new RoomObject(@object2, null);
+                var component = new RoomObject(partModel, null);
                 component.ScaleWidth = roomObject.ScaleWidth;
                 component.ScaleHeight = roomObject.ScaleHeight;
                 component.ScaleThickness = roomObject.ScaleThickness;
-                PositionComponent(roomObject, component, boundingBox2, boundingBox);
+                PositionComponent(roomObject, component, componentBox, sourceBox);
                 yield return component;
             }
         }
