@@ -16,7 +16,7 @@ namespace SanitaryBrowser
         /// </summary>
         public static List<Priteza.Datamodel.Sani.ObjectPart> ExtractParts(SaniManufacturerDBManager dbManager, uint objectId, Object3DGroup group, ImportContext context, List<Priteza.Datamodel.Sani.ObjectPart> allParts = null, bool collect = false)
         {
-            List<Priteza.Datamodel.Sani.ObjectPart> list = new List<Priteza.Datamodel.Sani.ObjectPart>();
+            List<Priteza.Datamodel.Sani.ObjectPart> parts = new List<Priteza.Datamodel.Sani.ObjectPart>();
             // Collecting switches on here and is passed down to every child group. A sibling group
             // outside this subtree keeps the value its caller passed.
             if (group.Tag is ConnectedPartData)
@@ -31,10 +31,10 @@ namespace SanitaryBrowser
                 {
                     // Nested results are merged upward, so an outer connected group also receives
                     // the parts of any inner connected groups.
-                    List<Priteza.Datamodel.Sani.ObjectPart> list2 = PartExtractor.ExtractParts(dbManager, objectId, object3DGroup, context, allParts, collect);
-                    if (list2 != null)
+                    List<Priteza.Datamodel.Sani.ObjectPart> childParts = PartExtractor.ExtractParts(dbManager, objectId, object3DGroup, context, allParts, collect);
+                    if (childParts != null)
                     {
-                        list.AddRange(list2);
+                        parts.AddRange(childParts);
                     }
                 }
                 else
@@ -42,21 +42,21 @@ namespace SanitaryBrowser
                     MaterialObejct3D materialObejct3D = object3D as MaterialObejct3D;
                     if (materialObejct3D != null)
                     {
-                        string text = materialObejct3D.Tag as string;
+                        string partName = materialObejct3D.Tag as string;
                         SaniGeometry saniGeometry = new SaniGeometry(0U, materialObejct3D.Geometry as IndexedFaceSet);
                         saniGeometry.GeometryLocationTypeID = SaniDBInfo.GetDefaultGeometryLocationTypeID(dbManager.DBInfo);
                         // The geometry must be inserted before the name fallback, because that
                         // fallback uses the GeometryID the insert assigns.
                         dbManager.InsertGeometry(saniGeometry);
                         SaniMaterial saniMaterial = SanitaryMaterialResolver.ResolveSaniMaterial(dbManager, materialObejct3D.Material, context);
-                        if (string.IsNullOrEmpty(text))
+                        if (string.IsNullOrEmpty(partName))
                         {
                             // An untagged mesh is named from its geometry ID, for example
                             // "Part42".
-                            text = "Part" + saniGeometry.GeometryID;
+                            partName = "Part" + saniGeometry.GeometryID;
                         }
 
-                        Priteza.Datamodel.Sani.ObjectPart objectPart = new Priteza.Datamodel.Sani.ObjectPart(0U, text, objectId, saniGeometry, saniMaterial);
+                        Priteza.Datamodel.Sani.ObjectPart objectPart = new Priteza.Datamodel.Sani.ObjectPart(0U, partName, objectId, saniGeometry, saniMaterial);
                         dbManager.InsertObjectPart(objectPart);
                         if (allParts != null)
                         {
@@ -65,7 +65,7 @@ namespace SanitaryBrowser
 
                         if (collect)
                         {
-                            list.Add(objectPart);
+                            parts.Add(objectPart);
                         }
 
                         // The raw tag is passed here, not the fallback name, so untagged parts are
@@ -83,15 +83,15 @@ namespace SanitaryBrowser
                 ConnectedPartData connectedPartData = (ConnectedPartData)group.Tag;
                 if (context.PartsByConnection.ContainsKey(connectedPartData))
                 {
-                    context.PartsByConnection[connectedPartData].AddRange(list);
+                    context.PartsByConnection[connectedPartData].AddRange(parts);
                 }
                 else
                 {
-                    context.PartsByConnection.Add(connectedPartData, list);
+                    context.PartsByConnection.Add(connectedPartData, parts);
                 }
             }
 
-            return list;
+            return parts;
         }
 
         /// <summary>
@@ -111,9 +111,9 @@ namespace SanitaryBrowser
                 return;
             }
 
-            List<Priteza.Datamodel.Sani.ObjectPart> list = new List<Priteza.Datamodel.Sani.ObjectPart>();
-            list.Add(part);
-            context.PartsByTag.Add(tag, list);
+            List<Priteza.Datamodel.Sani.ObjectPart> tagParts = new List<Priteza.Datamodel.Sani.ObjectPart>();
+            tagParts.Add(part);
+            context.PartsByTag.Add(tag, tagParts);
         }
 
         /// <summary>
@@ -122,39 +122,39 @@ namespace SanitaryBrowser
         /// </summary>
         public static List<Priteza.Datamodel.Sani.ObjectPart> ExtractParts(SaniManufacturerDBManager dbManager, uint objectId, Object3DGroup group, ImportContext context)
         {
-            List<Priteza.Datamodel.Sani.ObjectPart> list = new List<Priteza.Datamodel.Sani.ObjectPart>();
+            List<Priteza.Datamodel.Sani.ObjectPart> parts = new List<Priteza.Datamodel.Sani.ObjectPart>();
             foreach (Object3D object3D in group.Children)
             {
                 Object3DGroup object3DGroup = object3D as Object3DGroup;
                 if (object3DGroup != null)
                 {
-                    List<Priteza.Datamodel.Sani.ObjectPart> list2 = PartExtractor.ExtractParts(dbManager, objectId, object3DGroup, context);
-                    list.AddRange(list2);
+                    List<Priteza.Datamodel.Sani.ObjectPart> childParts = PartExtractor.ExtractParts(dbManager, objectId, object3DGroup, context);
+                    parts.AddRange(childParts);
                 }
                 else
                 {
                     MaterialObejct3D materialObejct3D = object3D as MaterialObejct3D;
                     if (materialObejct3D != null)
                     {
-                        string text = materialObejct3D.Tag as string;
+                        string partName = materialObejct3D.Tag as string;
                         SaniGeometry saniGeometry = new SaniGeometry(0U, materialObejct3D.Geometry as IndexedFaceSet);
                         saniGeometry.GeometryLocationTypeID = SaniDBInfo.GetDefaultGeometryLocationTypeID(dbManager.DBInfo);
                         dbManager.InsertGeometry(saniGeometry);
                         SaniMaterial saniMaterial = SanitaryMaterialResolver.ResolveSaniMaterial(dbManager, materialObejct3D.Material, context);
-                        if (string.IsNullOrEmpty(text))
+                        if (string.IsNullOrEmpty(partName))
                         {
-                            text = "Part" + saniGeometry.GeometryID;
+                            partName = "Part" + saniGeometry.GeometryID;
                         }
 
-                        Priteza.Datamodel.Sani.ObjectPart objectPart = new Priteza.Datamodel.Sani.ObjectPart(0U, text, objectId, saniGeometry, saniMaterial);
+                        Priteza.Datamodel.Sani.ObjectPart objectPart = new Priteza.Datamodel.Sani.ObjectPart(0U, partName, objectId, saniGeometry, saniMaterial);
                         dbManager.InsertObjectPart(objectPart);
-                        list.Add(objectPart);
+                        parts.Add(objectPart);
                         PartExtractor.AddPartByTag(materialObejct3D.Tag as string, objectPart, context);
                     }
                 }
             }
 
-            return list;
+            return parts;
         }
     }
 }
