@@ -52,14 +52,14 @@ public partial class CopyElementCommand : MenuCommand
 			{
 				return false;
 			}
-			List<RoomElement> list = Get.CurRoom.GetSelectedElements();
-			if (list.Any())
+			List<RoomElement> selectedElements = Get.CurRoom.GetSelectedElements();
+			if (selectedElements.Any())
 			{
-				if (list.Any((RoomElement element) => element.Connector is CornerConnector))
+				if (selectedElements.Any((RoomElement element) => element.Connector is CornerConnector))
 				{
 					return false;
 				}
-				return !ContainsApertures(list);
+				return !ContainsApertures(selectedElements);
 			}
 			if (Get.UIManager.WorkMode == WorkModes.SimpleWall)
 			{
@@ -80,8 +80,8 @@ public partial class CopyElementCommand : MenuCommand
 					}
 					// In a group the whole outer group is copied, so all of its members are
 					// checked for apertures.
-					List<RoomElement> list2 = curMural.GetRootParentGroup().Children.Cast<RoomElement>().ToList();
-					return !ContainsApertures(list2);
+					List<RoomElement> groupMembers = curMural.GetRootParentGroup().Children.Cast<RoomElement>().ToList();
+					return !ContainsApertures(groupMembers);
 				}
 				return true;
 			}
@@ -98,8 +98,8 @@ public partial class CopyElementCommand : MenuCommand
 					{
 						return false;
 					}
-					List<RoomElement> list3 = curRoomObject.GetRootParentGroup().Children.Cast<RoomElement>().ToList();
-					return !ContainsApertures(list3);
+					List<RoomElement> groupMembers = curRoomObject.GetRootParentGroup().Children.Cast<RoomElement>().ToList();
+					return !ContainsApertures(groupMembers);
 				}
 				return true;
 			}
@@ -144,13 +144,13 @@ public partial class CopyElementCommand : MenuCommand
 		    TemporaryGroupObject temporaryGroupObject = new TemporaryGroupObject();
 		    // Tracks the smallest global angle in the selection so that a face view can rotate the
 		    // copy back by it. For angles 30 and 90, the group is rotated by -30.
-		    double num = double.MaxValue;
+		    double smallestAngle = double.MaxValue;
 		    foreach (RoomElement item in selectedElements)
 		    {
-			    double num2 = item.CalculateGlobalAngle(item.Connector);
-			    if (num2 < num)
+			    double globalAngle = item.CalculateGlobalAngle(item.Connector);
+			    if (globalAngle < smallestAngle)
 			    {
-				    num = num2;
+				    smallestAngle = globalAngle;
 			    }
 			    if (item is GroupObject group)
 			    {
@@ -177,7 +177,7 @@ public partial class CopyElementCommand : MenuCommand
 		    }
 		    if (View is BaseFaceView)
 		    {
-			    temporaryGroupObject.RotateBy(0.0 - num);
+			    temporaryGroupObject.RotateBy(0.0 - smallestAngle);
 		    }
 		    temporaryGroupObject.SetupLocation(true);
 		    temporaryGroupObject.UpdateBoundingBoxInternal(true);
