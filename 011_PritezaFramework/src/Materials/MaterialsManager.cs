@@ -492,52 +492,52 @@ namespace Priteza.Framework.Materials
             // The tile's reflection value is passed as a reflectivity override in every case.
             Material tileMaterialTemplate = ((a.MaterialTemplateType != Tile.MaterialTemplateTypes.None) ? GetTileMaterialTemplate(a.MaterialTemplateType, (float)a.Reflection) : ((!(a is Parquet)) ? GetTileMaterialTemplate(Tile.GetMaterilaTemplateTypeByReflection((float)a.Reflection), (float)a.Reflection) : GetTileMaterialTemplate(Tile.MaterialTemplateTypes.ParquetUndefined, (float)a.Reflection)));
             string relativeTileFileName = TileImageManager.GetRelativeTileFileName(a);
-            TileImageTextureSource tileImageTextureSource = new TileImageTextureSource(relativeTileFileName);
+            TileImageTextureSource tileDiffuseMap = new TileImageTextureSource(relativeTileFileName);
             // A tile file name without an extension has its extension detected from the files that
             // actually exist.
             if (string.IsNullOrEmpty(Path.GetExtension(relativeTileFileName)))
             {
-                tileImageTextureSource = new TileImageTextureSource(TileMapUtil.DetectTileMapFileExtension(relativeTileFileName));
+                tileDiffuseMap = new TileImageTextureSource(TileMapUtil.DetectTileMapFileExtension(relativeTileFileName));
             }
 
-            TileImageTextureSource tileImageTextureSource2 = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.BumpFileName, "_map_bump"));
-            TileImageTextureSource tileImageTextureSource3 = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.ReflectionFileName, "_map_refl"));
-            TileImageTextureSource tileImageTextureSource4 = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.GlossinessFileName, "_map_glossy"));
-            TileImageTextureSource tileImageTextureSource5 = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.DisplacementFileName, "_map_displ"));
-            TileImageTextureSource tileImageTextureSource6 = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.NormalMapFileName, "_map_normal"));
-            TileImageTextureSource tileImageTextureSource7 = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.AmbientOcclusionMapFileName, "_map_ao"));
-            TileImageTextureSource tileImageTextureSource8 = new TileImageTextureSource(IOUtils.AddPostfixToFilename(relativeTileFileName, "_preview"));
-            FileTextureSource diffuseMap = tileImageTextureSource;
-            FileTextureSource bumpMap = tileImageTextureSource2;
-            FileTextureSource reflectionMap = tileImageTextureSource3;
-            FileTextureSource glossinessMap = tileImageTextureSource4;
-            FileTextureSource displacementMap = tileImageTextureSource5;
-            FileTextureSource normalMap = tileImageTextureSource6;
-            FileTextureSource ambientOcclusionMap = tileImageTextureSource7;
-            FileTextureSource previewImage = tileImageTextureSource8;
+            TileImageTextureSource tileBumpMap = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.BumpFileName, "_map_bump"));
+            TileImageTextureSource tileReflectionMap = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.ReflectionFileName, "_map_refl"));
+            TileImageTextureSource tileGlossinessMap = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.GlossinessFileName, "_map_glossy"));
+            TileImageTextureSource tileDisplacementMap = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.DisplacementFileName, "_map_displ"));
+            TileImageTextureSource tileNormalMap = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.NormalMapFileName, "_map_normal"));
+            TileImageTextureSource tileAmbientOcclusionMap = new TileImageTextureSource(TileMapUtil.GetRelativeTileMapFileName(a, relativeTileFileName, a.AmbientOcclusionMapFileName, "_map_ao"));
+            TileImageTextureSource tilePreviewImage = new TileImageTextureSource(IOUtils.AddPostfixToFilename(relativeTileFileName, "_preview"));
+            FileTextureSource diffuseMap = tileDiffuseMap;
+            FileTextureSource bumpMap = tileBumpMap;
+            FileTextureSource reflectionMap = tileReflectionMap;
+            FileTextureSource glossinessMap = tileGlossinessMap;
+            FileTextureSource displacementMap = tileDisplacementMap;
+            FileTextureSource normalMap = tileNormalMap;
+            FileTextureSource ambientOcclusionMap = tileAmbientOcclusionMap;
+            FileTextureSource previewImage = tilePreviewImage;
             // Basket tiles first try the basket's own image names. The tile-image sources built
             // above are passed as a fallback to each basket source.
             switch (a.Location)
             {
                 case Tile.TileLocation.Basket:
-                    diffuseMap = new StaticBasketFolderTextureSource(a.BasketImageFilename, tileImageTextureSource);
-                    bumpMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_bump"), tileImageTextureSource2);
-                    reflectionMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_refl"), tileImageTextureSource3);
-                    glossinessMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_glossy"), tileImageTextureSource4);
-                    displacementMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_displ"), tileImageTextureSource5);
-                    normalMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_normal"), tileImageTextureSource6);
-                    ambientOcclusionMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_ao"), tileImageTextureSource7);
-                    previewImage = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_preview"), tileImageTextureSource8);
+                    diffuseMap = new StaticBasketFolderTextureSource(a.BasketImageFilename, tileDiffuseMap);
+                    bumpMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_bump"), tileBumpMap);
+                    reflectionMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_refl"), tileReflectionMap);
+                    glossinessMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_glossy"), tileGlossinessMap);
+                    displacementMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_displ"), tileDisplacementMap);
+                    normalMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_normal"), tileNormalMap);
+                    ambientOcclusionMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_ao"), tileAmbientOcclusionMap);
+                    previewImage = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_preview"), tilePreviewImage);
                     break;
                 case Tile.TileLocation.ProjectBasket:
-                    diffuseMap = new ProjectBasketFolderTextureSource(a.BasketImageFilename, tileImageTextureSource);
-                    bumpMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_bump"), tileImageTextureSource2);
-                    reflectionMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_refl"), tileImageTextureSource3);
-                    glossinessMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_glossy"), tileImageTextureSource4);
-                    displacementMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_displ"), tileImageTextureSource5);
-                    normalMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_normal"), tileImageTextureSource6);
-                    ambientOcclusionMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_ao"), tileImageTextureSource7);
-                    previewImage = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_preview"), tileImageTextureSource8);
+                    diffuseMap = new ProjectBasketFolderTextureSource(a.BasketImageFilename, tileDiffuseMap);
+                    bumpMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_bump"), tileBumpMap);
+                    reflectionMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_refl"), tileReflectionMap);
+                    glossinessMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_glossy"), tileGlossinessMap);
+                    displacementMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_displ"), tileDisplacementMap);
+                    normalMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_normal"), tileNormalMap);
+                    ambientOcclusionMap = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_ao"), tileAmbientOcclusionMap);
+                    previewImage = new ProjectBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_preview"), tilePreviewImage);
                     break;
             }
 
@@ -598,46 +598,46 @@ namespace Priteza.Framework.Materials
                 return;
             }
 
-            TileImageTextureSource tileImageTextureSource = advancedMaterial.DiffuseMap as TileImageTextureSource;
-            TileImageTextureSource tileImageTextureSource2 = advancedMaterial.ReflectionMap as TileImageTextureSource;
-            TileImageTextureSource tileImageTextureSource3 = advancedMaterial.GlossinessMap as TileImageTextureSource;
-            TileImageTextureSource tileImageTextureSource4 = advancedMaterial.BumpMap as TileImageTextureSource;
-            TileImageTextureSource tileImageTextureSource5 = advancedMaterial.DisplacementMap as TileImageTextureSource;
-            TileImageTextureSource tileImageTextureSource6 = advancedMaterial.NormalMap as TileImageTextureSource;
-            TileImageTextureSource tileImageTextureSource7 = advancedMaterial.AmbientOcclusionMap as TileImageTextureSource;
-            if (tileImageTextureSource != null && File.Exists(tileImageTextureSource.FullPath))
+            TileImageTextureSource diffuseMap = advancedMaterial.DiffuseMap as TileImageTextureSource;
+            TileImageTextureSource reflectionMap = advancedMaterial.ReflectionMap as TileImageTextureSource;
+            TileImageTextureSource glossinessMap = advancedMaterial.GlossinessMap as TileImageTextureSource;
+            TileImageTextureSource bumpMap = advancedMaterial.BumpMap as TileImageTextureSource;
+            TileImageTextureSource displacementMap = advancedMaterial.DisplacementMap as TileImageTextureSource;
+            TileImageTextureSource normalMap = advancedMaterial.NormalMap as TileImageTextureSource;
+            TileImageTextureSource ambientOcclusionMap = advancedMaterial.AmbientOcclusionMap as TileImageTextureSource;
+            if (diffuseMap != null && File.Exists(diffuseMap.FullPath))
             {
-                tile.DiffuseFileName = Path.GetFileName(tileImageTextureSource.RelativeFilename);
+                tile.DiffuseFileName = Path.GetFileName(diffuseMap.RelativeFilename);
             }
 
-            if (tileImageTextureSource4 != null && File.Exists(tileImageTextureSource4.FullPath))
+            if (bumpMap != null && File.Exists(bumpMap.FullPath))
             {
-                tile.BumpFileName = Path.GetFileName(tileImageTextureSource4.RelativeFilename);
+                tile.BumpFileName = Path.GetFileName(bumpMap.RelativeFilename);
             }
 
-            if (tileImageTextureSource2 != null && File.Exists(tileImageTextureSource2.FullPath))
+            if (reflectionMap != null && File.Exists(reflectionMap.FullPath))
             {
-                tile.ReflectionFileName = Path.GetFileName(tileImageTextureSource2.RelativeFilename);
+                tile.ReflectionFileName = Path.GetFileName(reflectionMap.RelativeFilename);
             }
 
-            if (tileImageTextureSource3 != null && File.Exists(tileImageTextureSource3.FullPath))
+            if (glossinessMap != null && File.Exists(glossinessMap.FullPath))
             {
-                tile.GlossinessFileName = Path.GetFileName(tileImageTextureSource3.RelativeFilename);
+                tile.GlossinessFileName = Path.GetFileName(glossinessMap.RelativeFilename);
             }
 
-            if (tileImageTextureSource5 != null && File.Exists(tileImageTextureSource5.FullPath))
+            if (displacementMap != null && File.Exists(displacementMap.FullPath))
             {
-                tile.DisplacementFileName = Path.GetFileName(tileImageTextureSource5.RelativeFilename);
+                tile.DisplacementFileName = Path.GetFileName(displacementMap.RelativeFilename);
             }
 
-            if (tileImageTextureSource6 != null && File.Exists(tileImageTextureSource6.FullPath))
+            if (normalMap != null && File.Exists(normalMap.FullPath))
             {
-                tile.NormalMapFileName = Path.GetFileName(tileImageTextureSource6.RelativeFilename);
+                tile.NormalMapFileName = Path.GetFileName(normalMap.RelativeFilename);
             }
 
-            if (tileImageTextureSource7 != null && File.Exists(tileImageTextureSource7.FullPath))
+            if (ambientOcclusionMap != null && File.Exists(ambientOcclusionMap.FullPath))
             {
-                tile.AmbientOcclusionMapFileName = Path.GetFileName(tileImageTextureSource7.RelativeFilename);
+                tile.AmbientOcclusionMapFileName = Path.GetFileName(ambientOcclusionMap.RelativeFilename);
             }
         }
 
