@@ -54,7 +54,7 @@ namespace ApertureCommands
             // At most one existing hole per room object is expected; if several match, only the
             // last one found is removed.
             Command command = null;
-            int num = -1;
+            int oldHoleId = -1;
             foreach (Aperture aperture in ApertureCommand.CurrentLevel.Apertures)
             {
                 if (aperture.Type == ApertureTypes.RoomObjectHole)
@@ -63,7 +63,7 @@ namespace ApertureCommands
                     if (roomObjectHole != null && roomObjectHole.RoomObject == this.roomObject)
                     {
                         command = new RemoveApertureCommand(roomObjectHole);
-                        num = roomObjectHole.ID;
+                        oldHoleId = roomObjectHole.ID;
                     }
                 }
             }
@@ -72,9 +72,9 @@ namespace ApertureCommands
             UndoCumulativeCommand undoCumulativeCommand = (UndoCumulativeCommand)base.DoCommand();
             // IDs are positive here; -1 means no earlier hole was found, and the new aperture
             // keeps its own ID.
-            if (num > 0)
+            if (oldHoleId > 0)
             {
-                ((Aperture)ApertureCommand.CurrentLevel.Apertures.Current).SetID_(num);
+                ((Aperture)ApertureCommand.CurrentLevel.Apertures.Current).SetID_(oldHoleId);
             }
             if (command != null)
             {
@@ -113,11 +113,11 @@ namespace ApertureCommands
             double y = (lightConstructionFromFaces.Thickness - offset * 2.0) / lightConstructionFromFaces.Thickness;
             AffineTransform scaleInstance = AffineTransform.GetScaleInstance(x, y);
             lightConstructionFromFaces.ApplyTransformation(scaleInstance, false);
-            Priteza.Geom2D.Shapes.Rectangle2D bounds2 = lightConstructionFromFaces.GetShapeFromFaces().GetBounds();
+            Priteza.Geom2D.Shapes.Rectangle2D scaledBounds = lightConstructionFromFaces.GetShapeFromFaces().GetBounds();
             // Scaling moves the shape about the origin, so it is shifted back until its bounds
             // centre matches the centre before scaling.
-            Priteza.Geom2D.Vector2D vector2D = new Priteza.Geom2D.Vector2D(bounds.Center, bounds2.Center);
-            AffineTransform translateInstance = AffineTransform.GetTranslateInstance(-vector2D.X, -vector2D.Y);
+            Priteza.Geom2D.Vector2D shift = new Priteza.Geom2D.Vector2D(bounds.Center, scaledBounds.Center);
+            AffineTransform translateInstance = AffineTransform.GetTranslateInstance(-shift.X, -shift.Y);
             lightConstructionFromFaces.ApplyTransformation(translateInstance, false);
             // The bounds position is taken before Normalize and reapplied after it, so the faces
             // end up where they were placed.
@@ -150,33 +150,33 @@ namespace ApertureCommands
                 return Command.DoNothing;
             }
             Priteza.Geom3D.Plane plane = roomFloor.Surface.Plane.Clone();
-            double num = roomObject.GlobalConnector.Location.Z - plane.BasePoint.Z;
+            double connectorHeight = roomObject.GlobalConnector.Location.Z - plane.BasePoint.Z;
             // The first cut plane lies 0.5 above the connector height, just inside the bottom of
             // the tray.
-            plane.Shift(num + 0.5);
+            plane.Shift(connectorHeight + 0.5);
             Priteza.Geom3D.Objects3d.Object3D object3D = roomObject.Object3D.Clone();
             // The object is brought into the floor's local space so its intersection lies in the
             // same coordinates as the floor.
             Priteza.Geom3D.Matrix4D matrix4D = Get.CurRoom.Floor.GlobalMatrix.Inverse * roomObject.GlobalMatrix;
             object3D.CompileTransform(matrix4D);
-            Area area = CalculateCutForShowerPosition(roomObject, plane, object3D);
-            if (area.IsEmpty())
+            Area bottomCut = CalculateCutForShowerPosition(roomObject, plane, object3D);
+            if (bottomCut.IsEmpty())
             {
                 return Command.DoNothing;
             }
-            num = roomObject.GlobalConnector.Location.Z - plane.BasePoint.Z;
+            connectorHeight = roomObject.GlobalConnector.Location.Z - plane.BasePoint.Z;
             // The second cut plane lies 2 below the top of the object.
-            plane.Shift(num + roomObject.Height - 2.0);
-            Area area2 = CalculateCutForShowerPosition(roomObject, plane, object3D);
-            if (!area2.IsEmpty())
+            plane.Shift(connectorHeight + roomObject.Height - 2.0);
+            Area topCut = CalculateCutForShowerPosition(roomObject, plane, object3D);
+            if (!topCut.IsEmpty())
             {
-                double num2 = area.CalculateArea();
-                double num3 = area2.CalculateArea();
+                double bottomArea = bottomCut.CalculateArea();
+                double topArea = topCut.CalculateArea();
                 // If the top and bottom sections differ by less than 100 in area, the tray has
                 // roughly straight sides. The filling in the murals is then cut out instead of
                 // making a floor aperture, and the affected constructions are invalidated so their
                 // faces rebuild.
-                if (System.Math.Abs(num2 - num3) < 100.0)
+                if (System.Math.Abs(bottomArea - topArea) < 100.0)
                 {
                     roomObject.CutOutFillingInMurals = true;
                     ConstructionCollection constructionCollection = roomObject.UpdateCutOut() as ConstructionCollection;
@@ -190,7 +190,7 @@ namespace ApertureCommands
                     return Command.DoNothing;
                 }
             }
-            LightConstruction lightConstructionFromFaces = FacesHelper.GetFacesFrom(area);
+            LightConstruction lightConstructionFromFaces = FacesHelper.GetFacesFrom(bottomCut);
             if (lightConstructionFromFaces.Faces.Count > 0)
             {
                 // The floor hole gets no extra offset.
