@@ -386,11 +386,11 @@ namespace Priteza.MiroTo.Configurator
             Directory.CreateDirectory(tileDir);
             // Tilesets whose tiles were never loaded are filled first, so the saved favourites
             // file contains their tiles.
-            foreach (TileSet item3 in Get.TileSelector.Favorites.Tilesets)
+            foreach (TileSet tileSet in Get.TileSelector.Favorites.Tilesets)
             {
-                if (item3.Tiles == null || item3.Tiles.Count == 0)
+                if (tileSet.Tiles == null || tileSet.Tiles.Count == 0)
                 {
-                    TilesetManager.Instance.UpdateTileCollection(item3);
+                    TilesetManager.Instance.UpdateTileCollection(tileSet);
                 }
             }
             string favorTilesetPath = Path.Combine(tileDir, "FavorTilesets");
