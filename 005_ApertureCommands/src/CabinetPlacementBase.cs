@@ -197,54 +197,54 @@ namespace ApertureCommands
 		{
 			// The base value defaults to -1 when the parameter is missing, so a missing base with
 			// no "_v" value returns -1 and callers can tell it apart from a real size.
-			double num = IDMCarcaseBasicShape.GetShapeParameter(idoItem, name, -1.0);
+			double dimension = IDMCarcaseBasicShape.GetShapeParameter(idoItem, name, -1.0);
 			// A positive "1_v" value is always added to the base and wins over "_v". Example: base
 			// 300, "1_v" 50 gives 350.
 			double shapeParameter = IDMCarcaseBasicShape.GetShapeParameter(idoItem, name + "1_v", 0.0);
 			if (shapeParameter > 0.0)
 			{
-				return num + shapeParameter;
+				return dimension + shapeParameter;
 			}
 			shapeParameter = IDMCarcaseBasicShape.GetShapeParameter(idoItem, name + "_v", 0.0);
 			// If the base is below MinCabinetSize, a positive "_v" replaces it rather than being
 			// added. This keeps a -1 default or a too-small base from skewing the sum. Otherwise
 			// "_v" is added, and a value of 0 leaves the base unchanged.
-			if (shapeParameter > 0.0 && num < IDMCarcaseBasicShape.MinCabinetSize)
+			if (shapeParameter > 0.0 && dimension < IDMCarcaseBasicShape.MinCabinetSize)
 			{
-				num = shapeParameter;
+				dimension = shapeParameter;
 			}
 			else
 			{
-				num += shapeParameter;
+				dimension += shapeParameter;
 			}
-			return num;
+			return dimension;
 		}
 
 		internal static double MeasureWallDistance(Room room, RoomObject roomObject, bool checkRight)
 		{
-			double num = GetCabinetExtent(roomObject.SanitaryObject.GetIDMObjectData().IDMObject);
+			double cabinetExtent = GetCabinetExtent(roomObject.SanitaryObject.GetIDMObjectData().IDMObject);
 			AffineTransform matrix2D = ((RoomElement)roomObject).GetMatrix2D();
 			Point2D gloablPoint = ((RoomElement)roomObject).GlobalConnector.Location.ToPointXY();
 			// Ray end point: the connector's local x axis carried out to the cabinet's full
 			// extent, so the right-hand search starts at the far side of the carcase.
-			Point2D point2D = matrix2D.Transform(new Point2D(num, 0.0));
+			Point2D point2D = matrix2D.Transform(new Point2D(cabinetExtent, 0.0));
 			Vector2D vector2D = new Vector2D(gloablPoint, point2D);
 			vector2D.Normalize();
 			// Both ends are moved one unit along the negated normal, off the cabinet's own back
 			// line, so a wall the cabinet stands flush against is not hit at distance zero.
-			Vector2D val = -vector2D.Normal();
-			gloablPoint += val;
-			point2D += val;
+			Vector2D backOffset = -vector2D.Normal();
+			gloablPoint += backOffset;
+			point2D += backOffset;
 			double z = ((RoomElement)roomObject).GlobalConnector.Location.Z;
-			double num2 = z + ((RoomElement)roomObject).Height;
-			List<Segment2D> list = new List<Segment2D>();
+			double topZ = z + ((RoomElement)roomObject).Height;
+			List<Segment2D> wallSegments = new List<Segment2D>();
 			foreach (Mural mural in room.Murals)
 			{
 				// Murals whose connector sits above the cabinet's bottom are skipped; only the
 				// wall height band from z to the top of the cabinet is cut into segments.
 				if (!(((RoomElement)mural).GlobalConnector.Location.Z > z))
 				{
-					foreach (Segment2D segment in DimensionsBuilder.GetSegments(mural, z, num2, null))
+					foreach (Segment2D segment in DimensionsBuilder.GetSegments(mural, z, topZ, null))
 					{
 						Vector2D normalizedVector = ((StreightLine2D)segment).GetNormalizedVector();
 						// Segments parallel or antiparallel to the cabinet axis (dot product
@@ -252,7 +252,7 @@ namespace ApertureCommands
 						// yields no usable crossing.
 						if (!(Math.Abs(vector2D * normalizedVector - 1.0) < 0.01) && !(Math.Abs(vector2D * normalizedVector + 1.0) < 0.01))
 						{
-							list.Add(segment);
+							wallSegments.Add(segment);
 						}
 					}
 				}
@@ -263,28 +263,28 @@ namespace ApertureCommands
 				Vector2D normalizedVector2 = ((StreightLine2D)segment2D).GetNormalizedVector();
 				if (!(Math.Abs(vector2D * normalizedVector2 - 1.0) < 0.01) && !(Math.Abs(vector2D * normalizedVector2 + 1.0) < 0.01))
 				{
-					list.Add(segment2D);
+					wallSegments.Add(segment2D);
 				}
 			}
-			List<Point2D> list2 = new List<Point2D>();
+			List<Point2D> crossings = new List<Point2D>();
 			// The search ray is 5000 units long, to the right from the far end or to the left from
 			// the connector; walls beyond that count as not found.
 			Segment2D segment2D2 = (checkRight ? new Segment2D(point2D, 5000.0 * vector2D) : new Segment2D(gloablPoint, -5000.0 * vector2D));
-			foreach (Segment2D item in list)
+			foreach (Segment2D item in wallSegments)
 			{
 				Point2D point = Point2D.NaN;
 				if (segment2D2.CrossedWith(item, out point))
 				{
-					list2.Add(point);
+					crossings.Add(point);
 				}
 			}
 			Point2D p = ((StreightLine2D)segment2D2).P1;
 			// After sorting, the first point is the nearest crossing to the ray start P1, so that
 			// distance is the free space on that side.
-			SortByDistance(list2, p);
-			if (list2.Count > 0)
+			SortByDistance(crossings, p);
+			if (crossings.Count > 0)
 			{
-				return p.Distance(list2[0]);
+				return p.Distance(crossings[0]);
 			}
 			// double.MaxValue means no wall or mural was crossed within reach; callers compare
 			// against it rather than getting an exception.
@@ -303,12 +303,12 @@ namespace ApertureCommands
 		{
 			// A shift below 0.1 is treated as no shift, and the virtual width stands in for it.
 			// Example: shift 0, virtual width 20, carcase width 600 gives an extent of 620.
-			double num = IDMGeometryBuilder.Instance.GetCabinetShift(iDMObject).X;
-			if (num < 0.1)
+			double shift = IDMGeometryBuilder.Instance.GetCabinetShift(iDMObject).X;
+			if (shift < 0.1)
 			{
-				num = IDMGeometryBuilder.Instance.GetVirtualWidth(iDMObject);
+				shift = IDMGeometryBuilder.Instance.GetVirtualWidth(iDMObject);
 			}
-			return num + iDMObject.GetCarcaseWidth();
+			return shift + iDMObject.GetCarcaseWidth();
 		}
 
 		protected bool IsRootCabinetType(IDMObject idmObject)
@@ -452,7 +452,7 @@ namespace ApertureCommands
 			}
 			// The top edge of this object: mounting height plus height. Tall cabinets starting at
 			// or above it, minus 1 unit of tolerance, count as sitting above.
-			double num = ((RoomElement)ro).GlobalMountingHeight + ((RoomElement)ro).Height;
+			double topHeight = ((RoomElement)ro).GlobalMountingHeight + ((RoomElement)ro).Height;
 			Rectangle2D rectangle2D = ((RoomElement)ro).GetShapeOnGround()?.GetBounds();
 			if (rectangle2D == null)
 			{
@@ -467,7 +467,7 @@ namespace ApertureCommands
 					// The test point is the tall cabinet's mid-width, 100 units into its local y,
 					// transformed to room coordinates and checked against this object's ground
 					// bounds.
-					if ((object)iDMObjectData != null && iDMObjectData.IDMObject.BaseType == IDMTypeKeys.CABINET_TALL && ((RoomElement)item).GlobalMountingHeight >= num - 1.0 && ((RectangularShape)rectangle2D).Contains(((RoomElement)item).GetMatrix2D().Transform(new Point2D(((RoomElement)item).Width / 2.0, 100.0))))
+					if ((object)iDMObjectData != null && iDMObjectData.IDMObject.BaseType == IDMTypeKeys.CABINET_TALL && ((RoomElement)item).GlobalMountingHeight >= topHeight - 1.0 && ((RectangularShape)rectangle2D).Contains(((RoomElement)item).GetMatrix2D().Transform(new Point2D(((RoomElement)item).Width / 2.0, 100.0))))
 					{
 						return false;
 					}
