@@ -43,12 +43,12 @@ public class RebuildWallsCommand : Command
         undoCumulativeCommand.Add(new RemoveWallsCommand(string.Empty).BuildCommand(curLevel));
         // The last source wall is skipped here because the join step closes the outline; with
         // exactly one wall the count would be zero, so it is forced back to one.
-        int num = ((List<Wall>)(object)this.sourceLevel.Walls).Count - 1;
-        if (num == 0)
+        int wallsToCreate = ((List<Wall>)(object)this.sourceLevel.Walls).Count - 1;
+        if (wallsToCreate == 0)
         {
-            num = 1;
+            wallsToCreate = 1;
         }
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < wallsToCreate; i++)
         {
             Wall wall = ((EventedList<Wall>)(object)this.sourceLevel.Walls)[i];
             new WallCreateCommand(string.Empty, wall.FirstKnot.Point, wall.SecondKnot.Point).BuildCommand(curLevel);
@@ -66,7 +66,7 @@ public class RebuildWallsCommand : Command
                 new AddRoofBevelCommand(string.Empty, Point2D.GetMiddlePoint(wall.StartPoint, wall.EndPoint) + wall.Normal).BuildCommand(curLevel);
             }
         }
-        bool flag = false;
+        bool closingBevelAdded = false;
         if (((List<Wall>)(object)sourceLevel.Walls).Count > 1)
         {
             new JoinKnotsCommand(string.Empty).BuildCommand(curLevel);
@@ -75,24 +75,24 @@ public class RebuildWallsCommand : Command
             // neighbours on both knots are updated to refit their corners.
             if (((EventedList<Wall>)(object)sourceLevel.Walls)[((List<Wall>)(object)sourceLevel.Walls).Count - 1].RoofBevel.IsAvailable)
             {
-                Wall wall2 = ((EventedList<Wall>)(object)curLevel.Walls)[((List<Wall>)(object)curLevel.Walls).Count - 1];
-                new AddRoofBevelCommand(string.Empty, Point2D.GetMiddlePoint(wall2.StartPoint, wall2.EndPoint) + wall2.Normal).BuildCommand(curLevel);
-                wall2.Update();
-                foreach (Wall item in (List<Wall>)(object)wall2.StartKnot.Walls)
+                Wall closingWall = ((EventedList<Wall>)(object)curLevel.Walls)[((List<Wall>)(object)curLevel.Walls).Count - 1];
+                new AddRoofBevelCommand(string.Empty, Point2D.GetMiddlePoint(closingWall.StartPoint, closingWall.EndPoint) + closingWall.Normal).BuildCommand(curLevel);
+                closingWall.Update();
+                foreach (Wall neighbour in (List<Wall>)(object)closingWall.StartKnot.Walls)
                 {
-                    if (item != wall2)
+                    if (neighbour != closingWall)
                     {
-                        item.Update();
+                        neighbour.Update();
                     }
                 }
-                foreach (Wall item2 in (List<Wall>)(object)wall2.EndKnot.Walls)
+                foreach (Wall neighbour in (List<Wall>)(object)closingWall.EndKnot.Walls)
                 {
-                    if (item2 != wall2)
+                    if (neighbour != closingWall)
                     {
-                        item2.Update();
+                        neighbour.Update();
                     }
                 }
-                flag = true;
+                closingBevelAdded = true;
             }
             foreach (Room room in (List<Room>)(object)sourceLevel.Rooms)
             {
@@ -110,7 +110,7 @@ public class RebuildWallsCommand : Command
         ChangeManager.PerformUpdate();
         // The slope invalidation waits until room outlines are updated, since it reads the rebuilt
         // last wall.
-        if (flag)
+        if (closingBevelAdded)
         {
             ChangeManager.Invalidate(((EventedList<Wall>)(object)curLevel.Walls)[((List<Wall>)(object)curLevel.Walls).Count - 1], ChangeAspect.Bevel);
             ChangeManager.PerformUpdate();
