@@ -30,11 +30,11 @@ namespace ApertureCommands
         {
             // The two objects are expected to have the same number of geometries, all of them
             // IndexedFaceSet, in the same order.
-            System.Collections.Generic.List<Geometry3D> list = this.currentRoomObject.Object3D.GetGeometries();
-            System.Collections.Generic.List<Geometry3D> list2 = this.sourceRoomObject.Object3D.GetGeometries();
-            for (int i = 0; i < list.Count; i++)
+            System.Collections.Generic.List<Geometry3D> currentGeometries = this.currentRoomObject.Object3D.GetGeometries();
+            System.Collections.Generic.List<Geometry3D> sourceGeometries = this.sourceRoomObject.Object3D.GetGeometries();
+            for (int i = 0; i < currentGeometries.Count; i++)
             {
-                this.CopyGeometry((IndexedFaceSet)list[i], (IndexedFaceSet)list2[i]);
+                this.CopyGeometry((IndexedFaceSet)currentGeometries[i], (IndexedFaceSet)sourceGeometries[i]);
             }
 
             ChangeManager.Invalidate(this.currentRoomObject, ChangeAspect.Layers);
