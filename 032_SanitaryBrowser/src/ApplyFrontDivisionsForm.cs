@@ -325,7 +325,7 @@ public class ApplyFrontDivisionsForm : Form
 
     private void OrderNumbersTextChanged(object sender, EventArgs args)
     {
-        var list = new List<string>();
+        var orderNumbers = new List<string>();
 
         var text = m_richTextBoxOrderNumbers.Text;
 
@@ -344,19 +344,19 @@ public class ApplyFrontDivisionsForm : Form
             {
                 foreach (var column in rows)
                 {
-                    list.Add(column.Trim());
+                    orderNumbers.Add(column.Trim());
                 }
             }
             else
             {
-                list.Add(item.Trim());
+                orderNumbers.Add(item.Trim());
             }
         }
         
         // The result decides the list contents. Each text change replaces the whole list.
-        var list2 = IdmObjectsEditor.Instance.GetIDMObjectsByOrderNumbers(list, Database);
+        var idmObjects = IdmObjectsEditor.Instance.GetIDMObjectsByOrderNumbers(orderNumbers, Database);
 
-        FillObjectsList(list2);
+        FillObjectsList(idmObjects);
     }
 
     private void ApplyButtonClick(object sender, EventArgs e)
