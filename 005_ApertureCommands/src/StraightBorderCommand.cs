@@ -630,24 +630,24 @@ namespace ApertureCommands
                 // them.
                 neighborTiled.DecorationMap.Clear();
 
-                foreach (DecorationTile item in neighborStandartTiled.DecorationMap)
+                foreach (DecorationTile decoration in neighborStandartTiled.DecorationMap)
                 {
                     // Each source decoration's tile angle is stored against the target tile under
                     // its centre before the decorations are cloned.
-                    double angle = item.TileRegion.Angle;
-                    Point2D center = item.TileRegion.TileCenter;
-                    foreach (TileRegion item2 in neighborTiled.TileRegions)
+                    double angle = decoration.TileRegion.Angle;
+                    Point2D center = decoration.TileRegion.TileCenter;
+                    foreach (TileRegion targetTile in neighborTiled.TileRegions)
                     {
-                        if (item2.Area.Contains(center))
+                        if (targetTile.Area.Contains(center))
                         {
-                            DecoTileAtPoint decoTileAtPoint = item as DecoTileAtPoint;
+                            DecoTileAtPoint decoTileAtPoint = decoration as DecoTileAtPoint;
                             if (decoTileAtPoint == null)
                             {
                                 // Only DecoTileAtPoint items hold a forced angle; other kinds are
                                 // skipped at the first matching tile.
                                 break;
                             }
-                            decoTileAtPoint.ForcedTileRegionAngle = angle - item.Angle;
+                            decoTileAtPoint.ForcedTileRegionAngle = angle - decoration.Angle;
                             break;
                         }
                     }
