@@ -59,8 +59,8 @@ namespace ApertureCommands
 				{
 					// These window shapes keep the NEW handle position on a roof slope; all others
 					// switch to OLD.
-					bool flag = windowAperture is TopRoundedWindow || windowAperture is TopRoundedDoubleWindow || windowAperture is TopRoundedWindowEx || windowAperture is SemicircleWindow || windowAperture is TriangularWindow;
-					if (!flag)
+					bool keepsNewHandlePosition = windowAperture is TopRoundedWindow || windowAperture is TopRoundedDoubleWindow || windowAperture is TopRoundedWindowEx || windowAperture is SemicircleWindow || windowAperture is TriangularWindow;
+					if (!keepsNewHandlePosition)
 					{
 						windowAperture.HandlePosition = WindowHandlePositions.OLD;
 					}
@@ -80,11 +80,11 @@ namespace ApertureCommands
 				point2D2 = streightLine2D.Project(point);
 				if (roofBevel != null)
 				{
-					double num = streightLine2D.Distance(point);
+					double planDistance = streightLine2D.Distance(point);
 					// The distance is taken in plan, so dividing by sin(angle) gives the length up
 					// the slope; half the height is subtracted to centre the opening on the point.
 					// Example: distance 100, angle 30 degrees, height 60 gives 100/0.5 - 30 = 170.
-					aperture.MountingHeight = num / Math.Sin(roofBevel.Angle) - aperture.Height / 2.0;
+					aperture.MountingHeight = planDistance / Math.Sin(roofBevel.Angle) - aperture.Height / 2.0;
 				}
 			}
 			if (mural != null)
@@ -104,8 +104,8 @@ namespace ApertureCommands
 				double num2 = other.Length();
 				// On a curved wall the point is rotated back by half the opening's angular width,
 				// and the arc length from the face start becomes the distance.
-				double num3 = Math.Atan(aperture.Width / (2.0 * (wall.Radius + aperture.Depth)));
-				Vector2D a2 = other.Rotate(0.0 - num3);
+				double halfAngle = Math.Atan(aperture.Width / (2.0 * (wall.Radius + aperture.Depth)));
+				Vector2D a2 = other.Rotate(0.0 - halfAngle);
 				Vector2D o = new Vector2D(arcCenterPoint, point2D);
 				double angle = a2.GetAngle(o);
 				num2 = wall.Radius * (double)angle;
@@ -127,30 +127,30 @@ namespace ApertureCommands
 		{
 			// Margin is zero, so openings may reach the host edges, except the top margin for
 			// hollows below.
-			int num = 0;
-			if (aperture.Width > maxWidth - (double)(num * 2))
+			int margin = 0;
+			if (aperture.Width > maxWidth - (double)(margin * 2))
 			{
-				aperture.Width = maxWidth - (double)(num * 2);
-				aperture.Distance = num;
+				aperture.Width = maxWidth - (double)(margin * 2);
+				aperture.Distance = margin;
 			}
 			else
 			{
-				if (aperture.Distance < (double)num)
+				if (aperture.Distance < (double)margin)
 				{
-					aperture.Distance = num;
+					aperture.Distance = margin;
 				}
-				if (aperture.Distance + aperture.Width > maxWidth - (double)num)
+				if (aperture.Distance + aperture.Width > maxWidth - (double)margin)
 				{
-					aperture.Distance = maxWidth - aperture.Width - (double)num;
+					aperture.Distance = maxWidth - aperture.Width - (double)margin;
 				}
 			}
 			// Doors only keep their height and mounting height within the host height; a door too
 			// tall is cut down and set to the floor.
 			if (aperture is IDoor)
 			{
-				if (aperture.Height > maxHeight - (double)num)
+				if (aperture.Height > maxHeight - (double)margin)
 				{
-					aperture.Height = maxHeight - (double)num;
+					aperture.Height = maxHeight - (double)margin;
 					aperture.MountingHeight = 0.0;
 					return;
 				}
@@ -158,34 +158,34 @@ namespace ApertureCommands
 				{
 					aperture.MountingHeight = 0.0;
 				}
-				if (aperture.MountingHeight + aperture.Height > maxHeight - (double)num)
+				if (aperture.MountingHeight + aperture.Height > maxHeight - (double)margin)
 				{
-					aperture.MountingHeight = maxHeight - (double)num - aperture.Height;
+					aperture.MountingHeight = maxHeight - (double)margin - aperture.Height;
 				}
 				return;
 			}
-			if (aperture.Height > maxHeight - (double)(2 * num))
+			if (aperture.Height > maxHeight - (double)(2 * margin))
 			{
-				aperture.Height = maxHeight - (double)(2 * num);
-				aperture.MountingHeight = num;
+				aperture.Height = maxHeight - (double)(2 * margin);
+				aperture.MountingHeight = margin;
 			}
-			if (aperture.MountingHeight < (double)num)
+			if (aperture.MountingHeight < (double)margin)
 			{
-				aperture.MountingHeight = num;
+				aperture.MountingHeight = margin;
 			}
 			if (aperture is Hollow)
 			{
 				// Hollows keep 50 units clear below the top edge; a hollow too tall for that is
 				// cut down so it still fits below the margin.
-				num = 50;
-				if (aperture.Height > maxHeight - (double)num)
+				margin = 50;
+				if (aperture.Height > maxHeight - (double)margin)
 				{
-					aperture.Height = maxHeight - (double)num;
+					aperture.Height = maxHeight - (double)margin;
 				}
 			}
-			if (aperture.MountingHeight + aperture.Height > maxHeight - (double)num)
+			if (aperture.MountingHeight + aperture.Height > maxHeight - (double)margin)
 			{
-				aperture.MountingHeight = maxHeight - (double)num - aperture.Height;
+				aperture.MountingHeight = maxHeight - (double)margin - aperture.Height;
 			}
 		}
 	}
