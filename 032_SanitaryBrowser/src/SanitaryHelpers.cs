@@ -301,11 +301,11 @@ namespace SanitaryBrowser
     {
       List<VariationPropertyItem> res = new List<VariationPropertyItem>();
 
-      foreach (VariationProperty item in drametro.Variations.Values)
+      foreach (VariationProperty variation in drametro.Variations.Values)
       {
-        foreach (VariationPropertyItem item2 in item.Values.Values)
+        foreach (VariationPropertyItem variationItem in variation.Values.Values)
         {
-          MaterialVariationItem mVItem = item2 as MaterialVariationItem;
+          MaterialVariationItem mVItem = variationItem as MaterialVariationItem;
 
           // With the null-conditional chain, items that are not MaterialVariationItem or have no
           // material compare as null and never match a real ID. The break keeps at most one item
