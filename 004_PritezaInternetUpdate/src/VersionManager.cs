@@ -265,15 +265,15 @@ namespace Priteza.InternetUpdate
             List<ISanitaryDatabase> databases = SanitaryDatabaseManager.Instance.GetAllDatabases();
             foreach (ISanitaryDatabase sanitaryDatabase in databases)
             {
-                // Only Drametro databases produce additional-info entries. A cast or DrametroDb failure
-                // uses break, which ends the whole loop, so databases after it are not examined.
+                // Only Drametro databases produce additional-info entries. A database whose cast or
+                // DrametroDb fails is skipped.
                 if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.Drametro)
                 {
                     DrametroDatabase sanitaryDrametroDatabase = sanitaryDatabase as DrametroDatabase;
                     if (sanitaryDrametroDatabase == null)
-                        break;
+                        continue;
                     if (sanitaryDrametroDatabase.DrametroDb == null)
-                        break;
+                        continue;
 
                     IDrametroDB drametroDb = sanitaryDrametroDatabase.DrametroDb;
                     VersionInfo info = new VersionInfo();
