@@ -20,12 +20,12 @@ namespace ApertureCommands
         }
 
         /// <summary>
-        /// The height argument is passed to SetWallThickness as given, with the same "Importing
+        /// The height argument is passed to LevelHeightCommand as given, with the same "Importing
         /// wall" name as wall creation.
         /// </summary>
         public static Command CreateWallHeightCommand(double height)
         {
-            return new SetWallThickness("Importing wall", height);
+            return new LevelHeightCommand("Importing wall", height);
         }
 
         public static Command CreateMuralImportCommand(
