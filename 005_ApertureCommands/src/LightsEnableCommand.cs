@@ -9,6 +9,11 @@ namespace ApertureCommands
         private LightCollection _lights;
         #endregion //Private members
 
+        public LightsEnableCommand(LightCollection lights)
+        {
+            _lights = lights;
+        }
+
         /// <summary>
         /// Available only when every light in the collection may be removed; one failure disables
         /// the whole command.

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using ApertureCommands;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Lights;
 using Priteza.Framework;
 using Priteza.Framework.Command;
 using Program.Tests.PritezaWrapper3D;
@@ -10,7 +11,7 @@ using Xunit;
 namespace Program.Tests.ApertureCommands
 {
     /// <summary>
-    /// Import commands of ApertureCommands run on the small level.
+    /// Import and light commands of ApertureCommands run on the small level.
     /// </summary>
     [Collection(FrameworkCollection.Name)]
     public class MendedCommandsTests3 : IDisposable
@@ -42,6 +43,22 @@ namespace Program.Tests.ApertureCommands
 
             Assert.Equal(3000, level.Height, 3);
             Assert.Equal(thickness, wall.Thickness, 3);
+        }
+
+        /// <summary>The command given two ordinary lights is offered and removes them.</summary>
+        [Fact]
+        public void LightsEnable_RemovesTheGivenLights()
+        {
+            Get.DocumentManager.NewMainDocument();
+            Light a = new Light(), b = new Light();
+            Get.Document.Lights.Add(a);
+            Get.Document.Lights.Add(b);
+            var command = new LightsEnableCommand(new LightCollection(new[] { a, b }));
+
+            Assert.True(command.IsAvailable);
+            command.Invoke(null, null);
+            Assert.DoesNotContain(a, Get.Document.Lights);
+            Assert.DoesNotContain(b, Get.Document.Lights);
         }
     }
 }
