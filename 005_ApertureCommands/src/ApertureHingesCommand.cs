@@ -23,18 +23,17 @@ namespace ApertureCommands
         {
             var oldValue = SetHingesProperty();
 
-            // None doubles as "not supported". An aperture whose old hinge value is None also does
-            // nothing, although the new value was already written.
-            if (oldValue == HingesDirections.none)
+            // Null means the current aperture takes no hinges.
+            if (oldValue == null)
             {
                 return DoNothing;
             }
 
             ChangeManager.Invalidate(CurrentLevel.CurrentAperture, ChangeAspect.Geometry | ChangeAspect.ConstructionGeometry);
-            return new ApertureHingesCommand(Description, oldValue);
+            return new ApertureHingesCommand(Description, oldValue.Value);
         }
 
-        private HingesDirections SetHingesProperty()
+        private HingesDirections? SetHingesProperty()
         {
             var stdAperture = CurrentLevel.CurrentAperture as StandardAperture;
             if (stdAperture != null)
@@ -50,7 +49,7 @@ namespace ApertureCommands
                 haaperture_.HingesDirection = HingesDirection;
                 return oldValue;
             }
-            return HingesDirections.none;
+            return null;
         }
     }
 }

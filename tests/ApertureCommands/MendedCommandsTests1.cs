@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using ApertureCommands;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Lights;
+using Priteza.Datamodel.Architect.Lights.LightContainers;
+using Priteza.Datamodel.Regions;
+using Priteza.Framework;
+using Priteza.Framework.Command;
+using Program.Tests.PritezaWrapper3D;
+using Xunit;
+
+namespace Program.Tests.ApertureCommands
+{
+    /// <summary>
+    /// Commands of ApertureCommands run on the small level through the program's command processor.
+    /// </summary>
+    [Collection(FrameworkCollection.Name)]
+    public class MendedCommandsTests1 : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "MendedCommands1_" + Guid.NewGuid().ToString("N"));
+
+        private readonly global::Priteza.Framework.UI.ViewModes viewMode = Get.UIManager.ViewMode;
+
+        public MendedCommandsTests1()
+        {
+            Directory.CreateDirectory(folder);
+            SmallLevel.Start(folder);
+            Command.Processor.ClearStacks();
+        }
+
+        public void Dispose()
+        {
+            Get.UIManager.ViewMode = viewMode;
+            Command.Processor.ClearStacks();
+            SmallLevel.Stop();
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        private static Command Make(string typeName, params object[] args)
+        {
+            Type type = typeof(MaterialCommands).Assembly.GetType("ApertureCommands." + typeName, true);
+            return (Command)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
+        /// <summary>A door without hinges given left hinges: undo takes them off again.</summary>
+        [Fact]
+        public void ApertureHinges_OnADoorWithoutHinges_IsUndone()
+        {
+            Level level = SmallLevel.Build(out _, out DoorAperture door);
+            ((StandardAperture)door).HingesDirection = HingesDirections.None;
+            level.CurrentAperture = door;
+
+            new ApertureHingesCommand("Hinges", HingesDirections.Left).Invoke(true);
+            Assert.Equal(HingesDirections.Left, ((StandardAperture)door).HingesDirection);
+
+            Command.Processor.Undo(true);
+            Assert.Equal(HingesDirections.None, ((StandardAperture)door).HingesDirection);
+        }
+    }
+}
