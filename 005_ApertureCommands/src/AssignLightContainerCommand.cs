@@ -50,11 +50,11 @@ namespace ApertureCommands
 
 			if (container == null)
 			{
-				// The old container is dropped from the document along with the light, and undo
-				// puts it back.
+				// The old container is dropped from the document once its last light leaves, and
+				// undo puts it back.
 				prev.RemoveLight(curLight);
 
-				if (Priteza.Framework.Get.Document.LightContainers.Contains(prev))
+				if (prev.LightsCount == 0 && Priteza.Framework.Get.Document.LightContainers.Contains(prev))
 					Priteza.Framework.Get.Document.LightContainers.Remove(prev);
 
 				return new AssignLightContainerCommand(curLight, prev);

@@ -60,5 +60,20 @@ namespace Program.Tests.ApertureCommands
             Command.Processor.Undo(true);
             Assert.Equal(HingesDirections.None, ((StandardAperture)door).HingesDirection);
         }
+
+        /// <summary>One light of a chain of three taken out: the chain of the other two stays in the document.</summary>
+        [Fact]
+        public void AssignLightContainer_DetachingOneOfThree_KeepsTheChainInTheDocument()
+        {
+            SmallLevel.Build(out _, out _);
+            var lights = new List<Light> { new SpotLight(), new SpotLight(), new SpotLight() };
+            var chain = new SimpleChainLightContainer(lights);
+            Get.Document.LightContainers.Add(chain);
+
+            Make("AssignLightContainerCommand", lights[0], null).Invoke(true);
+            Assert.Null(lights[0].Container);
+            Assert.Same(chain, lights[1].Container);
+            Assert.Contains(chain, Get.Document.LightContainers);
+        }
     }
 }
