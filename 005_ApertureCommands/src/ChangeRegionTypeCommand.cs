@@ -148,7 +148,7 @@ namespace ApertureCommands
             // The construction is rebuilt from the current area in view space, and the region's
             // area is then mapped back through the inverse of the view matrix.
             LightConstruction construction = new RegionConstruction(vr.FullArea ?? vr.Area);
-            construction.Location = vr.FullArea.GetBounds().Min;
+            construction.Location = (vr.FullArea ?? vr.Area).GetBounds().Min;
             construction.SetOrigin(watchView.Matrix.Transform(Point2D.Zero));
             construction.SetOrtX(watchView.Matrix.Transform(Vector2D.OrtX));
 

@@ -75,5 +75,19 @@ namespace Program.Tests.ApertureCommands
             Assert.Same(chain, lights[1].Container);
             Assert.Contains(chain, Get.Document.LightContainers);
         }
+
+        /// <summary>A region on the floor with no outline of its own (it takes the floor's) made polygonal in the floor view.</summary>
+        [Fact]
+        public void ChangeRegionType_RegionWithoutFullArea_BecomesPolygonal()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            level.Rooms.Current = level.Rooms[0];
+            Get.UIManager.ViewMode = global::Priteza.Framework.UI.ViewModes.Floor;
+            var region = new TexturedRegion();
+            ((ContainerRegion)level.Rooms[0].Floor.Surface.MainRegion).CosmeticRegions.Add(region);
+
+            Make("ChangeRegionTypeCommand", "Convert", region, RegionTypes.Polygonal).Invoke(true);
+            Assert.Equal(RegionTypes.Polygonal, region.RegionType);
+        }
     }
 }
