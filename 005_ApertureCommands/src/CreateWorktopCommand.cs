@@ -55,12 +55,12 @@ namespace ApertureCommands
             var connector = this.worktopRoomObject.Connector.Copy();
             var parent = worktop.Parent;
             var group = this.worktopRoomObject.Group;
-            // An ungrouped worktop is not removed here; the new one is added alongside it.
+            // A grouped worktop is taken out of its group before it is removed.
             if (group != null)
             {
                 undoCommand.Insert(new MoveRoomObjectOutOfGroupCommand(this.worktopRoomObject).InvokeWithUndo(true));
-                undoCommand.Insert(new RemoveRoomObjectCommand(this.worktopRoomObject).InvokeWithUndo(true));
             }
+            undoCommand.Insert(new RemoveRoomObjectCommand(this.worktopRoomObject).InvokeWithUndo(true));
             if (parent != null)
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject original = null;
