@@ -77,9 +77,8 @@ namespace ApertureCommands
                     }
                 }
             }
-            // When nothing was hit, tileRegion is null here. The returned command will then
-            // hit-test again with an empty point.
-            return new FlipDecorationCommand(this.Description, tileRegion, this.reflectCurrentMode);
+            // When nothing was hit, tileRegion is null here and there is nothing to undo.
+            return tileRegion == null ? DoNothing : new FlipDecorationCommand(this.Description, tileRegion, this.reflectCurrentMode);
         }
 
         private void ReflectToDecorationTile(DecorationTile tile, TileRegion regionPerform)

@@ -71,5 +71,14 @@ namespace Program.Tests.ApertureCommands
 			RoomObject created = Assert.Single(room.RoomObjects.Cast<RoomObject>());
 			Assert.NotSame(worktop, created);
 		}
+
+		/// <summary>A flip where no tile is under the point leaves nothing to undo.</summary>
+		[Fact]
+		public void FlipMissingEveryTile_HasNothingToUndo()
+		{
+			SmallLevel.Build(out _, out _);
+			Command flip = Internal("FlipDecorationCommand", "Flip", ViewModes.none, new Point2D(-9000, -9000), 0.0, 1);
+			Assert.Same(Command.DoNothing, flip.RunInternal());
+		}
 	}
 }
