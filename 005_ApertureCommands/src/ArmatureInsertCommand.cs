@@ -454,6 +454,13 @@ namespace ApertureCommands
                     }
                     if (!placed)
                     {
+                        // No socket took the fitting, so the fittings taken off for it are put
+                        // back; the paths below find and record again what they replace.
+                        foreach (var removed in connectorElements2)
+                        {
+                            Get.CurRoom.RoomObjects.Add(removed.Key);
+                            removed.Key.Connector = removed.Value;
+                        }
                         if (setType == SaniObjectType.ShowerDrain)
                         {
                             this.Place(curRoom, object1, newObject, placedObjects);

@@ -5,11 +5,18 @@ using System.Reflection;
 using ApertureCommands;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Drametro;
+using Priteza.Datamodel.Drametro.Geo;
+using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Lights.LightContainers;
 using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
 using Priteza.Framework.Command;
+using Priteza.Geom3D;
 using Program.Tests.PritezaWrapper3D;
 using Xunit;
 
@@ -88,6 +95,48 @@ namespace Program.Tests.ApertureCommands
 
             Make("ChangeRegionTypeCommand", "Convert", region, RegionTypes.Polygonal).Invoke(true);
             Assert.Equal(RegionTypes.Polygonal, region.RegionType);
+        }
+
+        /// <summary>A catalogue product (catalogue "TST", empty geometry) of the object type, with one connection point.</summary>
+        private RoomObject Sanitary(string id, uint objectType, Punkt point)
+        {
+            string root = Path.Combine(folder, "Drametro");
+            Directory.CreateDirectory(Path.Combine(root, "TST"));
+            File.WriteAllText(Path.Combine(root, "TST", "TST_Var.xml"), "<VAR><Hersteller><Hersteller_ID>TST</Hersteller_ID><Name>Brand TST</Name></Hersteller></VAR>");
+            File.WriteAllText(Path.Combine(root, "TST", "TST_Geo.xml"), "<GEO/>");
+            DrametroDBManager.Initialise(root);
+            global::Priteza.Datamodel.ExternalManagment.ExternalManagers.AddManager(global::Priteza.Framework.Sanitary.SanitaryObjectTypeManager.Instance);
+            var product = new SceneObject(VarObjectType.MF, new VarDatabaseObjektTableForignKey("MF", id), "Product " + id,
+                default(global::Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema), DrametroDBManager.Instance["TST"], 400, 500, 400);
+            product.GeoObject = new GeoObject(1, 0, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0);
+            product.OverridedSaniObjectTypeID = objectType;
+            var drametroObject = new DrametroObject(product);
+            drametroObject.CachedConnectionPoints.Add(point);
+            return new RoomObject(drametroObject);
+        }
+
+        /// <summary>
+        /// A bidet whose mixer sits on its upright socket, given a set whose bidet mixer has a lying pin: the new
+        /// mixer fits no socket and a bidet takes no other placement, so the old mixer stays on the bidet.
+        /// </summary>
+        [Fact]
+        public void ArmatureInsert_NewMixerFitsNoSocket_OldMixerStaysOnTheBidet()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            Room room = level.Rooms[0];
+            level.Rooms.Current = room;
+            RoomObject bidet = Sanitary("1", 502001, new Socket(null, new Point3D(200, 100, 400), Vector3D.OrtX, Vector3D.OrtZ));
+            bidet.Connector = new DefaultConnector { Location = new Point3D(1000, 600, 0) };
+            room.RoomObjects.Add(bidet);
+            RoomObject mixer = Sanitary("2", 102001, new Pin(null, Point3D.Zero, Vector3D.OrtX, Vector3D.OrtZ));
+            room.RoomObjects.Add(mixer);
+            mixer.Connector = new SocketConnector(bidet.Sockets[0]);
+            var set = new ArmatureSet("Set", "TST", "Series", new Version(1, 0));
+            set.GetObjectsOfType(SanitarySubCategoryTypes.ArmatureBidet).Add(Sanitary("3", 102002, new Pin(null, Point3D.Zero, Vector3D.OrtX, Vector3D.OrtY)).SanitaryObject);
+
+            new ArmatureInsertCommand("Armatures", set).Invoke(true);
+            Assert.Contains(mixer, room.RoomObjects);
+            Assert.Same(bidet, mixer.Connector.Parent);
         }
     }
 }
