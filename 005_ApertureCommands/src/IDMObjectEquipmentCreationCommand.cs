@@ -606,9 +606,6 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			{
 				Location = iDMObject9.Location + cabinetShift.X * Vector3D.OrtX + cabinetShift.Y * Vector3D.OrtY
 			}, insertedObj9.GlobalConnector, connector6.Location.Z + iDMObject9.Location.Z);
-			// This microwave add command is inserted and run once here, and AddRoomObjectToCommand
-			// below adds and runs it again.
-			cumulativeCommand.Insert(new AddRoomObjectCommand(insertedObj9, connector6).InvokeWithUndo(true));
 			AddRoomObjectToCommand(cumulativeCommand, insertedObj9, connector6, iDMObjectData.IDMObject, createdObjects);
 		}
 		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Dishwasher }))

@@ -80,5 +80,22 @@ namespace Program.Tests.ApertureCommands
 			Command flip = Internal("FlipDecorationCommand", "Flip", ViewModes.none, new Point2D(-9000, -9000), 0.0, 1);
 			Assert.Same(Command.DoNothing, flip.RunInternal());
 		}
+
+		/// <summary>A cabinet holding a microwave gets one microwave in the room.</summary>
+		[Fact]
+		public void CabinetWithMicrowave_GetsOneMicrowave()
+		{
+			// An empty catalogue folder: the builders run without brand databases.
+			global::Priteza.Framework.DB.IDM.IDMDbManager.Initialise(folder, "English");
+			var (room, cabinet) = Placed(Cabinet(IDMEquipmentTypes.Microwave));
+			// A microwave proxy with its own shape, as the catalogue hands one over.
+			var proxy = (IDMMicrowaveObject)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(IDMMicrowaveObject));
+			proxy.TypeKey = Cabinet(IDMEquipmentTypes.Microwave).TypeKey;
+			proxy.TypeKey.TK_TYPE = (uint)IDMTypeKeys.ElectricalEquipment;
+			typeof(IDMEquipmentProxy).GetField("m_object3D", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(proxy,
+				new MaterialObejct3D(new global::Priteza.Datamodel.Materials.Material(System.Drawing.Color.White), GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 500, 300, 300), true, false)));
+			Internal("IDMObjectEquipmentCreationCommand", cabinet, new List<IDMEquipmentProxy> { proxy }).Invoke(false);
+			Assert.Single(room.RoomObjects.Cast<RoomObject>().Where(o => (o.SanitaryObject as IDMObjectData)?.IDMObject is IDMMicrowaveObject));
+		}
 	}
 }
