@@ -147,6 +147,13 @@ namespace ApertureCommands
                     }
                     if (!placed)
                     {
+                        // No socket took the fitting, so the fittings taken off for it are put
+                        // back; PlaceOther finds and records again what it replaces.
+                        foreach (var removed in connectorElements)
+                        {
+                            combi.Add(removed.Key);
+                            removed.Key.Connector = removed.Value;
+                        }
                         PlaceOther(placedObjects, newObject, combi);
                     }
                 }

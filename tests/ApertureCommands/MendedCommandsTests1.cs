@@ -6,6 +6,7 @@ using ApertureCommands;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Geo;
@@ -98,7 +99,7 @@ namespace Program.Tests.ApertureCommands
         }
 
         /// <summary>A catalogue product (catalogue "TST", empty geometry) of the object type, with one connection point.</summary>
-        private RoomObject Sanitary(string id, uint objectType, Punkt point)
+        private RoomObject Sanitary(string id, uint objectType, Punkt point, double thickness = 500)
         {
             string root = Path.Combine(folder, "Drametro");
             Directory.CreateDirectory(Path.Combine(root, "TST"));
@@ -107,7 +108,7 @@ namespace Program.Tests.ApertureCommands
             DrametroDBManager.Initialise(root);
             global::Priteza.Datamodel.ExternalManagment.ExternalManagers.AddManager(global::Priteza.Framework.Sanitary.SanitaryObjectTypeManager.Instance);
             var product = new SceneObject(VarObjectType.MF, new VarDatabaseObjektTableForignKey("MF", id), "Product " + id,
-                default(global::Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema), DrametroDBManager.Instance["TST"], 400, 500, 400);
+                default(global::Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema), DrametroDBManager.Instance["TST"], 400, thickness, 400);
             product.GeoObject = new GeoObject(1, 0, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0);
             product.OverridedSaniObjectTypeID = objectType;
             var drametroObject = new DrametroObject(product);
@@ -137,6 +138,33 @@ namespace Program.Tests.ApertureCommands
             new ArmatureInsertCommand("Armatures", set).Invoke(true);
             Assert.Contains(mixer, room.RoomObjects);
             Assert.Same(bidet, mixer.Connector.Parent);
+        }
+
+        /// <summary>
+        /// The same in a WC combination: the new flush plate fits no socket of the WC and goes beside it, so the
+        /// old plate is recorded as replaced and undo puts it back on the WC.
+        /// </summary>
+        [Fact]
+        public void ArmatureInsert_NewPlateFitsNoSocketOfACombination_UndoPutsTheOldPlateBack()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            Room room = level.Rooms[0];
+            level.Rooms.Current = room;
+            RoomObject wc = Sanitary("1", 508001, new Socket(null, new Point3D(200, 100, 400), Vector3D.OrtX, Vector3D.OrtZ));
+            wc.Connector = new DefaultConnector { Location = new Point3D(1000, 600, 0) };
+            var combi = new ObjectCombination(null, wc, SaniObjectType.WC, null, ShowerTypes.Tray, double.NaN);
+            room.GroupObjects.Add(combi);
+            combi.Add(wc);
+            RoomObject plate = Sanitary("2", 503002, new Pin(null, Point3D.Zero, Vector3D.OrtX, Vector3D.OrtZ));
+            combi.Add(plate);
+            plate.Connector = new SocketConnector(wc.Sockets[0]);
+            var set = new ArmatureSet("Set", "TST", "Series", new Version(1, 0));
+            set.GetObjectsOfType(SanitarySubCategoryTypes.Flush).Add(Sanitary("3", 503003, new Pin(null, Point3D.Zero, Vector3D.OrtX, Vector3D.OrtY), 20).SanitaryObject);
+
+            new ArmatureInsertCommand("Armatures", set).Invoke(true);
+            Command.Processor.Undo(true);
+            Assert.Contains(plate, room.RoomObjects);
+            Assert.Same(wc, plate.Connector?.Parent);
         }
     }
 }
