@@ -48,7 +48,7 @@ namespace Program.Tests.ApertureCommands
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
 
-        private static Command Make(string typeName, params object[] args)
+        internal static Command Make(string typeName, params object[] args)
         {
             Type type = typeof(MaterialCommands).Assembly.GetType("ApertureCommands." + typeName, true);
             return (Command)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);

@@ -42,9 +42,6 @@ namespace Program.Tests.ApertureCommands
 			Directory.Delete(folder, true);
 		}
 
-		private static Command Internal(string name, params object[] args) => (Command)Activator.CreateInstance(typeof(AddRoomObjectCommand).Assembly.GetType("ApertureCommands." + name),
-			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
-
 		/// <summary>A room object of the IDM object placed against the left room's first wall.</summary>
 		private static (Room, RoomObject) Placed(IDMObject idmObject)
 		{
@@ -77,7 +74,7 @@ namespace Program.Tests.ApertureCommands
 		public void FlipMissingEveryTile_HasNothingToUndo()
 		{
 			SmallLevel.Build(out _, out _);
-			Command flip = Internal("FlipDecorationCommand", "Flip", ViewModes.none, new Point2D(-9000, -9000), 0.0, 1);
+			Command flip = MendedCommandsTests1.Make("FlipDecorationCommand", "Flip", ViewModes.none, new Point2D(-9000, -9000), 0.0, 1);
 			Assert.Same(Command.DoNothing, flip.RunInternal());
 		}
 
@@ -94,7 +91,7 @@ namespace Program.Tests.ApertureCommands
 			proxy.TypeKey.TK_TYPE = (uint)IDMTypeKeys.ElectricalEquipment;
 			typeof(IDMEquipmentProxy).GetField("m_object3D", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(proxy,
 				new MaterialObejct3D(new global::Priteza.Datamodel.Materials.Material(System.Drawing.Color.White), GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 500, 300, 300), true, false)));
-			Internal("IDMObjectEquipmentCreationCommand", cabinet, new List<IDMEquipmentProxy> { proxy }).Invoke(false);
+			MendedCommandsTests1.Make("IDMObjectEquipmentCreationCommand", cabinet, new List<IDMEquipmentProxy> { proxy }).Invoke(false);
 			Assert.Single(room.RoomObjects.Cast<RoomObject>().Where(o => (o.SanitaryObject as IDMObjectData)?.IDMObject is IDMMicrowaveObject));
 		}
 	}
