@@ -138,12 +138,13 @@ namespace WPFControls.Edges.EdgeVariations
         private void PlaceEdgesToRoom()
         {
             // Builds the object on demand when nothing has been built yet; if the selections still
-            // give no object, nothing is placed.
+            // give no object, nothing is placed. With auto-apply on, UpdateEdgeObject has placed
+            // the new object already.
             if (EdgeObject == null)
             {
                 UpdateEdgeObject();
 
-                if (EdgeObject == null)
+                if (EdgeObject == null || ApplyChangesAutomatically)
                 {
                     return;
                 }
