@@ -98,9 +98,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 						isReflectivePresent = true;
 					if (entity.HasPlaneReflection)
 						hasPlaneReflection = true;
-					// Glossiness is only tracked once some plane-reflective entity has been seen,
-					// so glossy entities met earlier in the scan do not set it.
-					if (hasPlaneReflection)
+					// Glossiness is only tracked on plane-reflective entities, whose reflection the
+					// box blur softens.
+					if (entity.HasPlaneReflection)
 					{
 						// An entity counts as glossy only without a normal map and with either
 						// glossiness below 1 or a glossiness map.
