@@ -126,8 +126,15 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                         switch (description.RtvDimension)
                         {
                             // The description is reused across iterations, so each case overwrites
-                            // every field it depends on; Texture2D and Texture2DMultisampled fall
-                            // through unchanged, giving identical views for every element and mip.
+                            // every field it depends on; Texture2DMultisampled falls through
+                            // unchanged, giving identical views for every element and mip.
+                            case RenderTargetViewDimension.Texture2D:
+                            {
+                                var dimDesc = rtsvDesc.Texture2D;
+                                dimDesc.MipSlice = j;
+                                rtsvDesc.Texture2D = dimDesc;
+                                break;
+                            }
                             case RenderTargetViewDimension.Texture2DArray:
                             {
                                 var dimDesc = rtsvDesc.Texture2DArray;
