@@ -340,6 +340,13 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                     {
                         switch (description.SrvDimension)
                         {
+                            case ShaderResourceViewDimension.Texture2D:
+                                shaderResourceViewDescription.Texture2D = new ShaderResourceViewDescription.Texture2DResource
+                                {
+                                    MostDetailedMip = j,
+                                    MipLevels = 1
+                                };
+                                break;
                             case ShaderResourceViewDimension.Texture2DArray:
                                 shaderResourceViewDescription.Texture2DArray = new ShaderResourceViewDescription.Texture2DArrayResource
                                 {
