@@ -158,9 +158,7 @@ namespace Priteza.Framework.DB.Managers
 
             if (string.IsNullOrEmpty(lightsFilters.SearchText))
             {
-                // With no search text, DatabaseInfo is replaced with the sanitary name instead of
-                // the lights name, and the lights is left unfiltered.
-                DatabaseInfo = new DatabaseInfo(DatabaseTypes.Lights, FrameworkStrings.SANITARY);
+                // With no search text, the lights are left unfiltered.
             }
             else
             {
