@@ -76,7 +76,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls
                 // The texture is fitted inside the control while keeping its aspect ratio and
                 // centring it on the shorter axis. For a 200x100 texture in a 100x100 control,
                 // scaleX is 2 and scaleY is 1, so the drawn area is 100x50 at Y+25.
-                case Texture2DLayout.Stretch:
+                case Texture2DLayout.Fit:
                 {
                     //fake control size to calculate the needed texture size ratio
                     var scaleX = (float)m_textureWidth / Width;
@@ -101,7 +101,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls
                     break;
                 }
                 // Fills the whole control regardless of the texture's aspect ratio.
-                case Texture2DLayout.Fit:
+                case Texture2DLayout.Stretch:
                 {
                     x = X;
                     y = Y;
