@@ -412,7 +412,7 @@ namespace Priteza.Framework.DB.Managers
 
             if (result != null)
             {
-                Priteza.Datamodel.Tiles.TileCollection tileCollection4 = Priteza.Framework.Get.TileDBManager.GetTiles(tdbFilters.Brand, tdbFilters.Series, tdbFilters.TileType, tdbFilters.TileColor, result, tdbFilters.Thickness, tdbFilters.Destination, tdbFilters.Material, tdbFilters.UsageArea, TileRange.Actual, System.DateTime.Now.AddYears(-20), tdbFilters.TileStyle, usableOnly: false, null, tdbFilters.TileQuality, tdbFilters.TileSurface, tdbFilters.SearchText, 20000);
+                Priteza.Datamodel.Tiles.TileCollection tileCollection4 = Priteza.Framework.Get.TileDBManager.GetTiles(tdbFilters.Brand?.BrandID == TileDatabaseManager.AllBrandsId ? null : tdbFilters.Brand, tdbFilters.Series, tdbFilters.TileType, tdbFilters.TileColor, result, tdbFilters.Thickness, tdbFilters.Destination, tdbFilters.Material, tdbFilters.UsageArea, TileRange.Actual, System.DateTime.Now.AddYears(-20), tdbFilters.TileStyle, usableOnly: false, null, tdbFilters.TileQuality, tdbFilters.TileSurface, tdbFilters.SearchText, 20000);
                 if (tileCollection4.Count > 0)
                 {
                     // AddRangeUnique keeps tiles already found under the original orientation from
