@@ -158,7 +158,9 @@ namespace Priteza.Framework.DB.Managers
 
             if (string.IsNullOrEmpty(lightsFilters.SearchText))
             {
-                // With no search text, the lights are left unfiltered.
+                // With no search text, DatabaseInfo is set again with the lights name, and the lights
+                // are left unfiltered.
+                DatabaseInfo = new DatabaseInfo(DatabaseTypes.Lights, FrameworkStrings.LIGHTS);
             }
             else
             {
