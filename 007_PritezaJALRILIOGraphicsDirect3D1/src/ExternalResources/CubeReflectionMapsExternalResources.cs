@@ -332,7 +332,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
         }
 
         /// <summary>
-        /// Gives the square face edge per tier. Low is capped at 512 and Medium at 256, and High
+        /// Gives the square face edge per tier. Low is capped at 128 and Medium at 256, and High
         /// and Ultra use the constants; any other value throws.
         /// </summary>
         public static void CalculateTextureSize(ResourceQuality quality, out int sizeLQ, out int sizeHQ)
@@ -340,7 +340,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
             switch (quality)
             {
                 case ResourceQuality.Low:
-                    sizeLQ = Math.Min(TEXTURE_SIZE_LQ, 512); sizeHQ = Math.Min(TEXTURE_SIZE_HQ, 512);
+                    sizeLQ = Math.Min(TEXTURE_SIZE_LQ, 128); sizeHQ = Math.Min(TEXTURE_SIZE_HQ, 128);
                     break;
                 case ResourceQuality.Medium:
                     sizeLQ = Math.Min(TEXTURE_SIZE_LQ, 256); sizeHQ = Math.Min(TEXTURE_SIZE_HQ, 256);
