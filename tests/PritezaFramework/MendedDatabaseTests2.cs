@@ -7,13 +7,14 @@ using Priteza.Framework;
 using Priteza.Framework.DB.Managers;
 using Priteza.Framework.DB.Tile;
 using Priteza.Framework.Settings;
+using Program.Tests.TilingFunctionality;
 using Xunit;
 
 namespace Program.Tests.PritezaFramework
 {
 	/// <summary>
-	/// The lights and tile catalogue managers: the lights manager's name after a listing, and the all-brands
-	/// listing of a non-square format.
+	/// The lights and tile catalogue managers and the tile adapter's queries: the lights manager's name after a
+	/// listing, the all-brands listing of a non-square format, and the tiles of a type read from a SQLite catalogue.
 	/// </summary>
 	[Collection(FrameworkCollection.Name)]
 	public class MendedDatabaseTests2
@@ -76,6 +77,17 @@ namespace Program.Tests.PritezaFramework
 			finally
 			{
 				Get.TileDBManager.InitializeAdapter(new DummyTileDBAdapter());
+			}
+		}
+
+		[Fact]
+		public void TilesOfATypeAreReadFromTheCatalogue()
+		{
+			using (var db = new TileDatabase())
+			{
+				TileCollection tiles = Get.TileDBManager.GetTiles(Get.TileDBManager.TileTypes.GetByID(1));
+
+				Assert.Equal(new uint[] { 701, 702, 703 }, tiles.Select(t => t.TileID).OrderBy(id => id));
 			}
 		}
 	}

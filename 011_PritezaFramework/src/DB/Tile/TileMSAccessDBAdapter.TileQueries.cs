@@ -333,7 +333,7 @@ namespace Priteza.Framework.DB.Tile
 			if (tiletype == null)
 				return new TileCollection();
 
-			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "TypeID") + "=" + tiletype.TyleTypeID;
+			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "TileTypeID") + "=" + tiletype.TyleTypeID;
 			return GetTiles(query, false, 0);
 		}
 
