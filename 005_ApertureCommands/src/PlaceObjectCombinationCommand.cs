@@ -48,7 +48,8 @@ namespace ApertureCommands
             var connector = PlacementCommand.FindConnectorAt(room, _toPlace.SearchPoint, false);
             _toPlace.Connector = connector;
             _toPlace.GlobalConnector.Location = new Priteza.Geom3D.Point3D(_toPlace.PlacePoint, 0);
-            _toPlace.Connector.Location = _toPlace.Location;
+            if (connector != null)
+                _toPlace.Connector.Location = _toPlace.Location;
             _toPlace.Angle = _cornerAngle;
 
             if (connector == null)

@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using ApertureCommands;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Sanitary.Sets;
+using Priteza.Framework;
+using Priteza.Framework.Command;
+using Priteza.Framework.Forms;
+using Priteza.Geom2D.Shapes;
+using Program.Tests.PritezaWrapper3D;
+using Xunit;
+
+namespace Program.Tests.ApertureCommands
+{
+    /// <summary>
+    /// Placement, region and page template commands of ApertureCommands run on the small level.
+    /// </summary>
+    [Collection(FrameworkCollection.Name)]
+    public class MendedCommandsTests4 : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "MendedCommands4_" + Guid.NewGuid().ToString("N"));
+
+        public MendedCommandsTests4()
+        {
+            Directory.CreateDirectory(folder);
+            SmallLevel.Start(folder);
+            Command.Processor.ClearStacks();
+        }
+
+        public void Dispose()
+        {
+            Command.Processor.ClearStacks();
+            SmallLevel.Stop();
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        /// <summary>A combination placed in a room without walls finds no connector: nothing is placed and nothing throws.</summary>
+        [Fact]
+        public void PlaceObjectCombination_NoConnectorFound_PlacesNothing()
+        {
+            Get.DocumentManager.NewMainDocument();
+            var room = new Room();
+            Get.CurLevel.Rooms.Add(room);
+            Get.CurLevel.Rooms.Current = room;
+            var combination = new ObjectCombination(null, SaniObjectType.WC, SaniMuralTypes.No);
+
+            MendedCommandsTests1.Make("PlaceObjectCombinationCommand", "Place", combination, 0.0).Invoke(true);
+            Assert.DoesNotContain(combination, room.GroupObjects);
+        }
+    }
+}
