@@ -49,5 +49,26 @@ namespace Program.Tests.ApertureCommands
             MendedCommandsTests1.Make("PlaceObjectCombinationCommand", "Place", combination, 0.0).Invoke(true);
             Assert.DoesNotContain(combination, room.GroupObjects);
         }
+
+        /// <summary>Two regions on the floor, the first current: the command given the second moves the second to the top.</summary>
+        [Fact]
+        public void RegionRemoval_TargetRegionNotCurrent_MovesTheTargetToTop()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            level.Rooms.Current = level.Rooms[0];
+            var main = (FilledRegion)level.Rooms[0].Floor.Surface.MainRegion;
+            var first = new TexturedRegion { FullArea = new Area(0, 0, 400, 200) };
+            var second = new TexturedRegion { FullArea = new Area(0, 0, 200, 400) };
+            main.CosmeticRegions.Insert(0, second);
+            main.CosmeticRegions.Insert(0, first);
+            Get.CurRegion = first;
+            Assert.Same(first, Get.CurRegion);
+
+            var command = new RegionRemovalCommand(second);
+            Assert.True(command.IsAvailable);
+            command.Invoke(null, null);
+            Assert.Same(second, main.CosmeticRegions[0]);
+            Assert.Same(first, main.CosmeticRegions[1]);
+        }
     }
 }
