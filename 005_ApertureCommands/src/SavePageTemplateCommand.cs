@@ -40,7 +40,7 @@ namespace ApertureCommands
             if (!Directory.Exists(templatesFolder)) Directory.CreateDirectory(templatesFolder);
             // Suggests the next free numbered name; for example, '###' becomes three digits such
             // as template001.
-            string path = FileNameGenerator.GenerateNextFileName(templatesFolder + "template###." + fileExtension, '#');
+            string path = FileNameGenerator.GenerateNextFileName(Path.Combine(templatesFolder, "template###." + fileExtension), '#');
             string fileName = Path.GetFileNameWithoutExtension(path);
             CommonForms.SetTitleForm.Text = FrameworkStrings.NAME;
             CommonForms.SetTitleForm.LabelText = FrameworkStrings.NAME + ":";

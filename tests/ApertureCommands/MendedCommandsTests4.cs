@@ -70,5 +70,20 @@ namespace Program.Tests.ApertureCommands
             Assert.Same(second, main.CosmeticRegions[0]);
             Assert.Same(first, main.CosmeticRegions[1]);
         }
+
+        /// <summary>Saving a page template suggests a numbered name inside the templates folder.</summary>
+        [Fact]
+        public void SavePageTemplate_SuggestsANameInTheTemplatesFolder()
+        {
+            string title = null;
+            SetTitleForm form = CommonForms.SetTitleForm;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) => { if (!form.Visible) return; timer.Stop(); title = form.Title; form.PerformCancelButtonClick(); };
+                timer.Start();
+                new SavePageTemplateCommand().Invoke(null, null);
+            }
+            Assert.StartsWith("template", title);
+        }
     }
 }
