@@ -543,7 +543,7 @@ namespace Priteza.Framework.DB.IDM
 
             // Reached only when nothing matches both thickness and height. Then height alone
             // decides, with the widest items first.
-            if (objBasedonWith.Count() == 0)
+            if (objBasedonWith.Count() == 0 && wallCabinetSizeByWidth.Count() == 0)
             {
                 sortedObjectsList = objectsListToSort.Where(a => a.Height == objectHeight).OrderByDescending(a => a.Width).ToList();
                 if (withoutBaseTypeKeyClassSorting)
