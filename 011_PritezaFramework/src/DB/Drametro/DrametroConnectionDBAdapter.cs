@@ -317,8 +317,8 @@ namespace Priteza.Framework.DB.Drametro
                 }
 
                 OleDbCommand command = connection.CreateCommand();
-                // Every row with this GlobalID is overwritten. If the object has several points,
-                // all of them take this single point's values.
+                // Only the object's rows of this point's connection type are overwritten, so its
+                // points of other types keep their values.
                 command.CommandText = "UPDATE ConnectionPoints "
                             + " SET LocationX = " + roundingDoubles(conPoint.Location.X)
                             + ", LocationY = " + roundingDoubles(conPoint.Location.Y)
@@ -330,8 +330,9 @@ namespace Priteza.Framework.DB.Drametro
                             + ", OrtZ_Y = " + roundingDoubles(conPoint.OrtZ.Y)
                             + ", OrtZ_Z = " + roundingDoubles(conPoint.OrtZ.Z)
                             + ", ConnectionType = " + (int)conType
-                            + "  WHERE GlobalID = ?";
+                            + "  WHERE GlobalID = ? AND ConnectionType = ?";
                 command.Parameters.AddWithValue("@GlobalID", (object)GlobalObjectID ?? string.Empty);
+                command.Parameters.AddWithValue("@ConnectionType", (int)conType);
 
 
                 command.ExecuteNonQuery();
