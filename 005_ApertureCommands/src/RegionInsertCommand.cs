@@ -58,6 +58,9 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
+            // The move acts on the current region, so a target region is made current first.
+            if (targetRegion != null)
+                RegionCommands.CurrentRegion = targetRegion;
             RegionCommands.SendRegionToBack();
         }
     }

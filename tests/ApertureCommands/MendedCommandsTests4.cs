@@ -71,6 +71,26 @@ namespace Program.Tests.ApertureCommands
             Assert.Same(first, main.CosmeticRegions[1]);
         }
 
+        /// <summary>Two regions on the floor, the second current: the command given the first sends the first to the back.</summary>
+        [Fact]
+        public void RegionInsert_TargetRegionNotCurrent_SendsTheTargetToBack()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            level.Rooms.Current = level.Rooms[0];
+            var main = (FilledRegion)level.Rooms[0].Floor.Surface.MainRegion;
+            var first = new TexturedRegion { FullArea = new Area(0, 0, 400, 200) };
+            var second = new TexturedRegion { FullArea = new Area(0, 0, 200, 400) };
+            main.CosmeticRegions.Insert(0, second);
+            main.CosmeticRegions.Insert(0, first);
+            Get.CurRegion = second;
+
+            var command = new RegionInsertCommand(first);
+            Assert.True(command.IsAvailable);
+            command.Invoke(null, null);
+            Assert.Same(second, main.CosmeticRegions[0]);
+            Assert.Same(first, main.CosmeticRegions[1]);
+        }
+
         /// <summary>Saving a page template suggests a numbered name inside the templates folder.</summary>
         [Fact]
         public void SavePageTemplate_SuggestsANameInTheTemplatesFolder()
