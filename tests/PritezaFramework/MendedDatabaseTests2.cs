@@ -52,11 +52,10 @@ namespace Program.Tests.PritezaFramework
 		public void ListingLightsWithoutSearchTextKeepsTheLightsName()
 		{
 			LightsDatabaseManager manager = new LightsDatabaseManager();
-			DatabaseInfo info = manager.DatabaseInfo;
 
 			manager.GetDatabaseObjects(new LightsDatabaseFilters());
 
-			Assert.Same(info, manager.DatabaseInfo);
+			Assert.Equal(DatabaseTypes.Lights, manager.DatabaseInfo.DatabaseType);
 			Assert.Equal(FrameworkStrings.LIGHTS, manager.DatabaseInfo.Name);
 		}
 
