@@ -13,15 +13,19 @@ namespace ApertureCommands
     {
     }
 
+    public SetDistanceYCommand(string description, RoomElement roomElement, double roomElementPropertyd) : base(description, roomElement, roomElementPropertyd, true)
+    {
+    }
+
     protected override Command? ApplyChange(RoomElement roomElement)
     {
       double oldValue;
       oldValue = roomElement.DistanceY;
       // The new value is written directly, and this command has no special handling for groups.
       roomElement.DistanceY = RoomElementProperty;
-      // The undo command restores the previous DistanceY and skips reconnecting, so undoing does
-      // not re-run mural or room-object reconnection.
-      return new SetDistanceYCommand(Description, Modes, oldValue)
+      // The undo command restores the previous DistanceY on this same element and skips
+      // reconnecting, so undoing does not re-run mural or room-object reconnection.
+      return new SetDistanceYCommand(Description, roomElement, oldValue)
       {
         reconnectObjects = false
       };
