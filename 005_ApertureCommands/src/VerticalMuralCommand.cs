@@ -47,6 +47,14 @@ namespace ApertureCommands
             }
 
             ConstructionFace constFace = EffectiveRoom.CurrentVisibleFace;
+            // Without a mural-on-face for the visible face the command stops before any face is
+            // disconnected; the lookup needs the mural's connections to the face.
+            MuralOnFace tmp = MuralOnFace.CreateMuralOnFace(mural, constFace);
+            if (tmp == null)
+            {
+                return DoNothing;
+            }
+
             // Faces are disconnected before the style change, and the old face list is kept for
             // the undo command.
             foreach (ConstructionFace face in mural.Faces)
@@ -54,14 +62,6 @@ namespace ApertureCommands
                 face.Surface.DisconnectAll(true);
             }
             List<ConstructionFace> allFaces = mural.Faces.GetAsCollection();
-
-            // Without a mural-on-face for the visible face the command stops, after the faces are
-            // already disconnected.
-            MuralOnFace tmp = MuralOnFace.CreateMuralOnFace(mural, constFace);
-            if (tmp == null)
-            {
-                return DoNothing;
-            }
 
             // The old construction is read from the face view so undo restores the settings seen
             // on this face.
