@@ -36,8 +36,8 @@ namespace ApertureCommands
     }
 
     /// <summary>
-    /// With more than one element selected, every selected element is changed. Otherwise only the
-    /// bound or current element is changed. A room of null means a single element.
+    /// A command bound to an element changes that element alone. Otherwise, with more than one element
+    /// selected, every selected element is changed, else the current one. A room of null means a single element.
     /// </summary>
     protected override Command DoCommand()
     {
@@ -46,7 +46,7 @@ namespace ApertureCommands
       var elements = room == null
         ? new List<RoomElement>()
         : room.GetSelectedElements();
-      if (elements.Count > 1)
+      if (RoomElement == null && elements.Count > 1)
         return ApplyToElements(elements);
       return ApplyToElement(re);
     }

@@ -61,6 +61,26 @@ namespace Program.Tests.ApertureCommands
             Assert.Equal(secondY, second.DistanceY, 3);
         }
 
+        /// <summary>Two boxes at 50 and 80 both selected and set to 200: undo puts each back at its own distance.</summary>
+        [Fact]
+        public void SetDistanceY_UndoOnTwoSelectedBoxes_RestoresEachBox()
+        {
+            var (room, first, second) = ExplorerGroupActionsTests.RoomWithGroupOfTwoBoxes(false);
+            first.DistanceY = 50;
+            second.DistanceY = 80;
+            room.RoomObjects.DeselectAll();
+            room.RoomObjects.Select(first);
+            room.RoomObjects.Select(second);
+
+            new SetDistanceYCommand("Distance Y", WorkModes.RoomObject, 200).Invoke(true);
+            Assert.Equal(200, first.DistanceY, 3);
+            Assert.Equal(200, second.DistanceY, 3);
+
+            Command.Processor.Undo(true);
+            Assert.Equal(50, first.DistanceY, 3);
+            Assert.Equal(80, second.DistanceY, 3);
+        }
+
         /// <summary>A vertical mural 1000 x 1200 standing on the floor against the left room's first wall face, that face seen.</summary>
         private static (Room, VerticalMural) RoomWithVerticalMural()
         {
