@@ -367,8 +367,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
         }
 
         /// <summary>
-        /// Overwrites every row of the object with this single point. When an object holds several
-        /// rows, all of them end up with the same values.
+        /// Overwrites the object's rows of this point's connection type with this single point, so
+        /// its points of other types keep their values.
         /// </summary>
         public void UpdateConnectionPointr(Punkt conPoint, string objectID)
         {
@@ -410,7 +410,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
                     " OrtZ_Y = " + DoubleToStr(conPoint.OrtZ.Y) + ", " +
                     " OrtZ_Z = " + DoubleToStr(conPoint.OrtZ.Z) + ", " +
                     " ConnectionTypeID = " + ((int)tTyp).ToString() + " " +
-                    " WHERE ObjectID = '" + EscapeSql(objectID) + "'"; ;
+                    " WHERE ObjectID = '" + EscapeSql(objectID) + "' AND ConnectionTypeID = ?"; ;
+                comm.Parameters.AddWithValue("@ConnectionTypeID", (int)tTyp);
 
                 comm.ExecuteNonQuery();
             }
