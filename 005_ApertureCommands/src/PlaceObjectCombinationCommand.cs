@@ -43,7 +43,7 @@ namespace ApertureCommands
             var mural = room.CurrentMural;
             var oldObject = room.CurrentRoomObject;
 
-            // The connector is looked up at the stored search point; the location and angle are
+            // The connector is looked up at the stored search point; the global location and angle are
             // assigned before the null check below, so a failed lookup still leaves them changed.
             var connector = PlacementCommand.FindConnectorAt(room, _toPlace.SearchPoint, false);
             _toPlace.Connector = connector;
