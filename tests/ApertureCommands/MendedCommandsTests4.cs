@@ -50,9 +50,8 @@ namespace Program.Tests.ApertureCommands
             Assert.DoesNotContain(combination, room.GroupObjects);
         }
 
-        /// <summary>Two regions on the floor, the first current: the command given the second moves the second to the top.</summary>
-        [Fact]
-        public void RegionRemoval_TargetRegionNotCurrent_MovesTheTargetToTop()
+        /// <summary>The small level's left room current, its floor holding two regions, the first on top.</summary>
+        private static (FilledRegion, TexturedRegion, TexturedRegion) FloorWithTwoRegions()
         {
             Level level = SmallLevel.Build(out _, out _);
             level.Rooms.Current = level.Rooms[0];
@@ -61,6 +60,14 @@ namespace Program.Tests.ApertureCommands
             var second = new TexturedRegion { FullArea = new Area(0, 0, 200, 400) };
             main.CosmeticRegions.Insert(0, second);
             main.CosmeticRegions.Insert(0, first);
+            return (main, first, second);
+        }
+
+        /// <summary>Two regions on the floor, the first current: the command given the second moves the second to the top.</summary>
+        [Fact]
+        public void RegionRemoval_TargetRegionNotCurrent_MovesTheTargetToTop()
+        {
+            var (main, first, second) = FloorWithTwoRegions();
             Get.CurRegion = first;
             Assert.Same(first, Get.CurRegion);
 
@@ -75,13 +82,7 @@ namespace Program.Tests.ApertureCommands
         [Fact]
         public void RegionInsert_TargetRegionNotCurrent_SendsTheTargetToBack()
         {
-            Level level = SmallLevel.Build(out _, out _);
-            level.Rooms.Current = level.Rooms[0];
-            var main = (FilledRegion)level.Rooms[0].Floor.Surface.MainRegion;
-            var first = new TexturedRegion { FullArea = new Area(0, 0, 400, 200) };
-            var second = new TexturedRegion { FullArea = new Area(0, 0, 200, 400) };
-            main.CosmeticRegions.Insert(0, second);
-            main.CosmeticRegions.Insert(0, first);
+            var (main, first, second) = FloorWithTwoRegions();
             Get.CurRegion = second;
 
             var command = new RegionInsertCommand(first);
