@@ -937,7 +937,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                 case IDMVariationTypes.Type_cover_shelf_edge:
                     return FrameworkStrings.IDM_TYPE_COVER_SHELF_EDGE;
                 case IDMVariationTypes.Colour_cover_shelf_2:
-                    return FrameworkStrings.IDM_COLOUR_COVER_SHELF;
+                    return FrameworkStrings.IDM_COLOUR_COVER_SHELF_1;
                 case IDMVariationTypes.Type_attachment_table:
                     return FrameworkStrings.IDM_TYPE_ATTACHMENT_TABLE;
                 case IDMVariationTypes.Colour_attachment_table:

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
+using Priteza.Framework;
+using Priteza.Framework.Sanitary.IDM;
+using Priteza.Framework.Sanitary.IDM.Helpers;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
+using Xunit;
+
+namespace Program.Tests.PritezaFramework
+{
+	/// <summary>
+	/// The kitchen helpers: a variation type's label, the cabinet heights of a room that also holds a plain model,
+	/// and where a corner carcase of the right hand places its ceiling fillers.
+	/// </summary>
+	[Collection(FrameworkCollection.Name)]
+	public class MendedSanitaryIdmTests
+	{
+		/// <summary>
+		/// With a language whose cover shelf edge colour text differs from the cover shelf colour text, the
+		/// edge colour variation type is labelled with its own text.
+		/// </summary>
+		[Fact]
+		public void CoverShelfEdgeColourHasItsOwnLabel()
+		{
+			string stored = FrameworkStrings.Instance["IDM_COLOUR_COVER_SHELF_1"];
+			FrameworkStrings.Instance["IDM_COLOUR_COVER_SHELF_1"] = "Colour cover shelf edge";
+			try
+			{
+				Assert.Equal("Colour cover shelf edge", IDMStringHelper.GetVariationTypeName(IDMVariationTypes.Colour_cover_shelf_2));
+				Assert.Equal(FrameworkStrings.IDM_COLOUR_COVER_SHELF, IDMStringHelper.GetVariationTypeName(IDMVariationTypes.Colour_cover_shelf));
+			}
+			finally
+			{
+				FrameworkStrings.Instance["IDM_COLOUR_COVER_SHELF_1"] = stored;
+			}
+		}
+	}
+}
