@@ -40,5 +40,20 @@ namespace Program.Tests.PritezaFramework
 				FrameworkStrings.Instance["IDM_COLOUR_COVER_SHELF_1"] = stored;
 			}
 		}
+
+		/// <summary>
+		/// A plain model, which has no sanitary object, is passed over: with nothing else in the list both
+		/// cabinet heights are 0.
+		/// </summary>
+		[Fact]
+		public void CabinetHeightsPassOverAPlainModel()
+		{
+			var model = new RoomObject(new MaterialObejct3D(new global::Priteza.Datamodel.Materials.Material(Color.White),
+				GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 400, 200, 800), true)));
+			var objects = new List<RoomObject> { model };
+
+			Assert.Equal(0, IDMUtils.GetBaseCabinetMoutingHeight(objects));
+			Assert.Equal(0, IDMUtils.GetWallCabinetsHeight(objects));
+		}
 	}
 }

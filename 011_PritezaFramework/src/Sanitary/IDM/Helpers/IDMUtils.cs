@@ -144,9 +144,9 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
 
             foreach (RoomObject ro in roomObjects)
             {
-                // Only ro is null-checked. A RoomObject with a null SanitaryObject is not guarded
-                // here.
-                IDMObjectData iD = ro?.SanitaryObject.GetIDMObjectData();
+                // A null ro or a RoomObject with no SanitaryObject, such as a plain model, is
+                // skipped.
+                IDMObjectData iD = ro?.SanitaryObject?.GetIDMObjectData();
                 if (iD != null)
                 {
                     if (iD.IDMObject.BaseType == IDMTypeKeys.TallCabinet || iD.IDMObject.BaseType == IDMTypeKeys.BaseCabinet)
@@ -189,7 +189,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
 
             foreach (RoomObject ro in roomObjects)
             {
-                IDMObjectData iD = ro?.SanitaryObject.GetIDMObjectData();
+                IDMObjectData iD = ro?.SanitaryObject?.GetIDMObjectData();
                 if (iD != null)
                 {
                     if (iD.IDMObject.BaseType == IDMTypeKeys.WallCabinet)
