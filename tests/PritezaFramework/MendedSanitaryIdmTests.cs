@@ -55,5 +55,31 @@ namespace Program.Tests.PritezaFramework
 			Assert.Equal(0, IDMUtils.GetBaseCabinetMoutingHeight(objects));
 			Assert.Equal(0, IDMUtils.GetWallCabinetsHeight(objects));
 		}
+
+		/// <summary>
+		/// A right hand corner carcase, 900 by 900 with a 300 by 300 slant: the front filler lies on its slant
+		/// from (0, 600) to (300, 900), 16 inward, and the side fillers on its walls at x = 0 and from x = 300.
+		/// </summary>
+		[Fact]
+		public void RightHandCornerCarcasePlacesItsCeilingFillersOnItsOwnWalls()
+		{
+			var cabinet = new IDMObject { CONSTRUCTION_ID = "R", BasicProfile = new IDMBasicProfile(18) };
+			cabinet.BasicProfile.SetShapeParameters("b", 900);
+			cabinet.BasicProfile.SetShapeParameters("t", 900);
+			cabinet.BasicProfile.SetShapeParameters("b1", 300);
+			cabinet.BasicProfile.SetShapeParameters("t1", 300);
+			var shape = new IDMCarcaseShapeN18();
+
+			var front = shape.GetCeilingFillerConnector(new IDMCeilingFiller(cabinet, IDMCeilingFiller.CeilingFillerSideTypes.CabinetFrontWall));
+			var left = shape.GetCeilingFillerConnector(new IDMCeilingFiller(cabinet, IDMCeilingFiller.CeilingFillerSideTypes.CabinetLeftWall));
+			var right = shape.GetCeilingFillerConnector(new IDMCeilingFiller(cabinet, IDMCeilingFiller.CeilingFillerSideTypes.CabinetRightWall));
+
+			double inward = 16 / Math.Sqrt(2);
+			Assert.Equal(inward, front.Location.X, 6);
+			Assert.Equal(600 - inward, front.Location.Y, 6);
+			Assert.Equal(45, front.RotationZ, 6);
+			Assert.Equal(new Point3D(16, 0, 0), left.Location);
+			Assert.Equal(new Point3D(300, 884, 0), right.Location);
+		}
 	}
 }

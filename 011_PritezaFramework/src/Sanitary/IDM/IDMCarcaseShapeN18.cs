@@ -1153,8 +1153,9 @@ namespace Priteza.Framework.Sanitary.IDM
             DefaultConnector connector = new DefaultConnector();
             if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.CabinetFrontWall)
             {
-                var p1 = new Point2D(b + boardsSizes.Item3 - b1, boardsSizes.Item1 + boardsSizes.Item2);
-                var p2 = new Point2D(b + boardsSizes.Item3, boardsSizes.Item1 + boardsSizes.Item2 - t1);
+                // A right shape has its slant at the other corner, from (0, t - t1) to (b1, t).
+                var p1 = isRight ? new Point2D(0, boardsSizes.Item1 + boardsSizes.Item2 - t1) : new Point2D(b + boardsSizes.Item3 - b1, boardsSizes.Item1 + boardsSizes.Item2);
+                var p2 = isRight ? new Point2D(b1, boardsSizes.Item1 + boardsSizes.Item2) : new Point2D(b + boardsSizes.Item3, boardsSizes.Item1 + boardsSizes.Item2 - t1);
                 Vector2D vec = new Vector2D(p1, p2);
                 var normal = vec.Normal();
                 normal.Normalize();
@@ -1166,15 +1167,17 @@ namespace Priteza.Framework.Sanitary.IDM
 
             // These are separate ifs, not else-ifs. Only one can match, because LocationType holds
             // a single value.
+            // The side walls are mirrored with the hand, so each filler keeps the wall whose length
+            // BuildCeilingFiller gives it.
             if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.CabinetLeftWall)
             {
-                connector.Location = new Point3D(boardsSizes.Item3 + b, 0, 0);
+                connector.Location = new Point3D(isRight ? BoardThickness : boardsSizes.Item3 + b, 0, 0);
                 connector.RotationZ = 90;
             }
 
             if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.CabinetRightWall)
             {
-                connector.Location = new Point3D(0, boardsSizes.Item2 + boardsSizes.Item1 - BoardThickness, 0);
+                connector.Location = new Point3D(isRight ? b1 : 0, boardsSizes.Item2 + boardsSizes.Item1 - BoardThickness, 0);
             }
 
             return connector;
