@@ -122,10 +122,8 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            // The flag is cleared first so a second call returns at once. The end event built
-            // below is still added to tmpModelBag for the statistics.
-            IsApplicationSessionActive = false;
-
+            // The flag is cleared only after the writer has drained, as WriteToStreamInternal and
+            // the writer drop every event while it is false; a later call then returns at once.
             try
             {
                 InternalAddUserAcitivyLogForApplicationEnd();
@@ -155,6 +153,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             // The writer is stopped and drained before the file is closed, so queued events are
             // written first. Events added after this point are not written to the file.
             InternalWaitForAsyncThread();
+            IsApplicationSessionActive = false;
             UserInteractionFileWriter.CloseLogFile();
         }
 
