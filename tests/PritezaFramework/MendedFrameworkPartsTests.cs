@@ -1,12 +1,14 @@
 using System.Linq;
 using Priteza.Datamodel.Diagnostics;
 using Priteza.Framework.Diagnostics.Analyser;
+using Priteza.Framework.Module;
+using Priteza.Framework.Module.Resource;
 using Xunit;
 
 namespace Program.Tests.PritezaFramework
 {
 	/// <summary>
-	/// The interaction log's session end.
+	/// The interaction log's session end and the merge of toolbar item collections.
 	/// </summary>
 	[Collection(FrameworkCollection.Name)]
 	public class MendedFrameworkPartsTests
@@ -24,6 +26,22 @@ namespace Program.Tests.PritezaFramework
 
 			Assert.Contains(UserInteractionFileWriter.GetFileInfos().SelectMany(f => UserInteractionFileWriter.ReadMessages(f.FullName)),
 				i => i.EventType == ViSofInteractionEventTypes.SYS_APPLICATION_SESSION_END && i.FunctionalityID == analyzer.CurrentApplicationSessionId);
+		}
+
+		/// <summary>
+		/// The toolbar items of one collection merged into another are found there by their descriptor.
+		/// </summary>
+		[Fact]
+		public void ToolbarItemsOfOneCollectionMergeIntoAnother()
+		{
+			IModule module = new global::Priteza.InternetUpdate.ModuleImpl();
+			ToolbarItemResourceCollection items = new ToolbarItemResourceCollection();
+			items.Add(new PritezaToolbarItem { Text = "Save" }, module, 7, "Save", "Saves the project");
+			ToolbarItemResourceCollection merged = new ToolbarItemResourceCollection();
+
+			merged.AddRange(items);
+
+			Assert.Equal("Save", merged["toolbaritem_7"].ToolbarItem.Text);
 		}
 	}
 }

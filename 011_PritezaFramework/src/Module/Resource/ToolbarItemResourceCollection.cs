@@ -115,11 +115,7 @@ namespace Priteza.Framework.Module.Resource
 			InnerList.AddRange(value);
 		}
 
-		/// <summary>
-		/// Takes a ControlResourceCollection, and its elements are not checked as
-		/// ToolbarItemResource. Typed loops throw on any other element type.
-		/// </summary>
-		public void AddRange(ControlResourceCollection value)
+		public void AddRange(ToolbarItemResourceCollection value)
 		{
 			InnerList.AddRange(value);
 		}
