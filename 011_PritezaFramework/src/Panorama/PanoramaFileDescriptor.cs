@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using Priteza.Datamodel.Architect;
 using Priteza.Framework.Panorama.Rendering;
@@ -128,6 +129,12 @@ namespace Priteza.Framework.Panorama
         /// and no braces.
         /// </summary>
         private const string GuidFormat = "D";
+
+        /// <summary>
+        /// The format of both dates in both directions: the round-trip format, for example
+        /// "2024-05-01T10:20:30.1234567Z".
+        /// </summary>
+        private const string DateFormat = "o";
 
         #endregion
 
@@ -346,11 +353,10 @@ namespace Priteza.Framework.Panorama
             info.AddStringElement(KeywordsElement, Keywords);
             info.AddStringElement(DescriptionElement, PanoramaDescription);
             info.AddStringElement(PanoramaAuthorElement, PanoramaAuthor);
-            // DateTime.ToString() uses the current culture's format and drops the DateTimeKind.
-            // FromXml parses it back with the current culture, so both sides must run with the
-            // same culture for the date to round-trip.
-            info.AddStringElement(DateCreatedElement, CreatedTime.ToString());
-            info.AddStringElement(DatePublishedElement, PublishedTime.ToString());
+            // The round-trip format with the invariant culture keeps the full time and its
+            // DateTimeKind, and reads back the same under any culture.
+            info.AddStringElement(DateCreatedElement, CreatedTime.ToString(DateFormat, CultureInfo.InvariantCulture));
+            info.AddStringElement(DatePublishedElement, PublishedTime.ToString(DateFormat, CultureInfo.InvariantCulture));
             // VariationsCount is written from the list itself, so it always matches the number of
             // Variation elements written below. FromXml does not read it back and rebuilds the
             // list from the elements instead.
@@ -395,12 +401,13 @@ namespace Priteza.Framework.Panorama
             String panoramaAuthor = info.GetStringElement(PanoramaAuthorElement, String.Empty);
             DateTime createdTime = new DateTime();
             // TryParse leaves DateTime.MinValue when the element is missing or unreadable, so a
-            // bad date never fails the read. The text is parsed with the current culture, as ToXml
-            // writes it, so a file saved under one culture may come back as MinValue under
-            // another.
-            DateTime.TryParse(info.GetStringElement(DateCreatedElement, String.Empty), out createdTime);
+            // bad date never fails the read. The round-trip format ToXml writes is read first; a
+            // date that is not in it, as older files hold, is parsed with the current culture.
+            if (!DateTime.TryParseExact(info.GetStringElement(DateCreatedElement, String.Empty), DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out createdTime))
+                DateTime.TryParse(info.GetStringElement(DateCreatedElement, String.Empty), out createdTime);
             DateTime publishTime = new DateTime();
-            DateTime.TryParse(info.GetStringElement(DatePublishedElement, String.Empty), out publishTime);
+            if (!DateTime.TryParseExact(info.GetStringElement(DatePublishedElement, String.Empty), DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out publishTime))
+                DateTime.TryParse(info.GetStringElement(DatePublishedElement, String.Empty), out publishTime);
             // The fallback here is PhotoTuning, while the constructors default to Unknown. A
             // description without a RenderEngine element therefore reads back as PhotoTuning, not
             // as the value a new instance starts with.
