@@ -201,10 +201,10 @@ namespace Priteza.Framework.Settings
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					// The fallback returns the stored default as it is, so the trailing-separator
-					// step above is applied only when the entry already existed.
+					// The default is stored as it is and returned with the "\" the step above
+					// appends, since the default folder has no trailing separator.
 					this.CreateDefaultNode("OutputConfigurationsFolder", this.DefaultOutputConfigurationsPath);
-					return this.userConfigurationRootNode.SubNodes["OutputConfigurationsFolder"].Value;
+					return this.DefaultOutputConfigurationsPath + "\\";
 				}
 			}
 			set

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Priteza.Framework;
+using Priteza.Framework.Settings;
+using Xunit;
+
+namespace Program.Tests.PritezaFramework
+{
+	/// <summary>
+	/// User settings read or set while their entry is not stored yet. Each case uses settings made from a new file
+	/// in a folder of its own, so the program's stored settings stay as they are.
+	/// </summary>
+	[Collection(FrameworkCollection.Name)]
+	public class MendedUserSettingsTests
+	{
+		private static UserSettings NewUserSettings()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "MendedUserSettingsTests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			PritezaSettings settings = new PritezaSettings();
+			settings.Initialize(Path.Combine(folder, "settings.xml"), folder);
+			return settings.CurrentUserSettings;
+		}
+
+		/// <summary>
+		/// The output configurations folder ends with a separator on the first read too, as on every later one.
+		/// </summary>
+		[Fact]
+		public void OutputConfigurationsPathEndsWithASeparatorOnTheFirstRead()
+		{
+			UserSettings user = NewUserSettings();
+
+			string first = user.OutputConfigurationsPath;
+
+			Assert.EndsWith("\\", first);
+			Assert.Equal(first, user.OutputConfigurationsPath);
+		}
+	}
+}
