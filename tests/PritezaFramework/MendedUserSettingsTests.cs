@@ -36,5 +36,42 @@ namespace Program.Tests.PritezaFramework
 			Assert.EndsWith("\\", first);
 			Assert.Equal(first, user.OutputConfigurationsPath);
 		}
+
+		/// <summary>
+		/// The novelty start date stored as the default on the first read is read again.
+		/// </summary>
+		[Fact]
+		public void NoveltyStartDateDefaultIsReadAgain()
+		{
+			UserSettings user = NewUserSettings();
+
+			Assert.Equal(DateTime.Today.AddYears(-2), user.NoveltyStartDate);
+			Assert.Equal(DateTime.Today.AddYears(-2), user.NoveltyStartDate);
+		}
+
+		/// <summary>
+		/// A novelty start date that a settings file holds as date text is read as that date.
+		/// </summary>
+		[Fact]
+		public void NoveltyStartDateStoredAsDateTextIsRead()
+		{
+			UserSettings user = NewUserSettings();
+			user.SetValue("noveltyStartDate", new DateTime(2020, 5, 17).ToString());
+
+			Assert.Equal(new DateTime(2020, 5, 17), user.NoveltyStartDate);
+		}
+
+		/// <summary>
+		/// A novelty start date set before any read is kept.
+		/// </summary>
+		[Fact]
+		public void NoveltyStartDateSetBeforeAnyReadIsKept()
+		{
+			UserSettings user = NewUserSettings();
+
+			user.NoveltyStartDate = new DateTime(2021, 3, 4);
+
+			Assert.Equal(new DateTime(2021, 3, 4), user.NoveltyStartDate);
+		}
 	}
 }

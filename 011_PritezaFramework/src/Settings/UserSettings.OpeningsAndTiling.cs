@@ -656,15 +656,20 @@ namespace Priteza.Framework.Settings
                     // The value is stored as a tick count since DateTime.MinValue, written by the
                     // setter below. MinValue has zero ticks, so the result equals a DateTime built
                     // from those ticks. For example, "864000000000" reads back as one day after
-                    // MinValue.
-                    long interval = long.Parse(this.userConfigurationRootNode.SubNodes["noveltyStartDate"].Value);
+                    // MinValue. A default that older settings files hold as date text is read as a date.
+                    string stored = this.userConfigurationRootNode.SubNodes["noveltyStartDate"].Value;
+                    long interval;
+                    if (!long.TryParse(stored, out interval))
+                    {
+                        return DateTime.Parse(stored);
+                    }
                     var value = DateTime.MinValue;
                     value = value.Add(TimeSpan.FromTicks(interval));
                     return value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.CreateDefaultNode("noveltyStartDate", DateTime.Today.AddYears(-2).ToString());
+                    this.CreateDefaultNode("noveltyStartDate", DateTime.Today.AddYears(-2).Subtract(DateTime.MinValue).Ticks.ToString());
 
                     return DateTime.Today.AddYears(-2);
                 }
@@ -679,7 +684,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.CreateDefaultNode("noveltyStartDate", DateTime.Today.AddYears(-2).ToString());
+                    this.CreateDefaultNode("noveltyStartDate", value.Subtract(DateTime.MinValue).Ticks.ToString());
                 }
             }
         }
