@@ -73,5 +73,18 @@ namespace Program.Tests.PritezaFramework
 
 			Assert.Equal(new DateTime(2021, 3, 4), user.NoveltyStartDate);
 		}
+
+		/// <summary>
+		/// A next rendering mode set before any read is kept, not replaced by -1 (none pending).
+		/// </summary>
+		[Fact]
+		public void NextRenderingModeSetBeforeAnyReadIsKept()
+		{
+			UserSettings user = NewUserSettings();
+
+			user.NextRenderingMode = 0;
+
+			Assert.Equal(0, user.NextRenderingMode);
+		}
 	}
 }

@@ -1171,8 +1171,7 @@ namespace Priteza.Framework.Settings
 	            }
 	            catch (ArchiveFormatException)
 	            {
-	                var defValue = -1;
-	                CreateDefaultNode("NextRenderingMode", defValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
+	                CreateDefaultNode("NextRenderingMode", value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	            }
 	        }
 	    }
