@@ -86,5 +86,28 @@ namespace Program.Tests.PritezaFramework
 
 			Assert.Equal(0, user.NextRenderingMode);
 		}
+
+		/// <summary>
+		/// Turning global illumination off and on again is announced under its own key, not the shadow key.
+		/// </summary>
+		[Fact]
+		public void GlobalIlluminationChangeIsAnnouncedUnderItsOwnKey()
+		{
+			UserSettings user = NewUserSettings();
+			List<string> keys = new List<string>();
+			EventHandler<SettingChangedEventArgs> listener = (sender, e) => keys.Add(e.Key);
+			Get.PritezaSettings.SettingChanged += listener;
+			try
+			{
+				user.IsGlobalIlluminationEnabled = false;
+				user.IsGlobalIlluminationEnabled = true;
+			}
+			finally
+			{
+				Get.PritezaSettings.SettingChanged -= listener;
+			}
+
+			Assert.Equal(new[] { "is-global-illumination-enabled", "is-global-illumination-enabled" }, keys);
+		}
 	}
 }

@@ -820,7 +820,7 @@ namespace Priteza.Framework.Settings
                     userConfigurationRootNode.SubNodes[KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED].Value = value.ToString();
                     if (oldValue != value)
                     {
-                        Get.PritezaSettings.InvokeSettingChanged("is-shadow-enabled", oldValue, value);
+                        Get.PritezaSettings.InvokeSettingChanged(KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED, oldValue, value);
                     }
                 }
                 catch (ArchiveFormatException)
@@ -832,7 +832,7 @@ namespace Priteza.Framework.Settings
                     userConfigurationRootNode.SubNodes[KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED].Value = value.ToString();
                     if (oldValue != value)
                     {
-                        Get.PritezaSettings.InvokeSettingChanged("is-shadow-enabled", oldValue, value);
+                        Get.PritezaSettings.InvokeSettingChanged(KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED, oldValue, value);
                     }
                 }
             }
