@@ -156,9 +156,9 @@ namespace Priteza.Framework.UI.Tools.Create
                 }
                 else
                 {
-                    // Without a nearby control point the first one is used, so this assumes the
-                    // collection is not empty.
-                    m_userPosition = m_controlPoints[0];
+                    // Without a nearby control point the first one is used, or the pressed point
+                    // when there are none.
+                    m_userPosition = m_controlPoints.Count > 0 ? m_controlPoints[0] : base.FutureDimension.StartPoint;
                     base.FutureDimension.StartPoint = m_userPosition;
                 }
             }
@@ -285,9 +285,10 @@ namespace Priteza.Framework.UI.Tools.Create
 
                 DrawDirectionLineOrts(vg, false);
 
-                // This line dereferences FutureDimension, so it must be set whenever this branch
-                // is reached.
-                DrawEllipse(vg, brush, FutureDimension.StartPoint, 1.5 * scale);
+                // FutureDimension is missing before the first press when there are no control
+                // points, and after a view update, so then no start marker is drawn.
+                if (FutureDimension != null)
+                    DrawEllipse(vg, brush, FutureDimension.StartPoint, 1.5 * scale);
             }
 
             base.Draw(vg);
