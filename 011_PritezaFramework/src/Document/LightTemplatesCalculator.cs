@@ -2564,6 +2564,11 @@ namespace Priteza.Framework.Document
        
         private static bool HasWindowOrDoor(WallFace face)
         {
+            if (face.Wall == null)
+            {
+                return false;
+            }
+
             foreach (var ap in face.Wall.Apertures)
             {
                 if (ap is IWindow || ap is IDoor)
