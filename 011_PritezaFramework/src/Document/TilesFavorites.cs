@@ -314,8 +314,8 @@ namespace Priteza.Framework.Document
 
             // Matching favourites are collected first and removed afterwards, so the collections
             // are not changed while they are being enumerated.
-            tmpTiles = this.tiles.GetSubset(series);
-            tmpTileSets = this.tileSets.GetSubset(series);
+            tmpTiles = this.Tiles.GetSubset(series);
+            tmpTileSets = this.Tilesets.GetSubset(series);
             if (tmpTileSets.Count + tmpTiles.Count > 0)
             {
                 if (tmpTileSets.Count > 0)
@@ -348,8 +348,8 @@ namespace Priteza.Framework.Document
             var tmpTiles = new TileCollection();
             var tmpTileSets = new TileSetCollection();
 
-            tmpTiles = this.tiles.GetSubset(brand);
-            tmpTileSets = this.tileSets.GetSubset(brand);
+            tmpTiles = this.Tiles.GetSubset(brand);
+            tmpTileSets = this.Tilesets.GetSubset(brand);
             if (tmpTileSets.Count + tmpTiles.Count > 0)
             {
                 if (tmpTileSets.Count > 0)
@@ -386,7 +386,7 @@ namespace Priteza.Framework.Document
 
             var tmpTileSets = new TileSetCollection();
 
-            tmpTileSets = this.tileSets.GetSubset(brand);
+            tmpTileSets = this.Tilesets.GetSubset(brand);
             if (tmpTileSets.Count > 0)
             {
                 foreach (TileSet set in tmpTileSets)
