@@ -1307,9 +1307,10 @@ namespace Priteza.Framework.Skin.Controls
 
         private static void DrawSeparator(Graphics g, Rectangle r, bool active, Color darkShadeColor, BorderStyles separatorL, BorderStyles separatorR)
         {
-            // The separator step fills the whole rectangle with the hover color. In the gradient
-            // style this comes after the gradient, so it covers it.
-            FillRectangle(g, r, ColorSchema.ButtonHoverColor);
+            // Draws only the left and right separators, as the flat style does, so the gradient or
+            // background drawn before stays visible.
+            DrawVerticalSeparator(g, new Point(r.Left, r.Top), r.Height, separatorL);
+            DrawVerticalSeparator(g, new Point(r.Right - 1, r.Top), r.Height, separatorR);
         }
 
         private static void DrawFocusedButtonRect(Graphics g, Control control, Rectangle r, bool active, bool mouseOver)

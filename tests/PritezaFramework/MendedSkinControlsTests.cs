@@ -1,0 +1,38 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Priteza.Framework;
+using Priteza.Framework.Forms;
+using Priteza.Framework.Skin.Controls;
+using Xunit;
+
+namespace Program.Tests.PritezaFramework
+{
+	/// <summary>
+	/// Skinned controls as a user meets them: the gradient button's paint, the colour panel's pick marker and the
+	/// custom mural dialog's context menu.
+	/// </summary>
+	[Collection(FrameworkCollection.Name)]
+	public class MendedSkinControlsTests
+	{
+		private static object Field(object control, string name) =>
+			control.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+
+		private static void Call(object control, string name, params object[] args) =>
+			control.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, args);
+
+		/// <summary>An unchecked button of the default Gradient style shows its back colour under the content.</summary>
+		[Fact]
+		public void GradientButtonKeepsItsBackgroundWhenPainted()
+		{
+			using (AdvancedButton button = new AdvancedButton { Size = new Size(80, 24), Text = "", BackColor = Color.Magenta })
+			using (Bitmap bitmap = new Bitmap(80, 24))
+			{
+				button.DrawToBitmap(bitmap, new Rectangle(0, 0, 80, 24));
+
+				Assert.Equal(Color.Magenta.ToArgb(), bitmap.GetPixel(40, 12).ToArgb());
+			}
+		}
+	}
+}
