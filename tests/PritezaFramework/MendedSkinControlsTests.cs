@@ -34,5 +34,18 @@ namespace Program.Tests.PritezaFramework
 				Assert.Equal(Color.Magenta.ToArgb(), bitmap.GetPixel(40, 12).ToArgb());
 			}
 		}
+
+		/// <summary>A click on the colour panel puts the marker on the clicked pixel and picks its colour.</summary>
+		[Fact]
+		public void ColourPanelClickKeepsTheMarkerOnTheClickedPixel()
+		{
+			using (GradientPanel panel = new GradientPanel { Size = new Size(100, 100) })
+			{
+				Call(panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 40, 1, 0));
+
+				Assert.Equal(new Point(40, 1), (Point)Field(panel, "point"));
+				Assert.Equal(((Bitmap)Field(panel, "bitmap")).GetPixel(40, 1), panel.SelectedColor);
+			}
+		}
 	}
 }

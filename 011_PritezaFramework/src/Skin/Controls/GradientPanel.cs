@@ -64,8 +64,8 @@ namespace Priteza.Framework.Skin.Controls
 			// Bounds check guards GetPixel; note y equal to 0 is excluded here.
 			if (e.X >= 0 && e.Y > 0 && e.X < bitmap.Width && e.Y < bitmap.Height)
 			{
-				this.SetPickPoint(new Point(e.X, e.Y));
 				this.SelectedColor = bitmap.GetPixel(e.X, e.Y);
+				this.SetPickPoint(new Point(e.X, e.Y));
 			}
 
 			if (this.Focused == false)
