@@ -47,5 +47,25 @@ namespace Program.Tests.PritezaFramework
 				Assert.Equal(((Bitmap)Field(panel, "bitmap")).GetPixel(40, 1), panel.SelectedColor);
 			}
 		}
+
+		/// <summary>The context menu opens on a selected mural while no folder is selected, export disabled.</summary>
+		[Fact]
+		public void MuralMenuOpensWithAnItemButNoFolderSelected()
+		{
+			Get.DocumentManager.NewMainDocument();
+			using (SelectCustomMuralDialog dialog = new SelectCustomMuralDialog())
+			{
+				ImageListView list = (ImageListView)Field(dialog, "m_listView");
+				// The list view keeps a selection once its window is made, as on screen.
+				Assert.NotEqual(IntPtr.Zero, ((Control)typeof(ImageListView).GetProperty("InnerListView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list)).Handle);
+				list.AddSingleItem(new ImageListViewItem("mural", new Bitmap(8, 8), "mural.vcm"));
+				list.SetSelectedIndex(0);
+				Assert.NotNull(list.SelectedItem);
+
+				Call(dialog, "OnContextMenuOpening", dialog, EventArgs.Empty);
+
+				Assert.False(((ToolStripMenuItem)Field(dialog, "m_menuItemExportToPritezaFiles")).Enabled);
+			}
+		}
 	}
 }

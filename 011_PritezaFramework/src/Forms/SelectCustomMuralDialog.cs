@@ -487,10 +487,9 @@ namespace Priteza.Framework.Forms
 			if (exist)
 				FillBasketMenu();
 
-			// Reads SelectedNode.Name without a null check, unlike the delete and import
-			// conditions.
 			m_menuItemExportToPritezaFiles.Enabled = 
 				exist && 
+					m_foldersTreeControl.SelectedNode != null &&
 					EnableDeleteItem(m_foldersTreeControl.SelectedNode.Name);
 
 			m_menuItemDeleteCustomMural.Enabled = 
