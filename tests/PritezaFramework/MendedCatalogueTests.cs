@@ -4,12 +4,13 @@ using System.Linq;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.Document;
+using Priteza.Framework.Sanitary;
 using Xunit;
 
 namespace Program.Tests.PritezaFramework
 {
 	/// <summary>
-	/// The favourite tiles and tile sets kept in the user data folder.
+	/// The favourite tiles and tile sets kept in the user data folder, and the sanitary catalogue's filtered categories.
 	/// </summary>
 	[Collection(FrameworkCollection.Name)]
 	public class MendedCatalogueTests : IDisposable
@@ -65,6 +66,22 @@ namespace Program.Tests.PritezaFramework
 			favorites.RemoveFromFavorites(brand);
 
 			Assert.Empty(favorites.Tilesets);
+		}
+
+		/// <summary>The filtered categories leave out the hidden subcategories and types; the stored categories keep them.</summary>
+		[Fact]
+		public void FilteredCategoriesLeaveTheStoredCategoriesWhole()
+		{
+			SanitaryObjectTypeManager manager = SanitaryObjectTypeManager.Instance;
+			Func<string> catalogue = () => string.Join(",", manager.GetCategories().SelectMany(c => c.SubCategories)
+				.Select(s => s.Type + ":" + string.Join(" ", s.ObjectTypes.Select(t => t.ObjectTypeID))));
+			string before = catalogue();
+
+			var filtered = manager.GetFilteredCategories().SelectMany(c => c.SubCategories).ToList();
+
+			Assert.Equal(before, catalogue());
+			Assert.DoesNotContain(filtered, s => manager.HiddenSubCategoryTypes.Contains(s.Type));
+			Assert.DoesNotContain(filtered.SelectMany(s => s.ObjectTypes), t => manager.HiddenObjectTypesIDs.Contains(t.ObjectTypeID));
 		}
 	}
 }

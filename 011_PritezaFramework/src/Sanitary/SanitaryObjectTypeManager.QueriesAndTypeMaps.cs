@@ -33,9 +33,8 @@ namespace Priteza.Framework.Sanitary
         }
 
         /// <summary>
-        /// This filters the stored category objects in place rather than copies of them. Removed
-        /// subcategories and object types are gone from mapCategories for every later caller,
-        /// including GetCategories and GetCategory.
+        /// The result holds filtered copies of the categories and subcategories. The stored ones
+        /// keep every subcategory and object type for GetCategories and GetCategory.
         /// </summary>
         public List<SanitaryCategory> GetFilteredCategories()
         {
@@ -45,26 +44,24 @@ namespace Priteza.Framework.Sanitary
                 // Decoration is left out of the result entirely, not just filtered.
                 if (keyValuePair.Key != SanitaryCategoryTypes.Decoration)
                 {
-                    // Iterates over snapshot copies so that Remove on the live collections does
-                    // not invalidate the running enumerator.
-                    foreach (SanitarySubCategory sanitarySubCategory in new List<SanitarySubCategory>(keyValuePair.Value.SubCategories))
+                    List<SanitarySubCategory> subCategories = new List<SanitarySubCategory>();
+                    foreach (SanitarySubCategory sanitarySubCategory in keyValuePair.Value.SubCategories)
                     {
                         if (this.HiddenSubCategoryTypes.Contains(sanitarySubCategory.Type))
                         {
-                            keyValuePair.Value.SubCategories.Remove(sanitarySubCategory);
+                            continue;
                         }
-                        // Object types are still filtered in a subcategory that was just removed.
-                        // That subcategory object is detached from the category, but its list is
-                        // still trimmed.
-                        foreach (SanitaryObjectType sanitaryObjectType in new List<SanitaryObjectType>(sanitarySubCategory.ObjectTypes))
+                        List<SanitaryObjectType> objectTypes = new List<SanitaryObjectType>();
+                        foreach (SanitaryObjectType sanitaryObjectType in sanitarySubCategory.ObjectTypes)
                         {
-                            if (this.HiddenObjectTypesIDs.Contains(sanitaryObjectType.ObjectTypeID))
+                            if (!this.HiddenObjectTypesIDs.Contains(sanitaryObjectType.ObjectTypeID))
                             {
-                                sanitarySubCategory.ObjectTypes.Remove(sanitaryObjectType);
+                                objectTypes.Add(sanitaryObjectType);
                             }
                         }
+                        subCategories.Add(new SanitarySubCategory(sanitarySubCategory.Type, sanitarySubCategory.Description, sanitarySubCategory.Category, objectTypes, sanitarySubCategory.SizeFormat));
                     }
-                    list.Add(keyValuePair.Value);
+                    list.Add(new SanitaryCategory(keyValuePair.Key, keyValuePair.Value.Description, subCategories));
                 }
             }
             return list;
