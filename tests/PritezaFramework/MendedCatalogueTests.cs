@@ -68,6 +68,20 @@ namespace Program.Tests.PritezaFramework
 			Assert.Empty(favorites.Tilesets);
 		}
 
+		/// <summary>Tile sets loaded from a file before the favourites were read are the ones listed, not the stored ones.</summary>
+		[Fact]
+		public void TileSetsLoadedFromAFileFirstThingInASessionAreTheOnesListed()
+		{
+			StoreTileSet();
+			string imported = Path.Combine(folder, "FavorTilesets");
+			Serializer.SaveTilesets(new TileSetCollection { new TileSet { Name = "Imported" } }, imported);
+			TilesFavorites favorites = NewFavorites();
+
+			favorites.LoadFavoritesTileSets(imported);
+
+			Assert.Equal(new[] { "Imported" }, favorites.Tilesets.Select(s => s.Name));
+		}
+
 		/// <summary>The filtered categories leave out the hidden subcategories and types; the stored categories keep them.</summary>
 		[Fact]
 		public void FilteredCategoriesLeaveTheStoredCategoriesWhole()

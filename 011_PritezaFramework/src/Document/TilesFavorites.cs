@@ -231,8 +231,10 @@ namespace Priteza.Framework.Document
         {
             try
             {
-                // A missing file leaves the current tiles unchanged. This does not set
-                // hasBeenLoaded.
+                // A missing file leaves the current tiles unchanged. The stored favourites are
+                // loaded first, so that their lazy loading does not replace the tiles read here.
+                if (!this.hasBeenLoaded)
+                    this.LoadFromFile();
                 if (File.Exists(path))
                 {
                     this.tiles = Serializer.LoadTiles(path);
@@ -248,6 +250,8 @@ namespace Priteza.Framework.Document
         {
             try
             {
+                if (!this.hasBeenLoaded)
+                    this.LoadFromFile();
                 if (File.Exists(path))
                 {
                     this.tileSets = Serializer.LoadTilesets(path);
