@@ -62,7 +62,7 @@ namespace FrontShapes
                 Object3DGroup result = new Object3DGroup();
                 // With glass the split body gets thickness 0.0 and the pane built below fills the
                 // opening instead.
-                Object3D body = BuildFramedPanel(back, front, defaultMaterial, h, leftFrame, rightFrame, downFrame, upFrame, leftOpeningSide > 0 || offsetHeight < 0, leftOpeningSide, frontShape.GLASS == 1 ? 0.0 : fThickness);
+                Object3D body = BuildFramedPanel(back, front, databaseMaterial, h, leftFrame, rightFrame, downFrame, upFrame, leftOpeningSide > 0 || offsetHeight < 0, leftOpeningSide, frontShape.GLASS == 1 ? 0.0 : fThickness);
                 result.Children.Add(body);
                 if (frontShape.GLASS == 1 && bestMaterial != null)
                 {
@@ -87,7 +87,7 @@ namespace FrontShapes
                 return result;
             }
             // Without a split the front is a plain plate inside the four frames.
-            return BuildFramedPanel(back, front, defaultMaterial, h, leftFrame, rightFrame, downFrame, upFrame, true);
+            return BuildFramedPanel(back, front, databaseMaterial, h, leftFrame, rightFrame, downFrame, upFrame, true);
         }
     }
 }
