@@ -276,9 +276,9 @@ namespace QuickRoom
         {
             var numUpDown = sender as NumericUpDownEx;
             var wall = GetWall(numUpDown);
-            ExecuteCommand(new ExtendWall("!", wall, numUpDown.GetValue(), true));
-            // The command above rebuilds the boxes, so this handler's own box has been disposed by
-            // the time the arc pass runs.
+            ExecuteCommand(new ExtendWall("!", wall, numUpDown.GetValue(), true), false);
+            // The commands here keep the boxes and only move them, so this handler's own box is not
+            // disposed while its event runs.
             if (Level == null) return;
 
             foreach (Wall current in Level.Walls)
@@ -298,7 +298,7 @@ namespace QuickRoom
                         // Parallel neighbours give a NaN cross point, and a shift of under 1 unit
                         // is ignored, so a settled arc is not moved again.
                         if (!p.IsNaN() && p.Distance(current.GetArcCenterPoint()) > 1)
-                            ExecuteCommand(new SetWallArcCommand("!", current, p, 1, false));
+                            ExecuteCommand(new SetWallArcCommand("!", current, p, 1, false), false);
                     }
                 }
                
