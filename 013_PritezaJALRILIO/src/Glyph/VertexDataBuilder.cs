@@ -87,26 +87,25 @@ namespace Priteza.JALRILIO.Glyph
                 var uwv = clockWiseTextureCoordsDirection
                          ? new Float2((cIndex.X + cIndex.Width) * invScaleW, cIndex.Y * invScaleH)
                          : new Float2((cIndex.X + cIndex.Width) * invScaleW, (cIndex.Y + cIndex.Height) * invScaleH);
-                // Only the clockwise branch applies scale and ignores YOffset; the other branch
-                // uses raw units and adds YOffset.
+                // Both branches apply scale; only the counter-clockwise branch adds YOffset.
                 points[index] = clockWiseTextureCoordsDirection 
                                 ? new Float2(lineOffsetX + cIndex.XOffset, lineOffsetY + cIndex.Height) * scale
-                                : new Float2(lineOffsetX + cIndex.XOffset, lineOffsetY + cIndex.YOffset + cIndex.Height);
+                                : new Float2(lineOffsetX + cIndex.XOffset, lineOffsetY + cIndex.YOffset + cIndex.Height) * scale;
                 texCoords[index] = uv;
                 texIndexes[index++] = cIndex.Page;
                 points[index] = clockWiseTextureCoordsDirection
                                 ? new Float2(lineOffsetX + cIndex.XOffset, lineOffsetY) * scale
-                                : new Float2(lineOffsetX + cIndex.XOffset, lineOffsetY + cIndex.YOffset);                
+                                : new Float2(lineOffsetX + cIndex.XOffset, lineOffsetY + cIndex.YOffset) * scale;                
                 texCoords[index] = uvz;
                 texIndexes[index++] = cIndex.Page;
                 points[index] = clockWiseTextureCoordsDirection
                                 ? new Float2(lineOffsetX + cIndex.XOffset + cIndex.Width, lineOffsetY) * scale
-                                : new Float2(lineOffsetX + cIndex.XOffset + cIndex.Width, lineOffsetY + cIndex.YOffset);                
+                                : new Float2(lineOffsetX + cIndex.XOffset + cIndex.Width, lineOffsetY + cIndex.YOffset) * scale;                
                 texCoords[index] = uzw;
                 texIndexes[index++] = cIndex.Page;
                 points[index] = clockWiseTextureCoordsDirection
                                 ? new Float2(lineOffsetX + cIndex.XOffset + cIndex.Width, lineOffsetY + cIndex.Height) * scale
-                                : new Float2(lineOffsetX + cIndex.XOffset + cIndex.Width, lineOffsetY + cIndex.YOffset + cIndex.Height);                
+                                : new Float2(lineOffsetX + cIndex.XOffset + cIndex.Width, lineOffsetY + cIndex.YOffset + cIndex.Height) * scale;                
                 texCoords[index] = uwv;
                 texIndexes[index] = cIndex.Page;
                 // Advance uses XAdvance only; the Kernings list is not applied here.
