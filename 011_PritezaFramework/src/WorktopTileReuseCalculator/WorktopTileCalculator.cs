@@ -263,9 +263,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             {
                                 double tileWidth = tileReuseDataHorizontal.TileRegion.Tile.Width;
                                 double tileHeight = tileReuseDataHorizontal.TileRegion.Tile.Height;
-                                // An angle that is a multiple of 90 swaps tile width and height.
-                                // Note that this includes 0, since 0 % 90 is 0.
-                                if (System.Math.Abs((mainRegion.Surface.Construction as AdvancedCounterTopMural).TextureTileAngle % 90) < 0.1)
+                                // A quarter turn (90 or 270) swaps tile width and height, as the
+                                // mural's map size does; 0 and 180 keep them.
+                                if (System.Math.Abs(System.Math.Abs((mainRegion.Surface.Construction as AdvancedCounterTopMural).TextureTileAngle % 180) - 90) < 0.1)
                                 {
                                     tileWidth = tileReuseDataHorizontal.TileRegion.Tile.Height;
                                     tileHeight = tileReuseDataHorizontal.TileRegion.Tile.Width;
