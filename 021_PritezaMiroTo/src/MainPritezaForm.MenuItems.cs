@@ -730,7 +730,7 @@ namespace Priteza.MiroTo
                 {
                     for (int i = text.Length, j = 1; j < i; j++)
                     {
-                        text = text.Substring(0, text.Length - j);
+                        text = text.Substring(0, i - j);
                         int width1 = (int)(graph.MeasureString(text, m_labelProjectName.Font).Width);
 
                         if (width1 < m_labelProjectName.Width)
