@@ -237,13 +237,13 @@ namespace Priteza.MiroTo
         internal static void SaveProject(ProjectRecord projectRecord, bool saveThumbnailOnly = false)
         {
             Get.Document.ModifiedDate = DateTime.Now;
-            Get.DocumentManager.IsModified = false;
-            Get.Document.VariationsManager.ProjectIsSavedAfterApplyingVariation = true;
 
             Priteza.Framework.Util.ApplicationSession.RegisterNewProject(projectRecord);
 
             Get.DocumentManager.CreateProjectFolders(projectRecord);
             Get.DocumentManager.SaveToFile(projectRecord, saveThumbnailOnly);
+            Get.DocumentManager.IsModified = false;
+            Get.Document.VariationsManager.ProjectIsSavedAfterApplyingVariation = true;
 
             System.Drawing.Image thumbnail = ProjectThumbnailMaker.GetThumbnail(ModuleProperties.Instance.ProjectPreviewThumbnailSize);
             thumbnail.Save(projectRecord.ThumbnailFilename, ImageFormat.Jpeg);
