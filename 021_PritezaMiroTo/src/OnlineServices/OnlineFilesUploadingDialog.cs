@@ -224,6 +224,7 @@ namespace Priteza.MiroTo.OnlineServices
             {
                 item.Album = album;
                 item.PrivacyType = privacyType;
+                item.Password = privacyType == SharedElementPrivacyTypes.PasswordProtected ? m_textBoxPassword.Text : null;
                 item.IncludeProjectItemsInfo = m_checkBoxIncludeProjectItems.Checked;
             }
             ModuleProperties.Instance.Priteza360CurrentPrivacyType = m_whoCanWatchComboBox.SelectedIndex;
