@@ -92,8 +92,9 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
             primitiveEntity.IsEnabled= true;
 
             TriangleMesh mesh= (TriangleMesh)se.Cullable;
-            // The mesh is inflated along its normals by 1.0 so the overlay sits just outside the
-            // original surface.
+            // A copy of the mesh is inflated along its normals by 1.0 so the overlay sits just
+            // outside the original surface, which stays as it is.
+            mesh= new TriangleMesh( (Float3[])mesh.Points.Clone(), mesh.Normals, mesh.TextureCoordinates, mesh.Indices );
             Priteza.Geom3D.Objects3d.BaseTool3D.EnlagreByNormals( mesh, 1.0f );
             // The entity transform is baked into the vertices, so the overlay needs no transform
             // of its own.
