@@ -121,7 +121,7 @@ namespace GalmeRel.Shapes2
       where T : IVector<T>
     {
       // Uses the angle from the dot product, so the inputs are meant to be unit vectors.
-      if (Math.Acos(Dot(vector, other)) < Math.PI / 2)
+      if (Math.Acos(Dot(vector, other)) >= Math.PI / 2)
         return false;
 
       return true;
