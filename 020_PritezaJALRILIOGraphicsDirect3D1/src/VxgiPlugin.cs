@@ -16,6 +16,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
 
     Direct3D11RenderSystem m_refD3D11RenderSystem;
     VxgiExternalResourcesAllocator m_refExtResAlocator;
+    VxgiShaderCompiler m_refShaderCompiler;
 
     VxgiDrawingEffectProducer m_refDrEffectProducer;
     VxgiDrawingEffectProducer m_refDrEffectProducerCubemaps;
@@ -68,9 +69,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
       // compiler, allocator and every producer; Unload deletes it last.
       m_pGISystem = VxgiSystem_new( pD3D11Context );
 
-      VxgiShaderCompiler refShaderCompiler =
+      m_refShaderCompiler =
         new VxgiShaderCompiler( refLightingFrameStage.Resources as LightingFrameStageResources, m_pGISystem );
-      m_refD3D11RenderSystem.GraphicsDeviceManager.ResourceManager.ShaderCompilerHelper.RegisterExternalCompiler( refShaderCompiler );
+      m_refD3D11RenderSystem.GraphicsDeviceManager.ResourceManager.ShaderCompilerHelper.RegisterExternalCompiler( m_refShaderCompiler );
 
       m_refExtResAlocator = new VxgiExternalResourcesAllocator( m_refD3D11RenderSystem.GraphicsDeviceManager.ResourceManager, m_pGISystem );
       m_refD3D11RenderSystem.ExternalBufferAllocators.Add( m_refExtResAlocator );
@@ -165,6 +166,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
       // allocated against a freed system.
       m_refD3D11RenderSystem.ExternalBufferAllocators.Remove( m_refExtResAlocator );
       m_refExtResAlocator = null;
+      m_refD3D11RenderSystem.GraphicsDeviceManager.ResourceManager.ShaderCompilerHelper.UnregisterExternalCompiler( m_refShaderCompiler );
+      m_refShaderCompiler = null;
 
       m_refD3D11RenderSystem = null;
 
