@@ -92,9 +92,6 @@ namespace Priteza.Framework.UI.Tools.Transform
             EditableShape.Thickness = 2.0 * unit;
             EditableShape.SetOrigin(new Point2D(-unit, -unit));
 
-            // The marker always follows the cursor, which makes this tool move the origin only.
-            EditableShape.Location = OriginalCursorPosition;
-
             base.OnUpdate();
         }
         /// <summary>
