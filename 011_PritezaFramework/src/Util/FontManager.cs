@@ -411,13 +411,11 @@ namespace Priteza.Framework.Util
 
             switch (fontType)
             {
-                // Image IDs are crossed over here: OpenType loads TrueType.bmp and TrueType loads
-                // OpenType.bmp.
                 case FontType.OpenType:
-                    img = global::Priteza.Framework.Get.SkinManager.GetImageById(@"Fonts\TrueType.bmp");
+                    img = global::Priteza.Framework.Get.SkinManager.GetImageById(@"Fonts\OpenType.bmp");
                     break;
                 case FontType.TrueType:
-                    img = global::Priteza.Framework.Get.SkinManager.GetImageById(@"Fonts\OpenType.bmp");
+                    img = global::Priteza.Framework.Get.SkinManager.GetImageById(@"Fonts\TrueType.bmp");
                     break;
             }
 
