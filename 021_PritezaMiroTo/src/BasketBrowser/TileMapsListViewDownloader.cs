@@ -105,6 +105,14 @@ namespace Priteza.MiroTo.BasketBrowser
             // the next one dequeued.
             this._queue.Remove(tile);
             this._queue.AddFirst(tile);
+
+            // The loop ends once the queue runs empty, so a tile queued after that starts it again,
+            // unless the downloader was stopped.
+            if (_download_task != null && _download_task.IsCompleted && !_download_task_cts.IsCancellationRequested)
+            {
+                _download_task = new Task(() => DownloadTileMaps(_download_task_cts.Token));
+                _download_task.Start();
+            }
         }
 
         public void DownloadTileMapsImmediatly(ImageListViewItem imageListViewItem)
@@ -208,12 +216,11 @@ namespace Priteza.MiroTo.BasketBrowser
 
             Tiles = tilesCollection;
 
-            // The queue is replaced only after the check loop has finished. Until then, a call to
-            // DownloadTileMapsImmediatly works on the earlier queue instance.
-            _queue = new LinkedQueue<Tile>();
+            // Tiles put in the queue by DownloadTileMapsImmediatly stay at its front.
             foreach (Tile tile in tilesCollection)
             {
-                _queue.Enqueue(tile);
+                if (!_queue.Contains(tile))
+                    _queue.Enqueue(tile);
             }
 
             if (_queue.Count == 0)
