@@ -431,7 +431,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     // edge equals the main piece's top minus MARGIN and its own height.
                     var trans = AffineTransform.GetTranslateInstance(offcutBounds.MaxX + MARGIN +
                                                                      Math.Max(0,
-                                                                         endLocationWorkTopRegion - res2.Item3),
+                                                                         endLocationWorkTopRegion - res1.Item3),
                         offset + totalTranslateY - MARGIN - firstRegion.Bounds.Height);
                     var areaFirstRegion = trans.CreateTransformedArea(firstRegion.Shape);
                     firstRegion.Transform.PreConcatenate(trans);
@@ -442,7 +442,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         var trans2 = AffineTransform.GetTranslateInstance(offcutBounds.MaxX + MARGIN +
                                                                           Math.Max(0,
                                                                               endLocationWorkTopRegion -
-                                                                              aboveRegionTwo.Item3),
+                                                                              aboveRegionOne.Item3),
                             areaFirstRegion.GetBounds().MinY - MARGIN - aboveRegionOne.Item1.Bounds.Height);
                         var areaAboveFirstRegion = trans2.CreateTransformedArea(aboveRegionOne.Item1.Shape);
                         aboveRegionOne.Item1.Transform.PreConcatenate(trans2);
